@@ -1,0 +1,15 @@
+namespace Galmeria.Acad
+{
+    public enum PropertyType
+    {
+        /// <summary>
+        /// Numbering starts at 1, so a zero value is not a valid member.
+        /// </summary>
+        Primetive = 1,
+        Collection = 2,
+        CollectionData = 3,
+        CollectionRefs = 4,
+        Data = 5,
+        Reference = 6
+    }
+}

@@ -1,0 +1,44 @@
+using System.Windows;
+using Galmeria.Acad;
+using Galmeria.Acad.ToolwareModule;
+using Galmeria.Acad.WsReportGen;
+using Galmeria.Data;
+using Galmeria.ManagedProxy.UIInterop;
+using Galmeria.Studio;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.DataBase.Model;
+using Galmeria.Studio.Forms;
+using Galmeria.Studio.Forms.Common;
+using Galmeria.Studio.ReportCore;
+using Galmeria.Utils;
+using Galmeria.Windows.Forms;
+using Galmeria.Windows.Tools;
+
+namespace Galmeria.CAE
+{
+	public class CreateSpecificationDwgCommand : DocReportCommand<Studio.Report.Specification.Specification>, ICommandNoActivateMainForm
+	{
+		public override void DoImpl()
+		{
+			// Without the IsFv condition only a warning box is shown and no table is built.
+			if (!Studio.Forms.DataGridObjects.IsFv)
+			{
+				GalvaRio.Utils.MessageBox.Show(Studio.MessageStrs.BOX_MESSAGE, Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton
+					.OK,
+					BvMessageBoxImage.WarningOld);
+				return;
+			}
+			// Header and content text styles and heights are taken from the named report styles,
+			// so the table follows the drawing's configured styles.
+			WsReportTable reportTable = new WsReportTable()
+			{
+				HeaderStyle = AcadServices.ReportService.GetTextStyle("EQUIP_HEAD_STYLE"),
+				HeaderHeight = AcadServices.ReportService.GetTextHeight("EQUIP_HEAD_STYLE"),
+				ContentStyle = AcadServices.ReportService.GetTextStyle("EQUIP_CONT_STYLE"),
+				ContentHeight = AcadServices.ReportService.GetTextHeight("EQUIP_CONT_STYLE")
+			};
+
+			CadDwgDataGenerator.GenerateCadDocument(reportTable, DocumentObject);
+		}
+	}
+}

@@ -1,0 +1,59 @@
+namespace Galmeria.CAE 
+{
+    /// <summary>
+    /// Image keys used for icons. Names are matched as written, including the Cyrillic names and
+    /// lowercase names.
+    /// </summary>
+    public enum Images
+    {
+        Calc,
+        Calc2,
+        Good,
+        fault,
+        NotChecked,
+        TableHS,
+        /// <summary>
+        /// Cyrillic identifier, used exactly as written.
+        /// </summary>
+        план,
+        acad,
+        таблица,
+        /// <summary>
+        /// Variant with the suffix 16 is a separate key from таблица.
+        /// </summary>
+        таблица16,
+        Spec,
+        TreeView,
+        Word,
+        Excel,
+        Dwg,
+        Specification,
+        Specification16,
+        Update,
+        edit,
+        SelectionItem,
+        SelectionRoot,
+        Add,
+        Test,
+        TestAll,
+        Up,
+        Down,
+        After,
+        Before,
+        pack2,
+        package_add,
+        graf,
+        point,
+        List,
+        List16,
+        compass,
+        план16,
+        Check,
+        ugolistitem,
+        ugolistitemroot,
+        ErrorProp,
+        AddExistDwg,
+        UpdateDwgScale,
+        PlaceOnDwg
+    }
+}

@@ -1,0 +1,13 @@
+using Galmeria.Reflection;
+using Galmeria.Reflection.Attributes;
+
+namespace Galmeria.CAE.Report.RoomExplication
+{
+    /// <summary>
+    /// Marks fields for room-schedule reports; it adds nothing to ItemAttribute and only tags
+    /// members.
+    /// </summary>
+    public class RoomExplFieldAttribute : ItemAttribute
+    {
+    }
+}

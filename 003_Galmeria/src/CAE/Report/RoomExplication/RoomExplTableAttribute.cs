@@ -1,0 +1,15 @@
+using Galmeria.Studio.DocCore;
+using Galmeria.Studio.Schema;
+
+namespace Galmeria.CAE.Report.RoomExplication
+{
+    public class RoomExplTableAttribute : DocSchemaTableAttribute
+    {
+        public RoomExplTableAttribute()
+            : base()
+        {
+            // Tables declared with this attribute create RoomExplPatternTableItem pattern items.
+            this.PatternTableItemType = typeof(RoomExplPatternTableItem);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Windows.Forms;
+using Acad = Galmeria.Acad;
+using Galmeria.Acad.ToolwareModule;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Kit;
+using Galmeria.Studio.Extension;
+using Galmeria.Reflection.UI.ControlLight;
+using Galmeria.Studio.RenderCore;
+using Galmeria.Utils;
+using PropertyGrid = Galmeria.Reflection.UI.ControlLight.PropertyGrid;
+using Galmeria.Studio.Tree;
+using Galmeria.Kit.Collections;
+using Galmeria.Studio;
+using Galmeria.Reports.Command.DocReport;
+using Galmeria.Studio.Forms;
+using Galmeria.Reports;
+
+namespace Galmeria.CAE.Report.WorkingDrawingList
+{
+    /// <summary>
+    /// Writes the working drawings list into a CAD document, using text styles taken from the
+    /// report service.
+    /// </summary>
+    public class CreateWorkingDrawingsListCommand : DocReportCommand<WorkingDrawingsList>, ICommandNoActivateMainForm
+    {
+        public override void DoImpl()
+        {
+            // Only runs when DataGridObjects.IsFv holds; otherwise it shows an information box and
+            // writes nothing.
+            if (!DataGridObjects.IsFv)
+            {
+                GalvaRio.Utils.MessageBox.Show(MessageStrs.BOX_MESSAGE, MessageStrs.BOX_TITLE, BvMessageBoxButton.OK, BvMessageBoxImage.Information);
+                return;
+            }
+
+            // Style names must exist in the report service; header and content each get their own
+            // style and text height.
+            var contentStyle = Acad.ToolwareModule.AcadServices.ReportService.GetTextStyle("DRAWINGSLIST_CONT_STYLE");
+            var headerStyle = Acad.ToolwareModule.AcadServices.ReportService.GetTextStyle("DRAWINGSLIST_HEAD_STYLE");
+            var contentHeight = Acad.ToolwareModule.AcadServices.ReportService.GetTextHeight("DRAWINGSLIST_CONT_STYLE");
+            var headerHeight = Acad.ToolwareModule.AcadServices.ReportService.GetTextHeight("DRAWINGSLIST_HEAD_STYLE");
+            var rt = new Acad.WsReportTable();
+
+            rt.HeaderStyle = headerStyle;
+            rt.HeaderHeight = headerHeight;
+            rt.ContentStyle = contentStyle;
+            rt.ContentHeight = contentHeight;
+
+            CadDwgDataGenerator.GenerateCadDocument(rt, DocumentObject);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.IO;
+using Galmeria.Common.Guard;
+using JetBrains.Annotations;
+
+namespace Galmeria.Extensions {
+    [PublicAPI]
+    public static class AssemblyExtensions {
+        /// <summary>
+        /// Returns the folder of the assembly file, with URI escapes such as %20 decoded.
+        /// </summary>
+        public static string GetDirectory(this System.Reflection.Assembly assembly) {
+            Guard.ThrowIf.Argument.IsNull(assembly, nameof(assembly));
+            var urib = new System.UriBuilder(assembly.Location);
+            var directoryName = Path.GetDirectoryName(System.Uri.UnescapeDataString(urib.Path));
+            // Throws when the location has no parent folder.
+            Guard.ThrowIf.Variable.IsNull(directoryName, nameof(directoryName));
+            return directoryName;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Galmeria.ComplexElemLib
+{
+    /// <summary>
+    /// Placeholder element type with no drawing logic of its own; hidden from the symbol editor.
+    /// </summary>
+    [Galmeria.Acad.UgoType(100016, Text = "Угол", Version = 2, IsVisibleInUgoEditor = false)]
+    public class TestComplex : Galmeria.Acad.AcadComplex
+    {
+        public const int version = 2;
+    }
+}

@@ -1,0 +1,13 @@
+using Galmeria.Acad;
+
+namespace Galmeria.OPS.Reports.SchemaReport
+{
+    /// <summary>
+    /// The version argument and the version constant must be changed together.
+    /// </summary>
+    [UgoType(5036, Text = "Структурная схема", Version = 2, IsVisibleInUgoEditor = false)]
+    public class OpsSchemaComplex : AcadComplex, ISchemaObject
+    {
+        public const int version = 2;
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using Galmeria.Acad;
+using Galmeria.Cad.Model.Attributes;
+using Galmeria.Cad.Model.Services;
+using Galmeria.Cad.Specifications.Model.Attributes;
+using Galmeria.Cad.Specifications.Querying;
+using Galmeria.Cad.Specifications.Services;
+using Galmeria.CAE.Spec;
+using Galmeria.Controls.Specification;
+using Galmeria.Data;
+using Galmeria.Reflection;
+using Galmeria.WC.Controls;
+using Galmeria.Cad.Data.Model.Attributes;
+using Galmeria.Cad.Data.Querying;
+using Galmeria.Cad.Support.Querying;
+using Galmeria.Cad.Support.Services;
+using Galmeria.SCS;
+using Galmeria.SCS.DbObjects;
+using CellValueChangedEventHandler = System.Windows.Forms.DataGridViewCellEventHandler;
+
+namespace Galmeria.CAE
+{
+    /// <summary>
+	/// Материалы
+	/// </summary>
+    [UgoType(UgoTypeEnum.CaeMaterialUtility, Text = "Материалы", Version = 2, IsDo = true)]
+    [SpecTable(Text = "Материалы", Category = "Материалы")]
+    [SpecTableSb(Text = "Материалы", Category = "Материалы")]
+    public class CaeMaterialUtility : AcadDbData, ISpecEquipCountProvider
+    {
+        /// <summary>
+        /// Must match Version in the UgoType attribute.
+        /// </summary>
+        public const int version = 2;
+
+        #region Реализация спецификаций
+        string ISpecEquipCountProvider.CountType
+        {
+            get
+            {
+                // Unit name from the database record with a period appended; Db must be set.
+                return EnumManager.GetStringValue(typeof(CaeMeashureUnitEnum), Db.MeashureUnit) + ".";
+            }
+        }
+
+        /// <summary>
+        /// Привязка к БД
+        /// </summary>
+        [SpecField(Text = "Привязка к БД")]
+        public DbCaeMaterialUtility Db
+        {
+            get
+            {
+                return DbRef as DbCaeMaterialUtility;
+            }
+        }
+        #endregion
+
+
+        protected override IDbObject EmptyDbRef()
+        {
+            return DbCaeMaterialUtility.EmptyObjRef;
+        }
+
+        public override string ToString()
+        {
+            // Shown as the record name followed by the count in brackets.
+            return string.Format("{0} [{1}шт.]", Db.DbName, SpecCount);
+        }
+
+    }
+}

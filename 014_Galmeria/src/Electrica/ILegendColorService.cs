@@ -1,0 +1,15 @@
+using Galmeria.Studio.Kit;
+using Galmeria.DB;
+using Galmeria.Models;
+using Galmeria.SCS;
+
+
+namespace Galmeria.Electrica
+{
+    public interface ILegendColorService
+    {
+        IlluminationRootItem SelectIsolines(IlluminationRootItem lpmIsoLines);
+
+        IlluminationRootItem SelectedIlluminationRootItem { get; }
+    }
+}

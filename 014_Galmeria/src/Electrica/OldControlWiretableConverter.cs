@@ -1,0 +1,154 @@
+namespace Galmeria.Electrica
+{
+    using Galmeria.CAE;
+    using Galmeria.Data;
+    using Galmeria.Reflection;
+    using Galmeria.SCS;
+    using Galmeria.Studio.Forms;
+    using Galmeria.Studio.Tree;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Migrates every ElControlCable row into ElWire rows, creating ElWireMark entries for marks
+    /// not yet present.
+    /// </summary>
+    [Obsolete]
+    internal class OldControlWireTableConverter : IDbConverter
+    {
+        // Methods
+        public void Convert(IDataTypedSource dataTypedSource)
+        {
+            // Reset on every run, so the old-to-new id map holds only the ids of this conversion.
+            WireConverterToElWires.ControlsIdCashe = new Dictionary<int, int>();
+            if (dataTypedSource.DataObjects.Count != 0)
+            {
+                // Without both the mark table and the wire table nothing is converted and the
+                // source rows are left untouched.
+                IDataTypedSource wireMarkTable = dataTypedSource.DataSource.DataTypedSources[typeof(ElWireMark)];
+                if (wireMarkTable != null)
+                {
+                    IDataTypedSource wireTable = dataTypedSource.DataSource.DataTypedSources[typeof(ElWire)];
+                    if (wireTable != null)
+                    {
+                        // Keyed by MarkNameMain; on duplicates the first mark found wins.
+                        Dictionary<string, ElWireMark> exsistMarks = new Dictionary<string, ElWireMark>();
+                        foreach (IDataObject obj2 in wireMarkTable.DataObjects)
+                        {
+                            ElWireMark markNameMain = ((IItemObject) obj2).Object as ElWireMark;
+                            if ((markNameMain != null) && !exsistMarks.ContainsKey(markNameMain.MarkNameMain))
+                            {
+                                exsistMarks.Add(markNameMain.MarkNameMain, markNameMain);
+                            }
+                        }
+                        IProgressShower shower = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", ((IItem) dataTypedSource).Text), dataTypedSource.DataObjects.Count);
+                        // Held open for the whole progress run and closed after Start returns.
+                        dataTypedSource.DataSource.BeginUpdateTypedSources();
+                        shower.Start(new DoWorkWithProgress(delegate (IProgressState state)
+                        {
+                            state.ProgressHeaderText = string.Format("Конвертирование кабелей:{0}", ((IItem) dataTypedSource).Text);
+                            List<IDataObject> list = new List<IDataObject>();
+                            // Iterates over a copy because each row is removed from the source
+                            // collection inside the loop.
+                            list.AddRange(dataTypedSource.DataObjects);
+                            foreach (IDataObject item in list)
+                            {
+                                state.ProgressText = ((IItem) item).Text;
+                                try
+                                {
+                                    ElControlCable controlCable = ((IItemObject) item).Object as ElControlCable;
+                                    if ((controlCable != null) && (controlCable.WireMark != null))
+                                    {
+                                        ElWireMark mark = this.GetCableMark(ref exsistMarks, controlCable, wireMarkTable);
+                                        if (mark != null)
+                                        {
+                                            this.CreateNewWire(mark, controlCable, wireTable);
+                                        }
+                                    }
+                                }
+                                finally
+                                {
+                                    // Runs even when conversion throws or is skipped, so every
+                                    // legacy row is dropped, including ones with no mark.
+                                    dataTypedSource.RemoveDataObject(item);
+                                    state.ProgressValue += 1;
+                                }
+                            }
+                        }));
+                        dataTypedSource.DataSource.EndUpdateTypedSources();
+                    }
+                }
+            }
+        }
+
+        private void CreateNewWire(ElWireMark cordMark, ElControlCable controlCable, IDataTypedSource wireTable)
+        {
+            // New wire takes its values from the legacy cable; the conductor shape is always ROUND
+            // because the old entry has no shape field.
+            IDataObject local2 = wireTable.AddNewDataObject();
+            ElWire obj2 = ((IItemObject) local2).Object as ElWire;
+            obj2.DbName = controlCable.DbName;
+            obj2.WireMark = cordMark;
+            obj2.DbDescription = controlCable.DbDescription;
+            obj2.IsAutoSpecDescription = true;
+            obj2.DbCode = controlCable.DbCode;
+            obj2.Manufacturer = controlCable.Manufacturer;
+            obj2.ConductorsNumberL = controlCable.CordCount;
+            obj2.SectionalAreaL = controlCable.CordSection;
+            obj2.ThreadType = controlCable.ThreadType;
+            obj2.ThreadCondShape = ElWireShapeEnum.ROUND;
+            obj2.ConductsDesignation = controlCable.ThreadLabel;
+            obj2.Diameter = controlCable.Diameter;
+            obj2.Mass = controlCable.Mass;
+            obj2.CountPerBox = controlCable.CountPerBox;
+            ((IItemObject) local2).SaveObject(obj2);
+            // Re-read after saving so the cache records the id of the stored object.
+            obj2 = ((IItemObject) local2).Object as ElWire;
+            if (obj2 != null)
+            {
+                // Dictionary.Add throws if two legacy cables share a DbId; the outer finally still
+                // removes the row.
+                WireConverterToElWires.ControlsIdCashe.Add(controlCable.DbId, obj2.DbId);
+            }
+        }
+
+        public ElWireMark GetCableMark(ref Dictionary<string, ElWireMark> existMarks, ElControlCable cable, IDataTypedSource markTable)
+        {
+            ElWireMark mark;
+            // Lookup goes by the legacy mark's MarkNameMain, while the new mark is created from
+            // MarkName only.
+            existMarks.TryGetValue(cable.WireMark.MarkNameMain, out mark);
+            if (mark != null)
+            {
+                return mark;
+            }
+            ElControlWireMark wireMark = cable.WireMark;
+            mark = new ElWireMark();
+            mark.MarkName = wireMark.MarkName;
+            mark.WireCategory = DbWireCategory.CONTROL;
+            mark.DbDocument = wireMark.DbDocument;
+            mark.Сomment = wireMark.Сomment;
+            mark.SpecСomment = wireMark.SpecСomment;
+            mark.Voltage = wireMark.Voltage;
+            mark.HigherPermTemp = wireMark.HigherPermTemp;
+            mark.LowerPermTemp = wireMark.LowerPermTemp;
+            mark.IsolationMaterial = wireMark.IsolationMaterial;
+            mark.Material = wireMark.Material;
+            mark.WireShellFire = wireMark.WireShellFire;
+            mark.WireArmor = wireMark.WireArmor;
+            // The new mark is saved before caching so that later cables with the same mark reuse
+            // it.
+            IDataObject local2 = markTable.AddNewDataObject();
+            ((IItemObject) local2).SaveObject(mark);
+            mark = ((IItemObject) local2).Object as ElWireMark;
+            // Keyed by the saved mark's own MarkNameMain; Add throws if that key is already in the
+            // cache.
+            existMarks.Add(mark.MarkNameMain, mark);
+            return mark;
+        }
+
+        // Properties
+        public int PriorityLevel =>
+            0;
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Galmeria.Studio;
+using Galmeria.Studio.Kit;
+using Galmeria.Toolware;
+using Galmeria.Acad;
+
+namespace Galmeria.Et
+{
+    ///<summary>
+    ///Расширение модуля: панели инструментов, меню, вкладки
+    ///и инициализация диалога {OnShowEtForm()}
+    ///</summary>
+    public interface IEtApplicationAddIn
+    {
+        List<IEtToolbar> Toolbars { get; }
+        List<IEtMainMenuItem> Menus { get; }
+        List<IEtTab> Tabs { get;}
+
+        void OnShowEtForm();
+    }
+
+    ///<summary>
+    ///Расширение меню модуля
+    ///</summary>
+    public interface IEtMenu:Studio.Tree.IContextMenuCommandItemCollection
+    {
+        /// <summary>
+        /// Name belongs to the menu itself; the command items come from the inherited collection.
+        /// </summary>
+        string Name { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using Galmeria.Acad;
+using Galmeria.Acad.Common;
+using Galmeria.CAE;
+
+namespace Galmeria.Et
+{
+    public interface IEtPortEx
+    {
+        bool IsShowSlaves { get; }
+    }
+}

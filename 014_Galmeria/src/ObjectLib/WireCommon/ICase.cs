@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using Galmeria.CAE;
+using Galmeria.Acad.Common;
+using Galmeria.Modular;
+using Galmeria.Drawing;
+using Galmeria.Data;
+
+namespace Galmeria.ObjectLib.WireCommon
+{
+    /// <summary>
+    /// Characteristic is 0 and therefore the default value.
+    /// </summary>
+    public enum CommonCategories
+    {
+        Characteristic,
+        Calc_param
+    }
+    /// <summary>
+    /// Numbered by position from db = 0, so each member is an image index: Canal is 11 and CcCork
+    /// is 12. Inserting or reordering shifts every later index, so new images go at the end.
+    /// </summary>
+    public enum Images
+    {
+        db,
+        connector,
+        Trace,
+        RoomCircle,
+        InCable,
+        OutCable,
+        List,
+        TreeView,
+        Building,
+        Floor,
+        Equipment,
+        Canal,
+        CcCork,
+        /// <summary>
+        /// Each ...None member directly follows its base member, so its index is one higher.
+        /// </summary>
+        CcCorkNone,  
+        AngleInside,  
+        AngleInsideNone,  
+        AngleOutSide , 
+        AngleOutSideNone, 
+        AnglePlain , 
+        AnglePlainNone ,
+        Triple,
+        TripleNone, 
+        Cross, 
+        CrossNone, 
+        AngleVertical, 
+        AngleVerticalNone,
+        AngleVerticalRotated,
+        GroupSegment,
+        CasePoint,
+        Case,
+        WireSection,
+        ControlConnection,
+        GcPassage,
+        GcPassageNone,
+        GcJoint,
+        GcJointNone,
+        GcSegment,
+        GcSegmentNone,
+        GcKnot,
+        GcKnotStand,
+        GcKnotLevel,
+        GcKnotPlain,
+        GcSeriaConfigiration,
+        Material,
+        CanalMountSystem,
+        GcSystemGutter, 
+        ChooseButton,
+        GcPassageVertical, 
+        GcPassageVerticalNone,
+        AddAcceesory, 
+        AddUtility, 
+        Acceesory, 
+        DimensionRecord, 
+        Erase, 
+        NumberRooms, 
+        GroomingMultiLayer, 
+        GroomingSingleLayer, 
+        GroomingSingleLayerSameDiameter, 
+        GroupSegmentHand, 
+        NewMaterial, 
+        CcMountSystem, 
+        TubeMountSystem, 
+        Tube, 
+        WallCable, 
+        RoomRecord, 
+        Add, 
+        RoomRecordMaster,
+        Eye,
+        CopyPlainStructureKnot,
+        CopyPlainStructureAll,
+        FiderTrain,
+        RoomManager,
+        Update,
+        EtmCase,
+        PowerWire,
+        ControlWire,
+        InputFider,
+        OutputFider,
+        SectionFider,
+        BoardSection,
+        DefaultPcResult,
+        DistributionNet,
+        KiAndPm,
+        Ki,
+        Pm,
+        LightingArea,
+        SwitchSection,
+        ArrowLeft,
+        ArrowRight,
+        ArrowLeft1,
+        ArrowRight1,
+        Rele,
+        ShowObjectsOnPlan,
+        RoomMgr,
+        ShellDistr,
+        Panel,
+        AddOpsSlotSocket,
+        CabelOrganaizer,
+    }
+}

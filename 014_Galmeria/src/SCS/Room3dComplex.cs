@@ -1,0 +1,27 @@
+using System;
+
+using Galmeria.Kit.CoreLib;
+using Galmeria.Acad;
+using Galmeria.Cad.Model;
+using Galmeria.Controls.Wpf;
+using Galmeria.Controls.Wpf.Ugo.Common;
+using Galmeria.Platform;
+using Galmeria.Studio.Model;
+using Galmeria.Utils.Loc;
+
+using SL = System.Windows;
+
+namespace Galmeria.SCS
+{
+	/// <summary>
+	/// The UgoType version and the version constant are both 2.
+	/// </summary>
+	[UgoType(200001, Text = "Room", Version = 2, IsVisibleInUgoEditor = false)]
+	public class Room3dComplex : AcadComplex
+	{
+		/// <summary>
+		/// Kept equal to the Version in the UgoType attribute.
+		/// </summary>
+		public const int version = 2;
+	}
+}

@@ -1,0 +1,24 @@
+namespace Galmeria.Studio
+{
+	/// <summary>
+	/// Numbering starts at 1, so the default value 0 matches no application. The attribute string
+	/// is the display name, and Heating is the only one given in English.
+	/// </summary>
+	public enum ApplicationTypeEnum
+	{
+		[Galmeria.Reflection.EnumValueAttribute("Электрика")]
+		Electrica = 1,
+		[Galmeria.Reflection.EnumValueAttribute("СКС")]
+		SCS = 2,
+		[Galmeria.Reflection.EnumValueAttribute("ОПС")]
+		OPS = 3,
+		[Galmeria.Reflection.EnumValueAttribute("ВК")]
+		WaterSupply = 4,
+		[Galmeria.Reflection.EnumValueAttribute("Heating")]
+		Heating = 5,
+		[Galmeria.Reflection.EnumValueAttribute("УУТ")]
+		UUT = 6,
+		[Galmeria.Reflection.EnumValueAttribute("Кабельные системы")]
+		WireSystems = 7
+	}
+}

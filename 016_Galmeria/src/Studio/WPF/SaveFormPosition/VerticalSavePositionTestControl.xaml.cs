@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using Galmeria.Studio.WPF.UIComponents.Splitters;
+using Galmeria.Studio.Core.UiSettings;
+
+namespace Galmeria.Studio.WPF.SaveFormPosition
+{
+    /// <summary>
+    /// Interaction logic for VerticalSavePositionTestControl.xaml
+    /// </summary>
+    public partial class VerticalSavePositionTestControl : UserControl
+    {
+        /// <summary>
+        /// The control's XAML holds only an empty grid.
+        /// </summary>
+        public VerticalSavePositionTestControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

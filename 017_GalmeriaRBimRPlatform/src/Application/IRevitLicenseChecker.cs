@@ -1,0 +1,7 @@
+namespace Galmeria.RBim.RPlatform.Application
+{
+    public interface IRevitLicenseChecker : IRevitService
+    {
+        bool IsValid();
+    }
+}

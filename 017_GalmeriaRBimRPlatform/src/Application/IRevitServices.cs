@@ -1,0 +1,7 @@
+namespace Galmeria.RBim.RPlatform.Application
+{
+    public interface IRevitServices
+    {
+        T GetService<T>() where T : IRevitService;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Galmeria.RBim.RPlatform.Exceptions
+{
+    public class GalmeriaException : Exception
+    {
+        protected GalmeriaException(string message) : base(message)
+        {
+        }
+    }
+}

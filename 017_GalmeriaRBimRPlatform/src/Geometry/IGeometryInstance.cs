@@ -1,0 +1,11 @@
+namespace Galmeria.RBim.RPlatform.Geometry
+{
+	/// <summary>
+	/// Instance geometry and symbol geometry are exposed separately.
+	/// </summary>
+	public interface IGeometryInstance : IGeometryObject
+	{
+		IGeometryElement GetInstanceGeometry();
+		IGeometryElement GetSymbolGeometry();
+	}
+}

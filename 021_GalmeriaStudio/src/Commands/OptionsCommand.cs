@@ -1,0 +1,18 @@
+using Galmeria.Studio.Core;
+
+namespace Galmeria.Studio.Commands
+{
+	/// <summary>
+	/// Opens the options dialog modally and disposes it when it closes.
+	/// </summary>
+	public class OptionsCommand : StudioCommand
+	{
+		public override bool Enabled { get { return true; } }
+
+		public override void Do()
+		{
+			using (OptionsForm optionForm = new OptionsForm())
+				Core.Studio.Instance.MainForm.ShowDialog(optionForm);
+		}
+	}
+}

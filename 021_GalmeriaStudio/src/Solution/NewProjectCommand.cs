@@ -1,0 +1,64 @@
+using System;
+using System.Windows.Forms;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.UI;
+
+namespace Galmeria.Studio.Solution
+{
+	using Studio = Galmeria.Studio.Core.Studio;
+
+	class NewProjectCommand: ICommand
+	{
+		#region ICommand Members
+
+		public bool Supported
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		public bool Enabled
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// If creating the project throws, an opened workspace is closed without saving so no
+		/// half-made workspace stays open; the exception is not rethrown.
+		/// </summary>
+		public void Do()
+		{
+			try
+			{
+				using (NewProjectForm form = new NewProjectForm())
+				{
+					Studio.Instance.MainForm.ShowDialog(form);
+				}
+			}
+			catch (Exception)
+			{
+				if (Studio.Instance.Workspace.IsOpened)
+					Studio.Instance.Workspace.CloseNoSave();
+			}
+		}
+
+		public object Target
+		{
+			get
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+			set
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+		}
+
+		#endregion
+	}
+}

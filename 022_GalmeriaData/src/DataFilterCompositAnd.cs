@@ -1,0 +1,30 @@
+using System.Text;
+
+namespace Galmeria.Data
+{
+    /// <summary>
+    /// Класс для сложных запросов к базе данных - Логическое И
+    /// </summary>
+    public class DataFilterCompositAnd : DataFilterComposit
+    {
+        /// <summary>
+        /// Joins child filters with AND and puts each in parentheses. Two filters "A=1" and "B=2"
+        /// give "(A=1) AND (B=2)". No filters give an empty string.
+        /// </summary>
+        public override string GetFilter()
+        {
+            StringBuilder result = new StringBuilder();
+            foreach (DataFilter filter in Filters)
+            {
+                if (result.Length != 0)
+                {
+                    result.Append(" AND ");
+                }
+                result.Append("(");
+                result.Append(filter.GetFilter());
+                result.Append(")");
+            }
+            return result.ToString();
+        }
+    }
+}

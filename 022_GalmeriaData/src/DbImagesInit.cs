@@ -1,0 +1,28 @@
+namespace Galmeria.Data {
+	using Galmeria.Generics;
+	using Galmeria.Kit;
+	using Galmeria.Studio;
+    using Galmeria.Studio.Browser;
+	using Galmeria.Studio.Forms;
+	using Galmeria.Studio.Tree;
+	using Galmeria.Studio.Type;
+	using Galmeria.Studio.Types;
+	using Galmeria.Studio.Utils;
+	using System.Runtime.CompilerServices;
+	using System.Windows;
+
+	internal class DbImagesInit : IDbObjectUserCreateInitializator {
+		/// <summary>
+		/// Nothing is set if the user chooses no image. The data type must have primitive fields
+		/// named "Image" and "Text", and Text receives only the file name without its directory.
+		/// </summary>
+		public void Init(IDataObject obj) {
+			string fileName;
+			var image = DbFileImageEditor.ChoseImage(out fileName);
+			if (image != null) {
+				((IExportable)obj).DataType.DataFieldsPrimitive["Image"].SetValue(obj, image);
+				((IExportable)obj).DataType.DataFieldsPrimitive["Text"].SetValue(obj, System.IO.Path.GetFileName(fileName));
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Galmeria.Data
+{
+    /// <summary>
+    /// Gives access to the source an item belongs to.
+    /// </summary>
+    public interface IDataSourceProvider
+    {
+        IDataSource DataSource { get; }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Diagnostics;
+using System.Text;
+using Galmeria.Interceptors;
+using Galmeria.ModelsRepository.Connection;
+using Prisarix.Common.Guard;
+using Prisarix.Common.Logging;
+
+namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
+{
+    /// <summary>
+    /// Logging proxy around an initializer with the same pattern: arguments before, elapsed time
+    /// after, warning and rethrow on failure.
+    /// </summary>
+    [DebuggerStepThrough]
+    [InterceptorProxyClass]
+    sealed class CallLoggerForPredefinedTransientFamiliesRepositoryInitializer : IRepositoryCommonDataInitializer
+    {
+        private readonly IRepositoryCommonDataInitializer __item0;
+        private readonly ILogger _logger;
+
+        internal CallLoggerForPredefinedTransientFamiliesRepositoryInitializer(IRepositoryCommonDataInitializer __value, ILogger logger)
+        {
+            ThrowIf.Argument.IsNull(__value, nameof(__value));
+            ThrowIf.Argument.IsNull(logger, nameof(logger));
+            _logger = logger;
+            __item0 = __value;
+        }
+
+        public void Initialize(IRepositoryConnectionDataAccess access)
+        {
+            const string methodName = $"{nameof(Galmeria)}.{nameof(ModelsRepository)}.{nameof(Implementation)}.{nameof(FamilyFacades)}.PredefinedTransientFamiliesRepositoryInitializer.{nameof(Initialize)}";
+
+            var parameterValues = new StringBuilder();
+            // The access object is logged through its string form.
+            parameterValues.Append($"Galmeria.ModelsRepository.Connection.IRepositoryConnectionDataAccess access = {access} ");
+
+            _logger.Debug("{MethodName} is called {Arguments}", methodName, parameterValues.ToString());
+
+            var stopwatch = Stopwatch.StartNew();
+            try
+            {
+                __item0.Initialize(access);
+                stopwatch.Stop();
+                
+                _logger.Debug("{MethodName} returns for {ElapsedTime} ms", methodName, stopwatch.ElapsedMilliseconds);
+
+            }
+            catch (Exception exception)
+            {
+                // The logged exception still reaches the caller, so initialization failure is not
+                // hidden.
+                _logger.Warning("{MethodName} throws {@Exception}", methodName, exception);
+                throw;
+            }
+        }
+    }
+}

@@ -1,0 +1,276 @@
+using Galmeria.Core.Container.Attributes;
+using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.ModelsRepository.Connection;
+using Galmeria.ModelsRepository.DataProvider;
+using Galmeria.ModelsRepository.Families;
+using Galmeria.ModelsRepository.Objects;
+using Galmeria.ModelsRepository.Products;
+using Galmeria.ModelsRepository.Views;
+using Prisarix.Extensions;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Galmeria.ModelsRepository.Implementation.Products;
+
+/// <summary>
+/// Lives once per project lifetime scope and holds no state, so the same instance can serve every
+/// caller in that project.
+/// </summary>
+[InstancePerMatchingLifetimeScope(typeof(IProjectLifetimeTag))]
+internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardReferenceProvider
+{
+    /// <summary>
+    /// Returns instances whose product field points at the given product. With ReturnAll the result
+    /// is the raw backward-reference sequence, while ExcludeDeprecatedObjects yields lazily.
+    /// </summary>
+    public IEnumerable<IReadOnlyProductInstance> GetTopLevelBackwardReferences(IReadOnlyProduct product, IRepositoryReadAccess readAccess, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.ReturnAll)
+    {
+        Guard.ThrowIf.Argument.IsNull(readAccess);
+        Guard.ThrowIf.Argument.IsNull(product);
+
+        IEnumerable<IReadOnlyProductInstance> productInstances = product.GetObjectReflection().GetReadOnlyBackwardReferences<IReadOnlyProductInstance>(ProductInstanceDataFieldIds.Product);
+
+        switch (objectAccessStrategy)
+        {
+            case ObjectAccessStrategy.ReturnAll:
+                return productInstances;
+            case ObjectAccessStrategy.ExcludeDeprecatedObjects:
+                return GetAvailableProductInstances(productInstances, readAccess);
+            // Searching for deprecated instances is rejected here because this provider only
+            // supports returning all instances or only non-deprecated ones.
+            case ObjectAccessStrategy.ReturnOnlyDeprecatedObjects:
+                throw new ArgumentException("Cannot use the search for deprecated objects");
+            default:
+                throw new ArgumentOutOfRangeException(nameof(objectAccessStrategy), objectAccessStrategy, null);
+        }
+    }
+
+    /// <summary>
+    /// Keeps an instance only when the product that owns it (its top object's model) is
+    /// non-deprecated and still contains it. A backward reference alone does not prove membership.
+    /// </summary>
+    private static IEnumerable<IReadOnlyProductInstance> GetAvailableProductInstances(IEnumerable<IReadOnlyProductInstance> productInstances, IRepositoryReadAccess readAccess)
+    {
+        foreach (var productInstance in productInstances)
+        {
+            if (readAccess.TryGetProduct(productInstance.Id.TopObjectId.ModelId, out var topLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+            {
+                if (topLevelProduct.ContainsProductInstance(productInstance))
+                {
+                    yield return productInstance;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Lazy sequence. For each top-level instance of the product, yields its context id in every
+    /// enclosing context found by walking the products that nest it.
+    /// </summary>
+    public IEnumerable<InstanceContextId> GetAllContextsOfProduct(IReadOnlyProduct product, IRepositoryReadAccess access, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.ReturnAll)
+    {
+        Guard.ThrowIf.Argument.IsNull(access);
+        Guard.ThrowIf.Argument.IsNull(product);
+
+        var topLevelInstances = GetTopLevelBackwardReferences(product, access, objectAccessStrategy);
+
+        foreach (var productInstance in topLevelInstances)
+        {
+            var allInstanceContexts = GetInstanceIdInAllContexts(productInstance.Id, access, objectAccessStrategy);
+            foreach (var instanceId in allInstanceContexts)
+            {
+                yield return instanceId.ToContextId();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Breadth-first walk upward. Each dequeued id is yielded, and then every instance of its
+    /// owning product is appended on top to form the next, longer context. Nothing here stops a
+    /// cyclic nesting, so the walk relies on insertion having rejected cycles.
+    /// </summary>
+    private IEnumerable<ProductInstanceId> GetInstanceIdInAllContexts(ProductInstanceId productInstanceId, IRepositoryReadAccess access, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    {
+        Queue<ProductInstanceId> instanceIdsToProcess = new();
+        instanceIdsToProcess.Enqueue(productInstanceId);
+
+        while (instanceIdsToProcess.TryDequeue(out var instanceId))
+        {
+            // The owning product is fetched excluding deprecated ones. A miss leaves it null and
+            // the guard below throws instead of silently ending the walk.
+            access.TryGetProduct(instanceId.TopObjectId.ModelId, out var nextLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects);
+
+            Guard.ThrowIf.Variable.IsNull(nextLevelProduct, nameof(nextLevelProduct));
+
+            var productInstances = GetTopLevelBackwardReferences(nextLevelProduct, access, accessStrategy);
+
+            foreach (var pi in productInstances)
+            {
+                instanceIdsToProcess.Enqueue(instanceId.AppendToTop(pi.Id.ToContextId()));
+            }
+
+            yield return instanceId;
+        }
+    }
+
+    /// <summary>
+    ///     Принимает коллекцию идентификаторов продуктов, ссылающихся на элементарную деталь,
+    ///     и возвращает все возможные идентификаторы продуктов во всех возможных контекстах, так, что каждый идентификатор
+    ///     связан с той же элементарной деталью.
+    /// </summary>
+    public IReadOnlyCollection<ProductInstanceId> GetInstanceIdsInAllContexts(IEnumerable<ProductInstanceId> instanceIds, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    {
+        // The result is a set, so an id reachable through several paths appears once. The input
+        // ids are always included.
+        Guard.ThrowIf.Argument.IsNull(instanceIds);
+        Guard.ThrowIf.Argument.IsNull(readAccess);
+
+        HashSet<ProductInstanceId> result = new();
+
+        // Ids are grouped by owning model so each model's upward walk handles all of its ids
+        // together.
+        foreach (var modelInstanceIds in instanceIds.GroupBy(instanceId => instanceId.TopObjectId.ModelId))
+        {
+            var idsOfCurrentModel = modelInstanceIds.ToList();
+            result.AddRange(idsOfCurrentModel);
+            ProcessModel(readAccess, modelInstanceIds.Key, idsOfCurrentModel, accessStrategy, result);
+        }
+
+        return result;
+    }
+
+    public IEnumerable<ProductInstanceId> GetTopLevelProductInstancesAffectedByFamily(FamilyId familyId, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    {
+        Guard.ThrowIf.Argument.IsNull(readAccess);
+
+        // A family with a non-empty context is tied to one concrete instance, so that bottom
+        // instance is the only one affected.
+        if (!familyId.IsContextEmpty)
+        {
+            return new[] { familyId.GetBottomInstanceId() };
+        }
+
+        // If the family's product is missing or deprecated, nothing is affected.
+        if (!readAccess.TryGetProduct(familyId.DataObjectId.ModelId, out var product, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+        {
+            return Array.Empty<ProductInstanceId>();
+        }
+
+        return GetTopLevelBackwardReferences(product, readAccess, accessStrategy).Select(x => x.Id);
+    }
+
+    public bool TryGetProductAffectedByFamily(IReadOnlyFamily family, [NotNullWhen(true)] out IReadOnlyProduct? product)
+    {
+        Guard.ThrowIf.Argument.IsNull(family);
+
+        return TryGetObjectAffectedByFamily(family, ProductDataFieldIds.Families, out product);
+    }
+
+    public bool TryGetViewAffectedByFamily(IReadOnlyFamily family, [NotNullWhen(true)] out IReadOnlyProductView? view)
+    {
+        Guard.ThrowIf.Argument.IsNull(family);
+
+        return TryGetObjectAffectedByFamily(family, ProductViewDataFieldIds.Families, out view);
+    }
+
+    /// <summary>
+    /// Only context-free families can resolve to a single owning object. More than one backward
+    /// reference through the field throws instead of picking one.
+    /// </summary>
+    private static bool TryGetObjectAffectedByFamily<T>(IReadOnlyFamily family, DataReferenceCollectionFieldId fieldId, [NotNullWhen(true)] out T? @object)
+        where T : class, IReadOnlyRepositoryObject
+    {
+        if (!family.Id.IsContextEmpty)
+        {
+            @object = null;
+            return false;
+        }
+
+        T? result = null;
+        foreach (var obj in family.GetObjectReflection().GetReadOnlyBackwardReferences<T>(fieldId))
+        {
+            if (result is null)
+            {
+                result = obj;
+            }
+            else
+            {
+                throw new ArgumentException("Sequence contains more than one matching element");
+            }
+        }
+
+        @object = result;
+        return result is not null;
+    }
+
+    /// <summary>
+    /// Depth-first walk up the nesting. Each model is expanded at most once, which stops repeated
+    /// or cyclic models from looping. A later path into an already processed model is not expanded
+    /// again.
+    /// </summary>
+    private void ProcessModel(IRepositoryReadAccess readAccess, ModelId initialModelId, IReadOnlyList<ProductInstanceId> idsOfCurrentModel, ObjectAccessStrategy accessStrategy, HashSet<ProductInstanceId> result)
+    {
+        HashSet<ModelId> processedModels = new();
+
+        Stack<(ModelId modelId, IReadOnlyList<ProductInstanceId> ids)> stack = new();
+        stack.Push((initialModelId, idsOfCurrentModel));
+
+        while (stack.Count != 0)
+        {
+            var (modelId, ids) = stack.Pop();
+
+            if (!processedModels.Add(modelId) || !readAccess.TryGetProduct(modelId, out var nextLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+            {
+                continue;
+            }
+
+            var productInstances = GetTopLevelBackwardReferences(nextLevelProduct, readAccess, accessStrategy);
+
+            // Each instance of the owning product is combined with every id in the batch. For 2
+            // instances and 3 ids this gives 6 candidate ids.
+            var topLevelProductInstanceIds = productInstances.SelectMany(
+                instance => instance.AppendContextToAllIds(ids));
+
+            List<ProductInstanceId> availableTopLevelProductInstanceIds = new();
+            foreach (var productInstanceId in topLevelProductInstanceIds)
+            {
+                if (readAccess.TryGetProductInstance(productInstanceId, out var productInstance))
+                {
+                    var context = productInstanceId.ContextId.RootPathId;
+
+                    // A candidate is dropped when its own product already appears among the models
+                    // on its context path, so a product is never counted inside itself.
+                    if (!ContextContainsModelIdAsProductHas(context, productInstance))
+                    {
+                        availableTopLevelProductInstanceIds.Add(productInstanceId);
+                    }
+                }
+            }
+
+            result.AddRange(availableTopLevelProductInstanceIds);
+
+            // Surviving ids are regrouped by their new owning model and pushed, so the next level
+            // up is processed.
+            foreach (var groupingByModelId in availableTopLevelProductInstanceIds.GroupBy(id => id.TopObjectId.ModelId))
+            {
+                stack.Push((groupingByModelId.Key, groupingByModelId.ToList()));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Walks the context path from its end and reports whether any step's model equals the
+    /// instance's product id.
+    /// </summary>
+    private static bool ContextContainsModelIdAsProductHas(in ContextPath context, IReadOnlyProductInstance productInstance)
+    {
+        foreach (var step in context.Backward())
+        {
+            if (step.ModelId.Equals(productInstance.Product.ProductId))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+}

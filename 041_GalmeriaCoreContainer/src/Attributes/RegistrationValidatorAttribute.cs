@@ -1,0 +1,11 @@
+namespace Galmeria.Core.Container.Attributes
+{
+    /// <summary>
+    ///     Presents an interface impelmentation as the one conforming to
+    ///     <see cref="RegistrationValidation.IRegistrationValidator{TLifetimeTag}"/>
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class RegistrationValidatorAttribute : Attribute
+    {
+    }
+}

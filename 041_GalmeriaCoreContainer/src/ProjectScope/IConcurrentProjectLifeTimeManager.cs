@@ -1,0 +1,21 @@
+using System.Threading.Tasks;
+
+namespace Galmeria.Core.Container.ProjectScope
+{
+    /// <summary>
+    ///     Concurrent project lifetime
+    /// </summary>
+    public interface IConcurrentProjectLifeTimeManager
+    {
+        /// <summary>
+        ///     Begin project lifetime
+        /// </summary>
+        /// <param name="projectConfiguration">Project configuration</param>
+        void BeginLifeTime(IProjectConfiguration projectConfiguration);
+
+        /// <summary>
+        ///     Ends project lifetime
+        /// </summary>
+        Task EndLifeTimeAsync();
+    }
+}

@@ -1,0 +1,31 @@
+using Galmeria.Collaboration.VCS;
+using Galmeria.Core.Container.ProjectScope;
+using Prisarix.Collections.WriteProtected.Constant.List;
+using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Prisarix.Common.CodeConventions.Attributes;
+
+namespace Galmeria.ModelsRepository.Connection;
+
+/// <summary>
+/// Read-only view of version-control state, covering commits, branches, server attachment and local
+/// uncommitted transactions.
+/// </summary>
+public interface IVCSReadConnection : IDisposable
+{
+  CommitId GetCurrentCommitId();
+  ConstantList<Commit> GetCommits();
+  Commit GetCommit(CommitId id);
+  /// <summary>
+  /// Commits known on the server, returned as a set for quick membership checks against GetCommits.
+  /// </summary>
+  ReadOnlySet<CommitId> GetServerCommitIds();
+  ConstantList<Transaction> LocalUncommittedChanges();
+  ConstantList<Branch> GetBranches();
+  Branch GetBranch(BranchId id);
+  /// <summary>
+  /// Asks whether a commit to the current branch is possible, separately from IsAttachedToServer.
+  /// </summary>
+  bool CanCommitToCurrentBranch();
+  bool IsAttachedToServer();
+  ICollaborationProjectConfiguration GetCurrentServerConfiguration();
+}

@@ -1,0 +1,27 @@
+using Galmeria.ModelsRepository.DataProvider;
+
+namespace Galmeria.ModelsRepository.Objects;
+
+/// <summary>
+/// Вспомогательные методы для работы с <see cref="IReadWriteRepositoryObject"/>.
+/// </summary>
+public static class ReadWriteRepositoryObjectExtensions
+{
+ #region Methods (1)
+
+    /// <summary>
+    /// Возвращает идентификатор данных объекта.
+    /// </summary>
+    /// <param name="repositoryObject">Объект модели.</param>
+    /// <returns>Идентификатор данных объекта.</returns>
+    public static DataTypeId GetDataTypeId(this IReadWriteRepositoryObject repositoryObject)
+    {
+        Guard.ThrowIf.Argument.IsNull(repositoryObject);
+        // The id is read from the object's own reflection descriptor, so it reflects the runtime
+        // object rather than the static type of the reference.
+        var reflection = repositoryObject.GetObjectReflection();
+        return reflection.DataDescriptor.DataTypeId;
+    }
+
+ #endregion Methods
+}

@@ -1,0 +1,14 @@
+namespace Galmeria.ModelsRepository.PredefinedFamilies
+{
+    using Prisarix.Collections.WriteProtected.Constant.List;
+
+    /// <summary>
+    /// Lists predefined and custom facade descriptions for shared use.
+    /// </summary>
+    public interface IConcurrentFamilyFacadeDescriptionProvider
+    {
+        ConstantList<IPredefinedFamilyDescription> PredefinedFamilyDescriptions { get; }
+
+        ConstantList<IFamilyFacadeInformationProvider> CustomFamilyFacadeDescriptions { get; }
+    }
+}

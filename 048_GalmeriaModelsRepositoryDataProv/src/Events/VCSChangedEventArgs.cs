@@ -1,0 +1,15 @@
+using System;
+using Prisarix.Common.CodeConventions.Attributes;
+
+namespace Galmeria.ModelsRepository.DataProvider.Events;
+
+/// <summary>
+/// Carries no data; only the fact of the change is reported.
+/// </summary>
+public sealed class VCSChangedEventArgs : EventArgs
+{
+    [PublicInterface]
+    public VCSChangedEventArgs()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Galmeria.ModelsRepository.DataProvider;
+
+/// <summary>
+/// Marker descriptor with no state; its type alone carries the meaning.
+/// </summary>
+public sealed class ExternalWriteAccessRepositoryDescriptor : IExternalRepositoryDescriptor
+{
+    public ExternalWriteAccessRepositoryDescriptor()
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using Prisarix.Common.InternationalSystemOfUnits;
+using Prisarix.Common.InternationalSystemOfUnits.Access;
+
+namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
+{
+    /// <summary>
+    /// Stores mass as a plain double in kilograms.
+    /// </summary>
+    internal sealed class DtoKilogramConverter : DtoConverter<Kilogram, double>
+    {
+        public override double ToDto(Kilogram objInstance)
+        {
+            return ValueObjectsAccess.Kilogram.ValueInKilogram(objInstance);
+        }
+
+        public override Kilogram FromDto(double dtoObject)
+        {
+            return ValueObjectsAccess.Kilogram.FromKilogram(dtoObject);
+        }
+    }
+}

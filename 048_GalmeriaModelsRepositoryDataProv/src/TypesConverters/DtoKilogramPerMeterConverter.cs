@@ -1,0 +1,21 @@
+using Prisarix.Common.InternationalSystemOfUnits;
+using Prisarix.Common.InternationalSystemOfUnits.Access;
+
+namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
+{
+    /// <summary>
+    /// Stores linear mass density as a plain double in kilograms per meter.
+    /// </summary>
+    internal sealed class DtoKilogramPerMeterConverter : DtoConverter<KilogramPerMeter, double>
+    {
+        public override double ToDto(KilogramPerMeter objInstance)
+        {
+            return ValueObjectsAccess.KilogramPerMeter.ValueInKilogramPerMeter(objInstance);
+        }
+
+        public override KilogramPerMeter FromDto(double dtoObject)
+        {
+            return ValueObjectsAccess.KilogramPerMeter.FromKilogramPerMeter(dtoObject);
+        }
+    }
+}

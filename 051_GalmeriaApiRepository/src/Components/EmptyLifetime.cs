@@ -1,0 +1,93 @@
+using System.Diagnostics.CodeAnalysis;
+using Galmeria.Container;
+using Prisarix.Collections.WriteProtected.Constant.List;
+
+namespace Galmeria.Api.Repository.Components;
+
+[ExcludeFromCodeCoverage]
+internal sealed class EmptyLifetime : ILifetime, INestedLifetime
+#if !CLIENT_ASSEMBLY_BUILD
+, IAsyncLifetime, IAsyncNestedLifetime
+#endif
+{
+    public bool IsDisposing { get; private set; }
+
+    #region ILifetime impl
+
+    public INestedLifetime CreateLifetime()
+    {
+        throw new NotImplementedException();
+    }
+
+    public INestedLifetime CreateLifetime(ConstantList<IRegistration> additionalRegistrations)
+    {
+        throw new NotImplementedException();
+    }
+
+    public INestedLifetime CreateLifetime<TLifetimeTag>() where TLifetimeTag : INamedLifetimeTag
+    {
+        throw new NotImplementedException();
+    }
+
+    public INestedLifetime CreateLifetime<TLifetimeTag>(ConstantList<IRegistration> additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
+    {
+        throw new NotImplementedException();
+    }
+    
+    public void AddBeforeDisposeAction(Action action) { }
+
+    public void AddDisposeAction(Action action)
+    {
+        throw new NotImplementedException();
+    }
+
+    #endregion
+
+    #region IAsyncLifetime impl
+
+    public IAsyncNestedLifetime CreateAsyncLifetime()
+    {
+        throw new NotImplementedException();
+    }
+
+    public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime(ConstantList<IRegistration> additionalRegistrations)
+    {
+        throw new NotImplementedException();
+    }
+
+    public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>() where TLifetimeTag : INamedLifetimeTag
+    {
+        throw new NotImplementedException();
+    }
+
+    public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(ConstantList<IRegistration> additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
+    {
+        throw new NotImplementedException();
+    }
+
+    public void AddBeforeDisposeAction(Func<Task> func) => throw new NotImplementedException();
+    public void AddBeforeDisposeAction(Func<ValueTask> func) => throw new NotImplementedException();
+    public void AddDisposeAction(Func<Task> func) => throw new NotImplementedException();
+    public void AddDisposeAction(Func<ValueTask> func) => throw new NotImplementedException();
+
+    #endregion
+
+    #region IDisposable impl
+
+    public void Dispose()
+    {
+        IsDisposing = true;
+    }
+
+    #endregion
+
+    #region IAsyncDisposable impl
+
+    public ValueTask DisposeAsync()
+    {
+        IsDisposing = true;
+        return ValueTask.CompletedTask;
+    }
+
+    #endregion
+}

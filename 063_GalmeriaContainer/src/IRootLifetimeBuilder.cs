@@ -1,0 +1,13 @@
+namespace Galmeria.Container {
+
+	using System.Collections.Generic;
+
+	/// <summary>
+	/// Configures registrations and interception, then builds the root lifetime.
+	/// </summary>
+	public interface IRootLifetimeBuilder {
+		IRootLifetimeBuilder WithRegistrations(IReadOnlyList<IRegistration> registrations);
+		IRootLifetimeBuilder WithInterception(IReadOnlyList<string> assemblyInterceptionExceptions);
+		INestedLifetime Build();
+	}
+}

@@ -1,0 +1,13 @@
+using JetBrains.Annotations;
+
+namespace Galmeria.ExpressionEvaluator;
+
+/// <summary>
+/// MeansImplicitUse keeps custom function classes found only by this marker from being reported
+/// unused.
+/// </summary>
+[MeansImplicitUse]
+[AttributeUsage(AttributeTargets.Class)]
+public sealed class CustomFunctionAttribute : Attribute
+{
+}

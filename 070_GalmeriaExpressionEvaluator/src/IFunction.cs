@@ -1,0 +1,7 @@
+namespace Galmeria.ExpressionEvaluator;
+
+public interface IFunction
+        : ILogicalExpression
+{
+    string Identifier { get; }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Galmeria.ExpressionEvaluator;
+
+public interface IValueTypeConvertersSchema
+{
+    IReadOnlyList<IValueTypeConverter> Converters { get; }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Text;
+using Galmeria.Common.Guard;
+using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
+using Galmeria.Common.ValueObjects.Common;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions;
+
+[CustomFunction]
+[GeneratedCode("SourceGenerator", "unknown")]
+public sealed partial class EnumerableToStringFunctionForPressure : ICustomFunction<IReadOnlyList<Pressure>, string, string, string>
+{
+    public string Name => "ToString";
+
+    public string Description =>
+        Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription,
+            string.Empty));
+
+    public EnumerableToStringFunctionForPressure()
+    {
+        _toStringFunction = new ToStringFunctionForPressure();
+    }
+
+    public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Pressure> collection,
+        string separator, string arg0)
+    {
+        Guard.ThrowIf.Argument.IsNull(separator, nameof(separator));
+        Guard.ThrowIf.Argument.IsNull(collection, nameof(collection));
+        Guard.ThrowIf.Argument.IsNull(evaluationContext, nameof(evaluationContext));
+        Guard.ThrowIf.Argument.IsNull(arg0, nameof(arg0));
+
+        var sb = new StringBuilder();
+        foreach (var item in collection)
+        {
+            if (sb.Length != 0)
+            {
+                sb.Append(separator);
+            }
+
+            sb.Append(_toStringFunction.Evaluate(evaluationContext, item, arg0));
+        }
+
+        return sb.ToString();
+    }
+}

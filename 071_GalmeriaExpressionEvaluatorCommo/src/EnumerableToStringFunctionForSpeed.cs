@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Text;
+using Galmeria.Common.Guard;
+using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
+using Galmeria.Common.ValueObjects.Common;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions;
+
+[CustomFunction]
+[GeneratedCode("SourceGenerator", "unknown")]
+public sealed partial class EnumerableToStringFunctionForSpeed : ICustomFunction<IReadOnlyList<Speed>, string, string, string, string>
+{
+    public string Name => "ToString";
+
+    public string Description =>
+        Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription,
+            string.Empty));
+
+    public EnumerableToStringFunctionForSpeed()
+    {
+        _toStringFunction = new ToStringFunctionForSpeed();
+    }
+
+    public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Speed> collection,
+        string separator, string arg0, string arg1)
+    {
+        Guard.ThrowIf.Argument.IsNull(separator, nameof(separator));
+        Guard.ThrowIf.Argument.IsNull(collection, nameof(collection));
+        Guard.ThrowIf.Argument.IsNull(evaluationContext, nameof(evaluationContext));
+        Guard.ThrowIf.Argument.IsNull(arg0, nameof(arg0));
+        Guard.ThrowIf.Argument.IsNull(arg1, nameof(arg1));
+
+        var sb = new StringBuilder();
+        foreach (var item in collection)
+        {
+            if (sb.Length != 0)
+            {
+                sb.Append(separator);
+            }
+
+            sb.Append(_toStringFunction.Evaluate(evaluationContext, item, arg0, arg1));
+        }
+
+        return sb.ToString();
+    }
+}

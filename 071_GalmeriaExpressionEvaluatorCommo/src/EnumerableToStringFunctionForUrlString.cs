@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Text;
+using Galmeria.Common.Guard;
+using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
+using Galmeria.CommonValueObjects;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions;
+
+[CustomFunction]
+[GeneratedCode("SourceGenerator", "unknown")]
+public sealed partial class EnumerableToStringFunctionForUrlString : ICustomFunction<IReadOnlyList<UrlString>, string, string>
+{
+    public string Name => "ToString";
+
+    public string Description =>
+        Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription,
+            string.Empty));
+
+    public EnumerableToStringFunctionForUrlString()
+    {
+        _toStringFunction = new ToStringFunctionForUrlString();
+    }
+
+    public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<UrlString> collection,
+        string separator)
+    {
+        Guard.ThrowIf.Argument.IsNull(separator, nameof(separator));
+        Guard.ThrowIf.Argument.IsNull(collection, nameof(collection));
+        Guard.ThrowIf.Argument.IsNull(evaluationContext, nameof(evaluationContext));
+
+        var sb = new StringBuilder();
+        foreach (var item in collection)
+        {
+            if (sb.Length != 0)
+            {
+                sb.Append(separator);
+            }
+
+            sb.Append(_toStringFunction.Evaluate(evaluationContext, item));
+        }
+
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,18 @@
+namespace Galmeria.ExpressionEvaluator.CommonFunctions;
+
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
+
+[CustomFunction]
+public sealed class MaximumFunction : ICustomFunction<Meter, Meter, Meter>
+{
+    public string Name => "Maximum";
+
+    public string Description => Strings.MaximumDescription;
+
+    /// <summary>
+    /// When the two values are equal, the second one is returned.
+    /// </summary>
+    public Meter Evaluate(ExpressionEvaluationContext evaluationContext, Meter arg1, Meter arg2) =>
+        arg1.GreaterThan(arg2) ? arg1 : arg2;
+}

@@ -1,0 +1,34 @@
+using static Guard.ThrowIf;
+using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions;
+
+/// <summary>
+/// Функция, возвращающая строку в нижнем регистре.
+/// </summary>
+[CustomFunction]
+public sealed class StringToLowerFunction : ICustomFunction<string, string>
+{
+    /// <inheritdoc />
+    public string Name => "ToLower";
+
+    /// <inheritdoc />
+    public string Description => Strings.StringToLowerDescription;
+
+    /// <summary>
+    /// Выполняет функцию ExpressionEvaluator.
+    /// </summary>
+    /// <param name="evaluationContext">Контекст вычисления выражения.</param>
+    /// <param name="value">Исходная строка.</param>
+    /// <exception cref="ArgumentNullException">value.</exception>
+    /// <returns>
+    /// Строка в нижнем регистре.
+    /// </returns>
+    public string Evaluate(ExpressionEvaluationContext evaluationContext, string value)
+    {
+        Argument.IsNull(value);
+        // Uses the current culture's casing rules, so the result can differ between machines with
+        // different culture settings.
+        return value.ToLower();
+    }
+}

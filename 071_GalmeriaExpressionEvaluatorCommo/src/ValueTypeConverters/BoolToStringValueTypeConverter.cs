@@ -1,0 +1,16 @@
+using Galmeria.ExpressionEvaluator.CommonFunctions.TypeConverters;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters
+{
+    /// <summary>
+    /// Uses the same localized yes/no text as the ToString helpers.
+    /// </summary>
+    [ValueTypeConverter]
+    internal sealed class BoolToStringValueTypeConverter : ValueTypeConverter<bool, string>
+    {
+        public override string Convert(ExpressionEvaluationContext context, bool from)
+        {
+            return BoolToStringConverter.Convert(from);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Galmeria.ExpressionEvaluator.CommonFunctions.TypeConverters;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters
+{
+    /// <summary>
+    /// Wraps the luminance in the Luminance value object. CreateOrThrow throws if the value is
+    /// rejected.
+    /// </summary>
+    [ValueTypeConverter]
+    internal sealed class
+        CandelaPerSquareMeterToLuminanceValueTypeConverter : ValueTypeConverter<
+            Common.InternationalSystemOfUnits.CandelaPerSquareMeter, Common.ValueObjects.Lighting.Luminance>
+    {
+        public override Common.ValueObjects.Lighting.Luminance Convert(ExpressionEvaluationContext context,
+            Common.InternationalSystemOfUnits.CandelaPerSquareMeter candelaPerSquareMeter)
+        {
+            return Common.ValueObjects.Lighting.Luminance.CreateOrThrow(candelaPerSquareMeter);
+        }
+    }
+}

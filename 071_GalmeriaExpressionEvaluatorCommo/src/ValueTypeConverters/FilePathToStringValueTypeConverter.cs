@@ -1,0 +1,16 @@
+using Galmeria.CommonValueObjects;
+using Galmeria.Guard;
+
+namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
+
+[ValueTypeConverter]
+internal sealed class FilePathToStringValueTypeConverter : ValueTypeConverter<FilePath, string>
+{
+    public override string Convert(ExpressionEvaluationContext context, FilePath from)
+    {
+        ThrowIf.Argument.IsNull(from);
+
+        // Returns the full path, not just the file name.
+        return from.FullPath;
+    }
+}

@@ -1,0 +1,22 @@
+using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Prisarix.Collections.WriteProtected.ReadOnly.List;
+
+namespace Galmeria.ExpressionEvaluator.Implementation;
+
+/// <summary>
+/// Represents the <see cref="IValueTypeConverter"/> implementations collection.
+/// </summary>
+public sealed class ValueTypeConvertersCollection
+{
+    internal ValueTypeConvertersCollection(ReadOnlyList<IValueTypeConverter> converters)
+    {
+        // Guards against a default struct value whose inner list was never set.
+        Guard.ThrowIf.Argument.IsStructNotInitialized(converters.IsValid);
+
+        // Keyed by the (From, To) pair, so two converters for the same pair collide; how the
+        // constant dictionary treats the duplicate decides the outcome.
+        _converters = converters.ToConstantDictionary(c => (c.From, c.To));
+    }
+
+    private readonly ConstantDictionary<(Type From, Type To), IValueTypeConverter> _converters;
+}

@@ -1,0 +1,66 @@
+using Galmeria.GraphicSymbol;
+
+namespace Galmeria.GraphicSymbol;
+
+[Interceptors.InterceptorProxyClass]
+[global::System.Diagnostics.DebuggerStepThroughAttribute]
+internal sealed class CallLoggerForProgramGraphicSymbolsFolderProvider : Galmeria.GraphicSymbol.IProgramGraphicSymbolsFolderProvider, Galmeria.GraphicSymbol.IGraphicSymbolsFoldersProvider
+{
+    private readonly Galmeria.GraphicSymbol.IGraphicSymbolsFoldersProvider __item0;
+    private readonly Galmeria.GraphicSymbol.IProgramGraphicSymbolsFolderProvider __item1;
+    private readonly Prisarix.Common.Logging.ILogger _logger;
+
+    internal CallLoggerForProgramGraphicSymbolsFolderProvider(object __value, Prisarix.Common.Logging.ILogger logger)
+    {
+        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, "__value");
+        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, "logger");
+        _logger = logger;
+        __item0 = ((Galmeria.GraphicSymbol.IGraphicSymbolsFoldersProvider)__value);
+        __item1 = ((Galmeria.GraphicSymbol.IProgramGraphicSymbolsFolderProvider)__value);
+    }
+
+
+        public string GetGraphicSymbolsCacheFolder(string originalFileName)
+    {
+        const string __methodName = "Galmeria.GraphicSymbol.ProgramGraphicSymbolsFolderProvider.GetGraphicSymbolsCacheFolder";
+        var __argumentsBuilder = new global::System.Text.StringBuilder();
+        __argumentsBuilder.Append($"string originalFileName = {originalFileName} ");
+        _logger.Debug("{MethodName} is called {Arguments}", __methodName, __argumentsBuilder.ToString());
+        global::System.Diagnostics.Stopwatch __stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
+        try
+        {
+            var __returnValue = __item0.GetGraphicSymbolsCacheFolder(originalFileName);
+            __stopwatch.Stop();
+            _logger.Debug("{MethodName} returns {ReturnValue} for {ElapsedTime} ms", __methodName, __returnValue, __stopwatch.ElapsedMilliseconds);
+            return __returnValue;
+        }
+        catch(Exception __ex)
+        {
+            _logger.Warning("{MethodName} throws {@Exception}", __methodName, __ex);
+            throw;
+        }
+    }
+        
+        public string GraphicSymbolsFolder
+        {
+            get
+            {
+                const string __methodName = "Galmeria.GraphicSymbol.ProgramGraphicSymbolsFolderProvider.get_GraphicSymbolsFolder";
+                var __argumentsBuilder = new global::System.Text.StringBuilder();
+                _logger.Debug("{MethodName} is called {Arguments}", __methodName, __argumentsBuilder.ToString());
+                global::System.Diagnostics.Stopwatch __stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
+                try
+                {
+                    var __returnValue = __item0.GraphicSymbolsFolder;
+                    __stopwatch.Stop();
+                    _logger.Debug("{MethodName} returns {ReturnValue} for {ElapsedTime} ms", __methodName, __returnValue, __stopwatch.ElapsedMilliseconds);
+                    return __returnValue;
+                }
+                catch(Exception __ex)
+                {
+                    _logger.Warning("{MethodName} throws {@Exception}", __methodName, __ex);
+                    throw;
+                }
+            }
+        }
+}

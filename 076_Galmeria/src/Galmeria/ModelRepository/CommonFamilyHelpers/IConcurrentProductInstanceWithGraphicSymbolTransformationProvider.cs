@@ -1,0 +1,13 @@
+namespace Galmeria.ModelRepository.CommonFamilyHelpers;
+
+using Prisarix.Common.ValueObjects.Common;
+
+public interface IConcurrentProductInstanceWithGraphicSymbolTransformationProvider
+{
+	/// <summary>
+	/// This combines the instance transform with the view-projection transform.
+	/// </summary>
+	public TransformationMatrixStruct GetProductInstanceWithGraphicSymbolTransformation(
+		TransformationMatrixStruct initialProductInstanceTransformation,
+		TransformationMatrixStruct viewProjectionTransformation);
+}

@@ -1,0 +1,35 @@
+using Galmeria.Core.Container.Attributes;
+using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.Geometry;
+using Galmeria.ModelsRepository.BasicData;
+using Galmeria.ModelsRepository.BasicData.Leaders;
+using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
+using Prisarix.Common.ValueObjects.Common;
+
+namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
+
+[InstancePerRequest(typeof(IProjectLifetimeTag))]
+internal sealed partial class UnboundLeaderTransformStrategy : ILeaderTransformStrategy
+{
+   /// <summary>
+   /// Forwards to the class's own implementation for leaders bound to no instance.
+   /// </summary>
+   LeaderPositionParameters ILeaderTransformStrategy.GetGlobalLeaderPositions(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation)
+   {
+      return GetGlobalLeaderPositions(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
+   }
+
+   /// <summary>
+   /// Inverse of the global-position step for unbound leaders; the bound-instance transformation is
+   /// still passed through.
+   /// </summary>
+   LeaderFamilyPositionProperties ILeaderTransformStrategy.ConvertGlobalLeaderPositionsToPositionsProperties(in LeaderPositionParameters globalPositionParameters, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct cameraTransformation)
+   {
+      return ConvertGlobalLeaderPositionsToPositionsProperties(in globalPositionParameters, in boundInstanceTransformation, in cameraTransformation);
+   }
+
+   /// <summary>
+   /// Dictionary key in the helper; must be unique among registered strategies.
+   /// </summary>
+   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.Unbound;
+}

@@ -1,0 +1,28 @@
+using Galmeria.ModelsRepository.BasicData.FacadeComparers;
+using Galmeria.ModelsRepository.DataProvider;
+using Galmeria.ModelsRepository.PredefinedFamilies;
+using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
+
+namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
+{
+    /// <summary>
+    /// Условия использования данного пояснения в указанных слоях и чертежах.
+    /// </summary>
+    [PredefinedFamily("A4451444-9485-4848-9E37-8DF4D4314A69", nameof(DwgViewTemplateInstanceFilter))]
+    [FacadeComparer(typeof(DwgViewTemplateInstanceFilterEqualityComparer))]
+    [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
+    public interface IDwgViewTemplateInstanceFilter : IDwgViewTemplateFilteringFamily
+    {
+        /// <summary>
+        /// Ссылка на параметры графического оформления чертежа.
+        /// </summary>
+        [FamilyProperty(nameof(GraphicalLayoutMatcherId), nameof(GraphicalLayoutMatcherId), nameof(DwgViewTemplateInstanceFilter))]
+        InstanceId GraphicalLayoutMatcherId { get; }
+
+        /// <summary>
+        /// Порядок правила соответствия (в окне графического оформления - правила фильтрации экземпляров).
+        /// </summary>
+        [FamilyProperty(nameof(SerialNumberInGraphicalLayoutMatcher), nameof(SerialNumber), nameof(DwgViewTemplateInstanceFilter))]
+        int SerialNumberInGraphicalLayoutMatcher { get; }
+    }
+}

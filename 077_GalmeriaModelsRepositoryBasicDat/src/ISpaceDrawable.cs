@@ -1,0 +1,22 @@
+using Prisarix.Common.ValueObjects.Common;
+using Prisarix.Common.BIM.ValueObjects;
+using Prisarix.Common.BIM.Common;
+using Galmeria.ModelsRepository.PredefinedFamilies;
+using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
+using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
+using Galmeria.ModelsRepository.DataProvider;
+
+namespace Galmeria.ModelsRepository.BasicData
+{
+    /// <summary>
+    /// Standardizable graphical element in space
+    /// </summary>
+    public interface ISpaceDrawable : IDrawable
+    {
+        /// <summary>
+        /// Graphical element position matrix in space
+        /// </summary>
+        [FamilyProperty("Transformation", "CoordinatesAndOrientation", "GraphicElement")]
+        TransformationMatrix Transformation { get; }
+    }
+}

@@ -1,0 +1,34 @@
+using Galmeria.Cloning.Data;
+using Galmeria.ModelsRepository.Objects;
+using Prisarix.Common.Guard;
+
+namespace Galmeria.ModelsRepository.Cloning;
+
+/// <summary>
+/// Never copies: it keeps a reference only when the source already lives in the destination's
+/// repository connection.
+/// </summary>
+public sealed class EmptyReferenceCloner<TCloneSource>
+    : IConcurrentDataPropertyReferenceCloner<TCloneSource>
+    where TCloneSource : class, IReadOnlyRepositoryObject
+{
+    public IRepositoryObject? CloneObject(IReadWriteRepositoryRootObject destinationOwner,
+                                          IReadOnlyRepositoryObject      sourceObject,
+                                          ICloningSession                cloningSession,
+                                          CloningParameters              cloningParameters)
+    {
+        ThrowIf.Argument.IsNull(sourceObject);
+        ThrowIf.Argument.IsNull(destinationOwner);
+
+        // The owner is cast to IReadWriteRepositoryObject and throws if it does not implement it.
+        if (!sourceObject.GetObjectReflection()
+                         .BelongToSameRepositoryConnection(((IReadWriteRepositoryObject)destinationOwner).GetObjectReflection()))
+        {
+            // Null means the reference is dropped, since an object from another connection cannot
+            // be pointed at.
+            return null;
+        }
+
+        return sourceObject;
+    }
+}

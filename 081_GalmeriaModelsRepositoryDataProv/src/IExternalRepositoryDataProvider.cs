@@ -1,0 +1,10 @@
+namespace Galmeria.ModelsRepository.DataProviderAccess
+{
+    public interface IExternalRepositoryDataProvider
+    {
+        /// <summary>
+        /// The wrapped repository data provider.
+        /// </summary>
+        IRepositoryDataProvider DataProvider { get; }
+    }
+}

@@ -1,0 +1,31 @@
+using Galmeria.ModelsRepository.DataProvider;
+using Prisarix.Collections.WriteProtected.Constant.List;
+using Prisarix.Common.Guard;
+
+namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.Subscriptions;
+
+using Constructor = Func<RepositoryObjectId, Type, IReadOnlyList<object>, IViewDescription>;
+
+public record struct ViewDescriptionInfo : IDescriptionInfo
+{
+  /// <summary>
+  /// Copies members into a constant list, so later changes to the passed list do not reach Members.
+  /// </summary>
+  public ViewDescriptionInfo(
+    IReadOnlyList<DescriptionMember> members,
+    Constructor creationFunc)
+  {
+    Guard.ThrowIf.Argument.IsNull(members);
+    Guard.ThrowIf.Argument.IsNull(creationFunc);
+
+    Members = ConstantList
+      .CreateBuilder(members)
+      .MoveToConstant();
+
+    CreationFunc = creationFunc;
+  }
+
+  public ConstantList<DescriptionMember> Members { get; }
+
+  public Constructor CreationFunc { get; }
+}

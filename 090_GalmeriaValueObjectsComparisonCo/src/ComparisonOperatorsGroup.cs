@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Text;using System.Threading.Tasks;using Galmeria.ModelsRepository.DataProvider;using Prisarix.Collections.WriteProtected.Constant.List;namespace Galmeria.ValueObjectsComparison;[Flags]enum ComparisonOperatorsGroup{Equatable=1,Comparable=1<<1,Containable=1<<2,ExactPlaceContainable=1<<3}
