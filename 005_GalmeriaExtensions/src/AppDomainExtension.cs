@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Galmeria.Common.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions {

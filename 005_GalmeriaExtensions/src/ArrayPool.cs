@@ -1,6 +1,6 @@
 using System.Buffers;
 using JetBrains.Annotations;
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.Extensions {
     /// <summary>

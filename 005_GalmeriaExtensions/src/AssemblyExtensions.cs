@@ -1,5 +1,5 @@
 using System.IO;
-using Galmeria.Common.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Galmeria.Common.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions {

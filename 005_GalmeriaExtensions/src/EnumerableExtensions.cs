@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
-using Galmeria.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions;

@@ -1,4 +1,4 @@
-using Galmeria.Guard;
+using Guard;
 using Microsoft.Extensions.ObjectPool;
 
 namespace Galmeria.Extensions;

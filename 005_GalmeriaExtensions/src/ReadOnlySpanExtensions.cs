@@ -1,5 +1,5 @@
 using System.Collections.Immutable;
-using Galmeria.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions;

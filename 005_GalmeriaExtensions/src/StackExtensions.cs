@@ -1,4 +1,4 @@
-using Galmeria.Guard;
+using Guard;
 using JetBrains.Annotations;
 
 namespace Galmeria.Extensions;

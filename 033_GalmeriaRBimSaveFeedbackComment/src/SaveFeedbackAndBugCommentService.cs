@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.RBim.RPlatform.Application;
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.RBim.SaveFeedbackComment
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Runtime.CompilerServices;
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.RBim.ProjectSettings.ExtractModelSetting;
 
 namespace Galmeria.RBim.ProjectSettings.Command

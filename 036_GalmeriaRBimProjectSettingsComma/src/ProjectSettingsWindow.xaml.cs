@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.RBim.ProjectSettings.Command
 {

@@ -1,5 +1,5 @@
 using System;
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.RBim.RPlatform.Application;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.ProjectSettings.Command.Resources;

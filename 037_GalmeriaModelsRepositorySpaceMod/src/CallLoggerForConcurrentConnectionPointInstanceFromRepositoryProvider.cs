@@ -1,5 +1,5 @@
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System;
 using System.Text;
 using Galmeria.ModelsRepository.BasicData;
@@ -18,19 +18,19 @@ namespace Galmeria.ModelsRepository.SpaceModel
     [InterceptorProxyClass]
     public sealed class CallLoggerForConcurrentConnectionPointInstanceFromRepositoryProvider : global::Galmeria.ModelsRepository.SpaceModel.IConcurrentConnectionPointInstanceFromRepositoryProvider
     {
-        readonly Prisarix.Common.Logging.ILogger _logger;
+        readonly Galmeria.Common.Logging.ILogger _logger;
         readonly global::Galmeria.ModelsRepository.SpaceModel.IConcurrentConnectionPointInstanceFromRepositoryProvider __item0;
 
         /// <summary>
         /// Wraps another implementation; every call is logged on entry and exit and then forwarded
         /// unchanged.
         /// </summary>
-        internal CallLoggerForConcurrentConnectionPointInstanceFromRepositoryProvider(global::Galmeria.ModelsRepository.SpaceModel.IConcurrentConnectionPointInstanceFromRepositoryProvider __value, Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentConnectionPointInstanceFromRepositoryProvider(global::Galmeria.ModelsRepository.SpaceModel.IConcurrentConnectionPointInstanceFromRepositoryProvider __value, Galmeria.Common.Logging.ILogger logger)
         {
             if (__value is null)
-                throw new Prisarix.Common.Guard.ArgumentNullException(nameof(__value));
+                throw new System.ArgumentNullException(nameof(__value));
             if (logger is null)
-                throw new Prisarix.Common.Guard.ArgumentNullException(nameof(logger));
+                throw new System.ArgumentNullException(nameof(logger));
             
             _logger = logger;
             __item0 = __value;

@@ -8,8 +8,8 @@ namespace Galmeria.ModelsRepository.SpaceModel
 {
     using global::Galmeria.ModelsRepository.Connection;
     using global::Galmeria.ModelsRepository.DataProvider;
-    using global::Prisarix.Common.Logging;
-    using global::Prisarix.Common.ValueObjects.Common;
+    using global::Galmeria.Common.Logging;
+    using global::Galmeria.Common.ValueObjects.Common;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Diagnostics;
@@ -20,9 +20,9 @@ namespace Galmeria.ModelsRepository.SpaceModel
     public sealed class CallLoggerForConcurrentProductInstanceTransformationProvider : global::Galmeria.ModelsRepository.SpaceModel.IConcurrentProductInstanceTransformationProvider
     {
         private readonly global::Galmeria.ModelsRepository.SpaceModel.IConcurrentProductInstanceTransformationProvider __item0;
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForConcurrentProductInstanceTransformationProvider(global::Galmeria.ModelsRepository.SpaceModel.IConcurrentProductInstanceTransformationProvider __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentProductInstanceTransformationProvider(global::Galmeria.ModelsRepository.SpaceModel.IConcurrentProductInstanceTransformationProvider __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 
@@ -32,7 +32,7 @@ namespace Galmeria.ModelsRepository.SpaceModel
             __item0 = __value;
         }
 
-        public global::Prisarix.Common.ValueObjects.Common.TransformationMatrix GetProductInstanceTransformation(global::Galmeria.ModelsRepository.Connection.IRepositoryReadAccess repositoryReadAccess, global::Galmeria.ModelsRepository.DataProvider.ProductInstanceId productInstanceId)
+        public global::Galmeria.Common.ValueObjects.Common.TransformationMatrix GetProductInstanceTransformation(global::Galmeria.ModelsRepository.Connection.IRepositoryReadAccess repositoryReadAccess, global::Galmeria.ModelsRepository.DataProvider.ProductInstanceId productInstanceId)
         {
             string methodName = @"Galmeria.ModelsRepository.SpaceModel.ConcurrentProductInstanceTransformationProvider.GetProductInstanceTransformation";
             StringBuilder arguments = new();
@@ -42,7 +42,7 @@ namespace Galmeria.ModelsRepository.SpaceModel
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
-                global::Prisarix.Common.ValueObjects.Common.TransformationMatrix result = __item0.GetProductInstanceTransformation(repositoryReadAccess, productInstanceId);
+                global::Galmeria.Common.ValueObjects.Common.TransformationMatrix result = __item0.GetProductInstanceTransformation(repositoryReadAccess, productInstanceId);
                 sw.Stop();
 
                 _logger.Debug(@"{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, result, sw.ElapsedMilliseconds);

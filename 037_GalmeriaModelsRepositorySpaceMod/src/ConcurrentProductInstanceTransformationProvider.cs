@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Products;
-using TransformationFunc = System.Func<Prisarix.Common.ValueObjects.Common.TransformationMatrix, Galmeria.ModelsRepository.Products.IReadOnlyProductInstance, Galmeria.ModelsRepository.Products.IConcurrentProductInstanceTransformer, Prisarix.Common.ValueObjects.Common.TransformationMatrix>;
+using TransformationFunc = System.Func<Galmeria.Common.ValueObjects.Common.TransformationMatrix, Galmeria.ModelsRepository.Products.IReadOnlyProductInstance, Galmeria.ModelsRepository.Products.IConcurrentProductInstanceTransformer, Galmeria.Common.ValueObjects.Common.TransformationMatrix>;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 

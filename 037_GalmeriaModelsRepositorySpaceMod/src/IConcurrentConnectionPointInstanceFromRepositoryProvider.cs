@@ -8,7 +8,7 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.SpaceModel
 {

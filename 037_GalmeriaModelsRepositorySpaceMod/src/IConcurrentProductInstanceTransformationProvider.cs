@@ -2,7 +2,7 @@ namespace Galmeria.ModelsRepository.SpaceModel
 {
     using global::Galmeria.ModelsRepository.Connection;
     using global::Galmeria.ModelsRepository.DataProvider;
-    using global::Prisarix.Common.ValueObjects.Common;
+    using global::Galmeria.Common.ValueObjects.Common;
     using global::System.Collections.Generic;
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using Galmeria.Collaboration.VCS;
 using Galmeria.ModelsRepository.DataProvider.TransactionDescriptions;
 using Galmeria.ModelsRepository.Connection;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.ModelsRepository.Implementation;
 

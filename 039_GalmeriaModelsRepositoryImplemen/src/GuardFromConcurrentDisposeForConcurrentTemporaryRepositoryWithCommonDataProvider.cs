@@ -1,6 +1,6 @@
 using System;
 using Galmeria.ModelsRepository.DataProviderAccess;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.ModelsRepository.Implementation;
 

@@ -1,7 +1,7 @@
 using System;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProviderAccess;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Implementation
 {

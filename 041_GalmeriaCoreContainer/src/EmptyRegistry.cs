@@ -2,7 +2,7 @@ using System.Reflection;
 
 using Galmeria.Core.Container.Attributes;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Core.Container
 {

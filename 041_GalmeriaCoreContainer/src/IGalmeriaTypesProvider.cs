@@ -1,6 +1,6 @@
 using System.Reflection;
 
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.Core.Container
 {

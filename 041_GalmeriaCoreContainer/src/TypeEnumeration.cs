@@ -1,6 +1,6 @@
 using System.Reflection;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Core.Container
 {

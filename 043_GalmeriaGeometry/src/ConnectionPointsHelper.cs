@@ -1,14 +1,14 @@
 using System.Linq;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {
     public static partial class ConnectionPointsHelper
     {
-        private static readonly double EpsilonForVector3 = ValueObjectsAccess.Meter.ValueInMeter(Prisarix.Common.InternationalSystemOfUnits.Meter.Epsilon);
+        private static readonly double EpsilonForVector3 = ValueObjectsAccess.Meter.ValueInMeter(Galmeria.Common.InternationalSystemOfUnits.Meter.Epsilon);
 
         /// <summary>
         /// Проверяет, являются ли точки сопряжений двух ответвлений зеркальными относительно плоскости, содержащей

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Geometry.Axes;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {

@@ -1,7 +1,7 @@
 using System;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {

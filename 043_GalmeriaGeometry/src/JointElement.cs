@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry;
 

@@ -1,5 +1,5 @@
 using Microsoft.Toolkit.HighPerformance;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {

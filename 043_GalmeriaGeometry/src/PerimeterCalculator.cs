@@ -1,8 +1,8 @@
 using System;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {
@@ -22,7 +22,7 @@ namespace Galmeria.Geometry
         /// <exception cref="Prisarix.Common.Exceptions.ArgumentIsNullException">
         /// <paramref name="width"/> is null or <paramref name="height"/> is null.
         /// </exception>
-        public static Length CalculatePerimeter(PipeProfileType profileType, Prisarix.Common.ValueObjects.Common.Length width, Prisarix.Common.ValueObjects.Common.Length height)
+        public static Length CalculatePerimeter(PipeProfileType profileType, Galmeria.Common.ValueObjects.Common.Length width, Galmeria.Common.ValueObjects.Common.Length height)
         {
             // Any profile type other than Ellipse or Rectangle throws.
             Guard.ThrowIf.Argument
@@ -38,13 +38,13 @@ namespace Galmeria.Geometry
             };
         }
 
-        private static Length CalculateRectPerimeter(Prisarix.Common.ValueObjects.Common.Length width, Prisarix.Common.ValueObjects.Common.Length height)
+        private static Length CalculateRectPerimeter(Galmeria.Common.ValueObjects.Common.Length width, Galmeria.Common.ValueObjects.Common.Length height)
         {
             // For 0.4 m by 0.2 m this gives (0.4 + 0.2) · 2 = 1.2 m.
             return Length.CreateOrThrow((width + height) * 2d);
         }
 
-        private static Length CalculateEllipsePerimeter(Prisarix.Common.ValueObjects.Common.Length width, Prisarix.Common.ValueObjects.Common.Length height)
+        private static Length CalculateEllipsePerimeter(Galmeria.Common.ValueObjects.Common.Length width, Galmeria.Common.ValueObjects.Common.Length height)
         {
             // L = 4 * (π*a*b + (a-b)²) / (a+b)
             var innerRadius = (Meter)width / 2;

@@ -4,8 +4,8 @@ using Galmeria.GraphicPrimitives.DTO;
 using LibTessDotNet.Double;
 using Microsoft.Toolkit.HighPerformance;
 using Microsoft.Toolkit.HighPerformance.Buffers;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry
 {

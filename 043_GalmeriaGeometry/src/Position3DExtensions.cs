@@ -1,7 +1,7 @@
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Extensions;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Extensions;
 using System;
 
 namespace Galmeria.Geometry;

@@ -1,5 +1,5 @@
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
 
 namespace Galmeria.Geometry;
 

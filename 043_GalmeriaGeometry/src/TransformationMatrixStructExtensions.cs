@@ -1,4 +1,4 @@
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry;
 

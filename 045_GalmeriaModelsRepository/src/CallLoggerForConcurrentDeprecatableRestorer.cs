@@ -5,7 +5,7 @@ namespace Galmeria.ModelsRepository
     using System.Text;
     using Galmeria.ModelsRepository.Connection;
     using Galmeria.ModelsRepository.Objects;
-    using Prisarix.Common.Logging;
+    using Galmeria.Common.Logging;
 
     /// <summary>
     /// Decorator that logs each call to the wrapped restorer with its arguments, elapsed time and
@@ -19,7 +19,7 @@ namespace Galmeria.ModelsRepository
         /// Both the wrapped restorer and the logger are required; a null for either throws at
         /// construction, not on the first call.
         /// </summary>
-        internal CallLoggerForConcurrentDeprecatableRestorer(global::Galmeria.ModelsRepository.IConcurrentDeprecatableRestorer __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentDeprecatableRestorer(global::Galmeria.ModelsRepository.IConcurrentDeprecatableRestorer __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             Guard.ThrowIf.Argument.IsNull(__value, "__value");
             Guard.ThrowIf.Argument.IsNull(logger, "logger");
@@ -29,7 +29,7 @@ namespace Galmeria.ModelsRepository
 
         private readonly global::Galmeria.ModelsRepository.IConcurrentDeprecatableRestorer __item0;
 
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         public void Restore(ICloningRepositoryAccess access, IDeprecatable deprecatable)
         {

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository
     using System;
     using System.Diagnostics;
     using System.Text;
-    using Prisarix.Common.Logging;
+    using Galmeria.Common.Logging;
 
     /// <summary>
     /// The <c>CallLogger</c> pattern decorator for <see cref="global::Galmeria.ModelsRepository.IConcurrentGuidCreator" />.
@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository
         /// <summary>
         /// Both the wrapped creator and the logger are required; null for either throws here.
         /// </summary>
-        internal CallLoggerForConcurrentGuidCreator(global::Galmeria.ModelsRepository.IConcurrentGuidCreator __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentGuidCreator(global::Galmeria.ModelsRepository.IConcurrentGuidCreator __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             Guard.ThrowIf.Argument.IsNull(__value, "__value");
             Guard.ThrowIf.Argument.IsNull(logger, "logger");
@@ -25,7 +25,7 @@ namespace Galmeria.ModelsRepository
 
         private readonly global::Galmeria.ModelsRepository.IConcurrentGuidCreator __item0;
 
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         /// <inheritdoc />
         public global::System.Guid NewGuid()

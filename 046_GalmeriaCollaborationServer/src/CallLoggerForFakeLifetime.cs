@@ -6,9 +6,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Galmeria.Container;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.Collaboration.Server;
 #pragma warning disable
@@ -139,7 +139,7 @@ internal sealed class CallLoggerForFakeLifetime : global::System.IAsyncDisposabl
    /// The returned ValueTask is handed back unawaited; the logged time ends when it is returned,
    /// not when the nested lifetime is ready.
    /// </summary>
-   public System.Threading.Tasks.ValueTask<global::Galmeria.Container.IAsyncNestedLifetime> CreateAsyncLifetime(global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
+   public System.Threading.Tasks.ValueTask<global::Galmeria.Container.IAsyncNestedLifetime> CreateAsyncLifetime(global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
    {
       string __methodName = "Galmeria.Collaboration.Server.FakeLifetime.CreateAsyncLifetime";
 
@@ -147,7 +147,7 @@ internal sealed class CallLoggerForFakeLifetime : global::System.IAsyncDisposabl
 
       // The list is formatted with its own ToString, and a null list becomes an empty value in the
       // text.
-      __arguments.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
+      __arguments.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
 
       _logger.Debug("{MethodName} is called {Arguments}", __methodName,__arguments.ToString());
 
@@ -203,14 +203,14 @@ internal sealed class CallLoggerForFakeLifetime : global::System.IAsyncDisposabl
       }
    }
 
-   public System.Threading.Tasks.ValueTask<global::Galmeria.Container.IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
+   public System.Threading.Tasks.ValueTask<global::Galmeria.Container.IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
       where TLifetimeTag : global::Galmeria.Container.INamedLifetimeTag
    {
       string __methodName = "Galmeria.Collaboration.Server.FakeLifetime.CreateAsyncLifetime";
 
       StringBuilder __arguments = new StringBuilder();
 
-      __arguments.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
+      __arguments.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
 
       _logger.Debug("{MethodName} is called {Arguments}", __methodName,__arguments.ToString());
 
@@ -414,13 +414,13 @@ internal sealed class CallLoggerForFakeLifetime : global::System.IAsyncDisposabl
       }
    }
 
-   public global::Galmeria.Container.INestedLifetime CreateLifetime(global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
+   public global::Galmeria.Container.INestedLifetime CreateLifetime(global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
    {
       string __methodName = "Galmeria.Collaboration.Server.FakeLifetime.CreateLifetime";
 
       StringBuilder __arguments = new StringBuilder();
 
-      __arguments.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
+      __arguments.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
 
       _logger.Debug("{MethodName} is called {Arguments}", __methodName,__arguments.ToString());
 
@@ -473,14 +473,14 @@ internal sealed class CallLoggerForFakeLifetime : global::System.IAsyncDisposabl
       }
    }
 
-   public global::Galmeria.Container.INestedLifetime CreateLifetime<TLifetimeTag>(global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
+   public global::Galmeria.Container.INestedLifetime CreateLifetime<TLifetimeTag>(global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.Container.IRegistration> additionalRegistrations)
       where TLifetimeTag : global::Galmeria.Container.INamedLifetimeTag
    {
       string __methodName = "Galmeria.Collaboration.Server.FakeLifetime.CreateLifetime";
 
       StringBuilder __arguments = new StringBuilder();
 
-      __arguments.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
+      __arguments.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.Container.IRegistration> additionalRegistrations = {additionalRegistrations} ");
 
       _logger.Debug("{MethodName} is called {Arguments}", __methodName,__arguments.ToString());
 

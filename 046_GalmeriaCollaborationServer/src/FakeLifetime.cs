@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Galmeria.Container;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.Attributes;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.Collaboration.Server;
 

@@ -1,4 +1,4 @@
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore;
 using Microsoft.AspNetCore.Connections;

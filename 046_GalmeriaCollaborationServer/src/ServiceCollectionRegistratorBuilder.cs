@@ -3,7 +3,7 @@ using System.Linq;
 using Galmeria.Container;
 using Galmeria.Core.Container;
 using Microsoft.Extensions.DependencyInjection;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.Collaboration.Server;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Container;
 using Microsoft.Extensions.DependencyInjection;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.Collaboration.Server;
 

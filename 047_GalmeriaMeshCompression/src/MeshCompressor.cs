@@ -1,13 +1,12 @@
 using Galmeria.Mesh;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Extensions;
-using Prisarix.Geometry.Compression;
-using Prisarix.Geometry.Compression.Buffers;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Extensions;
+using Galmeria.Geometry.Compression;
 using System.Numerics;
-using Ns = Prisarix.Geometry.Compression;
-using static Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
+using Ns = Galmeria.Geometry.Compression;
+using static Galmeria.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
 
 namespace Galmeria.MeshCompression;
 

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.CollectionsObjectPools;
 using Galmeria.Utils;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.DataProvider;
 

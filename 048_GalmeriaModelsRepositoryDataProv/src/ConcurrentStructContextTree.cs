@@ -1,7 +1,7 @@
 using System.Collections;
 using Galmeria.CollectionsObjectPools;
 using Galmeria.Utils;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using Path = Galmeria.ModelsRepository.DataProvider.ConcurrentContextTreeBase.Path;
 
 namespace Galmeria.ModelsRepository.DataProvider;

@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.CodeConventions.Attributes;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.CodeConventions.Attributes;
 
 namespace Galmeria.ModelsRepository.DataProvider;
 

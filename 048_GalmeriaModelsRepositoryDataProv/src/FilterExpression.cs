@@ -1,6 +1,6 @@
 using System;
 using Galmeria.CommonValueObjects;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.DataProvider
 {

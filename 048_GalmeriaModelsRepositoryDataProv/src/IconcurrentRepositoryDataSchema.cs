@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Collections.WriteProtected.Constant.Set;
+using Galmeria.Collections.WriteProtected.Constant.Set;
 
 namespace Galmeria.ModelsRepository.DataProvider
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider
 {

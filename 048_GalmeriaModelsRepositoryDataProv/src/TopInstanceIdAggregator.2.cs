@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 #nullable enable
 

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider
 {

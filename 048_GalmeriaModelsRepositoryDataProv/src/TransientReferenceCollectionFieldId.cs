@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 #nullable enable
 

@@ -4,7 +4,7 @@ using System.Collections.Immutable;
 using System.ComponentModel;
 using System.Linq;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 #nullable enable
 

@@ -6,9 +6,9 @@ using Galmeria.ModelsRepository;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.Implementation;
 using Galmeria.ModelsRepository.Implementation.Events;
-using Prisarix.Common.Collections.WriteProtected;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.Api.Repository
 {

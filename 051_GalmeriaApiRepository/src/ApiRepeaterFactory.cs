@@ -8,8 +8,8 @@ using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.Repeater;
 using Galmeria.Repeater.GraphicCutting;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Api.Repository
 {

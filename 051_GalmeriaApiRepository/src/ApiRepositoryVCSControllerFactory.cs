@@ -1,6 +1,6 @@
 using Galmeria.Api.Repository.VCS;
 using Galmeria.ModelsRepository;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Api.Repository
 {

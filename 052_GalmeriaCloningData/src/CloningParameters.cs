@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Cloning.Data;
 

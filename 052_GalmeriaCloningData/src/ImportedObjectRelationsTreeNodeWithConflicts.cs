@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Guard;
 
 namespace Galmeria.Cloning.Data;
 

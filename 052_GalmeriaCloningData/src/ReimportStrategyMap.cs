@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.Cloning.Data;
 

@@ -1,8 +1,8 @@
 using Galmeria.Collaboration.Serialization;
 using Galmeria.Collaboration.VCS;
 using Galmeria.DataStream;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 using System.Diagnostics;
 using System.Text;
 
@@ -18,12 +18,12 @@ internal sealed class CallLoggerForBranchesSerializer: IBranchesSerializer
     /// <param name="logger">A logger to write logs to.</param>
     /// <exception cref="ArgumentNullException">Parameter <paramref name="__value"/> is null.</exception>
     /// <exception cref="ArgumentNullException">Parameter <paramref name="logger"/> is null.</exception>
-    internal CallLoggerForBranchesSerializer(object __value, global::Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForBranchesSerializer(object __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // The decorated object arrives as object and is cast to both interfaces it serves; a cast
         // fails with InvalidCastException if it lacks one.
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        global::Guard.ThrowIf.Argument.IsNull(__value);
+        global::Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = (global::Galmeria.Collaboration.Serialization.IBranchesSerializer)__value;
         __item1 = (global::Galmeria.Collaboration.Serialization.ISerializer<global::Galmeria.Collaboration.VCS.Branch>)__value;
@@ -103,5 +103,5 @@ internal sealed class CallLoggerForBranchesSerializer: IBranchesSerializer
     /// <summary>Object to decorate.</summary>
     private readonly global::Galmeria.Collaboration.Serialization.ISerializer<global::Galmeria.Collaboration.VCS.Branch> __item1;
     /// <summary>Logger to log calls to.</summary>
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

@@ -2,8 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using Galmeria.Collaboration.Core.Operations;
 using Galmeria.Collaboration.Serialization;
 using Galmeria.DataStream;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 using System.Diagnostics;
 using System.Text;
 
@@ -19,12 +19,12 @@ internal sealed class CallLoggerForOperationsSerializer: IOperationsSerializer
     /// <param name="logger">A logger to write logs to.</param>
     /// <exception cref="ArgumentNullException">Parameter <paramref name="__value"/> is null.</exception>
     /// <exception cref="ArgumentNullException">Parameter <paramref name="logger"/> is null.</exception>
-    internal CallLoggerForOperationsSerializer(global::Galmeria.Collaboration.Serialization.IOperationsSerializer __value, global::Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForOperationsSerializer(global::Galmeria.Collaboration.Serialization.IOperationsSerializer __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Unlike the other loggers, this one takes the decorated object already typed, so no cast
         // is needed.
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        global::Guard.ThrowIf.Argument.IsNull(__value);
+        global::Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = __value;
     }
@@ -101,5 +101,5 @@ internal sealed class CallLoggerForOperationsSerializer: IOperationsSerializer
     /// <summary>Object to decorate.</summary>
     private readonly global::Galmeria.Collaboration.Serialization.IOperationsSerializer __item0;
     /// <summary>Logger to log calls to.</summary>
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

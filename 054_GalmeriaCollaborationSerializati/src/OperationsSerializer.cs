@@ -3,8 +3,8 @@ using Galmeria.Collaboration.Core.Operations;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.DataStream;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.Collaboration.Serialization;
 

@@ -1,7 +1,7 @@
 using Galmeria.DataStream;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Extensions;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Serialization;
 

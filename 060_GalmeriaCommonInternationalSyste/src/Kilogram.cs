@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Runtime.CompilerServices;
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.Extensions;
 using JetBrains.Annotations;
 

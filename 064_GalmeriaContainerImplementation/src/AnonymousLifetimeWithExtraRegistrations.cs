@@ -1,6 +1,6 @@
 using Autofac;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Container.Implementation
 {

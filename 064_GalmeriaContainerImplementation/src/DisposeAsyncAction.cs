@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Container.Implementation
 {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Galmeria.AsyncEx;
+using Nito.AsyncEx;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Container.Implementation
 {

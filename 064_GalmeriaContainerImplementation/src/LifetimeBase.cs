@@ -11,9 +11,9 @@ using Autofac.Core;
 using Autofac.Core.Activators.Delegate;
 using Autofac.Core.Lifetime;
 
-using Prisarix.Common.Guard;
-using Prisarix.Scaffolding;
-using Prisarix.Extensions;
+using Guard;
+using Galmeria.Scaffolding;
+using Galmeria.Extensions;
 
 namespace Galmeria.Container.Implementation
 {
@@ -474,7 +474,7 @@ namespace Galmeria.Container.Implementation
         private static readonly Service AutoActivateService = Activator.CreateInstance(AutoActivateServiceType) as
             Service ?? throw new NullReferenceException("AutoActivateService");
 
-        private sealed class LifetimeCorrector : Disposable, ILifetimeCorrector
+        private sealed class LifetimeCorrector : BaseDisposable, ILifetimeCorrector
         {
             public LifetimeCorrector(ILifetimeInternal lifetime)
             {
@@ -486,7 +486,7 @@ namespace Galmeria.Container.Implementation
             protected override void FreeManagedResources() => CurrentLifetime.Value!.Pop();
         }
 
-        internal sealed class EmptyLifetimeCorrector : Disposable, ILifetimeCorrector
+        internal sealed class EmptyLifetimeCorrector : BaseDisposable, ILifetimeCorrector
         {
             public static ILifetimeCorrector Instance { get; } = new EmptyLifetimeCorrector();
         }

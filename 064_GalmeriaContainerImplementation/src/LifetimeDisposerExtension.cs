@@ -5,7 +5,7 @@ using Autofac.Builder;
 using Autofac.Core;
 using Autofac.Core.Resolving.Pipeline;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Container.Implementation
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 using Autofac;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 // ReSharper disable ConvertToAutoProperty
 

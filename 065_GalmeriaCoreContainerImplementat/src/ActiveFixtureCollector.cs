@@ -1,6 +1,6 @@
 using System.Reflection;
 using Galmeria.Core.Container.Attributes;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.Core.Container.Implementation
 {

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using Galmeria.Container;
 
 namespace Galmeria.Core.Container.Implementation

@@ -1,11 +1,11 @@
-using Galmeria.AsyncEx;
+using Nito.AsyncEx;
 using Galmeria.Container;
 using Galmeria.Container.Registration;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.DataStream;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.Core.Container.Implementation
 {

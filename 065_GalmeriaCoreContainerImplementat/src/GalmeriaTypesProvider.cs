@@ -1,7 +1,7 @@
 using System.Reflection;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.Core.Container.Implementation
 {

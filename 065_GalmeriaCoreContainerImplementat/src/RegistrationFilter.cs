@@ -1,5 +1,5 @@
 using System.Collections;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.Core.Container.Implementation
 {

@@ -4,7 +4,7 @@ using Galmeria.Container;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.Implementation.RegistrationValidation;
 using Galmeria.Core.Container.RegistrationValidation;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.Core.Container.Implementation
 {

@@ -7,13 +7,13 @@ using System.IO;
 using System.Reflection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Serialization.Implementation;
-using Prisarix.Scaffolding;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Scaffolding;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.DataStream.Implementation
 {
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Reviewed.")]
-    internal sealed class BinaryDataStream : Disposable, ISeekableDataStream, ISeekableByMarkersDataStream
+    internal sealed class BinaryDataStream : BaseDisposable, ISeekableDataStream, ISeekableByMarkersDataStream
     {
         private const string OldCommonPrefix = "Galmeria.Common.";
         private const string NewCommonPrefix = "Prisarix.Common.";

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using Galmeria.Interceptors;
 using Galmeria.DataStream;
 

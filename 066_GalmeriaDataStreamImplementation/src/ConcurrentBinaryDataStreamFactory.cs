@@ -4,7 +4,7 @@ using Galmeria.DataStream;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.DataStream.Implementation
 {

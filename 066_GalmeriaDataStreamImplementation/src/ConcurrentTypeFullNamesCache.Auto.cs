@@ -4,7 +4,7 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using Galmeria.Interceptors;
 
 namespace Galmeria.DataStream.Implementation

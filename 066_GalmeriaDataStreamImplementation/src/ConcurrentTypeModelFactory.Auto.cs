@@ -3,7 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.Text;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using ProtoBuf.Meta;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;

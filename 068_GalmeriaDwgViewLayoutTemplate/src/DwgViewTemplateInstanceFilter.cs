@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System;
 using ThrowIf = Guard.ThrowIf;
 

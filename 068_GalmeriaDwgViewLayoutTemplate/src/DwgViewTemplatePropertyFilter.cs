@@ -1,6 +1,6 @@
 using Galmeria.Core.Container;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System;
 using ThrowIf = Guard.ThrowIf;
 

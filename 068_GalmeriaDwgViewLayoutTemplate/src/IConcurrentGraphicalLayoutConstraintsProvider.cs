@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.DwgViewLayoutTemplate
 {

@@ -2,5 +2,5 @@ global using System;
 global using System.Diagnostics.CodeAnalysis;
 global using Galmeria.CommonValueObjects;
 global using Galmeria.Functional;
-global using Prisarix.Common.Guard;
+global using Guard;
 global using JetBrains.Annotations;

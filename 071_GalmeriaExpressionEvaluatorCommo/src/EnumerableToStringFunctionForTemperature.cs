@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using System.Text;
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.Common.ValueObjects.Common;
 

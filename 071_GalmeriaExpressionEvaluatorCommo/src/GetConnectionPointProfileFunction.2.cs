@@ -1,6 +1,6 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

@@ -1,7 +1,7 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

@@ -1,6 +1,6 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.Geometry;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

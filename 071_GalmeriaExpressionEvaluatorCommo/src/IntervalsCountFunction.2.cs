@@ -1,7 +1,7 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 using System;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;

@@ -1,5 +1,5 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

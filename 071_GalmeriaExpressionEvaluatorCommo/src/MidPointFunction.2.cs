@@ -1,5 +1,5 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

@@ -1,8 +1,8 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.Geometry;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

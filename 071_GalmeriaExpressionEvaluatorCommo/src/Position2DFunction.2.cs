@@ -1,6 +1,6 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

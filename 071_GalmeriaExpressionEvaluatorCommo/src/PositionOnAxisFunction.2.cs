@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 using Galmeria.Geometry.Axes;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

@@ -1,6 +1,6 @@
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 

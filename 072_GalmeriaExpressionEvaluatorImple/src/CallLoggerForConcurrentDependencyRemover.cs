@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
     
@@ -30,7 +30,7 @@ internal sealed class CallLoggerForConcurrentDependencyRemover : IConcurrentDepe
         var methodName = "Galmeria.ExpressionEvaluator.Implementation.ConcurrentDependencyRemover.CleanupDependencies";
         var stringBuilder = new StringBuilder();
         stringBuilder.Append($"string expression = {expression} ");
-        stringBuilder.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<TItem> dependencies = {dependencies} ");
+        stringBuilder.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<TItem> dependencies = {dependencies} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, stringBuilder.ToString());
         var stopwatch = Stopwatch.StartNew();
 

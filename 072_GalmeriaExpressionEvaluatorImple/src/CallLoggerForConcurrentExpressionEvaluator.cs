@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Galmeria.Interceptors;
 using Galmeria.ExpressionEvaluator;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
     

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 
@@ -31,7 +31,7 @@ internal sealed class CallLoggerForConcurrentTypeBuilder : IConcurrentTypeBuilde
         stringBuilder.Append($"Galmeria.ExpressionEvaluator.ExpressionEvaluationContext evaluationContext = {evaluationContext} ");
         // The list is logged by a fixed text instead of its contents, since it is described as a
         // ref-like type without a ToString method.
-        stringBuilder.Append($"Prisarix.Collections.WriteProtected.ReadOnly.List.ReadOnlyList<Galmeria.ExpressionEvaluator.ICustomFunction> customFunctions = RefLike type without ToString() method ");
+        stringBuilder.Append($"Galmeria.Collections.WriteProtected.ReadOnly.List.ReadOnlyList<Galmeria.ExpressionEvaluator.ICustomFunction> customFunctions = RefLike type without ToString() method ");
         stringBuilder.Append($"Galmeria.ExpressionEvaluator.Implementation.ValueTypeConvertersCollection convertersCollection = {convertersCollection} ");
         stringBuilder.Append($"string customConversionMethodName = {customConversionMethodName} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, stringBuilder.ToString());

@@ -8,8 +8,8 @@ using Galmeria.CollectionsObjectPools;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Extensions;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Extensions;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

@@ -6,8 +6,8 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.NCalc;
 
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

@@ -8,8 +8,8 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.ExpressionEvaluator;
 using Prisarix.Collections;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.StructLinq;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.StructLinq;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Galmeria.ExpressionEvaluator.Implementation

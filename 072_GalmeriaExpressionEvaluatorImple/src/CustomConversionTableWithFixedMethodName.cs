@@ -1,8 +1,8 @@
 using System.Reflection;
 using System.Collections.Concurrent;
 using Galmeria.ExpressionEvaluator;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation
 {

@@ -6,8 +6,8 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.ExpressionEvaluator;
 using Prisarix.Collections;
-using Prisarix.Collections.Enumerators;
-using Prisarix.Collections.WriteProtected.ReadOnly;
+using Galmeria.Collections.Enumerators;
+using Galmeria.Collections.WriteProtected.ReadOnly;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

@@ -1,5 +1,5 @@
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

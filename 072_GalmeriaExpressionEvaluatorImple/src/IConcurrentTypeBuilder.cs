@@ -1,4 +1,4 @@
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

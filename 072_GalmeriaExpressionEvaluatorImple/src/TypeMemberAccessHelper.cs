@@ -1,5 +1,5 @@
 using System.Reflection;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

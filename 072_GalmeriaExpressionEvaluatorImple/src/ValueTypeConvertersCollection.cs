@@ -1,5 +1,5 @@
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ExpressionEvaluator.Implementation;
 

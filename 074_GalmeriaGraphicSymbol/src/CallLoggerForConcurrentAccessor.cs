@@ -1,4 +1,4 @@
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.GraphicSymbol
 {
@@ -9,7 +9,7 @@ namespace Galmeria.GraphicSymbol
 	using System.Text;
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
+	using Guard;
 
 	/// <summary>
 	/// Logs each call to the wrapped accessor at debug level with its arguments, result and elapsed
@@ -24,13 +24,13 @@ namespace Galmeria.GraphicSymbol
     
 		private readonly IConcurrentAccessor __item0;
     
-		private readonly Prisarix.Common.Logging.ILogger _logger;
+		private readonly Galmeria.Common.Logging.ILogger _logger;
     
 		/// <summary>
 		/// The same object must implement both IConcurrentAccessor and IDisposable; otherwise one
 		/// of the casts below throws InvalidCastException at construction rather than on first use.
 		/// </summary>
-		internal CallLoggerForConcurrentAccessor(object __value, Prisarix.Common.Logging.ILogger logger)
+		internal CallLoggerForConcurrentAccessor(object __value, Galmeria.Common.Logging.ILogger logger)
 		{
 			Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 			Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));

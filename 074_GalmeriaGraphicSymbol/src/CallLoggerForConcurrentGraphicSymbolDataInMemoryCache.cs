@@ -1,4 +1,4 @@
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.GraphicSymbol
 {
@@ -11,7 +11,7 @@ namespace Galmeria.GraphicSymbol
 	using System.Threading.Tasks;
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
+	using Guard;
 
 	/// <summary>
 	/// Logging proxy for the in-memory cache and its two event subscriptions; each member forwards
@@ -34,13 +34,13 @@ namespace Galmeria.GraphicSymbol
     
 		private readonly IConcurrentGraphicSymbolDataInMemoryCache __item3;
     
-		private readonly Prisarix.Common.Logging.ILogger _logger;
+		private readonly Galmeria.Common.Logging.ILogger _logger;
     
 		/// <summary>
 		/// The object must implement all five interfaces, or one of the casts below throws at
 		/// construction.
 		/// </summary>
-		internal CallLoggerForConcurrentGraphicSymbolDataInMemoryCache(object __value, Prisarix.Common.Logging.ILogger logger)
+		internal CallLoggerForConcurrentGraphicSymbolDataInMemoryCache(object __value, Galmeria.Common.Logging.ILogger logger)
 		{
 			Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 			Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));

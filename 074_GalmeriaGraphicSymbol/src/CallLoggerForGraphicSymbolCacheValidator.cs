@@ -1,4 +1,4 @@
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.GraphicSymbol
 {
@@ -9,7 +9,7 @@ namespace Galmeria.GraphicSymbol
 	using System.Text;
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
+	using Guard;
 
 	/// <summary>
 	/// Logging proxy for the cache validator; unlike the others it takes the typed interface, so no
@@ -22,9 +22,9 @@ namespace Galmeria.GraphicSymbol
 
 		private readonly IGraphicSymbolCacheValidator __item0;
     
-		private readonly Prisarix.Common.Logging.ILogger _logger;
+		private readonly Galmeria.Common.Logging.ILogger _logger;
     
-		internal CallLoggerForGraphicSymbolCacheValidator(Galmeria.GraphicSymbol.IGraphicSymbolCacheValidator __value, Prisarix.Common.Logging.ILogger logger)
+		internal CallLoggerForGraphicSymbolCacheValidator(Galmeria.GraphicSymbol.IGraphicSymbolCacheValidator __value, Galmeria.Common.Logging.ILogger logger)
 		{
 			Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 			Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));

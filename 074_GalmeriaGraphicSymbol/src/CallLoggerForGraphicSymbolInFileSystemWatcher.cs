@@ -1,4 +1,4 @@
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.GraphicSymbol
 {
@@ -8,7 +8,7 @@ namespace Galmeria.GraphicSymbol
 	using System.Text;
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
+	using Guard;
 
 	/// <summary>
 	/// The file system watcher is exposed only through IDisposable, so this proxy logs nothing but
@@ -21,9 +21,9 @@ namespace Galmeria.GraphicSymbol
 
 		private readonly System.IDisposable __item0;
     
-		private readonly Prisarix.Common.Logging.ILogger _logger;
+		private readonly Galmeria.Common.Logging.ILogger _logger;
     
-		internal CallLoggerForGraphicSymbolInFileSystemWatcher(System.IDisposable __value, Prisarix.Common.Logging.ILogger logger)
+		internal CallLoggerForGraphicSymbolInFileSystemWatcher(System.IDisposable __value, Galmeria.Common.Logging.ILogger logger)
 		{
 			Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 			Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));

@@ -8,12 +8,12 @@ internal sealed class CallLoggerForProgramGraphicSymbolsFolderProvider : Galmeri
 {
     private readonly Galmeria.GraphicSymbol.IGraphicSymbolsFoldersProvider __item0;
     private readonly Galmeria.GraphicSymbol.IProgramGraphicSymbolsFolderProvider __item1;
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
 
-    internal CallLoggerForProgramGraphicSymbolsFolderProvider(object __value, Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForProgramGraphicSymbolsFolderProvider(object __value, Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, "__value");
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, "logger");
+        Guard.ThrowIf.Argument.IsNull(__value, "__value");
+        Guard.ThrowIf.Argument.IsNull(logger, "logger");
         _logger = logger;
         __item0 = ((Galmeria.GraphicSymbol.IGraphicSymbolsFoldersProvider)__value);
         __item1 = ((Galmeria.GraphicSymbol.IProgramGraphicSymbolsFolderProvider)__value);

@@ -7,12 +7,12 @@ namespace Galmeria.GraphicSymbol;
 internal sealed class CallLoggerForProjectGraphicSymbolsFoldersProvider : Galmeria.GraphicSymbol.IProjectGraphicSymbolsFoldersProvider
 {
     private readonly Galmeria.GraphicSymbol.IProjectGraphicSymbolsFoldersProvider __item0;
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
 
-    internal CallLoggerForProjectGraphicSymbolsFoldersProvider(Galmeria.GraphicSymbol.IProjectGraphicSymbolsFoldersProvider __value, Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForProjectGraphicSymbolsFoldersProvider(Galmeria.GraphicSymbol.IProjectGraphicSymbolsFoldersProvider __value, Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, "__value");
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, "logger");
+        Guard.ThrowIf.Argument.IsNull(__value, "__value");
+        Guard.ThrowIf.Argument.IsNull(logger, "logger");
         _logger = logger;
         __item0 = __value;
     }

@@ -1,6 +1,6 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 using System;
 using System.Threading;
 

@@ -3,7 +3,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.EventBroker;
 using Galmeria.EventBroker.Strategies;
 using Galmeria.GraphicSymbol.EventArgs;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.EventBroker;
 using Galmeria.GraphicSymbol.EventArgs;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,7 @@ namespace Galmeria.GraphicSymbol
     /// events.
     /// </summary>
     [InstancePerMatchingLifetimeScope(typeof(Galmeria.Core.Container.LifetimeScopes.IProjectLifetimeTag))]
-    internal sealed class GraphicSymbolInFileSystemWatcher : Disposable
+    internal sealed class GraphicSymbolInFileSystemWatcher : BaseDisposable
     {
         private const string DwgExtension = ".dwg";
 

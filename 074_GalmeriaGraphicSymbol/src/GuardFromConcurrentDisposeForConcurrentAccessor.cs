@@ -5,8 +5,8 @@ namespace Galmeria.GraphicSymbol
 {
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
-	using Prisarix.Scaffolding;
+	using Guard;
+	using Galmeria.Scaffolding;
 
 	/// <summary>
 	/// Lets calls run concurrently but makes Dispose wait until every running call has left its

@@ -8,8 +8,8 @@ namespace Galmeria.GraphicSymbol
 	using Galmeria.EventBroker.Strategies;
 	using Galmeria.GraphicSymbol;
 	using Galmeria.Interceptors;
-	using Prisarix.Common.Guard;
-	using Prisarix.Scaffolding;
+	using Guard;
+	using Galmeria.Scaffolding;
 	using System.Threading.Tasks;
 	using Galmeria.GraphicSymbol.EventArgs;
 	using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Galmeria.GraphicSymbol;
 
-using Prisarix.Common.Collections.WriteProtected;
+using Galmeria.Collections.WriteProtected;
 
 namespace Galmeria.GraphicSymbol;
 

@@ -1,8 +1,8 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Prisarix.Common.BIM.Extensions;
-using Prisarix.Common.Extensions;
+using Galmeria.Extensions;
 using Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 
 namespace Galmeria.ModelsRepository.BasicData;

@@ -1,9 +1,9 @@
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System;
 using System.Linq;
 using Guard;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 
 namespace Galmeria.ModelsRepository.BasicData;

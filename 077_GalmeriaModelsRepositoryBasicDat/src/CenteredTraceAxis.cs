@@ -4,7 +4,7 @@ using System.Linq;
 using Galmeria.ModelsRepository.DataProvider;
 using Prisarix.Common.BIM.Extensions;
 using Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 
 namespace Galmeria.ModelsRepository.BasicData;

@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Prisarix.Common.BIM.Extensions;
 using Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 
 namespace Galmeria.ModelsRepository.BasicData;

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Common.Extensions;
+using Galmeria.Extensions;
 using Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using PipeProfileType = Galmeria.ModelsRepository.DataProvider.PipeProfileType;
 
 

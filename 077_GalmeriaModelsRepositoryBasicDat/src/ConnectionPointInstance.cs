@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData
 {

@@ -1,9 +1,9 @@
 using Galmeria.ModelsRepository.DataProvider;
 
-using Prisarix.Common.CodeConventions.Attributes;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.CodeConventions.Attributes;
+using Galmeria.Common.ValueObjects.Common;
 
-using static Prisarix.Common.ValueObjects.Common.TransformationMatrix;
+using static Galmeria.Common.ValueObjects.Common.TransformationMatrix;
 
 namespace Galmeria.ModelsRepository.BasicData
 {

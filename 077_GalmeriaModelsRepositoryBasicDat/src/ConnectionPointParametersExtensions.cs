@@ -1,7 +1,7 @@
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Extensions;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Extensions;
 
-using static Prisarix.Common.ValueObjects.Common.Angle;
+using static Galmeria.Common.ValueObjects.Common.Angle;
 
 namespace Galmeria.ModelsRepository.BasicData
 {

@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

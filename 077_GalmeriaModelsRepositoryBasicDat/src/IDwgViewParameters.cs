@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

@@ -1,5 +1,5 @@
 using System;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.BIM.Common;
 using Galmeria.Mesh;
@@ -23,7 +23,7 @@ namespace Galmeria.ModelsRepository.BasicData
         /// Segment length
         /// </summary>
         [FamilyProperty("Length", "Length", "Geometry")]
-        Prisarix.Common.ValueObjects.Common.Length Length { get; }
+        Galmeria.Common.ValueObjects.Common.Length Length { get; }
 
         /// <summary>
         /// Length target value

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.Common.BIM.Common;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Mesh;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;

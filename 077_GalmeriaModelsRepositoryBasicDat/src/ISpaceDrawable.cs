@@ -1,4 +1,4 @@
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.BIM.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies;

@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 
 namespace Galmeria.ModelsRepository.BasicData

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.BIM.Common;
 using Galmeria.CommonValueObjects;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
@@ -50,7 +50,7 @@ namespace Galmeria.ModelsRepository.BasicData
         /// Cut start
         /// </summary>
         [FamilyProperty("CutStart", "CutFrom", "Cutting")]
-        Prisarix.Common.InternationalSystemOfUnits.Meter CutStart { get; }
+        Galmeria.Common.InternationalSystemOfUnits.Meter CutStart { get; }
 
         /// <summary>
         /// Cut length

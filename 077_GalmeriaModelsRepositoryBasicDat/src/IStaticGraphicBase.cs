@@ -3,8 +3,8 @@ using Galmeria.Localization;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies.Facades;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

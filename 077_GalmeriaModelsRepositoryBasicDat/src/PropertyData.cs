@@ -7,7 +7,7 @@ using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 
 using JetBrains.Annotations;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

@@ -1,5 +1,5 @@
 using Galmeria.Mesh;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

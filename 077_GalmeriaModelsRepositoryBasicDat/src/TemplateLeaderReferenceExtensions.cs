@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.DataProvider;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

@@ -2,8 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 
 using JetBrains.Annotations;
 
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData;
 

@@ -1,7 +1,7 @@
 using Galmeria.Cloning.Data;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Cloning;
 

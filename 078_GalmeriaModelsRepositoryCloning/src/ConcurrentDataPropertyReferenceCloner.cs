@@ -1,6 +1,6 @@
 using Galmeria.Cloning.Data;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Cloning;
 

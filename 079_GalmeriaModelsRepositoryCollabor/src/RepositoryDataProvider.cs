@@ -7,7 +7,7 @@ using Galmeria.ModelsRepository.CollaborationDataProvider.TransactionsProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProviderAccess;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider
 {
@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// Реализация интерфейса <see cref="IRepositoryDataProvider"/> для провайдера данных локального коллаборативного репозитория.
 	/// </summary>
 	[InstancePerRequest( typeof( IDataProviderLifetimeTag ) )]
-	internal sealed class RepositoryDataProvider: Disposable, IRepositoryDataProvider, IWorkingCopyControllerSource
+	internal sealed class RepositoryDataProvider: BaseDisposable, IRepositoryDataProvider, IWorkingCopyControllerSource
 	{
 		/// <summary>
 		/// Интерфейс для получения доступа на чтение к репозиторию.

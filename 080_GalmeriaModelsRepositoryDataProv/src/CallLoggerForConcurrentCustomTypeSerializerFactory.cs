@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters.Serialization;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.DataProvider.Serialization.Implementation;
 

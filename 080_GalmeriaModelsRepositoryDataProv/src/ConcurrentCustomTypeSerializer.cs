@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider.TypesConverters.Serialization;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 using ProtoBuf.Meta;
 
 namespace Galmeria.ModelsRepository.DataProvider.Serialization.Implementation;

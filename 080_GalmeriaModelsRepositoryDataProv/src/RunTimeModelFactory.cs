@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Galmeria.Utils;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.StructLinq;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.StructLinq;
 using ProtoBuf.Meta;
 using Type = System.Type;
 

@@ -4,10 +4,10 @@ using Galmeria.Collaboration.VCS;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Fields;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Collections.WriteProtected.ReadOnly.Dictionary;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Dictionary;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 
 namespace Galmeria.ModelsRepository.DataProviderAccess
 {

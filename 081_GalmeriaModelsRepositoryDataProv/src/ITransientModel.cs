@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 
 namespace Galmeria.ModelsRepository.DataProviderAccess
 {

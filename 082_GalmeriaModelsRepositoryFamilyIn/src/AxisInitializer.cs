@@ -4,10 +4,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.FamilyInitializers;
 

@@ -2,7 +2,7 @@ using System;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.DefaultFamilyParameters;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.FamilyInitializers;
 

@@ -3,7 +3,7 @@ using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.DefaultFamilyParameters;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.FamilyInitializers;
 

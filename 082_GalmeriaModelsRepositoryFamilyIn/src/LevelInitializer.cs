@@ -3,7 +3,7 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Levels;
 using Galmeria.ModelsRepository.BasicData.Resources;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.FamilyInitializers;
 

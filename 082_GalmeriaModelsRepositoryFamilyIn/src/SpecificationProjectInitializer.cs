@@ -1,7 +1,7 @@
 using System;
 using Galmeria.ModelsRepository.BasicData.Specification;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.FamilyInitializers;
 

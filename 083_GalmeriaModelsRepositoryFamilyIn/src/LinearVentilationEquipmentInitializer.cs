@@ -1,7 +1,7 @@
 namespace Galmeria.ModelsRepository.FamilyInitializers.Ventilation;
 
 using Galmeria.Common;
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.Common.InternationalSystemOfUnits.Access;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies;

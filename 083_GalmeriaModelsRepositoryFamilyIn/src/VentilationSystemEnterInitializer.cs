@@ -1,6 +1,6 @@
 namespace Galmeria.ModelsRepository.FamilyInitializers.Ventilation;
 
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.HVAC.ValueObjects;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.VentilationData;

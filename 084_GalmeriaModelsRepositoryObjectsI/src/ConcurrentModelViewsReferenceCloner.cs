@@ -4,7 +4,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.Cloning;
 using Galmeria.ModelsRepository.DataProvider.Model;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Common.Guard;
+using Guard;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation;

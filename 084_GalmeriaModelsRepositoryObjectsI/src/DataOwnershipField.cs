@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Model;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation;
 

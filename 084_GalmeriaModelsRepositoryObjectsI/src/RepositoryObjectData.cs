@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Cloning;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation
 {

@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.Reflection;
 using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies;
 

@@ -1,6 +1,6 @@
 using System;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies;
 

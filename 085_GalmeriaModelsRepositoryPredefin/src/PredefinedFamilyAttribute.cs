@@ -1,7 +1,7 @@
 namespace Galmeria.ModelsRepository.PredefinedFamilies;
 
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 /// <summary>
 /// Identifies a predefined family interface; FamilyFacadeExtensions relies on it to find the facade

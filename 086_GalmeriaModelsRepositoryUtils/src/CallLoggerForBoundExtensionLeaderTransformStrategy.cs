@@ -8,9 +8,9 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.Utils;
 
@@ -60,9 +60,9 @@ internal sealed class
         // Each argument is formatted through its ToString and followed by a space; a null leader
         // appears as an empty value rather than failing here.
         arguments.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
         // The stopwatch starts after the "is called" entry is written, so the reported time covers
         // only the inner call, not the argument formatting or logging.
@@ -97,8 +97,8 @@ internal sealed class
         StringBuilder arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
         arguments.Append($"Galmeria.ModelsRepository.BasicData.LeaderPositionParameters globalPositionParameters = {globalPositionParameters} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
         Stopwatch stopwatch = Stopwatch.StartNew();
         try
@@ -123,8 +123,8 @@ internal sealed class
         string methodName = "Galmeria.ModelsRepository.Utils.BoundExtensionLeaderTransformStrategy.TransformUnboundPositions";
         StringBuilder arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct targetTransformation = {targetTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct targetTransformation = {targetTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
         Stopwatch stopwatch = Stopwatch.StartNew();
         try

@@ -4,7 +4,7 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Utils;
 

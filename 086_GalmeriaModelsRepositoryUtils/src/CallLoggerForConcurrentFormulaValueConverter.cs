@@ -5,8 +5,8 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Utils;
 
@@ -94,7 +94,7 @@ internal sealed class CallLoggerForConcurrentFormulaValueConverter : IConcurrent
         __arguments.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
         // The list is logged through its ToString, so how much of its content appears depends on
         // that type.
-        __arguments.Append($"Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.DataProvider.InstanceFieldId> dependencies = {dependencies} ");
+        __arguments.Append($"Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.DataProvider.InstanceFieldId> dependencies = {dependencies} ");
         _logger.Debug("{MethodName} is called {Arguments}", __method, __arguments.ToString());
         var __stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try

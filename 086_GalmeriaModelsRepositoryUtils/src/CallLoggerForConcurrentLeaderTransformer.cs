@@ -6,9 +6,9 @@ using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -54,9 +54,9 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         // interpolation.
         var arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         // The call entry is written before the wrapped call starts, so it is present even if that
         // call never returns.
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
@@ -90,9 +90,9 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         var methodName = "Galmeria.ModelsRepository.Utils.ConcurrentLeaderTransformer.GetGlobalPositionsTransformingWholeLeader";
         var arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
         var stopwatch = Stopwatch.StartNew();
         try
@@ -251,7 +251,7 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         var arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.SpaceVector modelShift = {modelShift} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.SpaceVector modelShift = {modelShift} ");
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
         var stopwatch = Stopwatch.StartNew();
         try
@@ -273,7 +273,7 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         var arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.SpaceVector modelShift = {modelShift} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.SpaceVector modelShift = {modelShift} ");
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
         var stopwatch = Stopwatch.StartNew();
         try
@@ -300,7 +300,7 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
         // The matrix goes into the text through its own string form, and what that shows depends
         // on that type.
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrix modelTransformation = {modelTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrix modelTransformation = {modelTransformation} ");
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
         var stopwatch = Stopwatch.StartNew();
         try
@@ -325,7 +325,7 @@ internal sealed class CallLoggerForConcurrentLeaderTransformer : IConcurrentLead
         var arguments = new StringBuilder();
         arguments.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
         arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
-        arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrix modelTransformation = {modelTransformation} ");
+        arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrix modelTransformation = {modelTransformation} ");
         LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, arguments.ToString());
         var stopwatch = Stopwatch.StartNew();
         try

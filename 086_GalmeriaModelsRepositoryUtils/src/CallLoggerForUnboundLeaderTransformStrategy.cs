@@ -2,13 +2,13 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using System;
 using System.Text;
 using Galmeria.Interceptors;
 using System.Diagnostics;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Guard;
+using Galmeria.Common.Logging;
+using Guard;
 
 #pragma warning disable CS1591
 #pragma warning disable CS1573
@@ -48,9 +48,9 @@ namespace Galmeria.ModelsRepository.Utils
             // Each argument is formatted with its ToString through interpolation, so a null leader
             // appears as an empty value instead of throwing.
             arguments.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
             // The argument text is always built before logging, even when Debug is disabled, so
             // formatting costs are paid on every call.
             _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
@@ -81,8 +81,8 @@ namespace Galmeria.ModelsRepository.Utils
             var arguments = new StringBuilder();
             arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
             arguments.Append($"Galmeria.ModelsRepository.BasicData.LeaderPositionParameters globalPositionParameters = {globalPositionParameters} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
             _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
             var stopwatch = Stopwatch.StartNew();
             try
@@ -105,8 +105,8 @@ namespace Galmeria.ModelsRepository.Utils
             const string methodName = "Galmeria.ModelsRepository.Utils.UnboundLeaderTransformStrategy.TransformUnboundPositions";
             var arguments = new StringBuilder();
             arguments.Append($"Galmeria.ModelsRepository.PredefinedFamilies.PredefinedFamily<T> leaderFamily = {leaderFamily} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct targetTransformation = {targetTransformation} ");
-            arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct targetTransformation = {targetTransformation} ");
+            arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
             _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
             var stopwatch = Stopwatch.StartNew();
             try

@@ -5,13 +5,13 @@ using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.ModelsRepository.BasicData.ObjectWithEveryFamily;
 using Galmeria.ModelsRepository.Utils.ObjectWithEveryFamily;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using CommonConstant = Prisarix.Collections.WriteProtected.Constant;
+using CommonConstant = Galmeria.Collections.WriteProtected.Constant;
 
 namespace Galmeria.ModelsRepository.Utils;
 

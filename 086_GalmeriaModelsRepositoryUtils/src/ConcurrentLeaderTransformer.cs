@@ -10,12 +10,12 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.SpaceModel;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Common;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using Length = Prisarix.Common.InternationalSystemOfUnits.Meter;
+using Length = Galmeria.Common.InternationalSystemOfUnits.Meter;
 
 namespace Galmeria.ModelsRepository.Utils;
 

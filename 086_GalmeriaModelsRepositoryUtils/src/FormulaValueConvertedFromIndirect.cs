@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using CommonConstant = Prisarix.Collections.WriteProtected.Constant;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using CommonConstant = Galmeria.Collections.WriteProtected.Constant;
 
 namespace Galmeria.ModelsRepository.Utils;
 

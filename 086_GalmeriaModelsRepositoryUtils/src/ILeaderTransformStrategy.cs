@@ -5,7 +5,7 @@ using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 #nullable enable annotations
 

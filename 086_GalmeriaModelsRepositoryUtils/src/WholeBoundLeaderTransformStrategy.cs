@@ -3,7 +3,7 @@ using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelRepository.CommonFamilyHelpers;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 

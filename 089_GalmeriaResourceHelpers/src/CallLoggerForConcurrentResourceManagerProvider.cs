@@ -4,8 +4,8 @@ using System.Reflection;
 using System.Resources;
 using System.Text;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
-using static Prisarix.Common.Guard.ThrowIf;
+using Galmeria.Common.Logging;
+using static Guard.ThrowIf;
 
 namespace Galmeria.ResourceHelpers;
 

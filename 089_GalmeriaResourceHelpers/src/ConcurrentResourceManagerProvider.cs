@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Resources;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using static Prisarix.Common.Guard.ThrowIf;
+using static Guard.ThrowIf;
 
 namespace Galmeria.ResourceHelpers;
 

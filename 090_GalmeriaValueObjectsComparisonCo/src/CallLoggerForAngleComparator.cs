@@ -5,9 +5,9 @@ using Galmeria.ValueObjectsComparison.Comparators;
 using System;
 using System.Diagnostics;
 using System.Text;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.Common.Logging;
 #pragma warning disable IDE0065
 #pragma warning disable IDE1006
 #pragma warning disable IDE0022

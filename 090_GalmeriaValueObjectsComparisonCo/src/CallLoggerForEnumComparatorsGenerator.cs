@@ -1,9 +1,9 @@
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
 
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.Common.Logging;
 
 using System;
 using System.Collections.Generic;

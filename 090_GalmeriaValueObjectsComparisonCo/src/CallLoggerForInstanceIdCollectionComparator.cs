@@ -1,8 +1,8 @@
 using System;
 using System.Text;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators
 {
@@ -17,16 +17,16 @@ namespace Galmeria.ValueObjectsComparison.Comparators
     {
         readonly IValueObjectComparator __item0;
 
-        readonly Prisarix.Common.Logging.ILogger _logger;
+        readonly Galmeria.Common.Logging.ILogger _logger;
 
         /// <summary>
         /// Both guards precede the assignments, so a wrapper is never built around a null
         /// comparator or logger.
         /// </summary>
-        internal CallLoggerForInstanceIdCollectionComparator(IValueObjectComparator __value, Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForInstanceIdCollectionComparator(IValueObjectComparator __value, Galmeria.Common.Logging.ILogger logger)
         {
-            Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
             this._logger = logger;
             this.__item0 = __value;
         }

@@ -1,8 +1,8 @@
 using System;
 using System.Text;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators
 {
@@ -18,15 +18,15 @@ namespace Galmeria.ValueObjectsComparison.Comparators
     {
         readonly IValueObjectComparator __item0;
 
-        readonly Prisarix.Common.Logging.ILogger _logger;
+        readonly Galmeria.Common.Logging.ILogger _logger;
 
         /// <summary>
         /// Both null checks come before the assignments, so the fields are never null once built.
         /// </summary>
-        internal CallLoggerForKilogramComparator(IValueObjectComparator __value, Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForKilogramComparator(IValueObjectComparator __value, Galmeria.Common.Logging.ILogger logger)
         {
-            Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
             this._logger = logger;
             this.__item0 = __value;
         }

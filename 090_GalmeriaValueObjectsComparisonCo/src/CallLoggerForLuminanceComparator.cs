@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 
@@ -14,12 +14,12 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
 internal sealed class CallLoggerForLuminanceComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
 {
-    internal CallLoggerForLuminanceComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForLuminanceComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Guards run before the fields are assigned, so a null comparator or logger throws and no
         // half-initialised wrapper results.
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+        global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+        global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
         _logger = logger;
         __item0 = __value;
     }
@@ -103,5 +103,5 @@ internal sealed class CallLoggerForLuminanceComparator : global::Galmeria.ValueO
     }
 
     private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 
@@ -14,12 +14,12 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
 internal sealed class CallLoggerForMeterComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
 {
-    internal CallLoggerForMeterComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForMeterComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both checks precede assignment, so construction with a null comparator or logger throws
         // before any field is set.
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+        global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+        global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
         _logger = logger;
         __item0 = __value;
     }
@@ -103,5 +103,5 @@ internal sealed class CallLoggerForMeterComparator : global::Galmeria.ValueObjec
     }
 
     private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 
@@ -14,12 +14,12 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
 internal sealed class CallLoggerForMoneyComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
 {
-    internal CallLoggerForMoneyComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Prisarix.Common.Logging.ILogger logger)
+    internal CallLoggerForMoneyComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // The null checks come before any assignment, so a wrapper can never hold a null
         // comparator or logger.
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-        global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+        global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+        global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
         _logger = logger;
         __item0 = __value;
     }
@@ -104,5 +104,5 @@ internal sealed class CallLoggerForMoneyComparator : global::Galmeria.ValueObjec
     }
 
     private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

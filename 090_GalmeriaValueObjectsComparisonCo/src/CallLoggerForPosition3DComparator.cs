@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators
 {

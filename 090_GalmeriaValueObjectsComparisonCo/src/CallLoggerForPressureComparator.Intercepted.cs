@@ -10,7 +10,7 @@
             <summary>Intercepted class for PressureComparator</summary>
             <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
         </member>
-        <member name="M:Galmeria.ValueObjectsComparison.Comparators.CallLoggerForPressureComparator.#ctor(Galmeria.ValueObjectsComparison.IValueObjectComparator,Prisarix.Common.Logging.ILogger)">
+        <member name="M:Galmeria.ValueObjectsComparison.Comparators.CallLoggerForPressureComparator.#ctor(Galmeria.ValueObjectsComparison.IValueObjectComparator,Galmeria.Common.Logging.ILogger)">
             <summary>Constructor of intercepted class</summary>
             <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
         </member>
@@ -31,7 +31,7 @@
 */
 namespace Galmeria.ValueObjectsComparison.Comparators
 {
-    using global::Prisarix.Common.Logging;
+    using global::Galmeria.Common.Logging;
 
     /// <summary>Intercepted class for PressureComparator</summary>
     /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
@@ -45,16 +45,16 @@ namespace Galmeria.ValueObjectsComparison.Comparators
         /// only log entries are added.
         /// </summary>
         private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         /// <summary>Constructor of intercepted class</summary>
         /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
-        internal CallLoggerForPressureComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForPressureComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             // Checked before either assignment, so a null comparator or logger stops construction
             // instead of surfacing on the first call.
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
             this._logger = logger;
             this.__item0 = __value;
         }
@@ -131,7 +131,7 @@ namespace Galmeria.ValueObjectsComparison.Comparators
 
         /// <summary>Intercepted property SupportedOperators</summary>
         /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
-        public global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.ModelsRepository.DataProvider.ComparisonOperator> SupportedOperators
+        public global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.ModelsRepository.DataProvider.ComparisonOperator> SupportedOperators
         {
             get
             {

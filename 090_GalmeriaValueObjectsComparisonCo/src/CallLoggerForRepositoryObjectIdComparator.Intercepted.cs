@@ -10,7 +10,7 @@
             <summary>Intercepted class for RepositoryObjectIdComparator</summary>
             <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
         </member>
-        <member name="M:Galmeria.ValueObjectsComparison.Comparators.CallLoggerForRepositoryObjectIdComparator.#ctor(Galmeria.ValueObjectsComparison.IValueObjectComparator,Prisarix.Common.Logging.ILogger)">
+        <member name="M:Galmeria.ValueObjectsComparison.Comparators.CallLoggerForRepositoryObjectIdComparator.#ctor(Galmeria.ValueObjectsComparison.IValueObjectComparator,Galmeria.Common.Logging.ILogger)">
             <summary>Constructor of intercepted class</summary>
             <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
         </member>
@@ -31,7 +31,7 @@
 */
 namespace Galmeria.ValueObjectsComparison.Comparators
 {
-    using global::Prisarix.Common.Logging;
+    using global::Galmeria.Common.Logging;
 
     /// <summary>Intercepted class for RepositoryObjectIdComparator</summary>
     /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
@@ -45,16 +45,16 @@ namespace Galmeria.ValueObjectsComparison.Comparators
         /// gets.
         /// </summary>
         private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         /// <summary>Constructor of intercepted class</summary>
         /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
-        internal CallLoggerForRepositoryObjectIdComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForRepositoryObjectIdComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             // Run before any field is written, so a null comparator or logger is rejected at
             // construction time, not on first use.
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
             this._logger = logger;
             this.__item0 = __value;
         }
@@ -132,7 +132,7 @@ namespace Galmeria.ValueObjectsComparison.Comparators
 
         /// <summary>Intercepted property SupportedOperators</summary>
         /// <remarks>WARNING! THIS CODE IS GENERATED AUTOMATICALLY. PLEASE DO NOT MODIFY IT!</remarks>
-        public global::Prisarix.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.ModelsRepository.DataProvider.ComparisonOperator> SupportedOperators
+        public global::Galmeria.Collections.WriteProtected.Constant.List.ConstantList<global::Galmeria.ModelsRepository.DataProvider.ComparisonOperator> SupportedOperators
         {
             get
             {

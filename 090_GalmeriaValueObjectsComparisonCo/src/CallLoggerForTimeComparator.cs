@@ -4,9 +4,9 @@ using System.Linq;
 using System.Text;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

@@ -1,10 +1,10 @@
 using System.Text;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.Logging;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.Interceptors;
-using Prisarix.Common.Collections.WriteProtected;
-using Prisarix.Common.Collections.Enumerators;
+using Galmeria.Collections.WriteProtected;
+using Galmeria.Collections.Enumerators;
 using System.Diagnostics;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
@@ -23,8 +23,8 @@ internal sealed class CallLoggerForVoltageComparator : IValueObjectComparator
     {
         // Rejects a null inner comparator or logger at construction, so the members need no null
         // checks of their own.
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+        Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+        Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
         _logger = logger;
         __item0 = __value;
     }

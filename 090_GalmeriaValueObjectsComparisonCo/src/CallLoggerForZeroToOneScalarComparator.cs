@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using Galmeria.ModelsRepository.DataProvider;
 namespace Galmeria.ValueObjectsComparison.Comparators;
 /// <summary>

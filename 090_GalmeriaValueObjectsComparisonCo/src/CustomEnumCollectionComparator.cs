@@ -1,5 +1,5 @@
-using Prisarix.Collections.Enumerators;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.Enumerators;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ValueObjectsComparison.Comparators
 {

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ValueObjectsComparison.Comparators
 {

@@ -2,7 +2,7 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ValueObjectsComparison;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;

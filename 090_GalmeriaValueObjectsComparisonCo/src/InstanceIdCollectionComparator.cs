@@ -1,10 +1,10 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.Enumerators;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Extensions;
+using Galmeria.Collections.Enumerators;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 

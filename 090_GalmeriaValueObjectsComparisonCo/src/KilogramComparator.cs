@@ -1,4 +1,4 @@
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

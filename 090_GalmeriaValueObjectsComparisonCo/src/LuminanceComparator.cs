@@ -1,4 +1,4 @@
-using Prisarix.Common.ValueObjects.Lighting;
+using Galmeria.Common.ValueObjects.Lighting;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

@@ -1,8 +1,8 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

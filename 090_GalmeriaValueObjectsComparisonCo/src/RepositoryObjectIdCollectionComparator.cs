@@ -1,10 +1,10 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.Guard;
-using Prisarix.Extensions;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Guard;
+using Galmeria.Extensions;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

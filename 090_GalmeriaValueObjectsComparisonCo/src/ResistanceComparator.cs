@@ -1,8 +1,8 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.ValueObjects.Electricity;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.ValueObjects.Electricity;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

@@ -1,8 +1,8 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 namespace Galmeria.ValueObjectsComparison.Comparators;
 

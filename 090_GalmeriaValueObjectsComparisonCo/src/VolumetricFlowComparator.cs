@@ -1,6 +1,6 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.ValueObjects;
-using Prisarix.Common.ValueObjects.HVAC;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.ValueObjects;
+using Galmeria.Common.ValueObjects.HVAC;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;

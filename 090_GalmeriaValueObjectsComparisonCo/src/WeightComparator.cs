@@ -1,7 +1,7 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.Common.ValueObjects;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;

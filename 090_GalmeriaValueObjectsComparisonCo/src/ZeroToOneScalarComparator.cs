@@ -1,5 +1,5 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;

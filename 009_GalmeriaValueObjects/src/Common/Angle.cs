@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Extensions;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.ValueObjects.Units;
 using JetBrains.Annotations;
 

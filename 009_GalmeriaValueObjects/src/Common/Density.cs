@@ -1,5 +1,5 @@
 using Galmeria.Extensions;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.ValueObjects.Units;
 using JetBrains.Annotations;
 

@@ -1,6 +1,6 @@
 using System;
 using JetBrains.Annotations;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.ValueObjects.Units;
 
 namespace Galmeria.ValueObjects.Common

@@ -1,4 +1,4 @@
-using Galmeria.Guard;
+using Guard;
 using Galmeria.ValueObjects.Units;
 using JetBrains.Annotations;
 

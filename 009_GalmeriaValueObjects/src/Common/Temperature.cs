@@ -1,5 +1,5 @@
 using System;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.ValueObjects.Units;
 using JetBrains.Annotations;
 

@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Extensions;
-using Galmeria.Commom.Guard;
+using Guard;
 using Galmeria.ValueObjects.Common;
 using Galmeria.ValueObjects.Units;
 using JetBrains.Annotations;

@@ -1,6 +1,6 @@
 using System;
 using JetBrains.Annotations;
-using Galmeria.Commom.Guard;
+using Guard;
 using Galmeria.ValueObjects.Common;
 using Galmeria.ValueObjects.Units;
 

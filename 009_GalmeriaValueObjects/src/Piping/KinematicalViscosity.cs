@@ -1,5 +1,5 @@
 using System;
-using Galmeria.Commom.Guard;
+using Guard;
 using Galmeria.Extensions;
 using Galmeria.ValueObjects.Common;
 using Galmeria.ValueObjects.Units;

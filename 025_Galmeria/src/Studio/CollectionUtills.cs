@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Galmeria.Extensions;
-using Galmeria.Guard;
+using Guard;
 
 // ReSharper disable once CheckNamespace
 namespace Galmeria.Studio

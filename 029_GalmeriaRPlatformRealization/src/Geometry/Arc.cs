@@ -1,4 +1,4 @@
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Galmeria.RPlatform.Realization.Extensions;
 using Guard;
 
@@ -21,7 +21,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
         /// <summary>
         /// Вектор нормали к плоскости дуги.
         /// </summary>
-        public Prisarix.Geometry.Objects.Vector3D Normal => RevitArc.Normal.ToPoint3D().ToVector();
+        public Galmeria.Geometry.Objects.Vector3D Normal => RevitArc.Normal.ToPoint3D().ToVector();
 
         /// <summary>
         /// Центральная точка дуги.

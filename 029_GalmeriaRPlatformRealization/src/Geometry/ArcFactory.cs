@@ -1,5 +1,5 @@
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
 using Guard;

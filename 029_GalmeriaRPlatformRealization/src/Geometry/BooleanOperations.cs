@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using Galmeria.RBim.RPlatform.Geometry;
 using Guard;
 using System;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
 using Guard;

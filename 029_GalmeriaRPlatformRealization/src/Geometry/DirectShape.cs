@@ -4,7 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using Argument = Guard.ThrowIf.Argument;
 using RevitDirectShape = Autodesk.Revit.DB.DirectShape;
 using RevitGeometryObject = Autodesk.Revit.DB.GeometryObject;

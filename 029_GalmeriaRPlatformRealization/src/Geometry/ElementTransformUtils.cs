@@ -3,8 +3,8 @@ using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 using Argument = Guard.ThrowIf.Argument;
 
 namespace Galmeria.RPlatform.Realization.Geometry

@@ -3,9 +3,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Extensions;
-using Prisarix.Geometry.Objects;
-using Prisarix.Geometry.Objects.Mesh;
+using Galmeria.Extensions;
+using Galmeria.Geometry.Objects;
+using Galmeria.Geometry.Objects.Mesh;
 using Argument = Guard.ThrowIf.Argument;
 using RevitFace = Autodesk.Revit.DB.Face;
 

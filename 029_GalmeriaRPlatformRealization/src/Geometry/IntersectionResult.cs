@@ -1,8 +1,8 @@
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 using Argument = Guard.ThrowIf.Argument;
 using RevitIntersectionResult = Autodesk.Revit.DB.IntersectionResult;
 

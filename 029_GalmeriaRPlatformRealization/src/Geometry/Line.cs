@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Argument = Guard.ThrowIf.Argument;
 using XYZ = Autodesk.Revit.DB.XYZ;
 

@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Argument = Guard.ThrowIf.Argument;
 
 namespace Galmeria.RPlatform.Realization.Geometry

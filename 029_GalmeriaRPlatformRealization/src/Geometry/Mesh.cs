@@ -4,7 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Argument = Guard.ThrowIf.Argument;
 using RevitMesh = Autodesk.Revit.DB.Mesh;
 
@@ -46,12 +46,12 @@ namespace Galmeria.RPlatform.Realization.Geometry
         /// <summary>
         /// Lazy: each triangle is read from the Revit mesh only as it is enumerated.
         /// </summary>
-        public IEnumerable<Prisarix.Geometry.Objects.Mesh.MeshTriangle> GetTriangles()
+        public IEnumerable<Galmeria.Geometry.Objects.Mesh.MeshTriangle> GetTriangles()
         {
             for (var i = 0; i < TrianglesCount; i++)
             {
                 Position3D[] ps = GetTriangle(i);
-                yield return new Prisarix.Geometry.Objects.Mesh.MeshTriangle(ps[0].ToVector(), ps[1].ToVector(),
+                yield return new Galmeria.Geometry.Objects.Mesh.MeshTriangle(ps[0].ToVector(), ps[1].ToVector(),
                     ps[2].ToVector());
             }
         }
@@ -60,14 +60,14 @@ namespace Galmeria.RPlatform.Realization.Geometry
         /// The whole mesh has one material, so exactly one entry is returned; for an empty mesh its
         /// list is empty.
         /// </summary>
-        public IReadOnlyDictionary<int, ReadOnlyCollection<Prisarix.Geometry.Objects.Mesh.MeshTriangle>>
+        public IReadOnlyDictionary<int, ReadOnlyCollection<Galmeria.Geometry.Objects.Mesh.MeshTriangle>>
             GetTrianglesWithMaterialId()
         {
-            var dictionary = new Dictionary<int, ReadOnlyCollection<Prisarix.Geometry.Objects.Mesh.MeshTriangle>>();
+            var dictionary = new Dictionary<int, ReadOnlyCollection<Galmeria.Geometry.Objects.Mesh.MeshTriangle>>();
             var materialId = RevitMesh.MaterialElementId.IntegerValue;
             var list = GetTriangles().ToList();
             dictionary.Add(materialId, list.AsReadOnly());
-            return new ReadOnlyDictionary<int, ReadOnlyCollection<Prisarix.Geometry.Objects.Mesh.MeshTriangle>>(dictionary);
+            return new ReadOnlyDictionary<int, ReadOnlyCollection<Galmeria.Geometry.Objects.Mesh.MeshTriangle>>(dictionary);
         }
     }
 }

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Argument = Guard.ThrowIf.Argument;
 
 namespace Galmeria.RPlatform.Realization.Geometry

@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using Prisarix.Common.Guard;
+using Guard;
 using Galmeria.RBim.RPlatform.Geometry;
 using PlaneImplementation = Autodesk.Revit.DB.Plane;
 using Galmeria.RBim.RPlatform.General;

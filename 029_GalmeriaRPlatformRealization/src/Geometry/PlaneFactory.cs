@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;

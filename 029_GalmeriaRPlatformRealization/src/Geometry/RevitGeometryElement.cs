@@ -1,9 +1,9 @@
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Common.Guard;
-using Prisarix.Geometry.Objects;
+using Guard;
+using Galmeria.Geometry.Objects;
 using Revit = Galmeria.RPlatform.Realization.Extensions.RevitXyzExtensions;
 using Galmeria.RPlatform.Realization.Extensions;
-using BoundingBox3D = Prisarix.Geometry.Objects.BoundingBox3D;
+using BoundingBox3D = Galmeria.Geometry.Objects.BoundingBox3D;
 using GeometryElementImplementation = Autodesk.Revit.DB.GeometryElement;
 
 namespace Galmeria.RPlatform.Realization.Geometry

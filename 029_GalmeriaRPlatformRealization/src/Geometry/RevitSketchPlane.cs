@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Prisarix.Common.Guard;
-using Prisarix.Geometry.Objects;
+using Guard;
+using Galmeria.Geometry.Objects;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.General;
 using Galmeria.RPlatform.Realization.Extensions;
-using BoundingBox3D = Prisarix.Geometry.Objects.BoundingBox3D;
-using Mesh1 = Prisarix.Geometry.Objects.Mesh.Mesh;
-using MeshTriangle = Prisarix.Geometry.Objects.Mesh.MeshTriangle;
+using BoundingBox3D = Galmeria.Geometry.Objects.BoundingBox3D;
+using Mesh1 = Galmeria.Geometry.Objects.Mesh.Mesh;
+using MeshTriangle = Galmeria.Geometry.Objects.Mesh.MeshTriangle;
 using SolidImplementation = Autodesk.Revit.DB.Solid;
 using FaceImplementation = Autodesk.Revit.DB.Face;
 
@@ -59,10 +59,10 @@ namespace Galmeria.RPlatform.Realization.Geometry
 				// and the loop does not run.
 				for (int i = 0; i < mesh?.TrianglesCount; ++i)
 				{
-					Prisarix.Geometry.Objects.Position3D[] meshTriangle = mesh.GetTriangle(i);
-					Prisarix.Geometry.Objects.Vector3D a = meshTriangle[0].ToVector();
-					Prisarix.Geometry.Objects.Vector3D b = meshTriangle[1].ToVector();
-					Prisarix.Geometry.Objects.Vector3D c = meshTriangle[2].ToVector();
+					Galmeria.Geometry.Objects.Position3D[] meshTriangle = mesh.GetTriangle(i);
+					Galmeria.Geometry.Objects.Vector3D a = meshTriangle[0].ToVector();
+					Galmeria.Geometry.Objects.Vector3D b = meshTriangle[1].ToVector();
+					Galmeria.Geometry.Objects.Vector3D c = meshTriangle[2].ToVector();
 
 					var meshTriangleGeometryObject = new MeshTriangle(a, b, c);
 					// Triangles that MeshTriangle reports as invalid are dropped, so the result
@@ -86,7 +86,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
             return new BoundingBox3D(max.ToPosition3D(), min.ToPosition3D());
         }
-        public IEnumerable<Prisarix.Geometry.Objects.Mesh.MeshTriangle> GetTriangles()
+        public IEnumerable<Galmeria.Geometry.Objects.Mesh.MeshTriangle> GetTriangles()
 		{
 			return Triangulate();
 		}

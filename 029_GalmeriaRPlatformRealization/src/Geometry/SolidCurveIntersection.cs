@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Common.Guard;
+using Guard;
 using SolidCurveIntersectionImplementation = Autodesk.Revit.DB.SolidCurveIntersection;
 
 namespace Galmeria.RPlatform.Realization.Geometry

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Common.Guard;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Guard;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {

@@ -1,5 +1,5 @@
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Common.Guard;
+using Guard;
 using SolidOptionsImplementation = Autodesk.Revit.DB.SolidOptions;
 
 namespace Galmeria.RPlatform.Realization.Geometry

@@ -1,7 +1,7 @@
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RPlatform.Realization.Extensions;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {

@@ -1,6 +1,6 @@
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RBim.RPlatform.General;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {

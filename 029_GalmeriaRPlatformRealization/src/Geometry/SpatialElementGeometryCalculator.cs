@@ -3,7 +3,7 @@ using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.RPlatform.Types.Mechanical;
 using Galmeria.RPlatform.Realization.Types.Mechanical;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Common.Guard;
+using Guard;
 using SpatialElementGeometryCalculatorImplementation = Autodesk.Revit.DB.SpatialElementGeometryCalculator;
 using SpatialElement = Autodesk.Revit.DB.SpatialElement;
 

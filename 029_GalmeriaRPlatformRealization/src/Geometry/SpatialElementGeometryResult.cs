@@ -2,7 +2,7 @@ using System.Linq;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Common.Guard;
+using Guard;
 using Autodesk.Revit.DB;
 using SpatialElementGeometryResults = Autodesk.Revit.DB.SpatialElementGeometryResults;
 

@@ -1,5 +1,5 @@
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Common.Guard;
+using Guard;
 using TesselatedFaceImplementation = Autodesk.Revit.DB.TessellatedFace;
 
 namespace Galmeria.RPlatform.Realization.Geometry

@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RBim.RPlatform.General;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using System;
 using System.Collections.Generic;
 using System.Linq;

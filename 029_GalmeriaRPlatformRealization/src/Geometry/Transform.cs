@@ -1,5 +1,5 @@
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Geometry.Objects;
+using Galmeria.Geometry.Objects;
 using System;
 using Autodesk.Revit.DB;
 using Galmeria.RPlatform.Realization.Extensions;

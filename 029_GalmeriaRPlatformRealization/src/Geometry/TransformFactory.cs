@@ -1,6 +1,6 @@
 using Galmeria.RBim.RPlatform.Geometry;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
 using Autodesk.Revit.DB;
 using Galmeria.RPlatform.Realization.Extensions;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.RBim.RPlatform.Application;
 
 namespace Galmeria.RPlatform.Realization.Extensions

@@ -8,7 +8,7 @@ namespace Galmeria.ModelsRepository.SpaceModel.Product
 {
     using global::Galmeria.ModelsRepository.CloneComparer;
     using global::Galmeria.ModelsRepository.Objects;
-    using global::Prisarix.Common.Logging;
+    using global::Galmeria.Common.Logging;
     using global::System;
     using global::System.Diagnostics;
     using global::System.Text;
@@ -18,9 +18,9 @@ namespace Galmeria.ModelsRepository.SpaceModel.Product
     public sealed class CallLoggerForConcurrentProductCloneComparer : global::Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer
     {
         private readonly global::Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer __item0;
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForConcurrentProductCloneComparer(global::Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentProductCloneComparer(global::Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
 

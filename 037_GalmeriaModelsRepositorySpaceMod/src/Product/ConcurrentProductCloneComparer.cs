@@ -4,7 +4,7 @@ namespace Galmeria.ModelsRepository.SpaceModel.Product
     using global::Galmeria.Core.Container.LifetimeScopes;
     using global::Galmeria.ModelsRepository.CloneComparer;
     using global::Galmeria.ModelsRepository.Products;
-    using global::Prisarix.Common.Guard;
+    using global::Guard;
 
     /// <summary>
     /// Сравнение product для выявления изменения между двумя версиями.

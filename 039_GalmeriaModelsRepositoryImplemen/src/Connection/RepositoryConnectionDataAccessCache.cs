@@ -2,9 +2,9 @@ using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Common.Guard;
+using Guard;
 using JetBrains.Annotations;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.Implementation.Connection;
 

@@ -1,13 +1,12 @@
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using Prisarix.Collections.WriteProtected.Constant;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.Guard;
-using Prisarix.Extensions;
-using Prisarix.Collections.WriteProtected.Extensions;
-using Prisarix.Common.Guard.Primitives;
+using Galmeria.Collections.WriteProtected.Constant;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Guard;
+using Galmeria.Extensions;
+using Galmeria.Collections.WriteProtected.Extensions;
 
 namespace Galmeria.ModelsRepository.Implementation.DataSchema;
  

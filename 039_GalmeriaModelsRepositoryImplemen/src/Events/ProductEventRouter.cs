@@ -4,7 +4,7 @@ using Galmeria.ModelsRepository.DataProvider.Events;
 using Galmeria.ModelsRepository.Events;
 using Galmeria.ModelsRepository.Objects;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.Events;
 

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 using FamilyId = Galmeria.ModelsRepository.DataProvider.FamilyId; // Для разрешения неоднозначности
 

@@ -2,7 +2,7 @@ using Galmeria.EventBroker;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Events;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.Events;
 

@@ -2,7 +2,7 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.Events;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Services;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Implementation.FamiliesAttaching
 {

@@ -2,7 +2,7 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.FamiliesAttaching;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Implementation.FamiliesAttaching
 {

@@ -6,7 +6,7 @@ using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations;
 using Galmeria.ModelsRepository.Services;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.FamiliesAttaching
 {

@@ -3,10 +3,10 @@ using System.Diagnostics;
 using System.Text;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Common.StringFormatUtils;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Common.StringFormatUtils;
+using Galmeria.Common.Logging;
+using Guard;
 using Galmeria.Interceptors;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades

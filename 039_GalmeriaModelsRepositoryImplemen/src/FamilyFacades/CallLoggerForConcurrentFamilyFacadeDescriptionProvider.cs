@@ -14,14 +14,14 @@ internal sealed class CallLoggerForConcurrentFamilyFacadeDescriptionProvider :
     internal CallLoggerForConcurrentFamilyFacadeDescriptionProvider(
         Galmeria.ModelsRepository.PredefinedFamilies.IConcurrentFamilyFacadeDescriptionProvider
         __value,
-        Prisarix.Common.Logging.ILogger logger)
+        Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        Guard.ThrowIf.Argument.IsNull(__value);
+        Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = __value;
     }
-    public Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.PredefinedFamilies.IPredefinedFamilyDescription>
+    public Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.PredefinedFamilies.IPredefinedFamilyDescription>
         PredefinedFamilyDescriptions
     {
         // Every read is forwarded and logged; the wrapper does not cache, so repeated reads
@@ -54,7 +54,7 @@ __result, __stopwatch.ElapsedMilliseconds);
             }
         }
     }
-    public Prisarix.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.PredefinedFamilies.IFamilyFacadeInformationProvider>
+    public Galmeria.Collections.WriteProtected.Constant.List.ConstantList<Galmeria.ModelsRepository.PredefinedFamilies.IFamilyFacadeInformationProvider>
         CustomFamilyFacadeDescriptions
     {
         // Same pattern as the getter above, under the name get_CustomFamilyFacadeDescriptions.
@@ -84,7 +84,7 @@ __result, __stopwatch.ElapsedMilliseconds);
             }
         }
     }
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
     private readonly Galmeria.ModelsRepository.PredefinedFamilies.IConcurrentFamilyFacadeDescriptionProvider
         __item0;
 }

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 #pragma warning disable SA1600
 
@@ -19,12 +19,12 @@ internal sealed class CallLoggerForConcurrentFamilyFacadeSchema :
 {
     internal CallLoggerForConcurrentFamilyFacadeSchema(
         Galmeria.ModelsRepository.PredefinedFamilies.IConcurrentFamilyFacadeSchema __value,
-        Prisarix.Common.Logging.ILogger logger)
+        Galmeria.Common.Logging.ILogger logger)
     {
         // Both checks run before any field is set, so a half-built wrapper never exists; a null
         // here throws from the guard.
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        Guard.ThrowIf.Argument.IsNull(__value);
+        Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = __value;
     }
@@ -300,7 +300,7 @@ __result, __stopwatch.ElapsedMilliseconds);
             }
         }
     }
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
     private readonly Galmeria.ModelsRepository.PredefinedFamilies.IConcurrentFamilyFacadeSchema
         __item0;
 }

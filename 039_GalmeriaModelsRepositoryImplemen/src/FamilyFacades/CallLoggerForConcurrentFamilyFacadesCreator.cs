@@ -15,10 +15,10 @@ internal sealed class CallLoggerForConcurrentFamilyFacadesCreator :
 {
     internal CallLoggerForConcurrentFamilyFacadesCreator(
         IConcurrentFamilyFacadesCreator __value,
-        Prisarix.Common.Logging.ILogger logger)
+        Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        Guard.ThrowIf.Argument.IsNull(__value);
+        Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = __value;
     }
@@ -60,6 +60,6 @@ __exception);
             throw;
         }
     }
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
     private readonly IConcurrentFamilyFacadesCreator __item0;
 }

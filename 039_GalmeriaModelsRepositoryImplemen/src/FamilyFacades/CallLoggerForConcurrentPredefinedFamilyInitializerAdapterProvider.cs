@@ -14,10 +14,10 @@ internal sealed class CallLoggerForConcurrentPredefinedFamilyInitializerAdapterP
     internal CallLoggerForConcurrentPredefinedFamilyInitializerAdapterProvider(
         IConcurrentPredefinedFamilyInitializerAdapterProvider
         __value,
-        Prisarix.Common.Logging.ILogger logger)
+        Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        Guard.ThrowIf.Argument.IsNull(__value);
+        Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         __item0 = __value;
     }
@@ -58,7 +58,7 @@ __exception);
             throw;
         }
     }
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
     private readonly IConcurrentPredefinedFamilyInitializerAdapterProvider
         __item0;
 }

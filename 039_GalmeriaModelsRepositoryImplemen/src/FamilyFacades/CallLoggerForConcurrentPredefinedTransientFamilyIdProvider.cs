@@ -21,10 +21,10 @@ internal sealed class CallLoggerForConcurrentPredefinedTransientFamilyIdProvider
     internal CallLoggerForConcurrentPredefinedTransientFamilyIdProvider(
         System.Object
         __value,
-        Prisarix.Common.Logging.ILogger logger)
+        Galmeria.Common.Logging.ILogger logger)
     {
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value);
-        Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger);
+        Guard.ThrowIf.Argument.IsNull(__value);
+        Guard.ThrowIf.Argument.IsNull(logger);
         _logger = logger;
         // Both casts are explicit, so an object missing either interface makes construction throw
         // InvalidCastException after the null checks pass.
@@ -125,7 +125,7 @@ __exception);
             throw;
         }
     }
-    private readonly Prisarix.Common.Logging.ILogger _logger;
+    private readonly Galmeria.Common.Logging.ILogger _logger;
     private readonly Galmeria.ModelsRepository.Implementation.FamilyFacades.IConcurrentPredefinedTransientFamilyIdProvider
         __item0;
     private readonly Galmeria.ModelsRepository.Families.IConcurrentTransientFamilyIdentificationService

@@ -5,8 +5,8 @@ using System.Text;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

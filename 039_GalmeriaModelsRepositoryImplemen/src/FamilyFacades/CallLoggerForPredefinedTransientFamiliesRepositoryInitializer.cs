@@ -3,8 +3,8 @@ using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.Connection;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

@@ -5,10 +5,10 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

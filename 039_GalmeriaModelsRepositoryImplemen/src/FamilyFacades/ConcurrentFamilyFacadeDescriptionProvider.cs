@@ -6,7 +6,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ResourceHelpers;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

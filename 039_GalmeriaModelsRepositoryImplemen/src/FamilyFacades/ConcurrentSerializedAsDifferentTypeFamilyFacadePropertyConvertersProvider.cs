@@ -3,7 +3,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.Implementation.FamilyFacades.SerializedAsDifferentTypePropertyConverters;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.Utils;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

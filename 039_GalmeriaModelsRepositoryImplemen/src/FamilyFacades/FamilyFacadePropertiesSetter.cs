@@ -5,9 +5,9 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.Enumerators.Segmented;
-using Prisarix.Collections.WriteProtected.Constant;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.Enumerators.Segmented;
+using Galmeria.Collections.WriteProtected.Constant;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

@@ -2,7 +2,7 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {
     using Galmeria.ModelsRepository.DataProvider;
     using Galmeria.ModelsRepository.PredefinedFamilies;
-    using Prisarix.Collections.WriteProtected.Constant.List;
+    using Galmeria.Collections.WriteProtected.Constant.List;
     using System;
     using System.Collections.Generic;
     using System.Collections.Immutable;

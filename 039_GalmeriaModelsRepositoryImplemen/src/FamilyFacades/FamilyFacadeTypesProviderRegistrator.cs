@@ -7,7 +7,7 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
     using Galmeria.Core.Container.Lifecycles;
     using Galmeria.Core.Container.LifetimeScopes;
     using Galmeria.ModelsRepository.PredefinedFamilies;
-    using Prisarix.Collections.WriteProtected.Constant.List;
+    using Galmeria.Collections.WriteProtected.Constant.List;
     using System.Collections.Generic;
 
     [CustomRegistrator]

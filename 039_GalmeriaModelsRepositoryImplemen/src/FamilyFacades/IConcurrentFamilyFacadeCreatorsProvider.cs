@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

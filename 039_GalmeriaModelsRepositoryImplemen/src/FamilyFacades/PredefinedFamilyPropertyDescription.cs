@@ -8,7 +8,7 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

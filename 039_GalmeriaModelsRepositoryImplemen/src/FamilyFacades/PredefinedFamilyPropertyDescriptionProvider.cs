@@ -7,7 +7,7 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Implementation.DataSchema;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ResourceHelpers;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

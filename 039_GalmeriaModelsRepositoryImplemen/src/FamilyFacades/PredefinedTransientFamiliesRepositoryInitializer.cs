@@ -5,7 +5,7 @@ using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

@@ -6,7 +6,7 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Implementation.Resources;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 {

@@ -2,7 +2,7 @@ using System.Text;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Implementation.DataSchema;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsFactory;
 

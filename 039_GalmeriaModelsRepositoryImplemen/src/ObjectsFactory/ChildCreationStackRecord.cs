@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsFactory;
 

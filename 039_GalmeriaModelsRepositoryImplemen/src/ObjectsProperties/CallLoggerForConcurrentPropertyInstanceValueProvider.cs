@@ -12,13 +12,13 @@ internal sealed class CallLoggerForConcurrentPropertyInstanceValueProvider : glo
     /// out values are its own.
     /// </summary>
     private readonly global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider  __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
-    internal CallLoggerForConcurrentPropertyInstanceValueProvider(global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider __value, global::Prisarix.Common.Logging.ILogger logger)
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
+    internal CallLoggerForConcurrentPropertyInstanceValueProvider(global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both dependencies are required; construction fails at once rather than on the first
         // logged call.
         global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider>(__value);
-        global::Guard.ThrowIf.Argument.IsNull<global::Prisarix.Common.Logging.ILogger>(logger);
+        global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.Common.Logging.ILogger>(logger);
 
         _logger = logger;
         this.__item0 = __value;

@@ -8,12 +8,12 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 internal sealed class CallLoggerForConcurrentPropertyRangeValidValuesProvider : global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentPropertyRangeValidValuesProvider
 {
     private readonly global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentPropertyRangeValidValuesProvider  __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
-    internal CallLoggerForConcurrentPropertyRangeValidValuesProvider(global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentPropertyRangeValidValuesProvider __value, global::Prisarix.Common.Logging.ILogger logger)
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
+    internal CallLoggerForConcurrentPropertyRangeValidValuesProvider(global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentPropertyRangeValidValuesProvider __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both dependencies are required; null arguments are rejected when the wrapper is built.
         global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentPropertyRangeValidValuesProvider>(__value);
-        global::Guard.ThrowIf.Argument.IsNull<global::Prisarix.Common.Logging.ILogger>(logger);
+        global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.Common.Logging.ILogger>(logger);
 
         _logger = logger;
         this.__item0 = __value;

@@ -8,12 +8,12 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 internal sealed class CallLoggerForPropertyInstanceFactory : global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IPropertyInstanceFactory
 {
     private readonly global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IPropertyInstanceFactory  __item0;
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
-    internal CallLoggerForPropertyInstanceFactory(global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IPropertyInstanceFactory __value, global::Prisarix.Common.Logging.ILogger logger)
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
+    internal CallLoggerForPropertyInstanceFactory(global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IPropertyInstanceFactory __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both the wrapped factory and the logger must be non-null.
         global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.ModelsRepository.Implementation.ObjectsProperties.IPropertyInstanceFactory>(__value);
-        global::Guard.ThrowIf.Argument.IsNull<global::Prisarix.Common.Logging.ILogger>(logger);
+        global::Guard.ThrowIf.Argument.IsNull<global::Galmeria.Common.Logging.ILogger>(logger);
 
         _logger = logger;
         this.__item0 = __value;

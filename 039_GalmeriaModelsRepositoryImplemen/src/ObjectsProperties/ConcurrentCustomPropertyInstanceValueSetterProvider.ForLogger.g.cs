@@ -5,8 +5,8 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     using global::System.Diagnostics;
     using global::System.Text;
     using global::Prisarix.Common;
-    using global::Prisarix.Common.Extensions;
-    using global::Prisarix.Common.Logging;
+    using global::Galmeria.Extensions;
+    using global::Galmeria.Common.Logging;
     using global::Galmeria.ModelsRepository.DataProvider;
     using global::Galmeria.ModelsRepository.ObjectsProperties;
     using global::Galmeria.ModelsRepository.ObjectsProperties.Evaluation;
@@ -26,17 +26,17 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     using global::Galmeria.GraphicSymbol;
     using global::Galmeria.ModelsRepository.DataProvider.External;
     using global::Galmeria.DataStream;
-    using global::Prisarix.Common.StringFormatUtils;
+    using global::Galmeria.Common.StringFormatUtils;
     using global::Galmeria.ModelsRepository.Families.External;
     using global::Galmeria.ExpressionEvaluator.Extension;
     using global::Microsoft.Extensions.Logging;
-    using global::Prisarix.Common.Collections.Enumerators;
+    using global::Galmeria.Collections.Enumerators;
     using global::MessagePack;
     using global::Galmeria.ModelsRepository.DataProvider.EvaluableFields;
     using global::Galmeria.ModelsRepository.Service;
     using global::Galmeria.Interceptors;
     using global::System.Collections.Concurrent;
-    using global::Prisarix.Common.Collections.WriteProtected.Concurrent;
+    using global::Galmeria.Collections.WriteProtected.Concurrent;
     using global::System.Linq;
     using global::Galmeria.ModelsRepository.ObjectsProperties.EstablishedFamilies;
     using global::System.Text.Json;
@@ -57,12 +57,12 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     {
         private readonly global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentCustomPropertyInstanceValueSetterProvider __item0;
 
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForConcurrentCustomPropertyInstanceValueSetterProvider(global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentCustomPropertyInstanceValueSetterProvider __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentCustomPropertyInstanceValueSetterProvider(global::Galmeria.ModelsRepository.ObjectsProperties.IConcurrentCustomPropertyInstanceValueSetterProvider __value, global::Galmeria.Common.Logging.ILogger logger)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
             _logger = logger;
 
             __item0 = __value;

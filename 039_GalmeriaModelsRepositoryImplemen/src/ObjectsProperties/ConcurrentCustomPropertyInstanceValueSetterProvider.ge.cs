@@ -23,7 +23,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
         /// </summary>
         public void SetCustomValueSetter(global::Galmeria.ModelsRepository.DataProvider.InstanceFieldId fieldId, global::Galmeria.ModelsRepository.ObjectsProperties.ICustomPropertyInstanceValueSetter valueSetter)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(valueSetter, nameof(valueSetter));
+            global::Guard.ThrowIf.Argument.IsNull(valueSetter, nameof(valueSetter));
             _valueSetters[fieldId] = valueSetter;
         }
     }

@@ -1,8 +1,8 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Prisarix.Common;
 using Prisarix.Common.StringFormat;
 using System;

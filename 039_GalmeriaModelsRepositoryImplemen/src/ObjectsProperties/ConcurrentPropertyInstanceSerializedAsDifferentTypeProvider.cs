@@ -3,7 +3,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.Implementation.FamilyFacades;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Common;
 using System;
 using System.Reflection;

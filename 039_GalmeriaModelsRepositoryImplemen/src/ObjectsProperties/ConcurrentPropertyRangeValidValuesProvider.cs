@@ -8,7 +8,7 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Events;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.ObjectsProperties;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 

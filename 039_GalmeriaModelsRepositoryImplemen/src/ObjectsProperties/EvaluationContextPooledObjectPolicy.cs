@@ -1,5 +1,5 @@
 using Microsoft.Extensions.ObjectPool;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 

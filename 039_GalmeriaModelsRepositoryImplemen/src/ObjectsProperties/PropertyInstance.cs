@@ -9,7 +9,7 @@ using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 {

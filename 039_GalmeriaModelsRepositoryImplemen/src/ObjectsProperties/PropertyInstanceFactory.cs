@@ -7,7 +7,7 @@ using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 {

@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.ObjectsProperties;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Prisarix.Common;
 using System;
 using System.Diagnostics.CodeAnalysis;

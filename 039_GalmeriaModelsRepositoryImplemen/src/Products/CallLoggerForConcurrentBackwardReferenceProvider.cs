@@ -11,9 +11,9 @@ using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Utils.Collections;
-using Galmeria.Utils.Functional;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Scaffolding;
+using Galmeria.Functional;
+using Galmeria.Common.Logging;
+using Galmeria.Scaffolding;
 using TextError = Galmeria.DataStream.Primitives.IReadOnlyStringValue;
 using TextStreamError = Galmeria.DataStream.Primitives.IReadOnlyStringStream;
 
@@ -30,14 +30,14 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     sealed class CallLoggerForConcurrentBackwardReferenceProvider: IConcurrentBackwardReferenceProvider
     {
         readonly Galmeria.ModelsRepository.Products.IConcurrentBackwardReferenceProvider __item0;
-        readonly global::Prisarix.Common.Logging.ILogger _logger;
+        readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForConcurrentBackwardReferenceProvider(Galmeria.ModelsRepository.Products.IConcurrentBackwardReferenceProvider __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForConcurrentBackwardReferenceProvider(Galmeria.ModelsRepository.Products.IConcurrentBackwardReferenceProvider __value, global::Galmeria.Common.Logging.ILogger logger)
         {
             // Both checks run before any field is set, so a wrapper with a null target or logger
             // is never built and the methods need no null checks of their own.
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
 
             _logger = logger;
             __item0 = __value;
@@ -54,7 +54,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             args.Append($"Galmeria.ModelsRepository.Products.IReadOnlyProduct product = {product} ");
             args.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
             args.Append($"Galmeria.ModelsRepository.Connection.ObjectAccessStrategy accessStrategy = {accessStrategy} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -65,14 +65,14 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 stopwatch.Stop();
                 // The returned sequence itself is handed to the logger, which may enumerate it or
                 // only call ToString on it, depending on the logger.
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
                 // Only exceptions thrown by the direct call reach this handler. The stopwatch is
                 // not stopped on this path, so no elapsed time is logged for a failure.
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 // A bare throw keeps the original stack trace, so the wrapper does not hide where
                 // the failure came from.
                 throw;
@@ -86,7 +86,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             args.Append($"System.Collections.Generic.IEnumerable<Galmeria.ModelsRepository.DataProvider.ProductInstanceId> productInstanceIds = {productInstanceIds} ");
             args.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
             args.Append($"Galmeria.ModelsRepository.Connection.ObjectAccessStrategy accessStrategy = {accessStrategy} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -94,12 +94,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 // unlike the lazy results here the timing covers the full lookup.
                 var __returnValue = __item0.GetInstanceIdsInAllContexts(productInstanceIds, readAccess, accessStrategy);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }
@@ -111,18 +111,18 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             args.Append($"Galmeria.ModelsRepository.DataProvider.FamilyId familyId = {familyId} ");
             args.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess readAccess = {readAccess} ");
             args.Append($"Galmeria.ModelsRepository.Connection.ObjectAccessStrategy accessStrategy = {accessStrategy} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
                 var __returnValue = __item0.GetTopLevelProductInstancesAffectedByFamily(familyId, readAccess, accessStrategy);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }
@@ -134,7 +134,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             var methodName = "Galmeria.ModelsRepository.Implementation.Products.ConcurrentBackwardReferenceProvider.TryGetProductAffectedByFamily";
             var args = new StringBuilder();
             args.Append($"Galmeria.ModelsRepository.Families.IReadOnlyFamily family = {family} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -143,12 +143,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 var __returnValue = __item0.TryGetProductAffectedByFamily(family, 
                     out product);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }
@@ -158,7 +158,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             var methodName = "Galmeria.ModelsRepository.Implementation.Products.ConcurrentBackwardReferenceProvider.TryGetViewAffectedByFamily";
             var args = new StringBuilder();
             args.Append($"Galmeria.ModelsRepository.Families.IReadOnlyFamily family = {family} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -166,12 +166,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 var __returnValue = __item0.TryGetViewAffectedByFamily(family, 
                     out view);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }
@@ -183,7 +183,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             args.Append($"Galmeria.ModelsRepository.Products.IReadOnlyProduct product = {product} ");
             args.Append($"Galmeria.ModelsRepository.Connection.IRepositoryReadAccess access = {access} ");
             args.Append($"Galmeria.ModelsRepository.Connection.ObjectAccessStrategy objectAccessStrategy = {objectAccessStrategy} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -191,12 +191,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 // and exception logging cover only its creation.
                 var __returnValue = __item0.GetAllContextsOfProduct(product, access, objectAccessStrategy);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }

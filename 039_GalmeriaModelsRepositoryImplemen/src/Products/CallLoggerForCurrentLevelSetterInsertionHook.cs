@@ -5,9 +5,9 @@ using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Utils.Collections;
-using Galmeria.Utils.Functional;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Scaffolding;
+using Galmeria.Functional;
+using Galmeria.Common.Logging;
+using Galmeria.Scaffolding;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -27,12 +27,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     sealed class CallLoggerForCurrentLevelSetterInsertionHook: IProductInsertionHook
     {
         readonly Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __item0;
-        readonly global::Prisarix.Common.Logging.ILogger _logger;
+        readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForCurrentLevelSetterInsertionHook(Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForCurrentLevelSetterInsertionHook(Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __value, global::Galmeria.Common.Logging.ILogger logger)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
 
             _logger = logger;
             __item0 = __value;
@@ -44,7 +44,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             var args = new StringBuilder();
             args.Append($"Galmeria.ModelsRepository.Products.IProductInstance productInstance = {productInstance} ");
             args.Append($"Galmeria.ModelsRepository.Views.IProductView productView = {productView} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -54,13 +54,13 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 __item0.OnProductAdding(productInstance, productView);
                 stopwatch.Stop();
                 // A void method has no result to log, so only the elapsed time is recorded.
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns for {ElapsedTime} ms", methodName, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns for {ElapsedTime} ms", methodName, stopwatch.ElapsedMilliseconds);
             }
             catch (global::System.Exception exception)
             {
                 // Exceptions are rethrown, so a failing hook still aborts whatever insertion
                 // called it.
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }

@@ -7,9 +7,9 @@ using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Systems;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Utils.Collections;
-using Galmeria.Utils.Functional;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Scaffolding;
+using Galmeria.Functional;
+using Galmeria.Common.Logging;
+using Galmeria.Scaffolding;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -29,12 +29,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     sealed class CallLoggerForCurrentSystemSetterInsertionHook: IProductInsertionHook
     {
         readonly Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __item0;
-        readonly global::Prisarix.Common.Logging.ILogger _logger;
+        readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForCurrentSystemSetterInsertionHook(Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForCurrentSystemSetterInsertionHook(Galmeria.ModelsRepository.Implementation.Products.IProductInsertionHook __value, global::Galmeria.Common.Logging.ILogger logger)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
 
             _logger = logger;
             __item0 = __value;
@@ -46,7 +46,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             var args = new StringBuilder();
             args.Append($"Galmeria.ModelsRepository.Products.IProductInstance productInstance = {productInstance} ");
             args.Append($"Galmeria.ModelsRepository.Views.IProductView productView = {productView} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -55,13 +55,13 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 __item0.OnProductAdding(productInstance, productView);
                 stopwatch.Stop();
                 // Only timing is logged on success, because the hook returns nothing.
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns for {ElapsedTime} ms", methodName, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns for {ElapsedTime} ms", methodName, stopwatch.ElapsedMilliseconds);
             }
             catch (global::System.Exception exception)
             {
                 // The failure is logged and rethrown unchanged, so the caller still sees the
                 // hook's exception.
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }

@@ -8,9 +8,9 @@ using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Utils.Collections;
-using Galmeria.Utils.Functional;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Scaffolding;
+using Galmeria.Functional;
+using Galmeria.Common.Logging;
+using Galmeria.Scaffolding;
 using TextError = Galmeria.DataStream.Primitives.IReadOnlyStringValue;
 using TextStreamError = Galmeria.DataStream.Primitives.IReadOnlyStringStream;
 
@@ -25,12 +25,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     sealed class CallLoggerForProductCyclicDependenceChecker: IProductInsertionValidator
     {
         readonly Galmeria.ModelsRepository.Products.IProductInsertionValidator __item0;
-        readonly global::Prisarix.Common.Logging.ILogger _logger;
+        readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForProductCyclicDependenceChecker(Galmeria.ModelsRepository.Products.IProductInsertionValidator __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForProductCyclicDependenceChecker(Galmeria.ModelsRepository.Products.IProductInsertionValidator __value, global::Galmeria.Common.Logging.ILogger logger)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
 
             _logger = logger;
             __item0 = __value;
@@ -44,7 +44,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             var args = new StringBuilder();
             args.Append($"Galmeria.ModelsRepository.Products.IReadOnlyProduct destinationProduct = {destinationProduct} ");
             args.Append($"Galmeria.ModelsRepository.Products.IReadOnlyProduct newProduct = {newProduct} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -53,14 +53,14 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 var __returnValue = __item0.CanAddProduct(destinationProduct, newProduct, 
                     out errorDescription);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
             {
                 // Only exceptions are logged as warnings. A normal false result, meaning a
                 // cycle-based rejection, is logged only at debug level.
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }

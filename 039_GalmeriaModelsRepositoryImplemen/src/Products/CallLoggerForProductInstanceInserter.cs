@@ -9,9 +9,9 @@ using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Systems;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Utils.Collections;
-using Galmeria.Utils.Functional;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Scaffolding;
+using Galmeria.Functional;
+using Galmeria.Common.Logging;
+using Galmeria.Scaffolding;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -30,12 +30,12 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     sealed class CallLoggerForProductInstanceInserter: IProductInstanceInserter
     {
         readonly Galmeria.ModelsRepository.Products.IProductInstanceInserter __item0;
-        readonly global::Prisarix.Common.Logging.ILogger _logger;
+        readonly global::Galmeria.Common.Logging.ILogger _logger;
 
-        internal CallLoggerForProductInstanceInserter(Galmeria.ModelsRepository.Products.IProductInstanceInserter __value, global::Prisarix.Common.Logging.ILogger logger)
+        internal CallLoggerForProductInstanceInserter(Galmeria.ModelsRepository.Products.IProductInstanceInserter __value, global::Galmeria.Common.Logging.ILogger logger)
         {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
+            global::Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
+            global::Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));
 
             _logger = logger;
             __item0 = __value;
@@ -54,7 +54,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
             // Neither out value is logged. The new instance and the error text are seen only by
             // the caller, and the log keeps just the bool.
             args.Append($"Galmeria.ModelsRepository.Views.IProductView productView = {productView} ");
-            global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
+            global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} is called {Arguments}", methodName, args.ToString());
             var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -64,7 +64,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                     out productInstance, 
                     out errorDescription);
                 stopwatch.Stop();
-                global::Prisarix.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
+                global::Galmeria.Common.Logging.LoggerExtensions.Debug(_logger, "{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, __returnValue, stopwatch.ElapsedMilliseconds);
                 return __returnValue;
             }
             catch (global::System.Exception exception)
@@ -72,7 +72,7 @@ namespace Galmeria.ModelsRepository.Implementation.Products
                 // An exception here means the insertion failed by throwing rather than by
                 // returning false. It is logged and rethrown, and the out values are never seen by
                 // the caller.
-                global::Prisarix.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
+                global::Galmeria.Common.Logging.LoggerExtensions.Warning(_logger, "{MethodName} throws {@Exception}", methodName, exception);
                 throw;
             }
         }

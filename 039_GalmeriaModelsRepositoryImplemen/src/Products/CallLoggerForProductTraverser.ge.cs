@@ -1,5 +1,5 @@
 using Prisarix.Common;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System;
 using System.Diagnostics;
 using System.Text;
@@ -17,11 +17,11 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     {
         private readonly global::Galmeria.ModelsRepository.Products.IProductTraverser __item0;
 
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         internal CallLoggerForProductTraverser(
             global::Galmeria.ModelsRepository.Products.IProductTraverser __value,
-            global::Prisarix.Common.Logging.ILogger logger)
+            global::Galmeria.Common.Logging.ILogger logger)
         {
             // Both dependencies are required, and a null throws before any field is assigned, so
             // no half-built wrapper exists.

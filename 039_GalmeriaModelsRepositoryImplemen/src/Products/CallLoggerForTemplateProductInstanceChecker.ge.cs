@@ -1,5 +1,5 @@
 using Prisarix.Common;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -16,11 +16,11 @@ namespace Galmeria.ModelsRepository.Implementation.Products
     {
         private readonly global::Galmeria.ModelsRepository.Products.IProductInsertionValidator __item0;
 
-        private readonly global::Prisarix.Common.Logging.ILogger _logger;
+        private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
         internal CallLoggerForTemplateProductInstanceChecker(
             global::Galmeria.ModelsRepository.Products.IProductInsertionValidator __value,
-            global::Prisarix.Common.Logging.ILogger logger)
+            global::Galmeria.Common.Logging.ILogger logger)
         {
             Guard.ThrowIf.Argument.IsNull(__value, nameof(__value));
             Guard.ThrowIf.Argument.IsNull(logger, nameof(logger));

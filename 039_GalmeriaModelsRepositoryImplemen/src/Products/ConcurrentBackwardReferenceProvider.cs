@@ -6,7 +6,7 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Objects;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Galmeria.ModelsRepository.Implementation.Products;

@@ -5,7 +5,7 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 using Galmeria.ModelsRepository.Implementation.Resources;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.Products;
 

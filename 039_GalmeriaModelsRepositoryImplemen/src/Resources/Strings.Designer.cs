@@ -126,7 +126,7 @@ namespace Galmeria.ModelsRepository.Implementation.Resources {
             }
             global::System.Collections.Generic.Dictionary<string, int> argNameToIndexMap = new global::System.Collections.Generic.Dictionary<string, int> {
                 { "propertyName", 0}};
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
         }
         
         /// <summary>
@@ -140,7 +140,7 @@ namespace Galmeria.ModelsRepository.Implementation.Resources {
             }
             global::System.Collections.Generic.Dictionary<string, int> argNameToIndexMap = new global::System.Collections.Generic.Dictionary<string, int> {
                 { "propertyName", 0}};
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
         }
         
         /// <summary>
@@ -154,7 +154,7 @@ namespace Galmeria.ModelsRepository.Implementation.Resources {
             }
             global::System.Collections.Generic.Dictionary<string, int> argNameToIndexMap = new global::System.Collections.Generic.Dictionary<string, int> {
                 { "propertyName", 0}};
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
         }
         
         /// <summary>
@@ -168,7 +168,7 @@ namespace Galmeria.ModelsRepository.Implementation.Resources {
             }
             global::System.Collections.Generic.Dictionary<string, int> argNameToIndexMap = new global::System.Collections.Generic.Dictionary<string, int> {
                 { "propertyName", 0}};
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), propertyName);
         }
         
         /// <summary>
@@ -195,6 +195,6 @@ namespace Galmeria.ModelsRepository.Implementation.Resources {
             }
             global::System.Collections.Generic.Dictionary<string, int> argNameToIndexMap = new global::System.Collections.Generic.Dictionary<string, int> {
                 { "componentName", 0}};
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), componentName);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString, argNameToIndexMap!), componentName);
         }    }
 }

@@ -9,7 +9,7 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Services;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 /// <summary>
 /// Logging proxy: it records arguments, elapsed time and exceptions, then forwards the call to the

@@ -10,7 +10,7 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Services;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 /// <summary>
 /// Logging proxy for the field id provider; each method logs the accessor expression, the returned

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-using Galmeria.Common.Guard;
+using Guard;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.InternationalSystemOfUnits.Access;
 using Galmeria.Common.ValueObjects.Common;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.Common.ValueObjects.Geometry.KdTree;
 

@@ -1,6 +1,6 @@
 using Galmeria.Container;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Core.Container.Attributes
 {

@@ -1,4 +1,4 @@
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Core.Container.ProjectScope
 {

@@ -1,7 +1,7 @@
 using Galmeria.Container;
 using Galmeria.Core.Container.Attributes;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Core.Container.ProjectScope
 {

@@ -1,7 +1,7 @@
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.GraphicPrimitives;
-using Prisarix.Common.ValueObjects.Formulas;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Formulas;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.Geometry.Axes;
 

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ModelsRepository.BasicData;
 
 namespace Galmeria.Geometry.Axes;

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes;
 

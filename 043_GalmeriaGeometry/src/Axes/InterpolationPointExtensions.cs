@@ -1,5 +1,5 @@
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes;
 

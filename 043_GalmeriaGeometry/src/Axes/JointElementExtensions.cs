@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Galmeria.ModelsRepository.BasicData;
 using Prisarix.Common;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes
 {

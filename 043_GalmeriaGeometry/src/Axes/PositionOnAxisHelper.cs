@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.ModelsRepository.BasicData;
 using Prisarix.Common;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Common.ValueObjects.Formulas;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Formulas;
 
 namespace Galmeria.Geometry.Axes
 {

@@ -1,5 +1,5 @@
 using Galmeria.Geometry.Common.Transformation;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes
 {
@@ -16,7 +16,7 @@ namespace Galmeria.Geometry.Axes
         /// <param name="surfacePointInWCS">Trace surface point defined in WCS.</param>
         /// <param name="axisPointInWCS">
         ///     On successful exit, the trace axis point in WCS that corresponds to the specified surface point; otherwise,
-        ///     <see cref="Prisarix.Common.ValueObjects.Common.Position3D.Undefined" />.
+        ///     <see cref="Galmeria.Common.ValueObjects.Common.Position3D.Undefined" />.
         /// </param>
         /// <returns>
         ///     <b>true</b> if <paramref name="axisPointInWCS" /> successfully defined; otherwise, <b>false</b>.

@@ -1,4 +1,4 @@
-using Prisarix.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
 
 namespace Galmeria.Geometry.Axes;
 

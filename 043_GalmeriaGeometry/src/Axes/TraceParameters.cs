@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes;
 

@@ -1,5 +1,5 @@
 using Galmeria.GraphicPrimitives;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Mesh = Galmeria.Mesh.Mesh;
 
 namespace Galmeria.Geometry.Customization;

@@ -1,7 +1,7 @@
 using Galmeria.GraphicPrimitives;
 using LibTessDotNet.Double;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Customization;
 

@@ -1,5 +1,5 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Room;
 

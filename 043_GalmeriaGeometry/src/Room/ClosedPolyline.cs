@@ -1,6 +1,6 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Room;
 

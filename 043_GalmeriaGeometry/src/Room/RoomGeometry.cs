@@ -8,7 +8,7 @@ using Galmeria.GraphicPrimitives.DataTransfer.Extensions;
 using Galmeria.GraphicPrimitives.DTO;
 using Galmeria.GraphicPrimitives.Extensions;
 using Galmeria.GraphicPrimitives.Strategies.HierarchyTraversal;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Room;
 

@@ -4,7 +4,7 @@ using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Connection;
 

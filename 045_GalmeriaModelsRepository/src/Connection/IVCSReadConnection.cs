@@ -1,8 +1,8 @@
 using Galmeria.Collaboration.VCS;
 using Galmeria.Core.Container.ProjectScope;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
-using Prisarix.Common.CodeConventions.Attributes;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Common.CodeConventions.Attributes;
 
 namespace Galmeria.ModelsRepository.Connection;
 

@@ -7,8 +7,8 @@ using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
 using Prisarix.Common.BIM;
-using Prisarix.Common.Collections.WriteProtected;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Connection
 {

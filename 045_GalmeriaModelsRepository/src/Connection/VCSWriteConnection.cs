@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Galmeria.Collaboration.VCS;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.Core.Container.ProjectScope;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Connection
 {

@@ -1,5 +1,5 @@
 using Galmeria.EventBroker;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Events;
 

@@ -1,7 +1,7 @@
 namespace Galmeria.ModelsRepository.Families
 {
     using DataProvider;
-    using Prisarix.Common.Guard;
+    using Guard;
     using PredefinedFamilies;
     using ObjectsProperties;
     using Objects;

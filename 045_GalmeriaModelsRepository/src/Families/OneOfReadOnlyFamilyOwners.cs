@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Common.CodeConventions.Attributes;
+using Galmeria.Common.CodeConventions.Attributes;
 
 namespace Galmeria.ModelsRepository.Families;
 

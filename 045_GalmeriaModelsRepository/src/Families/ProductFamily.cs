@@ -116,7 +116,7 @@ public readonly struct ProductFamily : IEquatable<ProductFamily>
     /// </summary>
     /// <param name="propertiesOrder">Порядок свойств.</param>
     public void SetPropertiesOrder(
-        Prisarix.Collections.WriteProtected.Constant.Dictionary.ConstantDictionary<DataProvider.DataValueFieldId, int
+        Galmeria.Collections.WriteProtected.Constant.Dictionary.ConstantDictionary<DataProvider.DataValueFieldId, int
         > propertiesOrder)
     {
         // ConstantDictionary is a struct, so a default, uninitialized value is rejected here

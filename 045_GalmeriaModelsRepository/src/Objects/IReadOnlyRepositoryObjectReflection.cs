@@ -3,8 +3,8 @@ namespace Galmeria.ModelsRepository.Objects
     using System.Collections.Generic;
     using Connection;
     using DataProvider;
-    using Prisarix.Collections.WriteProtected.ReadOnly.Dictionary;
-    using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+    using Galmeria.Collections.WriteProtected.ReadOnly.Dictionary;
+    using Galmeria.Collections.WriteProtected.ReadOnly.Set;
     using System.Diagnostics.CodeAnalysis;
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.Objects
     using System.Collections.Generic;
 
     using DataProvider;
-    using Prisarix.Common.Guard;
+    using Guard;
 
     /// <summary>
     /// Mutable collection of references to repository objects of a common base type.

@@ -2,7 +2,7 @@ namespace Galmeria.ModelsRepository.Objects
 {
     using System.Collections.Generic;
     using DataProvider;
-    using Prisarix.Common.Guard;
+    using Guard;
 
     /// <summary>
     /// Collection of references kept as transient rather than stored data.

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.ObjectsProperties
     using DataProvider;
     using DataProvider.EvaluableFields;
     using System.Diagnostics.CodeAnalysis;
-    using Prisarix.Collections.WriteProtected.Constant.List;
+    using Galmeria.Collections.WriteProtected.Constant.List;
 
     /// <summary>
     /// Untyped, editable property instance.

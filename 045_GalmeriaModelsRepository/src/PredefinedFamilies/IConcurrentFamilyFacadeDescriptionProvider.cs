@@ -1,6 +1,6 @@
 namespace Galmeria.ModelsRepository.PredefinedFamilies
 {
-    using Prisarix.Collections.WriteProtected.Constant.List;
+    using Galmeria.Collections.WriteProtected.Constant.List;
 
     /// <summary>
     /// Lists predefined and custom facade descriptions for shared use.

@@ -2,7 +2,7 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
 {
     using System;
     using DataProvider;
-    using Prisarix.Collections.WriteProtected.Constant.List;
+    using Galmeria.Collections.WriteProtected.Constant.List;
     using ObjectsProperties;
 
     /// <summary>

@@ -78,11 +78,11 @@ public sealed class CallLoggerForConcurrentReadOnlyConfigurationCloneComparer : 
 
     private readonly Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer __item0;
 
-    private readonly global::Prisarix.Common.Logging.ILogger _logger;
+    private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
     internal CallLoggerForConcurrentReadOnlyConfigurationCloneComparer(
         Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer __value,
-        global::Prisarix.Common.Logging.ILogger logger)
+        global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both dependencies are checked before any field is set, so a constructed proxy never
         // holds a null comparer or logger.

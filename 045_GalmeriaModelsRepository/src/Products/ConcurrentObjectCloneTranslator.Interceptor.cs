@@ -1,7 +1,7 @@
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.CloneComparer;
 using Galmeria.ModelsRepository.Objects;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;

@@ -7,7 +7,7 @@ namespace Galmeria.ModelsRepository.Products
     using Galmeria.ModelsRepository.DataProvider;
     using Core.Container.Attributes;
     using Core.Container.LifetimeScopes;
-    using Prisarix.Collections.WriteProtected.Constant.Set;
+    using Galmeria.Collections.WriteProtected.Constant.Set;
 
     /// <summary>
     /// One instance per project scope, since the traverser it depends on is project-bound.

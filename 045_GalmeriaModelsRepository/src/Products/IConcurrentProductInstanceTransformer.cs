@@ -9,13 +9,13 @@ namespace Galmeria.ModelsRepository.Products
     /// </summary>
     public interface IConcurrentProductInstanceTransformer
     {
-        void SetTransformationMatrix(IProductInstance productInstance, Prisarix.Common.ValueObjects.Common.TransformationMatrix transformationMatrix);
+        void SetTransformationMatrix(IProductInstance productInstance, Galmeria.Common.ValueObjects.Common.TransformationMatrix transformationMatrix);
 
-        Prisarix.Common.ValueObjects.Common.TransformationMatrix GetTransformationMatrix(IReadOnlyProductInstance productInstance);
+        Galmeria.Common.ValueObjects.Common.TransformationMatrix GetTransformationMatrix(IReadOnlyProductInstance productInstance);
 
         FamilyId GetTransformationFamilyId(IReadOnlyProductInstance productInstance);
 
-        IReadOnlyPropertyInstance<Prisarix.Common.ValueObjects.Common.TransformationMatrix> GetTransformationProperty(IReadOnlyProductInstance productInstance);
+        IReadOnlyPropertyInstance<Galmeria.Common.ValueObjects.Common.TransformationMatrix> GetTransformationProperty(IReadOnlyProductInstance productInstance);
 
         InstanceFieldId GetTransformationInstanceFieldId(IReadOnlyProductInstance productInstance);
 
@@ -23,7 +23,7 @@ namespace Galmeria.ModelsRepository.Products
         /// Takes a matrix applied on top of the current placement, unlike SetTransformationMatrix,
         /// which replaces it.
         /// </summary>
-        void TransformBy(IProductInstance productInstance, Prisarix.Common.ValueObjects.Common.TransformationMatrix matrix);
+        void TransformBy(IProductInstance productInstance, Galmeria.Common.ValueObjects.Common.TransformationMatrix matrix);
 
         void ClearTransformationMatrix(IProductInstance productInstance);
     }

@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Collections.WriteProtected;
-using Prisarix.Extensions;
+using Galmeria.Collections.WriteProtected;
+using Galmeria.Extensions;
 using System;
 
 namespace Galmeria.ModelsRepository.Products

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.Products
 {

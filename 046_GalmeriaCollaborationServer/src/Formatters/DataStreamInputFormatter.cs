@@ -10,7 +10,7 @@ using Galmeria.Collaboration.Server.Shared;
 using Galmeria.Collaboration.Serialization;
 using Galmeria.DataStream;
 using Microsoft.AspNetCore.Mvc.Formatters;
-using Prisarix.Common.Guard;
+using Guard;
 
 /// <summary>
 /// Reads a binary request body into a controller parameter, either a single value or an

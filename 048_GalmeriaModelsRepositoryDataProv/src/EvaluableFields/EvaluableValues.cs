@@ -1,5 +1,5 @@
 using System;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.DataProvider.EvaluableFields
 {

@@ -1,4 +1,4 @@
-using Prisarix.Common.CodeConventions.Attributes;
+using Galmeria.Common.CodeConventions.Attributes;
 
 namespace Galmeria.ModelsRepository.DataProvider.Events;
 

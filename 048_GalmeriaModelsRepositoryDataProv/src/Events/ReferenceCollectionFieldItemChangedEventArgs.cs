@@ -1,5 +1,5 @@
 using System;
-using Prisarix.Common.CodeConventions.Attributes;
+using Galmeria.Common.CodeConventions.Attributes;
 
 namespace Galmeria.ModelsRepository.DataProvider.Events;
 

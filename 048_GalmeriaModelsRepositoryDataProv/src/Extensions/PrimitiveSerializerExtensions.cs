@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.DataStream;
-using Prisarix.Common.CodeConventions.Attributes;
-using Prisarix.Common.Guard;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.Extensions;
 

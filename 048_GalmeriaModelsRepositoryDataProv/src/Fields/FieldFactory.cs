@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
-using Prisarix.Common.CodeConventions.Attributes;
-using Prisarix.Common.Guard;
-using Prisarix.Extensions;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
+using Galmeria.Extensions;
 
 namespace Galmeria.ModelsRepository.DataProvider.Fields;
 

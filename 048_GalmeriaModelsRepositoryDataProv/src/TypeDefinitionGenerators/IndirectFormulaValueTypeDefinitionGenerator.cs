@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using System.Collections.Immutable;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitionGenerators;

@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using System;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions;

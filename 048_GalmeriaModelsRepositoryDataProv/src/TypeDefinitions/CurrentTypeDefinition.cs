@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.ValueObjects.Electricity;
+using Galmeria.Common.ValueObjects.Electricity;
 using System;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions;

@@ -2,7 +2,7 @@ using System;
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.Resources;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions;
 

@@ -15,12 +15,12 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
     [TypeDefinition]
     internal sealed class PositiveScalarTypeDefinition : ITypeDefinition
     {
-        public Type ValueType => typeof(Prisarix.Common.InternationalSystemOfUnits.PositiveScalar);
+        public Type ValueType => typeof(Galmeria.Common.InternationalSystemOfUnits.PositiveScalar);
         public bool CanUseInCustomFamilies => true;
 
         public IDataField CreateField() =>
-            new DataField<Prisarix.Common.InternationalSystemOfUnits.PositiveScalar>(
-                Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess.PositiveScalar.CreateOrThrow(1));
+            new DataField<Galmeria.Common.InternationalSystemOfUnits.PositiveScalar>(
+                Galmeria.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess.PositiveScalar.CreateOrThrow(1));
 
         public string LocalizedName { get; } = Strings.PositiveScalar;
         public IDtoConverter DtoConverter { get; } = new DtoPositiveScalarConverter();

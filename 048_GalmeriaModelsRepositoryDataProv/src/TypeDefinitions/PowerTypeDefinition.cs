@@ -3,7 +3,7 @@ using Galmeria.DataEnum;
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.Resources;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.ValueObjects.Electricity;
+using Galmeria.Common.ValueObjects.Electricity;
 
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions

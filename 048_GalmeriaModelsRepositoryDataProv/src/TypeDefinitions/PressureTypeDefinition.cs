@@ -13,7 +13,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
     [TypeDefinition]
     internal sealed class PressureTypeDefinition : ITypeDefinition
     {
-        public Type ValueType => typeof(Prisarix.Common.ValueObjects.Common.Pressure);
+        public Type ValueType => typeof(Galmeria.Common.ValueObjects.Common.Pressure);
         public bool CanUseInCustomFamilies => true;
 
         /// <summary>
@@ -21,8 +21,8 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// field instance.
         /// </summary>
         public IDataField CreateField() =>
-            new DataField<Prisarix.Common.ValueObjects.Common.Pressure>(
-                Prisarix.Common.ValueObjects.Common.Pressure.Default);
+            new DataField<Galmeria.Common.ValueObjects.Common.Pressure>(
+                Galmeria.Common.ValueObjects.Common.Pressure.Default);
 
         public string LocalizedName { get; } = Strings.Pressure;
         public IDtoConverter DtoConverter { get; } = new DtoPressureConverter();

@@ -13,7 +13,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
     [TypeDefinition]
     internal sealed class PrincipalAngleTypeDefinition : ITypeDefinition
     {
-        public Type ValueType => typeof(Prisarix.Common.ValueObjects.Common.PrincipalAngle);
+        public Type ValueType => typeof(Galmeria.Common.ValueObjects.Common.PrincipalAngle);
         public bool CanUseInCustomFamilies => true;
 
         /// <summary>
@@ -21,8 +21,8 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// separate field.
         /// </summary>
         public IDataField CreateField() =>
-            new DataField<Prisarix.Common.ValueObjects.Common.PrincipalAngle>(
-                Prisarix.Common.ValueObjects.Common.PrincipalAngle.Default);
+            new DataField<Galmeria.Common.ValueObjects.Common.PrincipalAngle>(
+                Galmeria.Common.ValueObjects.Common.PrincipalAngle.Default);
 
         public string LocalizedName { get; } = Strings.PrincipalAngle;
         public IDtoConverter DtoConverter { get; } = new DtoPrincipalAngleConverter();

@@ -22,7 +22,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// The default pairs the library's default speed with a default-constructed color.
         /// </summary>
         public IDataField CreateField() =>
-            new DataField<SpeedColorPair>(new SpeedColorPair(Prisarix.Common.ValueObjects.Common.Speed.Default, new CommonValueObjects.Color()));
+            new DataField<SpeedColorPair>(new SpeedColorPair(Galmeria.Common.ValueObjects.Common.Speed.Default, new CommonValueObjects.Color()));
 
         public string LocalizedName { get; } = Strings.SpeedColorPair;
         public IDtoConverter DtoConverter { get; } = new DtoSpeedColorPairConverter();

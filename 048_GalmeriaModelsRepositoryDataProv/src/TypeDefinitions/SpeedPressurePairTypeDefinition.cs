@@ -22,8 +22,8 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
 		/// Both halves of the default come from the library defaults for speed and pressure.
 		/// </summary>
 		public IDataField CreateField() =>
-			new DataField<SpeedPressurePair>(new SpeedPressurePair(Prisarix.Common.ValueObjects.Common.Speed.Default,
-				Prisarix.Common.ValueObjects.Common.Pressure.Default));
+			new DataField<SpeedPressurePair>(new SpeedPressurePair(Galmeria.Common.ValueObjects.Common.Speed.Default,
+				Galmeria.Common.ValueObjects.Common.Pressure.Default));
 		public string LocalizedName { get; } = Strings.SpeedPressurePair;
 		public IDtoConverter DtoConverter { get; } = new DtoSpeedPressurePairConverter();
 		

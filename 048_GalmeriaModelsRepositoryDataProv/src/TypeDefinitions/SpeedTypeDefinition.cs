@@ -13,14 +13,14 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
 	[TypeDefinition]
 	internal sealed class SpeedTypeDefinition : ITypeDefinition
 	{
-		public Type ValueType => typeof(Prisarix.Common.ValueObjects.Common.Speed);
+		public Type ValueType => typeof(Galmeria.Common.ValueObjects.Common.Speed);
 		public bool CanUseInCustomFamilies => true;
 
 		/// <summary>
 		/// New fields start from the library's default speed, and each call returns a separate
 		/// field.
 		/// </summary>
-		public IDataField CreateField() => new DataField<Prisarix.Common.ValueObjects.Common.Speed>(Prisarix.Common.ValueObjects.Common.Speed.Default);
+		public IDataField CreateField() => new DataField<Galmeria.Common.ValueObjects.Common.Speed>(Galmeria.Common.ValueObjects.Common.Speed.Default);
 		public string LocalizedName { get; } = Strings.Speed;
 		public IDtoConverter DtoConverter { get; } = new DtoSpeedConverter();
 

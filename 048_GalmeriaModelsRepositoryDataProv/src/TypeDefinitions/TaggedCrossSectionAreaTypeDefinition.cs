@@ -21,7 +21,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions {
         /// </summary>
         public IDataField CreateField() =>
             new DataField<TaggedCrossSectionArea>(new TaggedCrossSectionArea(
-                Prisarix.Common.ValueObjects.Common.Area.Default, default(ConnectionPointTag)));
+                Galmeria.Common.ValueObjects.Common.Area.Default, default(ConnectionPointTag)));
 
         public string LocalizedName { get; } = Strings.TaggedCrossSectionArea;
         public IDtoConverter DtoConverter { get; } = new DtoTaggedCrossSectionAreaConverter();

@@ -4,9 +4,9 @@ using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.Resources;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
 
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
-using static Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
+using static Galmeria.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
 {

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
     [TypeDefinition]
     internal sealed class VoltageTypeDefinition : ITypeDefinition
     {
-        public Type ValueType => typeof(Prisarix.Common.ValueObjects.Electricity.Voltage);
+        public Type ValueType => typeof(Galmeria.Common.ValueObjects.Electricity.Voltage);
         public bool CanUseInCustomFamilies => true;
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// field instance.
         /// </summary>
         public IDataField CreateField() =>
-            new DataField<Prisarix.Common.ValueObjects.Electricity.Voltage>(Prisarix.Common.ValueObjects.Electricity.Voltage.Default);
+            new DataField<Galmeria.Common.ValueObjects.Electricity.Voltage>(Galmeria.Common.ValueObjects.Electricity.Voltage.Default);
 
         public string LocalizedName { get; } = Strings.Voltage;
         public IDtoConverter DtoConverter { get; } = new DtoVoltageConverter();

@@ -23,8 +23,8 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// neither half starts unset.
         /// </summary>
         public IDataField CreateField() =>
-            new DataField<VolumetricFlowPressurePair>(new VolumetricFlowPressurePair(Prisarix.Common.ValueObjects.HVAC.VolumetricFlow.Default,
-                Prisarix.Common.ValueObjects.Common.Pressure.Default));
+            new DataField<VolumetricFlowPressurePair>(new VolumetricFlowPressurePair(Galmeria.Common.ValueObjects.HVAC.VolumetricFlow.Default,
+                Galmeria.Common.ValueObjects.Common.Pressure.Default));
 
         public string LocalizedName { get; } = Strings.VolumetricFlowPressurePair;
         public IDtoConverter DtoConverter { get; } = new DtoVolumetricFlowPressurePairConverter();

@@ -13,14 +13,14 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
     [TypeDefinition]
     internal sealed class VolumetricFlowTypeDefinition : ITypeDefinition
     {
-        public Type ValueType => typeof(Prisarix.Common.ValueObjects.HVAC.VolumetricFlow);
+        public Type ValueType => typeof(Galmeria.Common.ValueObjects.HVAC.VolumetricFlow);
         public bool CanUseInCustomFamilies => true;
 
         /// <summary>
         /// New fields start from the library's default volumetric flow, and each call returns a
         /// separate field.
         /// </summary>
-        public IDataField CreateField() => new DataField<Prisarix.Common.ValueObjects.HVAC.VolumetricFlow>(Prisarix.Common.ValueObjects.HVAC.VolumetricFlow.Default);
+        public IDataField CreateField() => new DataField<Galmeria.Common.ValueObjects.HVAC.VolumetricFlow>(Galmeria.Common.ValueObjects.HVAC.VolumetricFlow.Default);
         public string LocalizedName { get; } = Strings.VolumetricFlow;
         public IDtoConverter DtoConverter { get; } = new DtoVolumetricFlowConverter();
 

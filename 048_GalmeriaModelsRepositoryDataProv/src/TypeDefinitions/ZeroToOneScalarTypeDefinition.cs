@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions;
 

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
-using Prisarix.Common.CodeConventions;
-using Prisarix.Common.Guard;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters;
 

@@ -1,9 +1,9 @@
 using Newtonsoft.Json;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.CodeConventions;
-using Prisarix.Common.Guard;
-using Prisarix.StructLinq;
-using Prisarix.StructLinq.Enumerators;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
+using Galmeria.StructLinq;
+using Galmeria.StructLinq.Enumerators;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters;
 

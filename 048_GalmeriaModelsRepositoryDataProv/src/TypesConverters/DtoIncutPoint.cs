@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
-using Prisarix.Common.CodeConventions;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters;
 

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
-using Prisarix.StructLinq;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
+using Galmeria.StructLinq;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters;
 

@@ -1,8 +1,8 @@
 using Galmeria.DataEnum;
 using Newtonsoft.Json;
-using Prisarix.Common.CodeConventions;
-using Prisarix.Common.Guard;
-using Prisarix.Common.StringFormatUtils;
+using Galmeria.Common.CodeConventions.Attributes;
+using Guard;
+using Galmeria.Common.StringFormatUtils;
 using System.Diagnostics.Contracts;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters;

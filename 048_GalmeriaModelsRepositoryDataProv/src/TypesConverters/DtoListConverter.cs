@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

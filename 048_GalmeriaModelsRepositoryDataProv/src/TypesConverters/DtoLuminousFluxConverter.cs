@@ -1,5 +1,5 @@
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Lighting;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Lighting;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
 using Galmeria.MeshCompression;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

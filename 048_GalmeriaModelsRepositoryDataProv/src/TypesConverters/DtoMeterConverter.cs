@@ -1,5 +1,5 @@
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
 using Galmeria.CommonValueObjects;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Utils;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

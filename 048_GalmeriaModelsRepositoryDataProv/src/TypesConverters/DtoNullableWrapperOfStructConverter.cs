@@ -1,6 +1,6 @@
 using System;
 using Galmeria.CommonValueObjects;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

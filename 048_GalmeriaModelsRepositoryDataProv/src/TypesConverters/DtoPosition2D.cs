@@ -1,8 +1,8 @@
 using System;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,8 +1,8 @@
 using System.Runtime.Serialization;
 using Galmeria.CommonValueObjects;
 using Galmeria.HVAC.ValueObjects;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

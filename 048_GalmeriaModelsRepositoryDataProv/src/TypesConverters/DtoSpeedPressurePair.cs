@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 using Galmeria.HVAC.ValueObjects;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.HVAC;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.HVAC;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,8 +1,8 @@
 using System.Runtime.Serialization;
 using Galmeria.HVAC.ValueObjects;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
-using Prisarix.Common.ValueObjects.HVAC;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.HVAC;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Electricity;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Electricity;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

@@ -1,11 +1,11 @@
 using Galmeria.ModelsRepository;
 using Galmeria.ModelsRepository.Implementation;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using BasicData = Galmeria.ModelsRepository.BasicData;
 using DataProvider = Galmeria.ModelsRepository.DataProvider;
 using DataProviderAccess = Galmeria.ModelsRepository.DataProviderAccess;
 using Implementation = Galmeria.ModelsRepository.Implementation;
-using Logging = Prisarix.Common.Logging;
+using Logging = Galmeria.Common.Logging;
 using Objects = Galmeria.ModelsRepository.Objects;
 using PredefinedFamilies = Galmeria.ModelsRepository.PredefinedFamilies;
 using Services = Galmeria.ModelsRepository.Services;

@@ -1,5 +1,5 @@
 using Galmeria.Container;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 
 namespace Galmeria.Api.Repository.Components;
 

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Container;
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.Api.Repository.Components;
 

@@ -16,8 +16,8 @@ using Galmeria.ModelsRepository.VentilationData;
 using Galmeria.ObjectsClassification;
 using Galmeria.ValueObjectsComparison;
 using Galmeria.ViewDocuments.Implementation;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Extensions;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Extensions;
 
 namespace Galmeria.Api.Repository.Components;
 

@@ -18,8 +18,8 @@ using Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProviderAccess;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 using System.Collections.Generic;
 
 namespace Galmeria.Api.Repository.Components

@@ -5,7 +5,7 @@ using Galmeria.ModelsRepository;
 using Galmeria.RepositoryCommands.Base;
 using Galmeria.RepositoryCommands.VCS;
 using Galmeria.RepositoryCommands.VCS.Handlers;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Api.Repository.VCS
 {

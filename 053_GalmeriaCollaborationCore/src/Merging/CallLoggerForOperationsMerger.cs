@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
 using Galmeria.Collaboration.Core.Operations;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 using Galmeria.Interceptors;
 
 namespace Galmeria.Collaboration.Core.Merging;

@@ -1,7 +1,7 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Collaboration.Core.Operations;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Core.Merging;
 

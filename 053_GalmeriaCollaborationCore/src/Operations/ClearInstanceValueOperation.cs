@@ -3,7 +3,7 @@ using Galmeria.Collaboration.Core.Result;
 using Galmeria.Collaboration.Core.State;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Events;
-using Prisarix.Common.Guard;
+using Guard;
 
 
 namespace Galmeria.Collaboration.Core.Operations;

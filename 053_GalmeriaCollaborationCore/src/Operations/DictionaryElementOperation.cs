@@ -1,4 +1,4 @@
-using Prisarix.Common.Guard;
+using Guard;
 
 using Galmeria.ModelsRepository.DataProvider;
 using System;

@@ -1,6 +1,6 @@
 using System;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 using Galmeria.ModelsRepository.DataProvider;
 

@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Text;
 using Galmeria.Interceptors;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 
 namespace Galmeria.Collaboration.Core.Result;

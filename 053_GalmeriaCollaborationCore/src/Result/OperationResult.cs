@@ -1,8 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Collaboration.Core.State;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 
 namespace Galmeria.Collaboration.Core.Result;

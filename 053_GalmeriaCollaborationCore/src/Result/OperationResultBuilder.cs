@@ -1,7 +1,7 @@
 using Galmeria.Collaboration.Core.State;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 
 namespace Galmeria.Collaboration.Core.Result;

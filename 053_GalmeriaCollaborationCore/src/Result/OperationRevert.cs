@@ -1,6 +1,6 @@
 using Galmeria.Collaboration.Core.State;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 
 namespace Galmeria.Collaboration.Core.Result;

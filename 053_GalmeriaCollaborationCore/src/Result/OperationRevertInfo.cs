@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 
 namespace Galmeria.Collaboration.Core.Result;

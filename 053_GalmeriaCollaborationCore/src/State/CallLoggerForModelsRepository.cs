@@ -3,8 +3,8 @@ using System.Text;
 using Galmeria.Collaboration.Core.Operations;
 using Galmeria.Collaboration.Core.Result;
 using Galmeria.Interceptors;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 
 namespace Galmeria.Collaboration.Core.State;

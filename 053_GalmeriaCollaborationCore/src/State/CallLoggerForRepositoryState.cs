@@ -3,8 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 
 namespace Galmeria.Collaboration.Core.State;

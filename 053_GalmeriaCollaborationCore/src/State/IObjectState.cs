@@ -1,8 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Fields;
-using Prisarix.Collections.WriteProtected.ReadOnly.Dictionary;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Dictionary;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 
 namespace Galmeria.Collaboration.Core.State;
 

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Fields;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Core.State
 {

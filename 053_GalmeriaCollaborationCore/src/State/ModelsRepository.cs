@@ -3,7 +3,7 @@ using Galmeria.Collaboration.Core.Result;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Core.State
 {

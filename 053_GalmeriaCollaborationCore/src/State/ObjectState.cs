@@ -2,11 +2,11 @@ using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.Fields;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Collections.WriteProtected.ReadOnly.Dictionary;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Dictionary;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
+using Guard;
+using Galmeria.Common.Logging;
 using System.Collections.Concurrent;
 
 namespace Galmeria.Collaboration.Core.State

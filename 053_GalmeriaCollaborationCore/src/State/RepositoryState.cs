@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Core.State;
 

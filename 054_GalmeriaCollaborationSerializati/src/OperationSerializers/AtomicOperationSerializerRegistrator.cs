@@ -3,7 +3,7 @@ using Galmeria.Container.Registration;
 using Galmeria.Core.Container;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Serialization.OperationSerializers;
 

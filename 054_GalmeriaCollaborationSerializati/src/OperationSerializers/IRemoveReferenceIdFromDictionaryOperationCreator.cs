@@ -1,7 +1,7 @@
 using Galmeria.Collaboration.Core.Operations;
 using Galmeria.ModelsRepository.DataProvider;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Serialization.OperationSerializers
 {

@@ -1,7 +1,7 @@
 using Galmeria.Collaboration.Core.Operations;
 using Galmeria.DataStream;
 using Galmeria.ModelsRepository.DataProvider.Extensions;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Serialization.OperationSerializers
 {

@@ -1,6 +1,6 @@
 using Galmeria.Collaboration.Core.Operations;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.Collaboration.Serialization.OperationSerializers
 {

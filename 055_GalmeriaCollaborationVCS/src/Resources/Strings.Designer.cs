@@ -70,7 +70,7 @@ namespace Galmeria.Collaboration.VCS.Resources {
                 { "message", 2 },
                 { "parentId", 3 },
             };
-            return string.Format(Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString,dictionarOfNames), commitId, countTransactions, message, parentId);
+            return string.Format(Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceString,dictionarOfNames), commitId, countTransactions, message, parentId);
         }
     }
 }

@@ -1,6 +1,6 @@
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.Container;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

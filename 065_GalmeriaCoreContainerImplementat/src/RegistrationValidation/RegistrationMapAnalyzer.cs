@@ -1,4 +1,4 @@
-using Prisarix.Common.Collections.WriteProtected;
+using Galmeria.Collections.WriteProtected;
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.Container;
 using System;

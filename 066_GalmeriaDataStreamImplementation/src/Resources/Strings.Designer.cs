@@ -50,40 +50,40 @@ namespace Galmeria.DataStream.Implementation.Resources {
         }
 
         public static string FileNotFound(object filename) {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(filename, "filename");
+            global::Guard.ThrowIf.Argument.IsNull(filename, "filename");
             string resourceFormat = ResourceManager.GetString("FileNotFound", resourceCulture) ?? throw new NullReferenceException("Resource string FileNotFound is null");
             var parameterIndexesMap = new global::System.Collections.Generic.Dictionary<string, int> { { "filename", 0 } };
-            return string.Format(global::Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
+            return string.Format(global::Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Has no permission to access file &quot;{filename}&quot;..
         /// </summary>
         public static string HasNoPermissionToAccessFile(object filename) {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(filename, "filename");
+            global::Guard.ThrowIf.Argument.IsNull(filename, "filename");
             string resourceFormat = ResourceManager.GetString("HasNoPermissionToAccessFile", resourceCulture) ?? throw new NullReferenceException("Resource string HasNoPermissionToAccessFile is null");
             var parameterIndexesMap = new global::System.Collections.Generic.Dictionary<string, int> { { "filename", 0 } };
-            return string.Format(global::Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
+            return string.Format(global::Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to The path to file &quot;{filename}&quot; is too long..
         /// </summary>
         public static string PathToFileIsTooLong(object filename) {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(filename, "filename");
+            global::Guard.ThrowIf.Argument.IsNull(filename, "filename");
             string resourceFormat = ResourceManager.GetString("PathToFileIsTooLong", resourceCulture) ?? throw new NullReferenceException("Resource string PathToFileIsTooLong is null");
             var parameterIndexesMap = new global::System.Collections.Generic.Dictionary<string, int> { { "filename", 0 } };
-            return string.Format(global::Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
+            return string.Format(global::Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Unable to access file &quot;{filename}&quot;..
         /// </summary>
         public static string UnableToAccessFile(object filename) {
-            global::Prisarix.Common.Guard.ThrowIf.Argument.IsNull(filename, "filename");
+            global::Guard.ThrowIf.Argument.IsNull(filename, "filename");
             string resourceFormat = ResourceManager.GetString("UnableToAccessFile", resourceCulture) ?? throw new NullReferenceException("Resource string UnableToAccessFile is null");
             var parameterIndexesMap = new global::System.Collections.Generic.Dictionary<string, int> { { "filename", 0 } };
-            return string.Format(global::Prisarix.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
+            return string.Format(global::Galmeria.Common.StringFormatUtils.StringFormatUtils.ReplaceNamedArgumentsByDigits(resourceFormat, parameterIndexesMap), filename);
         }
     }
 }

@@ -1,8 +1,8 @@
 using Galmeria.DescriptionRouters.DescriptionRouters;
-using Galmeria.Libraries.Common.Guard;
+using Guard;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.DescriptionRouters.DescriptionRouters;
 

@@ -1,6 +1,6 @@
 using System;
 using Galmeria.CommonValueObjects;
-using Galmeria.Guard;
+using Guard;
 using static Galmeria.ExpressionEvaluator.CommonFunctions.Resources.Strings;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;

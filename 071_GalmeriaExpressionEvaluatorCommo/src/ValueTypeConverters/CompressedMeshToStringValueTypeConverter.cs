@@ -1,4 +1,4 @@
-using Galmeria.Guard;
+using Guard;
 using Galmeria.MeshCompression;
 using static Galmeria.Mesh.Resources.Strings;
 

@@ -1,6 +1,6 @@
 using System.Linq;
 using Galmeria.CommonValueObjects;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
 

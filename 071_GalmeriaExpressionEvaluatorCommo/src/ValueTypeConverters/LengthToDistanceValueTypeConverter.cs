@@ -1,5 +1,5 @@
 using Galmeria.Common.ValueObjects.Common;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
 

@@ -1,6 +1,6 @@
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
 

@@ -1,5 +1,5 @@
 using Galmeria.CommonValueObjects;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
 

@@ -1,7 +1,7 @@
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
 
 
 namespace Galmeria.GraphicPrimitives.DTO

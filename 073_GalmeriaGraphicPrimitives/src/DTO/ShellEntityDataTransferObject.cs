@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 using Galmeria.CommonValueObjects;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Mesh;
 
 namespace Galmeria.GraphicPrimitives.DTO

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData.AssociativityObjects;
 

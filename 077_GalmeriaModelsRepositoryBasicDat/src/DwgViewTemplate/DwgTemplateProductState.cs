@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Common.InternationalSystemOfUnits;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Common.InternationalSystemOfUnits;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 

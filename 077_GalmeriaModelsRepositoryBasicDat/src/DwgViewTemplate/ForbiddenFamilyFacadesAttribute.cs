@@ -1,6 +1,6 @@
 using System;
 using Guard;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 

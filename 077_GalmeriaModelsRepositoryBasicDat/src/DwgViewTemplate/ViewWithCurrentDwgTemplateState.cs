@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.BasicData.Levels
     using Galmeria.ModelsRepository.BasicData.FacadeComparers;
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-    using Prisarix.Common.InternationalSystemOfUnits;
+    using Galmeria.Common.InternationalSystemOfUnits;
 
     /// <summary>
     /// Read-only elevation of the storey, grouped under "Level" and compared through its own

@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.BasicData.Levels
     using Galmeria.ModelsRepository.BasicData.FacadeComparers;
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-    using Prisarix.Common.InternationalSystemOfUnits;
+    using Galmeria.Common.InternationalSystemOfUnits;
 
     /// <summary>
     /// Unlike the other level families, this height is not locked, so the owner object may edit it.
@@ -32,7 +32,7 @@ namespace Galmeria.ModelsRepository.BasicData.Levels
     using Galmeria.ModelsRepository.BasicData.FacadeComparers;
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-    using Prisarix.Common.ValueObjects.Common;
+    using Galmeria.Common.ValueObjects.Common;
 
     /// <summary>
     /// The stored key for LevelName is "StoreyName", not the property name, so renaming the C#
@@ -72,7 +72,7 @@ namespace Galmeria.ModelsRepository.BasicData.Levels
 {
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-    using Prisarix.Common.ValueObjects.Common;
+    using Galmeria.Common.ValueObjects.Common;
 
     /// <summary>
     /// Extents of a level along X and Y, back and ahead of the origin; all read-only.

@@ -2,7 +2,7 @@ namespace Galmeria.ModelsRepository.BasicData.Specification
 {
     using ModelsRepository.PredefinedFamilies;
     using CommonValueObjects;
-    using Prisarix.Common.ValueObjects.Common;
+    using Galmeria.Common.ValueObjects.Common;
 
     /// <summary>
     /// Custom facade: the GUIDs are persistent keys, so changing one orphans stored values.

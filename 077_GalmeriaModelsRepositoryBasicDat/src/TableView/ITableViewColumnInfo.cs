@@ -3,7 +3,7 @@ namespace Galmeria.ModelsRepository.BasicData.TableView
     using Galmeria.ModelsRepository.BasicData.FacadeComparers;
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-    using Prisarix.Common.InternationalSystemOfUnits;
+    using Galmeria.Common.InternationalSystemOfUnits;
 
     /// <summary>
     /// Multiple facade: one instance per column of a table view.

@@ -1,7 +1,7 @@
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Common.Logging;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.Collaboration.VCS;
 using System.Text;
 using System;

@@ -1,11 +1,11 @@
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.Collaboration.VCS;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider

@@ -5,8 +5,8 @@ using Galmeria.Collaboration.VCS;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.DataStream;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Scaffolding;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider
 {
@@ -14,7 +14,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvid
     /// Provides local changes data
     /// </summary>
     [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-    internal sealed class LocalChangesProjectDataProvider : Disposable, IProjectDataProvider, ILocalChangesProjectDataProvider
+    internal sealed class LocalChangesProjectDataProvider : BaseDisposable, IProjectDataProvider, ILocalChangesProjectDataProvider
     {
         private const string ChangesFolder = "WorkingCopy";
         private const string ChangesFile = "local.changes";

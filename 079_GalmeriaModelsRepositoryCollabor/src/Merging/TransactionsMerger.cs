@@ -12,7 +12,7 @@ using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.CollaborationDataProvider.TransactionsProvider;
 using Galmeria.ModelsRepository.DataProvider.TransactionDescriptions;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.Merging;
 
@@ -89,12 +89,12 @@ internal sealed class CallLoggerForTransactionsMerger
 	/// <summary>
 	/// Logging target.
 	/// </summary>
-	private readonly global::Prisarix.Common.Logging.ILogger _logger;
+	private readonly global::Galmeria.Common.Logging.ILogger _logger;
 
 	/// <summary>
 	/// Initializes new instance of <see cref="CallLoggerForTransactionsMerger"/> type.
 	/// </summary>
-	internal CallLoggerForTransactionsMerger(global::Galmeria.ModelsRepository.CollaborationDataProvider.Merging.ITransactionsMerger @__value, global::Prisarix.Common.Logging.ILogger @logger)
+	internal CallLoggerForTransactionsMerger(global::Galmeria.ModelsRepository.CollaborationDataProvider.Merging.ITransactionsMerger @__value, global::Galmeria.Common.Logging.ILogger @logger)
 	{
 		global::Guard.ThrowIf.Argument.IsNull(@__value, "__value");
 		global::Guard.ThrowIf.Argument.IsNull(@logger, "logger");

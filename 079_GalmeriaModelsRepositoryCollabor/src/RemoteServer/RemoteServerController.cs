@@ -10,12 +10,12 @@ using Galmeria.Core.Container.ProjectScope;
 using Galmeria.ModelsRepository.CollaborationDataProvider.BranchesProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.Commits;
 using Galmeria.ModelsRepository.CollaborationDataProvider.TransactionsProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.Extensions;
-using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
-using Prisarix.Extensions;
-using Prisarix.StructLinq;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Extensions;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Extensions;
+using Galmeria.StructLinq;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.RemoteServer;
 

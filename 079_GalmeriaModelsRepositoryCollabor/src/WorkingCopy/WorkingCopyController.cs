@@ -13,9 +13,9 @@ using Galmeria.ModelsRepository.CollaborationDataProvider.RemoteServer;
 using Galmeria.ModelsRepository.CollaborationDataProvider.TransactionsProvider;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProviderAccess;
-using Prisarix.Collections.Enumerators;
-using Prisarix.Collections.WriteProtected.Constant.Set;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Collections.Enumerators;
+using Galmeria.Collections.WriteProtected.Constant.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 using Operation = Galmeria.Collaboration.Core.Operations.Operation;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;

@@ -3,7 +3,7 @@ using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Collaboration.VCS;
 using Galmeria.Collaboration.VCS.Extensions;
 using Galmeria.DataStream;
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 
@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 /// nothing else.
 /// </summary>
 [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-internal sealed class WorkingCopyProjectDataProvider : Disposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
+internal sealed class WorkingCopyProjectDataProvider : BaseDisposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
 {
     private readonly IDataStream _dataStream;
     private CommitId _currentCommitId;

@@ -3,7 +3,7 @@ using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 

@@ -10,7 +10,7 @@ using Galmeria.ModelsRepository.Objects.Implementation;
 using Galmeria.ModelsRepository.Objects.Implementation.References;
 using Galmeria.ModelsRepository.Products;
 
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Products {
 	/// <summary>

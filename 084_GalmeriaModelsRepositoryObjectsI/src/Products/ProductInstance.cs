@@ -16,7 +16,7 @@ using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.Utils;
 using Galmeria.ModelsRepository.Objects.Implementation.Families;
 using Galmeria.Cloning.ObjectCloning;
-using Prisarix.Common.Guard;
+using Guard;
 using Galmeria.ModelsRepository.Cloning;
 using Galmeria.Cloning.Data;
 

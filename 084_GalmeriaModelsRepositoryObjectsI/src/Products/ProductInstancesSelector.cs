@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Implementation.Products;
 using Galmeria.ModelsRepository.Products;
-using Prisarix.Common.Guard;
+using Guard;
 
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Products

@@ -14,7 +14,7 @@ using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.ModelsRepository.References;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Views;
 

@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.Subscriptions;
-using Prisarix.Collections.WriteProtected.ReadOnly.Set;
+using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 using System;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations

@@ -35,7 +35,7 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclara
         /// </summary>
         public interface IDescriptionInfo
         {
-            Prisarix.Collections.WriteProtected.Constant.List.ConstantList<DescriptionMember> Members { get; }
+            Galmeria.Collections.WriteProtected.Constant.List.ConstantList<DescriptionMember> Members { get; }
         }
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.Common.Nets
 {

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB.Architecture;
 using Galmeria.RBim.RPlatform.Types.Architecture;
 using Galmeria.RBim.RPlatform.Types.Common;
 using Galmeria.RPlatform.Realization.Geometry;
-using Prisarix.ValueObjects.Common;
+using Galmeria.ValueObjects.Common;
 using Curve = Galmeria.RPlatform.Realization.Geometry.Curve;
 using SpatialElement = Galmeria.RPlatform.Realization.Types.Common.SpatialElement;
 

@@ -7,7 +7,7 @@ using Galmeria.RBim.RPlatform.Types.Mechanical;
 using Galmeria.RPlatform.Realization.General;
 using Galmeria.RPlatform.Realization.Geometry;
 using Galmeria.RPlatform.Realization.Types.Mechanical;
-using Prisarix.ValueObjects.Common;
+using Galmeria.ValueObjects.Common;
 using Curve = Galmeria.RPlatform.Realization.Geometry.Curve;
 
 namespace Galmeria.RPlatform.Realization.Types.Common

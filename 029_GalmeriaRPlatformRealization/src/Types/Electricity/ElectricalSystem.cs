@@ -6,7 +6,7 @@ using Autodesk.Revit.DB.Electrical;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.RPlatform.Types.Electricity;
 using Galmeria.RPlatform.Realization.General;
-using Prisarix.Extensions;
+using Galmeria.Extensions;
 using ElectricalSystemType = Galmeria.RBim.RPlatform.Types.Electricity.ElectricalSystemType;
 
 namespace Galmeria.RPlatform.Realization.Types.Electricity
@@ -35,24 +35,24 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 
 		#region IElectricalSystem Members
 
-		public Prisarix.ValueObjects.Common.Count GroundConductorsNumber
+		public Galmeria.ValueObjects.Common.Count GroundConductorsNumber
 		{
-			get { return new Prisarix.ValueObjects.Common.Count((uint)_revitSystem.GroundConductorsNumber); }
+			get { return new Galmeria.ValueObjects.Common.Count((uint)_revitSystem.GroundConductorsNumber); }
 		}
 
-		public Prisarix.ValueObjects.Common.Count NeutralConductorsNumber
+		public Galmeria.ValueObjects.Common.Count NeutralConductorsNumber
 		{
-			get { return new Prisarix.ValueObjects.Common.Count((uint)_revitSystem.NeutralConductorsNumber); }
+			get { return new Galmeria.ValueObjects.Common.Count((uint)_revitSystem.NeutralConductorsNumber); }
 		}
 
-		public Prisarix.ValueObjects.Common.Count HotConductorsNumber
+		public Galmeria.ValueObjects.Common.Count HotConductorsNumber
 		{
-			get { return new Prisarix.ValueObjects.Common.Count((uint)_revitSystem.HotConductorsNumber); }
+			get { return new Galmeria.ValueObjects.Common.Count((uint)_revitSystem.HotConductorsNumber); }
 		}
 
-		public Prisarix.ValueObjects.Common.Count RunsNumber
+		public Galmeria.ValueObjects.Common.Count RunsNumber
 		{
-			get { return new Prisarix.ValueObjects.Common.Count((uint)_revitSystem.RunsNumber); }
+			get { return new Galmeria.ValueObjects.Common.Count((uint)_revitSystem.RunsNumber); }
 		}
 
 		public string WireSizeString
@@ -65,99 +65,99 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 			get { return _revitSystem.BalancedLoad; }
 		}
 
-		public Prisarix.ValueObjects.Common.Efficiency PowerFactor
+		public Galmeria.ValueObjects.Common.Efficiency PowerFactor
 		{
-			get { return Prisarix.ValueObjects.Common.Efficiency.FromParts(_revitSystem.PowerFactor); }
+			get { return Galmeria.ValueObjects.Common.Efficiency.FromParts(_revitSystem.PowerFactor); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Voltage VoltageDrop
+		public Galmeria.ValueObjects.Electricity.Voltage VoltageDrop
 		{
-			get { return Prisarix.ValueObjects.Electricity.Voltage.FromVolts(_revitSystem.VoltageDrop / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Voltage.FromVolts(_revitSystem.VoltageDrop / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current TrueCurrentPhaseC
+		public Galmeria.ValueObjects.Electricity.Current TrueCurrentPhaseC
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseC); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseC); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current TrueCurrentPhaseB
+		public Galmeria.ValueObjects.Electricity.Current TrueCurrentPhaseB
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseB); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseB); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current TrueCurrentPhaseA
+		public Galmeria.ValueObjects.Electricity.Current TrueCurrentPhaseA
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseA); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrentPhaseA); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current TrueCurrent
+		public Galmeria.ValueObjects.Electricity.Current TrueCurrent
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrent); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.TrueCurrent); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Power TrueLoadPhaseC
+		public Galmeria.ValueObjects.Electricity.Power TrueLoadPhaseC
 		{
-			get { return Prisarix.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseC / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseC / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Power TrueLoadPhaseB
+		public Galmeria.ValueObjects.Electricity.Power TrueLoadPhaseB
 		{
-			get { return Prisarix.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseB / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseB / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Power TrueLoadPhaseA
+		public Galmeria.ValueObjects.Electricity.Power TrueLoadPhaseA
 		{
-			get { return Prisarix.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseA / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoadPhaseA / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Power TrueLoad
+		public Galmeria.ValueObjects.Electricity.Power TrueLoad
 		{
-			get { return Prisarix.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoad / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Power.FromWatts(_revitSystem.TrueLoad / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current ApparentCurrentPhaseC
+		public Galmeria.ValueObjects.Electricity.Current ApparentCurrentPhaseC
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseC); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseC); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current ApparentCurrentPhaseB
+		public Galmeria.ValueObjects.Electricity.Current ApparentCurrentPhaseB
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseB); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseB); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current ApparentCurrentPhaseA
+		public Galmeria.ValueObjects.Electricity.Current ApparentCurrentPhaseA
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseA); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrentPhaseA); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Current ApparentCurrent
+		public Galmeria.ValueObjects.Electricity.Current ApparentCurrent
 		{
-			get { return Prisarix.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrent); }
+			get { return Galmeria.ValueObjects.Electricity.Current.FromAmperes(_revitSystem.ApparentCurrent); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseC
+		public Galmeria.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseC
 		{
-			get { return Prisarix.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseC / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseC / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseB
+		public Galmeria.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseB
 		{
-			get { return Prisarix.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseB / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseB / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseA
+		public Galmeria.ValueObjects.Electricity.ApparentPower ApparentLoadPhaseA
 		{
-			get { return Prisarix.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseA / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoadPhaseA / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.ApparentPower ApparentLoad
+		public Galmeria.ValueObjects.Electricity.ApparentPower ApparentLoad
 		{
-			get { return Prisarix.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoad / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.ApparentPower.FromVoltAmperes(_revitSystem.ApparentLoad / SquareFeetInSquareMeters); }
 		}
 
-		public Prisarix.ValueObjects.Electricity.Voltage Voltage
+		public Galmeria.ValueObjects.Electricity.Voltage Voltage
 		{
-			get { return Prisarix.ValueObjects.Electricity.Voltage.FromVolts(_revitSystem.Voltage / SquareFeetInSquareMeters); }
+			get { return Galmeria.ValueObjects.Electricity.Voltage.FromVolts(_revitSystem.Voltage / SquareFeetInSquareMeters); }
 		}
 
 		public double Rating
@@ -170,9 +170,9 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 			get { return _revitSystem.StartSlot; }
 		}
 
-		public Prisarix.ValueObjects.Common.Count PolesNumber
+		public Galmeria.ValueObjects.Common.Count PolesNumber
 		{
-			get { return new Prisarix.ValueObjects.Common.Count((uint)_revitSystem.PolesNumber); }
+			get { return new Galmeria.ValueObjects.Common.Count((uint)_revitSystem.PolesNumber); }
 		}
 
 		public string LoadClassifications
@@ -180,9 +180,9 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 			get { return _revitSystem.LoadClassifications; }
 		}
 
-		public Prisarix.ValueObjects.Common.Distance Length
+		public Galmeria.ValueObjects.Common.Distance Length
 		{
-			get { return Prisarix.ValueObjects.Common.Distance.FromFt(_revitSystem.Length); }
+			get { return Galmeria.ValueObjects.Common.Distance.FromFt(_revitSystem.Length); }
 		}
 
 		public ElectricalSystemType SystemType

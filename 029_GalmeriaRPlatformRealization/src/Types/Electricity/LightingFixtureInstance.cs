@@ -6,9 +6,9 @@ using Galmeria.RBim.RPlatform.Types.Electricity;
 using Galmeria.RPlatform.Realization.General;
 using Galmeria.RPlatform.Realization.Geometry;
 using Galmeria.RPlatform.Realization.Types.Common;
-using Prisarix.Geometry.Objects;
-using Prisarix.ValueObjects.Common;
-using Prisarix.ValueObjects.Electricity;
+using Galmeria.Geometry.Objects;
+using Galmeria.ValueObjects.Common;
+using Galmeria.ValueObjects.Electricity;
 
 namespace Galmeria.RPlatform.Realization.Types.Electricity
 {

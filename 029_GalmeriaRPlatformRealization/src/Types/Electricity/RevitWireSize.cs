@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB.Electrical;
 using Galmeria.RBim.RPlatform.Types.Electricity;
-using Prisarix.ValueObjects.Common;
-using Prisarix.ValueObjects.Electricity;
+using Galmeria.ValueObjects.Common;
+using Galmeria.ValueObjects.Electricity;
 
 namespace Galmeria.RPlatform.Realization.Types.Electricity
 {

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using Galmeria.RBim.RPlatform.Types.Mechanical;
 using Galmeria.RPlatform.Realization.General;
 using Guard;
-using Prisarix.ValueObjects.Common;
+using Galmeria.ValueObjects.Common;
 
 namespace Galmeria.RPlatform.Realization.Types.Mechanical
 {

@@ -1,5 +1,5 @@
 using System;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades.SerializedAsDifferentTypePropertyConverters
 {

@@ -1,4 +1,4 @@
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.Common.ValueObjects.Geometry.Projection.Intersections;
 

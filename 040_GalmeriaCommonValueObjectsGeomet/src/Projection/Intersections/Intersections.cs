@@ -1,5 +1,5 @@
 using System.Collections;
-using Galmeria.Common.Guard;
+using Guard;
 
 namespace Galmeria.Common.ValueObjects.Geometry.Projection.Intersections;
 

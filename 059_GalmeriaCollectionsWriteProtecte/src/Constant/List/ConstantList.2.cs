@@ -1,7 +1,7 @@
 using Galmeria.StructLinq;
 using Galmeria.StructLinq.Enumerators;
 using System.Collections.Generic;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.Collections.WriteProtected.Helpers;
 using Galmeria.Common.CodeConventions.Attributes;
 using System.CodeDom.Compiler;

@@ -2,7 +2,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Collections.WriteProtected.Helpers;
 using Galmeria.Common.CodeConventions.Attributes;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.StructLinq;
 using Galmeria.StructLinq.Enumerators;
 using Galmeria.Collections.Enumerators;

@@ -1,5 +1,5 @@
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.Collections.WriteProtected.Constant.List;
 

@@ -2,7 +2,7 @@ using System.Collections.Immutable;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 using Galmeria.Collections.WriteProtected.Constant.Set;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.Extensions;
 
 namespace Galmeria.Collections.WriteProtected.Constant.List;

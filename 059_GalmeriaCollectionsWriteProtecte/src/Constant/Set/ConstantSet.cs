@@ -9,7 +9,7 @@ using Galmeria.Collections.WriteProtected.Helpers;
 using Galmeria.Collections.WriteProtected.ReadOnly.Set;
 using Galmeria.Common.CodeConventions.Attributes;
 using Galmeria.Extensions;
-using Galmeria.Guard;
+using Guard;
 using Galmeria.StructLinq;
 using Galmeria.StructLinq.Enumerators;
 

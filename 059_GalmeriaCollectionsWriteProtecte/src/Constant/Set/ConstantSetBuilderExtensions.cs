@@ -1,4 +1,4 @@
-using Galmeria.Guard;
+using Guard;
 
 namespace Galmeria.Collections.WriteProtected.Constant.Set
 {

@@ -1,4 +1,4 @@
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System.Diagnostics;
 
 #pragma warning disable CS9113

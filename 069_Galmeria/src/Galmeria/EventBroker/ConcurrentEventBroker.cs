@@ -1,5 +1,5 @@
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Scaffolding;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Scaffolding;
 
 namespace Galmeria.EventBroker;
 

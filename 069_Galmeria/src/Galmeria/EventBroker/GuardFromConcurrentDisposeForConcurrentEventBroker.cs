@@ -1,4 +1,4 @@
-using Prisarix.Scaffolding;
+using Galmeria.Scaffolding;
 
 #pragma warning disable CS9113
 

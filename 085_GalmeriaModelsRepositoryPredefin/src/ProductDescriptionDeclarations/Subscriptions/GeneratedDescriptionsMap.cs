@@ -1,5 +1,5 @@
 using System.Collections.Concurrent;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.Subscriptions;
 

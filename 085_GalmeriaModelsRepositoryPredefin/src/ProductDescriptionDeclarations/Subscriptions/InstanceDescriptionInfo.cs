@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Common.Guard;
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Guard;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.Subscriptions;
 

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 using System.Text;
 namespace Galmeria.ValueObjectsComparison
 {

@@ -1,4 +1,4 @@
-using Prisarix.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.ModelsRepository.DataProvider;
 namespace Galmeria.ValueObjectsComparison;
 interface IValueObjectsComparatorsGenerator

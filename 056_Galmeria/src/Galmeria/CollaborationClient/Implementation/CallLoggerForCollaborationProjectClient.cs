@@ -6,8 +6,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Galmeria.CollaborationClient;
 using Galmeria.Interceptors;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
+using Guard;
+using Galmeria.Common.Logging;
 
 namespace Galmeria.CollaborationClient.Implementation
 {

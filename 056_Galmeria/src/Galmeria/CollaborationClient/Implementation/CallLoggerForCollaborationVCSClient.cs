@@ -1,7 +1,7 @@
 using Galmeria.CollaborationClient;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Guard;
+using Galmeria.Common.Logging;
+using Guard;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,6 +1,6 @@
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
-using Prisarix.Common.Guard;
+using Galmeria.Common.Logging;
+using Guard;
 using System;
 using System.Diagnostics;
 using System.Net.Http;

@@ -1,6 +1,6 @@
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.CollaborationClient.Implementation;
 

@@ -5,7 +5,7 @@ using Galmeria.Collaboration.VCS;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.DataStream;
-using Prisarix.Common.Guard;
+using Guard;
 
 namespace Galmeria.CollaborationClient.Implementation;
 

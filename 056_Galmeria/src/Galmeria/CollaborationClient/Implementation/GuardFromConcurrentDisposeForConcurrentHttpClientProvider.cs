@@ -1,6 +1,6 @@
 using Galmeria.Interceptors;
-using Prisarix.Common.Guard;
-using Prisarix.Scaffolding;
+using Guard;
+using Galmeria.Scaffolding;
 using System.Net.Http;
 
 namespace Galmeria.CollaborationClient.Implementation;

@@ -1,5 +1,5 @@
 using System.Reflection;
-using Prisarix.Common.Guard;
+using Guard;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -5,7 +5,7 @@ using Galmeria.Container;
 using Galmeria.EventBroker;
 using Galmeria.EventBroker.Subscriptions;
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 
 namespace Galmeria.EventBroker.Subscriptions;

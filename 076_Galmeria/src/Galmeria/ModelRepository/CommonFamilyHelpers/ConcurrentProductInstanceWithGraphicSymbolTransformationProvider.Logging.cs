@@ -1,6 +1,6 @@
 using Galmeria.Interceptors;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers;
 
@@ -33,8 +33,8 @@ public sealed class CallLoggerForConcurrentProductInstanceWithGraphicSymbolTrans
       // Argument values are formatted before the call, so a failing ToString on a matrix surfaces
       // here and not in the wrapped provider.
       var arguments = new System.Text.StringBuilder();
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct initialProductInstanceTransformation = {initialProductInstanceTransformation} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct viewProjectionTransformation = {viewProjectionTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct initialProductInstanceTransformation = {initialProductInstanceTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct viewProjectionTransformation = {viewProjectionTransformation} ");
       _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
       // Timing covers only the wrapped call, not building the argument text.
       var stopwatch = System.Diagnostics.Stopwatch.StartNew();

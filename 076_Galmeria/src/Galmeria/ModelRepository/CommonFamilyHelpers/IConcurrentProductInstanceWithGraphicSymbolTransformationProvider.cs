@@ -1,6 +1,6 @@
 namespace Galmeria.ModelRepository.CommonFamilyHelpers;
 
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentProductInstanceWithGraphicSymbolTransformationProvider
 {

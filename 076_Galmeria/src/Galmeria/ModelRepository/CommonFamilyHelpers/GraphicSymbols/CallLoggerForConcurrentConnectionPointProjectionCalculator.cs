@@ -4,7 +4,7 @@ using System;
 using System.Text;
 using Interceptors;
 using Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 /// <summary>
 /// This proxy logs arguments at Debug, then the result and elapsed milliseconds, and on failure
@@ -33,7 +33,7 @@ public sealed class CallLoggerForConcurrentConnectionPointProjectionCalculator
 
     }
 
-    public Prisarix.Common.ValueObjects.Common.Length GetProjectionLengthAtAngle(in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters pointParameters, Prisarix.Common.ValueObjects.Common.Angle angle)
+    public Galmeria.Common.ValueObjects.Common.Length GetProjectionLengthAtAngle(in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters pointParameters, Galmeria.Common.ValueObjects.Common.Angle angle)
     {
         // The logged name is the implementation's full name, so log entries read the same with or
         // without the proxy.
@@ -42,7 +42,7 @@ public sealed class CallLoggerForConcurrentConnectionPointProjectionCalculator
         // Arguments are formatted with ToString before the call, so the cost of formatting is paid
         // even when Debug logging is off.
         __logArguments.Append($"Galmeria.ModelsRepository.BasicData.ConnectionPointParameters pointParameters = {pointParameters} ");
-        __logArguments.Append($"Prisarix.Common.ValueObjects.Common.Angle angle = {angle} ");
+        __logArguments.Append($"Galmeria.Common.ValueObjects.Common.Angle angle = {angle} ");
         this._logger.Debug(
             "{MethodName} is called {Arguments}",
             __methodName,
@@ -79,7 +79,7 @@ public sealed class CallLoggerForConcurrentConnectionPointProjectionCalculator
     /// The explicit interface member routes to the public method so calls through the interface are
     /// logged too.
     /// </summary>
-    Prisarix.Common.ValueObjects.Common.Length IConcurrentConnectionPointProjectionCalculator.GetProjectionLengthAtAngle(in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters pointParameters, Prisarix.Common.ValueObjects.Common.Angle angle)
+    Galmeria.Common.ValueObjects.Common.Length IConcurrentConnectionPointProjectionCalculator.GetProjectionLengthAtAngle(in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters pointParameters, Galmeria.Common.ValueObjects.Common.Angle angle)
     {
         return this.GetProjectionLengthAtAngle(in pointParameters, angle);
     }

@@ -4,7 +4,7 @@ using System;
 using System.Text;
 using Interceptors;
 using Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 /// <summary>
 /// This proxy logs the call and result of the center-transformation lookup and rethrows any failure
@@ -29,7 +29,7 @@ public sealed class CallLoggerForConcurrentGraphicSymbolResizeToMatchConnectionP
         this.__value = __value;
     }
 
-    public bool TryGetConnectionPointsCenterTransformation(global::System.Collections.Generic.IReadOnlyList<Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols.ConnectionPointWithPosition> productInstanceConnectionPoints, out Prisarix.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)]out Prisarix.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfCenter)
+    public bool TryGetConnectionPointsCenterTransformation(global::System.Collections.Generic.IReadOnlyList<Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols.ConnectionPointWithPosition> productInstanceConnectionPoints, out Galmeria.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)]out Galmeria.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfCenter)
     {
         const string __methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols.ConcurrentGraphicSymbolResizeToMatchConnectionPointsTransformationProvider.TryGetConnectionPointsCenterTransformation";
         var __logArguments = new System.Text.StringBuilder();

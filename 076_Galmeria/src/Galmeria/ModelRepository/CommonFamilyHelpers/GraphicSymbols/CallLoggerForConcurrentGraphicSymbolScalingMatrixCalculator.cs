@@ -4,7 +4,7 @@ using System;
 using System.Text;
 using Interceptors;
 using Guard;
-using Prisarix.Common.Logging;
+using Galmeria.Common.Logging;
 
 /// <summary>
 /// This proxy logs every member of the scaling-matrix calculator, including both Calculate
@@ -29,12 +29,12 @@ public sealed class CallLoggerForConcurrentGraphicSymbolScalingMatrixCalculator
         this.__value = __value;
     }
 
-    public Prisarix.Common.ValueObjects.Common.TransformationMatrix Calculate(Prisarix.Common.ValueObjects.Common.BoundingBox3D graphicSymbolBoundBox, Prisarix.Common.ValueObjects.Common.BoundingBox3D nestedBoundBox)
+    public Galmeria.Common.ValueObjects.Common.TransformationMatrix Calculate(Galmeria.Common.ValueObjects.Common.BoundingBox3D graphicSymbolBoundBox, Galmeria.Common.ValueObjects.Common.BoundingBox3D nestedBoundBox)
     {
         const string __methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols.ConcurrentGraphicSymbolScalingMatrixCalculator.Calculate";
         var __logArguments = new System.Text.StringBuilder();
-        __logArguments.Append($"Prisarix.Common.ValueObjects.Common.BoundingBox3D graphicSymbolBoundBox = {graphicSymbolBoundBox} ");
-        __logArguments.Append($"Prisarix.Common.ValueObjects.Common.BoundingBox3D nestedBoundBox = {nestedBoundBox} ");
+        __logArguments.Append($"Galmeria.Common.ValueObjects.Common.BoundingBox3D graphicSymbolBoundBox = {graphicSymbolBoundBox} ");
+        __logArguments.Append($"Galmeria.Common.ValueObjects.Common.BoundingBox3D nestedBoundBox = {nestedBoundBox} ");
         this._logger.Debug(
             "{MethodName} is called {Arguments}",
             __methodName,
@@ -65,7 +65,7 @@ public sealed class CallLoggerForConcurrentGraphicSymbolScalingMatrixCalculator
         }
     }
 
-    public Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct Calculate(double dwgScale)
+    public Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct Calculate(double dwgScale)
     {
         // This name is the same as the other Calculate overload's, so the logged arguments are the
         // only way to tell the two apart.
@@ -102,12 +102,12 @@ public sealed class CallLoggerForConcurrentGraphicSymbolScalingMatrixCalculator
         }
     }
 
-    public bool TryMatchConnectionPoints(Prisarix.Common.ValueObjects.Common.TransformationMatrix position1, Prisarix.Common.ValueObjects.Common.TransformationMatrix position2, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint1, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint2, out Prisarix.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)]out Prisarix.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfUnitSquare)
+    public bool TryMatchConnectionPoints(Galmeria.Common.ValueObjects.Common.TransformationMatrix position1, Galmeria.Common.ValueObjects.Common.TransformationMatrix position2, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint1, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint2, out Galmeria.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)]out Galmeria.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfUnitSquare)
     {
         const string __methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols.ConcurrentGraphicSymbolScalingMatrixCalculator.TryMatchConnectionPoints";
         var __logArguments = new System.Text.StringBuilder();
-        __logArguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrix position1 = {position1} ");
-        __logArguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrix position2 = {position2} ");
+        __logArguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrix position1 = {position1} ");
+        __logArguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrix position2 = {position2} ");
         __logArguments.Append($"Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint1 = {connectionPoint1} ");
         __logArguments.Append($"Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint2 = {connectionPoint2} ");
         this._logger.Debug(
@@ -145,7 +145,7 @@ public sealed class CallLoggerForConcurrentGraphicSymbolScalingMatrixCalculator
     /// The explicit interface member forwards to the logged public method so calls through the
     /// interface are still recorded.
     /// </summary>
-    bool IConcurrentGraphicSymbolScalingMatrixCalculator.TryMatchConnectionPoints(Prisarix.Common.ValueObjects.Common.TransformationMatrix position1, Prisarix.Common.ValueObjects.Common.TransformationMatrix position2, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint1, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint2, out Prisarix.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, out Prisarix.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfUnitSquare)
+    bool IConcurrentGraphicSymbolScalingMatrixCalculator.TryMatchConnectionPoints(Galmeria.Common.ValueObjects.Common.TransformationMatrix position1, Galmeria.Common.ValueObjects.Common.TransformationMatrix position2, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint1, in Galmeria.ModelsRepository.BasicData.ConnectionPointParameters connectionPoint2, out Galmeria.Common.ValueObjects.Common.BoundingBox3D targetBoundingBox, out Galmeria.Common.ValueObjects.Common.TransformationMatrix transformationMatrixOfUnitSquare)
     {
         return TryMatchConnectionPoints(position1, position2, in connectionPoint1, in connectionPoint2, out targetBoundingBox, out transformationMatrixOfUnitSquare);
     }

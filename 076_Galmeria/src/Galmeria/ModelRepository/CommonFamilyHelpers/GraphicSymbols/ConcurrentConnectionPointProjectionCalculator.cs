@@ -3,9 +3,9 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols;
 

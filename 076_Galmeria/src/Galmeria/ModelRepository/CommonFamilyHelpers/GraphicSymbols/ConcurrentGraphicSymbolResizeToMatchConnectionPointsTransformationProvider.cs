@@ -3,8 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols;
 
@@ -23,7 +23,7 @@ public sealed class ConcurrentGraphicSymbolResizeToMatchConnectionPointsTransfor
     /// Fits a symbol between exactly two connection points. Any other count returns false with a
     /// default box and a null matrix.
     /// </summary>
-    public bool TryGetConnectionPointsCenterTransformation(IReadOnlyList<ConnectionPointWithPosition> connectionPoints, out Prisarix.Common.ValueObjects.Common.BoundingBox3D boundingBox3D,
+    public bool TryGetConnectionPointsCenterTransformation(IReadOnlyList<ConnectionPointWithPosition> connectionPoints, out Galmeria.Common.ValueObjects.Common.BoundingBox3D boundingBox3D,
         [MaybeNullWhen(false)] out TransformationMatrix transformationMatrixOfCenter) {
         Guard.ThrowIf.Argument.IsNull(connectionPoints);
         // Both outputs are assigned before the early return, as out parameters require, so callers

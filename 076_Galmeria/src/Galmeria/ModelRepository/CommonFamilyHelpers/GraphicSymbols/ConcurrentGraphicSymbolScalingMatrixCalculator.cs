@@ -5,8 +5,8 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using ModelsRepository.BasicData;
 using Guard;
-using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.InternationalSystemOfUnits;
+using Galmeria.Common.ValueObjects.Common;
 
 [InstancePerMatchingLifetimeScope(typeof(IProjectLifetimeTag))]
 public sealed partial class ConcurrentGraphicSymbolScalingMatrixCalculator : IConcurrentGraphicSymbolScalingMatrixCalculator

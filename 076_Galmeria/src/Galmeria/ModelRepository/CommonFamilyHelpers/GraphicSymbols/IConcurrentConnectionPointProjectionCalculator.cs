@@ -1,7 +1,7 @@
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols;
 
 using ModelsRepository.BasicData;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentConnectionPointProjectionCalculator
 {

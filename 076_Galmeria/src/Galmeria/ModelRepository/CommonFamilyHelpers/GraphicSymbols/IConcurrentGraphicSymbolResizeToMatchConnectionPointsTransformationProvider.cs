@@ -2,7 +2,7 @@ namespace Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols;
 
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentGraphicSymbolResizeToMatchConnectionPointsTransformationProvider
 {

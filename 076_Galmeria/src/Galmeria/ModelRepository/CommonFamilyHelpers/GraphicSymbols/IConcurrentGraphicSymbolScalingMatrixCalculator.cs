@@ -2,7 +2,7 @@ namespace Galmeria.ModelRepository.CommonFamilyHelpers.GraphicSymbols;
 
 using System.Diagnostics.CodeAnalysis;
 using ModelsRepository.BasicData;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentGraphicSymbolScalingMatrixCalculator
 {

@@ -2,8 +2,8 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 
@@ -36,9 +36,9 @@ internal sealed class CallLoggerForBoundExtensionLeaderTransformStrategy : ILead
       // The leader is written through string interpolation, so a null leader is logged as empty
       // text rather than throwing here.
       arguments.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
       _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
       var stopwatch = System.Diagnostics.Stopwatch.StartNew();
       try
@@ -64,8 +64,8 @@ internal sealed class CallLoggerForBoundExtensionLeaderTransformStrategy : ILead
       var methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.Leaders.BoundExtensionLeaderTransformStrategy.ConvertGlobalLeaderPositionsToPositionsProperties";
       var arguments = new System.Text.StringBuilder();
       arguments.Append($"Galmeria.ModelsRepository.BasicData.LeaderPositionParameters globalPositionParameters = {globalPositionParameters} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-      arguments.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+      arguments.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
       _logger.Debug("{MethodName} is called {Arguments}", methodName, arguments.ToString());
       var stopwatch = System.Diagnostics.Stopwatch.StartNew();
       try

@@ -4,9 +4,9 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 
@@ -44,9 +44,9 @@ internal sealed class CallLoggerForConcurrentLeaderTransformationHelper : IConcu
         // each argument's ToString runs on every call.
         var args = new System.Text.StringBuilder();
         args.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
         System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try {
@@ -69,8 +69,8 @@ internal sealed class CallLoggerForConcurrentLeaderTransformationHelper : IConcu
         args.Append(
             $"Galmeria.ModelsRepository.BasicData.Leaders.Enums.LeaderPositionBindingKind leaderPositionBindingKind = {leaderPositionBindingKind} ");
         args.Append($"Galmeria.ModelsRepository.BasicData.LeaderPositionParameters globalPositionParameters = {globalPositionParameters} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
         System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try {

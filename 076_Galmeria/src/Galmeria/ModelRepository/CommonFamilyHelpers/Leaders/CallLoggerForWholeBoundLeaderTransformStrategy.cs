@@ -4,9 +4,9 @@ using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
-using Prisarix.Common.Guard;
-using Prisarix.Common.Logging;
-using Prisarix.Common.ValueObjects.Common;
+using Guard;
+using Galmeria.Common.Logging;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 
@@ -40,9 +40,9 @@ internal sealed class CallLoggerForWholeBoundLeaderTransformStrategy : ILeaderTr
         // each argument's ToString runs on every call.
         var args = new System.Text.StringBuilder();
         args.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
         System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try {
@@ -62,8 +62,8 @@ internal sealed class CallLoggerForWholeBoundLeaderTransformStrategy : ILeaderTr
         string methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.Leaders.WholeBoundLeaderTransformStrategy.ConvertGlobalLeaderPositionsToPositionsProperties";
         var args = new System.Text.StringBuilder();
         args.Append($"Galmeria.ModelsRepository.BasicData.LeaderPositionParameters globalPositionParameters = {globalPositionParameters} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
-        args.Append($"Prisarix.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
         _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
         System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try {

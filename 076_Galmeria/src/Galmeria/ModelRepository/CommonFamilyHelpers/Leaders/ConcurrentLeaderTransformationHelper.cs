@@ -4,8 +4,8 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
-using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Collections.WriteProtected.Constant.Dictionary;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 

@@ -2,7 +2,7 @@ namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 
 using ModelsRepository.BasicData;
 using ModelsRepository.BasicData.Leaders;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentLeaderGlobalPositionProvider
 {

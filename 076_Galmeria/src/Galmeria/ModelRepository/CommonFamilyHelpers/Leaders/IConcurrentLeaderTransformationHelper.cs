@@ -3,7 +3,7 @@ namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 using ModelsRepository.BasicData;
 using ModelsRepository.BasicData.Leaders;
 using ModelsRepository.BasicData.Leaders.Enums;
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 public interface IConcurrentLeaderTransformationHelper : IConcurrentLeaderGlobalPositionProvider
 {

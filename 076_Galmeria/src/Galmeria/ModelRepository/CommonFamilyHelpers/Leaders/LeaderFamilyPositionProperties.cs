@@ -1,8 +1,8 @@
-using Prisarix.Common.ValueObjects.Common;
+using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 
 /// <summary>
 /// Stored leader placement: two planar positions plus a height in metres.
 /// </summary>
-public readonly record struct LeaderFamilyPositionProperties(Position2D LeaderPosition, Position2D ExtensionLinePosition, Prisarix.Common.InternationalSystemOfUnits.Meter LeaderPositionHeight);
+public readonly record struct LeaderFamilyPositionProperties(Position2D LeaderPosition, Position2D ExtensionLinePosition, Galmeria.Common.InternationalSystemOfUnits.Meter LeaderPositionHeight);
