@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 namespace Galmeria.Extensions {
     [PublicAPI]
     public static class DecimalExtensions {
-        public static readonly decimal DefaultEpsilon = 0.00001M;
+        public const decimal DefaultEpsilon = 0.00001M;
 
         [Pure]
         public static bool EqualsWithEpsilon(this decimal first, decimal other, decimal epsilon) {
@@ -13,7 +13,7 @@ namespace Galmeria.Extensions {
         }
 
         [Pure]
-        public static bool IsZero(this decimal value, decimal epsilon) {
+        public static bool IsZero(this decimal value, decimal epsilon = DefaultEpsilon) {
             return value.EqualsWithEpsilon(0, epsilon);
         }
 

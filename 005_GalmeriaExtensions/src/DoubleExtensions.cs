@@ -18,6 +18,13 @@ namespace Galmeria.Extensions {
 
         private const double DefaultPrecisionPercent = 0.1;
 
+        /// <summary>
+        ///     2^53 - 1 and its negative: the widest range of integers that a double holds exactly.
+        /// </summary>
+        public const double DoubleMaxSafeInteger = 9007199254740991.0;
+
+        public const double DoubleMinSafeInteger = -9007199254740991.0;
+
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static bool EqualsWithEpsilon(this double first, double other, double epsilon = DefaultEpsilon) {
             return Math.Abs(first - other) <= epsilon;

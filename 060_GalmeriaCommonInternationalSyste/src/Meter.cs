@@ -10,7 +10,7 @@ namespace Galmeria.Common.InternationalSystemOfUnits
     /// <summary>
     /// Represents a length in meters, denoted by m. Its Epsilon of 0.0001 m is coarser than the
     /// 1e-6 used by Kilogram and Lumen. Unlike the other unit types it defines &gt;= and &lt;= and
-    /// LessThanZero, but no Max or Min.
+    /// LessThanZero.
     /// </summary>
     [PublicAPI]
     public readonly struct Meter : IEquatable<Meter>
@@ -448,6 +448,24 @@ namespace Galmeria.Common.InternationalSystemOfUnits
         {
             // The result is never negative, so the constructor guard always passes.
             return new Meter(Math.Abs(meter.Value));
+        }
+
+        /// <summary>
+        /// Returns the larger of two <see cref="Meter"/> instances.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.AggressiveInlining), Pure]
+        public static Meter Max(Meter left, Meter right)
+        {
+            return left.Value > right.Value ? left : right;
+        }
+
+        /// <summary>
+        /// Returns the smaller of two <see cref="Meter"/> instances.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.AggressiveInlining), Pure]
+        public static Meter Min(Meter left, Meter right)
+        {
+            return left.Value < right.Value ? left : right;
         }
         #endregion
     }

@@ -194,7 +194,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(kilogramPerCubicMeter, nameof(kilogramPerCubicMeter));
 
-            return kilogramPerCubicMeter!.Value;
+            return kilogramPerCubicMeter!.Value.Value;
         }
     }
 
@@ -225,7 +225,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(kilogramPerMeter, nameof(kilogramPerMeter));
             
-            return kilogramPerMeter!.Value;
+            return kilogramPerMeter!.Value.Value;
         }
         
         [MustUseReturnValue]
@@ -233,7 +233,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(kilogramPerMeter, nameof(kilogramPerMeter));
 
-            return kilogramPerMeter!.Value * (double)ValueObjectsConstants.GramInKilogram;
+            return kilogramPerMeter!.Value.Value * (double)ValueObjectsConstants.GramInKilogram;
         }
         
         [MustUseReturnValue]
@@ -244,7 +244,7 @@ public static class ValueObjectsAccess
             Guard.ThrowIf.Argument.IsNull(kilogramPerMeter, nameof(kilogramPerMeter));
             
             // Inverse of FromKilogramPerMillimeter: 2 kg/m gives 0.002 kg/mm.
-            return kilogramPerMeter!.Value / (double)ValueObjectsConstants.MillimeterInMeter;
+            return kilogramPerMeter!.Value.Value / (double)ValueObjectsConstants.MillimeterInMeter;
         }
     }
 
@@ -478,7 +478,7 @@ public static class ValueObjectsAccess
         {
             // The validity check runs first, so the MinValue comparison is only evaluated for
             // values that pass it.
-            if (!value.IsValidMeasure() || value.Less((double)InternationalSystemOfUnits.PositiveScalar.MinValue))
+            if (!value.IsValidMeasure() || value.Less((double)InternationalSystemOfUnits.PositiveScalar.MinValue, 0.0))
             {
             	scalar = default;
             	return false;
@@ -514,7 +514,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(radian, nameof(radian));
             
-            return radian!.Value;
+            return radian!.Value.Value;
         }
         
         [MustUseReturnValue]
@@ -523,7 +523,7 @@ public static class ValueObjectsAccess
             Guard.ThrowIf.Argument.IsNull(radian, nameof(radian));
             
             // Division by the same factor undoes FromDegree: π radians gives 180 degrees.
-            return radian!.Value / ValueObjectsConstants.RadianInDegree;
+            return radian!.Value.Value / ValueObjectsConstants.RadianInDegree;
         }
     }
     
@@ -571,7 +571,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(squareMeter, nameof(squareMeter));
             
-            return squareMeter!.Value;
+            return squareMeter!.Value.Value;
         }
         
         [MustUseReturnValue]
@@ -579,7 +579,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(squareMeter, nameof(squareMeter));
             
-            return squareMeter!.Value * (double)ValueObjectsConstants.SquareMillimeterInSquareMeter;
+            return squareMeter!.Value.Value * (double)ValueObjectsConstants.SquareMillimeterInSquareMeter;
         }
     }
     
@@ -628,7 +628,7 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static bool TryCreate(double value, out InternationalSystemOfUnits.ZeroToOneScalar scalar)
         {
-            if (!value.InInterval(0d, 1d))
+            if (!value.InInterval(0d, 1d, 0d))
             {
             	scalar = default;
             	return false;

@@ -7,7 +7,7 @@ namespace Galmeria.Container {
 	/// </summary>
 	public interface IRootLifetimeBuilder {
 		IRootLifetimeBuilder WithRegistrations(IReadOnlyList<IRegistration> registrations);
-		IRootLifetimeBuilder WithInterception(IReadOnlyList<string> assemblyInterceptionExceptions);
+		IRootLifetimeBuilder WithLoggingInterception(IReadOnlyList<string> assemblyInterceptionExceptions);
 		INestedLifetime Build();
 	}
 }

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
-using Galmeria.NCalc;
+using NCalc;
 
 using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
@@ -135,7 +135,7 @@ internal sealed class ConcurrentExpressionEvaluator : IConcurrentExpressionEvalu
 
 		// Placeholders become property names of the generated state type, and double quotes become
 		// single quotes for NCalc string literals.
-		var ncalcExpression = new NCalc.Expression(ConvertExpression(evaluationContext, expression), EvaluateOptions.OverflowProtection) { CustomConversionTable = _conversionTable };
+		var ncalcExpression = new NCalc.CustomConversionExpression(ConvertExpression(evaluationContext, expression), EvaluateOptions.OverflowProtection) { CustomConversionTable = _conversionTable };
 		var stateType = _typeBuilder.GenerateType(evaluationContext, _functions, _convertersCollection, ConversionMethodName, out var stateCreator);
 		// The compiler is generic over types that are known only at run time, so it is built
 		// through reflection.

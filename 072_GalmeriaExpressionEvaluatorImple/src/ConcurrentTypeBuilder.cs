@@ -7,7 +7,7 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.ExpressionEvaluator;
-using Prisarix.Collections;
+using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.StructLinq;
 using System.Diagnostics.CodeAnalysis;
@@ -38,6 +38,10 @@ namespace Galmeria.ExpressionEvaluator.Implementation
 			= typeof(ConcurrentTypeBuilder)
 			  .GetMethod(nameof(CompileCreator), BindingFlags.NonPublic | BindingFlags.Static) ??
 			  throw new InvalidOperationException("Cannot initialize CreatorCompilerMethod");
+
+		private static readonly MethodInfo ParameterValueIndexer =
+			typeof(ConstantList<object>).GetMethod("get_Item")
+			?? throw new InvalidOperationException("Cannot initialize ParameterValueIndexer");
 
 		private static readonly MethodInfo ValueIndexingOperator =
 			typeof(IReadOnlyList<object>).GetMethod("get_Item")
@@ -252,8 +256,13 @@ namespace Galmeria.ExpressionEvaluator.Implementation
 			getIlGenerator.Emit(OpCodes.Ldarg_0);
 			getIlGenerator.Emit(OpCodes.Ldfld, typeFields.ContextField);
 			getIlGenerator.Emit(OpCodes.Callvirt, ParameterValuesAccessor);
+			// ParameterValues is a ConstantList struct: its indexer is called on the address of a
+			// local copy.
+			var parameterValues = getIlGenerator.DeclareLocal(typeof(ConstantList<object>));
+			getIlGenerator.Emit(OpCodes.Stloc, parameterValues);
+			getIlGenerator.Emit(OpCodes.Ldloca, parameterValues);
 			getIlGenerator.Emit(OpCodes.Ldc_I4, valueNum);
-			getIlGenerator.Emit(OpCodes.Callvirt, ValueIndexingOperator);
+			getIlGenerator.Emit(OpCodes.Call, ParameterValueIndexer);
 			// Value types are unboxed and reference types cast; a stored value of another type
 			// throws InvalidCastException when the getter runs.
 			getIlGenerator.Emit(propertyType.IsValueType ? OpCodes.Unbox_Any : OpCodes.Castclass, propertyType);

@@ -25,6 +25,25 @@ namespace Galmeria.ExpressionEvaluator.Implementation
 			_allowedConversions = converters.ToConstantSet(c=>(c.From, c.To));
 		}
 
+		public bool TryGetConversionMethod(Type fromType, Type toType, Type contextType, [MaybeNullWhen(false)] out MethodInfo methodInfo)
+		{
+			Guard.ThrowIf.Argument.IsNull(fromType);
+			Guard.ThrowIf.Argument.IsNull(toType);
+			Guard.ThrowIf.Argument.IsNull(contextType);
+
+			// Only pairs that a registered converter covers; the context type's generic conversion
+			// method is closed over the pair once and then taken from the cache.
+			if (!_allowedConversions.Contains((fromType, toType)))
+			{
+				methodInfo = null;
+				return false;
+			}
+
+			methodInfo = _conversionMethodInfos.GetOrAdd(new TypesTrio(fromType, toType, contextType),
+				trio => TypeMemberAccessHelper.GetGenericConvertMethod(trio.ContextType, _conversionMethodName).MakeGenericMethod(trio.FromType, trio.ToType));
+			return true;
+		}
+
 		private readonly record struct TypesTrio(Type FromType, Type ToType, Type ContextType);
 	}
 }

@@ -5,7 +5,6 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.RegistrationValidation;
 using Galmeria.ExpressionEvaluator;
-using Prisarix.Collections;
 using Galmeria.Collections.Enumerators;
 using Galmeria.Collections.WriteProtected.ReadOnly;
 

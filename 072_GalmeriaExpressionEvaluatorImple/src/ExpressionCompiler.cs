@@ -15,7 +15,7 @@ internal sealed class ExpressionCompiler<TState, TReturn>
     /// Returns false instead of throwing when NCalc cannot turn the expression into a lambda over
     /// TState.
     /// </summary>
-    public bool TryCompileExpression(Func<ExpressionEvaluationContext, object> stateCreator, Expression expression, [MaybeNullWhen(false)] out ICompiledExpression? compiledExpression)
+    public bool TryCompileExpression(Func<ExpressionEvaluationContext, object> stateCreator, CustomConversionExpression expression, [MaybeNullWhen(false)] out ICompiledExpression? compiledExpression)
     {
         Guard.ThrowIf.Argument.IsNull(stateCreator);
         Guard.ThrowIf.Argument.IsNull(expression);

@@ -14,5 +14,5 @@ internal interface IExpressionCompiler
     /// <param name="expression">The expression, which should be compiled.</param>
     /// <param name="compiledExpression">The result of compilation.</param>
     /// <returns>True if the expression has been compiled successfully, otherwise false.</returns>
-    bool TryCompileExpression(Func<ExpressionEvaluationContext, object?> stateCreator, Expression expression, [MaybeNullWhen(false)] out ICompiledExpression? compiledExpression);
+    bool TryCompileExpression(Func<ExpressionEvaluationContext, object?> stateCreator, CustomConversionExpression expression, [MaybeNullWhen(false)] out ICompiledExpression? compiledExpression);
 }

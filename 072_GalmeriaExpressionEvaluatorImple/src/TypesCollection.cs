@@ -36,6 +36,12 @@ internal sealed partial class TypesCollection : IEquatable<TypesCollection>
         return hashCode.ToHashCode();
     }
 
+    public bool Equals(TypesCollection? other)
+    {
+        // Equal when the same types stand in the same order; the cached hash settles most misses.
+        return other is not null && (ReferenceEquals(this, other) || _hashCode == other._hashCode && _types.SequenceEqual(other._types));
+    }
+
     public override bool Equals(object? obj) => ReferenceEquals(this, obj) || obj is TypesCollection typeCollection && Equals(typeCollection);
 
     public override int GetHashCode() => _hashCode;

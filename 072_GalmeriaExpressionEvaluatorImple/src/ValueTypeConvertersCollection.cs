@@ -18,5 +18,15 @@ public sealed class ValueTypeConvertersCollection
         _converters = converters.ToConstantDictionary(c => (c.From, c.To));
     }
 
+    /// <summary>
+    /// Converts through the converter registered for the pair (TFrom, TTo); the generated state
+    /// types call it from their conversion method. A pair without a converter throws.
+    /// </summary>
+    public TTo Convert<TFrom, TTo>(ExpressionEvaluationContext evaluationContext, TFrom from)
+    {
+        var converter = (IValueTypeConverter<TFrom, TTo>)_converters[(typeof(TFrom), typeof(TTo))];
+        return converter.Convert(evaluationContext, from);
+    }
+
     private readonly ConstantDictionary<(Type From, Type To), IValueTypeConverter> _converters;
 }

@@ -11,7 +11,7 @@ namespace Galmeria.Core.Container.ProjectScope
         ///     Begin project lifetime
         /// </summary>
         /// <param name="projectConfiguration">Project configuration</param>
-        void BeginLifeTime(IProjectConfiguration projectConfiguration);
+        Task BeginLifeTimeAsync(IProjectConfiguration projectConfiguration);
 
         /// <summary>
         ///     Ends project lifetime

@@ -64,7 +64,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
             // helper methods.
             if (items is HashSet<TSource> hashSet)
             {
-                var builder = ConstantDictionary.CreateBuilder(hashSet.Count, comparer);
+                var builder = ConstantDictionary.CreateBuilder<TKey, TValue>(hashSet.Count, comparer);
                 foreach (var item in hashSet)
                 {
                     builder.Add(keySelector(item), valueSelector(item));
@@ -77,7 +77,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
 
             if (items is ImmutableHashSet<TSource> immutableHashSet)
             {
-                var builder = ConstantDictionary.CreateBuilder(immutableHashSet.Count, comparer);
+                var builder = ConstantDictionary.CreateBuilder<TKey, TValue>(immutableHashSet.Count, comparer);
                 foreach (var item in immutableHashSet)
                 {
                     builder.Add(keySelector(item), valueSelector(item));
@@ -112,7 +112,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
             // TryGetNonEnumeratedCount.
             if (items is Dictionary<TKey, TValue> dictionary)
             {
-                var builder = ConstantDictionary.CreateBuilder(dictionary.Count, comparer);
+                var builder = ConstantDictionary.CreateBuilder<TKeyTo, TValueTo>(dictionary.Count, comparer);
                 foreach (var keyValue in dictionary)
                 {
                     builder.Add(keySelector(keyValue), valueSelector(keyValue));
@@ -123,7 +123,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
 
             if (items is ImmutableDictionary<TKey, TValue> immutableDictionary)
             {
-                var builder = ConstantDictionary.CreateBuilder(immutableDictionary.Count, comparer);
+                var builder = ConstantDictionary.CreateBuilder<TKeyTo, TValueTo>(immutableDictionary.Count, comparer);
                 foreach (var keyValue in immutableDictionary)
                 {
                     builder.Add(keySelector(keyValue), valueSelector(keyValue));
@@ -162,7 +162,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
             // only once, by the loop below.
             if (items.TryGetNonEnumeratedCount(out var capacity))
             {
-                builder = ConstantDictionary.CreateBuilder(capacity, comparer);
+                builder = ConstantDictionary.CreateBuilder<TKey, TValue>(capacity, comparer);
             }
             else
             {
@@ -291,7 +291,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
 
             // For example, a list of 5 items requests capacity 5, so no growth is needed while
             // filling unless the builder handles duplicates differently.
-            var builder = ConstantDictionary.CreateBuilder(items.Count, comparer);
+            var builder = ConstantDictionary.CreateBuilder<TKey, TValue>(items.Count, comparer);
 
             // An index loop reads the list directly through the indexer instead of creating an
             // enumerator. Count is read again on each pass, and an empty list yields an empty
@@ -417,7 +417,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
             Guard.ThrowIf.Argument.IsNull(keySelector, nameof(keySelector));
             Guard.ThrowIf.Argument.IsNull(valueSelector, nameof(valueSelector));
 
-            var builder = ConstantDictionary.CreateBuilder(items.Count, comparer);
+            var builder = ConstantDictionary.CreateBuilder<TKey, TValue>(items.Count, comparer);
             foreach (var item in items)
             {
                 builder.Add(keySelector(item), valueSelector(item));
@@ -529,7 +529,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary
             Guard.ThrowIf.Argument.IsNull(keySelector, nameof(keySelector));
             Guard.ThrowIf.Argument.IsNull(valueSelector, nameof(valueSelector));
 
-            var builder = ConstantDictionary.CreateBuilder(items.Count, comparer);
+            var builder = ConstantDictionary.CreateBuilder<TKeyTo, TValueTo>(items.Count, comparer);
 
             foreach (var item in items)
             {

@@ -1,0 +1,9 @@
+namespace Galmeria.ExpressionEvaluator;
+
+/// <summary>
+/// A parsed formula that is not a single function call.
+/// </summary>
+public interface IUsualExpression
+        : ILogicalExpression
+{
+}
