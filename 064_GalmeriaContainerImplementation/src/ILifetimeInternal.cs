@@ -3,7 +3,7 @@ namespace Galmeria.Container.Implementation
     /// <summary>
     /// Internal lifetime contract for typed resolution and ownership tracking.
     /// </summary>
-    internal interface ILifetimeInternal : INestedLifetime
+    internal interface ILifetimeInternal : INestedLifetime, IAsyncNestedLifetime
     {
         TReturn Resolve<TReturn>();
 

@@ -361,6 +361,13 @@ namespace Galmeria.Container.Implementation
             }
         }
 
+        /// <summary>
+        /// The named lifetime is created as by CreateLifetime; only its disposal is awaited.
+        /// </summary>
+        public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(
+            IReadOnlyList<IRegistration>? additionalRegistrations = null) where TLifetimeTag : INamedLifetimeTag =>
+            new((IAsyncNestedLifetime)CreateLifetime<TLifetimeTag>(additionalRegistrations));
+
         private void OnBeginNamedLifetimeScope<TLifetimeTag>(ContainerBuilder builder,
             IReadOnlyList<IRegistration>? additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
         {
@@ -397,6 +404,7 @@ namespace Galmeria.Container.Implementation
             builder
                 .Register<ILifetimeInternal?>(_ => CurrentLifetime.Value!.Peek())
                 .As<ILifetime>()
+                .As<IAsyncLifetime>()
                 .As<ILifetimeInternal>()
                 .ExternallyOwned();
 

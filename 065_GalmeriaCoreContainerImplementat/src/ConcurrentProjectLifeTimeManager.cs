@@ -47,7 +47,7 @@ namespace Galmeria.Core.Container.Implementation
                 try
                 {
                     _projectLifetime = await _lifetime
-                        .CreateAsyncLifetime<IProjectLifetimeTag>(registrations)
+                        .CreateAsyncLifetime<IProjectLifetimeTag>(registrations.AsReadOnly())
                         .ConfigureAwait(false);
                 }
                 catch (LifetimeCreationException ex)

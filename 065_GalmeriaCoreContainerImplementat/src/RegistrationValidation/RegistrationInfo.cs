@@ -73,7 +73,7 @@ namespace Galmeria.Core.Container.Implementation.RegistrationValidation
 		{
 			var type = parameterInfo.ParameterType;
 
-			var dependencyType = DependencyType.Dependency;
+			var dependencyType = DependencyType.Single;
 
 			// The outer loop repeats because unwrapping a delegate can expose another collection,
 			// and unwrapping a collection can expose another delegate.
@@ -88,7 +88,7 @@ namespace Galmeria.Core.Container.Implementation.RegistrationValidation
 						return new Dependency(type, dependencyType);
 					}
 
-					dependencyType = DependencyType.Collection;
+					dependencyType = DependencyType.Multiple;
 					type = type.GetCollectionSubType();
 				}
 

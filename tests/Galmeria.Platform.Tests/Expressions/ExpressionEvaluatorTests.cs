@@ -91,7 +91,11 @@ public class ExpressionEvaluatorTests
     [Fact]
     public void RegistryRefusesMarkedClassThatIsNoFunction()
     {
-        Assert.Throws<InvalidOperationException>(() => new CustomFunctionRegistrator().GetRegistrations(new TestTypesProvider(typeof(NotAFunction))));
+        // Made at run time in an assembly that the platform's own scan of Galmeria.* assemblies never sees.
+        var module = System.Reflection.Emit.AssemblyBuilder.DefineDynamicAssembly(new("NotScanned"), System.Reflection.Emit.AssemblyBuilderAccess.Run).DefineDynamicModule("NotScanned");
+        var type = module.DefineType("NotAFunction", System.Reflection.TypeAttributes.Public | System.Reflection.TypeAttributes.Sealed);
+        type.SetCustomAttribute(new(typeof(CustomFunctionAttribute).GetConstructor(Type.EmptyTypes)!, []));
+        Assert.Throws<InvalidOperationException>(() => new CustomFunctionRegistrator().GetRegistrations(new TestTypesProvider(type.CreateType())));
     }
 
     [Fact]
@@ -162,9 +166,4 @@ public sealed class TwiceFunction : ICustomFunction<double, double>
     public string Name => "Twice";
     public string Description => "Doubles its argument.";
     public double Evaluate(ExpressionEvaluationContext evaluationContext, double value) => value * 2;
-}
-
-[CustomFunction]
-public sealed class NotAFunction
-{
 }

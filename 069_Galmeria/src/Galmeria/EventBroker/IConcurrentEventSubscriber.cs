@@ -21,3 +21,10 @@ public interface IConcurrentEventSubscriber<in TEventTopic, TEventArgs, TPublish
     /// <param name="pack">Набор сообщений</param>
     Task OnRaise(EventPack<TEventArgs> pack);
 }
+
+/// <summary>
+/// Подписчик событий без аргументов типа: общий вид всех подписчиков шины
+/// </summary>
+public interface IConcurrentEventSubscriber
+{
+}

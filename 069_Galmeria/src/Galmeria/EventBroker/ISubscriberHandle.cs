@@ -14,3 +14,10 @@ public interface ISubscriberHandle<TEventTopic, TEventArgs, TPublishStrategy, TR
 {
     void SetSubscriber( IConcurrentEventSubscriber<TEventTopic, TEventArgs, TPublishStrategy, TRaiseExecutorStrategy> subscriber );
 }
+
+/// <summary>
+/// Untyped handle of a prepared subscription.
+/// </summary>
+public interface ISubscriberHandle
+{
+}

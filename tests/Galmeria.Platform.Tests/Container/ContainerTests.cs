@@ -1,0 +1,180 @@
+using System.Collections.Concurrent;
+using Galmeria.Common.Logging;
+using Galmeria.Container;
+using Galmeria.Container.Implementation;
+using Galmeria.Core.Container;
+using Galmeria.Core.Container.Attributes;
+using Galmeria.Core.Container.Implementation;
+using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.EventBroker;
+using Galmeria.EventBroker.Strategies;
+using Galmeria.EventBroker.Subscriptions;
+using Galmeria.ResourceHelpers;
+
+namespace Galmeria.Platform.Tests.Container;
+
+// Components of this (Galmeria.*) assembly, registered by the real start through their attributes.
+public interface ISharedService { }
+
+[InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]
+internal sealed class SharedService : ISharedService, IDisposable
+{
+    public bool Disposed { get; private set; }
+    public void Dispose() => Disposed = true;
+}
+
+public interface IProjectService { ISharedService Shared { get; } }
+
+[InstancePerMatchingLifetimeScope(typeof(IProjectLifetimeTag))]
+internal sealed class ProjectService(ISharedService shared) : IProjectService, IDisposable
+{
+    public ISharedService Shared { get; } = shared;
+    public bool Disposed { get; private set; }
+    public void Dispose() => Disposed = true;
+}
+
+public interface IRequestService { }
+
+[InstancePerRequest(typeof(IApplicationLifetimeTag))]
+internal sealed class RequestService : IRequestService { }
+
+public sealed class TestEventArgs(string text) : EventArgs
+{
+    public string Text { get; } = text;
+}
+
+[InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]
+internal sealed class TimerSubscriber : IConcurrentEventSubscriber<object, TestEventArgs, IPublicationByTimerStrategy, IAnyThreadExecutorStrategy>
+{
+    public TaskCompletionSource<string> Received { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+    public Task OnRaise(EventPack<TestEventArgs> pack)
+    {
+        Received.TrySetResult(string.Join(",", pack.Select(m => m.EventArgs.Text)));
+        return Task.CompletedTask;
+    }
+}
+
+internal sealed class TestLogger : ILogger
+{
+    public ConcurrentQueue<string> Lines { get; } = new();
+    public void Log(LogEventLevel level, string message) => Lines.Enqueue(message);
+    public void Log<T>(LogEventLevel level, string format, T parameter) => Lines.Enqueue($"{format} {parameter}");
+    public void Log<T1, T2>(LogEventLevel level, string format, T1 parameter1, T2 parameter2) => Lines.Enqueue($"{format} {parameter1} {parameter2}");
+    public void Log<T1, T2, T3>(LogEventLevel level, string format, T1 parameter1, T2 parameter2, T3 parameter3) => Lines.Enqueue($"{format} {parameter1} {parameter2} {parameter3}");
+    public void Log(LogEventLevel level, string format, params object[] parameters) => Lines.Enqueue($"{format} {string.Join(" ", parameters)}");
+}
+
+public class ContainerTests
+{
+    private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+
+    private static INestedLifetime Start(ILogger logger, bool interception = false, params string[] interceptionExceptions)
+    {
+        // The start scans only loaded assemblies.
+        _ = typeof(IConcurrentEventPublisher).Assembly;
+        _ = typeof(IConcurrentResourceManagerProvider).Assembly;
+
+        return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters([], interceptionExceptions, interception));
+    }
+
+    private static T Resolve<T>(ILifetime lifetime) => ((ILifetimeInternal)lifetime).Resolve<T>();
+
+    [Fact]
+    public async Task AttributeRegisteredServicesAreSharedByTheirLifetimes()
+    {
+        await using var root = Start(new TestLogger());
+        var shared = Resolve<ISharedService>(root.CreateLifetime());
+
+        Assert.Same(shared, Resolve<ISharedService>(root.CreateLifetime()));
+        Assert.NotSame(Resolve<IRequestService>(root.CreateLifetime()), Resolve<IRequestService>(root.CreateLifetime()));
+        Assert.Throws<DependencyResolvingException>(() => Resolve<IProjectService>(root.CreateLifetime()));
+
+        var project = root.CreateLifetime<IProjectLifetimeTag>();
+        var projectService = Resolve<IProjectService>(project);
+        using (var otherProject = root.CreateLifetime<IProjectLifetimeTag>())
+        {
+            Assert.NotSame(projectService, Resolve<IProjectService>(otherProject));
+        }
+
+        Assert.Same(projectService, Resolve<IProjectService>(project));
+        Assert.Same(shared, projectService.Shared);
+
+        project.Dispose();
+
+        // The project lifetime disposes what it owns, not the application's singletons.
+        Assert.True(((ProjectService)projectService).Disposed);
+        Assert.False(((SharedService)shared).Disposed);
+        Assert.Throws<ObjectDisposedException>(() => Resolve<IProjectService>(project));
+    }
+
+    [Fact]
+    public async Task LoggingProxyWrapsItsServiceAndLogsTheCall()
+    {
+        var logger = new TestLogger();
+        await using var root = Start(logger, interception: true);
+
+        var provider = Resolve<IConcurrentResourceManagerProvider>(root.CreateLifetime());
+        provider.Provide(typeof(GalmeriaTypesProvider));
+
+        Assert.IsType<CallLoggerForConcurrentResourceManagerProvider>(provider);
+        Assert.Contains(logger.Lines, l => l.StartsWith("{MethodName} is called") && l.Contains("ConcurrentResourceManagerProvider.Provide"));
+    }
+
+    [Fact]
+    public async Task ExceptedAssemblyIsNotIntercepted()
+    {
+        await using var root = Start(new TestLogger(), true, typeof(IConcurrentResourceManagerProvider).Assembly.GetName().Name!);
+
+        Assert.IsType<ConcurrentResourceManagerProvider>(Resolve<IConcurrentResourceManagerProvider>(root.CreateLifetime()));
+    }
+
+    [Fact]
+    public async Task ResourceIsFoundThroughTheResourceManagerProvider()
+    {
+        await using var root = Start(new TestLogger());
+
+        var resourceManager = Resolve<IConcurrentResourceManagerProvider>(root.CreateLifetime()).Provide(typeof(GalmeriaTypesProvider));
+
+        Assert.Equal("Incorrect repository file.", resourceManager.GetString("IncorrectRepositoryFile"));
+    }
+
+    [Fact]
+    public async Task PublishedEventReachesTheSubscriberByTimer()
+    {
+        await using var root = Start(new TestLogger());
+        var lifetime = root.CreateLifetime();
+
+        Resolve<IConcurrentEventPublisher>(lifetime).Publish(typeof(string), [new TestEventArgs("a"), new EventArgs(), new TestEventArgs("b")]);
+
+        // The subscriber was activated with the root, and takes its argument type in one pack.
+        var subscriber = (TimerSubscriber)Resolve<IConcurrentEventSubscriber<object, TestEventArgs, IPublicationByTimerStrategy, IAnyThreadExecutorStrategy>>(lifetime);
+        Assert.Equal("a,b", await subscriber.Received.Task.WaitAsync(Timeout));
+    }
+
+    [Fact]
+    public async Task ActionSubscriptionEndsWithItsLifetime()
+    {
+        await using var root = Start(new TestLogger());
+        var publisher = Resolve<IConcurrentEventPublisher>(root.CreateLifetime());
+        var received = new ConcurrentQueue<string>();
+        var first = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        var subscription = root.CreateLifetime();
+
+        Resolve<IConcurrentActionEventSubscriptionApplier>(subscription)
+            .Subscribe<object, TestEventArgs, IPublicationByTimerStrategy, IAnyThreadExecutorStrategy>(subscription, pack =>
+            {
+                foreach (var message in pack) received.Enqueue(message.EventArgs.Text);
+                first.TrySetResult();
+            });
+
+        publisher.Publish(typeof(object), new TestEventArgs("before"));
+        await first.Task.WaitAsync(Timeout);
+        await subscription.DisposeAsync();
+        publisher.Publish(typeof(object), new TestEventArgs("after"));
+
+        // A few timer ticks pass.
+        await Task.Delay(500);
+        Assert.Equal(["before"], received);
+    }
+}
