@@ -2,8 +2,6 @@ using System;
 using Galmeria.RBim.RPlatform;
 using Galmeria.RBim.RPlatform.Application;
 using Galmeria.RBim.RPlatform.General;
-using Galmeria.RBim.RPlatform.IdConformity;
-using Galmeria.RBim.RPlatform.Services;
 
 namespace Galmeria.IdConformity
 {

@@ -20,9 +20,9 @@ namespace Galmeria.Geometry.Algebra
 
             return new Vector3D
                    (
-                       X: target.X*matrix[0] + target.Y*matrix[1]          + target.Z*matrix[2],
-                       Y: target.X*matrix[stride] + target.Y*matrix[1+stride]     + target.Z*matrix[2+stride],
-                       Z: target.X*matrix[2*stride] + target.Y*matrix[1+2*stride] + target.Z*matrix[2+2*stride]
+                       x: target.X*matrix[0] + target.Y*matrix[1]          + target.Z*matrix[2],
+                       y: target.X*matrix[stride] + target.Y*matrix[1+stride]     + target.Z*matrix[2+stride],
+                       z: target.X*matrix[2*stride] + target.Y*matrix[1+2*stride] + target.Z*matrix[2+2*stride]
                    );
         }
     }

@@ -24,7 +24,7 @@ namespace Galmeria.RPlatform.Realization.Analysis
 
         public ColorSettingsType ColorSettingsType
         {
-            set { RevitSettings.ColorSettingsType = value; }
+            set { RevitSettings.ColorSettingsType = (Autodesk.Revit.DB.Analysis.AnalysisColorSettingsType)value; }
         }
 
         public AnalysisDisplayColorSettings RevitSettings { get; }

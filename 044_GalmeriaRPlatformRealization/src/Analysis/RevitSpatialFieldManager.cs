@@ -39,7 +39,7 @@ namespace Galmeria.RPlatform.Realization.Analysis
 			Guard.ThrowIf.Argument.IsNull(face, nameof(face));
 			// The face must be the host-backed Face wrapper; the primitive is placed with the
 			// identity transform, so the face geometry is used where it already lies.
-			return RevitManager.AddSpatialFieldPrimitive(((Geometry.Face) face).RevitFace, Transform.Identity);
+			return RevitManager.AddSpatialFieldPrimitive(((Geometry.Face) face).RevitFace, Autodesk.Revit.DB.Transform.Identity);
 		}
 
 		public void RemoveSpatialFieldPrimitive(int primitiveIndex)

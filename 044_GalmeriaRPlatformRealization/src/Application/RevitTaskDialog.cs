@@ -56,12 +56,12 @@ namespace Galmeria.RPlatform.Realization.Application
         {
             // The neutral enum is assigned straight to the host's property, so the two enum types
             // must match.
-            set { _reviTaskDialog.MainIcon = value; }
+            set { _reviTaskDialog.MainIcon = (Autodesk.Revit.UI.TaskDialogIcon)value; }
         }
 
         public TaskDialogButtons Buttons
         {
-            set { _reviTaskDialog.CommonButtons = value; }
+            set { _reviTaskDialog.CommonButtons = (Autodesk.Revit.UI.TaskDialogCommonButtons)value; }
         }
 
         public bool TitleAutoPrefix
@@ -72,7 +72,7 @@ namespace Galmeria.RPlatform.Realization.Application
         public Galmeria.RBim.RPlatform.Application.TaskDialogResult Show()
         {
             // Show blocks until the user closes the dialog.
-            return _reviTaskDialog.Show();
+            return (Galmeria.RBim.RPlatform.Application.TaskDialogResult)_reviTaskDialog.Show();
         }
 
         #endregion

@@ -371,9 +371,9 @@ namespace Galmeria.RPlatform.Realization.General
     {
       switch (bindingType)
       {
-        case ParameterBindingType.Instance:
+        case ParameterBindingType.InstanceBinding:
           return this.Document.Application.Create.NewInstanceBinding(categorySet);
-        case ParameterBindingType.Type:
+        case ParameterBindingType.TypeBinding:
           return this.Document.Application.Create.NewTypeBinding(categorySet);
         default:
           throw new ArgumentOutOfRangeException(nameof(bindingType), bindingType, null);

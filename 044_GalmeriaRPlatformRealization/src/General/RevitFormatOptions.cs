@@ -31,9 +31,9 @@ namespace Galmeria.RPlatform.Realization.General
 
         public RevitRoundingMethod RoundingMethod
         {
-            get { return FormatOptions.RoundingMethod; }
+            get { return (RevitRoundingMethod)FormatOptions.RoundingMethod; }
 
-            set { FormatOptions.RoundingMethod = value; }
+            set { FormatOptions.RoundingMethod = (Autodesk.Revit.DB.RoundingMethod)value; }
         }
 
 
@@ -47,17 +47,17 @@ namespace Galmeria.RPlatform.Realization.General
 
         public RevitDisplayUnitType DisplayUnits
         {
-            get { return FormatOptions.DisplayUnits; }
+            get { return (RevitDisplayUnitType)FormatOptions.DisplayUnits; }
 
-            set { FormatOptions.DisplayUnits = value; }
+            set { FormatOptions.DisplayUnits = (Autodesk.Revit.DB.DisplayUnitType)value; }
         }
 
 
         public RevitUnitSymbolType UnitSymbolType
         {
-            get { return FormatOptions.UnitSymbol; }
+            get { return (RevitUnitSymbolType)FormatOptions.UnitSymbol; }
 
-            set { FormatOptions.UnitSymbol = value; }
+            set { FormatOptions.UnitSymbol = (Autodesk.Revit.DB.UnitSymbolType)value; }
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Galmeria.RPlatform.Realization.General
 
         public IRevitScheduleField AddField(RevitScheduleFieldType fieldType)
         {
-            return new RevitScheduleField(Definition.AddField(fieldType));
+            return new RevitScheduleField(Definition.AddField((ScheduleFieldType)fieldType));
         }
 
         public IEnumerable<IRevitSchedulableField> GetSchedulableFields()

@@ -17,7 +17,7 @@ namespace Galmeria.RPlatform.Realization.General
             Guard.ThrowIf.Argument.IsNull(elementId, nameof(elementId));
 
             return new RevitScheduleFilter(new ScheduleFilter(((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId,
-                scheduleFilterType, elementId.ToRevitId()));
+                (ScheduleFilterType)scheduleFilterType, elementId.ToRevitId()));
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Galmeria.RPlatform.Realization.General
             Guard.ThrowIf.Argument.IsNull(value, nameof(value));
 
             return new RevitScheduleFilter(new ScheduleFilter(((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId,
-                scheduleFilterType, value));
+                (ScheduleFilterType)scheduleFilterType, value));
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Galmeria.RPlatform.Realization.General
             Guard.ThrowIf.Argument.IsNull(scheduleFieldId, nameof(scheduleFieldId));
 
             return new RevitScheduleFilter(new ScheduleFilter(((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId,
-                scheduleFilterType, value));
+                (ScheduleFilterType)scheduleFilterType, value));
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Galmeria.RPlatform.Realization.General
             Guard.ThrowIf.Argument.IsNull(scheduleFieldId, nameof(scheduleFieldId));
 
             return new RevitScheduleFilter(new ScheduleFilter(((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId,
-                scheduleFilterType));
+                (ScheduleFilterType)scheduleFilterType));
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Galmeria.RPlatform.Realization.General
 
         public IRevitFormatOptions GetFormatOptions(RevitUnitType unitType)
         {
-            return new RevitFormatOptions(Units.GetFormatOptions(unitType));
+            return new RevitFormatOptions(Units.GetFormatOptions((UnitType)unitType));
         }
     }
 }

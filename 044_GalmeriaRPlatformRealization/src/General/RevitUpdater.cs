@@ -54,7 +54,7 @@ namespace Galmeria.RPlatform.Realization.General
 
         public ChangePriority GetChangePriority()
         {
-            return _innerUpdater.GetChangePriority();
+            return (ChangePriority)_innerUpdater.GetChangePriority();
         }
 
         public string GetUpdaterName()

@@ -1,7 +1,6 @@
 namespace Galmeria.RPlatform.Realization.Geometry
 {
 	using Autodesk.Revit.DB;
-	using Galmeria.RBim.RPlatform.Extensions;
 	using Galmeria.RBim.RPlatform.Geometry;
 	using Galmeria.ValueObjects.Common;
 	using Galmeria.Geometry.Objects;

@@ -94,13 +94,9 @@ namespace Galmeria.RPlatform.Realization.Geometry
         /// </summary>
         public IEnumerable<ICurve> GetCurves()
         {
-            CurveLoopIterator iterator;
-            CurveLoop current;
             List<ICurve> curves=new List<ICurve>();
-            for (iterator = RevitFace.GetEdgesAsCurveLoops().GetCurveLoopIterator();
-                 iterator.MoveNext();)
+            foreach (var current in RevitFace.GetEdgesAsCurveLoops())
             {
-                current = iterator.Current;
                 current.ForEach(c=>curves.Add(new Curve(c)));
             }
 

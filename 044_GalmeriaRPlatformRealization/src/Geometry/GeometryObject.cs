@@ -1,5 +1,7 @@
 using System;
+using Galmeria.RBim.RPlatform.General;
 using Galmeria.RBim.RPlatform.Geometry;
+using Galmeria.RPlatform.Realization.General;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {
@@ -32,6 +34,17 @@ namespace Galmeria.RPlatform.Realization.Geometry
         {
             var other = obj as IGeometryObject;
             return other != null && Equals(other);
+        }
+
+        /// <summary>
+        /// Category of the graphics style the object is drawn with; Invalid when it has none.
+        /// </summary>
+        public RevitElementId GetGraphicStyleCategory(IRevitDocument document)
+        {
+            Guard.ThrowIf.Argument.IsNull(document, nameof(document));
+
+            var style = ((RevitDocument)document).Document.GetElement(RevitObject.GraphicsStyleId) as Autodesk.Revit.DB.GraphicsStyle;
+            return style?.GraphicsStyleCategory == null ? RevitElementId.Invalid : new RevitElementId(style.GraphicsStyleCategory.Id.IntegerValue);
         }
 
     }

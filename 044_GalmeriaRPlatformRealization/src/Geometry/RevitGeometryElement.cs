@@ -10,7 +10,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
     /// </summary>
     internal sealed class RevitGeometryElement : GeometryObject, IRevitGeometryElement
     {
-        public RevitGeometryElement(GeometryElement revitElement)
+        public RevitGeometryElement(Autodesk.Revit.DB.GeometryElement revitElement)
             : base(revitElement)
         {
             Guard.ThrowIf.Argument.IsNull(revitElement, nameof(revitElement));
@@ -18,7 +18,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
             RevitElement = revitElement;
         }
 
-        public GeometryElement RevitElement { get; }
+        public Autodesk.Revit.DB.GeometryElement RevitElement { get; }
 
         /// <summary>
         /// Returns a new wrapper around the transformed copy; this wrapper's element is left as it

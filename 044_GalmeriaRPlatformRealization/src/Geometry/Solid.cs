@@ -5,6 +5,8 @@ using Autodesk.Revit.DB;
 using Galmeria.Geometry.Objects;
 using Galmeria.Geometry.Objects.Mesh;
 using Galmeria.RBim.RPlatform.Geometry;
+using Galmeria.RPlatform.Realization.Extensions;
+using MeshTriangle = Galmeria.Geometry.Objects.Mesh.MeshTriangle;
 
 namespace Galmeria.RPlatform.Realization.Geometry
 {

@@ -64,17 +64,17 @@ namespace Galmeria.RPlatform.Realization.Geometry
                 switch (revitElement)
                 {
                     case Wall _:
-                        return SpatialBoundaryElementType.WallBoundary;
+                        return SpatialBoundaryElementType.Wall;
                     case Ceiling _:
-                        return SpatialBoundaryElementType.CeilingBoundary;
+                        return SpatialBoundaryElementType.Ceiling;
                     case Floor _:
-                        return SpatialBoundaryElementType.FloorBoundary;
+                        return SpatialBoundaryElementType.Floor;
                     default:
-                        return SpatialBoundaryElementType.Undefined;
+                        return SpatialBoundaryElementType.NotBounding;
                 }
             }
 
-            return SpatialBoundaryElementType.Undefined;
+            return SpatialBoundaryElementType.NotBounding;
         }
     }
 }

@@ -1,4 +1,3 @@
-using Galmeria.RBim.RPlatform.Extensions;
 using Galmeria.RBim.RPlatform.Geometry;
 using Galmeria.RBim.RPlatform.Exceptions;
 using Autodesk.Revit.DB;

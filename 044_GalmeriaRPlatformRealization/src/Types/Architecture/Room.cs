@@ -5,6 +5,7 @@ using Galmeria.RBim.RPlatform.Types.Architecture;
 using Galmeria.RPlatform.Realization.Types.Common;
 using Galmeria.ValueObjects.Common;
 using Galmeria.RBim.RPlatform.General;
+using SpatialElement = Galmeria.RPlatform.Realization.Types.Common.SpatialElement;
 
 namespace Galmeria.RPlatform.Realization.Types.Architecture
 {

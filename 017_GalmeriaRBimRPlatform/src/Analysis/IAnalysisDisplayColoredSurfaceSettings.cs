@@ -1,0 +1,9 @@
+namespace Galmeria.RBim.RPlatform.Analysis
+{
+    /// <summary>
+    /// Shows analysis results as coloured surfaces.
+    /// </summary>
+    public interface IAnalysisDisplayColoredSurfaceSettings : IAnalysisDisplaySettings
+    {
+    }
+}

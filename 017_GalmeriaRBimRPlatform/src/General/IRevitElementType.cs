@@ -1,0 +1,9 @@
+namespace Galmeria.RBim.RPlatform.General
+{
+    /// <summary>
+    /// An element type (a type that instances are placed from).
+    /// </summary>
+    public interface IRevitElementType : IRevitElement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Galmeria.RBim.RPlatform.General
+{
+    /// <summary>
+    /// A filter of a schedule.
+    /// </summary>
+    public interface IRevitScheduleFilter
+    {
+    }
+}

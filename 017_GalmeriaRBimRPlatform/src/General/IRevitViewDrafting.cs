@@ -1,0 +1,9 @@
+namespace Galmeria.RBim.RPlatform.General
+{
+    /// <summary>
+    /// A drafting view.
+    /// </summary>
+    public interface IRevitViewDrafting : IRevitView
+    {
+    }
+}
