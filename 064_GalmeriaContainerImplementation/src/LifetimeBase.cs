@@ -347,6 +347,17 @@ namespace Galmeria.Container.Implementation
                 throw new InvalidOperationException("You must provide heir of INamedLifetimeTag");
             }
 
+            return CreateTaggedLifetime<TLifetimeTag>(additionalRegistrations);
+        }
+
+        /// <summary>
+        /// Opens the child lifetime tagged TLifetimeTag, named or isolated (IIsolatedLifetimeFactory).
+        /// </summary>
+        internal INestedLifetime CreateTaggedLifetime<TLifetimeTag>(IReadOnlyList<IRegistration>? additionalRegistrations)
+            where TLifetimeTag : ILifetimeTag
+        {
+            ThrowIfTreeDisposed();
+
             var innerScope = Scope.BeginLifetimeScope(typeof(TLifetimeTag), OnBeginNamedLifetimeScope);
             var lifetime = new Lifetime(innerScope, RegistrationProvider, Registrator, this);
 
@@ -369,7 +380,7 @@ namespace Galmeria.Container.Implementation
             new((IAsyncNestedLifetime)CreateLifetime<TLifetimeTag>(additionalRegistrations));
 
         private void OnBeginNamedLifetimeScope<TLifetimeTag>(ContainerBuilder builder,
-            IReadOnlyList<IRegistration>? additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
+            IReadOnlyList<IRegistration>? additionalRegistrations) where TLifetimeTag : ILifetimeTag
         {
             // The caller's extra registrations go first, then those bound to the tag type.
             var registrations = new List<IRegistration>();

@@ -85,7 +85,7 @@ namespace Galmeria.Container.Implementation
 
         /// <summary>
         /// Wraps every instance of componentType resolved as service in the proxy that
-        /// proxyConstructor builds from the instance and the logger.
+        /// proxyConstructor builds from the instance (and the logger, for the logging proxies).
         /// </summary>
         internal void RegisterDecorator(Type service, Type componentType, ConstructorInfo proxyConstructor) =>
             RegisterDecoratorMethod.MakeGenericMethod(service).Invoke(null, new object[] { _builder, componentType, proxyConstructor });
@@ -93,7 +93,9 @@ namespace Galmeria.Container.Implementation
         private static void RegisterDecoratorOf<TService>(ContainerBuilder builder, Type componentType, ConstructorInfo proxyConstructor)
             where TService : class =>
             builder.RegisterDecorator<TService>(
-                (context, _, instance) => (TService)proxyConstructor.Invoke(new object[] { instance, context.Resolve<ILogger>() }),
+                (context, _, instance) => (TService)proxyConstructor.Invoke(proxyConstructor.GetParameters().Length == 1
+                    ? new object[] { instance }
+                    : new object[] { instance, context.Resolve<ILogger>() }),
                 decoratorContext => decoratorContext.ImplementationType == componentType);
 
         private IRegistrationBuilder Wrap<TActivatorData, TRegistrationStyle>(

@@ -10,21 +10,21 @@ namespace Galmeria.Container.Implementation
     /// <summary>
     /// Holds the root's registrations by lifetime tag and registers them into each new scope,
     /// adding resolve handlers for the types resolve reactors wait for and the logging proxies of
-    /// intercepted components.
+    /// intercepted or dispose-guarded components.
     /// </summary>
     internal sealed class Registrator : IRegistrator, IRegistrationsProvider
     {
         private readonly ILookup<Type, IRegistration> _registrations;
         private readonly IReadOnlyList<Type> _resolveReactorTargets;
-        private readonly IReadOnlyDictionary<Type, ConstructorInfo> _loggingProxies;
+        private readonly ILookup<Type, ConstructorInfo> _proxies;
 
-        public Registrator(IReadOnlyList<IRegistration> registrations, IReadOnlyDictionary<Type, ConstructorInfo> loggingProxies)
+        public Registrator(IReadOnlyList<IRegistration> registrations, ILookup<Type, ConstructorInfo> proxies)
         {
             ThrowIf.Argument.IsNull(registrations, nameof(registrations));
-            ThrowIf.Argument.IsNull(loggingProxies, nameof(loggingProxies));
+            ThrowIf.Argument.IsNull(proxies, nameof(proxies));
 
             _registrations = registrations.ToLookup(r => r.LifetimeTag);
-            _loggingProxies = loggingProxies;
+            _proxies = proxies;
             // IResolveReactor<T> registered anywhere makes every component assignable to T
             // announce its resolving.
             _resolveReactorTargets = registrations
@@ -53,7 +53,8 @@ namespace Galmeria.Container.Implementation
                     builder.AddResolveHandler(target);
                 }
 
-                if (_loggingProxies.TryGetValue(componentType, out var proxyConstructor))
+                // In order, innermost first.
+                foreach (var proxyConstructor in _proxies[componentType])
                 {
                     // The proxy stands for the component through each interface both implement.
                     foreach (var service in proxyConstructor.DeclaringType!.GetInterfaces().Where(i => i.IsAssignableFrom(componentType)))

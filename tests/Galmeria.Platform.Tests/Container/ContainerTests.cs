@@ -69,7 +69,7 @@ public class ContainerTests
 {
     private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
 
-    private static INestedLifetime Start(ILogger logger, bool interception = false, params string[] interceptionExceptions)
+    internal static INestedLifetime Start(ILogger logger, bool interception = false, params string[] interceptionExceptions)
     {
         // The start scans only loaded assemblies.
         _ = typeof(IConcurrentEventPublisher).Assembly;
@@ -78,7 +78,7 @@ public class ContainerTests
         return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters([], interceptionExceptions, interception));
     }
 
-    private static T Resolve<T>(ILifetime lifetime) => ((ILifetimeInternal)lifetime).Resolve<T>();
+    internal static T Resolve<T>(ILifetime lifetime) => ((ILifetimeInternal)lifetime).Resolve<T>();
 
     [Fact]
     public async Task AttributeRegisteredServicesAreSharedByTheirLifetimes()
