@@ -18,7 +18,7 @@ public static class MeshCompressor
     private const int ComponentsPerPosition = 3;//Vector3,Point3D
     private const int VerticesInTriangle = 3;
     private const int DefaultCompressionSpeed = 0;
-    private const EncodingOptions.EncodingMethod DefaultEncodingMethod = EncodingOptions.EncodingMethod.Quantization;
+    private const EncodingOptions.EncodingMethod DefaultEncodingMethod = EncodingOptions.EncodingMethod.EdgeBreaking;
 
     private const float MeshPrecision = 0.00001f;
     private const int MaxQuantization = 30;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 
+using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 
 using JetBrains.Annotations;
@@ -36,6 +37,18 @@ namespace Galmeria.Common.ValueObjects.Formulas
             _planeToWorldTransform = new TransformationMatrixStruct(plane.Origin, X_AXIS, Y_AXIS, Z_AXIS);
             // The inverse is computed once here so each vertex projection reuses it.
             _worldToPlaneTransform = _planeToWorldTransform.Inverse();
+        }
+
+
+        /// <summary>
+        /// Takes the point into the plane's frame, drops its height above the plane and takes it back.
+        /// </summary>
+        [Pure]
+        public Position3D GetProjection(Position3D position)
+        {
+            Position3D inPlane = position * _worldToPlaneTransform;
+
+            return new Position3D(inPlane.X, inPlane.Y, Meter.Zero) * _planeToWorldTransform;
         }
 
 

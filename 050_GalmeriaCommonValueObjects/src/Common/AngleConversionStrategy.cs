@@ -9,5 +9,7 @@ namespace Galmeria.Common.ValueObjects.Common;
 public enum AngleConversionStrategy
 {
     Overflow,
-    Trim
+    Trim,
+    TrimInRange = Trim,
+    SymmetricToZero
 }

@@ -50,7 +50,7 @@ namespace Galmeria.Common.ValueObjects.Common
         internal CalendarTimeInterval(Month month)
         {
             if (month < Month.Zero)
-                throw new ArgumentOutOfRangeException(nameof(month), month);
+                throw new ArgumentOutOfRangeException(nameof(month), month, null);
 
             Month = month;
         }

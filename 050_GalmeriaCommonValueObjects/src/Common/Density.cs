@@ -50,7 +50,7 @@ namespace Galmeria.Common.ValueObjects.Common
         internal Density(KilogramPerCubicMeter kilogramPerCubicMeter)
         {
             if (kilogramPerCubicMeter.LessThan(MinKilogramPerCubicMeterValue, KilogramPerCubicMeter.Zero))
-                throw new ArgumentOutOfRangeException(nameof(kilogramPerCubicMeter), kilogramPerCubicMeter);
+                throw new ArgumentOutOfRangeException(nameof(kilogramPerCubicMeter), kilogramPerCubicMeter, null);
 
             KilogramPerCubicMeter = kilogramPerCubicMeter;
         }

@@ -12,7 +12,7 @@ namespace Galmeria.Common.ValueObjects.Common
         {
             // Compares with zero tolerance, so only strictly negative values throw.
             if (kilogramPerCubicMeter.LessThan(KilogramPerCubicMeter.Zero, KilogramPerCubicMeter.Zero))
-                throw new ArgumentOutOfRangeException(nameof(kilogramPerCubicMeter), kilogramPerCubicMeter);
+                throw new ArgumentOutOfRangeException(nameof(kilogramPerCubicMeter), kilogramPerCubicMeter, null);
 
             Value = kilogramPerCubicMeter;
         }

@@ -53,7 +53,7 @@ namespace Galmeria.Common.ValueObjects.Common
         /// </summary>
         private static void ThrowOutOfRange(Meter value, string name)
         {
-            throw new ArgumentOutOfRangeException(name, value);
+            throw new ArgumentOutOfRangeException(name, value, null);
         }
 
 
@@ -68,7 +68,7 @@ namespace Galmeria.Common.ValueObjects.Common
         {
             // On failure the out value is MinValue (zero), which is itself a valid distance, so
             // only the return value signals failure.
-            if (meter.LessThan(ref Meter.Zero, ref Meter.Zero))
+            if (meter.LessThan(in Meter.Zero, in Meter.Zero))
             {
                 distance = MinValue;
                 return false;

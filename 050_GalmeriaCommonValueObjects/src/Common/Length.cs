@@ -46,8 +46,8 @@ namespace Galmeria.Common.ValueObjects.Common
         internal Length(Meter meter)
         {
             // Comparison tolerance is zero, so any value below two epsilons is rejected exactly.
-            if (meter.LessThan(ref MinMeterValue, ref Meter.Zero))
-                throw new ArgumentOutOfRangeException(nameof(meter), meter);
+            if (meter.LessThan(in MinMeterValue, in Meter.Zero))
+                throw new ArgumentOutOfRangeException(nameof(meter), meter, null);
 
             Meter = meter;
         }
@@ -64,7 +64,7 @@ namespace Galmeria.Common.ValueObjects.Common
         public static bool TryCreate(Meter meter, [MaybeNullWhen(false)] out Length length)
         {
             // Same limit as the constructor; on failure the out value is null.
-            if (meter.LessThan(ref MinMeterValue, ref Meter.Zero))
+            if (meter.LessThan(in MinMeterValue, in Meter.Zero))
             {
                 length = null;
                 return false;
@@ -220,7 +220,7 @@ namespace Galmeria.Common.ValueObjects.Common
         {
             Guard.ThrowIf.Argument.IsNull(other);
 
-            return Meter.LessThan(ref other.Meter, epsilon.Value);
+            return Meter.LessThan(in other.Meter, epsilon.Value);
         }
 
         /// <summary>

@@ -10,8 +10,8 @@ namespace Galmeria.Common.ValueObjects.Common
     {
         public LengthEpsilon(Meter meter)
         {
-            if (meter.LessThan(ref Meter.Zero, ref Meter.Zero))
-                throw new ArgumentOutOfRangeException(nameof(meter), meter);
+            if (meter.LessThan(in Meter.Zero, in Meter.Zero))
+                throw new ArgumentOutOfRangeException(nameof(meter), meter, null);
 
             Value = meter;
         }

@@ -74,7 +74,7 @@ namespace Galmeria.Common.ValueObjects.Common
         }
 
         [Pure]
-        public Vector3 Normalize(ZeroVectorStrategy strategy)
+        public Vector3 Normalize(ZeroVectorStrategy strategy = ZeroVectorStrategy.Throw)
         {
             var xMeter = ValueObjectsAccess.Meter.ValueInMeter(X);
             var yMeter = ValueObjectsAccess.Meter.ValueInMeter(Y);

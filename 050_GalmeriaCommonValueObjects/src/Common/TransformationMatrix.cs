@@ -8,7 +8,7 @@ namespace Galmeria.Common.ValueObjects.Common
     ///     Матрица трансформации 3x3 в однородных координатах, в формате column-major.
     /// </summary>
     [PublicAPI]
-    public sealed class TransformationMatrix : IEquatable<TransformationMatrix>, IEquatable<TransformationMatrixStruct>
+    public sealed partial class TransformationMatrix : IEquatable<TransformationMatrix>, IEquatable<TransformationMatrixStruct>
     {
 
         /// <summary>

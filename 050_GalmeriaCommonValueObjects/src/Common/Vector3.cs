@@ -17,7 +17,7 @@ namespace Galmeria.Common.ValueObjects.Common
     ///     Без геометрические характеристики пространства находятся в <see cref="SpaceVector" />.
     /// </remarks>
     [PublicAPI]
-    public readonly struct Vector3 : IEquatable<Vector3>
+    public readonly partial struct Vector3 : IEquatable<Vector3>
     {
         /// <summary>
         ///     Нулевой вектор.
@@ -245,7 +245,7 @@ namespace Galmeria.Common.ValueObjects.Common
         ///     не определена.
         /// </exception>
         [Pure]
-        public Vector3 Normalize(ZeroVectorStrategy strategy, double epsilon = 1e-05)
+        public Vector3 Normalize(ZeroVectorStrategy strategy = ZeroVectorStrategy.Throw, double epsilon = 1e-05)
         {
             // The exact length is compared with epsilon, not the squared length, so epsilon is in
             // length units.

@@ -18,6 +18,8 @@ internal class ZeroVectorHandler
             ZeroVectorStrategy.ReturnXAxis => Vector3.XAxis,
             ZeroVectorStrategy.ReturnYAxis => Vector3.YAxis,
             ZeroVectorStrategy.ReturnZAxis => Vector3.ZAxis,
+            ZeroVectorStrategy.SameZeroVectorForPositiveAndNegativeNormLength => Vector3.Zero,
+            ZeroVectorStrategy.ReturnInvalid => new Vector3(double.NaN, double.NaN, double.NaN),
             _ => throw new ArgumentOutOfRangeException(nameof(strategy), strategy, null)
         };
     }

@@ -11,5 +11,7 @@ public enum ZeroVectorStrategy
     Throw,
     ReturnXAxis,
     ReturnYAxis,
-    ReturnZAxis
+    ReturnZAxis,
+    SameZeroVectorForPositiveAndNegativeNormLength,
+    ReturnInvalid
 }

@@ -60,10 +60,10 @@ namespace Galmeria.GraphicPrimitives.DTO
 
             // Converting here keeps the metre constructor equal to the millimetre one for the same
             // level.
-            _minX = minX.ValueInMillimeter();
-            _minY = minY.ValueInMillimeter();
-            _maxX = maxX.ValueInMillimeter();
-            _maxY = maxY.ValueInMillimeter();
+            _minX = ValueObjectsAccess.Meter.ValueInMillimeter(minX);
+            _minY = ValueObjectsAccess.Meter.ValueInMillimeter(minY);
+            _maxX = ValueObjectsAccess.Meter.ValueInMillimeter(maxX);
+            _maxY = ValueObjectsAccess.Meter.ValueInMillimeter(maxY);
         }
 
 
@@ -98,10 +98,10 @@ namespace Galmeria.GraphicPrimitives.DTO
             }
 
             // Converts back from millimetres, so a bound of 2500 becomes 2.5 m.
-            boundary = new Boundary( Meter.FromMillimeter( _minX ),
-                                     Meter.FromMillimeter( _minY ),
-                                     Meter.FromMillimeter( _maxX ),
-                                     Meter.FromMillimeter( _maxY ) );
+            boundary = new Boundary( ValueObjectsAccess.Meter.FromMillimeter( _minX ),
+                                     ValueObjectsAccess.Meter.FromMillimeter( _minY ),
+                                     ValueObjectsAccess.Meter.FromMillimeter( _maxX ),
+                                     ValueObjectsAccess.Meter.FromMillimeter( _maxY ) );
             return true;
         }
     }

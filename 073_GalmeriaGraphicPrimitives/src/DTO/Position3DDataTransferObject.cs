@@ -44,9 +44,9 @@ namespace Galmeria.GraphicPrimitives.DTO
         /// <summary>
         /// Преобразовать в точку
         /// </summary>
-        internal Position3D ToPosition() => new(  Meter.FromMillimeter(  X ),
-                                                  Meter.FromMillimeter(  Y ),
-                                                  Meter.FromMillimeter(  Z ));
+        internal Position3D ToPosition() => new(  ValueObjectsAccess.Meter.FromMillimeter(  X ),
+                                                  ValueObjectsAccess.Meter.FromMillimeter(  Y ),
+                                                  ValueObjectsAccess.Meter.FromMillimeter(  Z ));
 
         /// <summary>
         /// No unit conversion: used for axis directions, which are kept as raw components.
@@ -58,9 +58,9 @@ namespace Galmeria.GraphicPrimitives.DTO
         /// Из точки
         /// </summary>
         /// <param name="position"> Точка </param>
-        internal static Position3DDataTransferObject FromPosition( Position3D position ) => new( position.X.ValueInMillimeter(),
-                                                                                                  position.Y.ValueInMillimeter(),
-                                                                                                  position.Z.ValueInMillimeter() );
+        internal static Position3DDataTransferObject FromPosition( Position3D position ) => new( ValueObjectsAccess.Meter.ValueInMillimeter(position.X),
+                                                                                                  ValueObjectsAccess.Meter.ValueInMillimeter(position.Y),
+                                                                                                  ValueObjectsAccess.Meter.ValueInMillimeter(position.Z) );
         /// <summary>
         /// Counterpart of ToVector; components are stored as is, unlike FromPosition.
         /// </summary>

@@ -46,7 +46,7 @@ namespace Galmeria.GraphicPrimitives.DTO
             Number = number;
             Name = name;
             // Height is stored in millimetres, so 3 m becomes 3000.
-            Height = height.Meter.ValueInMillimeter();
+            Height = ValueObjectsAccess.Meter.ValueInMillimeter(height.Meter);
 
             // The outline is copied into DTO points in millimetres, keeping the input order; an
             // empty outline gives an empty list.
