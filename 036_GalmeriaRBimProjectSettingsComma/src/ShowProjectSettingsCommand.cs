@@ -29,12 +29,12 @@ namespace Galmeria.RBim.ProjectSettings.Command
             var settingsWindow = new ProjectSettingsWindow(new ProjectSettingsViewModel(projectSettings));
             // Проверка, что пользователь подтвердил сохранение параметров
             if (settingsWindow.ShowDialog() != true)
-                return CommandResult.Cancelled;
+                return CommandResult.Canceled;
             // Сохранение настроек
             projectSettingsService.Save(revitDocument, projectSettings);
             // Reached only after Save returns; if it throws, the exception leaves this method and
             // Success is not reported.
-            return CommandResult.Success;
+            return CommandResult.Succeeded;
         }
 
         /// <inheritdoc />

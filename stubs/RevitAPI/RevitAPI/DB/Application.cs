@@ -20,6 +20,7 @@ namespace Autodesk.Revit.ApplicationServices
         public AddInId ActiveAddInId { get; set; } = new AddInId(Guid.Empty);
         public Creation.Application Create { get; } = new Creation.Application();
         public string SharedParametersFilename { get; set; } = string.Empty;
+        public string VersionNumber { get; set; } = "2020";
 
         public DocumentSet Documents => new DocumentSet(OpenDocuments);
 
@@ -64,6 +65,18 @@ namespace Autodesk.Revit.ApplicationServices
             }
             return file;
         }
+    }
+
+    /// <summary>The application an add-in sees at start-up (UIControlledApplication.ControlledApplication).</summary>
+    public class ControlledApplication
+    {
+        /// <summary>Stand-in.</summary>
+        public ControlledApplication(Application application)
+        {
+            VersionNumber = application.VersionNumber;
+        }
+
+        public string VersionNumber { get; }
     }
 
     /// <summary>Application.Documents of Revit.</summary>

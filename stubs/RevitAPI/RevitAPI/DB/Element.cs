@@ -65,6 +65,8 @@ namespace Autodesk.Revit.DB
         private readonly List<Parameter> _parameters = new List<Parameter>();
         private readonly Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
 
+        public static ChangeType GetChangeTypeAny() => ChangeType.Any;
+
         public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
         public string UniqueId { get; internal set; }
         public Document Document { get; internal set; }
