@@ -40,7 +40,7 @@ namespace Galmeria.Acad
 
 			DateTime end = DateTime.UtcNow;
 			TimeSpan span = end - start;
-			CwComponent.GalvaRio.Utils.MessageBox.Show("Test complited for " + span.ToString());
+			GalvaRio.Utils.MessageBox.Show("Test complited for " + span.ToString());
 		}
 
 		/// <summary>
@@ -69,7 +69,7 @@ namespace Galmeria.Acad
 
 			DateTime end = DateTime.Now;
 			TimeSpan span = end - start;
-			CwComponent.GalvaRio.Utils.MessageBox.Show("Test complited for " + span.ToString());
+			GalvaRio.Utils.MessageBox.Show("Test complited for " + span.ToString());
 		}
 
 		/// <summary>

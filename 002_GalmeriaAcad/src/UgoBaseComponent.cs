@@ -1,4 +1,4 @@
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System;
 using System.Collections.Generic;
 using Galmeria.ModuleBase;

@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Utils;
-using MessageBox = GalvaRio.Utils.MessageBox;
+using static GalvaRio.Utils;
 
 namespace Galmeria
 {

@@ -7,7 +7,7 @@ using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Forms.DataGridObjects;
 using Galmeria.Studio.Utils;
 using Galmeria.ModuleBase;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Utils;
 using System.IO;
 using Galmeria.Kit.Extensions;

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Galmeria.Studio;
 using Galmeria.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Excel = Microsoft.Office.Interop.Excel;
 using Report = Galmeria.Studio.Forms.DataGridObjects.Report;
 

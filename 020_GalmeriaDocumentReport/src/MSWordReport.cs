@@ -5,7 +5,7 @@ using Object = System.Object;
 using System.Reflection;
 using System.IO;
 using Galmeria.Studio.Forms.DataGridObjects;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Utils;
 
 namespace Galmeria.DocumentReport

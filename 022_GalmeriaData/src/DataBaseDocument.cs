@@ -6,7 +6,7 @@ using Galmeria.Studio.Tree;
 using System.IO;
 using Galmeria.Reflection.Editors;
 using Galmeria.Reflection;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Data
 {

@@ -7,7 +7,7 @@ using Galmeria.Platform.ModuleBase;
 using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Data.Forms.WPF;
 using Galmeria.ModuleBase;
 using Galmeria.Studio.Tree;

@@ -3,7 +3,6 @@ namespace Galmeria.Data {
 	using Galmeria.Reflection;
 	using Galmeria.Studio;
 	using Galmeria.Studio.Tree;
-	using Galmeria.Studio.Types;
 	using Galmeria.Studio.Utils;
 
 	/// <summary>

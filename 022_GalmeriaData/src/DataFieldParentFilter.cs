@@ -2,7 +2,6 @@ namespace Galmeria.Data {
 	using Galmeria.Studio;
 	using Galmeria.Studio.Tree;
 	using Galmeria.Studio.Utils;
-	using Galmeria.Studio.Types;
 	using System;
 	using System.ComponentModel;
 

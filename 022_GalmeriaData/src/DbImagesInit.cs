@@ -6,7 +6,6 @@ namespace Galmeria.Data {
 	using Galmeria.Studio.Forms;
 	using Galmeria.Studio.Tree;
 	using Galmeria.Studio.Type;
-	using Galmeria.Studio.Types;
 	using Galmeria.Studio.Utils;
 	using System.Runtime.CompilerServices;
 	using System.Windows;

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.Data;
-using Galmeria.Studio.Data.Forms;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 

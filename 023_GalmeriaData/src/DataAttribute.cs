@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.Data;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Forms.UserSelect;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.Data

@@ -1,7 +1,5 @@
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
-using Galmeria.Studio.Data.Forms;
-using Galmeria.Studio.Data;
 using Galmeria.Utils;
 
 namespace Galmeria.Data

@@ -3,8 +3,6 @@ using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
-using Galmeria.Studio.Properties;
-using Galmeria.Studio.Data;
 
 namespace Galmeria.Data
 {

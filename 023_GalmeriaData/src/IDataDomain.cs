@@ -14,4 +14,8 @@ namespace Galmeria.Data
 
         IDataSource LastSelectedDataSource { get; set; }
     }
+
+    public interface IDataDomainCollection : IItemCollection<IDataDomain>
+    {
+    }
 }

@@ -10,4 +10,8 @@ namespace Galmeria.Data
     {
         IDataType DataType { get; }
     }
+
+    public interface IDataFieldCollection : IItemCollection<IDataField>
+    {
+    }
 }

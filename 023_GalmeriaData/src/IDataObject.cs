@@ -1,6 +1,5 @@
 using System.Data.SqlServerCe;
 using Galmeria.Reflection;
-using Galmeria.Studio.Forms.UserSelect;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 
@@ -28,5 +27,9 @@ namespace Galmeria.Data
         IRow GetExcelRow();
         object GetSqlValue(string value);
         void Refresh();
+    }
+
+    public interface IDataObjectCollection : IItemCollection<IDataObject>
+    {
     }
 }

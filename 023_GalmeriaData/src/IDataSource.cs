@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using Galmeria.Studio;
-using Galmeria.Studio.Forms.UserSelect;
 using Galmeria.Studio.Tree;
 using System.Windows.Forms;
 
@@ -94,5 +93,9 @@ namespace Galmeria.Data
         Mdb,
         Unknown,
         Sdf
+    }
+
+    public interface IDataSourceCollection : IItemCollection<IDataSource>
+    {
     }
 }

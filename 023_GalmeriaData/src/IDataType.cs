@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Reflection;
-using Galmeria.Studio.Color;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Properties;
-using Galmeria.Studio.Images;
 using Galmeria.Utils;
 
 namespace Galmeria.Data

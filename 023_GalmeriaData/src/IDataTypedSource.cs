@@ -7,9 +7,7 @@ using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Images;
 using Galmeria.Utils;
-using Galmeria.Utils.Files;
 using IDbConnection=System.Data.IDbConnection;
 
 namespace Galmeria.Data

@@ -3,10 +3,8 @@ using System.IO;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
-using GalvaRio.Utils;
 using System.Windows.Forms;
 using Galmeria.Utils;
-using MessageBox = GalvaRio.Utils.MessageBox;
 
 namespace Galmeria.CAE
 {
@@ -48,7 +46,7 @@ namespace Galmeria.CAE
 						// of adding the file already there.
 						if (File.Exists(destFileName))
 						{
-							MessageBox.Show("Файл уже существует в папке проекта." + "\n" + destFileName, "Ошибка копирования", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
+							GalvaRio.Utils.MessageBox.Show("Файл уже существует в папке проекта." + "\n" + destFileName, "Ошибка копирования", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
 							return;
 						}
 						File.Copy(path, destFileName);
@@ -67,7 +65,7 @@ namespace Galmeria.CAE
 			foreach (IDocument doc in Project.Documents)
 				if (doc.Path.ToLower() == path.ToLower())
 				{
-					MessageBox.Show("Документ с указаным именем уже существует.", "Ошибка добавления документа");
+					GalvaRio.Utils.MessageBox.Show("Документ с указаным именем уже существует.", "Ошибка добавления документа");
 					return;
 				}
 

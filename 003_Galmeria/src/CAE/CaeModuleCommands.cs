@@ -1,7 +1,7 @@
 using Galmeria.Acad;
 using Galmeria.Acad.ToolwareModule;
 using Galmeria.ModuleBase;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.CAE
 {

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Galmeria.GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Kit.Utils;
 using Galmeria.Reflection;
 using Galmeria.Studio;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using Galmeria.GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Studio;
 using Galmeria.Studio.NoteCore;
 using Galmeria.Studio.Reflection;

@@ -4,7 +4,7 @@ using Galmeria.DocumentReport;
 using Galmeria.Studio;
 using Galmeria.Studio.Core;
 using Galmeria.Reflection;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.CAE
 {

@@ -1,7 +1,7 @@
 using System;
 using Galmeria.ModuleBase;
 using Galmeria.Studio.Core;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.CAE
 {

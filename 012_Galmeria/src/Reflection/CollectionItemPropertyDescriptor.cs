@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Galmeria.Reflection;
-using Galmeria.Studio.Types;
 using System.ComponentModel.Design;
 using Galmeria.Studio.Utils;
 

@@ -45,6 +45,16 @@ namespace Galmeria.Reflection
         /// <summary>
         /// The attribute can be applied more than once to a property, one per watched property.
         /// </summary>
+        /// <summary>
+        /// Several values: the property is shown when the controlling value matches any of them
+        /// (ShowOn then holds the array).
+        /// </summary>
+        public DynamicPropertyFilterAttribute(string propertyName, params string[] values)
+        {
+            _propertyName = propertyName;
+            _showOn = values;
+        }
+
         public DynamicPropertyFilterAttribute(string propertyName, object value, bool negate)
         {
             _propertyName = propertyName;

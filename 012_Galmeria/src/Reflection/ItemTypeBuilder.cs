@@ -6,6 +6,11 @@ namespace Galmeria.Reflection
 {
 	public static class ItemTypeBuilder
 	{
+		public static IItemType GetItemType(Type type)
+		{
+			return GetItemType(type, null);
+		}
+
 		public static IItemType GetItemType(Type type, GetSubPropertyValue getSubPropertyValue)
 		{
             return GetItemType(type, false, getSubPropertyValue);

@@ -1,5 +1,5 @@
 using Galmeria.Utils;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Galmeria.Studio
 {

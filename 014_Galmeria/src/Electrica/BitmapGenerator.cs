@@ -5,12 +5,10 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using Galmeria.Acad;
 using Galmeria.SCS;
-using GalvaRio.Utils;
 using Galmeria.Studio.Drawing;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 using Color = System.Drawing.Color;
-using SystemColors = GalvaRio.Utils.SystemColors;
 
 
 namespace Galmeria.Electrica
@@ -220,7 +218,7 @@ namespace Galmeria.Electrica
 			if (_options.IsMirrow)
 				_drawContext.Mirror();
 
-			_drawContext.Clear(SystemColors.WindowColor);
+			_drawContext.Clear(GalvaRio.Utils.SystemColors.WindowColor);
 
 			DrawCells();
 
@@ -411,7 +409,7 @@ namespace Galmeria.Electrica
 		/// </summary>
 		private void DrawCramp()
 		{
-			_drawContext.Clear(SystemColors.WindowColor);
+			_drawContext.Clear(GalvaRio.Utils.SystemColors.WindowColor);
 
 			switch (_knot.InstallType)
 			{
@@ -455,7 +453,7 @@ namespace Galmeria.Electrica
 					double floorY = PictureHeight - GroundPos - _knotStandLength;
 					double centerX = PictureWidth / 2.0;
 
-					using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.WideUpwardDiagonal, CwColors.Black, SystemColors.WindowColor))
+					using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.WideUpwardDiagonal, CwColors.Black, GalvaRio.Utils.SystemColors.WindowColor))
 						_drawContext.FillRectangle(brush, 0.0, (float) (floorY + _knotStandLength), (float) PictureWidth, 10.0);
 
 					_drawContext.DrawLine(PenBlack1, 0.0, (float) (floorY + _knotStandLength), (float) PictureWidth,
@@ -1358,7 +1356,7 @@ namespace Galmeria.Electrica
 			var startX = _centerX - distance * 0.5;
 			for (var i = 0; i < count; i++)
 			{
-				using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.Horizontal, CwColors.Black, SystemColors.WindowColor))
+				using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.Horizontal, CwColors.Black, GalvaRio.Utils.SystemColors.WindowColor))
 				_drawContext.FillRectangle(brush, startX + distance*i - StudWidth*0.5, _floorY, StudWidth, _knotStandLength);
 				_drawContext.DrawRectangle(PenBlack1, startX + distance * i - StudWidth * 0.25, _floorY, StudWidth * 0.5, _knotStandLength);
 
@@ -2289,7 +2287,7 @@ namespace Galmeria.Electrica
 			if (_knot.StandType == DbGcKnotStandType.STUD)
 				isCentered = false;
 
-			using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.WideUpwardDiagonal, CwColors.Black, SystemColors.WindowColor))
+			using (var brush = _drawContext.CreateDrawHatchBrush(HatchStyle.WideUpwardDiagonal, CwColors.Black, GalvaRio.Utils.SystemColors.WindowColor))
 			switch (_knot.InstallType)
 			{
 				// если сверху

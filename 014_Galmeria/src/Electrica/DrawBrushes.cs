@@ -1,6 +1,6 @@
 using Galmeria.Studio.Drawing;
 using Galmeria.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Electrica
 {

@@ -6,7 +6,7 @@ using Galmeria.ModuleBase;
 using Galmeria.SCS;
 using Galmeria.Acad.Scenario;
 using Galmeria.Common.Nets;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 
 namespace Galmeria.Electrica

@@ -11,7 +11,7 @@ using Galmeria.ObjectLib.WireCommon;
 
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Studio.Kit.FormsToWpf;
 
 namespace Galmeria.Et

@@ -5,7 +5,7 @@ using Galmeria.CAE;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Et {
     [Studio.Reflection.ItemSerializable]

@@ -10,7 +10,7 @@ using Galmeria.SCS.DbObjects;
 using Galmeria.Utils;
 using Galmeria.CAE;
 using GalvaRio;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Images = Galmeria.ObjectLib.WireCommon.Images;
 
 namespace Galmeria.SCS

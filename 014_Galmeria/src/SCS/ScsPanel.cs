@@ -14,7 +14,7 @@ using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
 using GalvaRio;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.SCS
 {

@@ -3,7 +3,7 @@ using Galmeria.Utils;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio;
 using Galmeria.Acad;
-using Microsoft.Practices.Unity;
+using Unity;
    
 namespace GalvaRio
 {

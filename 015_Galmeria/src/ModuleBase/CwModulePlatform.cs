@@ -5,7 +5,7 @@ using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using Galmeria.Studio.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.ModuleBase
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using System.Reflection;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Reflection
 {

@@ -5,7 +5,9 @@ namespace Galmeria.Utils
 	public enum BvCursors
 	{
 		Wait,
-		Default
+		Default,
+		// Another spelling of Wait (024, 014).
+		WaitCursor = Wait
 	}
 
 	/// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GalvaRio;
-using MessageBox = GalvaRio.Utils.MessageBox;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Utils
 {

@@ -96,13 +96,13 @@ namespace Galmeria.Utils
                     if (singltn.IsMultyThread)
                     {
                         CwPlatform.Container.RegisterType(singltn.Iface, t, (string) null,
-                                                          new Microsoft.Practices.Unity.
+                                                          new Unity.Lifetime.
                                                               ContainerControlledLifetimeManager());
                     }
                     else
                     {
                         CwPlatform.Container.RegisterType(singltn.Iface, t, (string) null,
-                                                          new Microsoft.Practices.Unity.PerThreadLifetimeManager());
+                                                          new Unity.Lifetime.PerThreadLifetimeManager());
                     }
                 }
             }

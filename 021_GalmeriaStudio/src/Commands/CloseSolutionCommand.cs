@@ -1,5 +1,5 @@
 using Galmeria.Studio.Core;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System.Windows.Forms;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Attributes;

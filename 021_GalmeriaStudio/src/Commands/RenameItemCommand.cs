@@ -1,11 +1,10 @@
 using Galmeria.Studio.Core;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System.Windows.Forms;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.Units;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Solution.Resources;
 using Galmeria.Studio.Units.Items;
 
 namespace Galmeria.Studio.Commands

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.Commands
 {

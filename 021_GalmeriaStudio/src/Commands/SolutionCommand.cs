@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Studio.Core;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System.Windows.Forms;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Attributes;

@@ -1,4 +1,4 @@
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.Commands
 {

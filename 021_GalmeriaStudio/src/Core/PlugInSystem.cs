@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using Galmeria.Reflection;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Core.Core;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 using Galmeria.Studio.Utils;
 using Galmeria.Studio.Forms;

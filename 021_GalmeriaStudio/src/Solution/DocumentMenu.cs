@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.Solution
 {

@@ -3,7 +3,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.UI;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Attributes.Construction;
 
 namespace Galmeria.Studio.Solution
 {

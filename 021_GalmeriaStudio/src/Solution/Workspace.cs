@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 
 using GalvaRio;
-using GalvaRio.Utils;
 
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Core;
@@ -238,7 +237,7 @@ namespace Galmeria.Studio.Solution
             if (path.Length > 155)
             {
                 String message = String.Format("Слишком длинный путь до файла проекта.\n\n{0}\n\nПереместите проект ближе к корню диска.", path);
-                MessageBox.Show(message, "Ошибка открытия проекта", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
+                GalvaRio.Utils.MessageBox.Show(message, "Ошибка открытия проекта", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
                 return false;
             }
             return true;
@@ -270,7 +269,7 @@ namespace Galmeria.Studio.Solution
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, "Не удалось открыть проект.", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
+                GalvaRio.Utils.MessageBox.Show(ex.Message, "Не удалось открыть проект.", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
                 CloseNoSave();
             }
         }
@@ -562,11 +561,11 @@ namespace Galmeria.Studio.Solution
             }
             catch(XmlException)
             {
-                MessageBox.Show("Файл проекта испорчен.", "Ошибка");
+                GalvaRio.Utils.MessageBox.Show("Файл проекта испорчен.", "Ошибка");
             }
             catch(ProjectTypeException TypeException)
             {
-                MessageBox.Show(TypeException.Message, "Ошибка открытия проекта", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
+                GalvaRio.Utils.MessageBox.Show(TypeException.Message, "Ошибка открытия проекта", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
                 _Projects.Clear();
                 _Documents.Clear();
             }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.UI.Bars;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.UI.Bars.Toolbar;
 using Galmeria.Studio.UI.Bars.Menu;
 using Galmeria.Studio.Kit;
 using Galmeria.Studio.Commands;

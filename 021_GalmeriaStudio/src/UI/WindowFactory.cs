@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Attributes.Construction;
 
 namespace Galmeria.Studio.UI
 {

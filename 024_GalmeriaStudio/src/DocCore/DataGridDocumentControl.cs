@@ -7,11 +7,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Utils;
-using GalvaRio.Utils;
 using Galmeria.Studio.Properties;
 using Galmeria.Utils;
 using Keys = System.Windows.Forms.Keys;
-using MessageBox = GalvaRio.Utils.MessageBox;
 
 namespace Galmeria.Studio.DocCore
 {
@@ -1020,7 +1018,7 @@ namespace Galmeria.Studio.DocCore
 
         private void DataGridView_DataError(Object sender, DataGridViewDataErrorEventArgs e)
         {
-            MessageBox.Show("Ячейка не может принять данное значение");
+            GalvaRio.Utils.MessageBox.Show("Ячейка не может принять данное значение");
         }
 
         private void DataGridViewEditingControlShowing(Object sender, DataGridViewEditingControlShowingEventArgs e)

@@ -70,7 +70,7 @@ namespace Galmeria.Studio.Drawing
         /// This paints a rectangle over everything drawn so far rather than removing it, and
         /// Transform is not applied.
         /// </summary>
-        public override void Clear(Utils.CwColor color)
+        public override void Clear(Galmeria.Utils.CwColor color)
         {
             var brsh = new Media.SolidColorBrush(CwColorConverter.Convert(color));
             var rect = new System.Windows.Rect(0, 0, Width, Height);
@@ -200,7 +200,7 @@ namespace Galmeria.Studio.Drawing
             get { return _brushes; }
         }
 
-        public override IDrawBrush CreateDrawHatchBrush(HatchStyle hatchstyle, Utils.CwColor foreColor, Utils.CwColor backColor)
+        public override IDrawBrush CreateDrawHatchBrush(HatchStyle hatchstyle, Galmeria.Utils.CwColor foreColor, Galmeria.Utils.CwColor backColor)
         {
             var b = new DrawBrush(HatchBrushCreator.CreateHatchBrush(hatchstyle, foreColor, backColor), backColor);
 

@@ -24,7 +24,7 @@ using Galmeria.Acad;
 using Galmeria.SCS;
 using Galmeria.OPS;
 
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Studio;
 
 using DataBaseEditorInfo;

@@ -1,7 +1,6 @@
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Properties;
 
 using Galmeria.Reflection;
 using Galmeria.Design;

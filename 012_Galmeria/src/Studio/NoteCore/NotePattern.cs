@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Platform;
-using Galmeria.Platform.CwPropertyEditors.PropertyEditors;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Reflection;

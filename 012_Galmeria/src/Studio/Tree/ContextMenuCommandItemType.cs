@@ -18,6 +18,18 @@ namespace Galmeria.Studio.Tree {
         /// <summary>
         /// DropDownItem
         /// </summary>
-        DropDownItem
+        DropDownItem,
+
+        // Other spellings of the same three kinds, used by the menu and toolbar builders.
+        Command = MenuItem,
+        ToolStripMenuItem = MenuItem,
+        Object = MenuItem,
+        Button = MenuItem,
+        Separator = SeparatorItem,
+        ToolStripSeparator = SeparatorItem,
+        Delimiter = SeparatorItem,
+        SubMenu = DropDownItem,
+        ToolStripDropDown = DropDownItem,
+        Menu = DropDownItem,
     }
 }

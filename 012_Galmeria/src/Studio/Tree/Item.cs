@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.UI;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using System;

@@ -13,5 +13,6 @@ namespace Galmeria.Studio.Tree {
         /// Raised before an item leaves the collection, while it is still present.
         /// </summary>
         BeforeRemove,
+        CategoryChanged,
     }
 }

@@ -1,4 +1,3 @@
-using Galmeria.Platform.Localization;
 
 namespace Galmeria.Studio.Utils
 {

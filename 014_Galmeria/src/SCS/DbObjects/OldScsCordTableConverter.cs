@@ -4,7 +4,7 @@ using System.Linq;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Electrica;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Studio.Forms;
 using Galmeria.CAE.Project;
 
@@ -57,7 +57,7 @@ namespace Galmeria.SCS.DbObjects
 
             // The progress total is the full cord count, but only converted cords advance it, so
             // the bar can stop short of the end.
-            IProgressShower sh = ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text), dataTypedSource.DataObjects.Count);
+            IProgressShower sh = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text), dataTypedSource.DataObjects.Count);
             // Table updates are batched between this call and EndUpdateTypedSources after the
             // progress run.
             dataTypedSource.DataSource.BeginUpdateTypedSources();

@@ -12,6 +12,9 @@ namespace Galmeria.Studio.UnitTest
         Success,
         Failed,
         Ignored,
+        // Other spellings of the same states, used by the Kit's test runner.
+        Succeed = Success,
+        Unknown = NotRunned,
     };
 
     public enum TestMessageType
@@ -19,6 +22,8 @@ namespace Galmeria.Studio.UnitTest
         None,
         Ok,
         Error,
+        // Extra information shown next to a result (the Kit's test-box path).
+        InfoExt,
     }
     /// <summary>
     /// A runnable self-test that keeps its latest status and the messages it produced.

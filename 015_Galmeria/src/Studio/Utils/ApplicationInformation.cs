@@ -1,5 +1,5 @@
 using System;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Studio.Core;
 
 namespace Galmeria.Studio.Utils

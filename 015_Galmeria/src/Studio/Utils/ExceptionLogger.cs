@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Text;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using Galmeria.Studio.Core;
 using Galmeria.Utils;
 using System.Reflection;
 using System.Xml;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Galmeria.Studio.Utils
 {
@@ -84,7 +84,7 @@ namespace Galmeria.Studio.Utils
         public static void Log(Exception exception)
         {
             // Only out-of-memory errors get the extra stack info from DiagnosticsService.
-            Log(exception, exception is OutOfMemoryException ? DiagnosticsService.GetStackInfo() : string.Empty);
+            Log(exception, exception is OutOfMemoryException ? Galmeria.Utils.DiagnosticsService.GetStackInfo() : string.Empty);
         }
 
         public static bool IsInTest { get; set; }

@@ -1,5 +1,5 @@
 using System;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.Core.Events
 {

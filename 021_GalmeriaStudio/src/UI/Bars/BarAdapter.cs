@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Galmeria.Studio.Core;
 using System.Windows.Forms;
 using Galmeria.Studio.Attributes;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System.Drawing;
 using Galmeria.Studio.Reflection;
 

@@ -37,8 +37,8 @@ namespace Galmeria.Studio.Expressions
                 return leftValue?.ToString() + rightValue.ToString();
             }
 
-            double leftValueT = leftValue.ToString().Parse();
-            double rightValueT = rightValue.ToString().Parse();
+            double leftValueT = DoubleParser.Parse(leftValue.ToString());
+            double rightValueT = DoubleParser.Parse(rightValue.ToString());
 
             // Without a ResultType nothing is computed and null is returned.
             if (ResultType != null)

@@ -27,7 +27,7 @@ namespace Galmeria.Studio.Expressions
                     // end, which are stripped here; "'ab'" becomes "ab".
                     return _value.ToString().Remove(_value.ToString().Length - 1, 1).Remove(0, 1);
                 case ExpressionReturnValueType.@double:
-                    return _value.ToString().Parse();
+                    return DoubleParser.Parse(_value.ToString());
                 default:
                     throw new ArgumentOutOfRangeException();
             }

@@ -35,7 +35,7 @@ namespace Galmeria.Studio.Utils
                 }
 
                 var value = 0.0;
-                if (!DoubleParser.TryParse(valueArg, ref value))
+                if (!DoubleParser.TryParse(valueArg, out value))
                 {
                     return new List<double>();
                 }

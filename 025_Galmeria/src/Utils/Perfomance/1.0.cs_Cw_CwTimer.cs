@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using Galmeria.Platform;
-using Galmeria.Platform.Tables;
-using Galmeria.Platform.Links;
 namespace Galmeria.Utils.Perfomance
 {
 	/// <summary>

@@ -7,8 +7,7 @@ using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 using GalvaRio.UI;
-using GalvaRio.Utils;
-using MessageBox = GalvaRio.Utils.MessageBox;
+using static GalvaRio.Utils;
 
 namespace Galmeria.SCS.Reports.SchemaReport
 {

@@ -6,7 +6,7 @@ using Galmeria.Reflection;
 using Galmeria.Studio.Settings;
 using Galmeria.Studio.Tree;
 using CwUtils.WpfUtils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 using System.Windows.Forms;
 
 namespace Galmeria.Studio.DataBase

@@ -1,0 +1,6 @@
+using System.Reflection;
+
+namespace Galmeria.Reflection {
+    public interface IPropertyReflection : ITypeMemberReflection<PropertyInfo> {
+    }
+}
