@@ -1,0 +1,8 @@
+namespace Galmeria.GraphicSymbol;
+
+/// <summary>
+/// The symbol folders of the open project (model symbols).
+/// </summary>
+public interface IModelGraphicSymbolsFoldersProvider : IGraphicSymbolsFoldersProvider
+{
+}
