@@ -21,6 +21,18 @@ namespace Galmeria.ModelsRepository.DataProvider
 		IDataField CreateField();
 	}
 
+	public interface IGenericListTypeDefinition<T> : ITypeDefinition
+	{
+	}
+
+	public interface IGenericSetTypeDefinition<T> : ITypeDefinition
+	{
+	}
+
+	public interface ICustomEnumValueTypeDefinition : ITypeDefinition
+	{
+	}
+
 	public interface IDtoConverter
 	{
 		/// <summary>

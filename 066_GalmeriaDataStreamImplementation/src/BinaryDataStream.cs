@@ -343,6 +343,46 @@ namespace Galmeria.DataStream.Implementation
         }
 
 
+        /// <summary>
+        /// A value of a schema type is written as its DTO (when its type definition has a converter)
+        /// in one length-prefixed field with the custom-type prefix.
+        /// </summary>
+        public void SerializeCustomType(Type type, object value)
+        {
+            ThrowIfDisposed();
+            ThrowIf.Argument.IsNull(type, nameof(type));
+            ThrowIf.Argument.IsNull(value, nameof(value));
+
+            if (dtoConverters.TryGetValue(type, out IDtoConverter? converter) && converter is not null)
+            {
+                runtimeTypeModel.SerializeWithLengthPrefix(
+                    stream,
+                    converter.ToDtoDirect(value),
+                    converter.DtoType,
+                    LengthPrefixStyle,
+                    CustomTypePrefix);
+
+                return;
+            }
+
+            runtimeTypeModel.SerializeWithLengthPrefix(stream, value, type, LengthPrefixStyle, CustomTypePrefix);
+        }
+
+
+        public object DeserializeCustomType(Type type)
+        {
+            ThrowIfDisposed();
+            ThrowIf.Argument.IsNull(type, nameof(type));
+
+            if (dtoConverters.TryGetValue(type, out IDtoConverter? converter) && converter is not null)
+            {
+                return converter.FromDtoDirect(Deserialize(converter.DtoType, CustomTypePrefix));
+            }
+
+            return Deserialize(type, CustomTypePrefix);
+        }
+
+
         public void SerializePositionMarker(long position)
         {
             ThrowIfDisposed();
@@ -465,7 +505,16 @@ namespace Galmeria.DataStream.Implementation
 
         protected override void FreeManagedResources()
         {
+            isDisposed = true;
             stream.Dispose();
+        }
+
+        // Stand-in until 062's BaseDisposable offers ThrowIfDisposed (a8); drop this and isDisposed then.
+        private bool isDisposed;
+
+        private void ThrowIfDisposed()
+        {
+            ObjectDisposedException.ThrowIf(isDisposed, this);
         }
 
         #endregion

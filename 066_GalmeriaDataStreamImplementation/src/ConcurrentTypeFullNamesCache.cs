@@ -2,6 +2,7 @@ using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
+using Galmeria.ModelsRepository.DataProvider;
 
 namespace Galmeria.DataStream.Implementation
 {

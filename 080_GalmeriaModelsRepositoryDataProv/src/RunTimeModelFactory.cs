@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Galmeria.Utils;
+using Galmeria.Extensions;
 using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.StructLinq;
 using ProtoBuf.Meta;
@@ -144,7 +144,8 @@ public static class RunTimeModelFactory
         // If object has no writable members, types are still can be serialized if object has constructor with all members types.
         if (serializedMemberInfos.All(info => info.IsEditable))
         {
-            if (typeToSerialize.HasConstructor(Type.EmptyTypes))
+            // A struct always has its parameterless constructor, though reflection does not list it.
+            if (typeToSerialize.IsValueType || typeToSerialize.HasConstructor(Type.EmptyTypes))
             {
                 return;
             }

@@ -62,7 +62,7 @@ namespace Galmeria.Wpf
                     writer.WriteStartElement("SaveFormPosition");
 
                     // Save form position
-                    if (elt0.SaveTarget == SaveFormPositionTarget.ContainingForm)
+                    if (elt0.SaveTarget == SaveTargetEnum.Form)
                     {
                         SaveForm(elt0, writer);
                     }
@@ -85,7 +85,7 @@ namespace Galmeria.Wpf
             {
                 // Any failure while writing is logged and swallowed, so a layout save can never
                 // break closing the window; a partly written file may be left behind.
-                ExceptionLogger.Log(exception);
+                Galmeria.Studio.Utils.ExceptionLogger.Log(exception);
             }
             finally
             {
@@ -356,7 +356,7 @@ namespace Galmeria.Wpf
                 }
 
                 // Load saved position for current form
-                if (elt0.SaveTarget == SaveFormPositionTarget.ContainingForm)
+                if (elt0.SaveTarget == SaveTargetEnum.Form)
                 {
                     LoadForm(elt0, document);
                 }

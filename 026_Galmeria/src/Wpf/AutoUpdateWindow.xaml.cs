@@ -7,7 +7,6 @@ using System.Timers;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
-using Galmeria.Wpf.Workspaces;
 
 namespace Galmeria.Wpf
 {

@@ -8,6 +8,14 @@ namespace Galmeria.ModelsRepository.DataProvider.EvaluableFields
 		Type ValueType { get; }
 	}
 
+	public interface IEvaluableValue<T> : IEvaluableValue
+	{
+	}
+
+	public interface IFormulaValue : IEvaluableValueWithExpression
+	{
+	}
+
 	public interface IValueWithDependencies
 	{
 		ConstantList<InstanceFieldId> Dependencies { get; }

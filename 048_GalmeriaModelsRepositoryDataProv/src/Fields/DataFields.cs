@@ -24,6 +24,10 @@ namespace Galmeria.ModelsRepository.DataProvider.Fields
 		void SetValue(T value);
 	}
 
+	public interface IDataField<T> : IReadableDataField<T>, IWritableDataField<T>
+	{
+	}
+
 	public interface IFieldFactory
 	{
 		IDataField CreateField(Type fieldType);

@@ -22,7 +22,7 @@ public sealed class EnumTypeDefinition<TEnumType> : ITypeDefinition
         // An enum without DataEnumAttribute throws here, because it would have no stable id.
         Guard.ThrowIf.Variable.IsNull<DataEnumAttribute>(dataEnumAttribute, nameof(dataEnumAttribute));
 
-        this.TypeDefinitionId = new TypeDefinitionId(dataEnumAttribute!.DataEnumId);
+        this.TypeDefinitionId = new TypeDefinitionId(Guid.Parse(dataEnumAttribute!.DataEnumId));
         this.CanUseInCustomFamilies = dataEnumAttribute.CanUseInCustomFamilies;
     }
 

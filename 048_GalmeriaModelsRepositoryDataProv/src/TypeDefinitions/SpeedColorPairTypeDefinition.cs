@@ -32,6 +32,6 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// type changes.
         /// </summary>
         public TypeDefinitionId TypeDefinitionId { get; } =
-            new TypeDefinitionId(new("74942990-CB22-46B9-BE42-60B86EF2A5E7"));
+            new TypeDefinitionId(new Guid("74942990-CB22-46B9-BE42-60B86EF2A5E7"));
     }
 }

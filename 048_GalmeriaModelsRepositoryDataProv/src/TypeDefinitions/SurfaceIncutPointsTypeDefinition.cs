@@ -3,7 +3,6 @@ using Galmeria.DataEnum;
 using Galmeria.ModelsRepository.DataProvider.Fields;
 using Galmeria.ModelsRepository.DataProvider.Resources;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters;
-using Prisarix.Common.BIM.ValueObjects;
 
 
 namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions

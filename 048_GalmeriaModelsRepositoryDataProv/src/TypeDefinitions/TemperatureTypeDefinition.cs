@@ -33,6 +33,6 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// Saved temperature fields reference this identifier, so it must not change.
         /// </summary>
         public TypeDefinitionId TypeDefinitionId { get; } =
-            new TypeDefinitionId(new("{1D098A12-01C5-4EC7-BCF8-722CEE352F33}"));
+            new TypeDefinitionId(new Guid("{1D098A12-01C5-4EC7-BCF8-722CEE352F33}"));
     }
 }

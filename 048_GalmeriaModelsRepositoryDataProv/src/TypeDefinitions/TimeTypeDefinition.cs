@@ -29,6 +29,6 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
         /// Stored time values resolve their kind through this identifier, so keep it fixed.
         /// </summary>
         public TypeDefinitionId TypeDefinitionId { get; } = 
-            new TypeDefinitionId(new ("{7DF02937-12F8-46c9-B6CA-16E5AE7FBFDC}"));
+            new TypeDefinitionId(new Guid("{7DF02937-12F8-46c9-B6CA-16E5AE7FBFDC}"));
     }
 }

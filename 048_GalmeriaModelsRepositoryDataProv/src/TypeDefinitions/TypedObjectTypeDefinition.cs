@@ -14,7 +14,7 @@ namespace Galmeria.ModelsRepository.DataProvider.TypeDefinitions
 	internal sealed class TypedObjectTypeDefinition : ITypeDefinition
 	{
 		public TypeDefinitionId TypeDefinitionId { get; } =
-				new TypeDefinitionId(new("96F3925A-78B0-4F2C-A63D-D33479BFD65B"));
+				new TypeDefinitionId(new Guid("96F3925A-78B0-4F2C-A63D-D33479BFD65B"));
 
 		public TypedObjectTypeDefinition(IDtoConverter converter)
 		{

@@ -30,8 +30,8 @@ public sealed class DtoFamilyFieldIdentifier
 
 		// The facade id and the nested location are flattened into plain fields, so the serialized
 		// form holds only Guid, string, location and uint values.
-		FamilyId       = identifier.FacadeId;
-		FieldId        = identifier.FieldId;
+		FamilyId       = (Guid)identifier.FacadeId;
+		FieldId        = (string)identifier.FieldId;
 		FamilyLocation = identifier.FamilyLocation.Location;
 		Level          = identifier.FamilyLocation.Level;
 	}

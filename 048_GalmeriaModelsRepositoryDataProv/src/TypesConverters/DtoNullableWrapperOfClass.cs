@@ -1,5 +1,5 @@
 using System;
-using Galmeria.Utils;
+using Galmeria.CommonValueObjects;
 using Guard;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters

@@ -1,4 +1,3 @@
-using Galmeria.ModelsRepository.Objects.ValueObjects;
 
 namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
 {

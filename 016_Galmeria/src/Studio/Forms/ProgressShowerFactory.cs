@@ -2,7 +2,6 @@ using System.Windows;
 using System.ComponentModel;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Forms.WPF;
-using Galmeria.Studio.Core.StandardDependencePoints;
 using Galmeria.Utils;
 
 namespace Galmeria.Studio.Forms

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Galmeria.Studio.Core.StandardDependencePoints;
 
 namespace Galmeria.Studio.Forms
 {

@@ -300,8 +300,8 @@ namespace Galmeria.Wpf.Diagnostics
 			foreach (var costumType in DiagnosticsService.CustomTypesRefs)
 			{
 				_commandStats.Columns.Add(CreateCustomTypeColumn(costumType));
-				_commandStats.Columns.Add(CreateCustomTypeColumn(costumType, CommandDiagnosticInfo.CustomTypeRefValType.min));
-				_commandStats.Columns.Add(CreateCustomTypeColumn(costumType, CommandDiagnosticInfo.CustomTypeRefValType.max));
+				_commandStats.Columns.Add(CreateCustomTypeColumn(costumType, CommandDiagnosticInfo.CustomTypeRefValType.BEFORE));
+				_commandStats.Columns.Add(CreateCustomTypeColumn(costumType, CommandDiagnosticInfo.CustomTypeRefValType.AFTER));
 
 				_commandAverageStats.Columns.Add(CreateCustomTypeColumn(costumType));
 			}

@@ -2,7 +2,6 @@ using Galmeria.Utils.BugsAndFeedback;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.Core.StandardDependencePoints;
 
 namespace Galmeria.Wpf.ExceptionLogger
 {

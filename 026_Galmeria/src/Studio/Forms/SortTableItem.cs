@@ -1,7 +1,7 @@
 using System;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.Forms
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
+using Galmeria.Studio.Tree;
 using Galmeria.Studio.WPF.TreeControl;
 
 namespace Galmeria.Studio.Settings

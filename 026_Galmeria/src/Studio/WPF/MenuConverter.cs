@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Studio.WPF
 {

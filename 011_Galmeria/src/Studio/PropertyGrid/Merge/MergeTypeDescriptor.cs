@@ -2,12 +2,11 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.ComponentModel;
-using Galmeria.Localization; 
 using System.Windows;
 using Galmeria.Utils;
 using System.Reflection;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using Galmeria.Platform;
 using Galmeria.Reflection;
 

@@ -1,4 +1,3 @@
-using Galmeria.Studio.Test;
 using System.IO;
 
 

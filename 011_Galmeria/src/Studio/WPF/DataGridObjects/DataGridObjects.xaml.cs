@@ -11,7 +11,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Galmeria.Design;
-using Galmeria.Platform.UI;
 using Galmeria.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;

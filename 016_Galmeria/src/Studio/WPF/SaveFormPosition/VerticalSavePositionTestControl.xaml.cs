@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Galmeria.Studio.WPF.UIComponents.Splitters;
-using Galmeria.Studio.Core.UiSettings;
 
 namespace Galmeria.Studio.WPF.SaveFormPosition
 {

@@ -1,5 +1,4 @@
  using System.IO;
-using Galmeria.Studio.Plugins;
 
 namespace Galmeria.Studio.UnitTest.Tests
 {

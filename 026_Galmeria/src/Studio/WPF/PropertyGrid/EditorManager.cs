@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using Galmeria.Wpf;
+using Galmeria.Kit;
 using Galmeria.Studio.WPF.ProprtyGridNew.Editors;
 using System.Windows.Media;
 using GenericColor = Galmeria.Utils.CwColor;

@@ -196,7 +196,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
                                 // The current application type is parsed from a string on every
                                 // comparison. A tab with an Application list is shown only in the
                                 // listed applications.
-                                if (app == (ApplicationTypeEnum)Reflection.EnumManager.GetValueForString(typeof(ApplicationTypeEnum), Galmeria.Studio.Utils.ApplicationInformation.AppType))
+                                if (app == (ApplicationTypeEnum)Galmeria.Reflection.EnumManager.GetValueForString(typeof(ApplicationTypeEnum), Galmeria.Studio.Utils.ApplicationInformation.AppType))
                                 {
                                     find = true;
                                     break;
@@ -213,7 +213,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
                             foreach (ApplicationTypeEnum app in propertyTabsAttribute.ExceptApplication)
                             {
                                 // ExceptApplication hides the tab in the listed applications.
-                                if (app == (ApplicationTypeEnum)Reflection.EnumManager.GetValueForString(typeof(ApplicationTypeEnum), Galmeria.Studio.Utils.ApplicationInformation.AppType))
+                                if (app == (ApplicationTypeEnum)Galmeria.Reflection.EnumManager.GetValueForString(typeof(ApplicationTypeEnum), Galmeria.Studio.Utils.ApplicationInformation.AppType))
                                 {
                                     find = true;
                                     break;
@@ -261,11 +261,11 @@ namespace Galmeria.Studio.WPF.PropertyGrid
         /// </summary>
         private List<string> CollectTabs(object selectedItem)
         {
-            Reflection.ObjectTypeDescriptor tyoeDescriptor = new Galmeria.Reflection.ObjectTypeDescriptor(selectedItem);
+            Galmeria.Reflection.ObjectTypeDescriptor tyoeDescriptor = new Galmeria.Reflection.ObjectTypeDescriptor(selectedItem);
             List<string> tabs = new List<string>();
             foreach (System.ComponentModel.PropertyDescriptor descriptor in tyoeDescriptor.GetProperties())
             {
-                Reflection.CustomPropertyDescriptor customDescriptor = descriptor as Reflection.CustomPropertyDescriptor;
+                Galmeria.Reflection.CustomPropertyDescriptor customDescriptor = descriptor as Galmeria.Reflection.CustomPropertyDescriptor;
                 if (customDescriptor != null && tabs.IndexOf(((Galmeria.Studio.Tree.IItem)customDescriptor.ItemProperty).Tab) == -1)
                 {
                     tabs.Add(((Galmeria.Studio.Tree.IItem)customDescriptor.ItemProperty).Tab);

@@ -85,7 +85,16 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 
       var menuProvider = obj as IPropertyGridMenuProvider;
       if (menuProvider != null)
-        commands.AddRange(menuProvider.GetToolStripItems(this));
+      {
+        // The provider's buttons become toolbar commands whose click passes on the edited object and this grid.
+        var objs = new List<object> { obj };
+        foreach (var button in menuProvider.GetToolStripItems(objs))
+        {
+          var source = button;
+          commands.Add(new ContextMenuCommandItem(source.Text, source.Image,
+            args => source.InvokeClick(new PropertyGridButtonEventArg(objs, this))));
+        }
+      }
 
       PropertyGrid.ToolbarItems = commands;
     }

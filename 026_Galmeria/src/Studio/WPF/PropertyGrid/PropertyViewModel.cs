@@ -74,6 +74,11 @@ namespace Galmeria.Studio.WPF.PropertyGrid {
             Load(typeDescriptor, property);
 		}
 
+        /// <summary>
+        /// Set by the editor (ComboBoxEditor) while the user edits the value in place.
+        /// </summary>
+        public bool EditActive { get; set; }
+
         public PropertyViewModel(EditorManager editorManager) {
             EditorManager = editorManager;
             DiagnosticsService.AddRef(this, typeof(PropertyViewModel));

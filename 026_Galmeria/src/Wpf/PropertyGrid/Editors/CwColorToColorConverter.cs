@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
 using Galmeria.Utils;
-using GalvaRio.Utils;
+using static GalvaRio.Utils;
 
 namespace Galmeria.Wpf.PropertyGrid.Editors
 {

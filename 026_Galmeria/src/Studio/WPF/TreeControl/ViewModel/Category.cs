@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using Galmeria.Studio.Tree;
 using System.Collections.Generic;
-using GalvaRio.Utils;
 using global::Studio.Wpf;
 
 namespace Galmeria.Studio.WPF.TreeControl.ViewModel
@@ -66,8 +65,8 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
         {
             get
             {
-                if (IsExpanded) return GalvaRio.Utils.Images.GetImage(global::Studio.Wpf.Images.folderopen);
-                return GalvaRio.Utils.Images.GetImage(global::Studio.Wpf.Images.folder);
+                if (IsExpanded) return GalvaRio.UI.Platform.Images.GetImage(global::Studio.Wpf.Images.folderopen);
+                return GalvaRio.UI.Platform.Images.GetImage(global::Studio.Wpf.Images.folder);
             }
         }
 

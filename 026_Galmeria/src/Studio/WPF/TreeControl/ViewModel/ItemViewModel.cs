@@ -4,9 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media;
-using Galmeria.Studio.Items;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.WPF.TreeControl.Filing;
 using Galmeria.Wpf;
 using Galmeria.Wpf.WeekEventManagers;
 using Galmeria.Utils;
@@ -189,7 +187,6 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
             // The node moves to its new category by being removed and reinserted. Selection and
             // parent expansion are saved first and restored afterwards. An item with no model
             // parent is not reinserted.
-            OwnerTreeControl.BeginCategoryChanged();
             if (ParentViewModel == null)
                 return;
             var parent = ParentItemCompositeViewModel;
@@ -204,6 +201,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 // nearest non-Category ancestor.
                 oldIndex = item.Parent.Children.IndexOf(item);
             }
+            OwnerTreeControl.BeginCategoryChanged();
             ParentViewModel.Children.Remove(this);
             if (oldIndex != -1)
             {
@@ -257,7 +255,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 Enum img = Item.Image;
                 if(IsExpanded && Item.ExpandedImage != null)
                     img = Item.ExpandedImage;
-                return GalvaRio.Utils.Images.GetImage(
+                return GalvaRio.UI.Platform.Images.GetImage(
                     img ?? global::Studio.Wpf.Images.Unknown);
             }
         }

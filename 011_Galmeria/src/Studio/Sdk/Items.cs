@@ -1,0 +1,246 @@
+// Studio SDK: the base classes of item types and of the files the Studio keeps (workspace, projects, documents).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Galmeria.Reflection;
+using Galmeria.Studio.Attributes;
+using Galmeria.Studio.Tree;
+
+namespace Galmeria.Studio.Solution
+{
+    /// <summary>
+    /// A type registered by an attribute (Document, Project, View) on a class: its name, text, icon and file
+    /// extensions come from the attribute; Create makes an object of it.
+    /// </summary>
+    public abstract class ItemType : Item, IItemType
+    {
+        private readonly Type _object;
+
+        protected ItemType(Galmeria.Reflection.ItemAttribute attribute, Type type)
+        {
+            _object = type;
+            Name = attribute.Name as string;
+            Text = attribute.Text as string;
+            Category = attribute.Category as string;
+            Description = attribute.Description as string;
+            Image = attribute.Icon as Enum;
+            IsVisible = attribute.Visible;
+            var document = attribute as DocumentAttribute;
+            var project = attribute as ProjectAttribute;
+            FileExt = document != null ? document.FileExt : project != null ? project.FileExt : new string[0];
+            User = document == null || document.User;
+        }
+
+        public string[] FileExt { get; protected set; }
+        public bool IsAutoLoad { get; set; }
+        public bool User { get; protected set; }
+        public bool IsVisible { get; set; }
+
+        /// <summary>The class the attribute sits on.</summary>
+        public Type Object
+        {
+            get { return _object; }
+        }
+
+        public IItemObject Create()
+        {
+            return CreateItem(this);
+        }
+
+        protected abstract IItemObject CreateItem(IItemType type);
+    }
+
+    /// <summary>
+    /// A file of the Studio: Open reads it (Deserialize), Save writes it (Serialize); Path, Name and IsDirty follow.
+    /// </summary>
+    public abstract class PersistentItem<T> : ItemComposite, IItemObject, IPersistent
+    {
+        private readonly ItemType _itemType;
+        private string _path;
+
+        protected PersistentItem(ItemType type)
+        {
+            _itemType = type;
+            if (type != null)
+            {
+                Image = type.Image;
+            }
+        }
+
+        public event EventHandler PathChanged;
+
+        public IItemType ItemType
+        {
+            get { return _itemType; }
+        }
+
+        public T Object { get; set; }
+
+        object IItemObject.Object
+        {
+            get { return Object; }
+        }
+
+        public string Path
+        {
+            get { return _path; }
+        }
+
+        public bool IsOpened { get; protected set; }
+
+        public bool IsDirty { get; set; }
+
+        public void SetDirty()
+        {
+            IsDirty = true;
+        }
+
+        private bool _isChecked;
+
+        public event EventHandler CheckedChanged;
+
+        /// <summary>Checked: chosen (to be saved, for instance) in a list of items.</summary>
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                if (_isChecked == value) return;
+                _isChecked = value;
+                if (CheckedChanged != null) CheckedChanged(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Sets the path; the name becomes the file name without extension (Item raises OnNameChanged).</summary>
+        protected virtual void SetPath(string path)
+        {
+            _path = path;
+            Name = System.IO.Path.GetFileNameWithoutExtension(path);
+            Text = Name;
+            if (PathChanged != null) PathChanged(this, EventArgs.Empty);
+        }
+
+        protected abstract void Serialize();
+
+        protected abstract void Deserialize();
+
+        public virtual void Open(string path)
+        {
+            SetPath(path);
+            Deserialize();
+            IsDirty = false;
+            IsOpened = true;
+        }
+
+        /// <summary>A new object of the type (its parameterless constructor, if it has one).</summary>
+        public virtual void Create()
+        {
+            if (Object == null && typeof(T) != typeof(object) && typeof(T).GetConstructor(Type.EmptyTypes) != null)
+                Object = Activator.CreateInstance<T>();
+            IsOpened = true;
+            IsDirty = true;
+        }
+
+        public virtual void Create(string path)
+        {
+            SetPath(path);
+            Create();
+        }
+
+        public virtual void Save()
+        {
+            Serialize();
+            IsDirty = false;
+        }
+
+        public virtual void SaveAs(string path)
+        {
+            SetPath(path);
+            Save();
+        }
+
+        public virtual void Close()
+        {
+            IsOpened = false;
+        }
+
+        /// <summary>Takes this item out of its parent.</summary>
+        public virtual void Remove()
+        {
+            if (Parent != null) Parent.Children.Remove(this);
+        }
+    }
+
+    /// <summary>A document: a file of a DocumentType with the views open on it.</summary>
+    public class Document<T> : PersistentItem<T>, IDocument
+    {
+        private readonly ViewCollection _views = new ViewCollection();
+
+        public Document(ItemType type)
+            : base(type)
+        {
+        }
+
+        public IDocumentType DocType
+        {
+            get { return ItemType as IDocumentType; }
+        }
+
+        public IViews Views
+        {
+            get { return _views; }
+        }
+
+        /// <summary>Opens a view of the document type's default view type.</summary>
+        public virtual IView OpenView()
+        {
+            if (DocType == null || DocType.DefaultViewType == null) return null;
+            return DocType.DefaultViewType.CreateInstance(this);
+        }
+
+        public virtual void UpdateViews()
+        {
+            foreach (IView view in _views) view.Update();
+        }
+
+        /// <summary>The object is written as XML (XmlSerializer of its runtime type).</summary>
+        protected override void Serialize()
+        {
+            if (Object == null) return;
+            var serializer = new System.Xml.Serialization.XmlSerializer(Object.GetType());
+            using (var stream = System.IO.File.Create(Path))
+                serializer.Serialize(stream, Object);
+        }
+
+        protected override void Deserialize()
+        {
+            if (!System.IO.File.Exists(Path) || typeof(T) == typeof(object)) return;
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+            using (var stream = System.IO.File.OpenRead(Path))
+                Object = (T)serializer.Deserialize(stream);
+        }
+
+        public override void Close()
+        {
+            foreach (IView view in new List<IView>(EnumerateViews())) _views.Remove(view);
+            base.Close();
+        }
+
+        private IEnumerable<IView> EnumerateViews()
+        {
+            foreach (IView view in _views) yield return view;
+        }
+
+        private class ViewCollection : IViews
+        {
+            private readonly List<IView> _list = new List<IView>();
+
+            public IView this[int index] { get { return _list[index]; } }
+            public int Count { get { return _list.Count; } }
+            public bool Contains(IView view) { return _list.Contains(view); }
+            public int Add(IView item) { _list.Add(item); return _list.Count - 1; }
+            public void Remove(IView item) { _list.Remove(item); }
+            public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Galmeria.ModelsRepository.DataProvider;
+
+/// <summary>
+/// Describes the access to an external repository (read or write).
+/// </summary>
+public interface IExternalRepositoryDescriptor
+{
+}

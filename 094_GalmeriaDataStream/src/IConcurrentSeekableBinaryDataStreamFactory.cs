@@ -1,0 +1,7 @@
+namespace Galmeria.DataStream
+{
+    public interface IConcurrentSeekableBinaryDataStreamFactory : IConcurrentSeekableByMarkersBinaryDataStreamFactory
+    {
+        ISeekableDataStream CreateSeekableDataStream(string filePath, bool isReadOnly);
+    }
+}

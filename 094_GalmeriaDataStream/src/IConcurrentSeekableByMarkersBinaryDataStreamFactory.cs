@@ -1,0 +1,7 @@
+namespace Galmeria.DataStream
+{
+    public interface IConcurrentSeekableByMarkersBinaryDataStreamFactory : IConcurrentBinaryDataStreamFactory
+    {
+        ISeekableByMarkersDataStream CreateSeekableByMarkersDataStream(string filePath, bool isReadOnly);
+    }
+}
