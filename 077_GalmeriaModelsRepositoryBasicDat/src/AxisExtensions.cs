@@ -1,5 +1,4 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.BIM.Extensions;
 using Galmeria.Extensions;
 using Guard;
 using Galmeria.Common.ValueObjects.Common;

@@ -73,7 +73,7 @@ public sealed class CategoryHierarchy : IEquatable<CategoryHierarchy>
 
         foreach (var item in Hierarchy)
         {
-            hash = EqualityRoutine.HashCombine(hash, item.GetHashCode());
+            hash = HashCode.Combine(hash, item.GetHashCode());
         }
 
         return hash;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.ModelsRepository.DataProvider;
-using Prisarix.Common.BIM.Extensions;
 using Guard;
 using Galmeria.Common.ValueObjects.Common;
 

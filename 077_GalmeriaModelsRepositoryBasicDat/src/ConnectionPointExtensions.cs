@@ -42,7 +42,7 @@ public static class ConnectionPointExtensions
         ThrowIf.Argument.IsNull(connection, nameof(connection));
 
         // A circle with unequal height and width is not treated as circular.
-        return connection.Profile == PipeProfileType.Circle &&
+        return connection.Profile == PipeProfileType.Ellipse &&
                connection.Height.Equals(connection.Width, Length.Epsilon);
     }
 

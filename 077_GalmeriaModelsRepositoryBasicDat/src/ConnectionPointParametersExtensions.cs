@@ -28,6 +28,23 @@ namespace Galmeria.ModelsRepository.BasicData
             };
 
         /// <summary>
+        /// The point of the given trace axis kind on the connection's section: the centre shifted by
+        /// the kind's multipliers of the half-width and half-height. As in ProfileContour, the
+        /// width runs along the local Y axis and the height along the local X axis; kinds without
+        /// multipliers (MiddleCenter) give the centre.
+        /// </summary>
+        public static Position3D GetTraceAxisPosition(this ConnectionPointParameters connection, TraceAxisKind traceAxisKind)
+        {
+            Guard.ThrowIf.Argument.IsStructNotInitialized(connection.IsInitialized, nameof(connection));
+
+            var (widthMultiplier, heightMultiplier) = TraceAxisMultipliers.GetValueOrDefault(traceAxisKind);
+
+            return connection.Position
+                + connection.Matrix.YAxis() * (connection.Width.Meter * (widthMultiplier / 2))
+                + connection.Matrix.XAxis() * (connection.Height.Meter * (heightMultiplier / 2));
+        }
+
+        /// <summary>
         /// Повернуть КС victim к КС reference так, чтобы выровнять оси X, Y
         /// Для не круглых соединений используются дополнительные фичи типа AlignXyAxesForCodirectionalPlanes.
         /// </summary>

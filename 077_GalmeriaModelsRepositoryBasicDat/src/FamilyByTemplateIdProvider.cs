@@ -8,10 +8,10 @@ namespace Galmeria.ModelsRepository.BasicData
         /// Marker contexts appended to a family id to record which kind of template produced it.
         /// </summary>
         private static readonly InstanceContextId ObjectByLeaderTemplateContextId = new(
-            new ContextPath(FamiliesByTemplateIdsProvider.FamilyByLeaderTemplateId));
+            new ContextPath(new[] { FamiliesByTemplateIdsProvider.FamilyByLeaderTemplateId }));
 
         private static readonly InstanceContextId ObjectByViewTemplateContextId = new(
-            new ContextPath(FamiliesByTemplateIdsProvider.FamilyByViewTemplateId));
+            new ContextPath(new[] { FamiliesByTemplateIdsProvider.FamilyByViewTemplateId }));
 
         private static FamilyId CombineId(FamilyId familyId, InstanceContextId specialContextId, ProductInstanceId productInstanceId, ViewId viewId)
         {

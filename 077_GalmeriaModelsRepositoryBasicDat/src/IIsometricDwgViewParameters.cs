@@ -1,9 +1,6 @@
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.Common.BIM.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.CommonValueObjects;
 

@@ -1,12 +1,9 @@
 using System;
 using Galmeria.Common.ValueObjects.Common;
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.Common.BIM.Common;
 using Galmeria.Mesh;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.CommonValueObjects;
 
@@ -28,13 +25,13 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Length target value
         /// </summary>
-        [FamilyProperty("TargetLength", "TargetLength", "Geometry", lockStateValue: LockState.Computed)]
+        [FamilyProperty("TargetLength", "TargetLength", "Geometry", lockState: LockState.Computed)]
         Distance TargetLength { get; }
 
         /// <summary>
         /// Indication that this is the last element in the length
         /// </summary>
-        [FamilyProperty("IsLastElement", "IsLastElement", "Geometry", lockStateValue: LockState.Computed)]
+        [FamilyProperty("IsLastElement", "IsLastElement", "Geometry", lockState: LockState.Computed)]
         Boolean IsLastElement { get; }
 
         /// <summary>

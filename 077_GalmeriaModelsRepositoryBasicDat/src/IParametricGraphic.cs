@@ -1,8 +1,5 @@
-using Prisarix.Common.BIM.Common;
-using Prisarix.Common.BIM.ValueObjects;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.CommonValueObjects;

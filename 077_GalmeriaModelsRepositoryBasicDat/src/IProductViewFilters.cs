@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Prisarix.Common.BIM.Common;
 using Galmeria.ObjectsClassification;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.CommonValueObjects;

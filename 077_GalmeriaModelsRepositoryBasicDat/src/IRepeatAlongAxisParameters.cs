@@ -1,7 +1,6 @@
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.Common.ValueObjects.Common;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 
@@ -17,19 +16,19 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Start transformation matrix
         /// </summary>
-        [FamilyProperty("Transformation", "CoordinatesAndOrientation", "RepeatAlongAxis", lockStateValue: LockState.Computed)]
+        [FamilyProperty("Transformation", "CoordinatesAndOrientation", "RepeatAlongAxis", lockState: LockState.Computed)]
         TransformationMatrix Transformation { get; }
 
         /// <summary>
         /// Distance between elements
         /// </summary>
-        [FamilyProperty("DistanceBetweenElements", "DistanceBetweenElements", "RepeatAlongAxis", lockStateValue: LockState.Computed)]
+        [FamilyProperty("DistanceBetweenElements", "DistanceBetweenElements", "RepeatAlongAxis", lockState: LockState.Computed)]
         Length DistanceBetweenElements { get; }
 
         /// <summary>
         /// Minimum last distance between elements
         /// </summary>
-        [FamilyProperty("MinimumLastSegmentLengthBetweenElements", "MinimumLastSegmentLengthBetweenElements", "RepeatAlongAxis", lockStateValue: LockState.Computed)]
+        [FamilyProperty("MinimumLastSegmentLengthBetweenElements", "MinimumLastSegmentLengthBetweenElements", "RepeatAlongAxis", lockState: LockState.Computed)]
         Distance MinimumLastSegmentLengthBetweenElements { get; }
     }
 }

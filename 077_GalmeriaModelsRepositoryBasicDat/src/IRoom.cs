@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Common.BIM.Common;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Mesh;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 
@@ -21,25 +19,25 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Room Number
         /// </summary>
-        [FamilyProperty("Number", "RoomNumber", "Room", lockStateValue: LockState.Computed)]
+        [FamilyProperty("Number", "RoomNumber", "Room", lockState: LockState.Computed)]
         String Number { get; }
 
         /// <summary>
         /// Room Name
         /// </summary>
-        [FamilyProperty("Name", "RoomName", "Room", lockStateValue: LockState.Computed)]
+        [FamilyProperty("Name", "RoomName", "Room", lockState: LockState.Computed)]
         String Name { get; }
 
         /// <summary>
         /// Room Height
         /// </summary>
-        [FamilyProperty("Height", "Height", "Room", lockStateValue: LockState.Computed)]
+        [FamilyProperty("Height", "Height", "Room", lockState: LockState.Computed)]
         Length Height { get; }
 
         /// <summary>
         /// Reference Points
         /// </summary>
-        [FamilyProperty("ReferencePoints", "ReferencePoints", "Room", editMode: PropertyEditMode.None, lockStateValue: LockState.Computed)]
+        [FamilyProperty("ReferencePoints", "ReferencePoints", "Room", editMode: PropertyEditMode.None, lockState: LockState.Computed)]
         IReadOnlyList<Position3D> ReferencePoints { get; }
     }
 }

@@ -1,9 +1,6 @@
 using Galmeria.Common.ValueObjects.Common;
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.Common.BIM.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 
 namespace Galmeria.ModelsRepository.BasicData

@@ -1,7 +1,6 @@
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.Common.ValueObjects.Common;
 using System;

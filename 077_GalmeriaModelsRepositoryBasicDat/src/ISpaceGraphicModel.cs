@@ -2,7 +2,6 @@ using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.Common.ValueObjects.Common;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 
 namespace Galmeria.ModelsRepository.BasicData
 {
@@ -17,7 +16,7 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Model Transformation Matrix
         /// </summary>
-        [FamilyProperty("Transformation", "CoordinatesAndOrientation", "ModelGraphic", lockStateValue: LockState.Computed)]
+        [FamilyProperty("Transformation", "CoordinatesAndOrientation", "ModelGraphic", lockState: LockState.Computed)]
         TransformationMatrix Transformation { get; } 
     }
 }

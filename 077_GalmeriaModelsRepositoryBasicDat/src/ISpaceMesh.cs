@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Common.ValueObjects.Common;
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.Common.BIM.Common;
 using Galmeria.CommonValueObjects;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 

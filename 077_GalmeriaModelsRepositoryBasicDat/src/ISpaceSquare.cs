@@ -1,7 +1,6 @@
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.ComponentFormalConstraints;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 

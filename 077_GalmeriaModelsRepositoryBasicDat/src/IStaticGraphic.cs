@@ -3,7 +3,6 @@ using Galmeria.Localization;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.Facades;
 using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.ModelsRepository.BasicData;

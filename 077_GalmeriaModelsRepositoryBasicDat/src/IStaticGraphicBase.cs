@@ -2,7 +2,6 @@ using Galmeria.CommonValueObjects;
 using Galmeria.Localization;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.Facades;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 

@@ -2,7 +2,6 @@ using Galmeria.ModelsRepository.BasicData.Common.Enums;
 using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Galmeria.ModelsRepository.PredefinedFamilies.Facades;
 using Galmeria.Common.ValueObjects.Common;
 using System.Collections.Generic;
 using Galmeria.Localization;

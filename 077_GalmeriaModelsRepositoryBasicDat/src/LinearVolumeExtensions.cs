@@ -19,6 +19,6 @@ public static class LinearVolumeExtensions
     {
         ThrowIf.Argument.IsNull(volume);
         // Takes the smaller of target and current length, so the result never exceeds either.
-        return Distance.Min(volume.TargetLength, volume.Length);
+        return volume.TargetLength.Meter <= volume.Length.Meter ? volume.TargetLength : volume.Length;
     }
 }

@@ -13,28 +13,28 @@ public enum ProductKind
 	/// <summary>
 	/// Спроектированный компонент.
 	/// </summary>
-	[DataEnumConstantName(Designed)]
+	[DataEnumConstantName((int)Designed)]
 	[LocalizeEnumMember("DesignedComponent")]
 	Designed = 0,
 
 	/// <summary>
 	/// Каталоговый компонент.
 	/// </summary>
-	[DataEnumConstantName(Cataloged)]
+	[DataEnumConstantName((int)Cataloged)]
 	[LocalizeEnumMember("CatalogedComponent")]
 	Cataloged = 1,
 
 	/// <summary>
 	/// Импортированный компонент.
 	/// </summary>
-	[DataEnumConstantName(Imported)]
+	[DataEnumConstantName((int)Imported)]
 	[LocalizeEnumMember("ImportedComponent")]
 	Imported = 2,
 
 	/// <summary>
 	/// Графический элемент.
 	/// </summary>
-	[DataEnumConstantName(Graphic)]
+	[DataEnumConstantName((int)Graphic)]
 	[LocalizeEnumMember("GraphicElement")]
 	Graphic = 3
 }

@@ -89,7 +89,7 @@ public sealed partial class ProfileContour
                 additionalRotation,
                 holeSize,
                 holesCount),
-            PipeProfileType.Rectangle => CreateRectangleContours(
+            PipeProfileType.Rect => CreateRectangleContours(
                 width,
                 height,
                 rectProfileSegmentsCount,

@@ -13,14 +13,14 @@ public enum SpecificationType
 	/// <summary>
 	/// По видам оборудования.
 	/// </summary>
-	[DataEnumConstantName(ByEquipment)]
+	[DataEnumConstantName((int)ByEquipment)]
 	[LocalizeEnumMember("EquipmentTypes")]
 	ByEquipment = 0,
 
 	/// <summary>
 	/// По системам.
 	/// </summary>
-	[DataEnumConstantName(BySystem)]
+	[DataEnumConstantName((int)BySystem)]
 	[LocalizeEnumMember("Systems")]
 	BySystem = 1
 }

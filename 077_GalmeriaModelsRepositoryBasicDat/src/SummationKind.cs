@@ -13,14 +13,14 @@ public enum SummationKind
 	/// <summary>
 	/// Текстовое.
 	/// </summary>
-	[DataEnumConstantName(Text)]
+	[DataEnumConstantName((int)Text)]
 	[LocalizeEnumMember("Textual")]
 	Text = 0,
 
 	/// <summary>
 	/// Числовое.
 	/// </summary>
-	[DataEnumConstantName(Numeric)]
+	[DataEnumConstantName((int)Numeric)]
 	[LocalizeEnumMember("Numeric")]
 	Numeric = 1
 }

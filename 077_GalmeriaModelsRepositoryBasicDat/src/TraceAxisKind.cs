@@ -13,68 +13,68 @@ public enum TraceAxisKind
 	/// <summary>
 	/// Верхний левый угол.
 	/// </summary>
-	[DataEnumConstantName(TopLeft)]
+	[DataEnumConstantName((int)TopLeft)]
 	[LocalizeEnumMember("AxisTopLeft")]
 	TopLeft = 0,
 
 	/// <summary>
 	/// Верх посередине.
 	/// </summary>
-	[DataEnumConstantName(TopCenter)]
+	[DataEnumConstantName((int)TopCenter)]
 	[LocalizeEnumMember("AxisTopCenter")]
 	TopCenter = 1,
 
 	/// <summary>
 	/// Верхний правый угол.
 	/// </summary>
-	[DataEnumConstantName(TopRight)]
+	[DataEnumConstantName((int)TopRight)]
 	[LocalizeEnumMember("AxisTopRight")]
 	TopRight = 2,
 
 	/// <summary>
 	/// Слева посередине.
 	/// </summary>
-	[DataEnumConstantName(MiddleLeft)]
+	[DataEnumConstantName((int)MiddleLeft)]
 	[LocalizeEnumMember("AxisMiddleLeft")]
 	MiddleLeft = 3,
 
 	/// <summary>
 	/// По центру.
 	/// </summary>
-	[DataEnumConstantName(MiddleCenter)]
+	[DataEnumConstantName((int)MiddleCenter)]
 	[LocalizeEnumMember("AxisMiddleCenter")]
 	MiddleCenter = 4,
 
 	/// <summary>
 	/// Справа посередине.
 	/// </summary>
-	[DataEnumConstantName(MiddleRight)]
+	[DataEnumConstantName((int)MiddleRight)]
 	[LocalizeEnumMember("AxisMiddleRight")]
 	MiddleRight = 5,
 
 	/// <summary>
 	/// Нижний левый угол.
 	/// </summary>
-	[DataEnumConstantName(BottomLeft)]
+	[DataEnumConstantName((int)BottomLeft)]
 	[LocalizeEnumMember("AxisBottomLeft")]
 	BottomLeft = 6,
 
 	/// <summary>
 	/// Низ посередине.
 	/// </summary>
-	[DataEnumConstantName(BottomCenter)]
+	[DataEnumConstantName((int)BottomCenter)]
 	[LocalizeEnumMember("AxisBottomCenter")]
 	BottomCenter = 7,
 
 	/// <summary>
 	/// Нижний правый угол.
 	/// </summary>
-	[DataEnumConstantName(BottomRight)]
+	[DataEnumConstantName((int)BottomRight)]
 	[LocalizeEnumMember("AxisBottomRight")]
 	BottomRight = 8,
 
 	/// <summary>Соответствует позиции на осевой линии, указанной в самой структуре.</summary>
-	[DataEnumConstantName(ByStructureAxis)]
+	[DataEnumConstantName((int)ByStructureAxis)]
 	[LocalizeEnumMember("ByStructureAxis")]
 	ByStructureAxis = 9
 }

@@ -13,14 +13,14 @@ public enum TraceSegmentInterpolation
 	/// <summary>
 	/// Линейная интерполяция.
 	/// </summary>
-	[DataEnumConstantName(Linear)]
+	[DataEnumConstantName((int)Linear)]
 	[LocalizeEnumMember("LinearInterpolation")]
 	Linear = 0,
 
 	/// <summary>
 	/// Интерполяция окружностью.
 	/// </summary>
-	[DataEnumConstantName(CircularArc)]
+	[DataEnumConstantName((int)CircularArc)]
 	[LocalizeEnumMember("CircularArcInterpolation")]
 	CircularArc = 1
 }

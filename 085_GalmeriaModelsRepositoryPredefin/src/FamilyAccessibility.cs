@@ -8,5 +8,16 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
         Appendable,
         NotAppendable,
         Hidden,
+
+        // The names the basic-data facades (077) declare their families with.
+        Inaccessible = Hidden,
+        ReadOnly,
+        Immutable,
+        Private,
+        Internal,
+        Document,
+        UserAndDocument,
+        FoundationComponent,
+        HostApplicationComponent,
     }
 }

@@ -11,12 +11,27 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies;
 public sealed class FamilyPropertyAttribute : Attribute
 {
   public string PropertyId { get; }
-  public string PropertyName { get; }
-  public string CategoryName { get; }
-  public PropertyEditMode EditMode { get; }
+  public string PropertyName { get; private set; }
+  public string CategoryName { get; private set; }
+  public PropertyEditMode EditMode { get; set; }
   public string? Watermark { get; }
-  public LockState LockState { get; }
-  public string? Clarification { get; }
+  public LockState LockState { get; set; }
+  public string? Clarification { get; private set; }
+
+  /// <summary>
+  /// Named-argument spellings of PropertyName, CategoryName and Clarification (resource keys).
+  /// </summary>
+  public string ParameterName { get => PropertyName; set => PropertyName = value; }
+  public string GroupName { get => CategoryName; set => CategoryName = value; }
+  public string? ClarificationProperty { get => Clarification; set => Clarification = value; }
+
+  /// <summary>
+  /// The name and the category default to the property id; set ParameterName and GroupName.
+  /// </summary>
+  public FamilyPropertyAttribute(string propertyId)
+      : this(propertyId, propertyId, propertyId)
+  {
+  }
 
   /// <summary>
   /// Default values: editable, lock state LockDefault, no watermark and no clarification.

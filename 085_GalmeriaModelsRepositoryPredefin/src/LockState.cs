@@ -7,6 +7,15 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
     {
         AlwaysLock,
         AlwaysUnlockOnEmptyContext,
-        LockDefault
+        LockDefault,
+
+        // The names the basic-data facades (077) declare their properties with.
+        Locked = AlwaysLock,
+        Normal = LockDefault,
+        None,
+        ReadOnly,
+        Required,
+        Computed,
+        Unchangeable,
     }
 }

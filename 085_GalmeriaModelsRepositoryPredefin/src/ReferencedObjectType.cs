@@ -5,6 +5,9 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
     /// </summary>
     public enum ReferencedObjectType
 	{
-		Product, ProductInstance, FamilyInstanceOfProductInstance
+		Product, ProductInstance, FamilyInstanceOfProductInstance,
+
+		// The names the basic-data facades (077) use.
+		Object = Product, Instance = ProductInstance
 	}
 }

@@ -13,7 +13,7 @@ public enum GraphicalLayoutKind
 	/// <summary>
 	/// Точечная.
 	/// </summary>
-	[DataEnumConstantName(PointBased)]
+	[DataEnumConstantName((int)PointBased)]
 	[ForbiddenFamilyFacades(typeof(IAxis))]
 	[LocalizeEnumMember("PointBased")]
 	PointBased = 0,
@@ -21,7 +21,7 @@ public enum GraphicalLayoutKind
 	/// <summary>
 	/// Линейная.
 	/// </summary>
-	[DataEnumConstantName(Linear)]
+	[DataEnumConstantName((int)Linear)]
 	[ObligatoryFamilyFacades(typeof(IAxis))]
 	[LocalizeEnumMember("Linear")]
 	Linear = 1

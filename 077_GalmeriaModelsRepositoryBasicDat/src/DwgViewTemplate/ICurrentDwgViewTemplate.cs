@@ -3,7 +3,6 @@ using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
-using Galmeria.ModelsRepository.PredefinedFamilies.Facades;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate;
 

@@ -2,6 +2,7 @@ using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
+using static Galmeria.ModelsRepository.BasicData.Resources.Strings;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
 {
@@ -16,19 +17,19 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
         /// <summary>
         /// Экземпляр для фильтрации.
         /// </summary>
-        [FamilyProperty(nameof(OwningInstanceFilterId), nameof(FilterByInstanceId), nameof(DwgViewTemplateFamilyFilter), categoryName: null)]
+        [FamilyProperty(nameof(OwningInstanceFilterId), nameof(FilterByInstanceId), nameof(DwgViewTemplateFamilyFilter))]
         InstanceId OwningInstanceFilterId { get; }
         
         /// <summary>
         /// Семейство экземпляра для фильтрации.
         /// </summary>
-        [FamilyProperty(nameof(SelectedFamilyFacadeId), nameof(SelectedFamilyId), nameof(DwgViewTemplateFamilyFilter), categoryName: null)]
+        [FamilyProperty(nameof(SelectedFamilyFacadeId), nameof(SelectedFamilyId), nameof(DwgViewTemplateFamilyFilter))]
         FamilyFacadeId SelectedFamilyFacadeId { get; }
 
         /// <summary>
         /// Условие семейства.
         /// </summary>
-        [FamilyProperty(nameof(FamilyCondition), nameof(ImposedCondition), nameof(DwgViewTemplateFamilyFilter), categoryName: null)]
+        [FamilyProperty(nameof(FamilyCondition), nameof(ImposedCondition), nameof(DwgViewTemplateFamilyFilter))]
         FilterByFamilyCondition FamilyCondition { get; }
 
         /// <summary>

@@ -5,6 +5,7 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using System.Collections.Generic;
+using static Galmeria.ModelsRepository.BasicData.Resources.Strings;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
 {
@@ -19,7 +20,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
         /// <summary>
         /// Семейство для фильтрации.
         /// </summary>
-        [FamilyProperty(nameof(OwningFamilyFilterId), nameof(FilterByFamilyId), nameof(DwgViewTemplatePropertyFilter), categoryName: null)]
+        [FamilyProperty(nameof(OwningFamilyFilterId), nameof(FilterByFamilyId), nameof(DwgViewTemplatePropertyFilter))]
         InstanceId OwningFamilyFilterId { get; }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
+using static Galmeria.ModelsRepository.BasicData.Resources.Strings;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
 {

@@ -2,6 +2,7 @@ using Galmeria.ModelsRepository.BasicData.FacadeComparers;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
+using static Galmeria.ModelsRepository.BasicData.Resources.Strings;
 
 namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
 {

@@ -4,6 +4,7 @@ using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.PredefinedFamilies.Enums;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
+using static Galmeria.ModelsRepository.BasicData.Resources.Strings;
 
 namespace Galmeria.ModelsRepository.BasicData.Leaders
 {
@@ -60,7 +61,7 @@ namespace Galmeria.ModelsRepository.BasicData.Leaders
         /// <summary>
         /// Из-под какого угла будет выходить линия выноски.
         /// </summary>
-        [FamilyProperty(nameof(PositionBindingKind), nameof(LeaderPositionBindingKind), nameof(Leader), PropertyEditMode.NameReader, lockState: LockState.Locked)]
+        [FamilyProperty(nameof(PositionBindingKind), nameof(Resources.Strings.LeaderPositionBindingKind), nameof(Leader), PropertyEditMode.NameReader, lockState: LockState.Locked)]
         LeaderPositionBindingKind PositionBindingKind { get; }
 
         /// <summary>

@@ -15,5 +15,19 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies.Enums
         EditableAsFormula = 0b01001,
         Discardable = 0b10001,
         Editable = Discardable | EditableAsFormula | EditableAsConstant,
+
+        // The names the basic-data facades (077) declare their properties with: None keeps a
+        // property out of sight like Hidden; every other one is a visible mode of its own.
+        None = Hidden,
+        Readonly = ReadOnly,
+        OwnerObject = 0b1_00000 | Visible,
+        Dynamic = 0b10_00000 | Visible,
+        Expression = 0b100_00000 | Visible,
+        Static = 0b1000_00000 | Visible,
+        EditableWithMultipleEditing = 0b10000_00000 | Visible,
+        EditableChangeEachTime = 0b100000_00000 | Visible,
+        ImportOnly = 0b1000000_00000 | Visible,
+        NameReader = 0b10000000_00000 | Visible,
+        DocumentDefaultValueDefiner = 0b100000000_00000 | Visible,
     }
 }

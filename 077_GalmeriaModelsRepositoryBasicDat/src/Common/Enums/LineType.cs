@@ -13,28 +13,28 @@ public enum LineType
 	/// <summary>
 	/// Линия.
 	/// </summary>
-	[DataEnumConstantName(Continuous)]
+	[DataEnumConstantName((int)Continuous)]
 	[LocalizeEnumMember("Continuous")]
 	Continuous = 0,
 
 	/// <summary>
 	/// Линия пунктирная.
 	/// </summary>
-	[DataEnumConstantName(Dashed)]
+	[DataEnumConstantName((int)Dashed)]
 	[LocalizeEnumMember("Dashed")]
 	Dashed = 1,
 
 	/// <summary>
 	/// Линия-точка-пунктир тонкий.
 	/// </summary>
-	[DataEnumConstantName(DashDotThin)]
+	[DataEnumConstantName((int)DashDotThin)]
 	[LocalizeEnumMember("DashDotThin")]
 	DashDotThin = 2,
 
 	/// <summary>
 	/// Линия-точка-пунктир толстый.
 	/// </summary>
-	[DataEnumConstantName(DashDotThick)]
+	[DataEnumConstantName((int)DashDotThick)]
 	[LocalizeEnumMember("DashDotThick")]
 	DashDotThick = 3
 }

@@ -1,5 +1,4 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.TypedDescriptions;
 using System.Linq.Expressions;
 
 namespace Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclarations.Subscriptions
