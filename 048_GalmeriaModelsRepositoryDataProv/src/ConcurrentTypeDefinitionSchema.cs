@@ -1,5 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Core.Container.Attributes;
+using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider.TypesConverters.Serialization;
 
 namespace Galmeria.ModelsRepository.DataProvider
@@ -9,6 +11,7 @@ namespace Galmeria.ModelsRepository.DataProvider
 	/// of them that has a DTO converter (lists, sets, dictionaries, evaluable values ...), then the
 	/// definitions of the aggregating generators, which get a custom type serializer over all the others.
 	/// </summary>
+	[InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]
 	public sealed class ConcurrentTypeDefinitionSchema : IConcurrentTypeDefinitionSchema
 	{
 		private readonly Dictionary<TypeDefinitionId, ITypeDefinition> _byId = new();

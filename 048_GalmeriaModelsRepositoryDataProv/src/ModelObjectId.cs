@@ -18,6 +18,8 @@ public readonly struct ModelObjectId : IEquatable<ModelObjectId>
 
     public Guid ToGuid() => _value;
 
+    public bool IsNull => Equals(Null);
+
     public bool Equals(ModelObjectId other) => _value.Equals(other._value);
 
     public override bool Equals(object? obj) => obj is ModelObjectId id && Equals(id);

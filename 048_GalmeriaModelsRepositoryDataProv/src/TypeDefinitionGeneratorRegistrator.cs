@@ -23,11 +23,14 @@ namespace Galmeria.ModelsRepository.DataProvider
 		public IReadOnlyList<IRegistration<IApplicationLifetimeTag>> GetRegistrations(IGalmeriaTypesProvider typesProvider)
 		{
 			// Every type marked as a generator must implement ITypeDefinitionGenerator or
-			// registration throws; each is registered per request in the application scope.
+			// registration throws (an aggregating one IAggregatingTypeDefinitionGenerator); each is
+			// registered per request in the application scope.
 			Guard.ThrowIf.Argument.IsNull(typesProvider);
 
 			return typesProvider.TypesWithAttribute<TypeDefinitionGeneratorAttribute>()
 								.ThrowIfNotAssignableTo<ITypeDefinitionGenerator>()
+								.Concat(typesProvider.TypesWithAttribute<AggregatingTypeDefinitionGeneratorAttribute>()
+											.ThrowIfNotAssignableTo<IAggregatingTypeDefinitionGenerator>())
 								.Select(type => new PerRequestRegistration<IApplicationLifetimeTag>(type))
 								.ToList();
 		}

@@ -23,4 +23,13 @@ internal sealed class OperationRevert : IOperationRevert
 		// Each revert takes the next token, so reverts are ordered by the order they were created.
 		_token          = _revertRegistry.RegisterNextOperation();
 	}
+
+	public void Revert()
+	{
+		// The registry refuses any but the newest operation, so operations are reverted in reverse order.
+		_revertRegistry.DeregisterLastOperation( _token );
+
+		for( var i = _changeReverts.Count - 1; i >= 0; i-- )
+			_changeReverts[i]();
+	}
 }

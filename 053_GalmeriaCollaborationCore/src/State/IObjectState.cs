@@ -82,7 +82,7 @@ public interface IObjectState
 	/// Gets dictionary of references.
 	/// </summary>
 	ReadOnlyDictionary<TKey, RepositoryObjectId> GetDictionaryReferences<TKey>(
-		DataReferenceDictionaryFieldId field) where TKey : class, IEquatable<TKey>;
+		DataReferenceDictionaryFieldId field);
 
 	/// <summary>
 	/// Gets dictionary value references.
@@ -95,7 +95,7 @@ public interface IObjectState
 	bool TryGetDictionaryReference<TKey>(
 		DataReferenceDictionaryFieldId field,
 		TKey key,
-		out RepositoryObjectId value) where TKey : class, IEquatable<TKey>;
+		out RepositoryObjectId value);
 
 	/// <summary>
 	/// Gets dictionary reference count.
@@ -109,7 +109,7 @@ public interface IObjectState
 	public bool TryGetReferenceIdFromCache<TKey>(
 		DataReferenceCollectionFieldId ownerField,
 		TKey key,
-		out RepositoryObjectId result) where TKey : class, IEquatable<TKey>;
+		out RepositoryObjectId result);
 
 	/// <summary>
 	/// Adds key-value to collection elements cache.
@@ -117,5 +117,5 @@ public interface IObjectState
 	public void PutReferenceIdToCache<TKey>(
 		DataReferenceCollectionFieldId ownerField,
 		TKey key,
-		RepositoryObjectId value) where TKey : class, IEquatable<TKey>;
+		RepositoryObjectId value);
 }

@@ -54,10 +54,10 @@ internal interface IObjectStateInternal : IObjectState
 		DataReferenceDictionaryFieldId fieldId,
 		TKey key,
 		RepositoryObjectId referencedId,
-		out RepositoryObjectId? oldReferencedId) where TKey : class, IEquatable<TKey>;
+		out RepositoryObjectId oldReferencedId);
 
 	StateChangeRevert TryRemoveReferenceIdFromDictionary<TKey>(
 		DataReferenceDictionaryFieldId fieldId,
 		TKey key,
-		out RepositoryObjectId? oldReferencedId) where TKey : class, IEquatable<TKey>;
+		out RepositoryObjectId oldReferencedId);
 }

@@ -65,6 +65,9 @@ internal sealed class TestLogger : ILogger
     public void Log(LogEventLevel level, string format, params object[] parameters) => Lines.Enqueue($"{format} {string.Join(" ", parameters)}");
 }
 
+// Not in parallel with other starts or type-model compiles: a start scans every loaded Galmeria.* assembly,
+// and the protobuf model is compiled into a dynamic one (Galmeria.ProtoBuf.RuntimeTypeModel) that cannot be read half built.
+[Collection("Platform start")]
 public class ContainerTests
 {
     private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
@@ -74,6 +77,9 @@ public class ContainerTests
         // The start scans only loaded assemblies.
         _ = typeof(IConcurrentEventPublisher).Assembly;
         _ = typeof(IConcurrentResourceManagerProvider).Assembly;
+        // The data streams with their type schema, as 034 loads them in the application.
+        _ = typeof(Galmeria.DataStream.Implementation.ConcurrentBinaryDataStreamFactory).Assembly;
+        _ = typeof(Galmeria.ModelsRepository.DataProvider.Serialization.Implementation.RunTimeModelFactory).Assembly;
 
         return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters([], interceptionExceptions, interception));
     }

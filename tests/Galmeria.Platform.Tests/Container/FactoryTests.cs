@@ -46,6 +46,7 @@ internal sealed class ProjectData(ISharedService shared) : IProjectData, IDispos
     public void Dispose() => State = "disposed";
 }
 
+[Collection("Platform start")]
 public class FactoryTests
 {
     [Fact]
