@@ -34,7 +34,7 @@ namespace Galmeria.Geometry
             return profileType switch
             {
                 PipeProfileType.Ellipse => CalculateEllipseArea(width, height),
-                PipeProfileType.Rectangle => CalculateRectArea(width, height),
+                PipeProfileType.Rect => CalculateRectArea(width, height),
                 _ => throw new ArgumentOutOfRangeException(nameof(profileType), profileType, null)
             };
         }

@@ -25,8 +25,8 @@ namespace Galmeria.Geometry
 
             return interpolation switch
             {
-                TraceSegmentInterpolation.Line => LineLength(interpolationPoints),
-                TraceSegmentInterpolation.Arc => ArcLength(interpolationPoints),
+                TraceSegmentInterpolation.Linear => LineLength(interpolationPoints),
+                TraceSegmentInterpolation.CircularArc => ArcLength(interpolationPoints),
                 _ => throw new ArgumentOutOfRangeException(nameof(interpolation), interpolation, null)
             };
         }

@@ -46,7 +46,7 @@ namespace Galmeria.Geometry
                 PipeProfileType.Ellipse =>
                     TryFindLineParametrizationToFirstEllipseIntersectionOnPlane(height, width, lineOrigin, lineDirection, out result),
 
-                PipeProfileType.Rectangle =>
+                PipeProfileType.Rect =>
                     TryFindLineParametrizationToFirstRectangleIntersectionOnPlane(height, width, lineOrigin, lineDirection, out result),
 
                 _ => throw new ArgumentOutOfRangeException(nameof(profile), profile, null)

@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.HighPerformance;
+using CommunityToolkit.HighPerformance;
 using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry

@@ -33,7 +33,7 @@ namespace Galmeria.Geometry
             return profileType switch
             {
                 PipeProfileType.Ellipse => CalculateEllipsePerimeter(width, height),
-                PipeProfileType.Rectangle => CalculateRectPerimeter(width, height),
+                PipeProfileType.Rect => CalculateRectPerimeter(width, height),
                 _ => throw new ArgumentOutOfRangeException(nameof(profileType), profileType, null)
             };
         }

@@ -30,7 +30,7 @@ namespace Galmeria.Geometry
         {
             var type = GetNumberOfIntersectionPoints(first, firstDirection, second, secondDirection);
             // Coincident lines count here as well as a single crossing.
-            return type is NumberOfIntersectionPoints.Infinite or NumberOfIntersectionPoints.One;
+            return type is NumberOfIntersectionPoints.Infinity or NumberOfIntersectionPoints.One;
         }
 
         public static bool AreLinesIntersect(Position3D first, Vector3 firstDirection, Position3D second, Vector3 secondDirection)

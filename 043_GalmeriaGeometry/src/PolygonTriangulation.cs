@@ -2,8 +2,8 @@ using System.Buffers;
 using Galmeria.Geometry.Customization;
 using Galmeria.GraphicPrimitives.DTO;
 using LibTessDotNet.Double;
-using Microsoft.Toolkit.HighPerformance;
-using Microsoft.Toolkit.HighPerformance.Buffers;
+using CommunityToolkit.HighPerformance;
+using CommunityToolkit.HighPerformance.Buffers;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.Common.ValueObjects.Common;
 

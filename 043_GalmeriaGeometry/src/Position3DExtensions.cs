@@ -107,6 +107,15 @@ public static class Position3DExtensions
         };
     }
 
+    /// <summary>
+    /// The unit tangent at a point of a circle around the origin in the XY plane, pointing clockwise about Z:
+    /// (y, −x, 0) / r. ArcHelper places positions at negated angles, so this is the way along the arc.
+    /// </summary>
+    public static Vector3 ComputeTangent(in this Position3D position)
+    {
+        return new Vector3(ValueObjectsAccess.Meter.ValueInMeter(position.Y), -ValueObjectsAccess.Meter.ValueInMeter(position.X), 0).Normalize();
+    }
+
     public static Meter GetCoordinateValue(in this Position3D target, CoordinateAxisKind coordinateAxisKind)
     {
         return coordinateAxisKind switch {

@@ -1,4 +1,4 @@
-using Galmeria.Core.Container;
+using Galmeria.Core.Container.Attributes;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.Collections.WriteProtected.Constant.List;
 using System;

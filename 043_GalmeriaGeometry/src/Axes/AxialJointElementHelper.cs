@@ -38,7 +38,7 @@ public static class AxialJointElementHelper
          return false;
       }
 
-      var relocatedJointElements = jointElement.GetRelocatedVariationsForFromSide(connectionForJointElement);
+      var relocatedJointElements = jointElement.GetRelocatedVariationsForFromSide(connectionForJointElement, default(NotFixedOrientationStrategy));
 
       // Structure-axis traces are checked against the trace geometry per variation; every other
       // axis kind uses a single axis position taken once from the connection.

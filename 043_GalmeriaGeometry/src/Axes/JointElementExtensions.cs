@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 

@@ -1,4 +1,3 @@
-using Prisarix.Common;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 

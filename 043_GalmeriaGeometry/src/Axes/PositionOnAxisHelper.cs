@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.ModelsRepository.BasicData;
-using Prisarix.Common;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Common.ValueObjects.Formulas;
@@ -35,10 +34,10 @@ namespace Galmeria.Geometry.Axes
             Guard.ThrowIf.Argument.IsNull(interpolationPoints, nameof(interpolationPoints));
             switch (traceSegmentInterpolation)
             {
-                case TraceSegmentInterpolation.Line:
+                case TraceSegmentInterpolation.Linear:
                     return PositionOnLine(interpolationPoints, offset);
 
-                case TraceSegmentInterpolation.Arc:
+                case TraceSegmentInterpolation.CircularArc:
                     return PositionOnArc(interpolationPoints, offset, out _);
 
                 default:
@@ -118,7 +117,7 @@ namespace Galmeria.Geometry.Axes
         {
             transformationMatrix = TransformationMatrix.Identity;
             CircleBy3PointsResult circle = default;
-            if (!CircleBy3PointsFinder.TryFind(ref point1, ref point2, ref point3, ref circle))
+            if (!CircleBy3PointsFinder.TryFind(ref point1, ref point2, ref point3, out circle))
             {
                 // When no circle passes through the three points, the path is measured as two
                 // straight pieces instead.

@@ -1,4 +1,3 @@
-using Galmeria.Geometry.Common.Transformation;
 using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Axes

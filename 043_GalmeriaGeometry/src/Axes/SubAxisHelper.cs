@@ -27,7 +27,7 @@ public static class SubAxisHelper
         return interpolation switch
         {
             TraceSegmentInterpolation.Linear => LinearSubAxis(interpolationPoints, beginOffset, endOffset),
-            TraceSegmentInterpolation.Arc => ArcSubAxis(interpolationPoints, beginOffset, endOffset),
+            TraceSegmentInterpolation.CircularArc => ArcSubAxis(interpolationPoints, beginOffset, endOffset),
             _ => throw new ArgumentOutOfRangeException(nameof(interpolation), interpolation, null)
         };
     }

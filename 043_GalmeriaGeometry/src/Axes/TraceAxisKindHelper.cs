@@ -47,7 +47,7 @@ public static partial class TraceAxisKindHelper
     private static IReadOnlyList<TraceAxisKind> GetTraceAxisKinds() =>
         Enum.GetValues(typeof(TraceAxisKind))
             .Cast<TraceAxisKind>()
-            .Where(axis => axis != TraceAxisKind.Central && axis != TraceAxisKind.ByStructure)
-            .Prepend(TraceAxisKind.Central)
+            .Where(axis => axis != TraceAxisKind.MiddleCenter && axis != TraceAxisKind.ByStructureAxis)
+            .Prepend(TraceAxisKind.MiddleCenter)
             .ToList();
 }

@@ -2,7 +2,7 @@ using Galmeria.Common.InternationalSystemOfUnits.Access;
 
 namespace Galmeria.Geometry.Axes;
 
-public static class TraceInstanceDescriptionExtensions
+public static partial class TraceInstanceDescriptionExtensions
 {
     /// <summary>
     /// Returns null for nested traces or when the target is neither an end point nor on the segment

@@ -47,7 +47,7 @@ public readonly partial struct TraceParameters : IEquatable<TraceParameters>
     }
 
     public BoundingBox3D GetTransformedBoundingBox() =>
-        GetBoundingBoxWithoutTransformation().TransformBy(ref Transformation);
+        GetBoundingBoxWithoutTransformation().TransformBy(in Transformation);
 
     public static TraceParameters CreateFromLinearVolume(ILinearVolume linearVolume,
         in TransformationMatrixStruct instanceWithLinearVolumeTransformation)

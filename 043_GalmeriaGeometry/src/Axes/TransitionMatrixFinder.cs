@@ -16,7 +16,7 @@ public static partial class TransitionMatrixFinder
             TraceSegmentInterpolation.Linear => TransitionMatrixFromLineAxis(targetTransformation,
                 interpolationPoints, out offset),
 
-            TraceSegmentInterpolation.Arc => TransitionMatrixFromCircularAxis(targetTransformation,
+            TraceSegmentInterpolation.CircularArc => TransitionMatrixFromCircularAxis(targetTransformation,
                 interpolationPoints, out offset),
 
             _ => throw new ArgumentOutOfRangeException(nameof(traceSegmentInterpolation), traceSegmentInterpolation,

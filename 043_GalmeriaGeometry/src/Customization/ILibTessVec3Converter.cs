@@ -1,3 +1,5 @@
+using LibTessDotNet.Double;
+
 namespace Galmeria.Geometry.Customization;
 
 /// <summary>

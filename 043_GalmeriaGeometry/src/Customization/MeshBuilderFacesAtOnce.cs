@@ -1,6 +1,5 @@
 using Galmeria.GraphicPrimitives;
 using Galmeria.Common.ValueObjects.Common;
-using Mesh = Galmeria.Mesh.Mesh;
 
 namespace Galmeria.Geometry.Customization;
 
@@ -13,12 +12,12 @@ public struct MeshBuilderFacesAtOnce : IVerticesAggregator<Position3D>, IFacesAg
     private List<Position3D>? _vertices;
     private IReadOnlyList<int>? _indices;
 
-    public Mesh Build()
+    public Mesh.Mesh Build()
     {
         Guard.ThrowIf.Field.IsNull(_vertices);
         Guard.ThrowIf.Field.IsNull(_indices);
 
-        var mesh = new Mesh(_vertices, _indices);
+        var mesh = new Mesh.Mesh(_vertices, _indices);
 
         // Clearing hands the lists over to the mesh; a second Build without new data fails the
         // null guards.

@@ -1,6 +1,5 @@
 using Galmeria.GraphicPrimitives;
 using Galmeria.Common.ValueObjects.Common;
-using Mesh = Galmeria.Mesh.Mesh;
 
 namespace Galmeria.Geometry.Customization;
 
@@ -13,12 +12,12 @@ public struct MeshBuilderFacesByOne : IVerticesAggregator<Position3D>, IFacesAgg
     private List<Position3D>? _vertices;
     private List<int>? _faces;
 
-    public Mesh Build()
+    public Mesh.Mesh Build()
     {
         Guard.ThrowIf.Field.IsNull(_vertices);
         Guard.ThrowIf.Field.IsNull(_faces);
 
-        var mesh = new Mesh(_vertices, _faces);
+        var mesh = new Mesh.Mesh(_vertices, _faces);
 
         // The lists now belong to the mesh; Build again needs fresh vertices and faces.
         _vertices = null;

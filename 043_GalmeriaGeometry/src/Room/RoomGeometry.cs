@@ -1,13 +1,8 @@
+using Galmeria.Collections.WriteProtected.Constant.List;
+using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.CommonValueObjects;
-using Galmeria.CommonValueObjects.Validation;
 using Galmeria.Geometry.Customization;
-using Galmeria.GraphicPrimitives;
-using Galmeria.GraphicPrimitives.ClosedSurface;
-using Galmeria.GraphicPrimitives.ClosedSurface.DTO;
-using Galmeria.GraphicPrimitives.DataTransfer.Extensions;
 using Galmeria.GraphicPrimitives.DTO;
-using Galmeria.GraphicPrimitives.Extensions;
-using Galmeria.GraphicPrimitives.Strategies.HierarchyTraversal;
 using Galmeria.Common.ValueObjects.Common;
 
 namespace Galmeria.Geometry.Room;

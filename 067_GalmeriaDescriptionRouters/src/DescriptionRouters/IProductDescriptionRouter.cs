@@ -5,6 +5,13 @@ using Galmeria.ModelsRepository.PredefinedFamilies.ProductDescriptionDeclaration
 
 namespace Galmeria.DescriptionRouters.DescriptionRouters;
 
+/// <summary>
+/// The non-generic base of the product routers.
+/// </summary>
+public interface IProductDescriptionRouter
+{
+}
+
 public interface IProductDescriptionRouter<TData> : IProductDescriptionRouter
 {
     /// <summary>

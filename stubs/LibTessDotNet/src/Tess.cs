@@ -284,7 +284,10 @@ public sealed class Tess
                     continue;
                 }
 
-                if (!polygon.Any(j => j != a && j != b && j != c && InTriangle(points[j], points[a], points[b], points[c])))
+                // A contour cut in to a hole and back visits the cut's ends twice; those repeats lie on the corner
+                // itself and do not block the ear.
+                if (!polygon.Any(j => points[j] != points[a] && points[j] != points[b] && points[j] != points[c]
+                                      && InTriangle(points[j], points[a], points[b], points[c])))
                 {
                     ear = i;
                 }
