@@ -5,6 +5,6 @@ namespace Galmeria.ModelsRepository.BasicData;
 /// <summary>
 /// Marks a family that holds the graphics of an object.
 /// </summary>
-public interface IGraphic : IPredefinedFamilyFacade
+public interface IGraphic : IPredefinedFamilyFacade, ISingleFamilyFacade
 {
 }

@@ -6,7 +6,7 @@ using Galmeria.ModelsRepository.Objects;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
-using Prisarix.Common.BIM;
+using Galmeria.ModelsRepository.BasicData;
 using Galmeria.Collections.WriteProtected;
 using Guard;
 
@@ -84,7 +84,7 @@ namespace Galmeria.ModelsRepository.Connection
         /// </summary>
         public ICustomFamilyDescription NewCustomFamilyDescription(
             string familyName,
-            CustomOptionType type = CustomOptionType.None)
+            CustomOptionType type = CustomOptionType.FromUser)
         {
             ThrowIf.Argument.IsNull(familyName, nameof(familyName));
 
@@ -124,7 +124,7 @@ namespace Galmeria.ModelsRepository.Connection
             [MaybeNullWhen(false)] out IProduct product,
             ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.Available)
             => _connectionDataAccess.TryGetRootObject(modelId, out product)
-               && product.IsObjectAccessible(objectAccessStrategy);
+               && ((IDeprecatable)product).IsObjectAccessible(objectAccessStrategy);
 
         /// <summary>
         /// Lookup by product id passes the strategy straight to the connection, unlike the model-id

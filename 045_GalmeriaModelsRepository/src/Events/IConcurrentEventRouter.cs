@@ -1,4 +1,5 @@
 using Galmeria.EventBroker;
+using Galmeria.EventBroker.Strategies;
 using Guard;
 
 namespace Galmeria.ModelsRepository.Events;

@@ -60,12 +60,15 @@ public static class PropertyInstanceCopier
         // tracking the same dependencies.
         switch (propertyValue.EvaluationState)
         {
-            case PropertyEvaluationState.Value:
+            case PropertyEvaluationState.Constant:
+            case PropertyEvaluationState.ConstantInherit:
+            case PropertyEvaluationState.TransientlyCalculated:
             {
                 copyTo.SetUntypedValue(propertyValue.Value);
                 break;
             }
-            case PropertyEvaluationState.Formula:
+            case PropertyEvaluationState.Function:
+            case PropertyEvaluationState.FunctionInherit:
             {
                 var dependencies = propertyValue.EvaluationDependencies;
                 // A formula state must carry dependencies. If they are absent, this throws instead
@@ -79,20 +82,17 @@ public static class PropertyInstanceCopier
                 }
                 else
                 {
-                    var directDependencies = dependencies.ActualDependencies.GetDirectDependenciesOrThrow();
+                    var directDependencies = dependencies.ActualDependencies.GetDirectDependenciesOrThrow(false);
                     copyTo.SetValueFormula(directDependencies, dependencies.Expression);
                 }
                 break;
             }
             // On any evaluation error nothing is copied, false is returned, and the target keeps
             // its old value.
-            case PropertyEvaluationState.ErrCannotGetId:
-            case PropertyEvaluationState.ErrCircularReference:
-            case PropertyEvaluationState.ErrDependencyAvailability:
-            case PropertyEvaluationState.ErrNoData:
-            case PropertyEvaluationState.ErrInternal:
-            case PropertyEvaluationState.ErrWrongType:
-            case PropertyEvaluationState.ErrValueCannotBeEvaluated:
+            case PropertyEvaluationState.CyclicDependency:
+            case PropertyEvaluationState.CalculationError:
+            case PropertyEvaluationState.DependenciesMissing:
+            case PropertyEvaluationState.IndirectDependenciesMissing:
                 return false;
             default:
                 // Any state not listed above throws, so a new PropertyEvaluationState member must

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Objects;
-using Galmeria.ModelsRepository.RepositoryReflections.BasicObjectReflection;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using ModelsRepositoryClone = Galmeria.ModelsRepository.CloneComparer;

@@ -1,0 +1,28 @@
+using System.Diagnostics.CodeAnalysis;
+using Galmeria.ModelsRepository.DataProvider;
+using Galmeria.ModelsRepository.Objects;
+
+namespace Galmeria.ModelsRepository.Connection;
+
+/// <summary>
+/// Cloning access over the same connection and read access as the write access that made it.
+/// </summary>
+internal sealed class CloningRepositoryAccess : ICloningRepositoryAccess
+{
+  private readonly IRepositoryConnectionDataAccess _connectionDataAccess;
+
+  public CloningRepositoryAccess(IRepositoryConnectionDataAccess connectionDataAccess, IRepositoryReadAccess readAccess)
+  {
+    Guard.ThrowIf.Argument.IsNull(connectionDataAccess, nameof(connectionDataAccess));
+    Guard.ThrowIf.Argument.IsNull(readAccess, nameof(readAccess));
+
+    _connectionDataAccess = connectionDataAccess;
+    ReadAccess = readAccess;
+  }
+
+  public IRepositoryReadAccess ReadAccess { get; }
+
+  public bool TryGetObject<T>(InstanceId id, [MaybeNullWhen(false)] out T @object, ObjectAccessStrategy objectAccessStrategy)
+    where T : class, IRepositoryObject
+    => _connectionDataAccess.TryGetObject(id, out @object, objectAccessStrategy);
+}
