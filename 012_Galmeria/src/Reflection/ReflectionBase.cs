@@ -37,7 +37,18 @@ namespace Galmeria.Reflection
             Attribute attribute = null;
             if (AttributeType != null)
             {
-                object[] attributes = value.GetCustomAttributes(AttributeType, false);
+                object[] attributes;
+                try
+                {
+                    attributes = value.GetCustomAttributes(AttributeType, false);
+                }
+                catch (System.IO.FileNotFoundException)
+                {
+                    // Under Mono there is no WPF: an attribute of PresentationFramework on the value (the
+                    // Kit's [assembly: ThemeInfo]) makes every attribute read of it throw. It is taken as
+                    // not carrying AttributeType.
+                    return null;
+                }
                 if (attributes.Length == 0)
                     return null;
                 attribute = (Attribute)attributes[0];
@@ -113,7 +124,19 @@ namespace Galmeria.Reflection
                 if (type == null)
                     continue;
                 foreach (TypeReflection reflection in _types)
-                    yield return reflection.Reflect(type);
+                {
+                    IItem item;
+                    try
+                    {
+                        item = reflection.Reflect(type);
+                    }
+                    catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException)
+                    {
+                        // Under Mono there is no WPF: the members of a type built on it can't be read.
+                        continue;
+                    }
+                    yield return item;
+                }
             }
         }
     }

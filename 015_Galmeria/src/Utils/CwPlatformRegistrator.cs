@@ -33,7 +33,19 @@ namespace Galmeria.Utils
         {
             // Only assemblies marked with CwPlatformAssemblyAttribute have their types scanned for
             // CwSingletone.
-            object[] platformAssemblys = asm.GetCustomAttributes(typeof(CwPlatformAssemblyAttribute), true);
+            object[] platformAssemblys;
+            try
+            {
+                platformAssemblys = asm.GetCustomAttributes(typeof(CwPlatformAssemblyAttribute), true);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                // Under Mono there is no WPF: an assembly attribute of PresentationFramework (the Kit's
+                // [ThemeInfo]) makes every attribute read of the assembly throw. Only the WPF assemblies
+                // carry such attributes, so the assembly is scanned; what can't load here is skipped below.
+                RegisterAssemblyTypes(asm);
+                return;
+            }
             if (platformAssemblys != null && platformAssemblys.Length > 0)
             {
                 RegisterAssemblyTypes(asm);
@@ -81,12 +93,24 @@ namespace Galmeria.Utils
         //--------------------------------------------------------------------------------
         private static void RegisterAssemblyTypes(Assembly asm)
         {
-            // GetTypes throws ReflectionTypeLoadException if any type fails to load, and then no
-            // type of this assembly is registered.
-            Type[] allTypes = asm.GetTypes();
+            // GetTypes throws ReflectionTypeLoadException if any type fails to load (under Mono: the
+            // types built on WPF, which is missing there); the types that did load are registered.
+            Type[] allTypes;
+            try
+            {
+                allTypes = asm.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                allTypes = ex.Types;
+            }
 
             foreach (Type t in allTypes)
             {
+                // A service whose fields are of types that can't load here (WPF under Mono) could not be
+                // made; it is left out, so a host's own service for the interface stays in place.
+                if (t == null || !CanLoadFields(t))
+                    continue;
                 object[] singletons = t.GetCustomAttributes(typeof(CwSingletone), true);
                 foreach (CwSingletone singltn in singletons)
                 {
@@ -105,6 +129,27 @@ namespace Galmeria.Utils
                                                           new Unity.Lifetime.PerThreadLifetimeManager());
                     }
                 }
+            }
+        }
+
+        //--------------------------------------------------------------------------------
+        private static bool CanLoadFields(Type t)
+        {
+            try
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    Type fieldType = field.FieldType;
+                }
+                return true;
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return false;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 

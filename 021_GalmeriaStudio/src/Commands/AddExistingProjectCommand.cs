@@ -6,8 +6,9 @@ namespace Galmeria.Studio.Commands
     using Galmeria.Studio.Attributes;
     using Galmeria.Studio.Core;
     using Galmeria.Studio.Solution;
+    using Galmeria.Studio.Tree;
     using Kit = Galmeria.Kit;
-    using StudioKit = Studio.Kit;
+    using StudioKit = global::Studio.Kit;
 
     /// <summary>
     /// Команда добавления существующего проекта в решение

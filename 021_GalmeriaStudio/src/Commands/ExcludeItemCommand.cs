@@ -6,7 +6,7 @@ namespace Galmeria.Studio.Commands
     using Galmeria.Studio.Tree;
     using Galmeria.Studio.UI.Bars;
     using Kit = Galmeria.Kit;
-    using StudioKit = Studio.Kit;
+    using StudioKit = global::Studio.Kit;
 
     /// <summary>
     /// Команда исключения из проекта

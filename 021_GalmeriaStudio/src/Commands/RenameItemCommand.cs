@@ -3,9 +3,7 @@ using static GalvaRio.Utils;
 using System.Windows.Forms;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Units;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Units.Items;
 
 namespace Galmeria.Studio.Commands
 {

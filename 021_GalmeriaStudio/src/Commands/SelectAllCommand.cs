@@ -4,7 +4,7 @@ namespace Galmeria.Studio.Commands
     using Galmeria.Studio.Core;
     using Galmeria.Studio.Solution;
     using Kit = Galmeria.Kit;
-    using StudioKit = Studio.Kit;
+    using StudioKit = global::Studio.Kit;
 
     /// <summary>
     /// Команда выделение всех элементов (SelectAll)

@@ -7,7 +7,7 @@ namespace Galmeria.Studio.Commands
     using Galmeria.Studio.UI.Bars;
     using Galmeria.Studio.Utils;
     using Kit = Galmeria.Kit;
-    using StudioKit = Studio.Kit;
+    using StudioKit = global::Studio.Kit;
     using Galmeria.Studio.Solution;
 
     /// <summary>

@@ -26,6 +26,8 @@ namespace Galmeria.Studio.Core
 		public PlugInSystem(IReflector reflector)
 		{
 			_reflector = reflector;
+			// ItemComposite (012) makes its collection on the first use of Children; the plug-ins are kept in it.
+			_plugIns = (PlugInCollection)Children;
 			InitReflector();
 		}
 

@@ -232,11 +232,12 @@ namespace Galmeria.Studio.Core
 				// back into this setter with an equal value, so the guard stops the loop.
 				if(value != _ActiveItem)
 				{
-					WorkspaceExplorer explorer = 
-						((ICommandControl)MainForm.Bars["Solution Explorer"]).Control as WorkspaceExplorer;
-					if(explorer != null)
+					// The explorer's tree is WPF: where WPF is missing (Mono) the bar has no control and
+					// WorkspaceExplorer can't be loaded, so only SelectInExplorer names it.
+					object control = ((ICommandControl)MainForm.Bars["Solution Explorer"]).Control;
+					if(control != null)
 					{
-						explorer.SelectedItem = value;
+						SelectInExplorer(control, value);
 					}
 				}
 
@@ -253,6 +254,15 @@ namespace Galmeria.Studio.Core
 
 				_ActiveItem = value;
 				Selection = value;
+			}
+		}
+
+		private static void SelectInExplorer(object control, Galmeria.Studio.Solution.IItemObject value)
+		{
+			WorkspaceExplorer explorer = control as WorkspaceExplorer;
+			if(explorer != null)
+			{
+				explorer.SelectedItem = value;
 			}
 		}
 
@@ -332,7 +342,15 @@ namespace Galmeria.Studio.Core
 		  Measurement.DoPerfomanceRecord("Studio: Load plugins start");
 
 		  // The property grid bar is registered before plugins load, so plugins can find it.
-		  Bars.Add(new Upp());
+		  // Its grid is WPF (in WindowsFormsIntegration), which Mono lacks: there the Studio starts without it.
+		  try
+		  {
+		    Bars.Add(new Upp());
+		  }
+		  catch (TypeLoadException exc)
+		  {
+		    ExceptionLogger.Log(exc);
+		  }
 		  _plugIns.LoadPlugins();
 
 		  Measurement.DoPerfomanceRecord("Studio: Load plugins");
@@ -545,7 +563,7 @@ namespace Galmeria.Studio.Core
     {
       IUndoContext undoContext = UndoManager.GetContext(obj);
       // The cast yields null for contexts of another type, which leaves undo and redo disabled.
-      UndoManager.CurrentContext = undoContext as UndoContext;
+      UndoManager.CurrentContext = undoContext as Galmeria.Studio.Solution.UndoContext;
       return undoContext;
     }
 #endregion
@@ -571,7 +589,7 @@ namespace Galmeria.Studio.Core
 		public bool IsBusy { 
 			get { return UIExtension.CommandProcessor.IsBusy; } 
 		}
-		public CommandList Commands { 
+		public ICommands Commands { 
 			get { return UIExtension.CommandProcessor.Commands; } 
 		}
 		public Galmeria.Studio.UI.Bars.BarList Bars { 

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.Core.Solution;
-using Galmeria.Studio.Core.Solution.ViewModel;
-using Galmeria.Studio.Model;
 
 namespace Galmeria.Studio.Solution
 {

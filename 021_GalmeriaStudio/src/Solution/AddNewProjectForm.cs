@@ -383,7 +383,7 @@ namespace Galmeria.Studio.Solution
             // _buttons
             // 
             _buttons.AskSaveOnFormClose = false;
-            _buttons.ButtonsFlags = ButtonsFlags.CancelButton | ButtonsFlags.OKButton;
+            _buttons.ButtonsFlags = ButtonsFlags.Cancel | ButtonsFlags.OK;
             _buttons.Dock = DockStyle.Bottom;
             _buttons.Location = new System.Drawing.Point(0, 356);
             _buttons.Name = "_buttons";

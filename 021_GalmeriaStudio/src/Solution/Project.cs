@@ -106,7 +106,15 @@ namespace Galmeria.Studio.Solution
 		private void AddDocument(IDocument document)
 		{
 			document.PathChanged += _documentPathChangedHandler;
-			CategoryChangedWeakEventManager.AddListener(document, this);
+			try
+			{
+				CategoryChangedWeakEventManager.AddListener(document, this);
+			}
+			catch (NotImplementedException)
+			{
+				// Mono's WindowsBase has no WeakEventManager.GetCurrentManager: there a category change of
+				// the document does not mark the project dirty.
+			}
 			// Subscribing to each document's children routes changes to nested documents back to
 			// this same handler.
 			document.Children.CollectionChanged += _itemCollectionChanged;
@@ -260,14 +268,14 @@ namespace Galmeria.Studio.Solution
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(PrjType.Object);
 					using (StringReader reader = new StringReader(custom_node.InnerXml))
-						Object = xmlSerializer.Deserialize(reader);
+						Object = (T)xmlSerializer.Deserialize(reader);
 				}
 				else
 				{
 					// A file without a Custom element gets a fresh Object from the project type.
 					IItemObject io = PrjType.Create();
 					io.Create();
-					Object = io.Object;
+					Object = (T)io.Object;
 				}
 				status.Progress.Value = status.Progress.Max;
 			}

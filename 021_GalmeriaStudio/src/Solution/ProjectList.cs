@@ -2,11 +2,10 @@ using System.Collections.Generic;
 
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Units;
 
 namespace Galmeria.Studio.Solution
 {
-    internal  sealed class ProjectList : IProjects
+    internal  sealed class ProjectList : IProjects, IEnumerable<IProject>
     {
         private List<IProject> _List = new List<IProject>();
 

@@ -1,6 +1,5 @@
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Units;
 using System.Windows.Forms;
 
 namespace Galmeria.Studio.Solution

@@ -1,6 +1,5 @@
 using System;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Kit;
 
 namespace Galmeria.Studio.Solution
 {
@@ -25,7 +24,7 @@ namespace Galmeria.Studio.Solution
 			// and the next line throws.
 			IView view = Object.Assembly.CreateInstance(Object.FullName) as IView;
 			view.Create(document);
-			(document.Views as ViewList).Add(view);
+			document.Views.Add(view);
 			return view;
 		}
 		//---------------------------------------------------------------------

@@ -12,7 +12,6 @@ using Galmeria.Studio.Core;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.UI;
 
-using MessageBox = global::GalvaRio.Utils.MessageBox;
 using BvMessageBoxImage = global::Galmeria.Utils.BvMessageBoxImage;
 using BvMessageBoxButton = global::Galmeria.Utils.BvMessageBoxButton;
 
@@ -557,7 +556,8 @@ namespace Galmeria.Studio.Solution
                 }
                 st.Progress.Value = st.Progress.Max;
                 Core.Studio.Instance.Bars["Solution Explorer"].Show();
-                Core.Studio.Instance.MainForm.Upp.Select(this);
+                // No property bar where WPF is missing (Mono), as Studio.Selection allows.
+                Core.Studio.Instance.MainForm.Upp?.Select(this);
             }
             catch(XmlException)
             {

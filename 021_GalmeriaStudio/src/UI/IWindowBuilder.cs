@@ -4,7 +4,6 @@ using Galmeria.Studio.Attributes;
 using Galmeria.Studio.UI.Bars;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.UI.Bars.Menu;
-using Galmeria.Studio.Kit;
 using Galmeria.Studio.Commands;
 
 namespace Galmeria.Studio.UI

@@ -122,6 +122,7 @@ namespace Galmeria.Studio.UI
         public bool Visible
         {
             get { return false; }
+            set { }
         }
 
         public Size Size
@@ -150,6 +151,7 @@ namespace Galmeria.Studio.UI
         public string Name
         {
             get { throw new Exception("The method or operation is not implemented."); }
+            set { }
         }
 
         /// <summary>

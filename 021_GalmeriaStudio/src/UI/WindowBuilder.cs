@@ -46,7 +46,8 @@ namespace Galmeria.Studio.UI
 			browser.Create();
 			_MainForm.Docking.InnerControl = browser;
 			_MainForm.Browser = browser;
-			_MainForm.Upp.Create();
+			if (_MainForm.Upp != null)
+				_MainForm.Upp.Create();
 			// Non-dock bars such as the main menu and tool bar are skipped here, since their own
 			// Build methods already created them.
 			foreach (ICommandBar bar in Core.Studio.Instance.Bars)

@@ -79,7 +79,7 @@ namespace Galmeria.Studio.DocCore
 
       public DocSubPatternAttribute SelectSubStructure(List<DocSubPatternAttribute> subPatternAttributes)
          {
-         using (var form = new SelectSubpatternForm(subPatternAttributes))
+         var form = new SelectSubpatternForm(subPatternAttributes);
             {
             // The selection is returned whatever the dialog result, and it is read before the form
             // is disposed.

@@ -1,8 +1,6 @@
 namespace Galmeria.Studio.DocCore {
 	using System.Windows.Forms;
 	using Galmeria.Controls;
-	using Galmeria.Kit.DocKit;
-	using Galmeria.Platform.UI;
 	using Galmeria.Utils;
 
 	[CwSingletone( Iface = typeof( IDocPatternMaskEditorFactory ) )]

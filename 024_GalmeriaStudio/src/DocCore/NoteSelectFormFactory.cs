@@ -4,7 +4,6 @@ namespace Galmeria.Studio.DocCore
     using Galmeria.Platform;
     using Galmeria.Studio;
     using Galmeria.Studio.Commands;
-    using Galmeria.Studio.Tools;
     using Galmeria.Studio.Tree;
     using Galmeria.Utils;
     using C = Galmeria;

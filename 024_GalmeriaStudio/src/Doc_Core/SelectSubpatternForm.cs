@@ -1,6 +1,5 @@
 using Galmeria.Controls.UI;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.WPF.TreeControl;
 using System.Collections.Generic;

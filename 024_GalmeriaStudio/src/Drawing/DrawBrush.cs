@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Media;
 using System.Windows.Markup;
-using Galmeria.Kit.Drawing;
 using Galmeria.Utils;
 
 namespace Galmeria.Studio.Drawing

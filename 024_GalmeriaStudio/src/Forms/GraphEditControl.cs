@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Galmeria.Studio.Events;
-using Galmeria.Utils.Quantities;
 
 #endregion
 

@@ -60,7 +60,7 @@ namespace Galmeria.Studio.Forms {
 		this._graphEditControl.AxesColor = System.Drawing.Color.Red;
 		this._graphEditControl.Dock = System.Windows.Forms.DockStyle.Fill;
 		this._graphEditControl.GraphColor = System.Drawing.Color.Green;
-		this._graphEditControl.GraphStyle = Galmeria.Controls.UI.GraphControl.GraphTypeRepresentation.Line;
+		this._graphEditControl.GraphStyle = Galmeria.Studio.Forms.GraphControl.GraphTypeRepresentation.Line;
 		this._graphEditControl.Location = new System.Drawing.Point(0, 0);
 		this._graphEditControl.Name = "_graphEditControl";
 		this._graphEditControl.PointAxesCountX = 10;
@@ -71,7 +71,7 @@ namespace Galmeria.Studio.Forms {
 		this._graphEditControl.TextColor = System.Drawing.Color.Blue;
 		this._graphEditControl.TitleXAxis = "X";
 		this._graphEditControl.TitleYAxis = "Y";
-		this._graphEditControl.xAxisType = Galmeria.Controls.UI.GraphControl.GraphType.Lg;
+		this._graphEditControl.xAxisType = Galmeria.Studio.Forms.GraphControl.GraphType.Lg;
 		// 
 		// GraphEditForm
 		// 

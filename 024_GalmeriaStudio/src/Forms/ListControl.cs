@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
+using Galmeria.Platform;
 
 namespace Galmeria.Studio.Forms
 {
@@ -148,7 +149,7 @@ namespace Galmeria.Studio.Forms
 		private IContainer			components;
 		private ImageList			_smallImageList;
 		private ImageList			_largeImageList;
-		private ListView			_listView;
+		private System.Windows.Forms.ListView			_listView;
 		private ColumnHeader		_textColumnHeader;
 		private ToolStripContainer	_toolBar;
 
@@ -181,7 +182,7 @@ namespace Galmeria.Studio.Forms
 
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		public ListView ListView
+		public System.Windows.Forms.ListView ListView
 		{
 			get { return _listView; }
 		}
@@ -509,7 +510,7 @@ namespace Galmeria.Studio.Forms
 			this.components = new Container();
 			this._largeImageList = new ImageList(this.components);
 			this._smallImageList = new ImageList(this.components);
-			this._listView = new ListView();
+			this._listView = new System.Windows.Forms.ListView();
 			this._textColumnHeader = new ColumnHeader();
 			this._toolBar = new ToolStripContainer();
 			this._toolBar.ContentPanel.SuspendLayout();

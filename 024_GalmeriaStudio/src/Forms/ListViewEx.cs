@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Galmeria.Platform.UI.Forms;
+using Galmeria.Platform;
 
 namespace Galmeria.Studio.Forms
 {

@@ -19,7 +19,7 @@ namespace Galmeria.Studio.Forms
 			set { Title = value; }
 		}
 
-		public WPF.PropertyGrid.PropertyGridTabView Upp
+		public Studio.WPF.PropertyGrid.PropertyGridTabView Upp
 		{
 			get { return _Upp; }
 		}

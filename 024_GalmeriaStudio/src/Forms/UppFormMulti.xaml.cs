@@ -7,7 +7,7 @@ namespace Galmeria.Studio.Forms
     using Studio.WPF.PropertyGrid;
     using Studio.WPF.TreeControl;
     using Tree;
-    using Images = Galmeria.Studio.Images;
+    using Images = Galmeria.Platform.Images;
 
     /// <summary>
     /// Работа с группами объектов.

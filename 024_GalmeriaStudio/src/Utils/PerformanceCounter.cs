@@ -7,11 +7,19 @@ namespace Galmeria.Studio.Utils
     {
         private long freq, start, stop, time;
 
-        [DllImport("kernel32.dll")]
-        private static extern int QueryPerformanceFrequency(ref long frequency);
+        // kernel32's QueryPerformanceCounter exists only on Windows (under Mono the call throws
+        // EntryPointNotFoundException); Stopwatch reads that counter on Windows and a monotonic clock elsewhere.
+        private static int QueryPerformanceFrequency(ref long frequency)
+        {
+            frequency = System.Diagnostics.Stopwatch.Frequency;
+            return 1;
+        }
 
-        [DllImport("kernel32.dll")]
-        private static extern int QueryPerformanceCounter(ref long performanceCount);
+        private static int QueryPerformanceCounter(ref long performanceCount)
+        {
+            performanceCount = System.Diagnostics.Stopwatch.GetTimestamp();
+            return 1;
+        }
 
         public PerformanceCounter()
         {

@@ -134,6 +134,8 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.Commits
 
             public static bool operator ==(in Branch left,in Branch right) => left.Equals(right);
 
+            public static bool operator !=(in Branch left,in Branch right) => !left.Equals(right);
+
             /// <summary>
             /// Move internal collection from this object to caller
             /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Galmeria.Collaboration.VCS;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
+using JetBrains.Annotations;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider;

@@ -3,6 +3,7 @@ using Galmeria.Collaboration.VCS;
 using Galmeria.Collaboration.VCS.Extensions;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.ProjectScope;
+using JetBrains.Annotations;
 
 namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider;
 
@@ -20,7 +21,7 @@ internal sealed class LocalChangesSerializer : ILocalChangesSerializer
         Guard.ThrowIf.Argument.IsNull(dataStream, nameof(dataStream));
 
         for (var i = 0; i < rolledBackTransactionIdsCount; ++i)
-            _ = dataStream.SeekByPreviousPositionMarker();
+            dataStream.SeekByPreviousPositionMarker();
     }
 
     /// <summary>
@@ -40,7 +41,7 @@ internal sealed class LocalChangesSerializer : ILocalChangesSerializer
             var newIdx = dataStream.Position;
             // The marker records the start of the id just written, not the position after it. That
             // start is the spot to seek back to when this id is rolled back.
-            _ = dataStream.SerializePositionMarker(idx);
+            dataStream.SerializePositionMarker(idx);
             idx = newIdx;
         }
     }

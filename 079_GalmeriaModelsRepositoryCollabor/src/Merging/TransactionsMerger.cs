@@ -68,7 +68,7 @@ internal sealed class TransactionsMerger : ITransactionsMerger
 		// The merge transaction carries the incoming side of every conflict, so the other
 		// operation wins each one; with no conflicts it holds no operations.
 		var resultTransaction = new Transaction(conflicts.Select(conflict => conflict.OtherOperation),
-												new TransactionId(), TransactionDescription.Merge);
+												new TransactionId(), TransactionDescription.TransactionsMerging);
 		
 		// The merge result is stored before its id is returned, so callers can look it up through
 		// the same provider.

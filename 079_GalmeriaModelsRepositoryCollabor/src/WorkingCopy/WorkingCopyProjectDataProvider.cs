@@ -12,16 +12,17 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 /// nothing else.
 /// </summary>
 [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-internal sealed class WorkingCopyProjectDataProvider : BaseDisposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
+internal sealed class WorkingCopyProjectDataProvider : Disposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
 {
-    private readonly IDataStream _dataStream;
+    private readonly ISeekableDataStream _dataStream;
     private CommitId _currentCommitId;
 
     public WorkingCopyProjectDataProvider(IProjectConfiguration projectConfiguration, IConcurrentBinaryDataStreamFactory dataStreamFactory)
     {
         Guard.ThrowIf.Argument.IsNull(projectConfiguration);
         Guard.ThrowIf.Argument.IsNull(dataStreamFactory);
-        _dataStream = dataStreamFactory.CreateDataStream(projectConfiguration.ProjectLocation.FullPath, projectConfiguration.IsReadOnly);
+        // The factory opens files as seekable streams; this class rewrites its file from the start.
+        _dataStream = (ISeekableDataStream)dataStreamFactory.CreateDataStream(projectConfiguration.ProjectLocation.FullPath, projectConfiguration.IsReadOnly);
         _currentCommitId = CommitId.EmptyId;
     }
 

@@ -8,23 +8,25 @@ namespace Galmeria.Studio.Attributes
     [AttributeUsage(AttributeTargets.Assembly)]
     public class AddInAttribute : Attribute
     {
+        public AddInAttribute(params Type[] types)
+        {
+            Types = types;
+        }
+
+        /// <summary>The IExtension classes of the add-in, connected in this order.</summary>
+        public Type[] Types { get; private set; }
     }
 
     /// <summary>A menu, tool bar or docking bar, by its path name ("MainMenu", "ToolBar\\View" ...).</summary>
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class, AllowMultiple = true)]
-    public class BarAttribute : Galmeria.Reflection.ItemAttribute
+    public class BarAttribute : ControlAttribute
     {
         public BarAttribute(string name)
+            : base(name)
         {
-            Name = name;
         }
 
         public object Caption { get; set; }
-        public Assembly Assembly { get; set; }
-        public int Index { get; set; }
-        public Type CommandType { get; set; }
-        public Type ControlType { get; set; }
-        public Enum Image { get; set; }
     }
 
     /// <summary>A control of a bar ("MainMenu\\Файл\\Открыть") and the command it runs, or a control type.</summary>
@@ -42,7 +44,7 @@ namespace Galmeria.Studio.Attributes
             Name = controlType.Name;
         }
 
-        public Enum Image { get; set; }
+        public object Image { get; set; }
         public Type ControlType { get; set; }
         public Assembly Assembly { get; set; }
         public object Tag { get; set; }
@@ -52,46 +54,37 @@ namespace Galmeria.Studio.Attributes
 
     /// <summary>A document type: the class it sits on is the document's object.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class DocumentAttribute : Galmeria.Reflection.ItemAttribute
+    public class DocumentAttribute : ItemAttribute
     {
         public DocumentAttribute(string text, string category)
+            : base(text, category)
         {
             Text = text;
-            Name = text;
-            Category = category;
-            User = true;
         }
 
         public Type[] ViewTypes { get; set; }
         public string DefaultFolder { get; set; }
-        public string[] FileExt { get; set; }
-        public bool User { get; set; }
-        public Type Serializer { get; set; }
-        public Type Creator { get; set; }
     }
 
     /// <summary>A project type.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class ProjectAttribute : Galmeria.Reflection.ItemAttribute
+    public class ProjectAttribute : ItemAttribute
     {
         public ProjectAttribute(string text, string category)
+            : base(text, category)
         {
             Text = text;
-            Name = text;
-            Category = category;
         }
-
-        public string[] FileExt { get; set; }
     }
 
     /// <summary>A view type and the document types it shows.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class ViewAttribute : Galmeria.Reflection.ItemAttribute
+    public class ViewAttribute : ItemAttribute
     {
         public ViewAttribute(string text)
+            : base(text)
         {
             Text = text;
-            Name = text;
         }
 
         public Type[] DocumentTypes { get; set; }

@@ -22,7 +22,7 @@ namespace Galmeria.Studio.Core
         IMainForm MainForm { get; }
         IDocument ActiveDocument { get; }
         IProject ActiveProject { get; }
-        IItemObject ActiveItem { get; }
+        IItemObject ActiveItem { get; set; }
         IControl ActiveWindow { get; }
         object Selection { get; set; }
         Galmeria.Reflection.IReflector Reflector { get; }
@@ -79,6 +79,8 @@ namespace Galmeria.Studio.Core
         bool Do();
         void Undo();
         void Redo();
+        /// <summary>The inverse command, which the undo context pushes after Do (024 and 021 UndoContext).</summary>
+        IUndoCommand UndoCommand { get; }
     }
 
     /// <summary>Undo and redo stacks of IUndoCommands, with a transaction (Commit / Rollback).</summary>

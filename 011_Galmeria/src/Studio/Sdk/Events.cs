@@ -42,6 +42,9 @@ namespace Galmeria.Studio.Core.Events
 
     public interface IProjectEvents
     {
+        event ProjectHandler ProjectCreated;
+        event ProjectHandler ProjectOpened;
+        event ProjectHandler ProjectClosing;
         event DocumentHandler DocumentAdded;
         event DocumentHandler DocumentRemoving;
         event DocumentHandler DocumentRemoved;
@@ -76,9 +79,27 @@ namespace Galmeria.Studio.Core.Events
     /// <summary>Documents added to and removed from projects.</summary>
     public class ProjectEvents : IProjectEvents
     {
+        public event ProjectHandler ProjectCreated;
+        public event ProjectHandler ProjectOpened;
+        public event ProjectHandler ProjectClosing;
         public event DocumentHandler DocumentAdded;
         public event DocumentHandler DocumentRemoving;
         public event DocumentHandler DocumentRemoved;
+
+        public void RaiseProjectCreated(IProject project)
+        {
+            if (ProjectCreated != null) ProjectCreated(project);
+        }
+
+        public void RaiseProjectOpened(IProject project)
+        {
+            if (ProjectOpened != null) ProjectOpened(project);
+        }
+
+        public void RaiseProjectClosing(IProject project)
+        {
+            if (ProjectClosing != null) ProjectClosing(project);
+        }
 
         public void RaiseDocumentAdded(IDocument document)
         {

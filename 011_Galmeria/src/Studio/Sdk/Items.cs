@@ -12,9 +12,9 @@ namespace Galmeria.Studio.Solution
     /// A type registered by an attribute (Document, Project, View) on a class: its name, text, icon and file
     /// extensions come from the attribute; Create makes an object of it.
     /// </summary>
-    public abstract class ItemType : Item, IItemType
+    public abstract class ItemType : ItemComposite, IItemType
     {
-        private readonly Type _object;
+        private Type _object;
 
         protected ItemType(Galmeria.Reflection.ItemAttribute attribute, Type type)
         {
@@ -33,13 +33,14 @@ namespace Galmeria.Studio.Solution
 
         public string[] FileExt { get; protected set; }
         public bool IsAutoLoad { get; set; }
-        public bool User { get; protected set; }
+        public bool User { get; set; }
         public bool IsVisible { get; set; }
 
         /// <summary>The class the attribute sits on.</summary>
         public Type Object
         {
             get { return _object; }
+            set { _object = value; }
         }
 
         public IItemObject Create()
@@ -159,8 +160,10 @@ namespace Galmeria.Studio.Solution
             Save();
         }
 
+        /// <summary>Closed: what was read from the file (its children) goes.</summary>
         public virtual void Close()
         {
+            Children.Clear();
             IsOpened = false;
         }
 
@@ -189,6 +192,12 @@ namespace Galmeria.Studio.Solution
         public IViews Views
         {
             get { return _views; }
+        }
+
+        /// <summary>Shown in the workspace tree unless its document type is hidden.</summary>
+        public virtual bool IsVisible
+        {
+            get { return DocType == null || DocType.IsVisible; }
         }
 
         /// <summary>Opens a view of the document type's default view type.</summary>

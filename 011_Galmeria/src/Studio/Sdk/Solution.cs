@@ -10,6 +10,7 @@ namespace Galmeria.Studio.Solution
     {
         object Object { get; }
         IItemType ItemType { get; }
+        void Create();
     }
 
     /// <summary>A registered type of document, project or view: its file extensions and the object it creates.</summary>
@@ -69,6 +70,7 @@ namespace Galmeria.Studio.Solution
     {
         IDocumentType DocType { get; }
         IViews Views { get; }
+        bool IsVisible { get; }
         IView OpenView();
         void UpdateViews();
     }

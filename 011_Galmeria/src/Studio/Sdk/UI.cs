@@ -10,9 +10,9 @@ namespace Galmeria.Studio.UI
     /// <summary>A part of the main window.</summary>
     public interface IControl
     {
-        Point Location { get; }
-        Size Size { get; }
-        string Name { get; }
+        Point Location { get; set; }
+        Size Size { get; set; }
+        string Name { get; set; }
         bool Enabled { get; set; }
         bool Visible { get; set; }
         void Show();
@@ -23,28 +23,20 @@ namespace Galmeria.Studio.UI
     public interface ICommandControl : IControl
     {
         ICommandBar Parent { get; }
-        ICommand Command { get; }
+        ICommand Command { get; set; }
         object Control { get; }
         string Text { get; set; }
-        int Index { get; }
+        int Index { get; set; }
         Image Icon { get; set; }
         void Execute();
         void Create();
     }
 
     /// <summary>A menu, tool bar or docking bar with its controls.</summary>
-    public interface ICommandBar : IControl
+    public interface ICommandBar : ICommandControl
     {
-        ICommandBar Parent { get; }
         IBars Childs { get; }
         IControls Controls { get; }
-        object Control { get; }
-        string Text { get; set; }
-        int Index { get; }
-        ICommand Command { get; }
-        Image Icon { get; set; }
-        void Execute();
-        void Create();
         ICommandControl CreateControl(string name, ICommand command);
         void RemoveControl(ICommandControl control);
         void ShowContextMenu();

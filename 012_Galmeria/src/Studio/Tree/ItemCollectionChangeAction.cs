@@ -14,5 +14,11 @@ namespace Galmeria.Studio.Tree {
         /// </summary>
         BeforeRemove,
         CategoryChanged,
+        /// <summary>The same moment as BeforeRemove.</summary>
+        Removing = BeforeRemove,
+        RemovingAndAdding,
+        Moved,
+        Move,
+        Set,
     }
 }

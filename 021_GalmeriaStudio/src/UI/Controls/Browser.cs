@@ -23,7 +23,7 @@ namespace Galmeria.Studio.UI.Controls
 		private IContainer components;
 		private IView _ActiveView;
 		private ViewList _Views = new ViewList();
-		private Forms.Browser.TabControl _Browser;
+		private Galmeria.Studio.Forms.Browser.TabControl _Browser;
 
 		public Browser()
 		{
@@ -212,7 +212,7 @@ namespace Galmeria.Studio.UI.Controls
 				page.Dispose();
 			}
 
-			(view.Document.Views as ViewList).Remove( view );
+			view.Document.Views.Remove( view );
 
 			view.Control.Dispose();
 		}
@@ -223,7 +223,7 @@ namespace Galmeria.Studio.UI.Controls
 		/// Tab page that keeps its title in step with the document text through a weak listener, so
 		/// the document does not hold the page alive.
 		/// </summary>
-		private class TabPage : Forms.Browser.TabPage, IWeakEventListener
+		private class TabPage : Galmeria.Studio.Forms.Browser.TabPage, IWeakEventListener
 		{
 			private IView view;
 
@@ -251,7 +251,14 @@ namespace Galmeria.Studio.UI.Controls
 			{
 				this.view = view;
 				this.Tag = view;
-				PropertyChangedEventManager.AddListener((INotifyPropertyChanged)(view.Document), this, "Text");
+				try
+				{
+					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)(view.Document), this, "Text");
+				}
+				catch (NotImplementedException)
+				{
+					// Mono's WindowsBase has no PropertyChangedEventManager: there the title stays as opened.
+				}
 			}
 
 			private void Document_TextChanged()
@@ -264,7 +271,7 @@ namespace Galmeria.Studio.UI.Controls
 
 		public void Create()
 		{
-			_Browser = new Forms.Browser.TabControl();
+			_Browser = new Galmeria.Studio.Forms.Browser.TabControl();
 			_Browser.Dock = DockStyle.Fill;
 			_Browser.IDEPixelBorder = false;
 			_Browser.ClosePressed += OnViewClose;

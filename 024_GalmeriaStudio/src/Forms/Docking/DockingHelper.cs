@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using Galmeria.Utils;

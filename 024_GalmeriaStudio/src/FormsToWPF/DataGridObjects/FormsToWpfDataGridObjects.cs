@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Forms.Integration;
-using Galmeria.Studio.Forms.DataGridObjects;
+using static Galmeria.Studio.WPF.DataGridObjects.DataGridObjects;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.WPF.DataGridObjects;
 using Galmeria.Reflection;

@@ -27,7 +27,25 @@ namespace Studio.Kit.FormsToWpf
             {
                 if (SelectedItemChanged != null) SelectedItemChanged(this, EventArgs.Empty);
             };
+            _treeControl.KeyDown += (s, e) =>
+            {
+                if (TreeKeyDown != null)
+                    TreeKeyDown(this, new KeyEventArgs((Keys)System.Windows.Input.KeyInterop.VirtualKeyFromKey(e.Key) | ModifierKeys));
+            };
+            _treeControl.MouseUp += (s, e) =>
+            {
+                if (TreeMouseUp == null) return;
+                System.Windows.Point point = e.GetPosition(_treeControl);
+                MouseButtons button = e.ChangedButton == System.Windows.Input.MouseButton.Right ? MouseButtons.Right : MouseButtons.Left;
+                TreeMouseUp(this, new MouseEventArgs(button, 1, (int)point.X, (int)point.Y, 0));
+            };
         }
+
+        /// <summary>A key pressed in the tree, as a WinForms key.</summary>
+        public event EventHandler<KeyEventArgs> TreeKeyDown;
+
+        /// <summary>A mouse button released over the tree, at the point in the tree.</summary>
+        public event MouseEventHandler TreeMouseUp;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

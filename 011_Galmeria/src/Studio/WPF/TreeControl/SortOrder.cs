@@ -6,6 +6,7 @@ namespace Galmeria.Studio.WPF.TreeControl
 	public enum SortOrder {
 		NONE,
 		ASCENDING,
-		DESCENDING
+		DESCENDING,
+		None = NONE
 	};
 }

@@ -358,6 +358,13 @@ namespace Galmeria.Studio.WPF.TreeControl
             return result;
         }
 
+        /// <summary>The selected items of type T; with withChildren also their descendants of type T.</summary>
+        public IEnumerable<T> GetItemsInSelected<T>(bool withChildren = true) where T : class, IItem
+        {
+            var items = withChildren ? GetItemsInSelected() : _selected.Select(n => n.GetItem()).ToList();
+            return items.OfType<T>().ToList();
+        }
+
         private static void Collect(ItemViewModel node, List<IItem> result)
         {
             if (node.GetItem() != null && !result.Contains(node.GetItem())) result.Add(node.GetItem());

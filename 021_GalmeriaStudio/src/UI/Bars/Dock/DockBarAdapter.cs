@@ -11,9 +11,9 @@ namespace Galmeria.Studio.UI.Bars.Dock
     /// </summary>
     internal class DockBarAdapter : BarAdapter, IDockingWindow
     {
-        protected delegate void HideHandler(Forms.Docking.Content content);
+        protected delegate void HideHandler(Galmeria.Studio.Forms.Docking.Content content);
 
-        protected delegate bool ShowHandler(Forms.Docking.Content content);
+        protected delegate bool ShowHandler(Galmeria.Studio.Forms.Docking.Content content);
 
         private ContextMenuAdapter _ContextMenu;
 

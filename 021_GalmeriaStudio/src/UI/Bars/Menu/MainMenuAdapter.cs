@@ -59,7 +59,7 @@ namespace Galmeria.Studio.UI.Bars.Menu
         /// <summary>
         /// 父亲菜单
         /// </summary>
-        public virtual Galmeria.Studio.UI.Bars.ICommandBar Parent
+        public virtual Galmeria.Studio.UI.ICommandBar Parent
         {
             get
             {
