@@ -1,11 +1,14 @@
 using System.Collections.Concurrent;
+using Galmeria.Application;
 using Galmeria.Common.Logging;
 using Galmeria.Container;
 using Galmeria.Container.Implementation;
+using Galmeria.Container.Registration;
 using Galmeria.Core.Container;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.Implementation;
 using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.Core.Container.ProjectScope;
 using Galmeria.EventBroker;
 using Galmeria.EventBroker.Strategies;
 using Galmeria.EventBroker.Subscriptions;
@@ -55,6 +58,12 @@ internal sealed class TimerSubscriber : IConcurrentEventSubscriber<object, TestE
     }
 }
 
+// What the host hands to the start: the application's folder under the local application data.
+internal sealed class TestApplicationInformation(string localAppDataFolder) : IApplicationInformation
+{
+    public string LocalAppDataFolder { get; } = localAppDataFolder;
+}
+
 internal sealed class TestLogger : ILogger
 {
     public ConcurrentQueue<string> Lines { get; } = new();
@@ -80,8 +89,26 @@ public class ContainerTests
         // The data streams with their type schema, as 034 loads them in the application.
         _ = typeof(Galmeria.DataStream.Implementation.ConcurrentBinaryDataStreamFactory).Assembly;
         _ = typeof(Galmeria.ModelsRepository.DataProvider.Serialization.Implementation.RunTimeModelFactory).Assembly;
+        // The graphic symbols, whose file watcher starts with every project.
+        _ = typeof(Galmeria.GraphicSymbol.GraphicSymbolConstants).Assembly;
 
-        return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters([], interceptionExceptions, interception));
+        // The host hands its application information to the start as an additional registration.
+        return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters(
+            [new InstanceRegistration<IApplicationLifetimeTag>(ApplicationInformation)], interceptionExceptions, interception));
+    }
+
+    private static readonly TestApplicationInformation ApplicationInformation = new(Directory.CreateTempSubdirectory("galmeria-app").FullName);
+
+    /// <summary>
+    /// A project lifetime as 065's project start (ConcurrentProjectLifeTimeManager) opens it: with the project's
+    /// configuration and location, here a new project in a temp folder.
+    /// </summary>
+    internal static INestedLifetime OpenProject(ILifetime root)
+    {
+        var configuration = new ProjectConfiguration(false, Directory.CreateTempSubdirectory("galmeria-project").FullName, "Project.gal");
+        return root.CreateLifetime<IProjectLifetimeTag>([
+            new InstanceRegistration<IProjectLifetimeTag>(configuration),
+            new InstanceRegistration<IProjectLifetimeTag>(configuration.ProjectLocation)]);
     }
 
     internal static T Resolve<T>(ILifetime lifetime) => ((ILifetimeInternal)lifetime).Resolve<T>();
@@ -96,9 +123,9 @@ public class ContainerTests
         Assert.NotSame(Resolve<IRequestService>(root.CreateLifetime()), Resolve<IRequestService>(root.CreateLifetime()));
         Assert.Throws<DependencyResolvingException>(() => Resolve<IProjectService>(root.CreateLifetime()));
 
-        var project = root.CreateLifetime<IProjectLifetimeTag>();
+        var project = OpenProject(root);
         var projectService = Resolve<IProjectService>(project);
-        using (var otherProject = root.CreateLifetime<IProjectLifetimeTag>())
+        await using (var otherProject = OpenProject(root))
         {
             Assert.NotSame(projectService, Resolve<IProjectService>(otherProject));
         }
@@ -106,12 +133,32 @@ public class ContainerTests
         Assert.Same(projectService, Resolve<IProjectService>(project));
         Assert.Same(shared, projectService.Shared);
 
-        project.Dispose();
+        // Ended as 065's project end does it; project components (074's symbol cache) dispose asynchronously.
+        await project.DisposeAsync();
 
         // The project lifetime disposes what it owns, not the application's singletons.
         Assert.True(((ProjectService)projectService).Disposed);
         Assert.False(((SharedService)shared).Disposed);
         Assert.Throws<ObjectDisposedException>(() => Resolve<IProjectService>(project));
+    }
+
+    [Fact]
+    public async Task ProjectStartOpensOneProjectAtATimeAndStartsItsComponents()
+    {
+        await using var root = Start(new TestLogger());
+        var manager = Resolve<IConcurrentProjectLifeTimeManager>(root.CreateLifetime());
+        string folder = Directory.CreateTempSubdirectory("galmeria-project").FullName;
+        var configuration = new ProjectConfiguration(false, folder, "Project.gal");
+
+        await manager.BeginLifeTimeAsync(configuration);
+
+        // 074's file watcher started with the project and made its symbol folder beside the project file.
+        Assert.True(Directory.Exists(Path.Combine(folder, "ModelUgoBase")));
+        await Assert.ThrowsAsync<Exception>(() => manager.BeginLifeTimeAsync(configuration));
+
+        await manager.EndLifeTimeAsync();
+        await Assert.ThrowsAsync<Exception>(manager.EndLifeTimeAsync);
+        Directory.Delete(folder, true);
     }
 
     [Fact]

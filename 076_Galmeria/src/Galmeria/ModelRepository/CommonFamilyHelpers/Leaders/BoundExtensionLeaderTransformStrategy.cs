@@ -29,5 +29,5 @@ internal sealed partial class BoundExtensionLeaderTransformStrategy : ILeaderTra
    /// Key under which the helper finds this strategy; it must differ from every other strategy's
    /// kind.
    /// </summary>
-   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.BoundExtension;
+   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.ExtensionLineOnly;
 }

@@ -35,11 +35,11 @@ internal sealed class CallLoggerForConcurrentLeaderTransformationHelper : IConcu
         __item1 = (IConcurrentLeaderTransformationHelper)__value;
     }
 
-    public LeaderPositionParameters GetGlobalPositions(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation,
+    public LeaderPositionParameters GetGlobalPositionsTransformingOnlyUnbound(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation,
         in TransformationMatrixStruct cameraTransformation) {
         // The logged name is the wrapped implementation's, not this wrapper's, so log entries
         // match the class doing the work.
-        string methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.Leaders.ConcurrentLeaderTransformationHelper.GetGlobalPositions";
+        string methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.Leaders.ConcurrentLeaderTransformationHelper.GetGlobalPositionsTransformingOnlyUnbound";
         // The argument text is built before the call whether or not Debug output is enabled, so
         // each argument's ToString runs on every call.
         var args = new System.Text.StringBuilder();
@@ -50,7 +50,34 @@ internal sealed class CallLoggerForConcurrentLeaderTransformationHelper : IConcu
         _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
         System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
         try {
-            LeaderPositionParameters returnValue = __item0.GetGlobalPositions(leader, boundInstanceTransformation, worldTransformation, cameraTransformation);
+            LeaderPositionParameters returnValue = __item0.GetGlobalPositionsTransformingOnlyUnbound(leader, boundInstanceTransformation, worldTransformation, cameraTransformation);
+            // The stopwatch is stopped only on success; a failing call logs no elapsed time.
+            stopwatch.Stop();
+            _logger.Debug("{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, returnValue, stopwatch.ElapsedMilliseconds);
+            return returnValue;
+        } catch (Exception ex) {
+            _logger.Warning("{MethodName} throws {@Exception}", methodName, ex);
+            // A bare rethrow keeps the original stack trace, so callers see the wrapped object's
+            // exception unchanged after the warning is logged.
+            throw;
+        }
+    }
+    public LeaderPositionParameters GetGlobalPositionsTransformingWholeLeader(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation,
+        in TransformationMatrixStruct cameraTransformation) {
+        // The logged name is the wrapped implementation's, not this wrapper's, so log entries
+        // match the class doing the work.
+        string methodName = "Galmeria.ModelRepository.CommonFamilyHelpers.Leaders.ConcurrentLeaderTransformationHelper.GetGlobalPositionsTransformingWholeLeader";
+        // The argument text is built before the call whether or not Debug output is enabled, so
+        // each argument's ToString runs on every call.
+        var args = new System.Text.StringBuilder();
+        args.Append($"Galmeria.ModelsRepository.BasicData.Leaders.ILeaderBase leader = {leader} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct boundInstanceTransformation = {boundInstanceTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct worldTransformation = {worldTransformation} ");
+        args.Append($"Galmeria.Common.ValueObjects.Common.TransformationMatrixStruct cameraTransformation = {cameraTransformation} ");
+        _logger.Debug("{MethodName} is called {Arguments}", methodName, args.ToString());
+        System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
+        try {
+            LeaderPositionParameters returnValue = __item0.GetGlobalPositionsTransformingWholeLeader(leader, boundInstanceTransformation, worldTransformation, cameraTransformation);
             // The stopwatch is stopped only on success; a failing call logs no elapsed time.
             stopwatch.Stop();
             _logger.Debug("{MethodName} returns {ReturnValue} for {ElapsedTime} ms", methodName, returnValue, stopwatch.ElapsedMilliseconds);
@@ -98,8 +125,13 @@ internal sealed class CallLoggerForConcurrentLeaderTransformationHelper : IConcu
     /// Calls made through the interface reach the public method above, so they are logged the same
     /// way as direct calls.
     /// </summary>
-    LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositions(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation,
+    LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositionsTransformingOnlyUnbound(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation,
         in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation) {
-        return GetGlobalPositions(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
+        return GetGlobalPositionsTransformingOnlyUnbound(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
+    }
+
+    LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositionsTransformingWholeLeader(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation,
+        in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation) {
+        return GetGlobalPositionsTransformingWholeLeader(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
     }
 }

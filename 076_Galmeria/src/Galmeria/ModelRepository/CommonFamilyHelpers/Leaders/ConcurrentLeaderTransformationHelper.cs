@@ -39,8 +39,13 @@ internal sealed partial class ConcurrentLeaderTransformationHelper : IConcurrent
    /// Explicit implementation so the class serves both interfaces with one registered instance per
    /// project scope.
    /// </summary>
-   LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositions(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation)
+   LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositionsTransformingOnlyUnbound(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation)
    {
-      return GetGlobalPositions(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
+      return GetGlobalPositionsTransformingOnlyUnbound(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
+   }
+
+   LeaderPositionParameters IConcurrentLeaderGlobalPositionProvider.GetGlobalPositionsTransformingWholeLeader(ILeaderBase leader, in TransformationMatrixStruct boundInstanceTransformation, in TransformationMatrixStruct worldTransformation, in TransformationMatrixStruct cameraTransformation)
+   {
+      return GetGlobalPositionsTransformingWholeLeader(leader, in boundInstanceTransformation, in worldTransformation, in cameraTransformation);
    }
 }

@@ -8,9 +8,18 @@ public interface IConcurrentLeaderGlobalPositionProvider
 {
     /// <summary>
     /// This turns a leader's stored positions into global positions using the bound instance, world
-    /// and camera transforms.
+    /// and camera transforms; the world transform moves only the points not bound to the instance.
     /// </summary>
-    LeaderPositionParameters GetGlobalPositions(
+    LeaderPositionParameters GetGlobalPositionsTransformingOnlyUnbound(
+        ILeaderBase leader,
+        in TransformationMatrixStruct boundInstanceTransformation,
+        in TransformationMatrixStruct worldTransformation,
+        in TransformationMatrixStruct cameraTransformation);
+
+    /// <summary>
+    /// As above, but the world transform moves the whole leader, the bound points too.
+    /// </summary>
+    LeaderPositionParameters GetGlobalPositionsTransformingWholeLeader(
         ILeaderBase leader,
         in TransformationMatrixStruct boundInstanceTransformation,
         in TransformationMatrixStruct worldTransformation,

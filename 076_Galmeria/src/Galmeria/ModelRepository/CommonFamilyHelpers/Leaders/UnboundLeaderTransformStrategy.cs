@@ -31,5 +31,5 @@ internal sealed partial class UnboundLeaderTransformStrategy : ILeaderTransformS
    /// <summary>
    /// Dictionary key in the helper; must be unique among registered strategies.
    /// </summary>
-   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.Unbound;
+   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.None;
 }

@@ -31,5 +31,5 @@ internal sealed partial class WholeBoundLeaderTransformStrategy : ILeaderTransfo
    /// <summary>
    /// Dictionary key in the helper; must be unique among registered strategies.
    /// </summary>
-   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.WholeBound;
+   public LeaderPositionBindingKind LeaderPositionBindingKind => LeaderPositionBindingKind.WholeLeader;
 }
