@@ -505,16 +505,7 @@ namespace Galmeria.DataStream.Implementation
 
         protected override void FreeManagedResources()
         {
-            isDisposed = true;
             stream.Dispose();
-        }
-
-        // Stand-in until 062's BaseDisposable offers ThrowIfDisposed (a8); drop this and isDisposed then.
-        private bool isDisposed;
-
-        private void ThrowIfDisposed()
-        {
-            ObjectDisposedException.ThrowIf(isDisposed, this);
         }
 
         #endregion

@@ -21,7 +21,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// <summary>
 	/// Read access to the model state of the working copy and to its VCS data.
 	/// </summary>
-	internal sealed class ReadAccess: Disposable, IDataProviderReadAccess
+	internal sealed class ReadAccess: BaseDisposable, IDataProviderReadAccess
 	{
 		private readonly IConcurrentTypeDefinitionSchema _typeDefinitionSchema;
 		private readonly IWorkingCopyController _workingCopyController;

@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// Реализация интерфейса <see cref="IRepositoryDataProvider"/> для провайдера данных локального коллаборативного репозитория.
 	/// </summary>
 	[InstancePerRequest( typeof( IDataProviderLifetimeTag ) )]
-	internal sealed class RepositoryDataProvider: Disposable, IRepositoryDataProvider, IWorkingCopyControllerSource
+	internal sealed class RepositoryDataProvider: BaseDisposable, IRepositoryDataProvider, IWorkingCopyControllerSource
 	{
 		/// <summary>
 		/// Интерфейс для получения доступа на чтение к репозиторию.

@@ -6,7 +6,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// <summary>
 	/// Reader-writer lock of one repository; <see cref="SeqWriteNumber"/> counts the write locks taken so far.
 	/// </summary>
-	internal sealed class RepositoryReaderWriterLock: Disposable, IRepositoryReaderWriterLock
+	internal sealed class RepositoryReaderWriterLock: BaseDisposable, IRepositoryReaderWriterLock
 	{
 		private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim( LockRecursionPolicy.SupportsRecursion );
 		private int _seqWriteNumber;

@@ -9,7 +9,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// A list of items kept in one file of the project's working copy folder: items are appended at the end,
 	/// a removal rewrites the file.
 	/// </summary>
-	internal abstract class SerializedListProjectDataProvider<T>: Disposable, IProjectDataProvider
+	internal abstract class SerializedListProjectDataProvider<T>: BaseDisposable, IProjectDataProvider
 	{
 		private const string DataFolder = "WorkingCopy";
 

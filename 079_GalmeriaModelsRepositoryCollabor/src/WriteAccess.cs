@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 	/// Write access: every change is applied to the model at once and gathered into a pending transaction,
 	/// which <see cref="CommitTransaction"/> adds to the working copy and <see cref="Rollback"/> reverts.
 	/// </summary>
-	internal sealed class WriteAccess: Disposable, IDataProviderWriteAccess
+	internal sealed class WriteAccess: BaseDisposable, IDataProviderWriteAccess
 	{
 		private readonly IWorkingCopyController _workingCopyController;
 		private readonly Action _serializeCallback;

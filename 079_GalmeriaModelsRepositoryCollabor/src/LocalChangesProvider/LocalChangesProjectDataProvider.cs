@@ -14,7 +14,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvid
     /// Provides local changes data
     /// </summary>
     [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-    internal sealed class LocalChangesProjectDataProvider : Disposable, IProjectDataProvider, ILocalChangesProjectDataProvider
+    internal sealed class LocalChangesProjectDataProvider : BaseDisposable, IProjectDataProvider, ILocalChangesProjectDataProvider
     {
         private const string ChangesFolder = "WorkingCopy";
         private const string ChangesFile = "local.changes";

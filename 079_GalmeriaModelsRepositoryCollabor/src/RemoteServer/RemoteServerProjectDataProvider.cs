@@ -11,7 +11,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.RemoteServer;
 /// Stores the server address, the server project name and then the ids of the commits known to be on the server.
 /// </summary>
 [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-internal sealed class RemoteServerProjectDataProvider : Disposable, IProjectDataProvider, IRemoteServerProjectDataProvider
+internal sealed class RemoteServerProjectDataProvider : BaseDisposable, IProjectDataProvider, IRemoteServerProjectDataProvider
 {
     private const string DataFolder = "WorkingCopy";
     private const string DataFile = "remote.server";

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider.WorkingCopy;
 /// nothing else.
 /// </summary>
 [InstancePerMatchingLifetimeScope(typeof(IDataProviderLifetimeTag))]
-internal sealed class WorkingCopyProjectDataProvider : Disposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
+internal sealed class WorkingCopyProjectDataProvider : BaseDisposable, IProjectDataProvider, IWorkingCopyProjectDataProvider
 {
     private readonly ISeekableDataStream _dataStream;
     private CommitId _currentCommitId;

@@ -40,6 +40,8 @@ public abstract class BaseDisposable :
   /// </remarks>
   protected virtual void Dispose(bool disposing)
   {
+    _isDisposed = true;
+
     if (disposing)
     {
       // Managed resources are freed before unmanaged ones, and only on an explicit Dispose call.
@@ -47,6 +49,16 @@ public abstract class BaseDisposable :
     }
 
     FreeUnmanagedResources();
+  }
+
+  private volatile bool _isDisposed;
+
+  /// <summary>
+  /// Throws <see cref="ObjectDisposedException"/> once <see cref="Dispose(bool)"/> has run.
+  /// </summary>
+  protected void ThrowIfDisposed()
+  {
+    ObjectDisposedException.ThrowIf(_isDisposed, this);
   }
 
   /// <summary>
