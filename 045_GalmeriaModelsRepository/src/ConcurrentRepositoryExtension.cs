@@ -33,7 +33,7 @@ namespace Galmeria.ModelsRepository
             // repository overload with their own TransactionInfo.
             return concurrentRepository.TryExecuteTransaction(
                 transaction,
-                new TransactionInfo(description, TransactionMode.Regular));
+                new TransactionInfo(description, TransactionMode.Default));
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Galmeria.ModelsRepository
             // the connection type handed to the delegate differs.
             return concurrentRepository.TryExecuteVCSWriteTransaction(
                 transaction,
-                new TransactionInfo(description, TransactionMode.Regular));
+                new TransactionInfo(description, TransactionMode.Default));
         }
     }
 }

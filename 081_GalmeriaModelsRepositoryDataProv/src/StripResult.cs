@@ -8,9 +8,6 @@ namespace Galmeria.ModelsRepository.DataProviderAccess
         /// <summary>
         /// Strip fails for a commit that is not local or while uncommitted changes exist.
         /// </summary>
-        Succeed, NonlocalCommit, HasUncommittedChanges,
-
-        /// <summary> The names 079 uses for the three members above. </summary>
-        Success = Succeed, SourceNotExistOnLocalServer = NonlocalCommit, SourceOnAppliedTransactions = HasUncommittedChanges
+        Succeed, NonlocalCommit, HasUncommittedChanges
     }
 }

@@ -11,7 +11,7 @@ using Galmeria.RPlatform.Realization.General;
 namespace Galmeria.RBim.AddIn
 {
     /// <summary>
-    /// The add-in Revit loads from the .addin manifest: creates the services, the ribbon panel with the
+    /// The add-in the host loads from the .addin manifest: creates the services, the ribbon panel with the
     /// project-settings button, and registers the model updater.
     /// </summary>
     public sealed class GalmeriaApplication : IExternalApplication
@@ -19,7 +19,7 @@ namespace Galmeria.RBim.AddIn
         private UpdaterId _updaterId;
 
         /// <summary>
-        /// Revit creates the command classes by name with no arguments, so they reach the services here.
+        /// The host creates the command classes by name with no arguments, so they reach the services here.
         /// </summary>
         public static IRevitServices Services { get; private set; }
 

@@ -1,4 +1,4 @@
-// Example: does Revit's part on the Revit stand-in. The installer (042) writes the .addin manifest; the host reads it,
+// Example: plays the host's part on the host stand-in (stubs/RevitAPI). The installer (042) writes the .addin manifest; the host reads it,
 // loads the application class it names, calls its start-up and shows what it registered; then it exports a small
 // document through 018/019 to a JSON file. The project-settings command opens a WPF window, which cannot open here.
 using System;
@@ -46,12 +46,12 @@ namespace Galmeria.RevitHost
             var jsonPath = Path.GetFullPath(args.Length > 0 ? args[0] : "model.json");
             var hostFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-            // The installer's part: one manifest in the add-in folder of the installed Revit.
+            // The installer's part: one manifest in the add-in folder of the installed host.
             var addInFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "galmeria-revithost-addins")).FullName;
             RevitProductUtility.InstalledProducts.Add(new RevitProduct(RevitVersion.Revit2020, addInFolder));
             AddInService.GenerateAddIn(new SetupInfo(), hostFolder);
 
-            // Revit's part: read the manifest, load the application class it names and start it.
+            // The host's part: read the manifest, load the application class it names and start it.
             var revit = new RevitApplication();
             foreach (var addIn in Directory.GetFiles(addInFolder, "*.addin").SelectMany(f => XDocument.Load(f).Root.Elements("AddIn")))
             {

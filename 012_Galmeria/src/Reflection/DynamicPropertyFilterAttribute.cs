@@ -43,9 +43,6 @@ namespace Galmeria.Reflection
         public DynamicPropertyFilterAttribute(string propertyName, object value) : this(propertyName, value, false) { }
 
         /// <summary>
-        /// The attribute can be applied more than once to a property, one per watched property.
-        /// </summary>
-        /// <summary>
         /// Several values: the property is shown when the controlling value matches any of them
         /// (ShowOn then holds the array).
         /// </summary>
@@ -55,6 +52,9 @@ namespace Galmeria.Reflection
             _showOn = values;
         }
 
+        /// <summary>
+        /// The attribute can be applied more than once to a property, one per watched property.
+        /// </summary>
         public DynamicPropertyFilterAttribute(string propertyName, object value, bool negate)
         {
             _propertyName = propertyName;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Galmeria.Studio.UI
@@ -9,7 +8,6 @@ namespace Galmeria.Studio.UI
 	class TaskList : UserControl
 	{
 		private readonly ListView _listView = new ListView();
-		private readonly List<TaskItem> _items = new List<TaskItem>();
 
 		public TaskList()
 		{
@@ -25,7 +23,6 @@ namespace Galmeria.Studio.UI
 		{
 			var item = new TaskItem(this, description, priority, file, line);
 			item.ListItem = _listView.Items.Add(new ListViewItem(new[] { description, file, line.ToString() }));
-			_items.Add(item);
 			return item;
 		}
 
@@ -33,7 +30,6 @@ namespace Galmeria.Studio.UI
 		{
 			if (item.ListItem != null)
 				_listView.Items.Remove(item.ListItem);
-			_items.Remove(item);
 		}
 	}
 }

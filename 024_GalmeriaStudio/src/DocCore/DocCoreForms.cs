@@ -56,19 +56,16 @@ namespace Galmeria.Studio.DocCore
     }
 
     /// <summary>
-    /// Shows the document settings as a tree with the property grid of the selected entry.
+    /// A DocCore dialog with a tree on the left and the property grid of the selected entry on the right.
     /// </summary>
-    public class DocSettingsForm : DocCoreDialogForm
+    public class DocCoreTreeGridForm : DocCoreDialogForm
     {
         private readonly SplitContainer _split = new SplitContainer();
         private readonly TreeControl _tree = new TreeControl();
         private readonly PropertyGridControl _grid = new PropertyGridControl();
 
-        public DocSettingsForm()
+        public DocCoreTreeGridForm()
         {
-            Text = "Настройки документов";
-            ClientSize = new Size(700, 500);
-            _buttons.ButtonsFlags = ButtonsFlags.OK;
             _split.Dock = DockStyle.Fill;
             _tree.Dock = DockStyle.Fill;
             _grid.Dock = DockStyle.Fill;
@@ -79,11 +76,29 @@ namespace Galmeria.Studio.DocCore
             _split.BringToFront();
         }
 
-        public void SetSettings(SettingsItem settingsItem)
+        protected void ShowRoot(IItem root)
         {
             _tree.ClearTree();
-            _tree.AddRoot(settingsItem);
+            _tree.AddRoot(root);
             _tree.ExpandRoot();
+        }
+    }
+
+    /// <summary>
+    /// Shows the document settings as a tree with the property grid of the selected entry.
+    /// </summary>
+    public class DocSettingsForm : DocCoreTreeGridForm
+    {
+        public DocSettingsForm()
+        {
+            Text = "Настройки документов";
+            ClientSize = new Size(700, 500);
+            _buttons.ButtonsFlags = ButtonsFlags.OK;
+        }
+
+        public void SetSettings(SettingsItem settingsItem)
+        {
+            ShowRoot(settingsItem);
         }
     }
 

@@ -81,8 +81,7 @@ namespace Galmeria.Studio.DocCore
          {
          var form = new SelectSubpatternForm(subPatternAttributes);
             {
-            // The selection is returned whatever the dialog result, and it is read before the form
-            // is disposed.
+            // The selection is returned whatever the dialog result.
             form.ShowDialog();
             return form.SelectedSubPattern;
             }

@@ -7,9 +7,6 @@ namespace Galmeria.ModelsRepository.DataProvider.TransactionDescriptions
         Default = 0,
 
         /// <summary> Перезапись - удаление всех старых данных с заменой на новые данные</summary>
-        Overwrite = 1,
-
-        /// <summary> The name 045 uses for <see cref="Default"/>. </summary>
-        Regular = Default
+        Overwrite = 1
     }
 }

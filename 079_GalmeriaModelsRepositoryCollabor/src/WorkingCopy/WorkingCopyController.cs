@@ -149,14 +149,14 @@ internal sealed class WorkingCopyController : IWorkingCopyController
         // The empty commit and any commit already on the server cannot be removed locally.
         if (strippedCommitId == CommitId.EmptyId || GetServerCommitIds().Contains(strippedCommitId))
         {
-            return StripResult.SourceNotExistOnLocalServer;
+            return StripResult.NonlocalCommit;
         }
 
         // The current commit cannot be stripped while applied transactions exist, since the
         // checkout to its parent below would throw.
         if (RepositoryWorkingCopy.AppliedTransactionsCount != 0 && strippedCommitId == _workingCopyProjectDataProvider.CurrentCommitId)
         {
-            return StripResult.SourceOnAppliedTransactions;
+            return StripResult.HasUncommittedChanges;
         }
 
         // The stripped commit and all its descendants go together; for example stripping C in
@@ -169,7 +169,7 @@ internal sealed class WorkingCopyController : IWorkingCopyController
         // rather than the stripped commit itself.
         if (RepositoryWorkingCopy.AppliedTransactionsCount != 0 && isCurrentCommitOnDeletedBranch)
         {
-            return StripResult.SourceOnAppliedTransactions;
+            return StripResult.HasUncommittedChanges;
         }
 
         // Moves the working copy off the removed commits before their transactions are deleted,
@@ -195,7 +195,7 @@ internal sealed class WorkingCopyController : IWorkingCopyController
         _vcsController.Strip(commitsToRemove);
 
         _eventPublisher.PublishVCSChanged();
-        return StripResult.Success;
+        return StripResult.Succeed;
     }
 
     public bool TryMerge(CommitId commitToMergeInLocal, [MaybeNullWhen(false)] out CommitId mergeCommitId)

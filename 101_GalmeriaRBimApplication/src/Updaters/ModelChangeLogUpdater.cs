@@ -12,8 +12,6 @@ namespace Galmeria.RBim.AddIn.Updaters
     {
         public void Execute(IRevitUpdaterData data)
         {
-            Guard.ThrowIf.Argument.IsNull(data, nameof(data));
-
             Trace.TraceInformation("Galmeria: {0} added, {1} modified, {2} deleted.", data.GetAddedElementIds().Count,
                 data.GetModifiedElementIds().Count, data.GetDeletedElementIds().Count);
         }

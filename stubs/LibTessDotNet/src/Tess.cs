@@ -1,8 +1,8 @@
 // Stand-in for LibTessDotNet.Double's Tess (no package can be had here): only the members 043_GalmeriaGeometry calls.
-// Tessellate() works as the library's defaults that 043 keeps: even-odd winding, triangles. The contours are projected
-// onto the plane of their (Newell) normal; contours inside an odd number of others are holes, bridged into the contour
-// around them, and each outer contour is then ear-clipped. Output triangles turn the way the outer contours do
-// (as oriented by AddContour). Vertices are the added contour points in the order added; Elements index them.
+// Tessellate() works as the library's defaults that 043 keeps: even-odd winding, triangles. 043 adds one contour per Tess
+// (holes come cut in to it); the contours are projected onto the plane of their (Newell) normal and each is ear-clipped.
+// Output triangles turn the way the contours do (as oriented by AddContour). Vertices are the added contour points in
+// the order added; Elements index them.
 namespace LibTessDotNet.Double;
 
 public sealed class Tess
@@ -62,27 +62,9 @@ public sealed class Tess
         (double U, double V)[] points = Project(out double eps);
         if (eps > 0)
         {
-            // Even-odd nesting: depth = how many other contours hold the contour's first point.
-            int[] depth = rings.Select(r => rings.Count(o => o != r && Contains(o, points[r[0]], points))).ToArray();
-
-            for (int i = 0; i < rings.Count; i++)
+            foreach (List<int> ring in rings)
             {
-                if (depth[i] % 2 != 0)
-                {
-                    continue;
-                }
-
-                List<int> outer = Oriented(rings[i], true, points);
-                var holes = new List<List<int>>();
-                for (int j = 0; j < rings.Count; j++)
-                {
-                    if (depth[j] == depth[i] + 1 && Contains(rings[i], points[rings[j][0]], points))
-                    {
-                        holes.Add(Oriented(rings[j], false, points));
-                    }
-                }
-
-                ClipEars(Bridge(outer, holes, points), points, eps, elements);
+                ClipEars(Oriented(ring, true, points), points, eps, elements);
             }
         }
 
@@ -154,117 +136,6 @@ public sealed class Tess
         }
 
         return result;
-    }
-
-    private static bool Contains(List<int> ring, (double U, double V) p, (double U, double V)[] points)
-    {
-        bool inside = false;
-        for (int i = 0, j = ring.Count - 1; i < ring.Count; j = i++)
-        {
-            (double U, double V) a = points[ring[i]], b = points[ring[j]];
-            if ((a.V > p.V) != (b.V > p.V) && p.U < (b.U - a.U) * (p.V - a.V) / (b.V - a.V) + a.U)
-            {
-                inside = !inside;
-            }
-        }
-
-        return inside;
-    }
-
-    /// <summary>
-    /// Joins each hole (clockwise) into the outer ring (counter-clockwise) through a two-way cut from the hole's
-    /// rightmost point to the nearest ring point it sees, rightmost holes first.
-    /// </summary>
-    private static List<int> Bridge(List<int> ring, List<List<int>> holes, (double U, double V)[] points)
-    {
-        var pending = holes.OrderByDescending(h => h.Max(i => points[i].U)).ToList();
-        while (pending.Count > 0)
-        {
-            List<int> hole = pending[0];
-            int start = 0;
-            for (int i = 1; i < hole.Count; i++)
-            {
-                if (points[hole[i]].U > points[hole[start]].U)
-                {
-                    start = i;
-                }
-            }
-
-            (double U, double V) m = points[hole[start]];
-            int best = -1;
-            double bestDistance = double.MaxValue;
-            for (int r = 0; r < ring.Count; r++)
-            {
-                (double U, double V) c = points[ring[r]];
-                double distance = (c.U - m.U) * (c.U - m.U) + (c.V - m.V) * (c.V - m.V);
-                if (distance < bestDistance
-                    && InCone(ring, r, m, points)
-                    && !Crosses(m, c, ring, points)
-                    && !pending.Any(h => Crosses(m, c, h, points)))
-                {
-                    best = r;
-                    bestDistance = distance;
-                }
-            }
-
-            pending.RemoveAt(0);
-            if (best < 0)
-            {
-                continue;
-            }
-
-            var joined = ring.Take(best + 1).ToList();
-            for (int i = 0; i <= hole.Count; i++)
-            {
-                joined.Add(hole[(start + i) % hole.Count]);
-            }
-
-            joined.Add(ring[best]);
-            joined.AddRange(ring.Skip(best + 1));
-            ring = joined;
-        }
-
-        return ring;
-    }
-
-    /// <summary>
-    /// Whether q lies inside the corner of the counter-clockwise ring at position r.
-    /// </summary>
-    private static bool InCone(List<int> ring, int r, (double U, double V) q, (double U, double V)[] points)
-    {
-        (double U, double V) a = points[ring[r]];
-        (double U, double V) previous = points[ring[(r + ring.Count - 1) % ring.Count]];
-        (double U, double V) next = points[ring[(r + 1) % ring.Count]];
-
-        if (Cross(a, next, previous) >= 0)
-        {
-            return Cross(a, q, previous) > 0 && Cross(q, a, next) > 0;
-        }
-
-        return !(Cross(a, q, next) >= 0 && Cross(q, a, previous) >= 0);
-    }
-
-    /// <summary>
-    /// Whether segment a-b properly crosses an edge of the ring that does not end in a or b.
-    /// </summary>
-    private static bool Crosses((double U, double V) a, (double U, double V) b, List<int> ring, (double U, double V)[] points)
-    {
-        for (int i = 0; i < ring.Count; i++)
-        {
-            (double U, double V) c = points[ring[i]], d = points[ring[(i + 1) % ring.Count]];
-            if (c == a || c == b || d == a || d == b)
-            {
-                continue;
-            }
-
-            if (Math.Sign(Cross(a, b, c)) * Math.Sign(Cross(a, b, d)) < 0
-                && Math.Sign(Cross(c, d, a)) * Math.Sign(Cross(c, d, b)) < 0)
-            {
-                return true;
-            }
-        }
-
-        return false;
     }
 
     private static void ClipEars(List<int> ring, (double U, double V)[] points, double eps, List<int> elements)

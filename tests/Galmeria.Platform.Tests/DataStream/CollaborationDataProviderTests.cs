@@ -66,7 +66,7 @@ public sealed class CollaborationDataProviderTests : IDisposable
         public Task PostTransactionsAsync(string project, IEnumerable<Transaction> transactions, CancellationToken ct) => throw new NotSupportedException();
     }
 
-    // 045's ConcurrentGuidCreator implements 045's own copy of the interface for now.
+    // 045 (ConcurrentGuidCreator) is not referenced by this project.
     private sealed class GuidCreator : IConcurrentGuidCreator
     {
         public Guid NewGuid() => Guid.NewGuid();

@@ -1,9 +1,9 @@
 using System.Collections.Concurrent;
-using Galmeria.Application;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.EventBroker;
 using Galmeria.GraphicSymbol;
 using Galmeria.GraphicSymbol.EventArgs;
+using Galmeria.Platform.Tests.Container;
 
 namespace Galmeria.Platform.Tests.GraphicSymbol;
 
@@ -15,10 +15,10 @@ public sealed class GraphicSymbolTests : IDisposable
 
     public GraphicSymbolTests()
     {
-        var project = new ProjectLocation(Path.Combine(_root, "Project"));
+        var project = new ProjectLocation(Path.Combine(_root, "Project"), "Project.gal");
         _folders = new GraphicSymbolFolderProvider(
             new ModelGraphicSymbolsFoldersProvider(project, new ProjectGraphicSymbolsFoldersProvider()),
-            new ProgramGraphicSymbolsFolderProvider(new ApplicationInformation(Path.Combine(_root, "App"))));
+            new ProgramGraphicSymbolsFolderProvider(new TestApplicationInformation(Path.Combine(_root, "App"))));
     }
 
     public void Dispose() => Directory.Delete(_root, true);
@@ -97,17 +97,6 @@ public sealed class GraphicSymbolTests : IDisposable
             Thread.Sleep(50);
         }
         Assert.Contains(expected, _publisher.Published);
-    }
-
-    private sealed class ProjectLocation(string directory) : IProjectLocation
-    {
-        public string Directory { get; } = directory;
-        public string FullPath => Path.Combine(Directory, "Project.gal");
-    }
-
-    private sealed class ApplicationInformation(string folder) : IApplicationInformation
-    {
-        public string LocalAppDataFolder { get; } = folder;
     }
 
     private sealed class EmptyFileCache : IGraphicSymbolGlobalFileCache

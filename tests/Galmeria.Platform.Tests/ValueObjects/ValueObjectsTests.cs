@@ -85,7 +85,7 @@ public class ValueObjectsTests
                                                         .RotateCoordinateSystem(P(1, 0, 0), Vector3.ZAxis, Angle.HalfPi);
 
         Assert.True(matrix.Translation.Equals(P(1, 1, 0), Meter.Epsilon));
-        Assert.True(matrix.XAxis().Equals(Vector3.YAxis) || (matrix.XAxis() - Vector3.YAxis).IsZero());
+        Assert.True((matrix.XAxis() - Vector3.YAxis).IsZero());
     }
 
     [Fact]

@@ -25,14 +25,6 @@ namespace Galmeria.Studio.Core
                 Columns.Add("Path", typeof(string));
             }
 
-            public AddInRow AddAddInRow(string path)
-            {
-                var row = (AddInRow)NewRow();
-                row.Path = path;
-                Rows.Add(row);
-                return row;
-            }
-
             protected override System.Type GetRowType()
             {
                 return typeof(AddInRow);

@@ -47,7 +47,6 @@ namespace Galmeria.Studio.Core.Events
         event ProjectHandler ProjectClosing;
         event DocumentHandler DocumentAdded;
         event DocumentHandler DocumentRemoving;
-        event DocumentHandler DocumentRemoved;
     }
 
     public interface IWorkspaceEvents
@@ -84,7 +83,6 @@ namespace Galmeria.Studio.Core.Events
         public event ProjectHandler ProjectClosing;
         public event DocumentHandler DocumentAdded;
         public event DocumentHandler DocumentRemoving;
-        public event DocumentHandler DocumentRemoved;
 
         public void RaiseProjectCreated(IProject project)
         {
@@ -109,11 +107,6 @@ namespace Galmeria.Studio.Core.Events
         public void RaiseDocumentRemoving(IDocument document)
         {
             if (DocumentRemoving != null) DocumentRemoving(document);
-        }
-
-        public void RaiseDocumentRemoved(IDocument document)
-        {
-            if (DocumentRemoved != null) DocumentRemoved(document);
         }
     }
 }

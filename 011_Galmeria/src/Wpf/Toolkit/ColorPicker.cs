@@ -4,8 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using System.Windows.Media;
 
 namespace Microsoft.Windows.Controls
@@ -13,12 +11,10 @@ namespace Microsoft.Windows.Controls
     /// <summary>
     /// A colour swatch button that drops down a palette of the named colours.
     /// </summary>
-    public class ColorPicker : ContentControl
+    public class ColorPicker : DropDownControl
     {
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register("SelectedColor", typeof(Color), typeof(ColorPicker),
             new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnSelectedColorChanged));
-
-        public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register("IsOpen", typeof(bool), typeof(ColorPicker), new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty DisplayColorAndNameProperty = DependencyProperty.Register("DisplayColorAndName", typeof(bool), typeof(ColorPicker),
             new UIPropertyMetadata(false, (d, e) => ((ColorPicker)d).UpdateSwatch()));
@@ -39,21 +35,11 @@ namespace Microsoft.Windows.Controls
                 button.Click += (s, e) => { SelectedColor = color; IsOpen = false; };
                 palette.Children.Add(button);
             }
-            var popup = new Popup { Child = new Border { Child = palette, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1) }, StaysOpen = false };
-            popup.SetBinding(Popup.IsOpenProperty, new Binding("IsOpen") { Source = this, Mode = BindingMode.TwoWay });
-
             var panel = new DockPanel();
             DockPanel.SetDock(_swatch, Dock.Left);
             panel.Children.Add(_swatch);
             panel.Children.Add(_name);
-            var toggle = new ToggleButton { Content = panel, HorizontalContentAlignment = HorizontalAlignment.Left };
-            toggle.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsOpen") { Source = this, Mode = BindingMode.TwoWay });
-            popup.PlacementTarget = toggle;
-
-            var root = new Grid();
-            root.Children.Add(toggle);
-            root.Children.Add(popup);
-            Content = root;
+            SetParts(panel, new Border { Child = palette, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1) });
             UpdateSwatch();
         }
 
@@ -61,12 +47,6 @@ namespace Microsoft.Windows.Controls
         {
             get { return (Color)GetValue(SelectedColorProperty); }
             set { SetValue(SelectedColorProperty, value); }
-        }
-
-        public bool IsOpen
-        {
-            get { return (bool)GetValue(IsOpenProperty); }
-            set { SetValue(IsOpenProperty, value); }
         }
 
         public bool DisplayColorAndName
@@ -82,7 +62,7 @@ namespace Microsoft.Windows.Controls
         }
 
         /// <summary>The name of a named colour, else its #AARRGGBB text.</summary>
-        public static string GetColorName(Color color)
+        private static string GetColorName(Color color)
         {
             var named = typeof(Colors).GetProperties(BindingFlags.Public | BindingFlags.Static)
                 .FirstOrDefault(p => (Color)p.GetValue(null, null) == color);
@@ -100,7 +80,6 @@ namespace Microsoft.Windows.Controls
         {
             _swatch.Background = new SolidColorBrush(SelectedColor);
             _name.Text = DisplayColorAndName ? GetColorName(SelectedColor) : null;
-            _swatch.HorizontalAlignment = DisplayColorAndName ? HorizontalAlignment.Left : HorizontalAlignment.Stretch;
         }
     }
 }

@@ -325,7 +325,7 @@ namespace Galmeria.Studio.DocCore
                 ContextMenuCommandItem addTableItem
                     = new ContextMenuCommandItem("Добавить таблицу");
                 addTableItem.Image = Images.Table;
-                addTableItem.ClickDelegate = AddTableClick;
+                addTableItem.ClickDelegate = eventArgs => AddTableClick(this);
                 addTableItem.DisplayStyle = ItemDisplayStyle.Image;
                 items.Add(addTableItem);
             }
@@ -493,11 +493,11 @@ namespace Galmeria.Studio.DocCore
             Children.Add(newItem);
         }
 
-        private void AddTableClick(MenuItemClickEventArgs eventArgs)
+        internal static void AddTableClick(PatternItem owner)
         {
             // Assumes this item is under a DocPattern; elsewhere MainParent is not a DocPattern
             // and this dereference fails.
-            DocSchema schema = (MainParent as DocPattern).DocSchema;
+            DocSchema schema = (owner.MainParent as DocPattern).DocSchema;
             if (schema.SchemaTables.Count == 0)
             {
                 return;
@@ -526,7 +526,7 @@ namespace Galmeria.Studio.DocCore
                 newPatternTable.Text = ResourceExtractor.ExtractString(table.TableAttribute.Text);
                 newPatternTable.Name = table.Name;
                 
-                Children.Add(newPatternTable);
+                owner.Children.Add(newPatternTable);
             }
         }
 

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using Galmeria.Platform;
-using Galmeria.Reflection;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 
@@ -34,36 +32,10 @@ namespace Galmeria.Studio.DocCore
 
             ContextMenuCommandItem addTableItem = new ContextMenuCommandItem("Добавить таблицу");
             addTableItem.Image = Images.Table;
-            addTableItem.ClickDelegate = AddTableClick;
+            addTableItem.ClickDelegate = eventArgs => PatternGroupItem.AddTableClick(this);
             addTableItem.DisplayStyle = ItemDisplayStyle.Image;
             items.Add(addTableItem);
             return items;
-        }
-
-        /// <summary>
-        /// Adds a table of the pattern's schema; with several tables the user picks one.
-        /// </summary>
-        private void AddTableClick(MenuItemClickEventArgs eventArgs)
-        {
-            DocSchema schema = (MainParent as DocPattern).DocSchema;
-            if (schema.SchemaTables.Count == 0)
-                return;
-
-            DocSchemaTable table = null;
-            if (schema.SchemaTables.Count == 1)
-                table = schema.SchemaTables[0];
-            else
-                DocCoreUtils.DocCoreUIService.SelectTables(out table, schema.SchemaTables);
-            if (table == null)
-                return;
-
-            PatternTableItem newPatternTable = Activator.CreateInstance(table.TableAttribute.PatternTableItemType) as PatternTableItem;
-            if (newPatternTable != null)
-            {
-                newPatternTable.Text = ResourceExtractor.ExtractString(table.TableAttribute.Text);
-                newPatternTable.Name = table.Name;
-                Children.Add(newPatternTable);
-            }
         }
     }
 }

@@ -17,7 +17,4 @@ public static class ConstantDictionary
 
     public static ConstantDictionary<TKey, TValue>.Builder CreateBuilder<TKey, TValue>(int capacity, IEqualityComparer<TKey> comparer)
         => ConstantDictionary<TKey, TValue>.CreateBuilder(capacity, comparer);
-
-    public static ConstantDictionary<TKey, TValue>.Builder CreateBuilder<TKey, TValue>(IReadOnlyDictionary<TKey, TValue> dictionary)
-        => ConstantDictionary<TKey, TValue>.CreateBuilder(dictionary);
 }

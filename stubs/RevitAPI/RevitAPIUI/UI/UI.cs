@@ -1,5 +1,5 @@
 // Stand-in for Autodesk Revit's RevitAPIUI.dll (Revit cannot run here). Only the members the Revit line calls.
-// Dialogs do not show: TaskDialog.Show returns the answer set in TaskDialog.NextResult; picking returns what a test set.
+// Dialogs do not show: TaskDialog.Show records the dialog and returns Close (no user answers here); a pick is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -128,9 +128,6 @@ namespace Autodesk.Revit.UI
             Title = title;
         }
 
-        /// <summary>Stand-in: the answer the next dialog gives (no user here).</summary>
-        public static TaskDialogResult NextResult { get; set; } = TaskDialogResult.Ok;
-
         /// <summary>Stand-in: the dialogs shown so far, as "title: content".</summary>
         public static List<string> Shown { get; } = new List<string>();
 
@@ -144,7 +141,7 @@ namespace Autodesk.Revit.UI
         public TaskDialogResult Show()
         {
             Shown.Add(Title + ": " + (MainInstruction ?? MainContent));
-            return NextResult;
+            return TaskDialogResult.Close;
         }
 
         public static TaskDialogResult Show(string title, string mainInstruction) =>
@@ -179,21 +176,15 @@ namespace Autodesk.Revit.UI.Selection
     {
         private ICollection<ElementId> _ids = new List<ElementId>();
 
-        /// <summary>Stand-in: what the next PickObject returns (null = the user pressed Esc).</summary>
-        public Reference NextPick { get; set; }
-
-        /// <summary>Stand-in: what the next PickPoint returns (null = the user pressed Esc).</summary>
-        public XYZ NextPoint { get; set; }
-
         public ICollection<ElementId> GetElementIds() => _ids.ToList();
 
         public void SetElementIds(ICollection<ElementId> elementIds) => _ids = elementIds.ToList();
 
-        public Reference PickObject(ObjectType objectType, string statusPrompt) => NextPick ?? throw Cancelled();
+        public Reference PickObject(ObjectType objectType, string statusPrompt) => throw Cancelled();
 
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => PickObject(objectType, statusPrompt);
 
-        public XYZ PickPoint(string statusPrompt) => NextPoint ?? throw Cancelled();
+        public XYZ PickPoint(string statusPrompt) => throw Cancelled();
 
         private static Exception Cancelled() => new Exceptions.OperationCanceledException("The user aborted the pick operation.");
     }
