@@ -3,6 +3,7 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Objects;
+using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 
 namespace Galmeria.ModelsRepository.Connection;
@@ -42,4 +43,9 @@ public interface IRepositoryConnectionDataAccess : IRepositoryFamilyFacadeProvid
 
   bool TryGetFamilyOwnerKind(FamilyId familyId, out FamilyOwnerKind familyOwnerKind);
   bool TryGetFamilyOwner(FamilyId familyId, out OneOfFamilyOwners familyOwner);
+
+  /// <summary>
+  /// A property instance of the family for one of its description's properties (families cache it).
+  /// </summary>
+  IPropertyInstance CreatePropertyInstance(FamilyId familyId, IPropertyDescription propertyDescription);
 }
