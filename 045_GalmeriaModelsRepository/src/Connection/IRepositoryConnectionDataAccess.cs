@@ -17,6 +17,12 @@ public interface IRepositoryConnectionDataAccess : IRepositoryFamilyFacadeProvid
   IConcurrentFamilyFacadeSchema FamilyFacadeSchema { get; }
   IConcurrentTypeDefinitionSchema TypeDefinitionSchema { get; }
 
+  /// <summary>
+  /// One token per repository: objects read through two connections of the same repository belong
+  /// to the same connection in the sense of IReadOnlyRepositoryObjectReflection.BelongToSameRepositoryConnection.
+  /// </summary>
+  IRepositoryConnectionToken ConnectionToken { get; }
+
   IDataProviderReadAccess ReadAccess();
   IDataProviderWriteAccess WriteAccess();
   ITransientModelReadAccess TransientReadAccess();
@@ -41,6 +47,7 @@ public interface IRepositoryConnectionDataAccess : IRepositoryFamilyFacadeProvid
   T NewRootObject<T>(IReadOnlyRepositoryRootObject sampleRootObject) where T : class, IReadWriteRepositoryRootObject;
   T NewRootObjectWithTargetId<T>(RepositoryObjectId targetId) where T : class, IReadWriteRepositoryRootObject;
 
+  FamilyFacadeId GetFacadeId(FamilyId familyId);
   bool TryGetFamilyOwnerKind(FamilyId familyId, out FamilyOwnerKind familyOwnerKind);
   bool TryGetFamilyOwner(FamilyId familyId, out OneOfFamilyOwners familyOwner);
 
