@@ -2,7 +2,6 @@ using Galmeria.Cloning.Data;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.Cloning;
-using Galmeria.ModelsRepository.DataProvider.Model;
 using Galmeria.ModelsRepository.Views;
 using Guard;
 using System.Diagnostics.CodeAnalysis;

@@ -1,5 +1,5 @@
+using Galmeria.Cloning.Data;
 using Galmeria.ModelsRepository.Cloning;
-using Galmeria.ModelsRepository.DataProvider.Model;
 using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation;

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.DataProvider.Model;
+using Galmeria.ModelsRepository.Cloning;
 using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation;

@@ -1,5 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.DataProvider.Model;
+using Galmeria.ModelsRepository.Cloning;
 using Guard;
 using System.Collections;
 

@@ -7,7 +7,7 @@ namespace Galmeria.ModelsRepository.Objects.Implementation;
 /// <summary>
 /// Корневой объект репозитория.
 /// </summary>
-public abstract class RepositoryRootObject<TObjectData> : RepositoryObject<TObjectData>, IReadWriteRepositoryRootObject
+public abstract class RepositoryRootObject<TObjectData> : RepositoryObject<TObjectData>, IReadWriteRepositoryRootObject, IReadOnlyRepositoryRootObject
     where TObjectData : class, IDataFields, new()
 {
     /// <summary>

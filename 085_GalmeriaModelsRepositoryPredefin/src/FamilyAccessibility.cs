@@ -19,5 +19,7 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
         UserAndDocument,
         FoundationComponent,
         HostApplicationComponent,
+        // A custom family described in the project itself (084).
+        LocalPrototype,
     }
 }

@@ -9,6 +9,10 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
         AlwaysUnlockOnEmptyContext,
         LockDefault,
 
+        // The names 039 reads the lock state with: open in the empty context, as AlwaysUnlockOnEmptyContext.
+        Editable = AlwaysUnlockOnEmptyContext,
+        Unlock = AlwaysUnlockOnEmptyContext,
+
         // The names the basic-data facades (077) declare their properties with.
         Locked = AlwaysLock,
         Normal = LockDefault,
@@ -17,5 +21,7 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies
         Required,
         Computed,
         Unchangeable,
+        // The lock state of a custom family's own properties (084).
+        Local,
     }
 }

@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 /// of custom property descriptions, and creates family instances that point back to it.
 /// </summary>
 [DataType("CustomFamilyDescription")]
-internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamilyDescriptionData>, ICustomFamilyDescription
+internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamilyDescriptionData>, ICustomFamilyDescription, IReadOnlyCustomFamilyDescription
 {
     public CustomFamilyDescription(
         InstanceId id,

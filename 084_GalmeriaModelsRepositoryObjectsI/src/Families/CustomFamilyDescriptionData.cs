@@ -1,7 +1,7 @@
 using Galmeria.ModelsRepository.Cloning;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
-using Galmeria.ModelsRepository.ObjectsImplementation;
+using Galmeria.ModelsRepository.Objects.Implementation;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 

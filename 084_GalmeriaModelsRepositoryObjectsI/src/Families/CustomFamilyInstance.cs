@@ -8,7 +8,7 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 /// Family instance whose properties come from a referenced custom family description.
 /// </summary>
 [DataType("CustomFamilyInstance")]
-public sealed class CustomFamilyInstance : Family<CustomFamilyData, IReadOnlyCustomFamilyDescription>, ICustomFamily
+public sealed class CustomFamilyInstance : Family<CustomFamilyData, IReadOnlyCustomFamilyDescription>, ICustomFamily, IReadOnlyCustomFamily
 {
     public CustomFamilyInstance(
         InstanceId id,

@@ -5,7 +5,7 @@ using Galmeria.ModelsRepository.ObjectsProperties;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 
-public abstract partial class Family<TFamilyData, TFamilyDescription> : RepositoryObject<TFamilyData>, IFamily
+public abstract partial class Family<TFamilyData, TFamilyDescription> : RepositoryObject<TFamilyData>, IFamily, IReadOnlyFamily
     where TFamilyDescription : IFamilyDescription
     where TFamilyData : FamilyData, new()
 {

@@ -1,6 +1,6 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
-using Galmeria.ModelsRepository.ObjectsImplementation;
+using Galmeria.ModelsRepository.Objects.Implementation;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 

@@ -1,7 +1,7 @@
 using Galmeria.CommonValueObjects;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
-using Galmeria.ModelsRepository.ObjectsImplementation;
+using Galmeria.ModelsRepository.Objects.Implementation;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Families;
 

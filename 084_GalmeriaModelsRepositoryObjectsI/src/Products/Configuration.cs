@@ -1,13 +1,8 @@
-using Galmeria.ModelsRepository.CloneConversion;
-using Galmeria.ModelsRepository.CollectionMutation;
-using Galmeria.ModelsRepository.CommonModels;
 using Galmeria.ModelsRepository.Connection;
-using Galmeria.ModelsRepository.Containment;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.Objects;
 using Galmeria.ModelsRepository.Objects.Implementation;
-using Galmeria.ModelsRepository.Objects.Implementation.References;
 using Galmeria.ModelsRepository.Products;
 
 using Guard;
@@ -17,7 +12,7 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Products {
 	/// Конфигурация модели.
 	/// </summary>
 	[DataType ("Configuration")]
-	public sealed class Configuration : RepositoryRootObject<ConfigurationData>, IConfiguration {
+	public sealed class Configuration : RepositoryRootObject<ConfigurationData>, IConfiguration, IReadOnlyConfiguration {
 
 		/// <summary>
 		/// Root model configuration object bound to one instance id, a repository connection access

@@ -15,7 +15,6 @@ using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.Utils;
 using Galmeria.ModelsRepository.Objects.Implementation.Families;
-using Galmeria.Cloning.ObjectCloning;
 using Guard;
 using Galmeria.ModelsRepository.Cloning;
 using Galmeria.Cloning.Data;
@@ -28,7 +27,7 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Products
     /// of transient families, which are appended after the product's families in every enumeration.
     /// </summary>
     [DataType("ProductInstance")]
-    public sealed class ProductInstance : RepositoryObject<ProductInstanceData>, IProductInstance
+    public sealed class ProductInstance : RepositoryObject<ProductInstanceData>, IProductInstance, IReadOnlyProductInstance, IFamilyComposition, IReadOnlyFamilyComposition
     {
         public ProductInstance(InstanceId id, IRepositoryConnectionDataAccess connectionDataAccess, IDataDescriptor<ProductInstance, ProductInstanceData, IProductInstance, IReadOnlyProductInstance> dataDescriptor)
             : base(id, connectionDataAccess, dataDescriptor)
@@ -131,7 +130,8 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Products
             // Only the product's own families are searched here, never the transient ones, so
             // setting a property on a facade that exists only as a transient family throws instead
             // of writing.
-            var familyId = ((IProductInstance)this).Product.FirstOrDefaultFamilyId(facadeId).GetValueOrThrow();
+            var familyId = ((IProductInstance)this).Product.FirstOrDefaultFamilyId(facadeId)
+                           ?? throw new InvalidOperationException($"The product has no family {facadeId}");
             // The field is addressed by the product family id with this instance's context
             // appended on top, so the value is stored per instance and not on the shared product
             // family.

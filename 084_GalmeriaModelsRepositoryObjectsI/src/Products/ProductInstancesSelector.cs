@@ -47,10 +47,10 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Products
                     // With inherit false, each root node is tested and its children are skipped,
                     // so only the root instances themselves can be selected.
                     if(!inherit){
-                        return PreOrderTraverseControlFlowStatement.SkipChildren ;
+                        return PreOrderTraverseControlFlowStatement.SkipCurrentWithNestedNodes;
                     }
 
-                    return PreOrderTraverseControlFlowStatement.ContinueApplying;
+                    return PreOrderTraverseControlFlowStatement.VisitNestedNodes;
                 });
 
             }

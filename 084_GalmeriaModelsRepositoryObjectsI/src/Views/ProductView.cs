@@ -5,20 +5,15 @@ using Galmeria.ModelsRepository.Cloning;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
-using Galmeria.ModelsRepository.GeographicalScopes;
-using Galmeria.ModelsRepository.Models;
 using Galmeria.ModelsRepository.Objects.Implementation.Families;
-using Galmeria.ModelsRepository.Objects.Implementation.GeographicalScopes;
-using Galmeria.ModelsRepository.Objects.Implementation.Models;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Products;
 using Galmeria.ModelsRepository.Views;
-using Galmeria.ModelsRepository.References;
 using Guard;
 
 namespace Galmeria.ModelsRepository.Objects.Implementation.Views;
 
-public class ProductView<TDemoViewData> : RepositoryObject<TDemoViewData>, IProductView
+public class ProductView<TDemoViewData> : RepositoryObject<TDemoViewData>, IProductView, IReadOnlyProductView
     where TDemoViewData : ProductViewData, new()
 {
     protected ProductView(InstanceId id, IRepositoryConnectionDataAccess connectionDataAccess,

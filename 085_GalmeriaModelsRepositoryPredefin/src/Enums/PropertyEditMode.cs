@@ -29,5 +29,7 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies.Enums
         ImportOnly = 0b1000000_00000 | Visible,
         NameReader = 0b10000000_00000 | Visible,
         DocumentDefaultValueDefiner = 0b100000000_00000 | Visible,
+        // The mode of the properties a user adds to a custom family (084).
+        Exact = 0b1000000000_00000 | Visible,
     }
 }
