@@ -27,6 +27,11 @@ public sealed class InstanceContextId : IEquatable<InstanceContextId>
     public RepositoryObjectId GetTailContextId() => RootPathId.Last();
 
     /// <summary>
+    /// The context without its last count ids (the ones nearest the instance).
+    /// </summary>
+    public InstanceContextId TrimTail(int count) => count == 0 ? this : new InstanceContextId(RootPathId.Take(Length - count));
+
+    /// <summary>
     /// The top (outermost) instance of the chain.
     /// </summary>
     public InstanceId GetTopContextId() => new(RootPathId.First());

@@ -14,6 +14,19 @@ namespace Galmeria.ModelsRepository.DataProvider
         CyclicDependency,
         CalculationError,
         DependenciesMissing,
-        IndirectDependenciesMissing
+        IndirectDependenciesMissing,
+
+        // The names 039's property value provider reports its evaluation with: a value of the field's
+        // own context (Ok) or of an enclosing one (Temporary), each possibly with warnings of the
+        // formula's dependencies; the failures are the ones above.
+        Ok,
+        Temporary,
+        Warnings,
+        TemporaryWithWarnings,
+        Transient = TransientlyCalculated,
+        UnresolvedReferences = IndirectDependenciesMissing,
+        MissingDependencies = DependenciesMissing,
+        CyclicDependencies = CyclicDependency,
+        Error = CalculationError
     }
 }

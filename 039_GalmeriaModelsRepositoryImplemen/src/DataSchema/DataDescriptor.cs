@@ -46,8 +46,8 @@ public sealed class DataDescriptor<TObject, TObjectData, TWriteIface, TReadIface
 	/// </summary>
 	public Type GetInterface(DataIfaceType ifaceType) => ifaceType switch
 	{
-		DataIfaceType.ReadOnly => ReadIfaceType,
-		DataIfaceType.ReadWrite => WriteIfaceType,
+		DataIfaceType.ReadIface => ReadIfaceType,
+		DataIfaceType.WriteIface => WriteIfaceType,
 		_ => throw new ArgumentOutOfRangeException(nameof(ifaceType), ifaceType, null)
 	};
 }

@@ -126,7 +126,7 @@ internal sealed class PropertyDependenciesMap
           // The whole subtree is always walked; no branch is cut short.
           return false;
         },
-          ctx: (stack, fieldId, originalContextRootPathPartCount, depth));
+          callContext: (stack, fieldId, originalContextRootPathPartCount, depth));
       }
     }
 

@@ -8,7 +8,6 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Prisarix.Common.Functionality.Extensions;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades;
 

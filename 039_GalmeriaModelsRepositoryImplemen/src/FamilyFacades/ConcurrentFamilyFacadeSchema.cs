@@ -1,3 +1,5 @@
+using Galmeria.Extensions;
+
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades;
 
 /// <summary>
@@ -100,6 +102,12 @@ internal sealed class ConcurrentFamilyFacadeSchema : IConcurrentFamilyFacadeSche
         // IUserDefinedCustomFamilyFacade.FacadeId, which therefore must be among the registered
         // families.
         return _typeByFamilyId.TryGetValue(facadeId, out var result) ? result : _typeByFamilyId[IUserDefinedCustomFamilyFacade.FacadeId];
+    }
+
+    public ConstantList<FamilyFacadeId> GetFacadeIdsByBaseType(Type baseType)
+    {
+        Guard.ThrowIf.Argument.IsNull(baseType);
+        return _familyIdsByBaseType.TryGetValue(baseType, out var result) ? result : ConstantList<FamilyFacadeId>.Empty;
     }
 
     public RepositoryObjectId GetPredefinedTransientFamilyId(IPredefinedFamilyDescription familyDescription)

@@ -1,8 +1,8 @@
+using Galmeria.Extensions;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.Implementation.FamilyFacades.SerializedAsDifferentTypePropertyConverters;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Galmeria.Utils;
 using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 namespace Galmeria.ModelsRepository.Implementation.FamilyFacades

@@ -34,6 +34,17 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
                 CreateConverters(descriptions, convertersProvider);
         }
 
+        public IEnumerable<ISerializedAsDifferentTypeFamilyFacadePropertyConverter> Converters => _converters.Values;
+
+        public ISerializedAsDifferentTypeFamilyFacadePropertyConverter<TSerializedValue, TProperty> GetConverter<TSerializedValue, TProperty>()
+        {
+            var serializationInfo = new FamilyFacadePropertySerializationInfo(typeof(TSerializedValue), typeof(TProperty));
+
+            return _converters.TryGetValue(serializationInfo, out var converter)
+                ? (ISerializedAsDifferentTypeFamilyFacadePropertyConverter<TSerializedValue, TProperty>)converter
+                : throw new KeyNotFoundException($"There is no converter from {typeof(TSerializedValue)} to {typeof(TProperty)}");
+        }
+
         private static IEnumerable<IPredefinedFamilyPropertyDescription>
             EnumeratePropertyDescriptions(IConcurrentFamilyFacadeSchema facadeSchema)
         {

@@ -1,11 +1,9 @@
 using System.Linq.Expressions;
-using Galmeria.Collaboration.VCS.Wrapper.ErrorHandling;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
-using Galmeria.Collections.Enumerators.Segmented;
 using Galmeria.Collections.WriteProtected.Constant;
 using Galmeria.Collections.WriteProtected.Constant.List;
 

@@ -4,7 +4,6 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
     using Galmeria.Container.Registration;
     using Galmeria.Core.Container;
     using Galmeria.Core.Container.Attributes;
-    using Galmeria.Core.Container.Lifecycles;
     using Galmeria.Core.Container.LifetimeScopes;
     using Galmeria.ModelsRepository.PredefinedFamilies;
     using Galmeria.Collections.WriteProtected.Constant.List;

@@ -41,7 +41,7 @@ namespace Galmeria.ModelsRepository.Implementation.FamilyFacades
 		public bool IsNecessary => false;
 
 		/// <inheritdoc/>
-		public FamilyAccessibility Accessibility => FamilyAccessibility.Read | FamilyAccessibility.Modify;
+		public FamilyAccessibility Accessibility => FamilyAccessibility.NotAppendable;
 
 		/// <inheritdoc/>
 		public bool DisallowCyclicDependenciesAtComponentLevel => false;

@@ -1,6 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 
+using Galmeria.ModelsRepository.Implementation.FamilyFacades;
+
 namespace Galmeria.ModelsRepository.Implementation.Initialization;
 
 [InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]

@@ -1,5 +1,7 @@
 using Galmeria.ModelsRepository.Families;
 
+using Galmeria.ModelsRepository.Implementation.FamilyFacades;
+
 namespace Galmeria.ModelsRepository.Implementation.Initialization;
 
 [InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]
@@ -20,7 +22,7 @@ internal sealed class ConcurrentPredefinedTransientFamilyIdProvider : IConcurren
         // family gets the same id on every run.
         return new RepositoryObjectId(
             ConfigurationModelId,
-            new ModelObjectId(familyDescription.FacadeId));
+            new ModelObjectId((Guid)familyDescription.FacadeId));
     }
 
     public ModelId GetModelId()

@@ -1,6 +1,8 @@
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.Services;
 
+using Galmeria.ModelsRepository.Implementation.FamilyFacades;
+
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;
 
 [InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]

@@ -3,8 +3,6 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.Collections.WriteProtected.Constant.Dictionary;
 using Galmeria.Collections.WriteProtected.Constant.List;
-using Prisarix.Common;
-using Prisarix.Common.StringFormat;
 using System;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties;

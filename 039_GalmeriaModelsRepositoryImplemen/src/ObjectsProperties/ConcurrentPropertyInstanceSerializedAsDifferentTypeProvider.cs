@@ -4,7 +4,6 @@ using Galmeria.ModelsRepository.Implementation.FamilyFacades;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Common;
 using System;
 using System.Reflection;
 

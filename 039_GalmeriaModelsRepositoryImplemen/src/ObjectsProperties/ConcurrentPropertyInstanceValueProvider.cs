@@ -409,8 +409,8 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                 builder.Add(defaultValue, description.ValueType, GetRangeValidValues(description));
             }
 
-            var evaluationContext = new ExpressionEvaluationContext(builder.MoveToExpressionParameters());
-            return _expressionEvaluator.TryCompile(formulaValue.Expression, in evaluationContext, formulaValue.ValueType);
+            var evaluationContext = new ExpressionEvaluationContext(builder.MoveToExpressionParameters(), null);
+            return _expressionEvaluator.TryCompile(formulaValue.Expression, evaluationContext, formulaValue.ValueType);
         }
 
         public bool TryGetCurrentContextInstanceValue<T>(IRepositoryConnectionDataAccess connectionDataAccess, InstanceFieldId instanceFieldId, [MaybeNullWhen(false)] out T value)
@@ -441,7 +441,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                 connectionDataAccess,
                 fieldId.FamilyId.ProductOfTopInstance(),
                 indirectFormulaValue,
-                ref convertedFormulaValue))
+                out convertedFormulaValue))
             {
                 evaluationContext.ConvertedIndirectFormulaValues.Add(fieldId, convertedFormulaValue);
                 return true;
@@ -523,7 +523,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                         // The generated id of the root path element at the found depth gives the
                         // expression the instance context it is evaluated in.
                         var context = new ExpressionEvaluationContext(evaluationParameters, fieldId.FamilyId.GetRootPathElement(depth).GeneratedId);
-                        if (!_expressionEvaluator.TryEvaluate(formulaValue.Expression, context, targetType, ref result))
+                        if (!_expressionEvaluator.TryEvaluate(formulaValue.Expression, context, targetType, out result))
                         {
                             result = GetFieldDefaultValue(targetType);
                             evaluationState = PropertyEvaluationState.Error;

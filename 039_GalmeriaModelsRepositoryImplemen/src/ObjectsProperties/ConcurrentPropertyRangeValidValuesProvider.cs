@@ -42,9 +42,8 @@ internal sealed class ConcurrentPropertyRangeValidValuesProvider : IConcurrentPr
         }
 
         var rangeValues = propertyInstance.PropertyDescription.RangeValidValues;
-        // The defined list is wrapped with false; an empty defined list yields the shared Empty
-        // value instead of a new object.
-        return rangeValues.Count > 0 ? new RangeValues(rangeValues, false) : RangeValues.Empty;
+        // An empty defined list yields the shared Empty value instead of a new object.
+        return rangeValues.Count > 0 ? new RangeValues(rangeValues) : RangeValues.Empty;
     }
 
     public void SetRangeValidValues(InstanceFieldId fieldId, RangeValues values)

@@ -4,7 +4,6 @@ using System.Linq;
 using Galmeria.ExpressionEvaluator;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.ModelsRepository.DataProvider.DataObjects;
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.ObjectsProperties;
@@ -17,7 +16,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 	/// Typed view of one property of one object instance; it holds no value itself and reads and
 	/// writes through the connection's persistent and transient data access on every call.
 	/// </summary>
-	public sealed class PropertyInstance<T>: IPropertyInstance<T>
+	public sealed class PropertyInstance<T>: IPropertyInstance<T>, IReadOnlyPropertyInstance<T>
 	{
 		private readonly IRepositoryConnectionDataAccess                            _connectionDataAccess;
 		private readonly IConcurrentPropertyInstanceValueProvider                   _propertyInstanceValueProvider;
@@ -446,10 +445,10 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 			case PropertyEvaluationState.CyclicDependency:
 				throw new ValueCannotBeSetException(Implementation.Resources.Strings.CyclicDependenceInPropertyDetected(PropertyDescription.Name));
 
-			case PropertyEvaluationState.DependenciesAreMissing:
+			case PropertyEvaluationState.MissingDependencies:
 				throw new ValueCannotBeSetException(Implementation.Resources.Strings.DependenciesAreMissing(PropertyDescription.Name));
 
-			case PropertyEvaluationState.ErrorInExpression:
+			case PropertyEvaluationState.Error:
 				if(newValue is IFormulaValue formula && !_propertyInstanceValueProvider.TryCompileFormula(formula, _connectionDataAccess))
 					throw new ArgumentException(Implementation.Resources.Strings.ErrorInFormula(PropertyDescription.Name));
 				break;
@@ -458,12 +457,12 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 			// accepted.
 			default:
 				throw new ArgumentOutOfRangeException(nameof(evaluationResult), evaluationResult, null);
-			case PropertyEvaluationState.Correct:
-			case PropertyEvaluationState.IsLocked:
-			case PropertyEvaluationState.ExpectedValue:
-			case PropertyEvaluationState.UnexpectedValue:
-			case PropertyEvaluationState.IdleInExpression:
-			case PropertyEvaluationState.IdleUnknown:
+			case PropertyEvaluationState.Ok:
+			case PropertyEvaluationState.Temporary:
+			case PropertyEvaluationState.Warnings:
+			case PropertyEvaluationState.TemporaryWithWarnings:
+			case PropertyEvaluationState.Transient:
+			case PropertyEvaluationState.UnresolvedReferences:
 				break;
 			}
 		}

@@ -36,6 +36,24 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 			_propertyInstanceValueProvider	= propertyInstanceValueProvider;
 			_dependencyRemover			= dependencyRemover;
 		}
+
+		/// <summary>
+		/// The property instance of the family's field that the description names, typed by the
+		/// description's value type.
+		/// </summary>
+		public IPropertyInstance CreatePropertyInstance(IRepositoryConnectionDataAccess connectionDataAccess, FamilyId familyId, IPropertyDescription propertyDescription)
+		{
+			Guard.ThrowIf.Argument.IsNull(connectionDataAccess, nameof(connectionDataAccess));
+			Guard.ThrowIf.Argument.IsNull(propertyDescription, nameof(propertyDescription));
+
+			if (!_propertyInstanceCreators.TryGetValue(propertyDescription.ValueType, out var creator))
+			{
+				throw new KeyNotFoundException($"There is no property instance creator for the value type {propertyDescription.ValueType}");
+			}
+
+			return creator.CreatePropertyInstance(new InstanceFieldId(familyId, propertyDescription.PropertyId), connectionDataAccess, propertyDescription,
+				_propertyInstanceValueProvider, _dependencyRemover);
+		}
 	}
 
 	/// <summary>

@@ -4,7 +4,6 @@ using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.Collections.WriteProtected.Constant.List;
-using Prisarix.Common;
 using System;
 using System.Diagnostics.CodeAnalysis;
 
@@ -14,7 +13,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     /// converter on every set and on Evaluate; formulas, dependencies, locks and clears go to the
     /// wrapped instance unchanged.
     /// </summary>
-    internal sealed class PropertyInstanceSerializedAsDifferentType<TSerializedValue, TProperty> : IPropertyInstance<TProperty> {
+    internal sealed class PropertyInstanceSerializedAsDifferentType<TSerializedValue, TProperty> : IPropertyInstance<TProperty>, IReadOnlyPropertyInstance<TProperty> {
         private readonly IPropertyInstance<TSerializedValue> _serializedValueInstance;
         private readonly ISerializedAsDifferentTypeFamilyFacadePropertyConverter<TSerializedValue, TProperty> _converter;
 

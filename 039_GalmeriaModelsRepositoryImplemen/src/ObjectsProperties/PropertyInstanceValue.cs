@@ -1,6 +1,5 @@
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.ObjectsProperties;
-using Prisarix.Common;
 
 namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     /// <summary>

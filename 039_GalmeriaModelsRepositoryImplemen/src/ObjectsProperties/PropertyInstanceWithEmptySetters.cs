@@ -2,7 +2,6 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.EvaluableFields;
 using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.Collections.WriteProtected.Constant.List;
-using Prisarix.Common;
 using System;
 using System.Diagnostics.CodeAnalysis;
 
@@ -11,7 +10,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
     /// Read-only view of a property. Every setter, clear and unlock call is a silent no-op, while
     /// reads and evaluation go to the original instance.
     /// </summary>
-    internal sealed class PropertyInstanceWithEmptySetters<T> : IPropertyInstance<T> {
+    internal sealed class PropertyInstanceWithEmptySetters<T> : IPropertyInstance<T>, IReadOnlyPropertyInstance<T> {
         private readonly IPropertyInstance<T> _originalInstance;
 
 

@@ -1,12 +1,8 @@
-using Galmeria.DataStream.Primitives;
 using Galmeria.Functional;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Products;
-using Galmeria.ModelsRepository.PropertyValues;
-using Galmeria.ModelsRepository.Systems;
 using Galmeria.ModelsRepository.Views;
-using Galmeria.Utils.Collections;
 using Galmeria.Functional;
 using Galmeria.Common.Logging;
 using Galmeria.Scaffolding;
@@ -14,8 +10,6 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using TextError = Galmeria.DataStream.Primitives.IReadOnlyStringValue;
-using TextStreamError = Galmeria.DataStream.Primitives.IReadOnlyStringStream;
 
 namespace Galmeria.ModelsRepository.Implementation.Products
 {

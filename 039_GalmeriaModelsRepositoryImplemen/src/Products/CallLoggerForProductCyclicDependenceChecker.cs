@@ -1,18 +1,13 @@
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using Galmeria.DataStream.Primitives;
 using Galmeria.Functional;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Products;
-using Galmeria.ModelsRepository.PropertyValues;
 using Galmeria.ModelsRepository.Views;
-using Galmeria.Utils.Collections;
 using Galmeria.Functional;
 using Galmeria.Common.Logging;
 using Galmeria.Scaffolding;
-using TextError = Galmeria.DataStream.Primitives.IReadOnlyStringValue;
-using TextStreamError = Galmeria.DataStream.Primitives.IReadOnlyStringStream;
 
 namespace Galmeria.ModelsRepository.Implementation.Products
 {

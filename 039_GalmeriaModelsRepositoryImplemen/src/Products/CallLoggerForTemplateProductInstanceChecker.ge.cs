@@ -1,4 +1,3 @@
-using Prisarix.Common;
 using Galmeria.Common.Logging;
 using System;
 using System.Diagnostics;

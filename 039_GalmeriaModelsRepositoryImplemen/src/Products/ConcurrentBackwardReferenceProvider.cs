@@ -22,7 +22,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     /// Returns instances whose product field points at the given product. With ReturnAll the result
     /// is the raw backward-reference sequence, while ExcludeDeprecatedObjects yields lazily.
     /// </summary>
-    public IEnumerable<IReadOnlyProductInstance> GetTopLevelBackwardReferences(IReadOnlyProduct product, IRepositoryReadAccess readAccess, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.ReturnAll)
+    public IEnumerable<IReadOnlyProductInstance> GetTopLevelBackwardReferences(IReadOnlyProduct product, IRepositoryReadAccess readAccess, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.Any)
     {
         Guard.ThrowIf.Argument.IsNull(readAccess);
         Guard.ThrowIf.Argument.IsNull(product);
@@ -31,13 +31,13 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
 
         switch (objectAccessStrategy)
         {
-            case ObjectAccessStrategy.ReturnAll:
+            case ObjectAccessStrategy.Any:
                 return productInstances;
-            case ObjectAccessStrategy.ExcludeDeprecatedObjects:
+            case ObjectAccessStrategy.Available:
                 return GetAvailableProductInstances(productInstances, readAccess);
             // Searching for deprecated instances is rejected here because this provider only
             // supports returning all instances or only non-deprecated ones.
-            case ObjectAccessStrategy.ReturnOnlyDeprecatedObjects:
+            case ObjectAccessStrategy.Deprecated:
                 throw new ArgumentException("Cannot use the search for deprecated objects");
             default:
                 throw new ArgumentOutOfRangeException(nameof(objectAccessStrategy), objectAccessStrategy, null);
@@ -52,7 +52,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     {
         foreach (var productInstance in productInstances)
         {
-            if (readAccess.TryGetProduct(productInstance.Id.TopObjectId.ModelId, out var topLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+            if (readAccess.TryGetProduct(productInstance.Id.TopObjectId.ModelId, out var topLevelProduct, ObjectAccessStrategy.Available))
             {
                 if (topLevelProduct.ContainsProductInstance(productInstance))
                 {
@@ -66,7 +66,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     /// Lazy sequence. For each top-level instance of the product, yields its context id in every
     /// enclosing context found by walking the products that nest it.
     /// </summary>
-    public IEnumerable<InstanceContextId> GetAllContextsOfProduct(IReadOnlyProduct product, IRepositoryReadAccess access, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.ReturnAll)
+    public IEnumerable<InstanceContextId> GetAllContextsOfProduct(IReadOnlyProduct product, IRepositoryReadAccess access, ObjectAccessStrategy objectAccessStrategy = ObjectAccessStrategy.Any)
     {
         Guard.ThrowIf.Argument.IsNull(access);
         Guard.ThrowIf.Argument.IsNull(product);
@@ -88,7 +88,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     /// owning product is appended on top to form the next, longer context. Nothing here stops a
     /// cyclic nesting, so the walk relies on insertion having rejected cycles.
     /// </summary>
-    private IEnumerable<ProductInstanceId> GetInstanceIdInAllContexts(ProductInstanceId productInstanceId, IRepositoryReadAccess access, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    private IEnumerable<ProductInstanceId> GetInstanceIdInAllContexts(ProductInstanceId productInstanceId, IRepositoryReadAccess access, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.Any)
     {
         Queue<ProductInstanceId> instanceIdsToProcess = new();
         instanceIdsToProcess.Enqueue(productInstanceId);
@@ -97,7 +97,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
         {
             // The owning product is fetched excluding deprecated ones. A miss leaves it null and
             // the guard below throws instead of silently ending the walk.
-            access.TryGetProduct(instanceId.TopObjectId.ModelId, out var nextLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects);
+            access.TryGetProduct(instanceId.TopObjectId.ModelId, out var nextLevelProduct, ObjectAccessStrategy.Available);
 
             Guard.ThrowIf.Variable.IsNull(nextLevelProduct, nameof(nextLevelProduct));
 
@@ -117,7 +117,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     ///     и возвращает все возможные идентификаторы продуктов во всех возможных контекстах, так, что каждый идентификатор
     ///     связан с той же элементарной деталью.
     /// </summary>
-    public IReadOnlyCollection<ProductInstanceId> GetInstanceIdsInAllContexts(IEnumerable<ProductInstanceId> instanceIds, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    public IReadOnlyCollection<ProductInstanceId> GetInstanceIdsInAllContexts(IEnumerable<ProductInstanceId> instanceIds, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.Any)
     {
         // The result is a set, so an id reachable through several paths appears once. The input
         // ids are always included.
@@ -138,7 +138,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
         return result;
     }
 
-    public IEnumerable<ProductInstanceId> GetTopLevelProductInstancesAffectedByFamily(FamilyId familyId, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.ReturnAll)
+    public IEnumerable<ProductInstanceId> GetTopLevelProductInstancesAffectedByFamily(FamilyId familyId, IRepositoryReadAccess readAccess, ObjectAccessStrategy accessStrategy = ObjectAccessStrategy.Any)
     {
         Guard.ThrowIf.Argument.IsNull(readAccess);
 
@@ -150,7 +150,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
         }
 
         // If the family's product is missing or deprecated, nothing is affected.
-        if (!readAccess.TryGetProduct(familyId.DataObjectId.ModelId, out var product, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+        if (!readAccess.TryGetProduct(familyId.DataObjectId.ModelId, out var product, ObjectAccessStrategy.Available))
         {
             return Array.Empty<ProductInstanceId>();
         }
@@ -218,7 +218,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
         {
             var (modelId, ids) = stack.Pop();
 
-            if (!processedModels.Add(modelId) || !readAccess.TryGetProduct(modelId, out var nextLevelProduct, ObjectAccessStrategy.ExcludeDeprecatedObjects))
+            if (!processedModels.Add(modelId) || !readAccess.TryGetProduct(modelId, out var nextLevelProduct, ObjectAccessStrategy.Available))
             {
                 continue;
             }

@@ -36,10 +36,10 @@ internal sealed class ProductCyclicDependenceChecker : IProductInsertionValidato
             {
                 cycleDetected = true;
                 // The first match is enough to decide, so the traversal stops there.
-                return PreOrderTraverseControlFlowStatement.Break;
+                return PreOrderTraverseControlFlowStatement.BreakTraverse;
             }
 
-            return PreOrderTraverseControlFlowStatement.MoveDown;
+            return PreOrderTraverseControlFlowStatement.VisitNestedNodes;
         });
 
         if (cycleDetected)

@@ -31,9 +31,9 @@ public sealed class ProductTraverser : IProductTraverser
 
 			                  return statement switch
 			                         {
-				                         PreOrderTraverseControlFlowStatement.Continue =>
+				                         PreOrderTraverseControlFlowStatement.VisitNestedNodes =>
 					                         controlFlowStatement.SetAdditionalDataToCurrentAndVisitNestedNodes(additionalData),
-				                         PreOrderTraverseControlFlowStatement.Break    => controlFlowStatement.BreakTraverse(),
+				                         PreOrderTraverseControlFlowStatement.BreakTraverse    => controlFlowStatement.BreakTraverse(),
 				                         PreOrderTraverseControlFlowStatement.SkipCurrentWithNestedNodes =>
 					                         controlFlowStatement.SkipCurrentWithNestedNodes(),
 				                         _ => throw new ArgumentOutOfRangeException(statement.ToString())
@@ -76,10 +76,10 @@ public sealed class ProductTraverser : IProductTraverser
 					// Skip drops this node and does not push its children. Siblings already on the
 					// stack are still visited.
 					continue;
-				case PreOrderTraverseWithAdditionalDataControlFlowStatement.Break:
+				case PreOrderTraverseWithAdditionalDataControlFlowStatement.BreakTraverse:
 					// Break ends the whole walk, and any pending siblings are abandoned.
 					return;
-				case PreOrderTraverseWithAdditionalDataControlFlowStatement.Continue:
+				case PreOrderTraverseWithAdditionalDataControlFlowStatement.SetAdditionalDataToCurrentAndVisitNestedNodes:
 					Guard.ThrowIf.Variable.IsNull(flowControllerResult.AdditionalData, nameof(flowControllerResult.AdditionalData));
 					newAdditionalData = flowControllerResult.AdditionalData;
 					break;
@@ -187,11 +187,11 @@ public sealed class ProductTraverser : IProductTraverser
 
 			                               switch (flowControllerResult.Statement)
 			                               {
-				                               case PostOrderTraverseControlFlowStatement.Continue:
+				                               case PostOrderTraverseControlFlowStatement.VisitNestedNodes:
 					                               // The EmptyAdditionalData value returned here is
 					                               // ignored by this overload's data builder.
 					                               return builder.SetAdditionalDataToCurrentAndVisitNestedNodes(default(EmptyAdditionalData));
-				                               case PostOrderTraverseControlFlowStatement.Break:
+				                               case PostOrderTraverseControlFlowStatement.AlreadyExistedDataForCurrentNode:
 					                               Guard.ThrowIf.Variable.IsNull(flowControllerResult.Data, nameof(flowControllerResult.Data));
 					                               return builder.AlreadyExistedDataForCurrentNode(flowControllerResult.Data);
 				                               case PostOrderTraverseControlFlowStatement.SkipCurrentWithNestedNodes:
@@ -241,7 +241,7 @@ public sealed class ProductTraverser : IProductTraverser
 			{
 				case PostOrderTraverseWithAdditionalDataControlFlowStatement.SkipCurrentWithNestedNodes:
 					continue;
-				case PostOrderTraverseWithAdditionalDataControlFlowStatement.Break:
+				case PostOrderTraverseWithAdditionalDataControlFlowStatement.AlreadyExistedDataForCurrentNode:
 					Guard.ThrowIf.Variable.IsNull(flowControllerResult.Data, nameof(flowControllerResult.Data));
 					// Break at the root ends the walk at once and returns the given data. No
 					// builder runs for any node.
@@ -251,7 +251,7 @@ public sealed class ProductTraverser : IProductTraverser
 					// sees it.
 					current.ParentData.Add(flowControllerResult.Data);
 					continue;
-				case PostOrderTraverseWithAdditionalDataControlFlowStatement.Continue:
+				case PostOrderTraverseWithAdditionalDataControlFlowStatement.SetAdditionalDataToCurrentAndVisitNestedNodes:
 					Guard.ThrowIf.Variable.IsNull(flowControllerResult.AdditionalData, nameof(flowControllerResult.AdditionalData));
 					// The data stored here is later handed to the builder for this node. It is not
 					// passed on to children, because each child starts with default.

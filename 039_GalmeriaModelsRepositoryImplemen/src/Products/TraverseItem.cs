@@ -69,3 +69,10 @@ internal sealed class TraverseItem<TAdditionalData, TData> : TraverseItem
 
 	public TAdditionalData AdditionalData { get; set; }
 }
+
+/// <summary>
+/// The additional data of the traversals that carry none.
+/// </summary>
+internal readonly struct EmptyAdditionalData
+{
+}
