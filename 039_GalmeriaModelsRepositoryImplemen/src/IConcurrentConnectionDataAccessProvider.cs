@@ -4,9 +4,10 @@ using Galmeria.ModelsRepository.DataProviderAccess;
 namespace Galmeria.ModelsRepository.Implementation;
 
 /// <summary>
-/// Creates the data access of one connection to a repository's data provider.
+/// Creates the data access of one connection to a repository's data provider; a connection without a
+/// write access only reads.
 /// </summary>
 public interface IConcurrentConnectionDataAccessProvider
 {
-    IRepositoryConnectionDataAccess Create(IRepositoryDataProvider dataProvider, IDataProviderReadAccess readAccess, IDataProviderWriteAccess? writeAccess, bool enableCaching);
+    IRepositoryConnectionDataAccess Create(IRepositoryDataProvider dataProvider, IDataProviderWriteAccess? writeAccess, bool enableCaching);
 }
