@@ -9,7 +9,7 @@ namespace Galmeria.ModelsRepository.BasicData;
 /// </summary>
 [PredefinedFamily("{2DA9FC67-C64A-471a-B65C-FE7AA62E3D98}", "Classification")]
 [FacadeComparer(typeof(ClassificationEqualityComparer))]
-public interface IClassification : IProductFilter
+public interface IClassification : IProductFilter, ISingleFamilyFacade
 {
     /// <summary>
     /// Classification value that the filter matches.

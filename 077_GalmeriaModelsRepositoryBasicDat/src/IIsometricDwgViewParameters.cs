@@ -11,7 +11,7 @@ namespace Galmeria.ModelsRepository.BasicData
     /// </summary>
     [PredefinedFamilyAttribute("{96DF03D6-4B10-4475-81ED-0AA64B8E45BA}", "IsometricDwgViewParameters")]
     [FacadeComparer(typeof(IsometricDwgViewParametersEqualityComparer))]
-    public interface IIsometricDwgViewParameters: IViewDocumentFamily
+    public interface IIsometricDwgViewParameters: IViewDocumentFamily, ISingleFamilyFacade
     {
         /// <summary>
         /// Dwg projection transformation matrix

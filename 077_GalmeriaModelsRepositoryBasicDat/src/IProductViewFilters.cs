@@ -13,7 +13,7 @@ namespace Galmeria.ModelsRepository.BasicData
     /// </summary>
     [PredefinedFamilyAttribute("{AAE4389E-5EB4-491c-8566-F4924BDB33A0}", "ClassififcationFilters")]
     [FacadeComparer(typeof(ProductViewFiltersEqualityComparer))]
-    public interface IProductViewFilters : IViewDocumentFilter, IViewDocumentFamily
+    public interface IProductViewFilters : IViewDocumentFilter, IViewDocumentFamily, ISingleFamilyFacade
     {
         /// <summary>
         /// Excluded classifications

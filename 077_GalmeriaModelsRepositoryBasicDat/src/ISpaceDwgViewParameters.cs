@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData
     /// </summary>
     [PredefinedFamily("{6DD4B813-0EE2-4EA0-BBAC-DFB46A9BE55D}", "SpaceDwgViewParameters")]
     [FacadeComparer(typeof(SpaceDwgViewParametersEqualityComparer))]
-    public interface ISpaceDwgViewParameters: IViewDocumentFamily
+    public interface ISpaceDwgViewParameters: IViewDocumentFamily, ISingleFamilyFacade
     {
         /// <summary>
         /// Indication that projection is hidden if crossed with plane

@@ -13,7 +13,7 @@ namespace Galmeria.ModelsRepository.BasicData;
 /// </summary>
 [PredefinedFamily("{F7B2D926-318E-45B2-9B34-DC83AC5D108C}", "GraphicSymbol")]
 [FacadeComparer(typeof(TraceGraphicSymbolEqualityComparer))]
-public interface ITraceGraphicSymbol : IGraphicSymbol
+public interface ITraceGraphicSymbol : IGraphicSymbol, ISingleFamilyFacade
 {
 	/// <summary>
 	/// Возвращает тип линии графического обозначения.

@@ -342,6 +342,7 @@ namespace Galmeria.ModelsRepository.DataProvider.Resources {
         public static string SurfaceIncutPoints => GetString("SurfaceIncutPoints");
 
         public static string TaggedCrossSectionArea => GetString("TaggedCrossSectionArea");
+        public static string ParametricGraphicState => GetString("ParametricGraphicState");
 
         public static string Temperature => GetString("Temperature");
 

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("DE4D9948-2215-4310-9481-6C3901F1784C", nameof(DwgViewTemplateFamilyFilter))]
     [FacadeComparer(typeof(DwgViewTemplateFamilyFilterEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IDwgViewTemplateFamilyFilter  : IDwgViewTemplateFilteringFamily
+    public interface IDwgViewTemplateFamilyFilter  : IDwgViewTemplateFilteringFamily, IMultipleFamilyFacade
     {
         /// <summary>
         /// Экземпляр для фильтрации.

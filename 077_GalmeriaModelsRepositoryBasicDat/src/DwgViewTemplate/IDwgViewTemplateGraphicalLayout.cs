@@ -11,7 +11,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("7BBAE2C5-B48F-4978-B738-D83C2FCD40DB", nameof(DwgViewTemplateGraphicalLayout))]
     [FacadeComparer(typeof(DwgViewTemplateGraphicalLayoutEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IDwgViewTemplateGraphicalLayout : ITemplateProduct, IDwgViewIsForbidden
+    public interface IDwgViewTemplateGraphicalLayout : ITemplateProduct, IDwgViewIsForbidden, ISingleFamilyFacade
     {        
         /// <summary>
         /// Назначение окна графического оформления чертежа.

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("78F1B4D1-1B8A-4C6E-B613-60F23E97C495", nameof(DwgViewTemplateGraphicalLayoutMatcher))]
     [FacadeComparer(typeof(DwgViewTemplateGraphicalLayoutMatcherEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IDwgViewTemplateGraphicalLayoutMatcher : IDwgViewTemplateFilteringFamily
+    public interface IDwgViewTemplateGraphicalLayoutMatcher : IDwgViewTemplateFilteringFamily, IMultipleFamilyFacade
     {
         /// <summary>
         /// Ссылка на параметры графического оформления чертежа.

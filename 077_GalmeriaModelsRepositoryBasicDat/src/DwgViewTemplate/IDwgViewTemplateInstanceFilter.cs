@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("A4451444-9485-4848-9E37-8DF4D4314A69", nameof(DwgViewTemplateInstanceFilter))]
     [FacadeComparer(typeof(DwgViewTemplateInstanceFilterEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IDwgViewTemplateInstanceFilter : IDwgViewTemplateFilteringFamily
+    public interface IDwgViewTemplateInstanceFilter : IDwgViewTemplateFilteringFamily, IMultipleFamilyFacade
     {
         /// <summary>
         /// Ссылка на параметры графического оформления чертежа.

@@ -15,7 +15,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("314BF5CE-DF66-4161-8039-3C72A3E0DAB7", nameof(DwgViewTemplatePropertyFilter))]
     [FacadeComparer(typeof(DwgViewTemplatePropertyFilterEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IDwgViewTemplatePropertyFilter : IDwgViewTemplateFilteringFamily
+    public interface IDwgViewTemplatePropertyFilter : IDwgViewTemplateFilteringFamily, IMultipleFamilyFacade
     {
         /// <summary>
         /// Семейство для фильтрации.

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.DwgViewTemplate
     [PredefinedFamily("A7D0D6AB-D80E-4284-B874-60C6C05E2BEB", nameof(ProductInstanceUserDefinedLayer))]
     [FacadeComparer(typeof(ProductInstanceUserDefinedLayerEqualityComparer))]
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
-    public interface IProductInstanceUserDefinedLayer: IViewDocumentFamily
+    public interface IProductInstanceUserDefinedLayer: IViewDocumentFamily, ISingleFamilyFacade
     {
         /// <summary>
         /// Идентификатор переопределяемого экземпляра.

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.Leaders
     /// </summary>
     [PredefinedFamily("{AB8E9F33-BF7D-4DE0-AE4A-95300B28A81D}", nameof(MultilineLeader))]
     [FacadeComparer(typeof(MultilineLeaderEqualityComparer))]
-    public interface IMultilineLeader: ILeaderBase
+    public interface IMultilineLeader: ILeaderBase, ISingleFamilyFacade
     {
         #region Свойства относящиеся только к MultilineLeader.
 

@@ -10,7 +10,7 @@ namespace Galmeria.ModelsRepository.BasicData.Leaders
     /// </summary>
     [PredefinedFamily("{D0AA6EE9-775F-4ED7-B56D-EB249AE500BB}", nameof(Leader))] 
     [FacadeComparer(typeof(SimpleLeaderEqualityComparer))]
-    public interface ISimpleLeader : ILeaderBase
+    public interface ISimpleLeader : ILeaderBase, ISingleFamilyFacade
     {
         #region Свойства относящиеся только к SimpleLeader.
 

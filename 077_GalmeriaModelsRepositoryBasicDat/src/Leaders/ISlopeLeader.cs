@@ -10,7 +10,7 @@ namespace Galmeria.ModelsRepository.BasicData.Leaders
     /// </summary>
     [PredefinedFamily("{4E32BEA4-2B50-4054-9944-37558A37D256}", nameof(SlopeLeader))]
     [FacadeComparer(typeof(SlopeLeaderEqualityComparer))]
-    public interface ISlopeLeader: ILeaderBase
+    public interface ISlopeLeader: ILeaderBase, ISingleFamilyFacade
     {
         #region Свойства относящиеся только к SlopeLeader.
 

@@ -12,7 +12,7 @@ namespace Galmeria.ModelsRepository.BasicData.Leaders
     [PredefinedFamily("{7ED75F9A-C345-488C-98D1-A6D38FC5C926}", "LeaderByTemplate")] 
     [FamilyWithLimitedAccess(FamilyAccessibility.ReadOnly)]
     [FacadeComparer(typeof(TemplateLeaderReferenceEqualityComparer))]
-    public interface ITemplateLeaderReference : IViewDocumentFamily
+    public interface ITemplateLeaderReference : IViewDocumentFamily, ISingleFamilyFacade
     {
         /// <summary>
         /// Идентификатор шаблона выноски в который входит это выноска как один из элементов.

@@ -11,7 +11,7 @@ namespace Galmeria.ModelsRepository.BasicData.TableView
     [PredefinedFamily("F0A69B92-5ED1-41AA-AD3B-675ADCDB9E70", "TableViewColumn")]
     [FamilyWithLimitedAccess(FamilyAccessibility.Document)]
     [FacadeComparer(typeof(TableViewColumnEqualityComparer))]
-    public interface ITableViewColumnInfo : IMultipleFamilyFacade
+    public interface ITableViewColumnInfo : IPredefinedFamilyFacade, IMultipleFamilyFacade
     {
         /// <summary>
         /// Width is a PositiveScalar, so zero or negative widths cannot be stored.
