@@ -9,7 +9,9 @@ namespace Galmeria.AssembliesLoader
 			System.Diagnostics.Trace.WriteLine(typeof(Galmeria.ModelsRepository.DataProvider.IConcurrentTypeDefinitionSchema).Assembly);
 			System.Diagnostics.Trace.WriteLine(typeof(Galmeria.ObjectsClassification.Classification).Assembly);
 			System.Diagnostics.Trace.WriteLine(typeof(Galmeria.ModelsRepository.DataProvider.PipeProfileType).Assembly);
+#if VENTILATION_DATA
 			System.Diagnostics.Trace.WriteLine(typeof(Galmeria.ModelsRepository.VentilationData.VentilationSystemType).Assembly);
+#endif
 			System.Diagnostics.Trace.WriteLine(typeof(Galmeria.ModelsRepository.BasicData.ProductKind).Assembly);
 		}
 	}
