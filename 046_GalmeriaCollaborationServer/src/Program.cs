@@ -46,6 +46,9 @@ public sealed class Program
 		Console.WriteLine("Please check the appsettings.json file.");
 		Console.WriteLine();
 		Console.ResetColor();
+		if (Console.IsInputRedirected)
+			return;
+
 		Console.WriteLine("Press any key to continue...");
 		Console.ReadKey();
 	}

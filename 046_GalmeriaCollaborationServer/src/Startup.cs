@@ -69,7 +69,7 @@ public sealed class Startup
 		// Register the Swagger services
 		services.AddOpenApiDocument(s =>
 		{
-			s.SchemaType = SchemaType.Swagger2;
+			s.SchemaSettings.SchemaType = SchemaType.Swagger2;
 		});
 	}
 
@@ -95,7 +95,7 @@ public sealed class Startup
 
 		// Register the Swagger generator and the Swagger UI middleware
 		app.UseOpenApi();
-		app.UseSwaggerUi3();
+		app.UseSwaggerUi();
 
 		app.UseRouting();
 

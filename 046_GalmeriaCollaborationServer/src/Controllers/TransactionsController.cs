@@ -27,7 +27,7 @@ public sealed class TransactionsController : Controller
     [Produces("application/cwdatastream")]
     [ProducesResponseType(typeof(ActionResult<IEnumerable<Transaction>>), 200)]
     [ProducesResponseType(typeof(ApiErrorDescription), 404)]
-    public IActionResult Get([FromQuery] string project, [FromBody] IEnumerable<Guid> ids)
+    public IActionResult Get([FromQuery] string project, [FromQuery] IEnumerable<Guid> ids)
     {
         Guard.ThrowIf.Argument.IsNull(project);
         Guard.ThrowIf.Argument.IsNull(ids);
@@ -59,7 +59,7 @@ public sealed class TransactionsController : Controller
     [Route("GetSizes")]
     [ProducesResponseType(typeof(ActionResult<IEnumerable<long>>), 200)]
     [ProducesResponseType(typeof(ApiErrorDescription), 404)]
-    public IActionResult GetSizes([FromQuery] string project, [FromBody] IEnumerable<Guid> ids)
+    public IActionResult GetSizes([FromQuery] string project, [FromQuery] IEnumerable<Guid> ids)
     {
         Guard.ThrowIf.Argument.IsNull(project);
         Guard.ThrowIf.Argument.IsNull(ids);

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Galmeria.Collaboration.Server.Shared;
 using Galmeria.Collaboration.Serialization;
+using Galmeria.Collaboration.VCS;
 using Galmeria.DataStream;
 using Microsoft.AspNetCore.Mvc.Formatters;
 using Guard;
@@ -21,6 +22,38 @@ public sealed class DataStreamInputFormatter: InputFormatter
    private readonly IConcurrentBinaryDataStreamFactory _dataStreamFactory;
    private readonly IReadOnlyDictionary<Type, Func<IDataStream, object>> _readers;
    private readonly IReadOnlyDictionary<Type, Func<IDataStream, object>> _listReaders;
+
+   public DataStreamInputFormatter(
+      IConcurrentBinaryDataStreamFactory dataStreamFactory,
+      IBranchesSerializer branchesSerializer,
+      ICommitsSerializer commitsSerializer,
+      ITransactionsSerializer transactionsSerializer)
+   {
+      Guard.ThrowIf.Argument.IsNull(dataStreamFactory, nameof(dataStreamFactory));
+      Guard.ThrowIf.Argument.IsNull(branchesSerializer, nameof(branchesSerializer));
+      Guard.ThrowIf.Argument.IsNull(commitsSerializer, nameof(commitsSerializer));
+      Guard.ThrowIf.Argument.IsNull(transactionsSerializer, nameof(transactionsSerializer));
+
+      _dataStreamFactory = dataStreamFactory;
+
+      SupportedMediaTypes.Add("application/cwdatastream");
+
+      _readers = new Dictionary<Type, Func<IDataStream, object>>
+      {
+         { typeof(string),      stream => stream.DeserializeString() },
+         { typeof(Branch),      stream => branchesSerializer.Deserialize(stream) },
+         { typeof(Commit),      stream => commitsSerializer.Deserialize(stream) },
+         { typeof(Transaction), stream => transactionsSerializer.Deserialize(stream) }
+      };
+
+      _listReaders = new Dictionary<Type, Func<IDataStream, object>>
+      {
+         { typeof(string),      stream => DeserializeList(s => s.DeserializeString(), stream) },
+         { typeof(Branch),      stream => DeserializeList(branchesSerializer.Deserialize, stream) },
+         { typeof(Commit),      stream => DeserializeList(commitsSerializer.Deserialize, stream) },
+         { typeof(Transaction), stream => DeserializeList(transactionsSerializer.Deserialize, stream) }
+      };
+   }
 
    protected override bool CanReadType(Type type)
    {
