@@ -85,7 +85,22 @@ namespace Galmeria.ModelsRepository.DataProvider
         EndsWith,
         [DataEnumConstantName(12)]
         [LocalizeEnumMember("DoesNotEndWith")]
-        DoesNotEndWith
+        DoesNotEndWith,
+        [DataEnumConstantName(13)]
+        [LocalizeEnumMember("ElementAt")]
+        ElementAt,
+        [DataEnumConstantName(14)]
+        [LocalizeEnumMember("NotElementAt")]
+        NotElementAt,
+        [DataEnumConstantName(15)]
+        [LocalizeEnumMember("ExactPlaceContains")]
+        ExactPlaceContains,
+        [DataEnumConstantName(16)]
+        [LocalizeEnumMember("NotExactPlaceContains")]
+        NotExactPlaceContains,
+        [DataEnumConstantName(17)]
+        [LocalizeEnumMember("LogicalAnd")]
+        LogicalAnd
     }
 
     /// <summary>

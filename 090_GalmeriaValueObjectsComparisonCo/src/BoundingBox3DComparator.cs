@@ -13,7 +13,7 @@ namespace Galmeria.ValueObjectsComparison.Comparators
         /// Two boxes are equal only when both Min and Max corners match within Meter.Epsilon.
         /// </summary>
         protected override bool EqualsTo(BoundingBox3D left, BoundingBox3D right) =>
-            left.Min.Equals(ref right.Min, Meter.Epsilon) &&
-            left.Max.Equals(ref right.Max, Meter.Epsilon);
+            left.Min.Equals(in right.Min, Meter.Epsilon) &&
+            left.Max.Equals(in right.Max, Meter.Epsilon);
     }
 }

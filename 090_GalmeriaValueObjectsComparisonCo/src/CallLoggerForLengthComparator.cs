@@ -12,9 +12,9 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 /// </summary>
 [System.Diagnostics.DebuggerStepThrough]
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
-internal sealed class CallLoggerForLengthComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
+internal sealed class CallLoggerForLengthComparator : global::Galmeria.ValueObjectsComparison.IValueObjectComparator
 {
-    internal CallLoggerForLengthComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
+    internal CallLoggerForLengthComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both arguments are checked before either field is set, so a wrapper never exists with a
         // null comparator or logger.
@@ -102,6 +102,6 @@ internal sealed class CallLoggerForLengthComparator : global::Galmeria.ValueObje
         }
     }
 
-    private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
+    private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
     private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

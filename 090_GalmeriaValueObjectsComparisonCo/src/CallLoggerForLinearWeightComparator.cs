@@ -12,9 +12,9 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 /// </summary>
 [System.Diagnostics.DebuggerStepThrough]
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
-internal sealed class CallLoggerForLinearWeightComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
+internal sealed class CallLoggerForLinearWeightComparator : global::Galmeria.ValueObjectsComparison.IValueObjectComparator
 {
-    internal CallLoggerForLinearWeightComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
+    internal CallLoggerForLinearWeightComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both guards run before any assignment, so a null comparator or logger fails construction
         // and leaves no partial wrapper.
@@ -103,6 +103,6 @@ internal sealed class CallLoggerForLinearWeightComparator : global::Galmeria.Val
         }
     }
 
-    private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
+    private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
     private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

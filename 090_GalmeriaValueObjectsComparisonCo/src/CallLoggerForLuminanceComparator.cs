@@ -12,9 +12,9 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 /// </summary>
 [System.Diagnostics.DebuggerStepThrough]
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
-internal sealed class CallLoggerForLuminanceComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
+internal sealed class CallLoggerForLuminanceComparator : global::Galmeria.ValueObjectsComparison.IValueObjectComparator
 {
-    internal CallLoggerForLuminanceComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
+    internal CallLoggerForLuminanceComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Guards run before the fields are assigned, so a null comparator or logger throws and no
         // half-initialised wrapper results.
@@ -102,6 +102,6 @@ internal sealed class CallLoggerForLuminanceComparator : global::Galmeria.ValueO
         }
     }
 
-    private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
+    private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
     private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

@@ -12,9 +12,9 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 /// </summary>
 [System.Diagnostics.DebuggerStepThrough]
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
-internal sealed class CallLoggerForLuminousFluxComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
+internal sealed class CallLoggerForLuminousFluxComparator : global::Galmeria.ValueObjectsComparison.IValueObjectComparator
 {
-    internal CallLoggerForLuminousFluxComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
+    internal CallLoggerForLuminousFluxComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both nulls are rejected before any field is written, so a wrapper always holds a
         // comparator and a logger.
@@ -102,6 +102,6 @@ internal sealed class CallLoggerForLuminousFluxComparator : global::Galmeria.Val
         }
     }
 
-    private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
+    private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
     private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

@@ -12,9 +12,9 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 /// </summary>
 [System.Diagnostics.DebuggerStepThrough]
 [Galmeria.Interceptors.InterceptorProxyClassAttribute]
-internal sealed class CallLoggerForMultilineStringComparator : global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator
+internal sealed class CallLoggerForMultilineStringComparator : global::Galmeria.ValueObjectsComparison.IValueObjectComparator
 {
-    internal CallLoggerForMultilineStringComparator(global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
+    internal CallLoggerForMultilineStringComparator(global::Galmeria.ValueObjectsComparison.IValueObjectComparator __value, global::Galmeria.Common.Logging.ILogger logger)
     {
         // Both arguments are validated before either field is set, so a null comparator or logger
         // stops construction outright.
@@ -102,6 +102,6 @@ internal sealed class CallLoggerForMultilineStringComparator : global::Galmeria.
         }
     }
 
-    private readonly global::Galmeria.ValueObjectsComparison.Comparators.IValueObjectComparator __item0;
+    private readonly global::Galmeria.ValueObjectsComparison.IValueObjectComparator __item0;
     private readonly global::Galmeria.Common.Logging.ILogger _logger;
 }

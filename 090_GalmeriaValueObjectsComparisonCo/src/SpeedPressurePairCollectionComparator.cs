@@ -13,5 +13,5 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 internal sealed class SpeedPressurePairCollectionComparator: ValueObjectComparatorBase<IReadOnlyList<SpeedPressurePair>>
 {
     /// <inheritdoc />
-    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.None);
+    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.NotSpecified);
 }

@@ -13,5 +13,5 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 internal sealed class TransformationMatrixComparator: ValueObjectComparatorBase<TransformationMatrix>
 {
     /// <inheritdoc />
-    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.None);
+    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.NotSpecified);
 }

@@ -36,19 +36,19 @@ internal abstract class ValueObjectComparatorBase<T> : IValueObjectComparator
         // false; ordering operators read only the sign of CompareTo.
         return comparisonOperator switch
         {
-            ComparisonOperator.None => true,
+            ComparisonOperator.NotSpecified => true,
             ComparisonOperator.Equal => EqualsTo(left, right),
             ComparisonOperator.NotEqual => !EqualsTo(left, right),
-            ComparisonOperator.GreaterThan => CompareTo(left, right) > 0,
-            ComparisonOperator.LessThan => CompareTo(left, right) < 0,
-            ComparisonOperator.GreaterThanOrEqualTo => CompareTo(left, right) >= 0,
-            ComparisonOperator.LessThanOrEqualTo => CompareTo(left, right) <= 0,
+            ComparisonOperator.Greater => CompareTo(left, right) > 0,
+            ComparisonOperator.Less => CompareTo(left, right) < 0,
+            ComparisonOperator.GreaterOrEqual => CompareTo(left, right) >= 0,
+            ComparisonOperator.LessOrEqual => CompareTo(left, right) <= 0,
             ComparisonOperator.Contains => Contains(left, right),
             ComparisonOperator.NotContains => !Contains(left, right),
             ComparisonOperator.StartsWith => StartsWith(left, right),
-            ComparisonOperator.NotStartsWith => !StartsWith(left, right),
+            ComparisonOperator.DoesNotStartWith => !StartsWith(left, right),
             ComparisonOperator.EndsWith => EndsWith(left, right),
-            ComparisonOperator.NotEndsWith => !EndsWith(left, right),
+            ComparisonOperator.DoesNotEndWith => !EndsWith(left, right),
             _ => throw new ArgumentOutOfRangeException(nameof(comparisonOperator), comparisonOperator, null)
         };
     }

@@ -497,6 +497,15 @@ namespace Galmeria.Common.ValueObjects.Common
             return X.Equals(other.X) && Y.Equals(other.Y) && Z.Equals(other.Z);
         }
 
+        /// <summary>
+        /// Equal when the difference of the two vectors is zero within epsilon (its length, as in IsZero).
+        /// </summary>
+        [Pure]
+        public bool Equals(in Vector3 other, double epsilon)
+        {
+            return (this - other).IsZero(epsilon);
+        }
+
         /// <inheritdoc cref="ValueType.GetHashCode()" />
         public override int GetHashCode()
         {

@@ -5,17 +5,17 @@ namespace Galmeria.ValueObjectsComparison
     internal static class SupportedOperatorsProvider
     {
         /// <summary>
-        /// Returns the operators allowed for the given flag combination. Empty is always first, and
+        /// Returns the operators allowed for the given flag combination. NotSpecified is always first, and
         /// the groups follow in the order of SupportedOperators.
         /// </summary>
         internal static ConstantList<ComparisonOperator> GetSupportedOperators(ComparisonOperatorsGroup groups)
         {
             ConstantList<ComparisonOperator>.Builder builder = ConstantList.CreateBuilder<ComparisonOperator>();
-            // Empty is present whatever flags are passed, even when none match.
-            builder.Add(ComparisonOperator.Empty);
+            // NotSpecified is present whatever flags are passed, even when none match.
+            builder.Add(ComparisonOperator.NotSpecified);
             // Every group whose flag is set contributes its operators. For example, Equatable |
-            // Comparable gives Empty, Equals, NotEqual, LessThanOrEqual, GreaterThanOrEquals,
-            // GreaterThan and LessThan.
+            // Comparable gives NotSpecified, Equal, NotEqual, LessOrEqual, GreaterOrEqual,
+            // Greater and Less.
             foreach ((var operatorGroup, var operators) in SupportedOperators)
             {
                 if (groups.HasFlag(operatorGroup))
@@ -28,10 +28,10 @@ namespace Galmeria.ValueObjectsComparison
             ConstantList<(ComparisonOperatorsGroup Group, ConstantList<ComparisonOperator> Operators)>
             SupportedOperators = ConstantList.Create(
                 (ComparisonOperatorsGroup.Equatable,
-                 ConstantList.Create(ComparisonOperator.Equals, ComparisonOperator.NotEqual)),
+                 ConstantList.Create(ComparisonOperator.Equal, ComparisonOperator.NotEqual)),
                 (ComparisonOperatorsGroup.Comparable,
-                 ConstantList.Create(ComparisonOperator.LessThanOrEqual, ComparisonOperator.GreaterThanOrEquals,
-                                     ComparisonOperator.GreaterThan, ComparisonOperator.LessThan)),
+                 ConstantList.Create(ComparisonOperator.LessOrEqual, ComparisonOperator.GreaterOrEqual,
+                                     ComparisonOperator.Greater, ComparisonOperator.Less)),
                 (ComparisonOperatorsGroup.Containable,
                  ConstantList.Create(ComparisonOperator.Contains, ComparisonOperator.NotContains)),
                 (ComparisonOperatorsGroup.ExactPlaceContainable,ConstantList.Create(
