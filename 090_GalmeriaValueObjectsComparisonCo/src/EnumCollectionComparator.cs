@@ -23,20 +23,19 @@ namespace Galmeria.ValueObjectsComparison.Comparators
         }
 
         /// <summary>
-        /// True when every value in left occurs in right. An empty left list always gives true.
+        /// True when every value in right occurs in left. An empty right list always gives true.
         /// </summary>
         protected override bool Contains(IReadOnlyList<T> left, IReadOnlyList<T> right)
         {
             Guard.ThrowIf.Argument.IsNull(right);
             Guard.ThrowIf.Argument.IsNull(left);
-            // Iterates over left here, while CustomEnumCollectionComparator iterates over right.
-            ReadOnlyListEnumerator<T> enumerator = ReadOnlyListStatic.ToReadOnly(left).GetEnumerator();
+            ReadOnlyListEnumerator<T> enumerator = ReadOnlyListStatic.ToReadOnly(right).GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
                     T value = enumerator.Current;
-                    if (!right.Contains(value))
+                    if (!left.Contains(value))
                         return false;
                 }
             }
