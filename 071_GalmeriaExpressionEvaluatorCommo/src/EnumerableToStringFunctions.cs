@@ -1,13 +1,11 @@
 using System;
 
-using Galmeria.Common.BIM.ValueObjects;
 using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.CommonValueObjects;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 
-[CustomFunction]
 [GenerateImplementation(typeof(Meter))]
 [GenerateImplementation(typeof(Length))]
 [GenerateImplementation(typeof(Angle))]

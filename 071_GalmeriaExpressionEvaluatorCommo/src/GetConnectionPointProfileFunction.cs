@@ -15,7 +15,7 @@ public sealed class GetConnectionPointProfileFunction : ICustomFunction<string, 
         Guard.ThrowIf.Argument.IsNull(name);
         Guard.ThrowIf.Argument.IsNull(state);
 
-        // Looks up the connection point by exact name. A missing name gives Rectangular rather
+        // Looks up the connection point by exact name. A missing name gives Rect rather
         // than throwing.
         if (state.ConnectionPoints.TryGetValue(name, out ConnectionPointInfo info))
         {
@@ -23,7 +23,7 @@ public sealed class GetConnectionPointProfileFunction : ICustomFunction<string, 
         }
         else
         {
-            return PipeProfileType.Rectangular;
+            return PipeProfileType.Rect;
         }
     }
 }

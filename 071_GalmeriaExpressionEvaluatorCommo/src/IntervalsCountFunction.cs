@@ -1,5 +1,6 @@
 namespace Galmeria.ExpressionEvaluator.CommonFunctions;
 
+using Galmeria.Common.InternationalSystemOfUnits;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.ExpressionEvaluator.CommonFunctions.Resources;
 
@@ -20,7 +21,7 @@ public sealed class IntervalsCountFunction : ICustomFunction<Distance, Length, i
         // The leftover is measured as a length, so floating error below the minimum length does
         // not add an extra interval. For 9 m by 3 m the result is 3.
         bool isTotalDistanceEvenlyDivisibleByIntervalLength = ((intervalsCount - Math.Floor(intervalsCount)) * intervalLength)
-            .LessThan(Length.MinValue.Meter);
+            .LessThan(Length.MinValue.Meter, Meter.Zero);
 
         return isTotalDistanceEvenlyDivisibleByIntervalLength ? (int)Math.Floor(intervalsCount) : (int)Math.Ceiling(intervalsCount);
     }

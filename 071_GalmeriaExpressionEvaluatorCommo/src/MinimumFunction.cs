@@ -14,5 +14,5 @@ public sealed class MinimumFunction : ICustomFunction<Meter, Meter, Meter>
     /// When the two values are equal, the second one is returned.
     /// </summary>
     public Meter Evaluate(ExpressionEvaluationContext evaluationContext, Meter arg1, Meter arg2) =>
-        arg1.LessThan(arg2) ? arg1 : arg2;
+        arg1.LessThan(arg2, Meter.Zero) ? arg1 : arg2;
 }

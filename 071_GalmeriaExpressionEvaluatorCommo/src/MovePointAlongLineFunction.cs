@@ -14,4 +14,12 @@ public sealed class MovePointAlongLineFunction : ICustomFunction<Position3D, Vec
 
     /// <inheritdoc />
     public string Description => Strings.MovePointAlongLineDescription;
+
+    /// <summary>
+    /// A zero direction has no line to move along and throws.
+    /// </summary>
+    public Position3D Evaluate(ExpressionEvaluationContext evaluationContext, Position3D point, Vector3 direction, Distance distance)
+    {
+        return point + direction.Normalize() * distance;
+    }
 }

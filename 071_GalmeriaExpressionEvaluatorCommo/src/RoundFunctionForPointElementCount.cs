@@ -55,7 +55,7 @@ public sealed class RoundFunctionForPointElementCount : ICustomFunction<Distance
 
         // With exactly zero usable length a single element fits only if no minimum last segment is
         // required.
-        if (availableLengthWidth.Equals(Meter.Zero, Meter.Epsilon) && minimumLastSegmentLengthBetweenElementsWithEndOffset > Distance.Zero)
+        if (availableLengthWidth.Equals(Meter.Zero, Meter.Epsilon) && minimumLastSegmentLengthBetweenElementsWithEndOffset.Meter > Meter.Zero)
         {
             return 0;
         }

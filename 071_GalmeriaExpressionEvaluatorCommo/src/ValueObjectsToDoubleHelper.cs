@@ -27,8 +27,8 @@ namespace Galmeria.ExpressionEvaluator.CommonFunctions
         /// <summary>
         /// Weights are kg or g, and lengths are m or mm, with case-sensitive keys.
         /// </summary>
-        private static readonly IReadOnlyDictionary<(string weightDimension, string lengthDimension), Func<KilogramPerMeter, double>> LinearWeightFuncs =
-            new Dictionary<(string weightDimension, string lengthDimension), Func<KilogramPerMeter, double>>
+        private static readonly IReadOnlyDictionary<(string weightDimension, string lengthDimension), Func<KilogramPerMeter?, double>> LinearWeightFuncs =
+            new Dictionary<(string weightDimension, string lengthDimension), Func<KilogramPerMeter?, double>>
                 {
                     { ("kg", "m"), ValueObjectsAccess.KilogramPerMeter.ValueInKilogramPerMeter },
                     { ("kg", "mm"), ValueObjectsAccess.KilogramPerMeter.ValueInKilogramPerMillimeter },
@@ -56,7 +56,7 @@ namespace Galmeria.ExpressionEvaluator.CommonFunctions
             Guard.ThrowIf.Argument.IsNull(lengthDimension);
             Guard.ThrowIf.Argument.IsNull(weightDimension);
 
-            if (LinearWeightFuncs.TryGetValue((weightDimension, lengthDimension), out Func<KilogramPerMeter, double>? func))
+            if (LinearWeightFuncs.TryGetValue((weightDimension, lengthDimension), out Func<KilogramPerMeter?, double>? func))
             {
                 result = func(kgPerMeter);
                 return true;

@@ -16,5 +16,10 @@ public sealed record GraphicSymbolPath
 
     public string Path { get; }
 
+    /// <summary>
+    /// The last part of the path, after its last slash or backslash.
+    /// </summary>
+    public string Filename => Path[(Path.LastIndexOfAny(['/', '\\']) + 1)..];
+
     public override string ToString() => Path;
 }

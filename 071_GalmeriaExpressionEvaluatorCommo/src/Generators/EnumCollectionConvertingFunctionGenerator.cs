@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Galmeria.Collections.WriteProtected.ReadOnly.List;
 using Galmeria.ModelsRepository.DataProvider;
-using Galmeria.Utils;
+using Galmeria.Extensions;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.Generators;
 

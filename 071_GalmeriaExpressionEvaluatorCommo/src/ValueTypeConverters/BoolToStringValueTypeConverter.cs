@@ -1,4 +1,4 @@
-using Galmeria.ExpressionEvaluator.CommonFunctions.TypeConverters;
+using Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters;
 
 namespace Galmeria.ExpressionEvaluator.CommonFunctions.ValueTypeConverters
 {
