@@ -85,6 +85,25 @@ public sealed class FormulaFunctionsTests
     }
 
     [Fact]
+    public async Task PointsMoveAlongTheUnitDirectionAndMeetHalfway()
+    {
+        await using var root = Start();
+        var evaluator = ContainerTests.Resolve<IConcurrentExpressionEvaluator>(root.CreateLifetime());
+        var context = Context((Point(1, 2, 3), typeof(Position3D)), (new Vector3(0, 3, 4), typeof(Vector3)), (Point(3, 6, -1), typeof(Position3D)));
+
+        // The direction (0, 3, 4) is five long: moving 10 m along it goes 6 m along Y and 8 m along Z.
+        Assert.True(evaluator.TryEvaluate("MovePointAlongLine({0}, {1}, Meter(10))", context, typeof(Position3D), out var moved));
+        Assert.Equal(Point(1, 8, 11), moved);
+        Assert.True(evaluator.TryEvaluate("MidPoint({0}, {2})", context, typeof(Position3D), out var middle));
+        Assert.Equal(Point(2, 4, 1), middle);
+
+        // A zero direction has no line to move along: the formula compiles, its evaluation fails.
+        var zeroDirection = Context((Point(1, 2, 3), typeof(Position3D)), (Vector3.Zero, typeof(Vector3)));
+        Assert.True(evaluator.TryCompile("MovePointAlongLine({0}, {1}, Meter(1))", zeroDirection, typeof(Position3D)));
+        Assert.False(evaluator.TryEvaluate("MovePointAlongLine({0}, {1}, Meter(1))", zeroDirection, typeof(Position3D), out _));
+    }
+
+    [Fact]
     public async Task AFunctionRefusingItsArgumentFailsTheFormulaNotTheCaller()
     {
         await using var root = Start();
