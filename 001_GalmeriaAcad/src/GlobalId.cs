@@ -16,6 +16,14 @@ namespace Galmeria.Acad
         /// </summary>
         public bool IsNull { get { return handle.IsNull; } }
 
+        /// <summary>
+        /// The id of no object, as ObjectId.Null.
+        /// </summary>
+        public static GlobalId Null
+        {
+            get { return new GlobalId(); }
+        }
+
         public override int GetHashCode()
         {
             unchecked

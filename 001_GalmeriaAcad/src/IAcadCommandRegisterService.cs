@@ -27,6 +27,7 @@ namespace Galmeria.Acad
         /// </summary>
         void objCMenu_AddMenuItem(string command, string text, int index, bool checkState, AcadCommandTypeEnum cmdType);
 		void objCMenu_AddMenuItem(string command, string text, int index, bool checkState);
+		void objCMenu_AddMenuItem(string command, string text, int index);
 		void objCMenu_StartPopupMenu(string text);
 		void objCMenu_EndPopupMenu();
 		void objCMenu_AddSeparator();
