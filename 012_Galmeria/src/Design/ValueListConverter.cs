@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 
@@ -21,22 +22,38 @@ namespace Galmeria.Design
 
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            var values = new ArrayList();
-            if (context != null && context.Instance != null && context.PropertyDescriptor != null)
+            if (context == null || context.Instance == null || context.PropertyDescriptor == null)
+                return new StandardValuesCollection(new ArrayList());
+            var descriptor = context.Instance as ICustomTypeDescriptor;
+            bool multiple = descriptor != null && descriptor.GetPropertyOwner(null) is IList;
+            return new StandardValuesCollection(multiple ? GetValuesOnMultiple(context) : GetValues(context));
+        }
+
+        /// <summary>
+        /// The choices for one edited object: its property named after the edited one plus "Values".
+        /// </summary>
+        protected virtual List<T> GetValues(ITypeDescriptorContext context)
+        {
+            var values = new List<T>();
+            object owner = context.Instance;
+            var descriptor = owner as ICustomTypeDescriptor;
+            if (descriptor != null)
+                owner = descriptor.GetPropertyOwner(context.PropertyDescriptor) ?? owner;
+            var valuesProperty = owner.GetType().GetProperty(context.PropertyDescriptor.Name + "Values");
+            var list = valuesProperty == null ? null : valuesProperty.GetValue(owner, null) as IEnumerable;
+            if (list != null)
             {
-                object owner = context.Instance;
-                var descriptor = owner as ICustomTypeDescriptor;
-                if (descriptor != null)
-                    owner = descriptor.GetPropertyOwner(context.PropertyDescriptor) ?? owner;
-                var valuesProperty = owner.GetType().GetProperty(context.PropertyDescriptor.Name + "Values");
-                var list = valuesProperty == null ? null : valuesProperty.GetValue(owner, null) as IEnumerable;
-                if (list != null)
-                {
-                    foreach (object value in list)
-                        values.Add(value);
-                }
+                foreach (object value in list)
+                    if (value is T)
+                        values.Add((T)value);
             }
-            return new StandardValuesCollection(values);
+            return values;
+        }
+
+        /// <summary>The choices when several objects are edited together.</summary>
+        protected virtual List<T> GetValuesOnMultiple(ITypeDescriptorContext context)
+        {
+            return GetValues(context);
         }
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
