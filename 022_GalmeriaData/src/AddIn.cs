@@ -5,8 +5,6 @@ using System.Reflection;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.ImageList;
-using Galmeria.Studio.MainWindow.TaskPages.SelectionManager;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;

@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Reflection;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.ImageList;
-using Galmeria.Studio.Navigator;
 using Galmeria.Studio.Tree;
 using Galmeria.Platform;
 

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Xml;
 using Galmeria.Studio.Tree;
-using Galmeria.Data.Models;
 
 namespace Galmeria.Data
 {

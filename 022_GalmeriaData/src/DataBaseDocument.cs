@@ -4,7 +4,6 @@ using System.Windows;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using System.IO;
-using Galmeria.Reflection.Editors;
 using Galmeria.Reflection;
 using static GalvaRio.Utils;
 

@@ -7,11 +7,9 @@ using Galmeria.Studio.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Extensions;
-using Galmeria.Platform.UI;
-using Galmeria.Data.DbModule;
 using Galmeria.Utils;
 using Galmeria.Studio.UnitTest;
+using static Galmeria.Data.DbModule;
 
 namespace Galmeria.Data
 {

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Reflection;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.Exceptions;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Drawing;
 using Galmeria.Studio;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.PropertyGData;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using System.ComponentModel;
 using Galmeria.Reflection;

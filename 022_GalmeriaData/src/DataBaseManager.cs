@@ -313,9 +313,9 @@ namespace Galmeria.Data
     /// </summary>
     internal void EditDb(object selectedRecord, DataBaseManagerForm dataBaseManagerForm)
     {
-      DiagnosticsService.CollectGc();
+      Galmeria.Utils.DiagnosticsService.CollectGc();
       PrivateEditDb(selectedRecord, dataBaseManagerForm);
-      DiagnosticsService.CollectGc();
+      Galmeria.Utils.DiagnosticsService.CollectGc();
     }
 
     public bool ShowInTaskBar

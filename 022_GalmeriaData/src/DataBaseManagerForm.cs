@@ -7,6 +7,7 @@ using Galmeria.Studio;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 using Studio.Kit.FormsToWpf;
+using Galmeria.Studio.DataBase;
 
 #endregion
 
@@ -311,7 +312,7 @@ namespace Galmeria.Data
 			this._treeControl.Name = "_treeControl";
 			this._treeControl.PropertyGrid = null;
 			this._treeControl.SelectedItem = null;
-			this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.SingleEntityOrFolder;
+			this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.Single;
 			this._treeControl.ShowImages = true;
 			this._treeControl.ShowNodeToolTips = true;
 			this._treeControl.Size = new System.Drawing.Size(245, 405);

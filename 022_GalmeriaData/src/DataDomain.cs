@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Studio.Interface;
 using Galmeria.Studio.Forms;
 using Galmeria.Data;
 using Galmeria.Platform;
 using System.Windows.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
-using Galmeria.Studio.Forms.Design;
 using Galmeria.Studio.Utils;
 
 namespace Galmeria.Data

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using Galmeria.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.Platform;
-using Galmeria.Memento;
 using System.ComponentModel;
 using Galmeria.Studio;
+using Galmeria.Design;
 
 namespace Galmeria.Data
 {

@@ -96,7 +96,7 @@ namespace Galmeria.Data
             return sourceField;
         }
 
-        private DataFieldFileReferenceType _fieldType = DataFieldFileReferenceType.InMacrolanguageAndDatabase;
+        private DataFieldFileReferenceType _fieldType = DataFieldFileReferenceType.Default;
         public DataFieldFileReferenceType FieldType
         {
             get { return _fieldType; }

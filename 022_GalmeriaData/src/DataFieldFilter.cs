@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Galmeria.Reflection;
-using Galmeria.Studio.Kit;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.Data

@@ -42,14 +42,14 @@ namespace Galmeria.Data
         {
             InitializeComponent();
 
-            _addFilterButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.Add);
-            _removeFilterButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.Delete);
+            _addFilterButton.Image = ImageCache.GetImage(Images.Add);
+            _removeFilterButton.Image = ImageCache.GetImage(Images.Delete);
 
-            _addFilterPropButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.Add);
-            _removeFilterPropButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.Delete);
+            _addFilterPropButton.Image = ImageCache.GetImage(Images.Add);
+            _removeFilterPropButton.Image = ImageCache.GetImage(Images.Delete);
 
-            _upFilterButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.MoveUp);
-            _downFilterButton.Image = ImageCache.GetImage(Galmeria.Studio.Images.MoveDown);
+            _upFilterButton.Image = ImageCache.GetImage(Images.MoveUp);
+            _downFilterButton.Image = ImageCache.GetImage(Images.MoveDown);
 
             _propertyGridControl.PropertyGrid.PropertyValueChanged += PropertyGrid_PropertyValueChanged;
         }

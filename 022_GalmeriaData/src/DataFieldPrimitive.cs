@@ -43,7 +43,7 @@ namespace Galmeria.Data
 
         public DataFieldPrimitive( )
         {
-            this.Image = (Platform.Images) ModelImages.DataFieldPrimitive;
+            this.Image = Images.DataFieldPrimitive;
         }
 
         public bool Main { get; set; }
@@ -146,7 +146,7 @@ namespace Galmeria.Data
             }
         }
 
-        [Reflection.Property( Text = "Перечисление", Category = "Структура", TypeConverter = typeof( Studio.ValueListConverter<EnumItem> ) )]
+        [Reflection.Property( Text = "Перечисление", Category = "Структура", TypeConverter = typeof( Galmeria.Design.ValueListConverter<EnumItem> ) )]
         [DynamicPropertyFilter( "TypeOfField", "Enum" )]
         public EnumItem EnumType {
             get { return _enumType; }

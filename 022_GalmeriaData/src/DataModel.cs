@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Interface;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Profile;
 using Galmeria.Platform;
 using System.Reflection;
 using Galmeria.Reflection;
-using Galmeria.Studio.Forms.Design;
 
 namespace Galmeria.Data
 {
-    class DataModel : PersistentItem, IDataModel
+    class DataModel : Galmeria.Studio.Solution.PersistentItem<object>, IDataModel
     {
         /// <summary>
         /// Pairs an upgrade delegate with the fields that carry one kind of old-name attribute.
@@ -129,7 +126,7 @@ namespace Galmeria.Data
         } 
         #region IDataModel Members
 
-        public DataModel()
+        public DataModel() : base(null)
         {
             IsCategorized = true;
         }

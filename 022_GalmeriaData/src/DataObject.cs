@@ -11,14 +11,10 @@ using Galmeria.Design;
 using Galmeria.Platform;
 using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Model;
-using Galmeria.Studio.Model.Complex;
-using Galmeria.Studio.Model.Report;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using System.Drawing;
-using Galmeria.Studio.Translator;
 using System.Data.Common;
 using System.Data.SqlServerCe;
 
@@ -1117,7 +1113,7 @@ namespace Galmeria.Data
                 // When several file fields are main images, the last one processed decides.
                 foreach (DataFieldFileReference dataField in DataType.DataFieldsFileReference)
                 {
-                    if (dataField.FieldType == DataFieldFileReferenceType.ImageFile && dataField.IsMainImage)
+                    if (dataField.FieldType == DataFieldFileReferenceType.Image && dataField.IsMainImage)
                     {
                         string fileName = dataField.GetValue(this) as string;
                         img = DataSource.GetImg(fileName);
@@ -1149,7 +1145,7 @@ namespace Galmeria.Data
                 {
                     // Only the first image file field marked as main is considered; an empty name
                     // returns an empty path.
-                    if (field.FieldType != DataFieldFileReferenceType.ImageFile || !field.IsMainImage)
+                    if (field.FieldType != DataFieldFileReferenceType.Image || !field.IsMainImage)
                         continue;
 
                     string fileName = field.GetValue(this) as string;

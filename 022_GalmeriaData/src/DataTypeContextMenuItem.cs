@@ -1,7 +1,6 @@
 using System;
 using Galmeria.Platform;
 using System.Windows.Forms;
-using Galmeria.Studio.Forms.Design;
 using Galmeria.Studio.Forms;
 
 namespace Galmeria.Data

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Galmeria.Studio;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Forms.Design;
-using Galmeria.Studio.Interface;
 using Galmeria.Platform;
 using Galmeria.Studio.Tree;
 using Galmeria.Data;

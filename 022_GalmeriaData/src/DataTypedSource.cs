@@ -8,7 +8,6 @@ using System.Data.Common;
 using System.Windows.Controls;
 using System.Windows.Forms;
 
-using Galmeria.Controls.UI.Editors;
 using Galmeria.Studio.Utils;
 
 namespace Galmeria.Data
@@ -419,7 +418,7 @@ namespace Galmeria.Data
 					// receive a row and an OrderNumber equal to their position plus one, so the
 					// first object gets 1.
 					List<DataRow> nullDataTypedSourceRows = new List<DataRow>();
-					foreach (CustomDataTable.CustomDataRow dataRow in _dataTable.Rows)
+					foreach (DataObject.CustomDataRow dataRow in _dataTable.Rows)
 						if (dataRow.DataObject.DataTypedSource == null)
 							nullDataTypedSourceRows.Add(dataRow);
 					foreach (DataRow dataRow in nullDataTypedSourceRows)
@@ -457,13 +456,13 @@ namespace Galmeria.Data
 					break;
 				// Objects that are referenced privately belong to this object and are removed
 				// together with it.
-				case Galmeria.Studio.Tree.ItemCollectionChangeAction.ClearWithInform:
+				case Galmeria.Studio.Tree.ItemCollectionChangeAction.BeforeRemove:
 					if (_deleteOperation == false)
 						return;
 					DestroyPrivateDataObjects(dataObj);
 					AcceptChanges();
 					break;
-				case Galmeria.Studio.Tree.ItemCollectionChangeAction.Replace:
+				case Galmeria.Studio.Tree.ItemCollectionChangeAction.Set:
 				case Galmeria.Studio.Tree.ItemCollectionChangeAction.Clear:
 				default:
 					break;
@@ -719,7 +718,7 @@ namespace Galmeria.Data
 		/// <returns></returns>
 		private DbParameter CreateParametr(string prefix, string columnName, Type columnType, DataFieldPrimitive dataFieldPrimitive)
 		{
-			if (DataSource.DataBaseType == DataBaseType.MsAccess)
+			if (DataSource.DataBaseType == DataBaseType.Mdb)
 			{
 				// The name is "{prefix}_{column}". For example, prefix "pu_" with Name gives
 				// "pu__Name", and prefix "pi" gives "pi_Name". Binding follows the order of the
@@ -737,7 +736,7 @@ namespace Galmeria.Data
 		/// <returns></returns>
 		private DbCommand CreateCommand(string cmdText)
 		{
-			if (DataSource.DataBaseType == DataBaseType.MsAccess)
+			if (DataSource.DataBaseType == DataBaseType.Mdb)
 			{
 				return new System.Data.OleDb.OleDbCommand(cmdText, DataSource.DbConnection as System.Data.OleDb.OleDbConnection);
 			}
@@ -1317,7 +1316,7 @@ namespace Galmeria.Data
 								lnkStr += string.Format("\"{0}\"(Таблица: {1}){2}", checkLinks[i].Text, checkLinks[i].DataTypedSource.Text, Environment.NewLine);
 							if (checkLinks.Count > 10)
 								lnkStr += "...";
-							GalvaRio.Utils.MessageBox.Show(lnkStr, "Невозможно удалить объект \"" + dataObject.Text + "\"", Galmeria.Utils.BvMessageBoxButton.Ok, Galmeria.Utils.BvMessageBoxImage.Warning);
+							GalvaRio.Utils.MessageBox.Show(lnkStr, "Невозможно удалить объект \"" + dataObject.Text + "\"", Galmeria.Utils.BvMessageBoxButton.OK, Galmeria.Utils.BvMessageBoxImage.Warning);
 						}
 					}
 				}
@@ -1372,7 +1371,7 @@ namespace Galmeria.Data
 					// is skipped by the return.
 					if (availableForRemovingDataObj.Count == 0)
 					{
-						GalvaRio.Utils.MessageBox.Show("Невозможно удалить объекты.", "Удаление", Galmeria.Utils.BvMessageBoxButton.Ok, Galmeria.Utils.BvMessageBoxImage.Warning);
+						GalvaRio.Utils.MessageBox.Show("Невозможно удалить объекты.", "Удаление", Galmeria.Utils.BvMessageBoxButton.OK, Galmeria.Utils.BvMessageBoxImage.Warning);
 						return;
 					}
 

@@ -2,10 +2,7 @@ using System;
 using Galmeria.Studio;
 using System.Windows;
 using System.Data;
-using Galmeria.Kit.SR;
-using Galmeria.Primitives;
 using System.Data.SqlClient;
-using Galmeria.Communication.Model.Dao;
 
 using Galmeria.Studio.UnitTest;
 
@@ -32,7 +29,7 @@ namespace Galmeria.Data
                 if (!TestAssembly(itemDataDomain.DataAssembly.Assembly))
                     result = false;
             }
-            Assert.Message(new TestMessage(string.Format("Число корректных полей: {0}", _numOfSuccessFields), TestMessageType.Info));
+            Assert.Message(new TestMessage(string.Format("Число корректных полей: {0}", _numOfSuccessFields), TestMessageType.InfoExt));
             Assert.True(result);
         }
 
@@ -76,7 +73,7 @@ namespace Galmeria.Data
             }
             if (result)
             {
-                Assert.Message(new TestMessage(string.Format("OK: Property: {1}::{2} (assembly: {0})", assembly, type, property), TestMessageType.Info));
+                Assert.Message(new TestMessage(string.Format("OK: Property: {1}::{2} (assembly: {0})", assembly, type, property), TestMessageType.InfoExt));
                 _numOfSuccessFields++;
             }
             return result;

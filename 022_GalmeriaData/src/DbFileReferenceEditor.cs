@@ -89,8 +89,8 @@ namespace Galmeria.Data
                         Directory.CreateDirectory(fileReferenceFolderPath);
                     }
 
-                    if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.ITable
-                        || dataFieldFileRef.FieldType == DataFieldFileReferenceType.IGraph)
+                    if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.Table
+                        || dataFieldFileRef.FieldType == DataFieldFileReferenceType.Graph)
                     {
                         //文件名
                         if (string.IsNullOrEmpty(value as string))
@@ -107,10 +107,10 @@ namespace Galmeria.Data
 
                             switch (dataFieldFileRef.FieldType)
                             {
-                                case DataFieldFileReferenceType.ITable:
+                                case DataFieldFileReferenceType.Table:
                                     value = ((string)value) + ".table";
                                     break;
-                                case DataFieldFileReferenceType.IGraph:
+                                case DataFieldFileReferenceType.Graph:
                                     value = ((string)value) + ".graph";
                                     break;
                             }
@@ -163,7 +163,7 @@ namespace Galmeria.Data
                                     case DataFieldFileReferenceType.Image:
                                         dlg.Filter = "Image Files(*.BMP;*.JPG;*.GIF)|*.BMP;*.JPG;*.GIF|All files (*.*)|*.*";
                                         break;
-                                    case DataFieldFileReferenceType.Any:
+                                    case DataFieldFileReferenceType.Default:
                                         dlg.Filter = "*.*|*.*";
                                         break;
                                 }
@@ -219,7 +219,7 @@ namespace Galmeria.Data
         private Form SelectEditForm(DataFieldFileReference dataFieldFileRef, IList list)
         {
             Form editForm;
-            if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.IGraph)
+            if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.Graph)
             {
                 // An abstract type, a missing constructor or a non-Form type leaves editForm null
                 // or throws, and either ends in the catch block.
@@ -302,8 +302,8 @@ namespace Galmeria.Data
                         Directory.CreateDirectory(fileReferenceFolderPath);
                     }
 
-                    if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.ITable
-                        || dataFieldFileRef.FieldType == DataFieldFileReferenceType.IGraph)
+                    if (dataFieldFileRef.FieldType == DataFieldFileReferenceType.Table
+                        || dataFieldFileRef.FieldType == DataFieldFileReferenceType.Graph)
                     {
                         //文件名
                         if (string.IsNullOrEmpty(value as string))
@@ -316,10 +316,10 @@ namespace Galmeria.Data
 
                             switch (dataFieldFileRef.FieldType)
                             {
-                                case DataFieldFileReferenceType.ITable:
+                                case DataFieldFileReferenceType.Table:
                                     value = ((string)value) + ".table";
                                     break;
-                                case DataFieldFileReferenceType.IGraph:
+                                case DataFieldFileReferenceType.Graph:
                                     value = ((string)value) + ".graph";
                                     break;
                             }
@@ -362,7 +362,7 @@ namespace Galmeria.Data
                                     case DataFieldFileReferenceType.Image:
                                         dlg.Filter = "Image Files(*.BMP;*.JPG;*.GIF)|*.BMP;*.JPG;*.GIF|All files (*.*)|*.*";
                                         break;
-                                    case DataFieldFileReferenceType.Any:
+                                    case DataFieldFileReferenceType.Default:
                                         dlg.Filter = "*.*|*.*";
                                         break;
                                 }

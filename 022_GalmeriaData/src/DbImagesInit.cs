@@ -1,11 +1,8 @@
 namespace Galmeria.Data {
-	using Galmeria.Generics;
 	using Galmeria.Kit;
 	using Galmeria.Studio;
-    using Galmeria.Studio.Browser;
 	using Galmeria.Studio.Forms;
 	using Galmeria.Studio.Tree;
-	using Galmeria.Studio.Type;
 	using Galmeria.Studio.Utils;
 	using System.Runtime.CompilerServices;
 	using System.Windows;

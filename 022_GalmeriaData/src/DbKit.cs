@@ -8,7 +8,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio;
-using Galmeria.Studio.Reports;
 using System.Drawing;
 using System.Windows.Media;
 using System.IO;

@@ -1,5 +1,4 @@
 using System;
-using Galmeria.Communication.Model.Dao;
 using Galmeria.Reflection;
 
 namespace Galmeria.Data

@@ -5,8 +5,8 @@ using System.ComponentModel;
 using System.Reflection;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.Exceptions;
 using Galmeria.Studio.Utils;
+using Galmeria.Design;
 
 namespace Galmeria.Data
 {

@@ -1,8 +1,6 @@
 using System.Drawing;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.ImageList;
-using Galmeria.Studio.Navigator;
 using Galmeria.Studio.Tree;
 using Galmeria.Platform;
 

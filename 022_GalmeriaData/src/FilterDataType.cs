@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Galmeria.Studio.Interface;
 using System.Windows.Forms;
 using Galmeria.Studio.Forms;
 

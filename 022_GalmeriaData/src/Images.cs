@@ -1,4 +1,3 @@
-using Galmeria.Studio.Forms.Resources.Icons;
 
 namespace Galmeria.Data
 {
@@ -93,5 +92,55 @@ namespace Galmeria.Data
 
         [Image("DbManager.png")]
         dbManager,
+        [Image("Copy.png")]
+        Copy,
+
+        [Image("OfficeExcel.png")]
+        OfficeExcel,
+
+        [Image("DeleteGroup.png")]
+        DeleteGroup,
+
+        [Image("DataObject.png")]
+        DataObject,
+
+        [Image("DataType.png")]
+        DataType,
+
+        [Image("Solution.png")]
+        Solution,
+
+        [Image("DataRelField.png")]
+        DataRelField,
+
+        [Image("DataFieldParent.png")]
+        DataFieldParent,
+
+        [Image("Open.png")]
+        Open,
+
+        [Image("Add.png")]
+        Add,
+
+        [Image("ArrowUp.png")]
+        ArrowUp,
+
+        [Image("ArrowDown.png")]
+        ArrowDown,
+
+        [Image("MoveUp.png")]
+        MoveUp,
+
+        [Image("MoveDown.png")]
+        MoveDown,
+
+        [Image("I2724.png")]
+        I2724,
+
+        [Image("I11824.png")]
+        I11824,
+
+        [Image("DataFieldPrimitive.png")]
+        DataFieldPrimitive,
     }
 }

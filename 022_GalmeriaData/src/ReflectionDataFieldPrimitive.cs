@@ -3,6 +3,7 @@ using System.Reflection;
 
 using Galmeria.Utils;
 using Galmeria.Studio.Tree;
+using Galmeria.Reflection;
 
 namespace Galmeria.Data
 {

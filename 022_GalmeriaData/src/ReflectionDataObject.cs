@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 using Galmeria.Wpf.WeekEventManagers;
 

@@ -4,6 +4,7 @@ using System.Xml;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Utils;
+using Galmeria.Studio.DataBase;
 
 namespace Galmeria.Data
 {

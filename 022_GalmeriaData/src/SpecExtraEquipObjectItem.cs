@@ -2,7 +2,6 @@ using System;
 
 using Galmeria.Reflection;
 using Galmeria.Studio.Tree;
-using Galmeria.Data.Models;
 using System.Windows;
 using Galmeria.Wpf.WeekEventManagers;
 using System.ComponentModel;

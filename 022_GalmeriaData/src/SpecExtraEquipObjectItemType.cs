@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using Galmeria.Reflection;
-using Galmeria.Data.Models;
 
 
 namespace Galmeria.Data

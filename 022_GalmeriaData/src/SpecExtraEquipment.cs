@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Controls;
 using Galmeria.Studio.Utils;
 
 namespace Galmeria.Data

@@ -44,7 +44,7 @@ namespace Galmeria.Data
             // _Buttons
             // 
             this._Buttons.AskSaveOnFormClose = true;
-            this._Buttons.ButtonsFlags = ((Galmeria.Studio.Forms.ButtonsFlags)((Galmeria.Studio.Forms.ButtonsFlags.Ok | Galmeria.Studio.Forms.ButtonsFlags.Cancel)));
+            this._Buttons.ButtonsFlags = ((Galmeria.Studio.Forms.ButtonsFlags)((Galmeria.Studio.Forms.ButtonsFlags.OK | Galmeria.Studio.Forms.ButtonsFlags.Cancel)));
             this._Buttons.Dock = System.Windows.Forms.DockStyle.Bottom;
             this._Buttons.Location = new System.Drawing.Point(0, 486);
             this._Buttons.Name = "_Buttons";

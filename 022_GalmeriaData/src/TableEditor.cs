@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data;
 
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Forms;
 using Galmeria.Reflection;
@@ -191,7 +190,7 @@ namespace Galmeria.Data
         {
             try
             {
-                DataObject dataObj = _GridView.GetClipboardContent();
+                System.Windows.Forms.DataObject dataObj = _GridView.GetClipboardContent();
                 // Only the Unicode text form of the selection goes to the clipboard. With no
                 // selection the call fails and the error is only traced.
                 string copy = (string)dataObj.GetData(DataFormats.UnicodeText);
@@ -228,7 +227,7 @@ namespace Galmeria.Data
 
 
                 // Get the text on the Clipboard and parse it.
-                IDataObject dataObj = Clipboard.GetDataObject();
+                System.Windows.Forms.IDataObject dataObj = Clipboard.GetDataObject();
 
                 char[] rowSplitter = new char[2] { '\r', '\n'    };
                 char[] columnSplitter = new char[1] { '\t' };

@@ -71,8 +71,8 @@ namespace Galmeria.Data
                     
                 }
             }
-            Assert.Message(new TestMessage(string.Format("{0}: {1}", "Число корректных полей [Color]", correctNumberOfColors), TestMessageType.Information)); 
-            Assert.Message(new TestMessage(string.Format("{0}: {1}", "Число корректных полей [Enum]", correctNumberOfEnums), TestMessageType.Information)); 
+            Assert.Message(new TestMessage(string.Format("{0}: {1}", "Число корректных полей [Color]", correctNumberOfColors), TestMessageType.InfoExt)); 
+            Assert.Message(new TestMessage(string.Format("{0}: {1}", "Число корректных полей [Enum]", correctNumberOfEnums), TestMessageType.InfoExt)); 
             // Every missing wrapper is reported before the test fails, so one run lists them all.
             Assert.False(!correctNumberOfFull, "Проверка наличия оберток для Color и Enum у DataFieldPrimitives не прошла"); 
         }

@@ -37,7 +37,7 @@ namespace Galmeria.Data
 				countDbId++;
 			}
 
-			Assert.Message(new TestMessage(string.Format("Число корректных полей: {0}", countDbId), TestMessageType.Info));
+			Assert.Message(new TestMessage(string.Format("Число корректных полей: {0}", countDbId), TestMessageType.InfoExt));
 			// Fails once at the end if any type lacked DbId, after the count has been reported.
 			Assert.False(flagStatus == false, ErrorMessage);
 		}

@@ -42,6 +42,15 @@ namespace Galmeria.Utils
 			Value = value;
 		}
 
+		/// <summary>A cell whose text is a number (a spreadsheet writes it as one).</summary>
+		public Cell(string value, bool isNumber)
+			: this(value)
+		{
+			IsNumber = isNumber;
+		}
+
+		public bool IsNumber { get; set; }
+
 		public string Value { get; set; }
 	}
 }

@@ -10,7 +10,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.Studio.WPF.TreeControl;
 using Galmeria.Studio.WPF.TreeControl.ViewModel;
 using Galmeria.Utils;
-using Galmeria.Studio.Resources;
 
 namespace Galmeria.Data.Forms.WPF
 {
@@ -23,7 +22,7 @@ namespace Galmeria.Data.Forms.WPF
 
         private IItem _rootItem;
         private Galmeria.Reflection.IItemType[] _types;
-        private TreeState _treeState = TreeState.OnlyRoot;
+        private TreeState _treeState = TreeState.ExpandTable;
 
         private DataBaseViewType _viewType = DataBaseViewType.Default;
         private enum DataBaseViewType
@@ -80,7 +79,7 @@ namespace Galmeria.Data.Forms.WPF
         /// Only swaps inside a typed source are persisted; other parents are left to the tree
         /// alone.
         /// </summary>
-        private static void OnSwapItems(object sender, TreeControl.SwapItemsEventArgs e)
+        private static void OnSwapItems(object sender, Galmeria.Studio.WPF.TreeControl.TreeControl.SwapItemsEventArgs e)
         {
             // Swap value of the orderNumber
             IDataTypedSource dataTypedSource = e.Parent as IDataTypedSource;
@@ -302,13 +301,13 @@ namespace Galmeria.Data.Forms.WPF
         {
             switch (this.TreeState)
             {
-                case TreeState.NoExpand:
+                case TreeState.CollapseAll:
                     CollapseAll();
                     break;
-                case TreeState.OnlyRoot:
+                case TreeState.ExpandTable:
                     ExpandTable();
                     break;
-                case TreeState.FullExpand:
+                case TreeState.ExpandAll:
                     ExpandAll();
                     break;
             }
@@ -430,9 +429,26 @@ namespace Galmeria.Data.Forms.WPF
             _treeControl.SelectItem(item);
         }
 
+        /// <summary>Selects the first item of the type, depth first.</summary>
         public void SelectFirst(Type type)
         {
-            _treeControl.SelectFirst(type);
+            var item = FindFirst(_treeControl.RootList, type);
+            if (item != null)
+                _treeControl.SelectItem(item);
+        }
+
+        private static IItem FindFirst(IEnumerable<IItem> items, Type type)
+        {
+            foreach (var item in items)
+            {
+                if (type.IsInstanceOfType(item))
+                    return item;
+                var composite = item as IItemComposite;
+                var found = composite != null ? FindFirst(composite.Children, type) : null;
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         private void ButtonIsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -10,7 +10,6 @@ namespace Galmeria.Data.Forms.WPF {
     using Galmeria.Reflection;
     using System.Data;
     using Galmeria.Studio;
-    using Galmeria.Studio.Type;
     using Galmeria.Wpf.PropertyGrid;
     using Galmeria.Studio.WPF.PropertyGrid;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Galmeria.Reflection;
-using Galmeria.Studio.DataBase.Forms;
 using Galmeria.Utils;
 using Galmeria.Studio.Tree;
 

@@ -5,7 +5,6 @@ using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Studio.Settings;
 using Galmeria.Studio.Tree;
-using CwUtils.WpfUtils;
 using static GalvaRio.Utils;
 using System.Windows.Forms;
 
