@@ -10,6 +10,10 @@ namespace Galmeria.Acad
         CollectionData = 3,
         CollectionRefs = 4,
         Data = 5,
-        Reference = 6
+        Reference = 6,
+        /// <summary>
+        /// An AcadObjectRef, saved as a ReferenceId (a far link when it points to another paper).
+        /// </summary>
+        Conditional = 7
     }
 }

@@ -1,14 +1,15 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing.Design;
 
 using Galmeria.Platform;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.AcadLib;
 using Galmeria.Studio.Utils;
 
-using Point = Galmeria.Studio.AcadLib.Point3d;
+using Point = Galmeria.Acad.Point3d;
+
 using Galmeria.Design;
 using Galmeria.Utils.NetLib;
 

@@ -1,7 +1,5 @@
 using Galmeria.Common.Nets;
-using Galmeria.Controls.UI.WPF;
 using Galmeria.Data;
-using Galmeria.Data.Protected;
 using Galmeria.Reflection;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;

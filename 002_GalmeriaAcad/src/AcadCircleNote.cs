@@ -1,7 +1,6 @@
 using System;
 using Galmeria.Studio;
 using Galmeria.Studio.Utils;
-using Galmeria.Studio.Woodhouse.NetWoodhouse;
 using System.ComponentModel;
 using Galmeria.Utils;
 using Galmeria.Reflection;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Common.Nets;
 using Galmeria.Studio.Utils;
 
@@ -524,9 +523,9 @@ namespace Galmeria.Acad
 		/// <summary>
 		/// Returns only the children's sub-nodes, never the complex itself.
 		/// </summary>
-		public override List<INode> GetSubNodes()
+		public override List<Galmeria.Common.Nets.INode> GetSubNodes()
 		{
-			List<INode> result = new List<INode>();
+			List<Galmeria.Common.Nets.INode> result = new List<Galmeria.Common.Nets.INode>();
 			List<AcadNode> children = GetChildren<AcadNode>(typeof(AcadNode));
 			foreach(AcadNode child in children)
 			{

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Galmeria.Design;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Utils;
-using Galmeria.Studio.Woodhouse.NetWoodhouse;
 using Galmeria.Studio.WPF.PropertyGrid;
 using Galmeria.Utils;
 using Galmeria.Utils.NetLib;

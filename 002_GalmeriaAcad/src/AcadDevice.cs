@@ -20,7 +20,7 @@ namespace Galmeria.Acad
 		#region Свойства
 		[PropPageButton(
 			Text = "Привязка к БД",
-			Icon = Images.BrowseToObject,
+			Icon = Galmeria.Platform.Images.BrowseToObject,
 			HandlerType = typeof(DbIdEditorButtonHandler))]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>),
 			typeof(UITypeEditor))]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Kit.Geometry;
 using Galmeria.Acad;
 
 namespace Galmeria.Acad {

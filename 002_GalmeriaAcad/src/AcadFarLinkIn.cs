@@ -69,7 +69,7 @@ namespace Galmeria.Acad
         }
         #endregion
 
-        [UgoPropertyAttribute(PrpType = PropertyType.PT_UGO_OBJ)]
+        [UgoPropertyAttribute(PrpType = PropertyType.Conditional)]
         public AcadObjectRef InRef
         {
             get { return _inRef; }

@@ -83,7 +83,7 @@ namespace Galmeria.Acad
 
         protected ClearableEmpty<AcadFarLink> _outLink = new ClearableEmpty<AcadFarLink>();
 
-        [UgoPropertyAttribute(PrpType = PropertyType.ICollection)]
+        [UgoPropertyAttribute(PrpType = PropertyType.Conditional)]
         public AcadObjectRef OutRef
         {
             get { return _outRef; }

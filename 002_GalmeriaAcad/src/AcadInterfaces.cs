@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Common.Nets;
 using Galmeria.Data;
-using Galmeria.Kit.Geometry;
+using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Tree;
 
@@ -13,7 +13,7 @@ namespace Galmeria.Acad {
   /// Base contract for drawing objects kept in the tree; UgoProperty marks the members that the
   /// symbol copy reads and writes.
   /// </summary>
-  public interface IAcadObject : INode, IItemContainerOwner, INotifyPropertyChanged {
+  public interface IAcadObject : Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged {
     List<T> GetChildren<T>(Type objType) where T : class;
     T GetChild<T>(Type objType) where T : class;
     AcadNet Net { get; }
@@ -29,7 +29,7 @@ namespace Galmeria.Acad {
     /// Marked JMP_LIST, so CopyFields clears this collection on the target and fills it again with
     /// the same items.
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.JMP_LIST)]
+    [UgoProperty(PrpType = PropertyType.Collection)]
     ObservableCollectionAcadObject ContentList { get; }
 
     IAcadObject ParentObject { get; }
@@ -55,13 +55,13 @@ namespace Galmeria.Acad {
   /// <summary>
   /// A node object with a symbol id that can also be placed in area contours.
   /// </summary>
-  public interface IAcadNode : IAcadMasterSlaveObject, IAcadObject, INode, IItemContainerOwner, INotifyPropertyChanged, IAreaObject {
+  public interface IAcadNode : IAcadMasterSlaveObject, IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged, IAreaObject {
     GlobalId UgoId { get; }
     string GetTooltipString();
     void Rotate(double angle, Point3d rotAxe);
   }
 
-  public interface IAcadVerticalTrace : IAcadNode, IAcadMasterSlaveObject, IAcadObject, INode, IItemContainerOwner, INotifyPropertyChanged, IAreaObject {
+  public interface IAcadVerticalTrace : IAcadNode, IAcadMasterSlaveObject, IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged, IAreaObject {
     Point3d Position { get; set; }
   }
 

@@ -376,7 +376,7 @@ namespace Galmeria.Acad
             }
             return -1;
         }
-        [UgoProperty(PrpType = PropertyType.PltObjectRef)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef MasterIdForSerialization
         {
             get
@@ -387,7 +387,7 @@ namespace Galmeria.Acad
             }           
         }
 
-        [UgoProperty(PrpType = PropertyType.PltObjectRefList)]
+        [UgoProperty(PrpType = PropertyType.CollectionRefs)]
         public IList SlaveListForSerialization
         {
             get

@@ -14,8 +14,6 @@ using Galmeria.Studio.Utils;
 using Galmeria.Reflection;
 using Galmeria.Studio.Solution;
 
-using GalvaRio = Galmeria.Kit.Services;
-using CwButtons = Galmeria.Kit.Services.Buttons;
 
 namespace Galmeria.Acad
 {
@@ -952,7 +950,7 @@ namespace Galmeria.Acad
 
 					switch (attr.PrpType)
 					{
-						case PropertyType.Primitive:
+						case PropertyType.Primetive:
 							{
 								Object value = db[typeInfo.fields[i]];
 
@@ -1014,7 +1012,7 @@ namespace Galmeria.Acad
 								typeInfo.accessors[i].SetValue(obj, val);
 							}
 							break;
-						case PropertyType.ObjectCollection:
+						case PropertyType.Collection:
 							{
 								// A collection property left null by the type is skipped on load,
 								// and also skipped on save, so it is never written.
@@ -1068,7 +1066,7 @@ namespace Galmeria.Acad
 
 							objRef.AcId = value2;
 							break;
-						case PropertyType.WeakReferenceCollection:
+						case PropertyType.CollectionRefs:
 							{
 								var refs = typeInfo.accessors[i].GetValue(obj) as IList;
 
@@ -1117,7 +1115,7 @@ namespace Galmeria.Acad
 
 					switch (attr.PrpType)
 					{
-						case PropertyType.Primitive:
+						case PropertyType.Primetive:
 							{
 								if (pi.PropertyType.IsEnum)
 								{
@@ -1151,7 +1149,7 @@ namespace Galmeria.Acad
 								}
 							}
 							break;
-						case PropertyType.ObjectCollection:
+						case PropertyType.Collection:
 							{
 								IList list = value as IList;
 
@@ -1227,7 +1225,7 @@ namespace Galmeria.Acad
 								}
 							}
 							break;
-						case PropertyType.WeakReferenceCollection:
+						case PropertyType.CollectionRefs:
 							{
 								var acadObj = obj as AcadObject;
 								CwAssert.Assert(acadObj != null);
@@ -1286,7 +1284,7 @@ namespace Galmeria.Acad
 					PropertyInfo pi = typeInfo.child_props[i];
 					UgoPropertyAttribute attr = typeInfo.child_attrs[i];
 
-					if (attr.PrpType == PropertyType.DataArray)
+					if (attr.PrpType == PropertyType.CollectionData)
 					{
 						IList list = typeInfo.children_accessors[i].GetValue(obj) as IList;
 						list.Clear();
@@ -1333,7 +1331,7 @@ namespace Galmeria.Acad
 					UgoPropertyAttribute attr = typeInfo.child_attrs[i];
 
 					if (attr.PrpType != PropertyType.Data &&
-						attr.PrpType != PropertyType.DataArray) continue;
+						attr.PrpType != PropertyType.CollectionData) continue;
 
 					PropertyInfo pi = typeInfo.child_props[i];
 
@@ -1343,7 +1341,7 @@ namespace Galmeria.Acad
 
 					if (value != null)
 					{
-						if (attr.PrpType == PropertyType.DataArray)
+						if (attr.PrpType == PropertyType.CollectionData)
 						{
 							IList list = value as IList;
 
@@ -1384,7 +1382,7 @@ namespace Galmeria.Acad
 					}
 					else
 					{
-						if (attr.PrpType == PropertyType.DataArray)
+						if (attr.PrpType == PropertyType.CollectionData)
 						{
 							db.remDataArr(pi.Name);
 						}

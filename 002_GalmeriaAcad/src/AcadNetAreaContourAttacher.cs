@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Common.Nets;
-using Galmeria.Cad.Model;
 using Galmeria.ModuleBase;
 using Galmeria.Studio.Utils;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Common.Nets;
-using Galmeria.Kit.Geometry;
 
 namespace Galmeria.Acad {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Common.Nets;
-using Galmeria.Model;
 
 namespace Galmeria.Acad
 {

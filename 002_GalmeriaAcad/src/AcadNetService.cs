@@ -1,7 +1,6 @@
 using Galmeria.Common.Nets;
 using Galmeria.ModuleBase;
 using System.Collections.Generic;
-using Galmeria.Utils.CadTypeLib;
 
 namespace Galmeria.Acad
 {
@@ -15,7 +14,7 @@ namespace Galmeria.Acad
         /// Returns null when the node is not from an AcadNet, is not an AcadObject, or has no
         /// drawing id; otherwise the main object is reopened through the same net.
         /// </summary>
-        public IJointObject GetMainObjectJoint(INode node)
+        public IJointObject GetMainObjectJoint(Galmeria.Common.Nets.INode node)
         {
             
             if (!(node.Net is AcadNet)) return null;

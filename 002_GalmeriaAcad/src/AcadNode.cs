@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Kit;
-using Galmeria.Kit.pnid;
 using Galmeria.Platform;
+using Galmeria.Design;
 using Galmeria.Reflection;
 using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
 using System.Windows;
 using Galmeria.Common.Nets;
-using Galmeria.Utils.CommonTypes;
 using Galmeria.Studio;
 using System.IO.Packaging;               
 
@@ -645,9 +644,9 @@ namespace Galmeria.Acad
         /// <summary>
         /// Returns a new list, so callers may change it without changing Nodes.
         /// </summary>
-        public virtual List<INode> GetSubNodes()
+        public virtual List<Galmeria.Common.Nets.INode> GetSubNodes()
         {
-            List<INode> ret = new List<INode>();
+            List<Galmeria.Common.Nets.INode> ret = new List<Galmeria.Common.Nets.INode>();
             ret.AddRange(Nodes);
             return ret;
         }

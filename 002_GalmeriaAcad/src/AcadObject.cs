@@ -10,7 +10,6 @@ using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
-using Galmeria.Xml;
 using Galmeria.Studio.Utils;
 
 namespace Galmeria.Acad
@@ -19,7 +18,7 @@ namespace Galmeria.Acad
     /// Объект CAD.
     /// </summary>
     [Serializable]
-    public abstract class AcadObject : Node, IAcadObject, INode, IItemContainerOwner, INotifyPropertyChanged, IRefToDb
+    public abstract class AcadObject : Node, IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged, IRefToDb
     {
 		/// <summary>
 		/// Relation with other node objects.

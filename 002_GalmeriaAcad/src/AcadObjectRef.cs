@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Galmeria.Studio.AcadLib;
 using Galmeria.Studio.Utils;
 
 

@@ -1,8 +1,6 @@
-using Galmeria.Acad.Base;
 
 using Galmeria.Data;
 using Galmeria.ModuleBase;
-using Galmeria.Plugin.Builder;
 
 using Galmeria.Platform;
 using Galmeria.Platform.PlatformIfaces;

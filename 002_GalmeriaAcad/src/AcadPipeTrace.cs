@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Data.Units;
 using Galmeria.Reflection;
 using Galmeria.Utils.NetLib;
 using Galmeria.Data;
@@ -53,6 +52,7 @@ namespace Galmeria.Acad
 
             base.Attach(wo);
             _IsTrunk = wo.Connector.IsTrunk;
+			_isCurved = wo.get_ConnIsCurved();
 			_Length = wo.Length;
 
         }
@@ -63,6 +63,38 @@ namespace Galmeria.Acad
 			base.OnSave(wo);
 
         }
+
+		private bool _isCurved;
+
+		public bool IsCurved
+		{
+			get { return _isCurved; }
+		}
+
+		public Point3d GetDirection(int cpId)
+		{
+			using (var wo = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
+			{
+				wo.workWith(AcId);
+				wo.Open();
+				var result = wo.get_ConnDirection(cpId);
+				wo.Close();
+				result.Z = 0;
+				return result;
+			}
+		}
+
+		public Point3d[] GetVertices(int fCpInd, int sCpInd)
+		{
+			using (var wo = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
+			{
+				wo.workWith(AcId);
+				wo.Open();
+				var result = wo.get_ConnPointArray(fCpInd, sCpInd);
+				wo.Close();
+				return result;
+			}
+		}
 
 		public void ClearTraces()
 		{

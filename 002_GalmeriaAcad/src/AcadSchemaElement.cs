@@ -1,8 +1,6 @@
-using Galmeria.Wpf.Controls.Dialogs;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Reflection;
-using Galmeria.Ugo;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.Acad {

@@ -1,11 +1,9 @@
 using System;
-using Galmeria.Kit.Db;
 using Galmeria.Utils;
 using System.ComponentModel;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.WPF.PropertyGrid;
-using Galmeria.Utils.Reflection;
 
 namespace Galmeria.Acad
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Reflection;
-using Galmeria.Utils.CadTypeLib;
 using Galmeria.Utils.NetLib;
 using PropertyAttribute = Galmeria.Reflection.PropertyAttribute;
 
@@ -37,7 +36,7 @@ namespace Galmeria.Acad
         {
             base.Attach(wo);
             _IsTrunk = wo.Connector.IsTrunk;
-            _isCurved = wo.ConnIsCurved;
+            _isCurved = wo.get_ConnIsCurved();
             // A polyline with N vertices has N-1 segments, e.g. 4 vertices give 3.
             _segmentCount = wo.Count - 1;
             _Length = wo.Length;
@@ -256,7 +255,7 @@ namespace Galmeria.Acad
                 wo.workWith(AcId);
                 wo.Open();
 
-                Point3d[] result = wo.ConnPointArray;
+                Point3d[] result = wo.get_ConnPointArray();
 
                 wo.Close();
 

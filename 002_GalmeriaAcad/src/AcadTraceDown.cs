@@ -1,4 +1,3 @@
-using Galmeria.Cad.DrawingObjs;
 using Galmeria.Reflection;
 
 namespace Galmeria.Acad
@@ -38,7 +37,7 @@ namespace Galmeria.Acad
             get { return UpEndHeight; }
         }
         
-        [UgoPropertyAttribute(PrpType = PropertyType.ReferenceProperty)]
+        [UgoPropertyAttribute(PrpType = PropertyType.Conditional)]
         public AcadObjectRef DownRef
         {
             get { return _downRef; }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Galmeria.XML;
 using Galmeria.Platform;
 
 namespace Galmeria.Acad

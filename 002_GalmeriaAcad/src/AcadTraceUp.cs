@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using DRATADEX.Acad.Platform;
-using Galmeria.Common.Geometry;
-using Galmeria.Math;
 using Galmeria.Platform;
 using Galmeria.Reflection;
 using Galmeria.Studio;
@@ -54,7 +51,7 @@ namespace Galmeria.Acad
 				Regen3D();
 			}
 		}
-		[UgoProperty(PrpType = PropertyType.ObjectRef)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef UpRef
 		{
 			get

@@ -80,7 +80,7 @@ namespace Galmeria.Acad
             }
         }
 
-        [UgoProperty(PrpType = PropertyType.AcadObjectRef)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef DownRef
         {
             get
@@ -89,7 +89,7 @@ namespace Galmeria.Acad
             }
         }
 
-        [UgoProperty(PrpType = PropertyType.AcadObjectRef)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef UpRef
         {
             get

@@ -11,12 +11,10 @@ using global::Galmeria.Kit;
 using global::Galmeria.Kit.RectPropertyControl;
 using global::Galmeria.Platform.PlatformIfaces;
 using global::Galmeria.Reflection;
-using global::Galmeria.Studio.Model3D;
 using global::Galmeria.Studio.Tree;
 using global::Galmeria.Studio.UnitTest;
 using global::Galmeria.Studio.Utils;
 
-using global::Galmeria.Kit.WPF;
 
 namespace Galmeria.Acad
 {
@@ -65,7 +63,7 @@ namespace Galmeria.Acad
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [PropertyOrder(200)]
         [Property(Text = "Привязка к БД", Category = " Свойства")]
-        [PropPageButton(Text = "Привязка к БД", Icon = Images.DbIcon1,
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Platform.Images.DbIcon1,
             HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         public int DbId { get { return DbIdProp; } set { DbIdProp = value; _dataObj = null; TitleNameEx(); } }

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Common.DataBase;
 using Galmeria.Common.Nets;
 using Galmeria.Data;
 using Galmeria.Platform;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils.NetLib;
 
@@ -444,7 +440,7 @@ namespace Galmeria.Acad
 			IViewPart vPart;
 			// Without a canal geometry shape the section is drawn as a plain line; otherwise it is
 			// drawn as an extruded canal cross-section.
-			if (canalGeom == null || canalGeom.CanalGeomShape == CanalGeomShapeEnum.None)
+			if (canalGeom == null || canalGeom.CanalGeomShape == CanalShape.NO)
 			{
 				vPart = new LineViewPart(
 					new Point3d(0, 0, -shiftZ*1000/AcadUnitSize),

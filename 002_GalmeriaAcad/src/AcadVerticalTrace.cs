@@ -4,12 +4,11 @@ using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio;
 using Galmeria.Data.UI;
-using Galmeria.Kit.Reflection;
 using Galmeria.Common.Nets;
 
 namespace Galmeria.Acad
 {
-    public class AcadVerticalTrace : AcadVerticalCanalTrace, IAcadVerticalTrace, INode
+    public class AcadVerticalTrace : AcadVerticalCanalTrace, IAcadVerticalTrace, Galmeria.Common.Nets.INode
     {
         public new const int version = 3;
 

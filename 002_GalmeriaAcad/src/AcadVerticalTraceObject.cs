@@ -7,12 +7,7 @@ using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio;
 using Galmeria.Data.UI;
-using Galmeria.Kit.Reflection;
 
-using Gvk = Galmeria.Utils.GvkSql;
-using Sql = Galmeria.Utils.GvkSqlHelper;
-using GvkNames = Galmeria.Utils.GvkSql.Names;
-using Studio.Model3D;
 
 namespace Galmeria.Acad
 {

@@ -4,9 +4,7 @@ using Galmeria.ModuleBase;
 using Galmeria.Acad;
 using Galmeria.Data;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Studio.Model;
 using System.Windows.Forms;
-using Galmeria.Studio.Kit;
 
 namespace Galmeria.Acad
 {

@@ -1,9 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.Toolware;
-using Galmeria.Acad.Toolware.Properties;
-using Galmeria.Kit.AcadTools;
-using Galmeria.Tasks;
-using Platform;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using Galmeria.Utils.CadTypeLib;
 
 namespace Galmeria.Acad
 {

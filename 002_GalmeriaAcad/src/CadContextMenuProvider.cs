@@ -1,15 +1,6 @@
 using System;
-using Galmeria.Acad.Model;
-using Galmeria.Cad.Model;
 using Galmeria.Kit;
 using Galmeria.Studio.Utils;
-using Galmeria.DbCommands;
-using Galmeria.Cad.Commands;
-using Galmeria.Studio.Data.Model.EdgeNetwork;
-using Galmeria.Kit.EdgeNetwork;
-using Galmeria.Studio.Data.Model.UniversalGraph;
-using Galmeria.Studio.Kit.EdgeNetwork;
-using Galmeria.Studio.Data.Model.Common;
 using Galmeria.Platform.ModuleBase;
 
 namespace Galmeria.Acad

@@ -13,7 +13,7 @@ namespace Galmeria.Acad
 		public void UpdateNet(AcadNet net)
 		{
 			List<IDynamicStructure> dynamicStructrures = new List<IDynamicStructure>();
-			foreach (INode node in net.Nodes)
+			foreach (Galmeria.Common.Nets.INode node in net.Nodes)
 			{
 				if (node is IDynamicStructure)
 				{

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Galmeria.ModuleBase;
 using Galmeria.Data;
-using Galmeria.Data.Protected;
 using Galmeria.Acad;
 
 namespace Galmeria.Acad

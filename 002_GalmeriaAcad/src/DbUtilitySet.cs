@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Data;
 using Galmeria.Platform;
-using Galmeria.Studio.Data.Db.Objects;
 using Galmeria.Reflection;
-using Galmeria.Studio.Data.Model.Reflection;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Reporting;
 using Galmeria.Studio.Tree;
-using Galmeria.Wpf.Controls.Designers;
 using System.Windows.Media;
 using System.ComponentModel;
 

@@ -7,15 +7,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Galmeria.Acad;
-using Galmeria.Controls.V1;
-using Galmeria.Controls.V2;
-using Galmeria.Cad.Toolware;
 using Galmeria.Platform;
 using Galmeria.Studio.Tree;
 using Item = Galmeria.Studio.Tree.Item;
 using Galmeria.Data;
-using Galmeria.Data.Model;
-using Galmeria.Data.Sys;
 using Galmeria.Data.UI;
 using Galmeria.Kit;
 using Galmeria.Reflection;
@@ -38,7 +33,7 @@ namespace Galmeria.Acad
     public class DbUtilityUnit : DbKitItem, IDbSpecificationObject, IPropertyGridImageProvider, IRectPropertyItem, System.Windows.IWeakEventListener
     {
         private IDbObject _utilityObject;
-        private IDataObject _dataObj;
+        private Galmeria.Data.IDataObject _dataObj;
         private string _utilityTypeId = string.Empty;
         private double _specCount = 1.0;
 
@@ -118,7 +113,7 @@ namespace Galmeria.Acad
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.ByResource)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         [Reflection.SubProperty(IsReadOnly = true)]
         public IDbObject UtilityObject
         {
@@ -217,7 +212,7 @@ namespace Galmeria.Acad
             set { _utilityTypeId = value; }
         }
 
-        public IDataObject DbIdDataObjectSelector()
+        public Galmeria.Data.IDataObject DbIdDataObjectSelector()
         {
             return ToolwareModule.DatabaseProxy.SelectDataObject(DbIdType);
         }

@@ -1,6 +1,5 @@
 #region
 
-using Galmeria.Acad.DataBase;
 using Galmeria.Data;
 using Galmeria.Kit;
 using Galmeria.ModuleBase;

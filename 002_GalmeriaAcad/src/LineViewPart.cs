@@ -3,11 +3,9 @@ using Galmeria.Kit;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 
-using Galmeria.Kit.TestTool;
 using Galmeria.Studio.UnitTest;
 
 using Studio.Kit.WPF;
-using Galmeria.Kit.WPF;
 
 using System.Windows.Forms;
 

@@ -1,7 +1,6 @@
 using System;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.Studio.Data.Db.Objects;
 
 namespace Galmeria.Acad
 {

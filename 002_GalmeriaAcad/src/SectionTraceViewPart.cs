@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Reflection;
-using Galmeria.Studio.AcadLib;
 
 namespace Galmeria.Acad
 {

@@ -1,4 +1,3 @@
-using Galmeria.Studio.AcadLib;
 
 namespace Galmeria.Acad
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-using Galmeria.Studio.AcadLib;
 
 namespace Galmeria.Acad
 {

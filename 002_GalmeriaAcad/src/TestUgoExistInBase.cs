@@ -2,7 +2,6 @@ using Galmeria.Studio.UnitTest;
 using System.Collections.Generic;
 using Galmeria.Studio;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
 
 namespace Galmeria.Acad
 {

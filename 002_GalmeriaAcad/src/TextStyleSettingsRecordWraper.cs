@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
+using Galmeria.Design;
 using Galmeria.Reflection;
 
 namespace Galmeria.Acad {

@@ -4,13 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using Galmeria.Acad.Emit;
-using Galmeria.Cad.Model;
-using Galmeria.Common.Utils;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Reflection;
-using Galmeria.Studio.Application;
-using Galmeria.Utility;
 
 namespace Galmeria.Acad
 {

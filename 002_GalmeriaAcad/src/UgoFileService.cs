@@ -1,17 +1,13 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Galmeria.Acad.Properties;
 using Galmeria.Controls.UI;
 using Galmeria.Kit;
 using Galmeria.ModuleBase;
 using Galmeria.Platform;
-using Galmeria.Platform.Drawing;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Provider;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using ItemSerializer = Galmeria.Studio.Reflection.ItemSerializer;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Galmeria.Kit.Geometry;
 
 namespace Galmeria.Acad {
   public interface ICad3dBox {

@@ -1,6 +1,5 @@
 using System;
 using Galmeria.Common.Nets;
-using Galmeria.Kit.Geometry;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 

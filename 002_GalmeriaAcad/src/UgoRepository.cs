@@ -5,7 +5,6 @@ using Galmeria.Data;
 using Galmeria.Studio.Utils;
 using Galmeria.Controls.UI;
 using Galmeria.Studio.Tree;
-using Galmeria.Kit.Sketches;
 
 namespace Galmeria.Acad
 {
@@ -13,7 +12,7 @@ namespace Galmeria.Acad
     {
         private int _TypeId;// фильтрация УГО по типу элемента
         private Type _ugoType;// фильтрация УГО по базе данных
-        private IDataObject _dataObject;// фильтрация УГО по базе данных
+        private Galmeria.Data.IDataObject _dataObject;// фильтрация УГО по базе данных
         private UgoBaseComponent _ugoBase;
         private UgoDataBankComponent _ugoDataBank;
 

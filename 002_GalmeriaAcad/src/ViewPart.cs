@@ -1,6 +1,3 @@
-using Galmeria.Acad.Model;
-using Galmeria.Cad.Host.Extentions;
-using Galmeria.Studio.Data.Model.Reflection;
 
 namespace Galmeria.Acad
 {

@@ -1,4 +1,3 @@
-using Galmeria.Utils.CadTypeLib;
 using System;
 
 namespace Galmeria.Acad

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Galmeria.Kit.PropertyServices.Core;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio;

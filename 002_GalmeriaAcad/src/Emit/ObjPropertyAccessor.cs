@@ -1,9 +1,6 @@
 using System;
 using System.Reflection;
-using Galmeria.Acad.Model;
-using Galmeria.Acad.Model.Base;
 using Galmeria.Common;
-using Galmeria.Cad.Model;
 
 namespace Galmeria.Acad.Emit
 {

@@ -128,5 +128,7 @@ namespace Galmeria.Platform
 		TreeUpdate,
 		UgoDb,
 		VssInfoAccent1,
+		BrowseToObject,
+		DbIcon1,
 	}
 }

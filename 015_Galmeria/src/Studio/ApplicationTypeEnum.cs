@@ -19,6 +19,8 @@ namespace Galmeria.Studio
 		[Galmeria.Reflection.EnumValueAttribute("УУТ")]
 		UUT = 6,
 		[Galmeria.Reflection.EnumValueAttribute("Кабельные системы")]
-		WireSystems = 7
+		WireSystems = 7,
+		[Galmeria.Reflection.EnumValueAttribute("Дороги")]
+		Road = 8
 	}
 }

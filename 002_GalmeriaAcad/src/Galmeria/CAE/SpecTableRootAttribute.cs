@@ -1,4 +1,3 @@
-using Galmeria.Studio.DbModel;
 using Galmeria.Studio.DocCore;
 
 namespace Galmeria.CAE

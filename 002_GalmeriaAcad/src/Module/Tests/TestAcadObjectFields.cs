@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Common.Nets;
 using Galmeria.Kit;
-using Galmeria.Model;
 using Galmeria.Studio.UnitTest;
 using Galmeria.Utils.NetLib;
 using System.Reflection;

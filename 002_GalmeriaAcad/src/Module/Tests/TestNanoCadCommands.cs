@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 
 using Galmeria.Studio.UnitTest;
-using Galmeria.Kit.TestTool;
 
 using Galmeria.Studio;
 using Galmeria.Studio.Utils;
-using Galmeria.Acad.Module.Enforcers;
 
 using System.IO;
 
