@@ -627,7 +627,7 @@ namespace Galmeria.Data
 			{
 				return typeof(System.String);
 			}
-			else if (colType == typeof(System.Windows.Media.ImageSource))
+			else if (MediaTypes.IsImageSource(colType))
 			{
 				return typeof(byte[]);
 			}
@@ -899,7 +899,7 @@ namespace Galmeria.Data
 			{
 				// ImageSource is checked before the type switch because its column is byte[],
 				// which would otherwise map to Binary.
-				if (dataFieldPrimitive.GetPropertyType() == typeof(System.Windows.Media.ImageSource))
+				if (MediaTypes.IsImageSource(dataFieldPrimitive.GetPropertyType()))
 					return System.Data.SqlDbType.Image;
 			}
 
@@ -919,7 +919,7 @@ namespace Galmeria.Data
 			if (type == typeof(Byte)) return System.Data.SqlDbType.TinyInt;
 			if (type.IsEnum) return System.Data.SqlDbType.Int;
 
-			if (type == typeof(System.Windows.Media.ImageSource)) return System.Data.SqlDbType.Image;
+			if (MediaTypes.IsImageSource(type)) return System.Data.SqlDbType.Image;
 
 			throw new Exception("SqlDbType GetSqlDbType(Type type): type unknown");
 		}

@@ -35,7 +35,7 @@ namespace Galmeria.Data
                     TypeOfField = PrimitiveType.Enum;
                 else if ( t == typeof( CwColor ) )
                     TypeOfField = PrimitiveType.Color;
-                else if ( t == typeof( System.Windows.Media.ImageSource ) )
+                else if ( MediaTypes.IsImageSource( t ) )
                     TypeOfField = PrimitiveType.Image;
             } 
         }
@@ -133,6 +133,11 @@ namespace Galmeria.Data
         /// Colors are stored as strings and images as byte arrays. The reflected object gets the
         /// original value, with DBNull turned into null.
         /// </summary>
+        private static byte[] ConvertImage( object value )
+        {
+            return Studio.ImageUtils.ConvertImageSourceToByteArray( (System.Windows.Media.ImageSource)value );
+        }
+
         public override void SetValue( IItemObject owner, object value )
         {
             if ( Object.PropertyType == typeof( CwColor ) == true )
@@ -142,10 +147,9 @@ namespace Galmeria.Data
                 CwColor tmpColor = colorValue;
                 base.SetValue( owner, Studio.Utils.Converter.ToString(tmpColor) );
             }
-            else if ( value is System.Windows.Media.ImageSource == true )
+            else if ( MediaTypes.IsImage( value ) )
             {
-                System.Windows.Media.ImageSource img = value as System.Windows.Media.ImageSource;
-                base.SetValue( owner, Studio.ImageUtils.ConvertImageSourceToByteArray( img ) );
+                base.SetValue( owner, ConvertImage( value ) );
             }
             else
             {

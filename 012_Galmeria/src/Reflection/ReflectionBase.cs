@@ -63,6 +63,7 @@ namespace Galmeria.Reflection
             var provider = args.Item as IObjectProvider<T>;
             if (provider != null)
                 provider.Object = value;
+            ApplyAttribute(args.Item as Item, attribute as ItemAttribute, value);
 
             var composite = args.Item as IItemComposite;
             foreach (IItem child in ReflectParts(value))
@@ -74,6 +75,52 @@ namespace Galmeria.Reflection
             if (PostReflectAction != null)
                 PostReflectAction(this, args);
             return args.Item;
+        }
+
+        /// <summary>
+        /// The item made for a member takes the name, text, category, description and icon its
+        /// attribute gives, where the reflect action left them empty; without a name in the
+        /// attribute the member's own name is taken, and the text defaults to the name.
+        /// </summary>
+        private static void ApplyAttribute(Item item, ItemAttribute attribute, T value)
+        {
+            if (item == null)
+                return;
+            if (string.IsNullOrEmpty(item.Name))
+            {
+                var name = attribute != null ? ResourceExtractor.ExtractString(attribute.Name) : null;
+                item.Name = string.IsNullOrEmpty(name) ? GetName(value) : name;
+            }
+            if (string.IsNullOrEmpty(item.Text))
+            {
+                var text = attribute != null ? ResourceExtractor.ExtractString(attribute.Text) : null;
+                item.Text = string.IsNullOrEmpty(text) ? item.Name : text;
+            }
+            if (attribute == null)
+                return;
+            if (string.IsNullOrEmpty(item.Category))
+            {
+                var category = ResourceExtractor.ExtractString(attribute.Category);
+                if (!string.IsNullOrEmpty(category))
+                    item.Category = category;
+            }
+            if (string.IsNullOrEmpty(item.Description))
+            {
+                var description = ResourceExtractor.ExtractString(attribute.Description);
+                if (!string.IsNullOrEmpty(description))
+                    item.Description = description;
+            }
+            if (item.Image == null && attribute.Icon is Enum)
+                item.Image = (Enum)attribute.Icon;
+        }
+
+        private static string GetName(T value)
+        {
+            var member = value as MemberInfo;
+            if (member != null)
+                return member.Name;
+            var assembly = value as Assembly;
+            return assembly != null ? assembly.GetName().Name : value.ToString();
         }
 
         protected virtual bool Accepts(T value)
