@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
@@ -84,6 +85,112 @@ namespace Galmeria.Studio.Tests.Data
                 Assert.True(read.Shielded);
                 Assert.Equal("ВВГнг 3х2,5", reopened.DataTypedSources[typeof(TestCable)].DataObjects.Single().Text);
                 reopened.Close();
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        private static Row NewRow(params string[] values)
+        {
+            var row = new Row();
+            foreach (var value in values)
+                row.Cells.Add(new Cell(value));
+            return row;
+        }
+
+        [Fact]
+        public void An_imported_row_with_a_bad_value_is_refused_with_the_importers_message()
+        {
+            TestCatalog.Register();
+            var path = TestCatalog.NewFile();
+            try
+            {
+                var dataSource = AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
+                dataSource.Create(path);
+                var rows = new List<IRow>
+                {
+                    NewRow("Mark", "Section", "Cores", "Shielded"),
+                    NewRow("Марка", "Сечение", "Число жил", "Экран"),
+                    NewRow("КВВГ 4х1", "1", "4", "Да"),
+                    NewRow("ПВС 2х1", "1", "много", "Нет"),
+                };
+
+                // Run as a batch: no progress window (WPF).
+                CwPlatform.Silent = true;
+                ImportExportLog log;
+                try
+                {
+                    log = (ImportExportLog)dataSource.DataTypedSources[typeof(TestCable)].ImportFromExcelRows(rows);
+                }
+                finally
+                {
+                    CwPlatform.Silent = false;
+                }
+                dataSource.Close();
+
+                var error = log.Entries.Single(e => e.ErrorCode == ImportExportErrorCode.Error);
+                Assert.Equal("ПВС 2х1", error.ObjectName);
+                Assert.Equal("Поле 'Число жил': Не верный формат данных (значение: 'много')[Строка: 3. Столбец: 2]", error.Message);
+                var reopened = AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
+                reopened.Open(path, false);
+                var kept = reopened.LoadTypedSource<TestCable>().Single();
+                Assert.Equal("КВВГ 4х1", kept.Mark);
+                Assert.Equal(4, kept.Cores);
+                reopened.Close();
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+
+    public class CeCatalogTests
+    {
+        [Fact]
+        public void CeCatalog_creates_and_alters_a_table_through_the_SQL_CE_replacement()
+        {
+            var path = TestCatalog.NewFile();
+            try
+            {
+                var connectionString = "Data Source=" + path;
+                using (var engine = new SqlCeEngine(connectionString))
+                    engine.CreateDatabase();
+                using (var connection = new SqlCeConnection(connectionString))
+                {
+                    connection.Open();
+                    var catalog = new CeCatalog();
+                    catalog.Create(connection);
+                    Assert.Empty(catalog.Tables);
+
+                    var table = new CeTable { Name = "Wire" };
+                    table.Columns.Add(new CeColumn { Name = "id", Type = SqlDbType.Int, Autoincrement = true, PrimaryKey = true });
+                    table.Columns.Add(new CeColumn { Name = "Mark", Type = SqlDbType.NVarChar, Default = "ПВ1" });
+                    catalog.AppendTable(table, connection);
+                    table.AppendColumn(new CeColumn { Name = "Section", Type = SqlDbType.Float, Default = 1.5 }, connection);
+                    using (var insert = new SqlCeCommand("INSERT INTO [Wire] ([Mark]) VALUES (@mark)", connection))
+                    {
+                        insert.Parameters.Add(new SqlCeParameter("@mark", "ПВ3"));
+                        insert.ExecuteNonQuery();
+                    }
+                    table.RemoveColumn("Mark", connection);
+
+                    var reread = new CeCatalog();
+                    reread.Create(connection);
+                    var wire = reread.Tables.Single();
+                    Assert.Equal("Wire", wire.Name);
+                    Assert.Equal(new[] { "id:Int", "Section:Float" }, wire.Columns.Select(c => c.Name + ":" + c.Type).ToArray());
+                    using (var select = new SqlCeCommand("SELECT [id], [Section] FROM [Wire]", connection))
+                    using (var reader = select.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(1, reader[0]);
+                        Assert.Equal(1.5, reader[1]);
+                        Assert.False(reader.Read());
+                    }
+                }
             }
             finally
             {

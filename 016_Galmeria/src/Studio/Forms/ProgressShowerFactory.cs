@@ -53,20 +53,26 @@ namespace Galmeria.Studio.Forms
             // reports nothing.
             if (!CwPlatform.Silent)
             {
-                var progressForm = new ProgressForm
-                {
-                    ProgressHeaderText = ProgressHeaderText,
-                    ProgressValue = 0,
-                    ProgressText = string.Empty
-                };
-                progressForm.SetProrgessWork(bgWorker);
-                // ShowDialog blocks until the work completes and the form closes itself.
-                progressForm.ShowDialog();
+                ShowProgressForm(bgWorker);
             }
             else
             {
                 work(new FakeProgressState());
             }
+        }
+
+        // The WPF form sits in a method of its own, so silent runs never load WPF (a host without it, Mono).
+        private void ShowProgressForm(ProgressWork bgWorker)
+        {
+            var progressForm = new ProgressForm
+            {
+                ProgressHeaderText = ProgressHeaderText,
+                ProgressValue = 0,
+                ProgressText = string.Empty
+            };
+            progressForm.SetProrgessWork(bgWorker);
+            // ShowDialog blocks until the work completes and the form closes itself.
+            progressForm.ShowDialog();
         }
 
         class FakeProgressState : IProgressState
