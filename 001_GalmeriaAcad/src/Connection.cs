@@ -16,6 +16,7 @@ namespace Galmeria.Acad
         CONN_SEGMENT = 2, // segment connection point
         CONN_VERTEX = 4, // vertex connection point
         CONN_ATTRIBUTE = 5,
+        CONN_ALL = 7, // node, segment and vertex points together
     };
 
 	public interface IConnection

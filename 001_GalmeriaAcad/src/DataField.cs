@@ -22,7 +22,13 @@ namespace Galmeria.Acad
 		T_HID = 20,
 		T_HIDARRAY = 21,
 		T_REF = 22,
-		T_REFARRAY = 23
+		T_REFARRAY = 23,
+		T_GUID = 24,
+		T_GUIDARRAY = 25,
+		T_PNT3DARRAY = 26,
+		T_LINESEG = 27,
+		T_ANGLE_RAD = 28,
+		T_LINE_TYPE = 29
 	};
 
 	public interface IDataFieldRegisterService

@@ -14,6 +14,10 @@ namespace Galmeria.Acad
         /// <summary>
         /// An AcadObjectRef, saved as a ReferenceId (a far link when it points to another paper).
         /// </summary>
-        Conditional = 7
+        Conditional = 7,
+        Pnt3dList = 8,
+        LineSegment = 9,
+        Angle = 10,
+        LineType = 11
     }
 }

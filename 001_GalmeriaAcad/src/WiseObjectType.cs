@@ -14,6 +14,10 @@ namespace Galmeria.Acad
         WO_COMPLEX = 6,
         WO_TEXTTABLE = 7,
         WO_CONTOUR = 8,
-        WO_DOTFIELD = 9
+        WO_DOTFIELD = 9,
+        /// <summary>
+        /// A device with control points only (its context menu offers properties and rotation).
+        /// </summary>
+        ControlDevice = 10
     }
 }

@@ -501,7 +501,7 @@ namespace Galmeria.Acad
 
 		public override System.Enum Image
 		{
-			get { return Images.AttrNote; }
+			get { return Galmeria.Platform.Images.AttrNote; }
 		}
 
 		public override string GetTooltipString()

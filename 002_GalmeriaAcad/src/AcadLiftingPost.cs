@@ -130,9 +130,9 @@ namespace Galmeria.Acad
     	///          false - если определить тип выноса по выбранному параметру нельзя.</returns>
     	public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
     	{
-    	    noteType = CadNoteTypeList.NONE;
+    	    noteType = CadNoteTypeList.NO_TYPE;
     	    strData = null;
-    	    arrowType = AcadNoteLineArrow.NONE;
+    	    arrowType = AcadNoteLineArrow.NO_LINE;
     		
     		switch (type)
     		{
@@ -142,7 +142,7 @@ namespace Galmeria.Acad
     			case NoteTypeEnum.WS_DIAM_NOTE:
     			    return false;
     			case NoteTypeEnum.WS_LABEL_NOTE:
-    			    noteType = CadNoteTypeList.NAMED_NOTE;
+    			    noteType = CadNoteTypeList.UP_LINE_TYPE;
     			    strData = new string[] {BuildLabelNote()};
     			    return true;
     			default:

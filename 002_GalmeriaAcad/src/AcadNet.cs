@@ -227,7 +227,7 @@ namespace Galmeria.Acad
 				foreach (Galmeria.Common.Nets.INode node in Nodes)
 				{
 					ClearObjectFields(node);
-					node.ClearNode();
+					node.Nodes.RemoveAll();
 					ITraceVertical pipe = node as ITraceVertical;
 					if (pipe != null)
 					{
@@ -759,7 +759,7 @@ namespace Galmeria.Acad
 							// with a null worker, which yields a bare AcadNode.
 							switch (woWrapper.WoDrive.WoType)
 							{
-								case WiseObjectType.ATTRIBUTE:
+								case WiseObjectType.WO_ATTRIBUTE:
 									{
 										AcadAttributeNote attributeNote = new AcadAttributeNote();
 										attributeNote.AcId = id;
@@ -771,7 +771,7 @@ namespace Galmeria.Acad
 										}
 										return attributeNote;
 									}
-								case WiseObjectType.COMPLEX:
+								case WiseObjectType.WO_COMPLEX:
 									{
 										AcadComplex complex = new AcadComplex();
 										complex.AcId = id;
@@ -784,8 +784,8 @@ namespace Galmeria.Acad
 										}
 										return complex;
 									}
-								case WiseObjectType.GEOMETRY:
-									if (woWrapper.WoDrive.WoClass == ClassType.TEXT_ELEMENT)
+								case WiseObjectType.WO_ELEMENT:
+									if (woWrapper.WoDrive.WoClass == ClassType.CLASS_TEXTELEM)
 									{
 										AcadTextElement txtElem = new AcadTextElement();
 										txtElem.AcId = id;
@@ -1078,11 +1078,11 @@ namespace Galmeria.Acad
 									ArrayList items = value as ArrayList;
 									for (int j = 0; j < items.Count; j++)
 									{
-										ReferenceId refId = (ReferenceId)items[j];
+										ReferenceId itemRefId = (ReferenceId)items[j];
 
 										GlobalId gId;
 
-										gId = db.getRefObjectId(refId.AcId);
+										gId = db.getRefObjectId(itemRefId.AcId);
 										if (gId.paperId == -1)
 											gId.paperId = id.paperId;
 

@@ -168,9 +168,9 @@ namespace Galmeria.Acad
             {
                 wo.workWith(AcId);
                 wo.Open();
-                if (wo.WoDrive.WoType == WiseObjectType.connObject)
+                if (wo.WoDrive.WoType == WiseObjectType.WO_CONNECTOR)
                 {
-                    int[] lst = wo.getConnPointList(ConnectionType.ctAll);
+                    int[] lst = wo.getConnPointList(ConnectionType.CONN_ALL);
                     if (lst.Length == 1)
                     {
                         cpIndex = lst[0];
@@ -190,7 +190,7 @@ namespace Galmeria.Acad
             {
                 wo.workWith(AcId);
                 wo.Open();
-                int idx = wo.WoLinks.getCpIndexByPosition(pos, ConnectionType.ctAll);
+                int idx = wo.WoLinks.getCpIndexByPosition(pos, ConnectionType.CONN_ALL);
                 // A negative index means no connection point is at that position.
                 if (idx >= 0)
                 {
@@ -232,8 +232,8 @@ namespace Galmeria.Acad
         public virtual bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType,
                 out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.Exoskeleton;
-            arrowType = AcadNoteLineArrow.alaNone;
+            noteType = CadNoteTypeList.NO_TYPE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             strData = null;
             return false;
         }
@@ -450,7 +450,7 @@ namespace Galmeria.Acad
                     wso.ClearViews();
                     if (ob != null)
                     {
-                        if (wso.WoClass == ClassType.clName)
+                        if (wso.WoClass == ClassType.CLASS_ELEMENT)
                             wso.Show2DUgo = ob.Show2DUgo;
                         foreach (IViewPart vp in vplst)
                             vp.SetViewPart(wso);

@@ -282,8 +282,8 @@ namespace Galmeria.Acad
         {
             get
             {
-                // cstCross is only an initial value; the value read from the wrapper replaces it.
-                ConnectorOrientation orientation = ConnectorOrientation.cstCross;
+                // LEFT is only an initial value; the value read from the wrapper replaces it.
+                ConnectorOrientation orientation = ConnectorOrientation.LEFT;
                 using (var wo = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
                 {
                     wo.workWith(AcId);

@@ -147,7 +147,7 @@ namespace Galmeria.Acad
         {
             var gvList = new List<Point3d>();
             Point3d GP = new Point3d();
-            if (traceObj.GetConnCpIdDirection(cpIndex, ref GP) != ErrCode.S_OK)
+            if (traceObj.GetConnCpIdDirection(cpIndex, ref GP) != ErrCode.sOK)
                 return gvList;
             if (GP.Length() == 0.0)
                 return gvList;

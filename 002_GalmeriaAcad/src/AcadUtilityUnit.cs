@@ -206,7 +206,7 @@ namespace Galmeria.Acad
         {
             get
             {
-                return Galmeria.Data.Images.Material;
+                return Images.Material;
             }
         }
 
@@ -313,7 +313,7 @@ namespace Galmeria.Acad
 
         public Enum RectImage
         {
-            get { return Galmeria.Data.Images.Material; }
+            get { return Images.Material; }
         }
 
         public string RectTitle

@@ -226,7 +226,7 @@ namespace Galmeria.Acad
                     // Only the first node decides whether the database picker is shown, and the
                     // chosen id is applied to every node placed in the loop.
                     AcadNode node = res[0];
-                    if (isShowDbAgent && (node.RefToDb != null))
+                    if (isShowDbAgent && (((IRefToDb)node).RefToDb != null))
                         id = ToolwareModule.DatabaseProxy.SetObjectDbIdByUser(node, ugoData.DbFilter);
                 }
                 foreach (AcadNode node in res)
@@ -283,7 +283,7 @@ namespace Galmeria.Acad
 			            // A node is opened and given default data only when someone subscribes to
 			            // ObjectCreated.
 			            AcadNet net = AcadNet.NewNet();
-			            AcadNode node = AcadObject.OpenObject(wo.GlbId, (AcadTransaction)null) as AcadNode;
+			            AcadNode node = AcadObject.OpenObject(wo.GlbId) as AcadNode;
 			            if (node != null)
 			            {
 			                net.AddNetNode(node);
@@ -310,7 +310,7 @@ namespace Galmeria.Acad
 				    if (ObjectCreated != null)
 				    {
 				        AcadNet net = AcadNet.NewNet();
-				        AcadNode node = AcadObject.OpenObject(wow.GlbId, (AcadTransaction)null) as AcadNode;
+				        AcadNode node = AcadObject.OpenObject(wow.GlbId) as AcadNode;
 				        if (node != null)
 				        {
 				            net.AddNetNode(node);
@@ -335,7 +335,7 @@ namespace Galmeria.Acad
 				    if (ObjectCreated != null)
 				    {
 				        AcadNet net = AcadNet.NewNet();
-				        AcadNode node = AcadObject.OpenObject(wow.GlbId, (AcadTransaction)null) as AcadNode;
+				        AcadNode node = AcadObject.OpenObject(wow.GlbId) as AcadNode;
 				        if (node != null)
 				        {
 				            net.AddNetNode(node);
@@ -635,7 +635,7 @@ namespace Galmeria.Acad
 		    }
 
             // отображаем свойства на закладке "Характеристики" редактора свойств
-		    return AcadObject.OpenObject(elemGUID, (AcadTransaction)null) as AcadNode;
+		    return AcadObject.OpenObject(elemGUID) as AcadNode;
 		}
 		
 		/// <summary>
@@ -646,7 +646,7 @@ namespace Galmeria.Acad
 		    ToolwareModule.AcadServices.HighlightService.acadConsolePrint("\n" + userPrompt);
 
 		    Point3d centPoint;
-		    if (ToolwareModule.AcadServices.Selection.selectUserPoint(out centPoint, "\nУкажите центральную точку комплекса:")!= ErrCode.OK)
+		    if (ToolwareModule.AcadServices.Selection.selectUserPoint(out centPoint, "\nУкажите центральную точку комплекса:")!= ErrCode.sOK)
 		        return null;
 
 		    GlobalId[] guids = ToolwareModule.AcadServices.Selection.selectEntitySet("\nВыберите набор объектов:");

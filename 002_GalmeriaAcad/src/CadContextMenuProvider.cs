@@ -48,7 +48,7 @@ namespace Galmeria.Acad
             // returns false and leaves the menu untouched.
             switch (objType)
             {
-                case WiseObjectType.Device:
+                case WiseObjectType.WO_ELEMENT:
                     cmReg.objCMenu_Clear();
                     // The same id is reused for the same command across object types, so one
                     // handler serves every menu.
@@ -70,7 +70,7 @@ namespace Galmeria.Acad
                     cmReg.objCMenu_AddMenuItem("CW_ROTATE_Y", "Повернуть: Вокруг оси Y", 40010);
                     cmReg.objCMenu_EndPopupMenu();
                     break;
-                case WiseObjectType.Edge:
+                case WiseObjectType.WO_CONNECTOR:
                     cmReg.objCMenu_Clear();
                     cmReg.objCMenu_AddMenuItem("CW_INS_VERTEX", "Вставить вершину", 40011);
                     cmReg.objCMenu_AddMenuItem("CW_REM_VERTEX", "Удалить вершину", 40012);
@@ -90,7 +90,7 @@ namespace Galmeria.Acad
                     cmReg.objCMenu_AddMenuItem("CW_ROTATE", "Повернуть на угол…", 40007);
                     cmReg.objCMenu_EndPopupMenu();
                     break;
-                case WiseObjectType.ComplexElement:
+                case WiseObjectType.WO_COMPLEX:
                     cmReg.objCMenu_Clear();
                     cmReg.objCMenu_AddMenuItem("CW_PROPERTIES", PropertyCommandText, 40000);
                     // With exactly one complex selected, the complex itself adds its own items;
@@ -124,7 +124,7 @@ namespace Galmeria.Acad
                         cmReg.objCMenu_EndPopupMenu();
                     }
                     break;
-                case WiseObjectType.UniversalGraphContour:
+                case WiseObjectType.WO_CONTOUR:
                     cmReg.objCMenu_Clear();
                     cmReg.objCMenu_AddMenuItem("CW_PROPERTIES", PropertyCommandText, 40000);
                     // Contour vertex commands take ids from the counter, here 40101 and 40102

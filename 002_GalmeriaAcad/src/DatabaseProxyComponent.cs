@@ -189,9 +189,9 @@ namespace Galmeria.Acad
             // A null type reaches here only if a source was found through DeviceAssembly; the
             // untyped select is then used.
             if (type != null)
-                doj = ds.UserSelect(type, TreeState.Editing);
+                doj = ds.UserSelect(type, TreeState.ExpandAll);
             else
-                doj = ds.UserSelect(TreeState.Editing);
+                doj = ds.UserSelect(TreeState.ExpandAll);
 
             if (doj != null)
             {

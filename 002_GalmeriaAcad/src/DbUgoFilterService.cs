@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Data;
@@ -68,7 +69,7 @@ namespace Galmeria.Acad
 
         public void Save()
         {
-            TableFile.Save(typeof (DbUgoFilter), FilterList, FilePath);
+            TableFile.Save(typeof (DbUgoFilter), FilterList.ToList(), FilePath);
         }
 
         /// <summary>

@@ -158,10 +158,10 @@ namespace Galmeria.Acad
         {
             switch (e.Action)
             {
-                case ItemCollectionChangeAction.Insert:
+                case ItemCollectionChangeAction.Add:
                     Children.Add(new ViewItem(e.Element));
                     break;
-                case ItemCollectionChangeAction.InsertAt:
+                case ItemCollectionChangeAction.Insert:
                     Children.Insert(e.Index, new ViewItem(e.Element));
                     break;
                 case ItemCollectionChangeAction.Remove:
@@ -173,10 +173,10 @@ namespace Galmeria.Acad
                             return i != null && i.Child == e.Element;
                         });
                     break;
-                case ItemCollectionChangeAction.Free:
+                case ItemCollectionChangeAction.Clear:
                     RefreshView();
                     break;
-                case ItemCollectionChangeAction.Clear:
+                case ItemCollectionChangeAction.Refresh:
                     RefreshView();
                     break;
             }
@@ -427,7 +427,7 @@ namespace Galmeria.Acad
 
             if (!isReadOnly)
             {
-                ContextMenuCommandItem item = new ContextMenuCommandItem("Удалить", Images.Delete);
+                ContextMenuCommandItem item = new ContextMenuCommandItem("Удалить", Galmeria.Platform.Images.Delete);
                 item.ClickDelegate = RemoveItemClick;
                 list.Add(item);
             }

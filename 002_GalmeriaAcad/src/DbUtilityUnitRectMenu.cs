@@ -17,7 +17,7 @@ namespace Galmeria.Acad
         {
             List<RectPropertyGridButtonCommandItem> list = new List<RectPropertyGridButtonCommandItem>()
             {
-                new RectPropertyGridButtonCommandItem() { Image = Images.Delete, Text = "Удалить", ToolTip = "Удалить", SelectedObject = selectedObject },
+                new RectPropertyGridButtonCommandItem() { Image = Galmeria.Platform.Images.Delete, Text = "Удалить", ToolTip = "Удалить", SelectedObject = selectedObject },
             };
 
             list[0].Click += DelClick;

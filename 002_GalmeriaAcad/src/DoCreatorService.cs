@@ -64,7 +64,7 @@ namespace Galmeria.Acad
             GlobalId globalId;
             using(var wr = ToolwareModule.AcadServices.WoFactory.NewWsDoWrapper())
             {
-                if(ErrCode.Ok != wr.Create(gl, null, null))
+                if(ErrCode.sOK != wr.Create(gl, null, null))
                     return null;
 
                 globalId = wr.GlbId;

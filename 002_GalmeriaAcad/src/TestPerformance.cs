@@ -111,11 +111,11 @@ namespace Galmeria.Acad
 			{
 				PropertyInfo propInfo = typeInfo.child_props[i];
 				UgoPropertyAttribute mpa = typeInfo.child_attrs[i];
-				Type childtype = typeInfo.children[i];
+				Type childtype = typeInfo.children[i].type;
 
 				// LIST children are appended to the list the new instance already holds, so that
 				// property must be initialised by the type's constructor.
-				if (mpa.PrpType == PropertyType.LIST)
+				if (mpa.PrpType == PropertyType.Collection)
 				{
 					System.Collections.IList list = propInfo.GetValue(obj, null) as System.Collections.IList;
 

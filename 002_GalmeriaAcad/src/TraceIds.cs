@@ -22,7 +22,7 @@ namespace Galmeria.Acad
 
             var t = typeof(ITraceObject);
 
-            foreach (var ugoId in ToolwareModule.UgoTypes.GetTypeIds())
+            foreach (int ugoId in ToolwareModule.UgoTypes.GetTypeIds())
             {
                 var type = ToolwareModule.UgoTypes.GetTypeById(ugoId);
                 if (t.IsAssignableFrom(type))

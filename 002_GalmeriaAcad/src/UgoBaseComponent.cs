@@ -86,7 +86,7 @@ namespace Galmeria.Acad
 		            return false;
 		        }
 	        }
-	        if (ToolwareModule.AcadServices.Ugo.addUgoFile(fileName) != ErrCode.ERR_SUCCESS) {
+	        if (ToolwareModule.AcadServices.Ugo.addUgoFile(fileName) != ErrCode.sOK) {
                 return false;
             }
             return true;
@@ -441,7 +441,7 @@ namespace Galmeria.Acad
                     continue;
                 }
                 WoUgoData currentUgoData;
-                if (ToolwareModule.AcadServices.Ugo.getBlockUgoData(nodeUgoId, out currentUgoData) != ErrCode.ERR_SUCCESS)
+                if (ToolwareModule.AcadServices.Ugo.getBlockUgoData(nodeUgoId, out currentUgoData) != ErrCode.sOK)
                 {
                     continue;
                 }
@@ -495,7 +495,7 @@ namespace Galmeria.Acad
 
         internal void BuildSortTable(UgoSortTable curSortTable)
         {
-            BuildSortTable(_ugoRepository.Roots, curSortTable);
+            BuildSortTable(((IUgoRepository)_ugoRepository).Roots, curSortTable);
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Galmeria.Acad
 				if (attrs.Length > 0)
 				{
 					UgoPropertyAttribute attrp = attrs[0];
-					if (attrp.PrpType == PropertyType.CHILD)
+					if (attrp.PrpType == PropertyType.Collection)
 					{
 						// An explicit ItemType wins; otherwise only List<T> gives the element
 						// type. Any other collection leaves type2 null and the next line throws.
@@ -189,17 +189,17 @@ namespace Galmeria.Acad
 						}
 						continue;
 					}
-					if (attrp.PrpType == PropertyType.PARAMETER)
+					if (attrp.PrpType == PropertyType.Primetive)
 					{
 						// An explicit storage type on the attribute is kept; only unknown types
 						// are inferred from the CLR type.
-						if (attrp.Type == DF_Type.TYPE_UNKNOWN)
+						if (attrp.Type == DF_Type.None)
 						{
 							attrp.Type = GetPropertyTypeCode(prop.PropertyType);
 						}
 						// A parameter whose type has no plain storage code is treated as a nested
 						// child if it is a symbol type, and silently dropped otherwise.
-						if (attrp.Type == DF_Type.TYPE_UNKNOWN)
+						if (attrp.Type == DF_Type.None)
 						{
 							UgoTypeAttribute[] ugoTypes = (UgoTypeAttribute[])prop.PropertyType.GetCustomAttributes(typeof(UgoTypeAttribute), true);
 							if (ugoTypes.Length > 0)
@@ -218,32 +218,32 @@ namespace Galmeria.Acad
 						attrsp.Add(attrp);
 						continue;
 					}
-                    if (attrp.PrpType == PropertyType.PNT3DLIST)
+                    if (attrp.PrpType == PropertyType.Pnt3dList)
                     {
-                        attrp.Type = DF_Type.TYPE_PNT3DLIST;
+                        attrp.Type = DF_Type.T_PNT3DARRAY;
                         props.Add(prop);
                         attrsp.Add(attrp);
                         continue;
                     }
-                    if (attrp.PrpType == PropertyType.LINESEG)
+                    if (attrp.PrpType == PropertyType.LineSegment)
                     {
-                        attrp.Type = DF_Type.TYPE_LINESEG;
+                        attrp.Type = DF_Type.T_LINESEG;
                         props.Add(prop);
                         attrsp.Add(attrp);
                         continue;
                     }
 
 					// Angles are always stored in radians whatever the property type.
-					if (attrp.PrpType == PropertyType.ANGLE)
+					if (attrp.PrpType == PropertyType.Angle)
 					{
-						attrp.Type = DF_Type.TYPE_ANGLE_RAD;
+						attrp.Type = DF_Type.T_ANGLE_RAD;
 						props.Add(prop);
 						attrsp.Add(attrp);
 						continue;
 					}
-					if (attrp.PrpType == PropertyType.LINE_TYPE)
+					if (attrp.PrpType == PropertyType.LineType)
 					{
-						attrp.Type = DF_Type.TYPE_LINE_TYPE;
+						attrp.Type = DF_Type.T_LINE_TYPE;
 						props.Add(prop);
 						attrsp.Add(attrp);
 						continue;
@@ -349,48 +349,48 @@ namespace Galmeria.Acad
 		{
 			// Enums are stored as strings.
 			if (type.IsEnum)
-				return DF_Type.TYPE_STRING;
+				return DF_Type.T_CSTR;
 
 			if (type == typeof(Int32))
-				return DF_Type.TYPE_INTEGER;
+				return DF_Type.T_INT;
 			// Arrays throw instead of returning unknown, so an array parameter stops installation
 			// of the whole type.
 			if (type == typeof(Int32[]))
 				throw new Exception("Data type deprecated");
 			if (type == typeof(List<Int32>))
-				return DF_Type.TYPE_INTEGER_LIST;
+				return DF_Type.T_INTARRAY;
 
 			if (type == typeof(double))
-				return DF_Type.TYPE_REAL;
+				return DF_Type.T_DOUBLE;
 			if (type == typeof(double[]))
 				throw new Exception("Data type deprecated");
 			if (type == typeof(List<double>))
-				return DF_Type.TYPE_REAL_LIST;
+				return DF_Type.T_DOUBLEARRAY;
 
 			if (type == typeof(String))
-				return DF_Type.TYPE_STRING;
+				return DF_Type.T_CSTR;
 			if (type == typeof(String[]))
                 throw new Exception("Data type deprecated");
 			if (type == typeof(List<string>))
-				return DF_Type.TYPE_STRING_LIST;
+				return DF_Type.T_CSTRARRAY;
 
 			if (type == typeof(GlobalId))
-				return DF_Type.TYPE_GUID;
+				return DF_Type.T_GUID;
 			if (type == typeof(GlobalId[]))
                 throw new Exception("Data type deprecated");
 			if (type == typeof(List<GlobalId>))
-				return DF_Type.TYPE_GUID_LIST;
+				return DF_Type.T_GUIDARRAY;
 
 			if (type == typeof(bool))
 			{
-				return DF_Type.TYPE_BOOL;
+				return DF_Type.T_BOOL;
 			}
 			if (type == typeof(Boolean[]))
                 throw new Exception("Data type deprecated");
 			if (type == typeof(List<bool>))
-				return DF_Type.TYPE_BOOL_LIST;
+				return DF_Type.T_BOOLARRAY;
 
-			return DF_Type.TYPE_UNKNOWN;
+			return DF_Type.None;
 		}
 
 		/// <summary>

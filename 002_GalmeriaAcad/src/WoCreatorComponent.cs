@@ -85,10 +85,10 @@ namespace Galmeria.Acad
         public IWsWoWrapper CreateEmptyComplex(int typeId)
         {
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.COMPLEX, typeId, ObjectId.Null, ObjectId.Null);
-            // Create reports success as ErrCode.SetMgdError, so any other code counts as failure.
+            var ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.CLASS_COMPLEX, typeId, ObjectId.Null, ObjectId.Null);
+            // Create reports success as ErrCode.sOK, so any other code counts as failure.
             // The half-built wrapper is disposed so nothing leaks to the caller.
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             return ww;
         }
@@ -101,8 +101,8 @@ namespace Galmeria.Acad
         public IWsWoWrapper CreateDotField(int typeId)
         {
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_DOTFIELD, ClassType.DOTFIELD, typeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            var ret = ww.Create(WiseObjectType.WO_DOTFIELD, ClassType.CLASS_DOTFIELD, typeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Data is attached only when object data is enabled; otherwise the anchor point is
             // created bare.
@@ -129,8 +129,8 @@ namespace Galmeria.Acad
                 int DataTypeId; DataTypeId = ToolwareModule.UgoTypes.GetTypeId(objType);
 
                 IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-                var ret = ww.Create(WiseObjectType.WO_REGION, ClassType.REGION, DataTypeId, viewId, ObjectId.Null);
-                if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+                var ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, DataTypeId, viewId, ObjectId.Null);
+                if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
                 // The wrapper is pointed at its own new global id before Open, so the edits below
                 // apply to the object just created.
@@ -170,10 +170,10 @@ namespace Galmeria.Acad
                 if (ugo_id.IsNull) return null;
 
                 IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-                ErrCode ret; if (!ugo_data.UgoComplex) { ret = ww.Create(WiseObjectType.WO_REGION, ClassType.REGION, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null); }
-                else ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.COMPLEX, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null);
+                ErrCode ret; if (!ugo_data.UgoComplex) { ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null); }
+                else ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.CLASS_COMPLEX, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null);
 
-                if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+                if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
                 ww.workWith(ww.GlbId);
                 ww.Open();
@@ -207,8 +207,8 @@ namespace Galmeria.Acad
             {
                 IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
                 int DataTypeId = ToolwareModule.UgoTypes.GetTypeId(objType);
-                var ret = ww.Create(WiseObjectType.WO_REGION, ClassType.REGION, DataTypeId, ObjectId.Null, ObjectId.Null);
-                if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+                var ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, DataTypeId, ObjectId.Null, ObjectId.Null);
+                if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
                 ww.workWith(ww.GlbId);
                 ww.Open();
@@ -236,9 +236,9 @@ namespace Galmeria.Acad
                 ObjectId ugo_id = ToolwareModule.AcadServices.Ugo.getUgoId(ugo_data.FileName, ugo_data.UgoName);
                 if (ugo_id.IsNull) return null;
                 IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-                ErrCode ret; if (!ugo_data.UgoComplex) { ret = ww.Create(WiseObjectType.WO_REGION, ClassType.REGION, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null); }
-                else ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.COMPLEX, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null);
-                if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+                ErrCode ret; if (!ugo_data.UgoComplex) { ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null); }
+                else ret = ww.Create(WiseObjectType.WO_COMPLEX, ClassType.CLASS_COMPLEX, ugo_data.UgoElemTypeId, ugo_id, ObjectId.Null);
+                if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
                 ww.workWith(ww.GlbId);
                 ww.Open();
@@ -273,7 +273,7 @@ namespace Galmeria.Acad
                     // When drawing fails (for example, the user cancels placement), the object is
                     // deleted from the drawing and the wrapper disposed, so the caller never gets
                     // an undrawn object.
-                    if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+                    if (ww.Draw(ww.ObjId) != ErrCode.sOK)
                     {
                         ww.Delete();
                         ww.Dispose();
@@ -331,9 +331,9 @@ namespace Galmeria.Acad
             if (ObjectUgoId.IsNull) return null;
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
             // A fitting is a region object drawn with the marker class.
-            ErrCode ret = ww.Create(WiseObjectType.WO_REGION, ClassType.MARKER, DataTypeId,
+            ErrCode ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_FITTING, DataTypeId,
                 ObjectUgoId, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             ww.workWith(ww.GlbId);
             if (IsObjectData)
@@ -344,7 +344,7 @@ namespace Galmeria.Acad
             }
 
             // Рисуем объект на чертеже
-            if (isDraw && ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (isDraw && ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -364,8 +364,8 @@ namespace Galmeria.Acad
 
             // Создаем без рисования
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Добавляем данные
             ww.Open();
@@ -385,8 +385,8 @@ namespace Galmeria.Acad
 
             // Создаем без рисования
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Добавляем данные
             if (IsObjectData)
@@ -412,8 +412,8 @@ namespace Galmeria.Acad
 
             // Создаем связь (трубу) без рисования
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             ww.Open();
             // The trunk flag is set from the current settings before drawing, so the drawn pipe
@@ -421,7 +421,7 @@ namespace Galmeria.Acad
             ww.Connector.IsTrunk = ToolwareModule.AcadServices.AcadSettings.IsTrunk;
             ww.Close();
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -455,8 +455,8 @@ namespace Galmeria.Acad
 
             // Создаем связь (трубу) без рисования
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             ww.Open();
             ww.Connector.IsTrunk = ToolwareModule.AcadServices.AcadSettings.IsTrunk;
@@ -494,15 +494,15 @@ namespace Galmeria.Acad
             if (SelId.IsNull) return null;
 
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CURVECONNECTOR, DataTypeId, SelId, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CURVE_CONN, DataTypeId, SelId, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
 
             ww.Open();
             ww.Connector.IsTrunk = ToolwareModule.AcadServices.AcadSettings.IsTrunk;
             ww.Close();
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -531,8 +531,8 @@ namespace Galmeria.Acad
 
             // Создаем связь (трубу) без рисования
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            ErrCode ret = ww.Create(WiseObjectType.WO_CONNECTOR, ClassType.CLASS_CONNECTOR, DataTypeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             ww.Open();
             // Vertical connectors are always trunk lines, whatever the current settings say.
@@ -541,7 +541,7 @@ namespace Galmeria.Acad
             ww.Close();
 
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -606,12 +606,12 @@ namespace Galmeria.Acad
         {
             // Создаем данные и рисуем
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_REGION, ClassType.CIRCLE_TEXT, typeId,
+            var ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_CIRCLETEXT, typeId,
                 ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -646,8 +646,8 @@ namespace Galmeria.Acad
         {
             // Создаем данные и рисуем
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_DEVCONTOUR, ClassType.CONTOUR, typeId, ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            var ret = ww.Create(WiseObjectType.WO_CONTOUR, ClassType.CLASS_CONTOUR, typeId, ObjectId.Null, ObjectId.Null);
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             ww.Open();
             // The circle flag is turned off for the duration of drawing and then restored, even
@@ -674,7 +674,7 @@ namespace Galmeria.Acad
 
             // Failure is checked only after the circle flag is restored, so restoring happens on
             // both paths.
-            if (ret != ErrCode.SetMgdError)
+            if (ret != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -706,9 +706,9 @@ namespace Galmeria.Acad
         {
             // Создаем данные и рисуем
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_REGION, ClassType.TEXT, typeId,
+            var ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_NOTETEXT, typeId,
                 ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             //Элемент можно деформировать 
             ww.Open();
@@ -717,7 +717,7 @@ namespace Galmeria.Acad
             ww.Close();
 
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -749,12 +749,12 @@ namespace Galmeria.Acad
         {
             // Создаем данные и рисуем
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            var ret = ww.Create(WiseObjectType.WO_REGION, ClassType.REGION_ELEM, typeId,
+            var ret = ww.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_REGIONELEM, typeId,
                 ObjectId.Null, ObjectId.Null);
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Рисуем объект на чертеже
-            if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+            if (ww.Draw(ww.ObjId) != ErrCode.sOK)
             {
                 ww.Delete();
                 ww.Dispose();
@@ -788,7 +788,7 @@ namespace Galmeria.Acad
         {
             // Создаем данные и рисуем
             IWsWoWrapper ww = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper();
-            ErrCode ret = ww.Create(WiseObjectType.WO_DEVTEXT_TABLE, ClassType.TEXT_TABLE, typeId,
+            ErrCode ret = ww.Create(WiseObjectType.WO_TEXTTABLE, ClassType.CLASS_TABLELIST, typeId,
                 ObjectId.Null, ObjectId.Null);
 
             ww.Open();
@@ -797,13 +797,13 @@ namespace Galmeria.Acad
             AcadTextTable.CreateWo(ww, tableData);
             ww.Close();
 
-            if (ret != ErrCode.SetMgdError) { ww.Dispose(); return null; }
+            if (ret != ErrCode.sOK) { ww.Dispose(); return null; }
 
             // Without selectPos the table is not placed interactively and keeps its default
             // position.
             if (selectPos)
             {
-                if (ww.Draw(ww.ObjId) != ErrCode.SetMgdError)
+                if (ww.Draw(ww.ObjId) != ErrCode.sOK)
                 {
                     ww.Delete();
                     ww.Dispose();

@@ -21,7 +21,7 @@ namespace Galmeria.Acad
         {
             Point3d pos;
             if (ToolwareModule.AcadServices.Selection.selectUserPoint(out pos, "\nУкажите точку вставки стояка:") !=
-                ErrCode.Ok)
+                ErrCode.sOK)
                 return;
 
             // The empty complex is created first so it can be deleted again if building its
@@ -61,7 +61,7 @@ namespace Galmeria.Acad
             WoUgoData ugo;
             // Both links use the same symbol data; without it nothing is created.
             var result = ToolwareModule.AcadServices.Ugo.getUgoData(IncutPointLinkUgo, out ugo);
-            if (result != ErrCode.Ok)
+            if (result != ErrCode.sOK)
                 return null;
 
             conW = ToolwareModule.WoCreator.CreateEmptyConnector();

@@ -35,5 +35,9 @@ namespace Galmeria.Common.Nets
         void Add(INode node);
         void Remove(INode node);
         void RemoveAll();
+        /// <summary>
+        /// Removes every node for which match returns true.
+        /// </summary>
+        void RemoveAll(System.Predicate<INode> match);
     }
 }

@@ -43,6 +43,10 @@ namespace Galmeria.Common.Nets
 				_List.Clear();
 			}
 
+			public void RemoveAll(Predicate<INode> match) {
+				_List.RemoveAll(match);
+			}
+
 			public System.Collections.IEnumerator GetEnumerator() {
 				return _List.GetEnumerator();
 			}

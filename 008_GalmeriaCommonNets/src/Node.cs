@@ -56,6 +56,12 @@ namespace Galmeria.Common.Nets
                 _List.Clear();
             }
 
+            public void RemoveAll(System.Predicate<INode> match)
+            {
+                foreach (INode n in _List.FindAll(match))
+                    Remove(n);
+            }
+
             /// <summary>
             /// Changes only this side; used by the symmetric operations and must not be called
             /// alone if both sides are to stay in step.

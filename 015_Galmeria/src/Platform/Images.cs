@@ -130,5 +130,7 @@ namespace Galmeria.Platform
 		VssInfoAccent1,
 		BrowseToObject,
 		DbIcon1,
+		AttrNote,
+		FolderMd,
 	}
 }

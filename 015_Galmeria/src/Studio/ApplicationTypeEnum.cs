@@ -21,6 +21,8 @@ namespace Galmeria.Studio
 		[Galmeria.Reflection.EnumValueAttribute("Кабельные системы")]
 		WireSystems = 7,
 		[Galmeria.Reflection.EnumValueAttribute("Дороги")]
-		Road = 8
+		Road = 8,
+		[Galmeria.Reflection.EnumValueAttribute("Без приложения")]
+		Native = 9
 	}
 }

@@ -19,7 +19,7 @@ namespace Galmeria.Data
         {
             get
             {
-                return Images.FolderMd;
+                return Galmeria.Platform.Images.FolderMd;
             }
         }
 

@@ -134,10 +134,10 @@ namespace Galmeria.Acad.Module.Tests
                     }
             Assert.Message(new TestMessage(string.Format("Общее число типов с полями ({0}/{1})",
                         couuntTypesWithFields, typesCount),
-                        TestMessageType.Info));
+                        TestMessageType.InfoExt));
 
             Assert.Message(new TestMessage(string.Format("Общее число полей ({0})", sumOfFieldWithErrors),
-                        TestMessageType.Info));
+                        TestMessageType.InfoExt));
 
             // The test fails only after every assembly has been scanned and the totals have been
             // reported.

@@ -40,7 +40,7 @@ namespace Galmeria.Acad.Module.Tests
             }
 
             Galmeria.Studio.UnitTest.Assert.Message(new TestMessage(
-                string.Format("\nПроверено {0} типов\n", checkedTypes), TestMessageType.INFO));
+                string.Format("\nПроверено {0} типов\n", checkedTypes), TestMessageType.InfoExt));
             Galmeria.Studio.UnitTest.Assert.True(fullSuccess);
         }
 
@@ -69,7 +69,7 @@ namespace Galmeria.Acad.Module.Tests
                         {
                             Galmeria.Studio.UnitTest.Assert.Message(new TestMessage(
                                 string.Format("{0}: Не совпадают версии в типе и в атрибуте", type.FullName),
-                                TestMessageType.ERROR));
+                                TestMessageType.Error));
                             checkIsSuccess = false;
                         }
 
@@ -87,7 +87,7 @@ namespace Galmeria.Acad.Module.Tests
                                 {
                                     Galmeria.Studio.UnitTest.Assert.Message(new TestMessage(
                                         string.Format("{0}: Версия выше версии в базовом классе", type.FullName),
-                                        TestMessageType.ERROR));
+                                        TestMessageType.Error));
                                     checkIsSuccess = false;
                                 }
                                 // Only types whose base also has an int version are counted as

@@ -118,7 +118,7 @@ namespace Galmeria.Acad.UgoBase.UgoFileService {
             this._treeControl.ShowItemImage = false;
             this._treeControl.ShowNodeToolTips = true;
             this._treeControl.Size = new System.Drawing.Size(680, 193);
-            this._treeControl.Sorting = Studio.WPF.TreeControl.SortOrder.Ascending;
+            this._treeControl.Sorting = Studio.WPF.TreeControl.SortOrder.ASCENDING;
             this._treeControl.SortTable = null;
             this._treeControl.TabIndex = 0;
             this._treeControl.SelectedItemChanged += new System.EventHandler(this._treeControl_SelectedItemChanged);

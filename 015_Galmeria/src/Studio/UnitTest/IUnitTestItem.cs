@@ -24,6 +24,7 @@ namespace Galmeria.Studio.UnitTest
         Error,
         // Extra information shown next to a result (the Kit's test-box path).
         InfoExt,
+        Warning,
     }
     /// <summary>
     /// A runnable self-test that keeps its latest status and the messages it produced.

@@ -7,6 +7,8 @@ namespace Galmeria.Studio.WPF.TreeControl
 		NONE,
 		ASCENDING,
 		DESCENDING,
+		// The order of the tree's own item sorter.
+		Custom,
 		None = NONE
 	};
 }
