@@ -69,63 +69,74 @@ namespace WsAcadWrapper
         bool IDocService.HasLockedDoc() { return _locks > 0; }
     }
 
-    /// <summary>The project: its papers (sheets) by id and name, which are shown, and the current one.</summary>
-    public sealed partial class ProjectService : IProjectService
+    /// <summary>The project's papers (sheets) by id and name, which are shown, and the current one.</summary>
+    public sealed class PaperList
     {
-        private static readonly string[] Formats = { "A0", "A1", "A2", "A3", "A4" };
-        private static readonly double[,] FormatSizes = { { 841, 1189 }, { 594, 841 }, { 420, 594 }, { 297, 420 }, { 210, 297 } };
-
-        private readonly List<PaperData> _papers = new List<PaperData>();
-        private readonly HashSet<string> _hidden = new HashSet<string>();
+        internal readonly List<PaperData> Items = new List<PaperData>();
+        internal readonly HashSet<string> Hidden = new HashSet<string>();
         private int _nextId = 1;
 
-        public bool IsOpened { get; private set; }
+        public bool IsOpened { get; internal set; }
         public int CurrentPaperId { get; set; }
-        public IList<PaperData> Papers { get { return _papers.ToList(); } }
+        public IList<PaperData> Papers { get { return Items.ToList(); } }
 
-        private int Find(string name) { return _papers.FindIndex(p => string.Equals(p.PaperName, name, StringComparison.OrdinalIgnoreCase)); }
+        internal int Find(string name) { return Items.FindIndex(p => string.Equals(p.PaperName, name, StringComparison.OrdinalIgnoreCase)); }
 
         /// <summary>Adds a paper (a drawing of the project) and makes it current.</summary>
         public int AddPaper(string fileName)
         {
             int index = Find(fileName);
             if (index >= 0)
-                return _papers[index].PaperId;
+                return Items[index].PaperId;
             var paper = new PaperData { PaperId = _nextId++, PaperName = fileName, PaperScale = 1, AcadUnit = 1, PaperW = 297, PaperH = 210 };
-            _papers.Add(paper);
+            Items.Add(paper);
             CurrentPaperId = paper.PaperId;
             return paper.PaperId;
         }
+    }
+
+    /// <summary>
+    /// The project service over the paper list. Mono, which has no WPF, cannot load this class (a member's
+    /// signature names WPF types): the host creates it only when the plug-in asks for the project service.
+    /// </summary>
+    public sealed partial class ProjectService : IProjectService
+    {
+        private static readonly string[] Formats = { "A0", "A1", "A2", "A3", "A4" };
+        private static readonly double[,] FormatSizes = { { 841, 1189 }, { 594, 841 }, { 420, 594 }, { 297, 420 }, { 210, 297 } };
+
+        private readonly PaperList _list;
+
+        internal ProjectService(PaperList list) { _list = list; }
 
         ErrCode IProjectService.openProject(string[] fNames)
         {
-            if (IsOpened)
+            if (_list.IsOpened)
                 return ErrCode.eAlreadyExist;
-            IsOpened = true;
+            _list.IsOpened = true;
             foreach (var name in fNames ?? new string[0])
-                AddPaper(name);
+                _list.AddPaper(name);
             return ErrCode.sOK;
         }
 
         ErrCode IProjectService.closeProject()
         {
-            if (!IsOpened)
+            if (!_list.IsOpened)
                 return ErrCode.eNotFound;
-            IsOpened = false;
-            _papers.Clear();
-            _hidden.Clear();
-            CurrentPaperId = 0;
+            _list.IsOpened = false;
+            _list.Items.Clear();
+            _list.Hidden.Clear();
+            _list.CurrentPaperId = 0;
             return ErrCode.sOK;
         }
 
-        ErrCode IProjectService.saveProject() { return IsOpened ? ErrCode.sOK : ErrCode.eNotFound; }
-        bool IProjectService.isProjectOpened() { return IsOpened; }
+        ErrCode IProjectService.saveProject() { return _list.IsOpened ? ErrCode.sOK : ErrCode.eNotFound; }
+        bool IProjectService.isProjectOpened() { return _list.IsOpened; }
 
         ErrCode IProjectService.addNewPaper(string fileName, string tmplName)
         {
-            if (Find(fileName) >= 0)
+            if (_list.Find(fileName) >= 0)
                 return ErrCode.eAlreadyExist;
-            AddPaper(fileName);
+            _list.AddPaper(fileName);
             return ErrCode.sOK;
         }
 
@@ -133,77 +144,77 @@ namespace WsAcadWrapper
 
         ErrCode IProjectService.remPaper(string fileName)
         {
-            int index = Find(fileName);
-            return index < 0 ? ErrCode.eNotFound : ((IProjectService)this).remPaper(_papers[index].PaperId);
+            int index = _list.Find(fileName);
+            return index < 0 ? ErrCode.eNotFound : ((IProjectService)this).remPaper(_list.Items[index].PaperId);
         }
 
         ErrCode IProjectService.remPaper(int paperId)
         {
-            int index = _papers.FindIndex(p => p.PaperId == paperId);
+            int index = _list.Items.FindIndex(p => p.PaperId == paperId);
             if (index < 0)
                 return ErrCode.eNotFound;
-            _hidden.Remove(_papers[index].PaperName);
-            _papers.RemoveAt(index);
-            if (CurrentPaperId == paperId)
-                CurrentPaperId = _papers.Count == 0 ? 0 : _papers[_papers.Count - 1].PaperId;
+            _list.Hidden.Remove(_list.Items[index].PaperName);
+            _list.Items.RemoveAt(index);
+            if (_list.CurrentPaperId == paperId)
+                _list.CurrentPaperId = _list.Items.Count == 0 ? 0 : _list.Items[_list.Items.Count - 1].PaperId;
             return ErrCode.sOK;
         }
 
         ErrCode IProjectService.getPaperList(out int[] paperIds, out string[] paperNames)
         {
-            paperIds = _papers.Select(p => p.PaperId).ToArray();
-            paperNames = _papers.Select(p => p.PaperName).ToArray();
+            paperIds = _list.Items.Select(p => p.PaperId).ToArray();
+            paperNames = _list.Items.Select(p => p.PaperName).ToArray();
             return ErrCode.sOK;
         }
 
-        int IProjectService.getPaperId(string paperName) { int index = Find(paperName); return index < 0 ? -1 : _papers[index].PaperId; }
-        string IProjectService.getPaperName(int paperId) { return _papers.Where(p => p.PaperId == paperId).Select(p => p.PaperName).FirstOrDefault(); }
+        int IProjectService.getPaperId(string paperName) { int index = _list.Find(paperName); return index < 0 ? -1 : _list.Items[index].PaperId; }
+        string IProjectService.getPaperName(int paperId) { return _list.Items.Where(p => p.PaperId == paperId).Select(p => p.PaperName).FirstOrDefault(); }
 
         ErrCode IProjectService.showPaper(string paperName)
         {
-            int index = Find(paperName);
+            int index = _list.Find(paperName);
             if (index < 0)
                 return ErrCode.eNotFound;
-            _hidden.Remove(_papers[index].PaperName);
-            CurrentPaperId = _papers[index].PaperId;
+            _list.Hidden.Remove(_list.Items[index].PaperName);
+            _list.CurrentPaperId = _list.Items[index].PaperId;
             return ErrCode.sOK;
         }
 
         ErrCode IProjectService.hidePaper(string paperName)
         {
-            int index = Find(paperName);
+            int index = _list.Find(paperName);
             if (index < 0)
                 return ErrCode.eNotFound;
-            _hidden.Add(_papers[index].PaperName);
+            _list.Hidden.Add(_list.Items[index].PaperName);
             return ErrCode.sOK;
         }
 
-        bool IProjectService.isPaperVisible(string paperName) { int index = Find(paperName); return index >= 0 && !_hidden.Contains(_papers[index].PaperName); }
-        bool IProjectService.isCurrentPageInProject() { return _papers.Any(p => p.PaperId == CurrentPaperId); }
+        bool IProjectService.isPaperVisible(string paperName) { int index = _list.Find(paperName); return index >= 0 && !_list.Hidden.Contains(_list.Items[index].PaperName); }
+        bool IProjectService.isCurrentPageInProject() { return _list.Items.Any(p => p.PaperId == _list.CurrentPaperId); }
         bool IProjectService.isQuiescentState() { return true; }
         bool IProjectService.isCurPaperGalmeRia() { return ((IProjectService)this).isCurrentPageInProject(); }
         bool IProjectService.isClosePossible() { return true; }
 
-        PaperData IProjectService.getPaperData(string paperName) { int index = Find(paperName); return index < 0 ? new PaperData() : _papers[index]; }
+        PaperData IProjectService.getPaperData(string paperName) { int index = _list.Find(paperName); return index < 0 ? new PaperData() : _list.Items[index]; }
 
         void IProjectService.setPaperData(string paperName, PaperData paperData)
         {
-            int index = Find(paperName);
+            int index = _list.Find(paperName);
             if (index < 0)
                 throw new ArgumentException("No paper " + paperName);
-            paperData.PaperId = _papers[index].PaperId;
-            _papers[index] = paperData;
+            paperData.PaperId = _list.Items[index].PaperId;
+            _list.Items[index] = paperData;
         }
 
-        PaperData IProjectService.getCurrentPaperData() { return _papers.FirstOrDefault(p => p.PaperId == CurrentPaperId); }
+        PaperData IProjectService.getCurrentPaperData() { return _list.Items.FirstOrDefault(p => p.PaperId == _list.CurrentPaperId); }
 
         void IProjectService.setCurrentPaperData(PaperData paperData)
         {
-            int index = _papers.FindIndex(p => p.PaperId == CurrentPaperId);
+            int index = _list.Items.FindIndex(p => p.PaperId == _list.CurrentPaperId);
             if (index < 0)
                 throw new InvalidOperationException("No current paper");
-            paperData.PaperId = CurrentPaperId;
-            _papers[index] = paperData;
+            paperData.PaperId = _list.CurrentPaperId;
+            _list.Items[index] = paperData;
         }
 
         string[] IProjectService.getPaperFormats() { return Formats.ToArray(); }
@@ -225,11 +236,11 @@ namespace WsAcadWrapper
     /// <summary>The databases opened for the papers, and the stack of those made current.</summary>
     public sealed partial class DatabaseSetterService : IDatabaseSetterService
     {
-        private readonly ProjectService _project;
+        private readonly PaperList _project;
         private readonly Dictionary<string, int> _opened = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         private readonly Stack<string> _current = new Stack<string>();
 
-        internal DatabaseSetterService(ProjectService project) { _project = project; }
+        internal DatabaseSetterService(PaperList project) { _project = project; }
 
         private string ByPaper(int paperId) { return _opened.Where(p => p.Value == paperId).Select(p => p.Key).FirstOrDefault(); }
 
@@ -284,7 +295,7 @@ namespace WsAcadWrapper
         bool IDatabaseSetterService.isOpenedDB(string fileName) { return _opened.ContainsKey(fileName); }
         bool IDatabaseSetterService.isOpenedDB(int paperId) { return ByPaper(paperId) != null; }
 
-        string IDatabaseSetterService.getCurrentPaperName() { return ((IProjectService)_project).getPaperName(((IDatabaseSetterService)this).getCurrentPaperId()); }
+        string IDatabaseSetterService.getCurrentPaperName() { int paperId = ((IDatabaseSetterService)this).getCurrentPaperId(); return _project.Items.Where(p => p.PaperId == paperId).Select(p => p.PaperName).FirstOrDefault(); }
 
         int IDatabaseSetterService.getCurrentPaperId()
         {

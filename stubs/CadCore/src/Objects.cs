@@ -45,9 +45,9 @@ namespace WsAcadWrapper
     internal sealed partial class WoFactoryService
     {
         private readonly ObjectStore _store;
-        private readonly ProjectService _project;
+        private readonly PaperList _project;
 
-        internal WoFactoryService(ObjectStore store, ProjectService project) { _store = store; _project = project; }
+        internal WoFactoryService(ObjectStore store, PaperList project) { _store = store; _project = project; }
 
         IWsWoWrapper IWoFactory.NewWsWoWrapper() { return new WsWoWrapper(_store, _project); }
         IWsDoWrapper IWoFactory.NewWsDoWrapper() { return new WsDoWrapper(); }
@@ -68,10 +68,10 @@ namespace WsAcadWrapper
     internal sealed partial class WsWoWrapper
     {
         private readonly ObjectStore _store;
-        private readonly ProjectService _project;
+        private readonly PaperList _project;
         private CadObject _obj;
 
-        internal WsWoWrapper(ObjectStore store, ProjectService project) { _store = store; _project = project; }
+        internal WsWoWrapper(ObjectStore store, PaperList project) { _store = store; _project = project; }
 
         private static Exception Unsupported() { return CadHost.Unsupported(); }
 

@@ -34,13 +34,14 @@ namespace WsAcadWrapper
         public readonly HandlerService MenuHandlers;
         public readonly EventReactorMgrService Reactors = new EventReactorMgrService();
         public readonly DocService Drawings = new DocService();
-        public readonly ProjectService Papers = new ProjectService();
+        public readonly PaperList Papers = new PaperList();
         public readonly SelectionService SelectionSet = new SelectionService();
         public readonly ObjectStore Objects = new ObjectStore();
         public readonly HighlightService Console = new HighlightService();
         public readonly GlobVarsService Folders = new GlobVarsService();
 
         private readonly DatabaseSetterService _database;
+        private object _project;
         private readonly FarLinkService _farLinks;
         private readonly WoFactoryService _woFactory;
         private readonly IBankCollectionService _bank = new BankCollectionService();
@@ -75,7 +76,17 @@ namespace WsAcadWrapper
         public IUgoService Ugo { get { return _ugo; } }
         public IEventReactorMgr Events { get { return Reactors; } }
         public IGlobVarsService GlobVars { get { return Folders; } }
-        public IProjectService Project { get { return Papers; } }
+        // Made on first use and kept as object: Mono (no WPF) then loads this class without ProjectService,
+        // whose signature names WPF types.
+        public IProjectService Project
+        {
+            get
+            {
+                if (_project == null)
+                    _project = new ProjectService(Papers);
+                return (IProjectService)_project;
+            }
+        }
         public IGraphIterator GraphIterator { get { return _graph; } }
         public IAcadSettingsService AcadSettings { get { return _settings; } }
         public ISpecificationBuilder SpecReport { get { return _spec; } }

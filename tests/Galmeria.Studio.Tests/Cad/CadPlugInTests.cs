@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Galmeria.Acad;
+using Galmeria.Studio.Bootstrap;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Tests.Shell;
+using Galmeria.Studio.Utils;
+using Galmeria.Utils;
+using Unity;
+using WsAcadWrapper;
+
+namespace Galmeria.Studio.Tests.Cad
+{
+    /// <summary>
+    /// Plays the CAD system: loads its core (the stand-in) and starts the plug-in through 104 once,
+    /// on the Studio's UI thread, with the host's plain services in place of the Kit's WPF ones.
+    /// </summary>
+    public static class CadShell
+    {
+        private static IStudio _studio;
+
+        public static CadHost Host
+        {
+            get { return WsAcadMngWrapFacade.Host; }
+        }
+
+        public static void Run(Action<IStudio> action)
+        {
+            StudioShell.Run(shell =>
+            {
+                if (_studio == null)
+                {
+                    GC.KeepAlive(Host);
+                    _studio = CadPlugIn.Start(() =>
+                    {
+                        CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
+                        CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
+                    });
+                }
+                action(_studio);
+            });
+        }
+    }
+
+    public class CadPlugInTests
+    {
+        [Fact]
+        public void ThePlugInStartsOnTheCadCoreAndRegistersItsContextMenuHandler()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.NotNull(studio.MainForm);
+                Assert.Same(CadShell.Host, ToolwareModule.AcadServices);
+                Assert.Contains(ToolwareModule.MnuCommandHandler, CadShell.Host.MenuHandlers.Handlers);
+
+                // A right click on an element: the plug-in's provider fills the host's menu.
+                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, new GlobalId());
+                Assert.NotNull(menu);
+                CadMenuItem properties = menu.First(i => i.Command == "CW_PROPERTIES");
+                Assert.Equal("Свойства CW", properties.Text);
+                Assert.Equal(40000, properties.Index);
+                Assert.Equal("Повернуть", menu.First(i => i.Command == "CW_ROT_LEFT").Popup);
+
+                // An object type the plug-in has no menu for leaves the host's menu to itself.
+                Assert.Null(CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_NODE, new GlobalId()));
+            });
+        }
+
+        [Fact]
+        public void ARegisteredContextCommandRunsByNameAndAnUnknownOneIsNotHandled()
+        {
+            CadShell.Run(studio =>
+            {
+                var calls = new List<Tuple<WiseObjectType, string, GlobalId[]>>();
+                ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("CW_TEST_COMMAND",
+                    (type, name, ids) => calls.Add(Tuple.Create(type, name, ids))));
+                var id = new GlobalId { handle = new HandleId { low = 7 }, paperId = 1 };
+
+                Assert.True(CadShell.Host.MenuHandlers.RunContextCommand(WiseObjectType.WO_CONNECTOR, "CW_TEST_COMMAND", id));
+                Assert.False(CadShell.Host.MenuHandlers.RunContextCommand(WiseObjectType.WO_CONNECTOR, "CW_NO_SUCH_COMMAND", id));
+
+                var call = Assert.Single(calls);
+                Assert.Equal(WiseObjectType.WO_CONNECTOR, call.Item1);
+                Assert.Equal("CW_TEST_COMMAND", call.Item2);
+                Assert.Equal(new[] { id }, call.Item3);
+            });
+        }
+    }
+}
