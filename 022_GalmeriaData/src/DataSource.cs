@@ -247,21 +247,25 @@ namespace Galmeria.Data
 
         public void Close()
         {
+            // Closed first, so that reading the tables below loads nothing.
+            _isOpened = false;
+            _isTablesLoaded = false;
             foreach (DataTypedSource typedSource in DataTypedSources)
             {
                 typedSource.DataObjects.Clear();
+                typedSource.DataTable.Clear();
                 typedSource.DataAdapter = null;
                 typedSource.AdaptersForCollection.Clear();
-                typedSource.CreateTable();
             }
-            _dataSet.Tables.Clear();
+            // The link tables of the list fields are made anew when the tables are loaded again.
+            var typedTables = DataTypedSources.Cast<DataTypedSource>().Select(ts => ts.DataTable).ToList();
+            foreach (var table in _dataSet.Tables.Cast<DataTable>().Where(table => !typedTables.Contains(table)).ToList())
+                _dataSet.Tables.Remove(table);
             if (_dbConnection != null)
             {
                 _dbConnection.Dispose();
                 _dbConnection = null;
             }
-            _isOpened = false;
-            _isTablesLoaded = false;
         }
 
         /// <summary>Closes the source and takes it out of its domain.</summary>

@@ -75,16 +75,22 @@ namespace Galmeria.Studio.Tests.Data
                 dataSource.SaveObject(new TestCable { Mark = "ВВГнг 3х2,5", Section = 2.5, Cores = 3, Shielded = true }, row.Id);
                 dataSource.AcceptChanges();
                 dataSource.Close();
+                Assert.Empty(dataSource.DataTypedSources[typeof(TestCable)].DataObjects);
 
+                // Read back from the file, through the source reopened and through a new one.
+                dataSource.Open(path, false);
                 var reopened = AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
                 reopened.Open(path, false);
-                var read = reopened.LoadTypedSource<TestCable>().Single();
-                Assert.Equal("ВВГнг 3х2,5", read.Mark);
-                Assert.Equal(2.5, read.Section);
-                Assert.Equal(3, read.Cores);
-                Assert.True(read.Shielded);
-                Assert.Equal("ВВГнг 3х2,5", reopened.DataTypedSources[typeof(TestCable)].DataObjects.Single().Text);
-                reopened.Close();
+                foreach (var source in new[] { dataSource, reopened })
+                {
+                    var read = source.LoadTypedSource<TestCable>().Single();
+                    Assert.Equal("ВВГнг 3х2,5", read.Mark);
+                    Assert.Equal(2.5, read.Section);
+                    Assert.Equal(3, read.Cores);
+                    Assert.True(read.Shielded);
+                    Assert.Equal("ВВГнг 3х2,5", source.DataTypedSources[typeof(TestCable)].DataObjects.Single().Text);
+                    source.Close();
+                }
             }
             finally
             {
