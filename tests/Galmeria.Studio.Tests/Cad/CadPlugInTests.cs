@@ -32,8 +32,12 @@ namespace Galmeria.Studio.Tests.Cad
                 if (_studio == null)
                 {
                     GC.KeepAlive(Host);
+                    // The Studio's shell registered the singletons already; the start registers them again,
+                    // so the services the shell handed out are put back.
+                    ICwSystemColors colors = GalvaRio.Utils.SystemColors;
                     _studio = CadPlugIn.Start(() =>
                     {
+                        CwPlatform.Container.RegisterInstance(colors);
                         CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
                         CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
                     });
@@ -54,8 +58,8 @@ namespace Galmeria.Studio.Tests.Cad
                 Assert.Same(CadShell.Host, ToolwareModule.AcadServices);
                 Assert.Contains(ToolwareModule.MnuCommandHandler, CadShell.Host.MenuHandlers.Handlers);
 
-                // A right click on an element: the plug-in's provider fills the host's menu.
-                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, new GlobalId());
+                // A right click on two elements: the plug-in's provider fills the host's menu.
+                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, new GlobalId(), new GlobalId());
                 Assert.NotNull(menu);
                 CadMenuItem properties = menu.First(i => i.Command == "CW_PROPERTIES");
                 Assert.Equal("Свойства CW", properties.Text);

@@ -1,0 +1,93 @@
+// Example: plays the CAD system's part on the CAD stand-in (stubs/CadCore). It loads its core and the plug-in, calls the
+// plug-in's start (104), lists the commands and the context menu the plug-in registered, runs them by name and shows the
+// Studio's main window. Under Mono the Kit's WPF services cannot load: the host puts plain ones in their place.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Galmeria.Acad;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Utils;
+using Galmeria.Utils;
+using Unity;
+using WsAcadWrapper;
+
+namespace Galmeria.CadHost
+{
+    internal static class Program
+    {
+        private sealed class SystemColors : ICwSystemColors
+        {
+            public CwColor ControlTextBrushColor { get { return CwColors.Black; } }
+            public CwColor WindowTextColor { get { return CwColors.Black; } }
+            public CwColor ControlTextColor { get { return CwColors.Black; } }
+            public CwColor WindowColor { get { return CwColors.White; } }
+            public CwColor ConvertToColor(string colorName) { return CwColors.Black; }
+            public string ConvertToString(CwColor color) { return color.ToString(); }
+            public string GetDefinedColorName(CwColor cwColor) { return string.Empty; }
+        }
+
+        private sealed class ConsoleErrors : IExceptionLoggerForm
+        {
+            public void Show(ErrorInfo info) { Console.WriteLine("Error: " + info.Summary + " " + info.Description); }
+        }
+
+        private sealed class ConsoleMessages : IBvMessageBox
+        {
+            public BvDialogResult Show(string text) { return Show(text, null); }
+            public BvDialogResult Show(string text, string caption) { return Show(text, caption, BvMessageBoxButton.OK); }
+            public BvDialogResult Show(string text, string caption, BvMessageBoxButton buttons) { return Show(text, caption, buttons, BvMessageBoxImage.None); }
+            public BvDialogResult Show(string text, string caption, BvMessageBoxButton buttons, BvMessageBoxImage icon) { return Show(text, caption, buttons, icon, BvDialogResult.OK); }
+            public BvDialogResult Show(string text, string caption, BvMessageBoxButton buttons, BvMessageBoxImage icon, BvDialogResult defBtn)
+            {
+                Console.WriteLine("Message: " + text);
+                return defBtn;
+            }
+        }
+
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            // The Studio's settings beside it: no splash window.
+            string settings = Path.Combine(Path.GetDirectoryName(typeof(Startup).Assembly.Location), "settings.data");
+            if (!File.Exists(settings))
+                File.WriteAllText(settings, "<Settings><NoSplash/></Settings>");
+
+            // The CAD system's core, then the plug-in it loads and starts.
+            WsAcadWrapper.CadHost host = WsAcadMngWrapFacade.Host;
+            Assembly plugIn = Assembly.Load("Galmeria.Studio.Bootstrap");
+            var start = plugIn.GetType("Galmeria.Studio.Bootstrap.CadPlugIn").GetMethod("Start", new[] { typeof(Action) });
+            var studio = (IStudio)start.Invoke(null, new object[] { new Action(() =>
+            {
+                CwPlatform.Container.RegisterInstance<ICwSystemColors>(new SystemColors());
+                CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(new ConsoleErrors());
+                CwPlatform.Container.RegisterInstance<IBvMessageBox>(new ConsoleMessages());
+            }) });
+
+            Console.WriteLine("Commands registered: " + host.CommandTable.Registered.Count);
+            foreach (AcadCommandRecord command in host.CommandTable.Registered)
+            {
+                Console.WriteLine("  " + command.CmdClassName + " " + command.CmdName + " (" + command.CmdType + ")");
+                host.ExecuteCommand(command.CmdName);
+            }
+            Console.WriteLine("Context-menu handlers registered: " + host.MenuHandlers.Handlers.Count);
+
+            // A right click on two selected elements, then the menu's items picked by name.
+            var elements = new[] { new GlobalId { handle = new HandleId { low = 1 }, paperId = 1 }, new GlobalId { handle = new HandleId { low = 2 }, paperId = 1 } };
+            foreach (CadMenuItem item in host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, elements).Where(i => !i.IsSeparator))
+            {
+                bool handled = host.MenuHandlers.RunContextCommand(WiseObjectType.WO_ELEMENT, item.Command, elements);
+                Console.WriteLine("  " + item + (handled ? ": run by the plug-in" : ": left to the CAD system"));
+            }
+
+            var mainForm = (Form)studio.MainForm;
+            mainForm.Show();
+            Application.DoEvents();
+            Console.WriteLine("Studio window: " + mainForm.Text);
+            if (args.Contains("--wait"))
+                Application.Run(mainForm);
+            return 0;
+        }
+    }
+}
