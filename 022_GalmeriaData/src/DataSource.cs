@@ -198,14 +198,22 @@ namespace Galmeria.Data
             _dbConnection.Open();
             _isOpened = true;
 
-            if (needModifyTables && DataBaseType == DataBaseType.Sdf)
-                ModifyTables();
+            // The tables are read only once the file has them and their old columns are converted.
+            _isLoadingTables = true;
+            try
+            {
+                if (needModifyTables && DataBaseType == DataBaseType.Sdf)
+                    ModifyTables();
+                if (!loadOnlyInformationTable)
+                    RunOldFieldConverters();
+            }
+            finally
+            {
+                _isLoadingTables = false;
+            }
 
             if (!loadOnlyInformationTable)
-            {
-                RunOldFieldConverters();
                 LoadTables();
-            }
             IsDirty = false;
         }
 
