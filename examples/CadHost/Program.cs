@@ -73,11 +73,12 @@ namespace Galmeria.CadHost
             }
             Console.WriteLine("Context-menu handlers registered: " + host.MenuHandlers.Handlers.Count);
 
-            // A right click on two selected elements, then the menu's items picked by name.
-            var elements = new[] { new GlobalId { handle = new HandleId { low = 1 }, paperId = 1 }, new GlobalId { handle = new HandleId { low = 2 }, paperId = 1 } };
-            foreach (CadMenuItem item in host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, elements).Where(i => !i.IsSeparator))
+            // One element drawn (the core keeps it), a right click on it, then the menu's items picked by name.
+            IWsWoWrapper element = host.WoFactory.NewWsWoWrapper();
+            element.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, 0, ObjectId.Null, ObjectId.Null);
+            foreach (CadMenuItem item in host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, element.GlbId).Where(i => !i.IsSeparator))
             {
-                bool handled = host.MenuHandlers.RunContextCommand(WiseObjectType.WO_ELEMENT, item.Command, elements);
+                bool handled = host.MenuHandlers.RunContextCommand(WiseObjectType.WO_ELEMENT, item.Command, element.GlbId);
                 Console.WriteLine("  " + item + (handled ? ": run by the plug-in" : ": left to the CAD system"));
             }
 

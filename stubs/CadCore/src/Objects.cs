@@ -96,7 +96,8 @@ namespace WsAcadWrapper
         GlobalId IWoWrapper.GlbId { get { return _obj == null ? GlobalId.Null : _obj.Id; } }
         ObjectId IWoWrapper.ObjId { get { return _obj == null ? ObjectId.Null : _obj.ObjId; } }
         IWoWorker IWoWrapper.WoDrive { get { return this; } }
-        IDoWorker IWoWrapper.DoDrive { get { throw Unsupported(); } }
+        // The stand-in keeps no data records on its objects: the plug-in reads that as an object without one.
+        IDoWorker IWoWrapper.DoDrive { get { return null; } }
         IConnection IWoWrapper.WoLinks { get { return this; } }
         IConnector IWoWrapper.Connector { get { return this; } }
         IElement IWoWrapper.Element { get { return this; } }
@@ -118,6 +119,15 @@ namespace WsAcadWrapper
         ErrCode IWoWrapper.Close() { _obj = null; return ErrCode.sOK; }
 
         void IWsWoWrapper.workWith(GlobalId id) { _obj = _store.Find(id); }
+        // The insertion point is the object's CadPosition, where one was set.
+        Point3d IWsWoWrapper.getWoPosition(ref bool isPos)
+        {
+            object position;
+            isPos = Current.Properties.TryGetValue("CadPosition", out position);
+            return isPos ? (Point3d)position : new Point3d();
+        }
+
+        bool IWsWoWrapper.isNode() { return Get<WiseObjectType>("WoType") == WiseObjectType.WO_NODE; }
         ErrCode IWsWoWrapper.Open() { return _obj != null && _store.Find(_obj.Id) == _obj ? ErrCode.sOK : ErrCode.eNotFound; }
 
         ErrCode IWsWoWrapper.Delete(GlobalId id)

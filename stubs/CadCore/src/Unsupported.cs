@@ -271,8 +271,6 @@ namespace WsAcadWrapper
         bool global::Galmeria.Acad.IWsWoWrapper.WoGraphicsVisible { get { return Get<bool>("WoGraphicsVisible"); } set { Set("WoGraphicsVisible", value); } }
         bool global::Galmeria.Acad.IWsWoWrapper.Is3D { get { return Get<bool>("Is3D"); } set { Set("Is3D", value); } }
         bool global::Galmeria.Acad.IWsWoWrapper.Show2DUgo { get { return Get<bool>("Show2DUgo"); } set { Set("Show2DUgo", value); } }
-        bool global::Galmeria.Acad.IWsWoWrapper.isNode() { throw Unsupported(); }
-        global::Galmeria.Acad.Point3d global::Galmeria.Acad.IWsWoWrapper.getWoPosition(ref bool isPos) { throw Unsupported(); }
         void global::Galmeria.Acad.IWsWoWrapper.getCpSegPosition(int id, ref int vertexId, ref double pos) { throw Unsupported(); }
         void global::Galmeria.Acad.IWsWoWrapper.getSegmentCpIdInfo(int id, ref int vertexId, ref global::Galmeria.Acad.Point3d pos) { throw Unsupported(); }
         void global::Galmeria.Acad.IWsWoWrapper.rotateElement(double angle, global::Galmeria.Acad.Point3d refVec) { throw Unsupported(); }

@@ -58,9 +58,14 @@ namespace Galmeria.Studio.Tests.Cad
                 Assert.Same(CadShell.Host, ToolwareModule.AcadServices);
                 Assert.Contains(ToolwareModule.MnuCommandHandler, CadShell.Host.MenuHandlers.Handlers);
 
-                // A right click on two elements: the plug-in's provider fills the host's menu.
-                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, new GlobalId(), new GlobalId());
+                // A right click on one element that the core keeps: the plug-in opens it and its provider fills the
+                // host's menu.
+                IWsWoWrapper element = CadShell.Host.WoFactory.NewWsWoWrapper();
+                element.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, 0, ObjectId.Null, ObjectId.Null);
+                int errors = StudioShell.Errors.Reports.Count;
+                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, element.GlbId);
                 Assert.NotNull(menu);
+                Assert.Equal(errors, StudioShell.Errors.Reports.Count);
                 CadMenuItem properties = menu.First(i => i.Command == "CW_PROPERTIES");
                 Assert.Equal("Свойства CW", properties.Text);
                 Assert.Equal(40000, properties.Index);
