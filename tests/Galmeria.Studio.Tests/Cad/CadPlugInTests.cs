@@ -95,5 +95,25 @@ namespace Galmeria.Studio.Tests.Cad
                 Assert.Equal(new[] { id }, call.Item3);
             });
         }
+
+        [Fact]
+        public void DisconnectingALiftingPostMakesBothEndsOfEachFarLinkForgetTheOther()
+        {
+            CadShell.Run(studio =>
+            {
+                var post = new AcadLiftingPost();
+                var up = new AcadLiftingPostUp { AcId = new GlobalId { handle = new HandleId { low = 11 }, paperId = 1 } };
+                var down = new AcadLiftingPostDown { AcId = new GlobalId { handle = new HandleId { low = 12 }, paperId = 2 } };
+                up.OutRef.RefObject = down;
+                down.InRef.RefObject = up;
+                post.ContentList.Add(up);
+
+                post.DisconnectLinks();
+
+                Assert.True(up.OutRef.AcId.IsNull);
+                Assert.True(down.InRef.AcId.IsNull);
+                Assert.Same(up, post.GetUpLink());
+            });
+        }
     }
 }
