@@ -10,6 +10,14 @@ namespace Galmeria.Acad
         CollectionData = 3,
         CollectionRefs = 4,
         Data = 5,
-        Reference = 6
+        Reference = 6,
+        /// <summary>
+        /// An AcadObjectRef, saved as a ReferenceId (a far link when it points to another paper).
+        /// </summary>
+        Conditional = 7,
+        Pnt3dList = 8,
+        LineSegment = 9,
+        Angle = 10,
+        LineType = 11
     }
 }

@@ -128,5 +128,9 @@ namespace Galmeria.Platform
 		TreeUpdate,
 		UgoDb,
 		VssInfoAccent1,
+		BrowseToObject,
+		DbIcon1,
+		AttrNote,
+		FolderMd,
 	}
 }

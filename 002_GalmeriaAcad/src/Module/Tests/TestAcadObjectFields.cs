@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Common.Nets;
 using Galmeria.Kit;
-using Galmeria.Model;
 using Galmeria.Studio.UnitTest;
 using Galmeria.Utils.NetLib;
 using System.Reflection;
@@ -135,10 +134,10 @@ namespace Galmeria.Acad.Module.Tests
                     }
             Assert.Message(new TestMessage(string.Format("Общее число типов с полями ({0}/{1})",
                         couuntTypesWithFields, typesCount),
-                        TestMessageType.Info));
+                        TestMessageType.InfoExt));
 
             Assert.Message(new TestMessage(string.Format("Общее число полей ({0})", sumOfFieldWithErrors),
-                        TestMessageType.Info));
+                        TestMessageType.InfoExt));
 
             // The test fails only after every assembly has been scanned and the totals have been
             // reported.
