@@ -119,12 +119,9 @@ namespace Galmeria.ModelsRepository.CollaborationDataProvider
 
 		public RepositoryObjectId NewInstance( ModelId modelId, DataTypeId dataType, RepositoryObjectId cloneFrom = null )
 		{
-			if( cloneFrom is not null )
-			{
-				throw new NotSupportedException( "Cloning an instance is not supported by the collaborative data provider" );
-			}
-
-			var id = new RepositoryObjectId( modelId, new ModelObjectId( _guidCreator.NewGuid() ) );
+			// An instance made from another object (039's object factory passes the target or the
+			// cloned object) takes that object's id in this model; its values are set by the caller.
+			var id = new RepositoryObjectId( modelId, cloneFrom?.Id ?? new ModelObjectId( _guidCreator.NewGuid() ) );
 			Apply( new NewInstanceOperation( id, dataType ) );
 			return id;
 		}

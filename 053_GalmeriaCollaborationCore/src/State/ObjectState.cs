@@ -164,7 +164,7 @@ namespace Galmeria.Collaboration.Core.State
                 value = default;
                 return false;
             }
-            value = ((IDataField<T>)field).GetTypedValue();
+            value = ((IReadableDataField<T>)field).GetTypedValue();
             return true;
         }
 

@@ -97,7 +97,7 @@ public class ContainerTests
             [new InstanceRegistration<IApplicationLifetimeTag>(ApplicationInformation)], interceptionExceptions, interception));
     }
 
-    private static readonly TestApplicationInformation ApplicationInformation = new(Directory.CreateTempSubdirectory("galmeria-app").FullName);
+    internal static readonly TestApplicationInformation ApplicationInformation = new(Directory.CreateTempSubdirectory("galmeria-app").FullName);
 
     /// <summary>
     /// A project lifetime as 065's project start (ConcurrentProjectLifeTimeManager) opens it: with the project's

@@ -54,7 +54,7 @@ public sealed class CollaborationDataProviderTests : IDisposable
     }
 
     // No collaboration server is reachable here; a project that is not attached never calls it.
-    private sealed class NoServerClient : ICollaborationVCSClient
+    internal sealed class NoServerClient : ICollaborationVCSClient
     {
         public string BaseUrl { get; set; } = string.Empty;
         public Task<IReadOnlyList<Branch>> GetBranchesAsync(string project, CancellationToken ct) => throw new NotSupportedException();
