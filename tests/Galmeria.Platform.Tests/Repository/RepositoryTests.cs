@@ -17,7 +17,7 @@ using Galmeria.Platform.Tests.Container;
 namespace Galmeria.Platform.Tests.Repository;
 
 [Collection("Platform start")]
-public sealed class RepositoryTests : Xunit.IAsyncLifetime
+public sealed partial class RepositoryTests : Xunit.IAsyncLifetime
 {
     private static readonly Length PipeLength = Length.CreateOrThrow(ValueObjectsAccess.Meter.FromMeter(2.5));
     private static readonly TransactionInfo Transaction = new(TransactionDescription.Default, TransactionMode.Default);
