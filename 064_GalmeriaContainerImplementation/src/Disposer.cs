@@ -11,7 +11,7 @@ namespace Galmeria.Container.Implementation
 {
     /// <summary>
     /// Runs before-dispose actions in FIFO order, then disposes tracked items in LIFO order.
-    /// Disposing an IAsyncDisposable item or a DisposeAsyncAction through the sync path throws.
+    /// The sync path blocks until IAsyncDisposable items and DisposeAsyncActions are disposed too.
     /// </summary>
     internal sealed class Disposer : IDisposable, IAsyncDisposable
     {
@@ -23,12 +23,11 @@ namespace Galmeria.Container.Implementation
         private Queue<Action>? _beforeDisposeActions;
 
         /// <summary>
-        /// Blocks on the shared async path; with isAsync false no await can suspend, so this
-        /// completes synchronously.
+        /// Blocks on the shared async path until every item is disposed.
         /// </summary>
-        public void Dispose() => Dispose(false).Wait();
+        public void Dispose() => DisposeAll().Wait();
 
-        public ValueTask DisposeAsync() => new(Dispose(true));
+        public ValueTask DisposeAsync() => new(DisposeAll());
 
         public void AddBeforeDisposeAction(Action action)
         {
@@ -84,7 +83,7 @@ namespace Galmeria.Container.Implementation
             }
         }
 
-        private async Task Dispose(bool isAsync)
+        private async Task DisposeAll()
         {
             using (await _disposeLock.LockAsync().ConfigureAwait(false))
             {
@@ -121,30 +120,14 @@ namespace Galmeria.Container.Implementation
                             }
 
                             // IAsyncDisposable is checked before IDisposable, so a type that
-                            // implements both always gets DisposeAsync on the async path.
+                            // implements both always gets DisposeAsync.
                             if (disposable is IAsyncDisposable disposableAsync)
                             {
-                                if (isAsync)
-                                {
-                                    await disposableAsync.DisposeAsync().ConfigureAwait(false);
-                                }
-                                else
-                                {
-                                    throw new InvalidOperationException(
-                                        $"Can't use {nameof(IAsyncDisposable)} components with sync dispose lifetimes");
-                                }
+                                await disposableAsync.DisposeAsync().ConfigureAwait(false);
                             }
                             else if (disposable is DisposeAsyncAction disposeAsyncAction)
                             {
-                                if (isAsync)
-                                {
-                                    await disposeAsyncAction.DisposeAsync().ConfigureAwait(false);
-                                }
-                                else
-                                {
-                                    throw new InvalidOperationException(
-                                        $"Can't use {nameof(DisposeAsyncAction)} components with sync dispose lifetimes");
-                                }
+                                await disposeAsyncAction.DisposeAsync().ConfigureAwait(false);
                             }
                             else if (disposable is IDisposable disposableInstance)
                             {

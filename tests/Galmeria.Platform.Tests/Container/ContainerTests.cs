@@ -91,13 +91,29 @@ public class ContainerTests
         _ = typeof(Galmeria.ModelsRepository.DataProvider.Serialization.Implementation.RunTimeModelFactory).Assembly;
         // The graphic symbols, whose file watcher starts with every project.
         _ = typeof(Galmeria.GraphicSymbol.GraphicSymbolConstants).Assembly;
+        // The models repository, whose data provider creator starts with the root and whose repository
+        // starts with every project: the API (045), its implementation (039), the repository objects
+        // (084), the data provider (079) with the collaboration core and serializers (053, 054) and the
+        // HTTP client (056), the expression evaluator (072) with its functions (071), the formula-value
+        // converter (086) and the classification enums of the basic-data families (077, 088).
+        foreach (var name in new[] { "Galmeria.ModelsRepository", "Galmeria.ModelsRepository.Implementation", "Galmeria.ModelsRepository.Objects.Implementation",
+                     "Galmeria.ModelsRepository.CollaborationDataProvider", "Galmeria.Collaboration.Core", "Galmeria.Collaboration.Serialization",
+                     "Galmeria.CollaborationClient.Implementation", "Galmeria.ExpressionEvaluator.Implementation", "Galmeria.ExpressionEvaluator.CommonFunctions",
+                     "Galmeria.ModelsRepository.Utils", "Galmeria.ObjectsClassification", "Galmeria.ModelsRepository.BasicData" })
+        {
+            System.Reflection.Assembly.Load(name);
+        }
 
-        // The host hands its application information to the start as an additional registration.
+        // The host hands its application information to the start as an additional registration. The
+        // collaboration server's client comes with the repository API (056's generated HTTP client is not
+        // in the build); a project that is not attached to a server never calls it.
         return ApplicationLifetimeStarter.Start(logger, new RootLifetimeConfigurationParameters(
-            [new InstanceRegistration<IApplicationLifetimeTag>(ApplicationInformation)], interceptionExceptions, interception));
+            [new InstanceRegistration<IApplicationLifetimeTag>(ApplicationInformation),
+             new InstanceRegistration<IDataProviderLifetimeTag>(new DataStream.CollaborationDataProviderTests.NoServerClient())],
+            interceptionExceptions, interception));
     }
 
-    internal static readonly TestApplicationInformation ApplicationInformation = new(Directory.CreateTempSubdirectory("galmeria-app").FullName);
+    private static readonly TestApplicationInformation ApplicationInformation = new(Directory.CreateTempSubdirectory("galmeria-app").FullName);
 
     /// <summary>
     /// A project lifetime as 065's project start (ConcurrentProjectLifeTimeManager) opens it: with the project's

@@ -2,8 +2,6 @@ using Galmeria.Common.InternationalSystemOfUnits.Access;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Container;
 using Galmeria.Container.Registration;
-using Galmeria.Core.Container;
-using Galmeria.Core.Container.Implementation;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.ModelsRepository;
@@ -27,30 +25,7 @@ public sealed partial class RepositoryTests : Xunit.IAsyncLifetime
 
     public Task InitializeAsync()
     {
-        // The repository and what it rests on, loaded as the application's assembly loader (034) loads
-        // them: the API (045), its implementation (039), the repository objects (084), the data
-        // provider (079) with its collaboration core and serializers (053, 054) and HTTP client (056), the expression evaluator (072) with its functions
-        // (071), the formula-value converter (086) and the classification enums that the basic-data
-        // families (077) use.
-        foreach (var name in new[] { "Galmeria.ModelsRepository", "Galmeria.ModelsRepository.Implementation", "Galmeria.ModelsRepository.Objects.Implementation",
-                     "Galmeria.ModelsRepository.CollaborationDataProvider", "Galmeria.CollaborationClient.Implementation", "Galmeria.Collaboration.Core", "Galmeria.Collaboration.Serialization",
-                     "Galmeria.ExpressionEvaluator.Implementation", "Galmeria.ExpressionEvaluator.CommonFunctions", "Galmeria.ModelsRepository.Utils",
-                     "Galmeria.ObjectsClassification", "Galmeria.ModelsRepository.BasicData", "Galmeria.EventBroker", "Galmeria.ResourceHelpers" })
-        {
-            System.Reflection.Assembly.Load(name);
-        }
-
-        // As ContainerTests.Start: the data streams with their type schema and the graphic symbols.
-        _ = typeof(Galmeria.DataStream.Implementation.ConcurrentBinaryDataStreamFactory).Assembly;
-        _ = typeof(Galmeria.ModelsRepository.DataProvider.Serialization.Implementation.RunTimeModelFactory).Assembly;
-        _ = typeof(Galmeria.GraphicSymbol.GraphicSymbolConstants).Assembly;
-
-        // The collaboration server's client comes with the repository API (056's generated HTTP client
-        // is not in the build); a project that is not attached to a server never calls it.
-        _root = ApplicationLifetimeStarter.Start(new TestLogger(), new RootLifetimeConfigurationParameters(
-            [new InstanceRegistration<IApplicationLifetimeTag>(ContainerTests.ApplicationInformation),
-             new InstanceRegistration<IDataProviderLifetimeTag>(new DataStream.CollaborationDataProviderTests.NoServerClient())],
-            [], false));
+        _root = ContainerTests.Start(new TestLogger());
         return Task.CompletedTask;
     }
 
@@ -135,5 +110,20 @@ public sealed partial class RepositoryTests : Xunit.IAsyncLifetime
         }
 
         await project.DisposeAsync();
+    }
+
+    [Fact]
+    public async Task ProjectStartOpensTheRepositoryAndTheRootEndsWithASynchronousDispose()
+    {
+        var manager = ContainerTests.Resolve<IConcurrentProjectLifeTimeManager>(_root.CreateLifetime());
+
+        await manager.BeginLifeTimeAsync(new ProjectConfiguration(false, _folder, "Project.gal"));
+
+        // The repository started with the project lifetime and made the project's store in its folder.
+        Assert.NotEmpty(Directory.EnumerateFiles(_folder, "*", SearchOption.AllDirectories));
+        await manager.EndLifeTimeAsync();
+
+        // A host that ends the platform synchronously: the event broker's subscriptions end asynchronously.
+        _root.Dispose();
     }
 }
