@@ -1,16 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Galmeria.Platform.Meta;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Forms.DataGridObjects;
+using static Galmeria.Studio.Forms.DataGridObjects;
 using Galmeria.Studio.Utils;
 using Galmeria.ModuleBase;
 using static GalvaRio.Utils;
 using Galmeria.Utils;
 using System.IO;
-using Galmeria.Kit.Extensions;
 
 namespace Galmeria.DocumentReport
 {
@@ -44,7 +42,7 @@ namespace Galmeria.DocumentReport
         /// </summary>
         public void Write(IList<Row> rows, String templatePath)
         {
-            if (Mode == DocumentMode.MW_WORD)
+            if (Mode == DocumentMode.MS_WORD)
             {
                 MSWordReportGenerator report = new MSWordReportGenerator();
                 report.Write(rows, templatePath);
@@ -62,12 +60,12 @@ namespace Galmeria.DocumentReport
             if (!File.Exists(templatePath))
             {
                 GalvaRio.Utils.MessageBox.Show("Не найден файл шаблона " + templatePath, "Ошибка", 
-                    BvMessageBoxButton.Ok, BvMessageBoxImage.Error);
+                    BvMessageBoxButton.OK, BvMessageBoxImage.Error);
                 return;
             }
 
             // A mode other than MS Word or OpenOffice Writer produces no document and no message.
-            if (Mode == DocumentMode.MW_WORD)
+            if (Mode == DocumentMode.MS_WORD)
             {
                 MSWordReportGenerator report = new MSWordReportGenerator();
                 report.Write(rows, templatePath, source);

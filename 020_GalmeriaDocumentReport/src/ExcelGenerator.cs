@@ -208,11 +208,11 @@ namespace Galmeria.DocumentReport
         {
             switch (align)
             {
-                case AcadTableAligment.ToLeft:
+                case AcadTableAligment.LEFT_ALIGMENT:
                     return Excel.XlHAlign.xlHAlignLeft;
-                case AcadTableAligment.ToCenter:
+                case AcadTableAligment.CENTER_ALIGMENT:
                     return Excel.XlHAlign.xlHAlignCenter;
-                case AcadTableAligment.ToRight:
+                case AcadTableAligment.RIGHT_ALIGMENT:
                     return Excel.XlHAlign.xlHAlignRight;
                 default:
                     return Excel.XlHAlign.xlHAlignLeft;

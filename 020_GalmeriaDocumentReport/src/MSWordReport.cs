@@ -4,7 +4,7 @@ using Microsoft.Office.Interop.Word;
 using Object = System.Object;
 using System.Reflection;
 using System.IO;
-using Galmeria.Studio.Forms.DataGridObjects;
+using Galmeria.Studio.Forms;
 using static GalvaRio.Utils;
 using Galmeria.Utils;
 
@@ -34,7 +34,7 @@ namespace Galmeria.DocumentReport
             if (!DataGridObjects.IsFv)
             {
                 GalvaRio.Utils.MessageBox.Show(Studio.MessageStrs.BOX_MESSAGE,
-                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.Ok, BvMessageBoxImage.Information);
+                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.OK, BvMessageBoxImage.Information);
                 return false;
             }
 
@@ -70,7 +70,7 @@ namespace Galmeria.DocumentReport
             catch (System.Runtime.InteropServices.COMException error)
             {
                 GalvaRio.Utils.MessageBox.Show("Невозможно запустить MS Word, возможно приложение не установлено\n" + error.Message,
-                   "Ошибка", BvMessageBoxButton.Ok, BvMessageBoxImage.Error);
+                   "Ошибка", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
                 return false;
             }
             // Word stays hidden while the table is filled and is shown again only in

@@ -4,7 +4,7 @@ using Microsoft.Office.Interop.Word;
 using Object = System.Object;
 using System.Reflection;
 using Galmeria.Reflection;
-using Galmeria.Studio.Forms.DataGridObjects;
+using Galmeria.Studio.Forms;
 using Galmeria.Studio.UI;
 using Galmeria.Utils;
 
@@ -47,7 +47,7 @@ namespace Galmeria.DocumentReport
             if (!DataGridObjects.IsFv)
             {
                 GalvaRio.Utils.MessageBox.Show(Studio.MessageStrs.BOX_MESSAGE,
-                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.Ok, BvMessageBoxImage.Information);
+                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.OK, BvMessageBoxImage.Information);
                 return;
             }
 
@@ -86,7 +86,7 @@ namespace Galmeria.DocumentReport
             if (!DataGridObjects.IsFv)
             {
                 GalvaRio.Utils.MessageBox.Show(Studio.MessageStrs.BOX_MESSAGE,
-                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.Ok, BvMessageBoxImage.Information);
+                    Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton.OK, BvMessageBoxImage.Information);
                 return false;
             }
 

@@ -52,5 +52,11 @@ namespace Galmeria.Utils
 		public bool IsNumber { get; set; }
 
 		public string Value { get; set; }
+
+		/// <summary>How many columns the cell covers (1: itself only); the report writers merge the covered cells.</summary>
+		public int CollumnSpan { get; set; } = 1;
+
+		/// <summary>How many rows the cell covers (1: itself only).</summary>
+		public int RowSpan { get; set; } = 1;
 	}
 }

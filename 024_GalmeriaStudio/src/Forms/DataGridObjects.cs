@@ -159,6 +159,16 @@ namespace Galmeria.Studio.Forms
             _dataGridView.Columns.Clear();
             if (typeOfItems == null)
                 return;
+            foreach (var pair in GetColumns(typeOfItems))
+                AddColumn(pair.Key, pair.Value);
+            FillRows();
+        }
+
+        /// <summary>
+        /// The visible [ColumnInfo] properties of a type, ordered by ColumnNumber.
+        /// </summary>
+        private static List<KeyValuePair<ColumnInfo, PropertyInfo>> GetColumns(Type typeOfItems)
+        {
             var infos = new List<KeyValuePair<ColumnInfo, PropertyInfo>>();
             foreach (PropertyInfo property in typeOfItems.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
@@ -174,9 +184,54 @@ namespace Galmeria.Studio.Forms
                     infos[j] = infos[j - 1];
                     infos[j - 1] = t;
                 }
-            foreach (var pair in infos)
-                AddColumn(pair.Key, pair.Value);
-            FillRows();
+            return infos;
+        }
+
+        /// <summary>
+        /// The grid's rows as text without the control: the report writers (020) take the columns and the cell texts
+        /// of a record list from here.
+        /// </summary>
+        public class Report
+        {
+            private readonly List<ColumnInfo> _columnInfoList = new List<ColumnInfo>();
+            private readonly List<PropertyInfo> _properties = new List<PropertyInfo>();
+            private IList _dataList;
+
+            public List<ColumnInfo> ColumnInfoList
+            {
+                get { return _columnInfoList; }
+            }
+
+            public IList DataList
+            {
+                get { return _dataList; }
+            }
+
+            public void Initialize(Type rowType, IList list)
+            {
+                _columnInfoList.Clear();
+                _properties.Clear();
+                _dataList = list;
+                foreach (var pair in GetColumns(rowType))
+                {
+                    _columnInfoList.Add(pair.Key);
+                    _properties.Add(pair.Value);
+                }
+            }
+
+            /// <summary>
+            /// The record's value of each column as text; a null value gives an empty string.
+            /// </summary>
+            public string[] GetObjectData(object obj)
+            {
+                var result = new string[_properties.Count];
+                for (int i = 0; i < _properties.Count; i++)
+                {
+                    object value = obj == null ? null : _properties[i].GetValue(obj, null);
+                    result[i] = value == null ? string.Empty : value.ToString();
+                }
+                return result;
+            }
         }
 
         private void AddColumn(ColumnInfo info, PropertyInfo property)
