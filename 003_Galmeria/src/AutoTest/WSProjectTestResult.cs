@@ -1,4 +1,3 @@
-using Galmeria.Platform.Utils.Observable;
 using Galmeria.Data;
 
 namespace Galmeria.AutoTest

@@ -3,10 +3,8 @@ using System.Reflection;
 using System.IO;
 using Galmeria.Studio.DocCore;
 using Galmeria.Reflection;
-using Galmeria.Schema;
 using Galmeria.CAE.Report.AppliedDocsList;
 using Galmeria.DocumentReport;
-using Galmeria.Studio.Schema;
 using Galmeria.Studio.Attributes;
 
 namespace Galmeria.CAE

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.ModuleBase;
 using Galmeria.Settings;
 using Galmeria.Utils;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Galmeria.Acad;
-using Galmeria.CAE.ProblemLog;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Core;
@@ -9,7 +8,6 @@ using Galmeria.Studio.Settings;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
-using Galmeria.Window;
 using System.Xml;
 using System.IO;
 

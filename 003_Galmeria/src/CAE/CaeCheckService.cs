@@ -4,7 +4,7 @@ using System.Linq;
 
 using Galmeria.Acad;
 
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using Galmeria.Studio;

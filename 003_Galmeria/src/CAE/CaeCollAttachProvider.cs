@@ -1,6 +1,6 @@
 using System;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.ModuleBase;
 
 namespace Galmeria.CAE

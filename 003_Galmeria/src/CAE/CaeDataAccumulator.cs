@@ -1,5 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Platform.UI;
 
 namespace Galmeria.CAE
 {

@@ -1,23 +1,14 @@
 using System.IO;
 using System.Windows.Forms;
-using Galmeria.Acad.AcadEntities;
-using Galmeria.Acad.AcadLib;
 using Galmeria.Acad.Properties;
-using Galmeria.Acad.Static;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.CAE.MarkService;
 using Galmeria.CAE.Module;
 using Galmeria.CAE.StampInfo;
-using Galmeria.CAE.Urls;
 using Galmeria.Data;
-using Galmeria.Data.DbModel;
-using Galmeria.Data.Kit;
 using Galmeria.DocumentReport;
 using Galmeria.ModuleBase;
-using Galmeria.UI;
-using Galmeria.Studio.Core.Rtp;
 using Galmeria.Utils;
-using MessageBox = Galmeria.UI.MessageBox;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using Galmeria.Acad;
 

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
+using Galmeria.Design;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.NoteCore;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
 using Galmeria.ModuleBase;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Utils;
 using Galmeria.Settings;
 

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 
 namespace Galmeria.CAE
@@ -33,7 +33,7 @@ namespace Galmeria.CAE
             }
         }
 
-        private bool CheckRoomContour(INode node)
+        private bool CheckRoomContour(Galmeria.Common.Nets.INode node)
         {
             var contour = node as IAreaContour;
             if (contour == null)
@@ -60,7 +60,7 @@ namespace Galmeria.CAE
             return true;
         }
 
-        private bool CheckTrace(INode node)
+        private bool CheckTrace(Galmeria.Common.Nets.INode node)
         {
             var trace = node as AcadTrace;
 

@@ -1,28 +1,16 @@
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Galmeria.Acad;
-using Galmeria.Acad.ModelAccess;
-using Galmeria.CAE.Checks;
 using Galmeria.CAE.StampInfo;
-using Galmeria.Cad.InsElements;
-using Galmeria.Cad.ModelAccess.WiseObjectsModel;
-using Galmeria.Cad.Projecting;
-using Galmeria.Cad.Spatial;
 using Galmeria.Data;
 using Galmeria.Design;
 using Galmeria.Reflection;
-using Galmeria.Study.InsElements;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Exceptions;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.UnitTest;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
-using Formulas;
-using Galmeria.ReportGenerator;
-using Galmeria.CAE.CAECommon.GeometryForPartition;
-using Galmeria.CAE.CaeCommon.GeometryForPartition;
 
 namespace Galmeria.CAE
 	{

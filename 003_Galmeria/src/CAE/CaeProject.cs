@@ -5,30 +5,18 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Galmeria.Acad;
-using Galmeria.Acad.ModelAccess;
-using Galmeria.CAE.Checks;
-using Galmeria.CAE.Config;
-using Galmeria.CAE.Document;
+using static Galmeria.CAE.Config;
 using Galmeria.CAE.StampInfo;
-using Galmeria.Cad.InsElements;
-using Galmeria.Cad.Spatial;
-using Galmeria.CAE.CAECommon.GeometryForPartition;
-using Galmeria.Cad.Projecting;
 using Galmeria.Data;
 using Galmeria.Design;
 using Galmeria.Reflection;
-using Galmeria.Study.InsElements;
+using Galmeria.Studio;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Exceptions;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.UnitTest;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
-using Formulas;
-using Galmeria.ReportGenerator;
-using Galmeria.CAE.Document.Drawings;
-using UnitTest = Galmeria.Studio.UnitTest.UnitTest;
 
 namespace Galmeria.CAE
 	{

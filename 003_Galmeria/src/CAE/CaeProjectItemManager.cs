@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Galmeria.Data;
-using Galmeria.Reflection.Attributes;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Solution;

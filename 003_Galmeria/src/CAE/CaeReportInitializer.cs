@@ -3,7 +3,7 @@ using System.IO;
 using System.Reflection;
 using Galmeria.ModuleBase;
 using System.Windows.Forms;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 
 namespace Galmeria.CAE
 {

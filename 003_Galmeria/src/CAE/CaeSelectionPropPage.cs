@@ -2,12 +2,9 @@ using System;
 using System.Linq;
 using Galmeria.Reflection;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.Kit;
 using Galmeria.Kit;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Studio.Model;
-using Galmeria.Studio.Model.Object.Constant;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 

@@ -6,7 +6,6 @@ using Galmeria.ModuleBase;
 using Galmeria.Acad;
 using Galmeria.Data;
 using Galmeria.Utils;
-using Galmeria.ReportGenerator;
 using Galmeria.Common.Nets;
 using Galmeria.Reflection;
 

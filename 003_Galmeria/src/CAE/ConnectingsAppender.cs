@@ -1,7 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.AdditionalToAcadTypes;
-using Galmeria.Cad.ModelAccess.WiseObjectsModel;
-using Galmeria.CAE.Electrical.Connections;
 
 namespace Galmeria.CAE
 	{

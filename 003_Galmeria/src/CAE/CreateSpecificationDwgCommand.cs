@@ -1,22 +1,15 @@
 using System.Windows;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Acad.WsReportGen;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Data;
-using Galmeria.ManagedProxy.UIInterop;
 using Galmeria.Studio;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Forms.Common;
-using Galmeria.Studio.ReportCore;
 using Galmeria.Utils;
-using Galmeria.Windows.Forms;
-using Galmeria.Windows.Tools;
 
 namespace Galmeria.CAE
 {
-	public class CreateSpecificationDwgCommand : DocReportCommand<Studio.Report.Specification.Specification>, ICommandNoActivateMainForm
+	public class CreateSpecificationDwgCommand : DocReportCommand<Specification>, ICommandNoActivateMainForm
 	{
 		public override void DoImpl()
 		{

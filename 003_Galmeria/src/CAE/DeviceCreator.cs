@@ -1,6 +1,5 @@
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Acad.ToolwareModule.Dr;
+using static Galmeria.Acad.ToolwareModule;
 
 namespace Galmeria.CAE
 {

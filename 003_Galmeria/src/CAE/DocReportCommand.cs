@@ -3,7 +3,6 @@ using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Core;
 using System.IO;
 using Galmeria.Studio.Solution;
-using Galmeria.Studio.DynamicList.DataInterfaces;
 using System.Collections.Generic;
 using Galmeria.Studio.Tree;
 

@@ -10,7 +10,7 @@ using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 
 namespace Galmeria.CAE
   {
@@ -419,6 +419,7 @@ namespace Galmeria.CAE
 
   #region Creators and Serializers
 
+#if OLDER_DWG_DOCUMENT_CREATOR // an older repeat of DwgDocumentCreator.cs (studio-cad-cae.md §4), which is built
   public class DwgDocumentCreator : IObjectCreator
     {
     private Type _Type;
@@ -453,6 +454,7 @@ namespace Galmeria.CAE
       return dd;
       }
     }
+#endif
 
   public class PlanCreator : DwgDocumentCreator
     {

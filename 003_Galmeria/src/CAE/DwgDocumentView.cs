@@ -66,6 +66,8 @@ namespace Galmeria.CAE
          this.ResumeLayout(false);
 		}
 		#endregion
+      public bool IsOpen { get; set; }
+
       public Control Control
       {
          get

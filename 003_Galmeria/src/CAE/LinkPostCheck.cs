@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Utils;
-using Galmeria.Windows.Media;
 
 using Galmeria.Platform;
 using Galmeria.Studio.DocCore;

@@ -4,7 +4,6 @@ using System.Windows;
 using Galmeria.Acad;
 using Galmeria.Studio.NoteCore;
 using Microsoft.Win32;
-using Galmeria.Corporation.NodalModel;
 using Galmeria.Reflection;
 
 

@@ -6,12 +6,9 @@ using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Core;
 using Galmeria.CAE.AttacherComponent;
 using Studio.Kit.FormsToWpf;
-using Galmeria.CAE.Components;
-using Galmeria.Kit.Account;
 
 namespace Galmeria.CAE
 {

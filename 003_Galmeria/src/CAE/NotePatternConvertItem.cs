@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Studio.Infrastructure;
 using Galmeria.Studio.NoteCore;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;

@@ -10,9 +10,7 @@ using Galmeria.Studio.DocCore;
 using System.IO;
 using Microsoft.Win32;
 using System.Reflection;
-using Galmeria.Corporation.NodalModel;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Reflection;
 
 namespace Galmeria.CAE

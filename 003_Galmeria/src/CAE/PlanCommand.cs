@@ -1,12 +1,10 @@
 using System;
-using Galmeria.Platform.UI;
 using Galmeria.Studio.Attributes ;
 using Galmeria.Studio.Core ;
 using Galmeria.Studio.Tree ;
 using Galmeria.Studio.Solution ;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Acad.DataBaseInteraction;
+using static Galmeria.Acad.ToolwareModule;
 
 namespace Galmeria.CAE
   {

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Controls.UI.SimpleTable;
-using Galmeria.CAE.ProjectUI;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
-using Galmeria.Platform.UI;
 
 namespace Galmeria.CAE
 {

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Cad.Model;
-using Galmeria.Cad.Layouts;
-using Galmeria.Koi;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Forms;

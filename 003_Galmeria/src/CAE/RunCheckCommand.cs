@@ -1,7 +1,4 @@
 using System;
-using Galmeria.CAE.CheckStairRegulatoins;
-using Galmeria.Platform.UI;
-using Galmeria.Studio.Application;
 
 namespace Galmeria.CAE
 {

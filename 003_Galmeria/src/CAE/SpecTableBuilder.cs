@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.DocCore.Template;
 using System.IO;
 
 namespace Galmeria.CAE

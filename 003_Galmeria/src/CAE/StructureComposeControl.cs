@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Codes.GuiDesigner;
 using System.Windows.Forms.Integration;
 using Galmeria.Acad;
 using ITreeControl = Galmeria.Studio.Forms.ITreeControl;

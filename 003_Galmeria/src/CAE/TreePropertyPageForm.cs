@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Tree.TreeView;
 
 
 namespace Galmeria.CAE

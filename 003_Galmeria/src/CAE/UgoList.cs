@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.CAE.Report;
 using Galmeria.CAE.Report.UgoList;
 using Galmeria.Data;
-using Galmeria.Data.Provider;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Filter;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Solution;
 

@@ -1,5 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.AcadLib;
 using Galmeria.Utils;
 
 namespace Galmeria.Settings

@@ -4,18 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.Checks;
-using Galmeria.CAE.Definitions;
-using Galmeria.CAE.Document;
-using Galmeria.Cad.Colors;
 using Galmeria.ModuleBase;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Utils;
-using Galmeria.UI.CheckTree;
 using Galmeria.Utils;
-using Rebar.Common;
 using static Galmeria.CAE.CaeModule;
 
 namespace Galmeria.Settings

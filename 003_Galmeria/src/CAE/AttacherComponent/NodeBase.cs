@@ -1,11 +1,8 @@
 #region Using
 
 
-using Galmeria.Studio.Kit;
 using Galmeria.ModuleBase;
-using Galmeria.Studio.Document;
 using Galmeria.Acad;
-using Galmeria.Controls.UI.Controls;
 using Galmeria.Studio.Tree;
 
 #endregion

@@ -1,5 +1,4 @@
 using Galmeria.Kit;
-using Galmeria.Platform.UI;
 using System.Windows;
 using System.Windows.Controls;
 

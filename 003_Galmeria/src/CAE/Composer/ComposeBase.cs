@@ -1,5 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.Specification;
 
 
 namespace Galmeria.CAE.Composer

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CaeModule;
 
 namespace Galmeria.CAE.MarkService
 {

@@ -1,7 +1,4 @@
-using Galmeria.Geom;
 using Galmeria.Acad;
-using Galmeria.Acad.DecompositionComponent;
-using Galmeria.Cad.Model;
 using Galmeria.ModuleBase;
 using Galmeria.Utils;
 using Galmeria.Controls.UI;

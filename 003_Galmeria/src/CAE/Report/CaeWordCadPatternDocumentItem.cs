@@ -1,13 +1,11 @@
 using System;
 
 using Galmeria.Studio.DocCore;
-using Galmeria.Cad.CadCore;
 using Galmeria.Design;
 using System.ComponentModel;
 using Galmeria.Reflection;
 using System.IO;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Kit;
 
 namespace Galmeria.CAE.Report
 {

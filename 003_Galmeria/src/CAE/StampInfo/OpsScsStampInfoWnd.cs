@@ -1,7 +1,4 @@
 using System.Windows;
-using Galmeria.OPS.SCS;
-using Galmeria.Platform.UI;
-using Galmeria.Studio.BusinessLogic;
 using Galmeria.Studio.Solution;
 
 namespace Galmeria.CAE.StampInfo

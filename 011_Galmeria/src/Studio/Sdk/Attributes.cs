@@ -64,6 +64,9 @@ namespace Galmeria.Studio.Attributes
 
         public Type[] ViewTypes { get; set; }
         public string DefaultFolder { get; set; }
+
+        /// <summary>The file name a project gives its one document of this type.</summary>
+        public string FileName { get; set; }
     }
 
     /// <summary>A project type.</summary>
@@ -88,6 +91,12 @@ namespace Galmeria.Studio.Attributes
         }
 
         public Type[] DocumentTypes { get; set; }
+    }
+
+    /// <summary>A property of a project's object that holds one of the project's documents.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ProjectItemAttribute : Attribute
+    {
     }
 
     /// <summary>A List&lt;T&gt; property holding documents of a registered type, kept as sub-documents.</summary>

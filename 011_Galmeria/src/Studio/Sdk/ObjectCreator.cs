@@ -14,4 +14,23 @@ namespace Galmeria.Studio.Solution
 
         object Deserialize(string file_name);
     }
+
+    /// <summary>A document's object that is told the document it belongs to.</summary>
+    public interface ISetDocument
+    {
+        IDocument Document { get; }
+
+        void SetDocument(IDocument document);
+    }
+
+    /// <summary>A document's object (a drawing, a report) rather than plain data.</summary>
+    public interface IObjectItem
+    {
+    }
+
+    /// <summary>A document's object that knows whether it has changes to save.</summary>
+    public interface IIsDirty
+    {
+        bool IsDirty { get; }
+    }
 }

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Common.Exchanges;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 using Galmeria.CAE;
 using Galmeria.CAE.ChecksLib.Checks;

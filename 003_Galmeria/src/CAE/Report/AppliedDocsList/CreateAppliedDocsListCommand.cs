@@ -3,10 +3,8 @@ using Galmeria.Studio.Core;
 using System.Windows;
 using Galmeria.Studio.DocCore;
 using Galmeria.DocumentReport;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule.Reports;
-using Galmeria.Acad.ToolwareModule.Model;
 
 namespace Galmeria.CAE.Report.AppliedDocsList
 {

@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 using Galmeria.Acad;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Model;
 
 namespace Galmeria.CAE.Report.RoomExplication
 {

@@ -1,5 +1,4 @@
 using Galmeria.Reflection;
-using Galmeria.Reflection.Attributes;
 
 namespace Galmeria.CAE.Report.RoomExplication
 {

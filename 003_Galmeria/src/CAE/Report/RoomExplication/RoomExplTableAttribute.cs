@@ -1,5 +1,4 @@
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Schema;
 
 namespace Galmeria.CAE.Report.RoomExplication
 {

@@ -5,7 +5,6 @@ using Galmeria.CAE.Report;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Serializing;
 
 namespace Galmeria.CAE.Report.UgoList
 {

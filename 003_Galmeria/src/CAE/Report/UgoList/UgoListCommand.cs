@@ -1,7 +1,5 @@
 using Galmeria.Acad;
-using Galmeria.Platform.UI;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.Logger;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Solution;
 

@@ -4,7 +4,7 @@ namespace Galmeria.CAE.Report.UgoList
     using System.IO;
 
     using Galmeria.Acad;
-    using Galmeria.Acad.ToolwareModule;
+    using static Galmeria.Acad.ToolwareModule;
 
     /// <summary>
     /// Places a register of symbols as a header block plus one row block per data row, each scaled

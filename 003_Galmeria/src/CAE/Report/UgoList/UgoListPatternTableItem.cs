@@ -2,6 +2,8 @@ using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
 
 
+using Galmeria.Studio.Reflection;
+
 namespace Galmeria.CAE.Report.UgoList
 {
     [ItemSerializable]

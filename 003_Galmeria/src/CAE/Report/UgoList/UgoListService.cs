@@ -1,16 +1,12 @@
 using System.IO;
 using System.Windows;
-using Galmeria.Data.Model;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Platform.UI;
 using Galmeria.Studio;
 using Galmeria.Studio.Attributes;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Utils;
-using Galmeria.Studio.Utils.FileTreeUtils;
 
 namespace Galmeria.CAE.Report.UgoList
 {

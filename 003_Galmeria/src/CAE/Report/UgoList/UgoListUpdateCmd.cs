@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Reflection;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;

@@ -1,5 +1,4 @@
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Model;
 
 namespace Galmeria.CAE.Report.UgoList
 {
@@ -16,6 +15,8 @@ namespace Galmeria.CAE.Report.UgoList
         /// Получить Control для отображения из IView
         /// </summary>
         public System.Windows.Forms.Control Control { get { return this; } }
+
+        public bool IsOpen { get; set; }
 
         /// <summary>
         /// Конструктор представления

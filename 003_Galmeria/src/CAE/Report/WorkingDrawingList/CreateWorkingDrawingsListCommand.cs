@@ -1,19 +1,11 @@
 using System.Windows.Forms;
 using Acad = Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Studio.Core;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Extension;
-using Galmeria.Reflection.UI.ControlLight;
-using Galmeria.Studio.RenderCore;
 using Galmeria.Utils;
-using PropertyGrid = Galmeria.Reflection.UI.ControlLight.PropertyGrid;
 using Galmeria.Studio.Tree;
-using Galmeria.Kit.Collections;
 using Galmeria.Studio;
-using Galmeria.Reports.Command.DocReport;
 using Galmeria.Studio.Forms;
-using Galmeria.Reports;
 
 namespace Galmeria.CAE.Report.WorkingDrawingList
 {

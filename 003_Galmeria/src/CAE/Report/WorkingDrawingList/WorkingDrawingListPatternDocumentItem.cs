@@ -1,6 +1,5 @@
 using Galmeria.Studio.Reflection;
 using Galmeria.Reflection;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Studio.DataBase;
 using Galmeria.CAE;
 using System.IO;

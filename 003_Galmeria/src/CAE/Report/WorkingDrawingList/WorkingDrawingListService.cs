@@ -1,11 +1,8 @@
 using System.Windows.Forms;
-using Galmeria.ReportGenerator;
 using Galmeria.Reflection;
 using Galmeria.ModuleBase;
 using Galmeria.Acad;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.CAE.Report.WorkingDrawingList

@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
 using Galmeria.Reflection;
-using Galmeria.Reflection.Interface;
 using Galmeria.Settings;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.MessageBox;
-using Galmeria.Studio.TasksManagement;
 using Galmeria.Studio.Tree;
 using TypeConverter = System.ComponentModel.TypeConverter;
 

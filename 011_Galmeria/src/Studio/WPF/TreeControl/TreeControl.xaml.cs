@@ -47,6 +47,20 @@ namespace Galmeria.Studio.WPF.TreeControl
         public event KeyEventHandler TreeKeyDown;
         public event EventHandler<SwapItemsEventArgs> SwapItemsEvent;
 
+        /// <summary>Items dragged onto a target item of the tree.</summary>
+        public class DragAndDropEventArgs : EventArgs
+        {
+            public DragAndDropEventArgs(IItem targetItem, IItem[] dragedItem)
+            {
+                TargetItem = targetItem;
+                DragedItem = dragedItem;
+            }
+
+            public IItem TargetItem { get; private set; }
+
+            public IItem[] DragedItem { get; private set; }
+        }
+
         /// <summary>Two children of Parent changed places (indexes in Parent.Children).</summary>
         public class SwapItemsEventArgs : EventArgs
         {
