@@ -76,6 +76,8 @@ namespace Galmeria.Acad
 		MLIST_TYPE				= 0x4,
 		INCLINE_TYPE			= 0x5,
 		INLINE_TEXT_TYPE		= 0x6,
+		// four text lines (003's NoteService draws it as FULL_TYPE inside a border)
+		FOUR_TYPE				= 0x7,
 	};
 
 }

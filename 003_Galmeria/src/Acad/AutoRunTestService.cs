@@ -59,7 +59,7 @@ namespace Galmeria.Acad
                 reportFile = System.IO.Path.Combine(url, "AutoTestReport.xml");
             }
 
-            Galmeria.Studio.Utils.TableFile.Save(typeof(UnitTestResultRecord), report, reportFile);
+            Galmeria.Studio.Utils.TableFile.Save(typeof(UnitTestResultRecord), new System.Collections.Generic.List<UnitTestResultRecord>(report), reportFile);
 
             ToolwareModule.AcadServices.LinkService.checkEvents();
             ToolwareModule.AcadServices.LinkService.commandEnded();

@@ -154,7 +154,7 @@ namespace Galmeria.CAE
           ITraceObject conn = ed.Connector as ITraceObject;
           // Consecutive edges on the same trace are placed under the parent, so a route is not
           // nested one level deeper at each step.
-          if (ed.Source.PrevStep != null && ed.Source.PrevStep.Connector == conn)
+          if (ed.Source.prevStep != null && ed.Source.prevStep.Connector == conn)
             {
             next = cNode = parent;
             }

@@ -26,16 +26,16 @@ namespace Galmeria.CAE
 			ofd.Multiselect = false;
 			ofd.Filter = documentType.Name + " (*.dwg)|*.dwg";
 
-			if (CaeApplication.Studio.MainForm.ShowDialog(ofd) != DialogResult.OK)
+			if (ofd.ShowDialog() != DialogResult.OK)
 				return;
 
 			string path = ofd.FileName;
-			string activeFolder = CaeApplication.Studio.ActiveItem.Path;
+			string activeFolder = ((IPersistent)CaeApplication.Studio.ActiveItem).Path;
 			string projectFolder1 = Path.GetDirectoryName(activeFolder);
 			// The comparison is a case-insensitive prefix match, so a folder whose name merely
 			// begins with the project folder's name also counts as inside the project.
 			if (!path.ToUpper().StartsWith(projectFolder1.ToUpper()))
-				if (CaeAddin.Studio.MainForm.ShowMessage("Скопировать файл в папку проекта?", "Добавление файла в проект", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				if (MessageBox.Show("Скопировать файл в папку проекта?", "Добавление файла в проект", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					try
 					{

@@ -32,7 +32,7 @@ namespace Galmeria.CAE
                 report.RowPath, false);
             // Starts as a failure code so the second database is never closed unless it was
             // actually opened.
-            ErrCode errCode2 = ErrCode.acadErrFail;
+            ErrCode errCode2 = ErrCode.eFAIL;
             if (secondPageIsDefined)
                 errCode2 = Acad.ToolwareModule.AcadServices.Database.openDataBase(
                     report.OtherPage, false);
@@ -45,7 +45,7 @@ namespace Galmeria.CAE
                     Acad.ToolwareModule.AcadServices.ReportService.
                         makeReport(report, new List<string>(customFields.Keys),
                                    new List<string>(customFields.Values));
-                if (retVal == ErrCode.acadErrIncompatibleVersions)
+                if (retVal == ErrCode.eInvalidInput)
                 {
                     GalvaRio.Utils.MessageBox.Show("Неверный файл шаблона или устаревшие данные. " +
                         "Обновите данные и повторите попытку.", "Ошибка генерации документа",
@@ -57,10 +57,10 @@ namespace Galmeria.CAE
             {
                 // Each database is closed only when its open call succeeded, including when
                 // makeReport throws.
-                if (errCode1 == ErrCode.acadErrNone)
+                if (errCode1 == ErrCode.sOK)
                     Acad.ToolwareModule.AcadServices.Database.closeDataBase(report.RowPath);
 
-                if (secondPageIsDefined && errCode2 == ErrCode.acadErrNone)
+                if (secondPageIsDefined && errCode2 == ErrCode.sOK)
                     Acad.ToolwareModule.AcadServices.Database.closeDataBase(report.OtherPage);
             }
 
@@ -169,7 +169,7 @@ namespace Galmeria.CAE
 
             foreach (var record in reportDocument.Report.DocRecords)
             {
-                ReportRecord row = report.addNewRecord();
+                WsReportRecordColl row = report.addNewRecord();
                 foreach (var col in cols)
                 {
                     if (col.Visible)

@@ -53,11 +53,11 @@ namespace Galmeria.CAE
 
             switch (ApplicationType)
             {
-                case ApplicationTypeEnum.Electrical:
+                case ApplicationTypeEnum.Electrica:
                     if (typeValue != "Электрика")
                         return false;
                     break;
-                case ApplicationTypeEnum.PDS:
+                case ApplicationTypeEnum.SCS:
                     if (typeValue != "СКС")
                         return false;
                     break;
@@ -65,7 +65,7 @@ namespace Galmeria.CAE
                     if (typeValue != "ОПС")
                         return false;
                     break;
-                case ApplicationTypeEnum.WaterPiping:
+                case ApplicationTypeEnum.WaterSupply:
                     if (typeValue != "Водоснабжение")
                         return false;
                     // Water piping projects are also rejected if the first database file that has
@@ -91,7 +91,7 @@ namespace Galmeria.CAE
                     if (typeValue != "Отопление")
                         return false;
                     break;
-                case ApplicationTypeEnum.Metering:
+                case ApplicationTypeEnum.UUT:
                     if (typeValue != "УУТ")
                         return false;
                     break;
@@ -142,7 +142,7 @@ namespace Galmeria.CAE
             }
         }
 
-        private static ApplicationTypeEnum _applicationType = ApplicationTypeEnum.PDS;
+        private static ApplicationTypeEnum _applicationType = ApplicationTypeEnum.SCS;
         public static ApplicationTypeEnum ApplicationType
         {
             get { return _applicationType; }

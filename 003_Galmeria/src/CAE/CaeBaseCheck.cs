@@ -332,7 +332,7 @@ namespace Galmeria.CAE
                 if (ErrorCount == 0)
                     return UnitTestStatusEnum.Success;
                 else
-                    return UnitTestStatusEnum.Fail;
+                    return UnitTestStatusEnum.Failed;
             }
         }
 
@@ -417,7 +417,7 @@ namespace Galmeria.CAE
             int[] collection;
             string[] paperNames;
             ErrCode result = _prjServ.getPaperList(out collection, out paperNames);
-            if (result != ErrCode.acOk)
+            if (result != ErrCode.sOK)
                 return;
 
             for (int i = 0; i < collection.Length; i++)

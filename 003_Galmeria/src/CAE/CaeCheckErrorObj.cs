@@ -4,38 +4,43 @@ using Galmeria.Acad;
 namespace Galmeria.CAE
 {
     /// <summary>
-    /// One error a check found: its message and the drawing objects it concerns.
+    /// One error a check found: its message and the drawing objects it concerns (the check's window selects and
+    /// highlights them, and an auto-repair works on them).
     /// </summary>
     public class CaeCheckErrorObj
     {
-        private readonly List<object> _errorObjects = new List<object>();
+        private readonly List<AcadObject> _errorObject = new List<AcadObject>();
 
-        public CaeCheckErrorObj(string message)
+        public CaeCheckErrorObj(string errorMsg)
         {
-            Message = message;
+            ErrorMsg = errorMsg;
+            IsNotRepaired = true;
         }
 
-        public string Message { get; private set; }
+        public string ErrorMsg { get; private set; }
 
-        /// <summary>The first object of the error (the one selected on the drawing), or null.</summary>
-        public object ErrorObject
+        public List<AcadObject> ErrorObject
         {
-            get { return _errorObjects.Count == 0 ? null : _errorObjects[0]; }
+            get { return _errorObject; }
         }
 
-        public List<object> ErrorObjects
+        /// <summary>True until an auto-repair has dealt with the error.</summary>
+        public bool IsNotRepaired { get; set; }
+
+        /// <summary>Whether all the error's objects are still in the drawing.</summary>
+        public bool IsAliveObject
         {
-            get { return _errorObjects; }
+            get { return _errorObject.TrueForAll(obj => obj != null && obj.IsObjectAlive); }
         }
 
-        public void AddErrorObj(object obj)
+        public void AddErrorObj(IAcadObject obj)
         {
-            _errorObjects.Add(obj);
+            _errorObject.Add((AcadObject)obj);
         }
 
         public override string ToString()
         {
-            return Message;
+            return ErrorMsg;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Galmeria.CAE
       List<Point3d> verticies = acadObj.CurvePnts;
       AcadServices.Selection.setOsnapOffObject(ArxService.getObjectIdByGlobalId(cntId));
       Point3d objClickPoint;
-      if (AcadServices.Selection.selectUserPoint(out objClickPoint, "Укажите новую вершину") != ErrCode.OK)
+      if (AcadServices.Selection.selectUserPoint(out objClickPoint, "Укажите новую вершину") != ErrCode.sOK)
         return;
 
       // The clicked point is passed by reference because it may be moved onto the contour before
@@ -53,7 +53,7 @@ namespace Galmeria.CAE
         return;
 
       Point3d objClickPoint;
-      if (AcadServices.Selection.selectUserPoint(out objClickPoint, "Укажите вершину для удаления") != ErrCode.OK)
+      if (AcadServices.Selection.selectUserPoint(out objClickPoint, "Укажите вершину для удаления") != ErrCode.sOK)
         return;
 
       // Only an exact match of the picked point with a vertex removes anything; a click near a
@@ -78,7 +78,7 @@ namespace Galmeria.CAE
       int vertexIndex = -1;
 
       ErrCode result = AcadServices.MathService.getInsertPointByUserPickPoint(ref vertexOnPath, ref vertexIndex, addVertex, verticies);
-      if (result == ErrCode.OK)
+      if (result == ErrCode.sOK)
       {
         // The returned point lies on the contour path, so the caller inserts that point instead of
         // the raw click.

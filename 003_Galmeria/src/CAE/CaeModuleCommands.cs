@@ -47,49 +47,49 @@ namespace Galmeria.CAE
 
             // регистрация обычных команд
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CAE_TABLE_STRUCT_EDITOR", OnTableStructEditor,
-                                     AcadCommandTypeEnum.acadCmdShowEventLog);
+                                     AcadCommandTypeEnum.CMD_MODAL);
             // The group name given here decides which unregisterGroup call removes the command.
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CAE_SINGLE_SELECT_PROPPAGE", OnSingleSelectPP,
-                                     AcadCommandTypeEnum.acadCmdShowEventLog);
+                                     AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CAE_MULTY_SELECT_PROPPAGE", OnMultySelectPP,
-                                     AcadCommandTypeEnum.acadCmdShowEventLog);
+                                     AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CAE_SELECT_SET_PROPPAGE", OnSelectSetPP,
-                                     AcadCommandTypeEnum.acadCmdShowEventLog);
+                                     AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CW_USED_MEM", UsedMemory,
-                                                        AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                        AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CW_START_PERF_MEASURE", StartPerfomanceMeasure,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_CAE_TOOLBAR_CMDS", "CW_STARTUP_PERFOMANCE", ShowStartUpPerfomance,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_NOTE_CONFIG", NoteConfig,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_SHOW_AUTODB_FIELD_EDITOR", ShowTableView,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_SHOW_STAMP_DATA", ShowStampData,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_REMOVE_NOTES", RemoveNotes,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                   AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_SHOW_HIDDEN_OBJ", ShowHiddenObj,
-                                                                   AcadCommandTypeEnum.acadCmdShowEventLog);      
+                                                                   AcadCommandTypeEnum.CMD_MODAL);      
             commands.registerCommand("CWP_OPS_TOOLBAR_CMDS", "CW_SHOW_HELP", ShowHelp,
-                                                               AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                               AcadCommandTypeEnum.CMD_MODAL);
             // Test and diagnostics commands use acadCmdAlwaysExecute, while the editing commands
             // use acadCmdShowEventLog.
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_UNITTEST", UnitTest,
-                                                               AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                               AcadCommandTypeEnum.CMD_SESSION);
             commands.registerCommand("CW_TOOLBAR_CMDS", "CW_AUTO_TEST", OnStartUpTests,
-                                                                   AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                                   AcadCommandTypeEnum.CMD_SESSION);
 
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_DIAGNOSTICS", Diagnostics,
-                                                               AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                               AcadCommandTypeEnum.CMD_SESSION);
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_DIAGNOSTICS_GC_ON", DiagnosticsGcOn,
-                                                               AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                               AcadCommandTypeEnum.CMD_SESSION);
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_DIAGNOSTICS_GC_OFF", DiagnosticsGcOff,
-                                                               AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                               AcadCommandTypeEnum.CMD_SESSION);
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_ALLOC_MEM_TEST", MemAlloc,
-                                                                AcadCommandTypeEnum.acadCmdShowEventLog);
+                                                                AcadCommandTypeEnum.CMD_MODAL);
             commands.registerCommand("CWP_TOOLBAR_CMDS", "CW_NEW_NET", ChangeNewNet,
-                                                                   AcadCommandTypeEnum.acadCmdAlwaysExecute);
+                                                                   AcadCommandTypeEnum.CMD_SESSION);
         }
 
         private void MemAlloc()
@@ -145,7 +145,7 @@ namespace Galmeria.CAE
             // silently.
             switch (CaeApplication.ApplicationType)
             {
-                case Studio.ApplicationTypeEnum.ELS:
+                case Studio.ApplicationTypeEnum.Electrica:
                     helpFile = "NELS.chm";
                     break;
                 case Studio.ApplicationTypeEnum.SCS:
@@ -154,16 +154,16 @@ namespace Galmeria.CAE
                 case Studio.ApplicationTypeEnum.OPS:
                     helpFile = "NOPS.chm";
                     break;
-                case Studio.ApplicationTypeEnum.WS:
+                case Studio.ApplicationTypeEnum.WaterSupply:
                     helpFile = "NWS.chm";
                     break;
-                case Studio.ApplicationTypeEnum.HouseTch:
+                case Studio.ApplicationTypeEnum.Heating:
                     helpFile = "NHT.chm";
                     break;
                 case Studio.ApplicationTypeEnum.UUT:
                     helpFile = "NUUT.chm";
                     break;
-                case Studio.ApplicationTypeEnum.None:
+                case Studio.ApplicationTypeEnum.Native:
                     helpFile = "help.chm";
                     break;
             }

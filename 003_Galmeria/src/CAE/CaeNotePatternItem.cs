@@ -18,8 +18,8 @@ namespace Galmeria.CAE
         {
             // Callouts built from this template cannot hold pipelines.
             base.AllowAddPipelines = false;
-            NoteViewType = CadNoteTypeList.None;
-            ArrowType = AcadNoteLineArrow.None;
+            NoteViewType = CadNoteTypeList.NO_TYPE;
+            ArrowType = AcadNoteLineArrow.NO_LINE;
         }
 
         [ItemPropertySerializable]
@@ -45,33 +45,33 @@ namespace Galmeria.CAE
 
                 switch (NoteViewType)
                 {
-                    case CadNoteTypeList.None:
+                    case CadNoteTypeList.NO_TYPE:
                         break;
 
-                    case CadNoteTypeList.Single:
+                    case CadNoteTypeList.UP_LINE_TYPE:
                         Children.Add(new NoteStringItem {Text = "Числитель"});
                         break;
 
-                    case CadNoteTypeList.Marked:
+                    case CadNoteTypeList.DBL_TYPE:
                         Children.Add(new NoteStringItem {Text = "Числитель"});
                         Children.Add(new NoteStringItem {Text = "Знаменатель"});
                         break;
 
-                    case CadNoteTypeList.Combo:
+                    case CadNoteTypeList.FULL_TYPE:
                         Children.Add(new NoteStringItem {Text = "Основной текст"});
                         Children.Add(new NoteStringItem {Text = "Числитель"});
                         Children.Add(new NoteStringItem {Text = "Знаменатель"});
                         break;
 
-                    case CadNoteTypeList.MListType:
+                    case CadNoteTypeList.MLIST_TYPE:
                         Children.Add(new NoteStringListItem {Text = "Список строк"});
                         break;
 
-                    case CadNoteTypeList.Special:
+                    case CadNoteTypeList.INLINE_TEXT_TYPE:
                         Children.Add(new NoteStringItem {Text = "Текст элемента"});
                         break;
 
-                    case CadNoteTypeList.Raise:
+                    case CadNoteTypeList.INCLINE_TYPE:
                         Children.Add(new NoteStringItem {Text = "Текст уклона"});
                         break;
 

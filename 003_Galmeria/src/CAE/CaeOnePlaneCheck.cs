@@ -24,7 +24,7 @@ namespace Galmeria.CAE
             // Without a net there is nothing to check, and no counts change.
             if (_acadNet == null)
                 return;
-            foreach (INode node in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
             {
                 // A node that is both a trace and a contour gets its contour check only if the
                 // trace check passes; a node that is neither counts nothing.

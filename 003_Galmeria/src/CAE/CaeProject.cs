@@ -259,7 +259,7 @@ namespace Galmeria.CAE
 		/// </summary>
 		protected string GetPath()
 			{
-			foreach (var project in CaeAddin.Studio.Workspace.Projects)
+			foreach (IProject project in CaeAddin.Studio.Workspace.Projects)
 				{
 				if (project.Object == this)
 					{
@@ -271,7 +271,7 @@ namespace Galmeria.CAE
 
 		public virtual List<CaeBaseCheck> RunChecks(bool isSilentMode, AcadNet net = null, bool isShowOnPlanBtn = true)
 			{
-			return this.RunChecker(isSilentMode, new List<CaeBaseCheck>(), net, isShowOnPlanBtn);
+			return RunChecker(isSilentMode, new List<CaeBaseCheck>(), net, isShowOnPlanBtn);
 			}
 
 		/// <summary>

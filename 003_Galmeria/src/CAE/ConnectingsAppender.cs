@@ -30,7 +30,7 @@ namespace Galmeria.CAE
 
 			// Registration happens once. Later calls only add the menu item, so changing the
 			// delegate afterwards does not rebind the registered command.
-			if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.CONNECTIGS, "CONNECTIGS_MASTER", null))
+			if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "CONNECTIGS_MASTER", null))
 				{
 				ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("CONNECTIGS_MASTER", ConnectingMaster));
 				}

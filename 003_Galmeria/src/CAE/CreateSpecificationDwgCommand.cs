@@ -18,7 +18,7 @@ namespace Galmeria.CAE
 			{
 				GalvaRio.Utils.MessageBox.Show(Studio.MessageStrs.BOX_MESSAGE, Studio.MessageStrs.BOX_TITLE, BvMessageBoxButton
 					.OK,
-					BvMessageBoxImage.WarningOld);
+					BvMessageBoxImage.Warning);
 				return;
 			}
 			// Header and content text styles and heights are taken from the named report styles,

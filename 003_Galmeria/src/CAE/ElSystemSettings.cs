@@ -186,8 +186,8 @@ namespace Galmeria.CAE
             SystemSettings.IsShowPropPageOnCreateRoomContour = CaeApplication.ApplicationType == ApplicationTypeEnum.SPDS;
             SystemSettings.IsShowContourCircleOnCreate = true; // Показывать контур вставляемого объекта
             SystemSettings.IsUseUgoFilters = true;
-            SystemSettings.DocMode = Galmeria.DocumentReport.DocumentMode.Normal;
-            SystemSettings.TableMode = Galmeria.DocumentReport.TableMode.Combine;
+            SystemSettings.DocMode = Galmeria.DocumentReport.DocumentMode.MS_WORD;
+            SystemSettings.TableMode = Galmeria.DocumentReport.TableMode.MS_EXCEL;
             SystemSettings.IsAutoUpdate = true; // Автоматическое обновление
         }
 

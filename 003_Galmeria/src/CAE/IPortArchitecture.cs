@@ -22,6 +22,20 @@ namespace Galmeria.CAE
     }
 
     /// <summary>
+    /// An object that is not turned to the trace's direction when it is inserted on one.
+    /// </summary>
+    public interface INotRatatableDuringIndert
+    {
+    }
+
+    /// <summary>
+    /// A table that may be empty: the table service loads no defaults for it.
+    /// </summary>
+    public interface ICaeAllowEmptyTable
+    {
+    }
+
+    /// <summary>
     /// The number of the folder category a document's path belongs to (drawings and reports have their own).
     /// </summary>
     public interface IPathCategoryNumberProvider

@@ -7,6 +7,10 @@ namespace Galmeria.CAE
     public enum Images
     {
         Calc,
+        Flag,
+        Remove,
+        TextFile,
+        WordFile,
         Calc2,
         Good,
         fault,

@@ -132,7 +132,7 @@ namespace Galmeria.CAE
                     {
                         switch (wizard.DlgResult)
                         {
-                            case ObjectConnectingForm.Results.AddRef: AddRefernce(wizard); break;
+                            case ObjectConnectingForm.Results.Add: AddRefernce(wizard); break;
                             case ObjectConnectingForm.Results.Delete: RemReference(wizard, net); break;
                             case ObjectConnectingForm.Results.SelectWo: SelectDistrDevice(wizard, net); break;
                         }

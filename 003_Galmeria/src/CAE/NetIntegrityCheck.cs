@@ -34,7 +34,7 @@ namespace Galmeria.CAE
             get
             {
                 var systemInputs = new List<GlobalId>();
-                foreach (INode node in _acadNet.Nodes)
+                foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
                 {
                     var nodeNode = node as Node;
                     var acadNode = nodeNode as AcadNode;
@@ -79,7 +79,7 @@ namespace Galmeria.CAE
             invalidObjects = new SortedList<GlobalId, AcadNode>();
 
             var skipedObjectsList = new List<Node>();
-            foreach (INode node in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
             {
                 var nodeNode = node as Node;
                 var acadNode = nodeNode as AcadNode;

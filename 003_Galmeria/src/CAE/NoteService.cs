@@ -143,18 +143,18 @@ namespace Galmeria.CAE
 			CadNoteTypeList noteType = noteItem.NoteViewType;
 			AcadNoteLineArrow arrowType = noteItem.ArrowType;
 			if (!noteItem.HasOutLine)
-				arrowType = AcadNoteLineArrow.NONE;
+				arrowType = AcadNoteLineArrow.NO_LINE;
 			string[] noteString = new string[] { "Пусто" };
 			List<string> noteStrings = new List<string>();
 			noteStrings.AddRange(noteItem.Process(o));
 
 			// A FOUR-view note with a border and no split line is drawn as THREE, and two empty
 			// strings pad the text to match that layout.
-			if (noteType == CadNoteTypeList.FOUR)
+			if (noteType == CadNoteTypeList.FOUR_TYPE)
 			{
 				if (noteItem.HasRectBorder && !noteItem.HasSplitLine)
 				{
-					noteType = CadNoteTypeList.THREE;
+					noteType = CadNoteTypeList.FULL_TYPE;
 					noteStrings.Add(string.Empty);
 					noteStrings.Add(string.Empty);
 				}
@@ -219,16 +219,16 @@ namespace Galmeria.CAE
 					CadNoteTypeList noteViewType = noteItem.NoteViewType;
 					AcadNoteLineArrow noteArrowType = noteItem.ArrowType;
 					if (!noteItem.HasOutLine)
-						noteArrowType = AcadNoteLineArrow.NONE;
+						noteArrowType = AcadNoteLineArrow.NO_LINE;
 					string[] nString = new string[] { "Пусто" };
 					List<string> nStrings = new List<string>();
 					nStrings.AddRange(noteItem.Process(o));
 
-					if (noteViewType == CadNoteTypeList.FOUR)
+					if (noteViewType == CadNoteTypeList.FOUR_TYPE)
 					{
 						if (noteItem.HasRectBorder && !noteItem.HasSplitLine)
 						{
-							noteViewType = CadNoteTypeList.THREE;
+							noteViewType = CadNoteTypeList.FULL_TYPE;
 							nStrings.Add(string.Empty);
 							nStrings.Add(string.Empty);
 						}
@@ -313,7 +313,7 @@ namespace Galmeria.CAE
 			CadNoteTypeList noteViewType = patternItem.NoteViewType;
 			AcadNoteLineArrow noteArrowType = patternItem.ArrowType;
 			if (!patternItem.HasOutLine)
-				noteArrowType = AcadNoteLineArrow.NONE;
+				noteArrowType = AcadNoteLineArrow.NO_LINE;
 			string[] noteStrings = new string[] { "Пусто" };
 			List<string> strings = new List<string>();
 			strings.AddRange(patternItem.Process(device));

@@ -283,7 +283,7 @@ namespace Galmeria.CAE
                 var document = this as ISetDocument;
 
                 // Assumes Document has been set; before SetDocument is called this line throws.
-                var parent = document.Document.Parent as IItemObject;
+                var parent = document.Document.Parent as Galmeria.Studio.Solution.IItemObject;
                 if (parent == null)
                 {
                     return true;

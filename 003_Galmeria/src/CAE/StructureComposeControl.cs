@@ -256,7 +256,7 @@ namespace Galmeria.CAE
             _treeControl.ShowItemImage = true;
 
             // CustomOrder makes the tree use ItemSorter, so both are set together.
-            _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.CustomOrder;
+            _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.Custom;
             _treeControl.ItemSorter = new StructureSorter();
         }
 

@@ -222,7 +222,7 @@ namespace Galmeria.CAE
         
         public SystemSettings()
         {
-            IsShowPropPageOnCreateRoomContour = CaeApplication.ApplicationType == ApplicationTypeEnum.CableDesigner;
+            IsShowPropPageOnCreateRoomContour = CaeApplication.ApplicationType == ApplicationTypeEnum.WireSystems;
             ToolwareModule.UgoBase.NeedSave += (s, e) => CaeModule.SystemSettingsService.Save();
         }
 

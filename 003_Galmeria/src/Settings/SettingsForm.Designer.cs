@@ -98,7 +98,7 @@ namespace Galmeria.Settings
             this._treeControl.Name = "_treeControl";
             this._treeControl.PropertyGrid = null;
             this._treeControl.SelectedItem = null;
-            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.SingleSelect;
+            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.Single;
             this._treeControl.ShowColapseChildrenButton = false;
             this._treeControl.ShowImages = false;
             this._treeControl.ShowItemImage = false;

@@ -23,6 +23,10 @@ namespace Galmeria.Studio
 		[Galmeria.Reflection.EnumValueAttribute("Дороги")]
 		Road = 8,
 		[Galmeria.Reflection.EnumValueAttribute("Без приложения")]
-		Native = 9
+		Native = 9,
+		[Galmeria.Reflection.EnumValueAttribute("Конструктор КНС")]
+		SewerageConstructor = 10,
+		[Galmeria.Reflection.EnumValueAttribute("СПДС")]
+		SPDS = 11
 	}
 }

@@ -21,11 +21,6 @@ using Galmeria.Studio.Reflection;
 
 namespace Galmeria.Studio.Solution
 {
-    /// <summary>
-    /// Returns false to reject a project file; AddFromFile then throws ProjectTypeException.
-    /// </summary>
-    internal delegate bool ValidateProjectDelegate(string projectPath);
-
     internal class Workspace : PersistentItem<object>, IWorkspace
     {
         /// <summary>

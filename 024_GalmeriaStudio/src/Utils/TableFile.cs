@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 using Galmeria.Reflection;
+using Galmeria.Utils;
 
 namespace Galmeria.Studio.Utils
 {
@@ -13,9 +14,9 @@ namespace Galmeria.Studio.Utils
     /// A list of records kept as an XML table: one Record element per record, one element per
     /// column. The columns are the record type's public properties that carry ColumnInfo (under
     /// its Name), or all its public read-write properties when none does. Values are written as
-    /// Converter writes them.
+    /// Converter writes them. As a settings serializer it keeps a setting's records the same way.
     /// </summary>
-    public static class TableFile
+    public class TableFile : ISettingsSerializer
     {
         private const string TableElement = "Table";
         private const string RecordElement = "Record";
@@ -82,6 +83,17 @@ namespace Galmeria.Studio.Utils
             if (!Directory.Exists(directory))
                 Directory.CreateDirectory(directory);
             document.Save(fileName);
+        }
+
+        public void Save(string path, List<ISettingItem> settings, Type recordType)
+        {
+            Save(recordType, settings, path);
+        }
+
+        public void Load(List<ISettingItem> settings, string path, Type recordType)
+        {
+            foreach (ISettingItem item in Open(recordType, path))
+                settings.Add(item);
         }
     }
 }

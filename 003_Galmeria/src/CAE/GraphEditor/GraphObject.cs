@@ -111,7 +111,7 @@ namespace Galmeria.CAE.GraphEditor
                 p.Y = GraphContainer.ConvertX(p.Y);
             }
             //формирование фигуры графика
-            res.Add(WpfSplineCreator.CreateSpline(pc, 0.35));
+            res.Add(WpfSplineCreator.CreateSpline(pc, 0.35, null, false, false, 0.25));
             return res;
         }
     }

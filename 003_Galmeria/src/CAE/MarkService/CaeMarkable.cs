@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using static Galmeria.CAE.CaeModule;
 
 namespace Galmeria.CAE.MarkService
 {

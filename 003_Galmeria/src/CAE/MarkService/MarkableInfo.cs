@@ -98,10 +98,8 @@ namespace Galmeria.CAE.MarkService
     }
 
     /// <summary>A type marked as another type is: its objects share that type's marking.</summary>
-    public class MarkableInfoWrp
+    public class MarkableInfoWrp : MarkableInfo
     {
-        public Type MarkType { get; set; }
-
         public MarkableInfo RealInfo { get; set; }
     }
 }

@@ -31,12 +31,12 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode objectMoved(GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public virtual ErrCode woCopied(GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode woErased(GlobalId[] objIds, bool[] eraseFlags)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode lineSplited(GlobalId fPart, GlobalId sPart, GlobalId oldId)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -98,7 +98,7 @@ namespace Galmeria.CAE.Module
       GlobalId fLnId,
       GlobalId sLnId)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public virtual bool shouldRotateUgo(GlobalId ObjId)
@@ -117,12 +117,12 @@ namespace Galmeria.CAE.Module
 
     public ErrCode executeCommand(WiseObjectType woType, string cmdName, GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public ErrCode undoEnded()
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     #endregion

@@ -75,7 +75,7 @@ namespace Galmeria.CAE.Report
             this._treeControl.Location = new System.Drawing.Point(3, 3);
             this._treeControl.Name = "_treeControl";
             this._treeControl.PropertyGrid = null;
-            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.SingleSelect;
+            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.Single;
             this._treeControl.ShowColapseChildrenButton = false;
             this._treeControl.ShowImages = true;
             this._treeControl.ShowItemImage = false;

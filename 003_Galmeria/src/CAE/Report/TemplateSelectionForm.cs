@@ -17,7 +17,7 @@ namespace Galmeria.CAE.Report
             {
                 Text = fileName;
                 // Any type other than Text gets the Word icon.
-                Image = fileType == ReportDocument.FileTypeEnum.Text ? Images.TextFile : Images.WordFile;
+                Image = fileType == ReportDocument.FileTypeEnum.DWG ? Images.TextFile : Images.WordFile;
             }
         }
         #endregion

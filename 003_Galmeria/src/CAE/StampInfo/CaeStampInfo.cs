@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Galmeria.Reflection;
 
 namespace Galmeria.CAE.StampInfo
 {
@@ -8,6 +9,14 @@ namespace Galmeria.CAE.StampInfo
     /// </summary>
     public class CaeStampInfo
     {
+        [ColumnInfo(Name = "CustomerName")]
+        [Property(Text = "Заказчик", Category = "1. Общие данные")]
+        public string CustomerName { get; set; }
+
+        [ColumnInfo(Name = "CustomerAddress")]
+        [Property(Text = "Адрес заказчика", Category = "1. Общие данные")]
+        public string CustomerAddress { get; set; }
+
         /// <summary>
         /// The stamp's field values by the names the report templates use, for the given kind of report.
         /// </summary>

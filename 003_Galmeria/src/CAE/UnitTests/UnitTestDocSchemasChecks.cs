@@ -65,7 +65,7 @@ namespace Galmeria.CAE.UnitTests
                                         if (pattern.IsPatternValid)
                                             Assert.Message(new TestMessage(
                                                                string.Format("Шаблон документа \"{0}\" : \"{1}\" прошел проверку",
-                                                                             docType.Name, pattern.Path), TestMessageType.Info));
+                                                                             docType.Name, pattern.Path), TestMessageType.InfoExt));
                                         else
                                         {
                                             Assert.Message(new TestMessage(
@@ -105,7 +105,7 @@ namespace Galmeria.CAE.UnitTests
                     if (pattern != null)
                     {
                         if (pattern.IsPatternValid)
-                            Assert.Message(new TestMessage(string.Format("Шаблон \"{0}\" прошел проверку", pattern.Path), TestMessageType.Info));
+                            Assert.Message(new TestMessage(string.Format("Шаблон \"{0}\" прошел проверку", pattern.Path), TestMessageType.InfoExt));
                         else
                         {
                             Assert.Message(new TestMessage(string.Format("Шаблон \"{0}\" не прошел проверку", pattern.Path), TestMessageType.Error));

@@ -20,10 +20,10 @@ namespace Galmeria.CAE.UnitTests
             XmlComparer comparer = new XmlComparer();
             // Which comparison method the comparer picked is only logged; the test does not fail
             // on it.
-            if (comparer.ComparerMethod == ComparerMethodEnum.XmlDiffPatchMethod)
-                Assert.Message(new TestMessage("XmlDiffPath assembly loaded", TestMessageType.Information));
+            if (comparer.ComparerMethod == XmlComparer.XmlComparerMethod.XmlDiff)
+                Assert.Message(new TestMessage("XmlDiffPath assembly loaded", TestMessageType.InfoExt));
             else
-                Assert.Message(new TestMessage("XmlDiffPath assembly not loaded", TestMessageType.Information));
+                Assert.Message(new TestMessage("XmlDiffPath assembly not loaded", TestMessageType.InfoExt));
 
             XmlDocument xmlDocFist = new XmlDocument();
             XmlElement rootElement = xmlDocFist.CreateElement("rootElement");

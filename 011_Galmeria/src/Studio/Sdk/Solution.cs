@@ -104,9 +104,15 @@ namespace Galmeria.Studio.Solution
         void Clear();
     }
 
+    /// <summary>Returns false to reject a project file; AddFromFile then throws ProjectTypeException.</summary>
+    public delegate bool ValidateProjectDelegate(string projectPath);
+
     /// <summary>The open workspace: its projects and their documents.</summary>
     public interface IWorkspace : IItemObject, IPersistent
     {
+        /// <summary>Asked before a project file is opened; false refuses the file.</summary>
+        event ValidateProjectDelegate OnValidateProjectFile;
+
         IProjects Projects { get; }
         IDocuments Documents { get; }
         bool ShowCategorized { get; set; }

@@ -49,6 +49,12 @@ namespace Galmeria.Studio.DocCore
             set { _width = value; }
         }
 
+        /// <summary>The field name the column has in a table written to the CAD drawing.</summary>
+        [ItemPropertySerializable]
+        [PropertyOrder(4)]
+        [Property(Text = "Поле в CAD")]
+        public string Tag { get; set; }
+
         public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly)
         {
             List<ContextMenuCommandItem> items = new List<ContextMenuCommandItem>();

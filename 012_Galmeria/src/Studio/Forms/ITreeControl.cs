@@ -140,6 +140,9 @@ namespace Galmeria.Studio.Forms {
         /// Allows several items to be selected at one tree level.
         /// </summary>
         OneLayerSelect,                
+        // several items anywhere in the tree (003's object trees ask for it)
+        MultiExtended,
+        Multitree,
     }
 
 }

@@ -26,7 +26,7 @@ namespace Galmeria.CAE.ChecksLib.Checks
             if (_acadNet == null)
                 return;
             
-            foreach (INode n in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode n in _acadNet.Nodes)
             {
                 // Schema objects are skipped; only objects on the plan are checked.
                 if (n is ISchemaObject) // проверка будет только для объектов на плане

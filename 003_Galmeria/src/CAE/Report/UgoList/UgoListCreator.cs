@@ -48,7 +48,7 @@ namespace Galmeria.CAE.Report.UgoList
 
             Point3d pos3d;
             ErrCode res = AcadServices.Selection.selectUserPoint(out pos3d, "\nУкажите точку вставки схемы");
-            if (res != ErrCode.ok)
+            if (res != ErrCode.sOK)
             {
                 return;
             }
@@ -238,7 +238,7 @@ namespace Galmeria.CAE.Report.UgoList
 
             WoUgoData data;
             ErrCode res = AcadServices.Ugo.getWoUgoData(node.AcId, out data);
-            if (res != ErrCode.ok)
+            if (res != ErrCode.sOK)
             {
                 return false;
             }
@@ -290,7 +290,7 @@ namespace Galmeria.CAE.Report.UgoList
             WoUgoData data;
 
             ErrCode res = AcadServices.Ugo.getUgoData(POINT_UGO, out data);
-            if (res == ErrCode.ok)
+            if (res == ErrCode.sOK)
             {
                 // Находим УГО точки  в базе и с  его помощью  создаем 2 УГО  (начала и конца трассы)
                 planUgoId = AcadServices.Ugo.getUgoId(data.FileName, data.UgoName);

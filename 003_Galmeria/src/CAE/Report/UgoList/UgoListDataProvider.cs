@@ -245,7 +245,7 @@ namespace Galmeria.CAE.Report.UgoList
 
             WoUgoData woUgoData;
             ErrCode code = AcadServices.Ugo.getWoUgoData(obj.AcId, out woUgoData);
-            if (code != ErrCode.ERR_OK)
+            if (code != ErrCode.sOK)
             {
                 return false;
             }

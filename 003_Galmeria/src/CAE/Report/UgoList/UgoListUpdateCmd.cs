@@ -40,7 +40,7 @@ namespace Galmeria.CAE.Report.UgoList
 
         private IDocument CreateChild(IDocumentType type, IDocument document)
         {
-            IDocument child = ((IItemType)type).Create() as IDocument;
+            IDocument child = ((Galmeria.Studio.Solution.IItemType)type).Create() as IDocument;
             ((Galmeria.Studio.Solution.IItemObject)child).Create();
             document.Children.Add(child);
             return child;

@@ -47,7 +47,7 @@ namespace Galmeria.CAE.Report.UgoList
             this._treeControl.ShowItemImage = false;
             this._treeControl.ShowNodeToolTips = true;
             this._treeControl.Size = new System.Drawing.Size(214, 206);
-            this._treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.Alphabetical;
+            this._treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.ASCENDING;
             this._treeControl.SortTable = null;
             this._treeControl.TabIndex = 2;
             // 
