@@ -31,6 +31,8 @@ namespace Galmeria.Acad {
     NO = 0,
     CIRCLE = 1,
     RECT = 2,
+    // a profile canal (010's trace generator builds profiles for it)
+    PROFILE = 3,
   }
 
   /// <summary>

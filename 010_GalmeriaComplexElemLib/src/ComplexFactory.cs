@@ -22,7 +22,7 @@ namespace Galmeria.ComplexElemLib {
     public static AcadNode CreateElementByUserObjectSet<T>() {
       Point3d pnt;
       // Cancel or any failure to pick a point returns null before asking for objects.
-      if(ToolwareModule.AcadServices.Selection.selectUserPoint(out pnt, "\nУкажите точку вставки") != ErrCode.succeed)
+      if(ToolwareModule.AcadServices.Selection.selectUserPoint(out pnt, "\nУкажите точку вставки") != ErrCode.sOK)
         return null;
       var tmp = ToolwareModule.AcadServices.Selection.selectEntitySet("\nУкажите группу объектов");
       // An empty selection returns null and creates nothing.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.Services;
+using Galmeria.Design;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Galmeria.Acad;
 using Galmeria.Reflection;
 using Galmeria.Utils.NetLib;
-using AcadServices = Galmeria.Acad.ToolwareModule.AcadServices;
+using static Galmeria.Acad.ToolwareModule;
 using ReflectionModule = Galmeria.Reflection;
 
 namespace Galmeria.ComplexElemLib
@@ -91,7 +91,7 @@ namespace Galmeria.ComplexElemLib
             var first = solidList[0];
             for (var i = 1; i < solidList.Count; i++)
             {
-                if (!AcadServices.DrawService.solidBooleanOper(first, solidList[i], SolidBoolOperType.OperUnion))
+                if (!AcadServices.DrawService.solidBooleanOper(first, solidList[i], SolidBoolOperType.kBoolUnite))
                 {
                     addObjectToComplex(solidList[i]);
                 }
@@ -561,7 +561,7 @@ namespace Galmeria.ComplexElemLib
                 Generate();
             }
         }
-        [UgoProperty(PrpType = PropertyType.CwList, ItemType = typeof(Branch))]
+        [UgoProperty(PrpType = PropertyType.Collection, ItemType = typeof(Branch))]
         public IList<Branch> Branches
         {
             get { return _branches.Value; }

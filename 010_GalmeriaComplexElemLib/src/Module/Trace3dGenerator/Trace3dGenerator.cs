@@ -6,7 +6,7 @@ using Galmeria.Acad;
 using Galmeria.Common.Nets;
 using Galmeria.Reflection;
 using Galmeria.Settings;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Utils;
 
 namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
@@ -39,32 +39,33 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_GEN3DTRACE",
-                ElemLibModule.Trace3DGenerator.Generate);
+                ElemLibModule.Trace3DGenerator.Generate,
+                AcadCommandTypeEnum.CMD_MODAL);
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_TESTSOLID_SPHERE",
                 TestSolidSphere,
-                AcadCommandTypeEnum.FunCommand);
+                AcadCommandTypeEnum.CMD_SESSION);
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_TESTSOLID_BOX",
                 TestSolidBox,
-                AcadCommandTypeEnum.FunCommand);
+                AcadCommandTypeEnum.CMD_SESSION);
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_TESTSOLID_FRUSTUM",
                 TestSolidFrustum,
-                AcadCommandTypeEnum.FunCommand);
+                AcadCommandTypeEnum.CMD_SESSION);
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_TESTSOLID_SWEPT",
                 TestSolidSwept,
-                AcadCommandTypeEnum.FunCommand);
+                AcadCommandTypeEnum.CMD_SESSION);
             AcadServices.Commands.registerCommand(
                 "CWP_EL_TOOLBAR_CMDS",
                 "CW_TESTSOLID_BOOLOPER",
                 TestSolidBoolOper,
-                AcadCommandTypeEnum.FunCommand);
+                AcadCommandTypeEnum.CMD_SESSION);
 
             return base.activate();
         }
@@ -76,14 +77,14 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
         private void TestSolidSwept()
         {
             ObjectId profile = AcadServices.DrawService.addCircle(string.Empty, new Point3d(), 10);
-            ObjectId path1 = AcadServices.DrawService.addSpline(string.Empty, new Point3d(), new Point3d(0,50,100), new Point3d(0,100,100));
-            ObjectId path2 = AcadServices.DrawService.addSpline(string.Empty, new Point3d(), new Point3d(0,-50,100), new Point3d(0,-100,100));
+            ObjectId path1 = AcadServices.DrawService.addSpline(string.Empty, new[] { new Point3d(), new Point3d(0,50,100), new Point3d(0,100,100) });
+            ObjectId path2 = AcadServices.DrawService.addSpline(string.Empty, new[] { new Point3d(), new Point3d(0,-50,100), new Point3d(0,-100,100) });
             var solid1 = AcadServices.DrawService.addSweptSolid(string.Empty, profile, path1, 1);
             var solid2 = AcadServices.DrawService.addSweptSolid(string.Empty, profile, path2, 1);
             AcadServices.DrawService.EraseEntity(profile);
             AcadServices.DrawService.EraseEntity(path1);
             AcadServices.DrawService.EraseEntity(path2);
-            AcadServices.DrawService.solidBooleanOper(solid1, solid2, SolidBoolOperType.Subtraction);
+            AcadServices.DrawService.solidBooleanOper(solid1, solid2, SolidBoolOperType.kBoolSubtract);
         }
 
         private void TestSolidFrustum()
@@ -98,7 +99,7 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
         {
             var box = AcadServices.DrawService.addBox(string.Empty, new Point3d(), 10, 20, 10);
             var sphere = AcadServices.DrawService.addSphere(string.Empty, new Point3d(-10, 0, 0), 10);
-            AcadServices.DrawService.solidBooleanOper(sphere, box, SolidBoolOperType.Subtraction);
+            AcadServices.DrawService.solidBooleanOper(sphere, box, SolidBoolOperType.kBoolSubtract);
         }
 
         private void TestSolidSphere()
@@ -208,11 +209,11 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
                     // generation with an exception.
                     switch (canal.CanalGeomShape)
                     {
-                        case CanalShape.Cylinder:
-                        case CanalShape.Rectangular:
+                        case CanalShape.CIRCLE:
+                        case CanalShape.RECT:
                             options.TraceType = Trace3dGeneratorTraceType.Tube;
                             break;
-                        case CanalShape.Profile:
+                        case CanalShape.PROFILE:
                             options.TraceType = Trace3dGeneratorTraceType.Profile;
                             break;
                         default:
@@ -302,9 +303,9 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
 
                 // The box is built around its centre, so a Top or Bottom insert point moves the
                 // centre by half the height.
-                if (vertObj.InsertPointType == InsertPoint3dGenType.Top)
+                if (vertObj.InsertPointType == InsertPoint3dGenType.UP)
                     position.Z += Z / 2;
-                if (vertObj.InsertPointType == InsertPoint3dGenType.Bottom)
+                if (vertObj.InsertPointType == InsertPoint3dGenType.DOWN)
                     position.Z -= Z / 2;
             }
 
@@ -521,7 +522,7 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
         [field: Platform.ModuleBase.NotCheckedFieldOrPropCwComponent]
         public event EventHandler<NextNodeEventArgs> NextNode;
 
-        void RiseNextNode(INode node)
+        void RiseNextNode(Galmeria.Common.Nets.INode node)
         {
             if (NextNode != null)
             {
@@ -594,9 +595,9 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
     /// </summary>
     public class NextNodeEventArgs : EventArgs
     {
-        public INode Node { get; set; }
+        public Galmeria.Common.Nets.INode Node { get; set; }
 
-        public NextNodeEventArgs(INode node)
+        public NextNodeEventArgs(Galmeria.Common.Nets.INode node)
         {
             Node = node;
         }

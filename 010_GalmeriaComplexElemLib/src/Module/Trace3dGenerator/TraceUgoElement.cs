@@ -1,5 +1,5 @@
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 
 namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
 {
