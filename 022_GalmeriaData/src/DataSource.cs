@@ -198,14 +198,22 @@ namespace Galmeria.Data
             _dbConnection.Open();
             _isOpened = true;
 
-            if (needModifyTables && DataBaseType == DataBaseType.Sdf)
-                ModifyTables();
+            // The tables are read only once the file has them and their old columns are converted.
+            _isLoadingTables = true;
+            try
+            {
+                if (needModifyTables && DataBaseType == DataBaseType.Sdf)
+                    ModifyTables();
+                if (!loadOnlyInformationTable)
+                    RunOldFieldConverters();
+            }
+            finally
+            {
+                _isLoadingTables = false;
+            }
 
             if (!loadOnlyInformationTable)
-            {
-                RunOldFieldConverters();
                 LoadTables();
-            }
             IsDirty = false;
         }
 
@@ -247,21 +255,25 @@ namespace Galmeria.Data
 
         public void Close()
         {
+            // Closed first, so that reading the tables below loads nothing.
+            _isOpened = false;
+            _isTablesLoaded = false;
             foreach (DataTypedSource typedSource in DataTypedSources)
             {
                 typedSource.DataObjects.Clear();
+                typedSource.DataTable.Clear();
                 typedSource.DataAdapter = null;
                 typedSource.AdaptersForCollection.Clear();
-                typedSource.CreateTable();
             }
-            _dataSet.Tables.Clear();
+            // The link tables of the list fields are made anew when the tables are loaded again.
+            var typedTables = DataTypedSources.Cast<DataTypedSource>().Select(ts => ts.DataTable).ToList();
+            foreach (var table in _dataSet.Tables.Cast<DataTable>().Where(table => !typedTables.Contains(table)).ToList())
+                _dataSet.Tables.Remove(table);
             if (_dbConnection != null)
             {
                 _dbConnection.Dispose();
                 _dbConnection = null;
             }
-            _isOpened = false;
-            _isTablesLoaded = false;
         }
 
         /// <summary>Closes the source and takes it out of its domain.</summary>
