@@ -1,5 +1,7 @@
 using System;
 using Galmeria.Acad;
+using Galmeria.CAE;
+using Galmeria.ComplexElemLib;
 using Galmeria.Data;
 using Galmeria.ModuleBase;
 using Galmeria.Studio.Core;
@@ -34,6 +36,8 @@ namespace Galmeria.Studio.Bootstrap
             Platform = new CwModulePlatform();
             Platform.attachModule(new ToolwareModule());
             Platform.attachModule(new DbModule());
+            Platform.attachModule(new CaeModule());
+            Platform.attachModule(new ElemLibModule());
             if (Platform.runSystem() != 1)
                 throw new InvalidOperationException("The CAD plug-in's modules did not start.");
 
