@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic; 
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 using Galmeria.Studio.Tree;
 using Galmeria.CAE.AutoTest;
@@ -332,7 +332,7 @@ namespace Galmeria.CAE
                 if (ErrorCount == 0)
                     return UnitTestStatusEnum.Success;
                 else
-                    return UnitTestStatusEnum.Fail;
+                    return UnitTestStatusEnum.Failed;
             }
         }
 
@@ -417,7 +417,7 @@ namespace Galmeria.CAE
             int[] collection;
             string[] paperNames;
             ErrCode result = _prjServ.getPaperList(out collection, out paperNames);
-            if (result != ErrCode.acOk)
+            if (result != ErrCode.sOK)
                 return;
 
             for (int i = 0; i < collection.Length; i++)

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 
 namespace Galmeria.CAE
@@ -24,7 +24,7 @@ namespace Galmeria.CAE
             // Without a net there is nothing to check, and no counts change.
             if (_acadNet == null)
                 return;
-            foreach (INode node in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
             {
                 // A node that is both a trace and a contour gets its contour check only if the
                 // trace check passes; a node that is neither counts nothing.
@@ -33,7 +33,7 @@ namespace Galmeria.CAE
             }
         }
 
-        private bool CheckRoomContour(INode node)
+        private bool CheckRoomContour(Galmeria.Common.Nets.INode node)
         {
             var contour = node as IAreaContour;
             if (contour == null)
@@ -60,7 +60,7 @@ namespace Galmeria.CAE
             return true;
         }
 
-        private bool CheckTrace(INode node)
+        private bool CheckTrace(Galmeria.Common.Nets.INode node)
         {
             var trace = node as AcadTrace;
 

@@ -2,10 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using static GalvaRio.Utils;
-using Galmeria.Kit.Utils;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using Galmeria.ModuleBase;
@@ -188,8 +186,8 @@ namespace Galmeria.CAE
             SystemSettings.IsShowPropPageOnCreateRoomContour = CaeApplication.ApplicationType == ApplicationTypeEnum.SPDS;
             SystemSettings.IsShowContourCircleOnCreate = true; // Показывать контур вставляемого объекта
             SystemSettings.IsUseUgoFilters = true;
-            SystemSettings.DocMode = Galmeria.DocumentReport.DocumentMode.Normal;
-            SystemSettings.TableMode = Galmeria.DocumentReport.TableMode.Combine;
+            SystemSettings.DocMode = Galmeria.DocumentReport.DocumentMode.MS_WORD;
+            SystemSettings.TableMode = Galmeria.DocumentReport.TableMode.MS_EXCEL;
             SystemSettings.IsAutoUpdate = true; // Автоматическое обновление
         }
 

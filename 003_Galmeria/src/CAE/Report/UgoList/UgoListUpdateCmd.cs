@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Reflection;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
@@ -40,7 +40,7 @@ namespace Galmeria.CAE.Report.UgoList
 
         private IDocument CreateChild(IDocumentType type, IDocument document)
         {
-            IDocument child = ((IItemType)type).Create() as IDocument;
+            IDocument child = ((Galmeria.Studio.Solution.IItemType)type).Create() as IDocument;
             ((Galmeria.Studio.Solution.IItemObject)child).Create();
             document.Children.Add(child);
             return child;
