@@ -18,6 +18,12 @@ namespace DataBaseConverter
             Console.WriteLine(string.Format("Process: {0}", Environment.Is64BitProcess ? "x64" : "x86"));
             Console.WriteLine(string.Format("Версия ОС: {0} {1}", Environment.OSVersion, Environment.Is64BitOperatingSystem ? "x64" : "x86"));
 
+            if (args.Length == 0)
+            {
+                Console.WriteLine("Usage: Galmeria.DataBaseConverter.exe file.mdb [file.mdb ...]: no .mdb file given.");
+                return;
+            }
+
             List<string> filePathList = new List<string>();
 
             for (int i = 0;
@@ -39,6 +45,11 @@ namespace DataBaseConverter
                 {
                     currConvertingFile++;
                     Console.WriteLine(string.Format("Converting: {0} ({1}/{2})", mdbPath, currConvertingFile, allConvertedFiles));
+                    if (!File.Exists(mdbPath))
+                    {
+                        Console.WriteLine(string.Format("File not found: {0}", mdbPath));
+                        continue;
+                    }
 
                     List<string> tables = new List<string>();
 
@@ -109,37 +120,14 @@ namespace DataBaseConverter
                 OleDbDataAdapter sqlDataAdapter =
                     new OleDbDataAdapter(string.Format("Select * from [{0}]", quotedName), mdbConnection);
 
-                SqlCeDataAdapter sqlCeDataAdapter =
-                  new SqlCeDataAdapter(string.Format("Select * from [{0}]", quotedName), destConnection);
-                SqlCeCommandBuilder sqlCeCommandBuilder = new SqlCeCommandBuilder(sqlCeDataAdapter) { QuotePrefix = "[", QuoteSuffix = "]" };
-
                 try
                 {
-                    sqlCeDataAdapter.UpdateCommand = sqlCeCommandBuilder.GetUpdateCommand();
-                    sqlCeDataAdapter.InsertCommand = sqlCeCommandBuilder.GetInsertCommand();
-                    sqlCeDataAdapter.DeleteCommand = sqlCeCommandBuilder.GetDeleteCommand();
-
                     // Rows must stay in the Added state after the fill. That way GetChanges
                     // returns them and Update issues INSERTs for them. If the fill accepted them,
                     // nothing would be copied.
                     sqlDataAdapter.AcceptChangesDuringFill = false;
                     sqlDataAdapter.Fill(dataSet, t);
-                    // Filling from the new, empty table gives destDataSet a table named t whose
-                    // schema matches the destination. The merged source rows are then added to it
-                    // as new rows.
-                    sqlCeDataAdapter.Fill(destDataSet, t);
-
-                    // GetChanges returns null when the source table has no rows, so an empty table
-                    // merges nothing.
-                    DataSet dataSetDiff = dataSet.GetChanges();
-                    if (null != dataSetDiff)
-                    {
-                        destDataSet.Merge(dataSetDiff);
-                    }
-
-                    // Only rows in the Added state reach the database here, through the generated
-                    // InsertCommand.
-                    sqlCeDataAdapter.Update(destDataSet.Tables[t]);
+                    CopyData(destConnection, dataSet, destDataSet, t);
                 }
                 catch
                 {
@@ -147,6 +135,40 @@ namespace DataBaseConverter
             }
 
             mdbConnection.Close();
+        }
+
+        /// <summary>
+        /// Writes the rows of table <paramref name="t"/> that are Added in <paramref name="dataSet"/> into the
+        /// destination table of the same name.
+        /// </summary>
+        internal static void CopyData(SqlCeConnection destConnection, DataSet dataSet, DataSet destDataSet, string t)
+        {
+            string quotedName = t.Replace("]", "]]");
+
+            SqlCeDataAdapter sqlCeDataAdapter =
+              new SqlCeDataAdapter(string.Format("Select * from [{0}]", quotedName), destConnection);
+            SqlCeCommandBuilder sqlCeCommandBuilder = new SqlCeCommandBuilder(sqlCeDataAdapter) { QuotePrefix = "[", QuoteSuffix = "]" };
+
+            sqlCeDataAdapter.UpdateCommand = sqlCeCommandBuilder.GetUpdateCommand();
+            sqlCeDataAdapter.InsertCommand = sqlCeCommandBuilder.GetInsertCommand();
+            sqlCeDataAdapter.DeleteCommand = sqlCeCommandBuilder.GetDeleteCommand();
+
+            // Filling from the new, empty table gives destDataSet a table named t whose
+            // schema matches the destination. The merged source rows are then added to it
+            // as new rows.
+            sqlCeDataAdapter.Fill(destDataSet, t);
+
+            // GetChanges returns null when the source table has no rows, so an empty table
+            // merges nothing.
+            DataSet dataSetDiff = dataSet.GetChanges();
+            if (null != dataSetDiff)
+            {
+                destDataSet.Merge(dataSetDiff);
+            }
+
+            // Only rows in the Added state reach the database here, through the generated
+            // InsertCommand.
+            sqlCeDataAdapter.Update(destDataSet.Tables[t]);
         }
 
         private static void ConvertSchema(SqlCeConnection destConnection, string sourceConnStr, List<string> tables)
@@ -163,38 +185,44 @@ namespace DataBaseConverter
 
             foreach (ADOX.Table adoxTable in mdbCatalog.Tables)
             {
-                // Tables whose names start with MSys are skipped, so they get no table and no data
-                // copy.
-                if (adoxTable.Name.StartsWith("MSys"))
-                {
-                    continue;
-                }
-
-                // ConvertData copies only the tables listed here, so the schema step must run
-                // first.
-                tables.Add(adoxTable.Name);
-                CeTable ceTable = new CeTable {Name = adoxTable.Name};
-                foreach (Column adoxCol in adoxTable.Columns)
-                {
-                    var col = CreateCeColumn(adoxCol);
-
-                    // The match is exact and case-sensitive. A column named "id" becomes a
-                    // non-identity int primary key, so the source id values are stored unchanged.
-                    if (adoxCol.Name == "id")
-                    {
-                        col.Type = SqlDbType.Int;
-                        col.Autoincrement = false;
-                        col.PrimaryKey = true;
-                        ceTable.Columns.Add(col);
-                    }
-                    else
-                    {
-                        ceTable.Columns.Add(col);
-                    }
-                }
-
-                ceCatalog.AppendTable(ceTable, destConnection);
+                ConvertTable(ceCatalog, adoxTable, destConnection, tables);
             }
+        }
+
+        /// <summary>Creates the destination table of one source table and lists it for the data copy.</summary>
+        internal static void ConvertTable(CeCatalog ceCatalog, ADOX.Table adoxTable, SqlCeConnection destConnection, List<string> tables)
+        {
+            // Tables whose names start with MSys are skipped, so they get no table and no data
+            // copy.
+            if (adoxTable.Name.StartsWith("MSys"))
+            {
+                return;
+            }
+
+            // ConvertData copies only the tables listed here, so the schema step must run
+            // first.
+            tables.Add(adoxTable.Name);
+            CeTable ceTable = new CeTable {Name = adoxTable.Name};
+            foreach (Column adoxCol in adoxTable.Columns)
+            {
+                var col = CreateCeColumn(adoxCol);
+
+                // The match is exact and case-sensitive. A column named "id" becomes a
+                // non-identity int primary key, so the source id values are stored unchanged.
+                if (adoxCol.Name == "id")
+                {
+                    col.Type = SqlDbType.Int;
+                    col.Autoincrement = false;
+                    col.PrimaryKey = true;
+                    ceTable.Columns.Add(col);
+                }
+                else
+                {
+                    ceTable.Columns.Add(col);
+                }
+            }
+
+            ceCatalog.AppendTable(ceTable, destConnection);
         }
 
         private static CeColumn CreateCeColumn(Column adoxCol)

@@ -115,7 +115,7 @@ namespace System.Data.SqlServerCe
                     var key = pair[0].Trim();
                     if (key.Equals("Data Source", StringComparison.OrdinalIgnoreCase) ||
                         key.Equals("DataSource", StringComparison.OrdinalIgnoreCase))
-                        return pair[1].Trim().Trim('"');
+                        return pair[1].Trim().Trim('"', '\'');
                 }
             }
             return string.Empty;
