@@ -6,12 +6,9 @@ using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Core;
 using Galmeria.CAE.AttacherComponent;
 using Studio.Kit.FormsToWpf;
-using Galmeria.CAE.Components;
-using Galmeria.Kit.Account;
 
 namespace Galmeria.CAE
 {
@@ -135,7 +132,7 @@ namespace Galmeria.CAE
                     {
                         switch (wizard.DlgResult)
                         {
-                            case ObjectConnectingForm.Results.AddRef: AddRefernce(wizard); break;
+                            case ObjectConnectingForm.Results.Add: AddRefernce(wizard); break;
                             case ObjectConnectingForm.Results.Delete: RemReference(wizard, net); break;
                             case ObjectConnectingForm.Results.SelectWo: SelectDistrDevice(wizard, net); break;
                         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 using Galmeria.Controls.UI;
 using Galmeria.Studio.Forms;
@@ -34,7 +34,7 @@ namespace Galmeria.CAE
             get
             {
                 var systemInputs = new List<GlobalId>();
-                foreach (INode node in _acadNet.Nodes)
+                foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
                 {
                     var nodeNode = node as Node;
                     var acadNode = nodeNode as AcadNode;
@@ -79,7 +79,7 @@ namespace Galmeria.CAE
             invalidObjects = new SortedList<GlobalId, AcadNode>();
 
             var skipedObjectsList = new List<Node>();
-            foreach (INode node in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in _acadNet.Nodes)
             {
                 var nodeNode = node as Node;
                 var acadNode = nodeNode as AcadNode;

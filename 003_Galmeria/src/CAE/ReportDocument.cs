@@ -5,12 +5,9 @@ using System.IO;
 using System.IO.Compression;
 using System.Xml.Serialization;
 using Galmeria.Reflection;
-using Galmeria.Schema;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Schema;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.UI.Forms;
-using Galmeria.Utils.IOR;
 using System.Windows.Forms;
 using Galmeria.CAE.Report;
 using Galmeria.Studio.Tree;
@@ -286,7 +283,7 @@ namespace Galmeria.CAE
                 var document = this as ISetDocument;
 
                 // Assumes Document has been set; before SetDocument is called this line throws.
-                var parent = document.Document.Parent as IItemObject;
+                var parent = document.Document.Parent as Galmeria.Studio.Solution.IItemObject;
                 if (parent == null)
                 {
                     return true;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Codes.GuiDesigner;
 using System.Windows.Forms.Integration;
 using Galmeria.Acad;
 using ITreeControl = Galmeria.Studio.Forms.ITreeControl;
@@ -257,7 +256,7 @@ namespace Galmeria.CAE
             _treeControl.ShowItemImage = true;
 
             // CustomOrder makes the tree use ItemSorter, so both are set together.
-            _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.CustomOrder;
+            _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.Custom;
             _treeControl.ItemSorter = new StructureSorter();
         }
 

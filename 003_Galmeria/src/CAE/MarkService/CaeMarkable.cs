@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CaeModule;
+using static Galmeria.CAE.CaeModule;
 
 namespace Galmeria.CAE.MarkService
 {

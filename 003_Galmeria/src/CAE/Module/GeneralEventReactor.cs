@@ -1,7 +1,4 @@
-using Galmeria.Geom;
 using Galmeria.Acad;
-using Galmeria.Acad.DecompositionComponent;
-using Galmeria.Cad.Model;
 using Galmeria.ModuleBase;
 using Galmeria.Utils;
 using Galmeria.Controls.UI;
@@ -34,12 +31,12 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode objectMoved(GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public virtual ErrCode woCopied(GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -50,7 +47,7 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode woErased(GlobalId[] objIds, bool[] eraseFlags)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -73,7 +70,7 @@ namespace Galmeria.CAE.Module
     /// <returns>результат работы</returns>
     public ErrCode lineSplited(GlobalId fPart, GlobalId sPart, GlobalId oldId)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     /// <summary>
@@ -101,7 +98,7 @@ namespace Galmeria.CAE.Module
       GlobalId fLnId,
       GlobalId sLnId)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public virtual bool shouldRotateUgo(GlobalId ObjId)
@@ -120,12 +117,12 @@ namespace Galmeria.CAE.Module
 
     public ErrCode executeCommand(WiseObjectType woType, string cmdName, GlobalId[] objIds)
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     public ErrCode undoEnded()
     {
-      return ErrCode.eOK;
+      return ErrCode.sOK;
     }
 
     #endregion

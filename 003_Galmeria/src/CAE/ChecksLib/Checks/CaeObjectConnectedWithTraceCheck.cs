@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Common.Exchanges;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 using Galmeria.CAE;
 using Galmeria.CAE.ChecksLib.Checks;
@@ -27,7 +26,7 @@ namespace Galmeria.CAE.ChecksLib.Checks
             if (_acadNet == null)
                 return;
             
-            foreach (INode n in _acadNet.Nodes)
+            foreach (Galmeria.Common.Nets.INode n in _acadNet.Nodes)
             {
                 // Schema objects are skipped; only objects on the plan are checked.
                 if (n is ISchemaObject) // проверка будет только для объектов на плане

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.CAE.Report.UgoList;
 
 namespace Galmeria.CAE.Report.UgoList
@@ -245,7 +245,7 @@ namespace Galmeria.CAE.Report.UgoList
 
             WoUgoData woUgoData;
             ErrCode code = AcadServices.Ugo.getWoUgoData(obj.AcId, out woUgoData);
-            if (code != ErrCode.ERR_OK)
+            if (code != ErrCode.sOK)
             {
                 return false;
             }
