@@ -76,7 +76,7 @@ namespace Galmeria.Studio.Solution
             if (historyDefaultType.Length > 0)
                 defaultType = WorkspaceExtension.ProjectTypes.Children[historyDefaultType[0]];
             if (defaultType == null)
-                defaultType = WorkspaceExtension.ProjectTypes.Children[WorkspaceExtension.ProjectTypes.Children.Count > 0 ? 1 : 0]; // exclude workspace
+                defaultType = WorkspaceExtension.ProjectTypes.Children[WorkspaceExtension.ProjectTypes.Children.Count > 1 ? 1 : 0]; // exclude workspace
 
             _typesList.Filter = IsProjectType;
             _typesList.Items = WorkspaceExtension.ProjectTypes.Children;

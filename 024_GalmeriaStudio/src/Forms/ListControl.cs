@@ -37,9 +37,16 @@ namespace Galmeria.Studio.Forms
 			{
 				if (_item == null)
 					return;
-				PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Text");
-				PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Name");
-				PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Decsription");
+				try
+				{
+					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Text");
+					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Name");
+					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Decsription");
+				}
+				catch (NotImplementedException)
+				{
+					// Mono's WindowsBase has no PropertyChangedEventManager: there the item keeps the text it was listed with.
+				}
 				_checkable = Item as ICheckable;
 				if (_checkable != null)
 				{
@@ -315,8 +322,9 @@ namespace Galmeria.Studio.Forms
 			{
 				// An item has a single ImageIndex. Adding each image to both caches in the same
 				// order keeps one index valid for both small and large icons.
-				lvItem.ImageIndex = _imagesSmall.Add(ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage((object)item.Image)));
-				_imagesLarge.Add(ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage((object)item.Image)));
+				// The same picture as the WPF side's, read without WPF (a WPF type named here would keep the list from loading under Mono).
+				lvItem.ImageIndex = _imagesSmall.Add(ImageCache.GetImage((object)item.Image));
+				_imagesLarge.Add(ImageCache.GetImage((object)item.Image));
 			}
 			lvItem.Text = item.Text;
 			lvItem.Name = item.Name;
