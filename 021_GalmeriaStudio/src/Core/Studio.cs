@@ -309,6 +309,14 @@ namespace Galmeria.Studio.Core
 		  bool isSplashPresent = true;
 		  bool isHelpExistent = true;
 
+		  // The host's application information, where the host has not set it: its program's name, company and
+		  // version, and the Studio's folder as the installation folder (help, settings; a plug-in may set its own).
+		  Galmeria.Studio.Core.AppInfo info = Galmeria.Studio.Core.AppInfo.appInfo;
+		  info.Name = info.Name ?? Application.ProductName;
+		  info.Company = info.Company ?? Application.CompanyName;
+		  info.Version = info.Version ?? Application.ProductVersion;
+		  Directories.ProgramInstallation = Directories.ProgramInstallation ?? Path.GetDirectoryName(SettingsPath);
+
 		  try
 		  {
 		    // The mere presence of a NoSplash or NoHelp element turns the feature off, whatever
@@ -605,7 +613,7 @@ namespace Galmeria.Studio.Core
     {
       get
       {
-        return Path.Combine(this.Directories.ProgramInstallation, @"Help\help.chm");
+        return Path.Combine(this.Directories.ProgramInstallation, "Help", "help.chm");
       }
     }
     #endregion

@@ -94,7 +94,9 @@ namespace Galmeria.Studio.Solution
         public void OnStartUp(IStudio studio)
 		{
 		    InstallDocViewRelations();
-            studio.MainForm.Upp.PropertyGrid.PropertyValueChanged += PropertyGrid_PropertyValueChanged;
+            // The Properties bar is WPF: where WPF is missing (Mono) it is not built, and there is no grid to follow.
+            if (studio.MainForm.Upp != null)
+                studio.MainForm.Upp.PropertyGrid.PropertyValueChanged += PropertyGrid_PropertyValueChanged;
 		}
 
         public void OnShutDown(IStudio studio)

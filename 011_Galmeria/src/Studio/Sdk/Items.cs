@@ -154,9 +154,11 @@ namespace Galmeria.Studio.Solution
             IsDirty = false;
         }
 
+        /// <summary>Saved under the path, in its folder (made when missing: a new project gets a folder of its own).</summary>
         public virtual void SaveAs(string path)
         {
             SetPath(path);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             Save();
         }
 

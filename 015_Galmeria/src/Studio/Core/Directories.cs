@@ -33,7 +33,7 @@ namespace Galmeria.Studio.Core
                 {
                     var path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                     IAppInfo appInfo = AppInfo.appInfo;
-                    _localUserSettings = Path.Combine(path, appInfo.Company + "\\" + appInfo.Name + "\\" + appInfo.Version);
+                    _localUserSettings = Path.Combine(path, appInfo.Company, appInfo.Name, appInfo.Version);
                 }
                 return _localUserSettings;
             }
