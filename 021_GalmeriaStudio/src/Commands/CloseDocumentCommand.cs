@@ -26,7 +26,16 @@ namespace Galmeria.Studio.Commands
 		public override void Do()
 		{
 			IDocument doc = Studio.Instance.ActiveDocument as IDocument;
+			// Its views close where they are shown (their tabs go), and the active item becomes the document
+			// of the view left active, or none.
+			var views = new System.Collections.Generic.List<IView>();
+			foreach (IView view in Studio.Instance.MainForm.Browser.Views)
+				if (view.Document == doc)
+					views.Add(view);
+			foreach (IView view in views)
+				Studio.Instance.MainForm.Browser.CloseView(view);
 			doc.Close();
+			Studio.Instance.ActiveItem = Studio.Instance.MainForm.Browser.ActiveDocument;
 		}
 		#endregion
 	}

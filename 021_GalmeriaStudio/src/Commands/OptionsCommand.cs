@@ -3,7 +3,7 @@ using Galmeria.Studio.Core;
 namespace Galmeria.Studio.Commands
 {
 	/// <summary>
-	/// Opens the options dialog modally and disposes it when it closes.
+	/// Opens the options dialog modally and disposes it when it closes; OK saves the options.
 	/// </summary>
 	public class OptionsCommand : StudioCommand
 	{
@@ -12,7 +12,8 @@ namespace Galmeria.Studio.Commands
 		public override void Do()
 		{
 			using (OptionsForm optionForm = new OptionsForm())
-				Core.Studio.Instance.MainForm.ShowDialog(optionForm);
+				if (Core.Studio.Instance.MainForm.ShowDialog(optionForm) == System.Windows.Forms.DialogResult.OK)
+					Galmeria.Utils.SettingsManager.SaveSetting(ConfigGeneral.ConfigName);
 		}
 	}
 }

@@ -364,6 +364,10 @@ namespace Galmeria.Studio.Core
 		  Measurement.DoPerfomanceRecord("Studio: Load plugins");
 
 		  config = new ConfigGeneral();
+		  // The options are kept in the user's settings folder (ConfigGeneral.Path): read back here, saved by the options' OK.
+		  Galmeria.Utils.SettingsManager.AddSettigs<ConfigGeneral, Serializer<ConfigGeneral>>(ConfigGeneral.ConfigName);
+		  Galmeria.Utils.SettingsManager.AddSettingRecord(ConfigGeneral.ConfigName, config);
+		  config = Galmeria.Utils.SettingsManager.GetSettingRecord<ConfigGeneral>(ConfigGeneral.ConfigName, ConfigGeneral.ConfigName) ?? config;
 
 		  // The startup project action is deferred until startup ends, so it runs after every
 		  // plugin has started.

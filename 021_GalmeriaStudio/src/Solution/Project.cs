@@ -341,7 +341,7 @@ namespace Galmeria.Studio.Solution
 		{
 			try
 			{
-				string backup_dir = "backup\\";
+				string backup_dir = "backup" + System.IO.Path.DirectorySeparatorChar;
 				backup_dir += System.IO.Path.GetFileNameWithoutExtension(Path);
 				backup_dir += " ";
 				backup_dir += DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss");

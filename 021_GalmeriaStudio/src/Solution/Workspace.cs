@@ -186,6 +186,9 @@ namespace Galmeria.Studio.Solution
         public void SaveAll()
         {
             RecursiveSave(this);
+            // The files opened beside the projects (File > Open file) are saved too.
+            foreach (IDocument document in _Documents)
+                document.Save();
         }
 
         private void RecursiveSave(IItemObject item)
@@ -219,11 +222,19 @@ namespace Galmeria.Studio.Solution
         /// </summary>
         public bool UserSave()
         {
-            using (WorkspaceSaveForm frm = new WorkspaceSaveForm())
+            try
             {
-                if (frm.IsSaved)
-                    return true;
-                return DialogResult.Cancel != Core.Studio.Instance.MainForm.ShowDialog(frm);
+                using (WorkspaceSaveForm frm = new WorkspaceSaveForm())
+                {
+                    if (frm.IsSaved)
+                        return true;
+                    return DialogResult.Cancel != Core.Studio.Instance.MainForm.ShowDialog(frm);
+                }
+            }
+            catch (TypeLoadException)
+            {
+                // The form's tree is WPF: where WPF is missing (Mono) there is no form to ask with, and nothing is cancelled.
+                return true;
             }
         }
 

@@ -142,10 +142,13 @@ namespace Galmeria.Studio.Solution
             IsDirty = true;
         }
 
+        /// <summary>
+        /// Bound to an existing file (a project's document, an added file): it is read when opened, and until then
+        /// it holds nothing that a save could write over the file.
+        /// </summary>
         public virtual void Create(string path)
         {
             SetPath(path);
-            Create();
         }
 
         public virtual void Save()
@@ -202,10 +205,11 @@ namespace Galmeria.Studio.Solution
             get { return DocType == null || DocType.IsVisible; }
         }
 
-        /// <summary>Opens a view of the document type's default view type.</summary>
+        /// <summary>Opens a view of the document type's default view type; a document not read yet is read first.</summary>
         public virtual IView OpenView()
         {
             if (DocType == null || DocType.DefaultViewType == null) return null;
+            if (!IsOpened) Open(Path);
             return DocType.DefaultViewType.CreateInstance(this);
         }
 
