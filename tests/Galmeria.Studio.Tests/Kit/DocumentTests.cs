@@ -51,9 +51,9 @@ namespace Galmeria.Studio.Tests.Kit
             try
             {
                 var document = (Document<Note>)type.Create();
-                document.Create(path);
+                document.Create();
                 document.Object.Text = "first line";
-                document.Save();
+                document.SaveAs(path);
 
                 var reopened = (Document<Note>)type.Create();
                 reopened.Open(path);

@@ -57,8 +57,9 @@ namespace Galmeria.Studio.Tests.Shell
     }
 
     /// <summary>
-    /// Plays the Studio's host: one UI thread for the Studio's windows, the services registered, the settings
-    /// beside Galmeria.Studio.dll (no splash; this assembly as add-in), then Studio.Instance through Startup.Studio.
+    /// Plays the Studio's host: one UI thread for the Studio's windows, the services registered (plain ones for the
+    /// Kit's WPF services), the settings beside Galmeria.Studio.dll (no splash; this assembly as add-in: the runner
+    /// may load the assemblies from a copy without 021's own files), then Studio.Instance through Startup.Studio.
     /// </summary>
     public static class StudioShell
     {

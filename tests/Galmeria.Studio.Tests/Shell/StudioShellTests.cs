@@ -45,10 +45,12 @@ namespace Galmeria.Studio.Tests.Shell
                 IDocumentType noteType = studio.DocTypes.Cast<IDocumentType>().Single(t => t.Object == typeof(TestNote));
 
                 IWorkspace workspace = studio.Workspace;
-                workspace.Create(Path.Combine(folder, "work.csw"));
+                workspace.Create();
+                workspace.SaveAs(Path.Combine(folder, "work.csw"));
                 IProject project = workspace.AddNew(type, Path.Combine(folder, "first.tprj"));
                 var note = (IDocument)noteType.Create();
-                note.Create(Path.Combine(folder, "a.note"));
+                note.Create();
+                note.SaveAs(Path.Combine(folder, "a.note"));
                 project.Children.Add(note);
                 workspace.SaveAll();
                 workspace.CloseNoSave();
@@ -63,21 +65,24 @@ namespace Galmeria.Studio.Tests.Shell
                 workspace.CloseNoSave();
             });
         }
-            /// <summary>A new workspace with one project of the test add-in's type.</summary>
-        private static IProject NewProject(IStudio studio, string name)
+
+        /// <summary>A new workspace with one project of the test add-in's type.</summary>
+        internal static IProject NewProject(IStudio studio, string name)
         {
             string folder = Path.Combine(StudioShell.Folder, name);
             Directory.CreateDirectory(folder);
             IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(TestProject));
-            studio.Workspace.Create(Path.Combine(folder, name + ".csw"));
+            studio.Workspace.Create();
+            studio.Workspace.SaveAs(Path.Combine(folder, name + ".csw"));
             return studio.Workspace.AddNew(type, Path.Combine(folder, name + ".tprj"));
         }
 
-        private static IDocument AddNote(IStudio studio, IProject project, string fileName)
+        internal static IDocument AddNote(IStudio studio, IProject project, string fileName)
         {
             IDocumentType noteType = studio.DocTypes.Cast<IDocumentType>().Single(t => t.Object == typeof(TestNote));
             var note = (IDocument)noteType.Create();
-            note.Create(Path.Combine(Path.GetDirectoryName(project.Path), fileName));
+            note.Create();
+            note.SaveAs(Path.Combine(Path.GetDirectoryName(project.Path), fileName));
             project.Children.Add(note);
             return note;
         }

@@ -19,14 +19,14 @@ namespace Galmeria.Studio.Tree {
         bool IsDirty { set; get; } // state of changes that needs to be saved to file
 
         /// <summary>
-        /// True once Open or Create has bound the item to a file.
+        /// True once Open has read the item from its file, or Create() has made a new one.
         /// </summary>
         bool IsOpened { get; }
 
         /// <summary>
-        /// Create the backing file
+        /// Binds the item to its existing file (a project's document, an added file); it is read when opened.
         /// </summary>
-        /// <param name="path">Path to the file to create</param>
+        /// <param name="path">Path to the file</param>
         void Create(string path);
         /// <summary>
         /// Writes the item to its current Path.
