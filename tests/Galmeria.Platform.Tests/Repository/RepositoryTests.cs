@@ -126,4 +126,56 @@ public sealed partial class RepositoryTests : Xunit.IAsyncLifetime
         // A host that ends the platform synchronously: the event broker's subscriptions end asynchronously.
         _root.Dispose();
     }
+
+    [Fact]
+    public async Task TransactionalConnectionAppliesItsActionsAsOneUndoableTransaction()
+    {
+        var (project, repository) = OpenProject(openExisting: false);
+        var productId = CreatePipe(repository);
+
+        using (var connection = repository.TransactionalConnection(true))
+        {
+            // The connection reads under the read lock and lets it go while its transaction runs.
+            var status = connection.Transaction
+                .Do(access => access.GetProduct(productId).GetPredefinedFamilyOrThrow<IProductName>().EditableFacade().SetProperty(f => f.Name, "Duct"))
+                .Then(access => access.NewProduct())
+                .Apply(Transaction);
+
+            Assert.Equal(RepositoryTransactionApplyStatus.Success, status);
+            Assert.Equal(2, connection.UndoStackCount);
+            Assert.Equal(2, connection.GetProducts().Count);
+        }
+
+        Assert.True(repository.TryExecuteUndoRedoTransaction(connection => connection.Undo()));
+        Assert.Equal(("Pipe", PipeLength), Read(repository, productId));
+        using (var connection = repository.ReadConnection(false))
+        {
+            Assert.Single(connection.GetProducts());
+            Assert.True(connection.CanRedo);
+        }
+
+        await project.DisposeAsync();
+    }
+
+    [Fact]
+    public async Task VersionControlConnectionsCommitTheLocalTransactions()
+    {
+        var (project, repository) = OpenProject(openExisting: false);
+        CreatePipe(repository);
+
+        using (var connection = repository.VCSReadConnection())
+        {
+            Assert.NotEqual(0, connection.LocalUncommittedChanges().Count);
+        }
+
+        Assert.True(repository.TryExecuteVCSWriteTransaction(connection => connection.CreateCommitInNewBranch("Pipe", "Main"), Transaction));
+
+        using (var connection = repository.VCSReadConnection())
+        {
+            Assert.Equal(0, connection.LocalUncommittedChanges().Count);
+            Assert.Equal("Pipe", connection.GetCommit(connection.GetCurrentCommitId()).Message);
+        }
+
+        await project.DisposeAsync();
+    }
 }
