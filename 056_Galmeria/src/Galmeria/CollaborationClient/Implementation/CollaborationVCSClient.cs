@@ -18,6 +18,34 @@ internal sealed class CollaborationVCSClient : CollaborationHttpClient, ICollabo
     private readonly ICommitsSerializer _commitsSerializer;
     private readonly ITransactionsSerializer _transactionsSerializer;
 
+    public CollaborationVCSClient(
+        IConcurrentBinaryDataStreamFactory dataStreamFactory,
+        IBranchesSerializer branchesSerializer,
+        ICommitsSerializer commitsSerializer,
+        ITransactionsSerializer transactionsSerializer,
+        IConcurrentHttpClientProvider httpClientProvider)
+        : base(string.Empty, httpClientProvider.Provide())
+    {
+        Guard.ThrowIf.Argument.IsNull(transactionsSerializer, nameof(transactionsSerializer));
+        Guard.ThrowIf.Argument.IsNull(commitsSerializer, nameof(commitsSerializer));
+        Guard.ThrowIf.Argument.IsNull(branchesSerializer, nameof(branchesSerializer));
+        Guard.ThrowIf.Argument.IsNull(dataStreamFactory, nameof(dataStreamFactory));
+
+        _dataStreamFactory = dataStreamFactory;
+        _branchesSerializer = branchesSerializer;
+        _commitsSerializer = commitsSerializer;
+        _transactionsSerializer = transactionsSerializer;
+
+        // The binary replies of the server: the lists it writes back to back, and its error text.
+        _readers = new Dictionary<Type, Func<IDataStream, object>>
+        {
+            { typeof(IReadOnlyList<Branch>), stream => DeserializeList(branchesSerializer.Deserialize, stream) },
+            { typeof(IReadOnlyList<Commit>), stream => DeserializeList(commitsSerializer.Deserialize, stream) },
+            { typeof(IReadOnlyList<Transaction>), stream => DeserializeList(transactionsSerializer.Deserialize, stream) },
+            { typeof(ApiErrorDescription), stream => new ApiErrorDescription(stream.DeserializeString()) }
+        };
+    }
+
     /// <summary>
     /// Types with a registered binary reader are read from the data stream; every other type falls
     /// back to the base JSON handling.
