@@ -1,5 +1,4 @@
 using Galmeria.Api.Repository.Components;
-using Galmeria.Api.Repository.Utils;
 using Galmeria.Core.Container.ProjectScope;
 using Galmeria.Container;
 using Galmeria.ModelsRepository;

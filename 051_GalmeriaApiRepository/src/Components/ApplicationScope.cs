@@ -29,7 +29,7 @@ internal sealed class ApplicationScope : ComponentsScope
         this.Register<Container.ILifetime>(() => new EmptyLifetime());
         this.Register<Logging.ILogger>(() => new EmptyLogger());
         this.Register<Container.IFactory<DataProviderAccess.IRepositoryDataProvider, Implementation.Events.IModelChangesProcessor>>(() => new FactoryModelChangesProcessor());
-        this.Register<Implementation.FamilyFacades.IConcurrentPredefinedTransientFamilyIdProvider>(() => new Implementation.FamilyFacades.ConcurrentPredefinedTransientFamilyIdProvider());
+        this.Register<Implementation.FamilyFacades.IConcurrentPredefinedTransientFamilyIdProvider>(() => new Implementation.Initialization.ConcurrentPredefinedTransientFamilyIdProvider());
         this.Register<ResourceHelpers.IConcurrentResourceManagerProvider>(() => new ResourceHelpers.ConcurrentResourceManagerProvider());
         this.Register<IConcurrentGuidCreator>(() => new ConcurrentGuidCreator());
         this.Register<DataStream.Implementation.IStreamOpener>(() => new DataStream.Implementation.FileStreamOpener());
@@ -38,7 +38,7 @@ internal sealed class ApplicationScope : ComponentsScope
         this.Register<Objects.IConcurrentModelObjectCreator>(() => new Objects.Implementation.ConcurrentModelObjectCreator());
         this.Register<ExpressionEvaluator.IConcurrentDependencyRemover>(() => new ExpressionEvaluator.Implementation.ConcurrentDependencyRemover());
         this.Register<Services.IConcurrentFamilyFacadeFieldIdProvider>(() => new Implementation.Services.ConcurrentFamilyFacadeFieldIdProvider());
-        this.Register<Utils.IConcurrentFormulaValueConverter>(() => new Utils.ConcurrentFormulaValueConverter());
+        this.Register<ModelsRepository.Utils.IConcurrentFormulaValueConverter>(() => new ModelsRepository.Utils.ConcurrentFormulaValueConverter());
         this.Register<ExpressionEvaluator.Implementation.IConcurrentCompiledExpressionsCache>(() => new ExpressionEvaluator.Implementation.ConcurrentCompiledExpressionsCache());
         this.Register<ExpressionEvaluator.Implementation.IConcurrentPropertyNameProvider>(() => new ExpressionEvaluator.Implementation.ConcurrentPropertyNameProvider());
         // The Resolve calls sit inside the lambda, so they run only when this factory is invoked,
@@ -67,7 +67,7 @@ internal sealed class ApplicationScope : ComponentsScope
         // The initializer adapters are built from every type the types provider finds with
         // PredefinedFamilyInitializerAttribute. A new initializer only needs that attribute;
         // nothing is added here.
-        this.Register<Implementation.FamilyFacades.IConcurrentPredefinedFamilyInitializerAdapterProvider>(() => new Implementation.FamilyFacades.ConcurrentPredefinedFamilyInitializerAdapterProvider(this.TypesProvider.GetInstances<PredefinedFamilies.IPredefinedFamilyInitializer, PredefinedFamilies.PredefinedFamilyInitializerAttribute>().ToList()));
+        this.Register<Implementation.FamilyFacades.IConcurrentPredefinedFamilyInitializerAdapterProvider>(() => new Implementation.Initialization.ConcurrentPredefinedFamilyInitializerAdapterProvider(this.TypesProvider.GetInstances<PredefinedFamilies.IPredefinedFamilyInitializer, PredefinedFamilies.PredefinedFamilyInitializerAttribute>().ToList()));
         this.Register<DataProvider.TypesConverters.Serialization.IConcurrentCustomTypeSerializerFactory>(() => new DataProvider.Serialization.Implementation.ConcurrentCustomTypeSerializerFactory());
         // The type definition schema joins the explicit definitions from GetTypeDefinitions with
         // attribute-discovered generators and aggregating generators. Many services resolve this
@@ -85,9 +85,9 @@ internal sealed class ApplicationScope : ComponentsScope
         this.Register<Implementation.ObjectsFactory.IObjectFactory>(() => new Implementation.ObjectsFactory.ObjectFactory(this.Resolve<Objects.IConcurrentModelObjectCreator>(), this.Resolve<DataProvider.IConcurrentRepositoryDataSchema>()));
         this.Register<Implementation.ObjectsProperties.IPropertyInstanceFactory>(() => new Implementation.ObjectsProperties.PropertyInstanceFactory(this.Resolve<Implementation.ObjectsProperties.IConcurrentPropertyInstanceCreatorsProvider>(), this.Resolve<Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider>(), this.Resolve<ExpressionEvaluator.IConcurrentDependencyRemover>()));
         this.Register<Implementation.FamilyFacades.IConcurrentFamilyFacadesCreator>(() => new Implementation.FamilyFacades.ConcurrentFamilyFacadesCreator(this.Resolve<Implementation.FamilyFacades.IConcurrentFamilyFacadeCreatorsProvider>()));
-        this.Register<Implementation.FamilyFacades.IConcurrentPropertyInstanceByAccessorProviderFactory>(() => new Implementation.FamilyFacades.ConcurrentPropertyInstanceByAccessorProviderFactory(this.Resolve<Services.IConcurrentFamilyFacadeFieldIdProvider>(), this.Resolve<Implementation.ObjectsProperties.IConcurrentPropertyInstanceSerializedAsDifferentTypeProvider>()));
+        this.Register<Implementation.FamilyFacades.IConcurrentPropertyInstanceByAccessorProviderFactory>(() => new Implementation.ObjectsProperties.ConcurrentPropertyInstanceByAccessorProviderFactory(this.Resolve<Services.IConcurrentFamilyFacadeFieldIdProvider>(), this.Resolve<Implementation.ObjectsProperties.IConcurrentPropertyInstanceSerializedAsDifferentTypeProvider>()));
         this.Register<Implementation.ObjectsProperties.IConcurrentPropertyInstanceCreatorsProvider>(() => new Implementation.ObjectsProperties.ConcurrentPropertyInstanceCreatorsProvider(this.Resolve<DataProvider.IConcurrentTypeDefinitionSchema>()));
-        this.Register<Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider>(() => new Implementation.ObjectsProperties.ConcurrentPropertyInstanceValueProvider(this.Resolve<ExpressionEvaluator.IConcurrentExpressionEvaluator>(), this.Resolve<DataProvider.IConcurrentTypeDefinitionSchema>(), this.Resolve<Utils.IConcurrentFormulaValueConverter>()));
+        this.Register<Implementation.ObjectsProperties.IConcurrentPropertyInstanceValueProvider>(() => new Implementation.ObjectsProperties.ConcurrentPropertyInstanceValueProvider(this.Resolve<ExpressionEvaluator.IConcurrentExpressionEvaluator>(), this.Resolve<DataProvider.IConcurrentTypeDefinitionSchema>(), this.Resolve<ModelsRepository.Utils.IConcurrentFormulaValueConverter>()));
         this.Register<Implementation.FamilyFacades.IConcurrentFamilyFacadeCreatorsProvider>(() => new Implementation.FamilyFacades.ConcurrentFamilyFacadeCreatorsProvider(this.Resolve<PredefinedFamilies.IConcurrentFamilyFacadeDescriptionProvider>(), this.Resolve<Implementation.FamilyFacades.IConcurrentFamilyFacadeImplementationGenerator>()));
         this.Register<Implementation.ObjectsProperties.IConcurrentPropertyInstanceSerializedAsDifferentTypeProvider>(() => new Implementation.ObjectsProperties.ConcurrentPropertyInstanceSerializedAsDifferentTypeProvider(this.Resolve<PredefinedFamilies.IConcurrentSerializedAsDifferentTypeFamilyFacadePropertyConvertersSchema>()));
         // The evaluator's type builder and the evaluator both resolve the same property name
@@ -127,6 +127,9 @@ internal sealed class ApplicationScope : ComponentsScope
                 this.TypesProvider.GetInstances<ValueObjectsComparison.IValueObjectComparator>().ToList(), new List<ValueObjectsComparison.IValueObjectsComparatorsGenerator>(),
                 this.Resolve<DataProvider.IConcurrentEditableTypeDefinitionProvider>()));
 
+        // The repeater and the server cloning (Galmeria.Repeater, Galmeria.ServerUtils.Cloning) do not exist: this
+        // region stays out of the build (README).
+#if REPEATER
         #region Repeater
 
         // The comparer uses the same field id provider as the property instance accessor factory,
@@ -137,6 +140,7 @@ internal sealed class ApplicationScope : ComponentsScope
         this.Register<Repeater.GraphicCutting.IConcurrentMeshCuttingConfigurator>(() => new Repeater.GraphicCutting.ConcurrentMeshCuttingConfigurator());
 
         #endregion Repeater
+#endif
     }
 
     /// <summary>

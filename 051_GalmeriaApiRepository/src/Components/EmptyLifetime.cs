@@ -10,6 +10,8 @@ internal sealed class EmptyLifetime : ILifetime, INestedLifetime
 , IAsyncLifetime, IAsyncNestedLifetime
 #endif
 {
+    public object LifetimeTag => typeof(Galmeria.Core.Container.LifetimeScopes.IApplicationLifetimeTag);
+
     public bool IsDisposing { get; private set; }
 
     #region ILifetime impl
@@ -19,7 +21,7 @@ internal sealed class EmptyLifetime : ILifetime, INestedLifetime
         throw new NotImplementedException();
     }
 
-    public INestedLifetime CreateLifetime(ConstantList<IRegistration> additionalRegistrations)
+    public INestedLifetime CreateLifetime(IReadOnlyList<IRegistration> additionalRegistrations)
     {
         throw new NotImplementedException();
     }
@@ -29,7 +31,7 @@ internal sealed class EmptyLifetime : ILifetime, INestedLifetime
         throw new NotImplementedException();
     }
 
-    public INestedLifetime CreateLifetime<TLifetimeTag>(ConstantList<IRegistration> additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
+    public INestedLifetime CreateLifetime<TLifetimeTag>(IReadOnlyList<IRegistration>? additionalRegistrations = null) where TLifetimeTag : INamedLifetimeTag
     {
         throw new NotImplementedException();
     }
@@ -60,7 +62,7 @@ internal sealed class EmptyLifetime : ILifetime, INestedLifetime
         throw new NotImplementedException();
     }
 
-    public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(ConstantList<IRegistration> additionalRegistrations) where TLifetimeTag : INamedLifetimeTag
+    public ValueTask<IAsyncNestedLifetime> CreateAsyncLifetime<TLifetimeTag>(IReadOnlyList<IRegistration>? additionalRegistrations = null) where TLifetimeTag : INamedLifetimeTag
     {
         throw new NotImplementedException();
     }

@@ -5,7 +5,6 @@ using Galmeria.ModelsRepository;
 using Galmeria.ModelsRepository.CollaborationDataProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.BranchesProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.Commits;
-using Galmeria.ModelsRepository.CollaborationDataProvider.DynamicLoadingProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider;
 using Galmeria.ModelsRepository.CollaborationDataProvider.RemoteServer;
 using Galmeria.ModelsRepository.CollaborationDataProvider.TransactionsProvider;
