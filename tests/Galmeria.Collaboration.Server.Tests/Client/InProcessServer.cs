@@ -11,7 +11,7 @@ namespace Galmeria.Collaboration.Server.Tests.Client;
 /// The collaboration server (046) through its own Startup on Kestrel at 127.0.0.1 (a free port), over a data
 /// folder of its own: the clients reach it with their own HttpClient, as they reach a running server.
 /// </summary>
-internal sealed class InProcessServer : IDisposable
+public sealed class InProcessServer : IDisposable
 {
     private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "galmeria-server-" + Guid.NewGuid().ToString("N"));
     private readonly CultureInfo? _defaultCulture = CultureInfo.DefaultThreadCurrentCulture;
