@@ -40,10 +40,24 @@ namespace Galmeria.Studio.Tests.Cad
                         CwPlatform.Container.RegisterInstance(colors);
                         CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
                         CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
+                        CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new HostUnitTests());
                     });
                 }
                 action(_studio);
             });
+        }
+    }
+
+    /// <summary>The host's unit-test service: the Kit's runner is a WPF window, so the folders are kept and no run is offered.</summary>
+    public class HostUnitTests : IBvUnitTestService
+    {
+        public string TestBoxPath { get; set; }
+
+        public string DefaultTestBoxPath { get; set; }
+
+        public List<Galmeria.Studio.UnitTest.UnitTestResultRecord> Run(bool silent)
+        {
+            throw new NotSupportedException("The unit-test runner is a WPF window.");
         }
     }
 
