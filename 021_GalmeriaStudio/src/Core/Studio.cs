@@ -342,7 +342,8 @@ namespace Galmeria.Studio.Core
 		  Measurement.DoPerfomanceRecord("Studio: Load plugins start");
 
 		  // The property grid bar is registered before plugins load, so plugins can find it.
-		  // Its grid is WPF (in WindowsFormsIntegration), which Mono lacks: there the Studio starts without it.
+		  // Its grid is WPF (in WindowsFormsIntegration and PresentationFramework), which Mono lacks: there the Studio
+		  // starts without it.
 		  try
 		  {
 		    Bars.Add(new Upp());

@@ -101,6 +101,8 @@ namespace Galmeria.Studio.UI
             // Runs after the base constructor has stored the attribute, so Attribute already holds
             // the shared descriptor.
             SetupIcon(this, Attribute);
+            // The grid is WPF: without WPF its class cannot load, and the bar is not made.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PropertyGridView).TypeHandle);
 		}
         //---------------------------------------------------------------------
         private void SetupIcon(ICommandControl control, ControlAttribute attr)

@@ -35,6 +35,7 @@ namespace Galmeria.Studio.Tests.Cad
                     // The Studio's shell registered the singletons already; the start registers them again,
                     // so the services the shell handed out are put back.
                     ICwSystemColors colors = GalvaRio.Utils.SystemColors;
+                    Galmeria.CAE.CaeAddin.IsCadPlatform = true;
                     _studio = CadPlugIn.Start(() =>
                     {
                         CwPlatform.Container.RegisterInstance(colors);

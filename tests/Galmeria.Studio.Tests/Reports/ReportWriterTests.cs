@@ -5,7 +5,10 @@ using System.Reflection;
 using Galmeria.DocumentReport;
 using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
+using Galmeria.Studio.Tests.Cad;
+using Galmeria.Studio.Tests.Data;
 using Galmeria.Studio.Tests.Shell;
+using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 using Excel = Microsoft.Office.Interop.Excel;
 using Word = Microsoft.Office.Interop.Word;
@@ -161,6 +164,48 @@ namespace Galmeria.Studio.Tests.Reports
                 report.ReleaseApplication();
                 File.Delete(template);
             }
+        }
+    }
+    public class ExportLicenceTests
+    {
+        [Fact]
+        public void The_data_objects_Excel_export_from_its_menu_shows_the_registration_message_without_the_hosts_licence()
+        {
+            CadShell.Run(studio =>
+            {
+                // The plug-in's start set the spreadsheet writer (CaeModule) and the grid's licence (the CAD host's
+                // answer through ArxService); the CAD stand-in grants none.
+                Assert.IsType<CaeTableGenerator>(Galmeria.Data.AddIn.ExcelGenerator);
+                // Other tests reset the grid's licence; the plug-in's ArxService is what its start put there.
+                DataGridObjects.Lcm = Galmeria.Acad.ToolwareModule.ArxService;
+                Assert.False(DataGridObjects.IsFv);
+
+                TestCatalog.Register();
+                string path = TestCatalog.NewFile();
+                var dataSource = Galmeria.Data.AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
+                try
+                {
+                    dataSource.Create(path);
+                    var cables = dataSource.DataTypedSources[typeof(TestCable)];
+                    var row = cables.AddNewDataObject();
+                    dataSource.SaveObject(new TestCable { Mark = "ВВГнг 3х2,5", Section = 2.5, Cores = 3 }, row.Id);
+                    var cable = (IItem)cables.DataObjects.Single();
+                    int running = Excel.ApplicationClass.Running.Count;
+
+                    ContextMenuCommandItem export = cable.GetMenuItems(false).Single(i => i.Text == "Экспортировать в MS Excel");
+                    export.ClickDelegate(new MenuItemClickEventArgs(new List<IItem> { cable }, null));
+
+                    Assert.Equal(MessageStrs.BOX_MESSAGE, StudioShell.Messages.Texts.Last());
+                    Assert.Equal(running, Excel.ApplicationClass.Running.Count);
+                    // The message was this test's; the shell's other tests expect none.
+                    StudioShell.Messages.Texts.RemoveAt(StudioShell.Messages.Texts.Count - 1);
+                }
+                finally
+                {
+                    dataSource.Close();
+                    File.Delete(path);
+                }
+            });
         }
     }
 }

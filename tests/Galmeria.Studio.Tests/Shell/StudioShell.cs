@@ -132,6 +132,9 @@ namespace Galmeria.Studio.Tests.Shell
             File.WriteAllText(Path.Combine(bin, "studio-addins.xml"),
                 "<AddinDataset><AddIn><Path>" + typeof(StudioShell).Assembly.GetName().Name + "</Path></AddIn></AddinDataset>");
 
+            // The Studio runs here without the CAD system; the CAE add-in (its assembly is referenced, so the plug-in
+            // system loads it too) then leaves its CAD wiring out, as its switch says.
+            Galmeria.CAE.CaeAddin.IsCadPlatform = false;
             _studio = Startup.Studio;
             if (_studio == null || _studio.MainForm == null)
                 throw new InvalidOperationException("The Studio did not start: " + string.Join("\n", Errors.Reports.ConvertAll(r => r.Summary + " " + r.Description)));
