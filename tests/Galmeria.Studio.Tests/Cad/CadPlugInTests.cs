@@ -35,15 +35,30 @@ namespace Galmeria.Studio.Tests.Cad
                     // The Studio's shell registered the singletons already; the start registers them again,
                     // so the services the shell handed out are put back.
                     ICwSystemColors colors = GalvaRio.Utils.SystemColors;
+                    Galmeria.CAE.CaeAddin.IsCadPlatform = true;
                     _studio = CadPlugIn.Start(() =>
                     {
                         CwPlatform.Container.RegisterInstance(colors);
                         CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
                         CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
+                        CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new HostUnitTests());
                     });
                 }
                 action(_studio);
             });
+        }
+    }
+
+    /// <summary>The host's unit-test service: the Kit's runner is a WPF window, so the folders are kept and no run is offered.</summary>
+    public class HostUnitTests : IBvUnitTestService
+    {
+        public string TestBoxPath { get; set; }
+
+        public string DefaultTestBoxPath { get; set; }
+
+        public List<Galmeria.Studio.UnitTest.UnitTestResultRecord> Run(bool silent)
+        {
+            throw new NotSupportedException("The unit-test runner is a WPF window.");
         }
     }
 
