@@ -46,6 +46,24 @@ namespace Galmeria.CadHost
             }
         }
 
+        private sealed class UnitTests : IBvUnitTestService
+        {
+            public string TestBoxPath { get; set; }
+            public string DefaultTestBoxPath { get; set; }
+            public System.Collections.Generic.List<Galmeria.Studio.UnitTest.UnitTestResultRecord> Run(bool silent)
+            {
+                throw new NotSupportedException("The unit-test runner is a WPF window.");
+            }
+        }
+
+        // No update server here (the Kit's checker asks one): nothing is checked.
+        private sealed class NoUpdates : IBvUpdateChecker
+        {
+            public bool IsAutoUpdate { get; set; }
+            public void AutoCheckUpdate() { }
+            public void CheckUpdates(bool isAuto) { }
+        }
+
         [STAThread]
         private static int Main(string[] args)
         {
@@ -63,14 +81,35 @@ namespace Galmeria.CadHost
                 CwPlatform.Container.RegisterInstance<ICwSystemColors>(new SystemColors());
                 CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(new ConsoleErrors());
                 CwPlatform.Container.RegisterInstance<IBvMessageBox>(new ConsoleMessages());
+                CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new UnitTests());
+                CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new NoUpdates());
             }) });
 
             Console.WriteLine("Commands registered: " + host.CommandTable.Registered.Count);
+            // The user closes each dialog a command opens.
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    Console.WriteLine("    dialog: " + dialog.GetType().Name);
+                    dialog.Close();
+                }
+            };
+            closer.Start();
             foreach (AcadCommandRecord command in host.CommandTable.Registered)
             {
                 Console.WriteLine("  " + command.CmdClassName + " " + command.CmdName + " (" + command.CmdType + ")");
-                host.ExecuteCommand(command.CmdName);
+                try
+                {
+                    host.ExecuteCommand(command.CmdName);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("    " + e.GetType().Name + ": " + e.Message);
+                }
             }
+            closer.Stop();
             Console.WriteLine("Context-menu handlers registered: " + host.MenuHandlers.Handlers.Count);
 
             // One element drawn (the core keeps it), a right click on it, then the menu's items picked by name.

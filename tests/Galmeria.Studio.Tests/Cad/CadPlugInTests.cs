@@ -42,6 +42,7 @@ namespace Galmeria.Studio.Tests.Cad
                         CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
                         CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
                         CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new HostUnitTests());
+                        CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new HostUpdates());
                     });
                 }
                 action(_studio);
@@ -59,6 +60,20 @@ namespace Galmeria.Studio.Tests.Cad
         public List<Galmeria.Studio.UnitTest.UnitTestResultRecord> Run(bool silent)
         {
             throw new NotSupportedException("The unit-test runner is a WPF window.");
+        }
+    }
+
+    /// <summary>The host's update check: this host has no update server (the Kit's checker asks one), so none is made.</summary>
+    public class HostUpdates : IBvUpdateChecker
+    {
+        public bool IsAutoUpdate { get; set; }
+
+        public void AutoCheckUpdate()
+        {
+        }
+
+        public void CheckUpdates(bool isAuto)
+        {
         }
     }
 
