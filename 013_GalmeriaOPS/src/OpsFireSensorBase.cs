@@ -9,7 +9,6 @@ using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Sys;
 using Galmeria.Wpf.PropertyGrid.Editors;
 
 namespace Galmeria.OPS
@@ -45,7 +44,7 @@ namespace Galmeria.OPS
 		/// Наименоване(Тип) элемента БД
 		/// </summary>
 		[PropertyOrder( 100 )]
-		[DataFieldPrimitive(Name = "Name", Text = "Наименование (Тип)", Category = DbCategories.CommonParameter, Main = true)]
+		[DataFieldPrimitive(Name = "Name", Text = "Наименование (Тип)", Category = CAE.DbCategories.CommonParameter, Main = true)]
 		public string DbName
 		{
 			get { return _dbName; }
@@ -56,7 +55,7 @@ namespace Galmeria.OPS
 		/// Серия данных элемента БД
 		/// </summary> 
 		[PropertyOrder( 101 )]
-        [DataFieldPrimitive(Name = "Series", Text = "Серия", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Name = "Series", Text = "Серия", Category = CAE.DbCategories.CommonParameter)]
 		public string DbSeries
 		{
 			get { return _dbSeries; }
@@ -68,7 +67,7 @@ namespace Galmeria.OPS
 		/// Описание элемента БД
 		/// </summary>
 		/// 
-		[DataFieldPrimitive( Text = "Описание", Name = "Description", Category = DbCategories.CommonParameter, EditorType = typeof(MultilineEditor), MaxLength = 4096 )]
+		[DataFieldPrimitive( Text = "Описание", Name = "Description", Category = CAE.DbCategories.CommonParameter, EditorType = typeof(MultilineEditor), MaxLength = 4096 )]
 		[PropertyOrder( 102 )]
 		public string DbDescription
 		{

@@ -2,6 +2,8 @@
 
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Galmeria.CAE.Report.UgoList;
 
 #endregion Using Directives
 
@@ -95,6 +97,23 @@ namespace Galmeria.CAE
         public Type TypeOfRecord
         {
             get { return _typeOfRecord; }
+        }
+
+        /// <summary>
+        /// Reads the records of the table's file (FileName); a missing file leaves the table empty.
+        /// </summary>
+        public void Load()
+        {
+            _recordList.Clear();
+            if (!File.Exists(FileName))
+                return;
+            foreach (var record in Open(_typeOfRecord, FileName))
+                AddNewRecord(record);
+        }
+
+        public void Save()
+        {
+            Save(_typeOfRecord, _recordList, FileName);
         }
 
         #region ICaeColumnInfoTable Members

@@ -58,7 +58,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         private string _dbName = "";
-        [DataFieldPrimitive(Text = "Наименование (Тип)", Name = "Name", Category = DbCategories.CommonParameter, Main = true)]
+        [DataFieldPrimitive(Text = "Наименование (Тип)", Name = "Name", Category = CAE.DbCategories.CommonParameter, Main = true)]
         [PropertyOrder(100)]
         public override string DbName
         {
@@ -75,7 +75,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         private string _dbSeries = "";
-        [DataFieldPrimitive(Text = "Серия", Name = "Series", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Text = "Серия", Name = "Series", Category = CAE.DbCategories.CommonParameter)]
         [PropertyOrder(101)]
         public string DbSeries
         {
@@ -92,10 +92,10 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(102)]
-        [DataFieldPrimitive(Text = "Описание", Name = "Description", Category = DbCategories.CommonParameter, EditorType = typeof(Wpf.PropertyGrid.Editors.MultilineEditor), MaxLength = 4096)]
+        [DataFieldPrimitive(Text = "Описание", Name = "Description", Category = CAE.DbCategories.CommonParameter, EditorType = typeof(Wpf.PropertyGrid.Editors.MultilineEditor), MaxLength = 4096)]
         public string DbDescription { get; set; }
 
-        [DataFieldPrimitive(Text = "Описание в спецификации", Name = "SpecDescription", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Text = "Описание в спецификации", Name = "SpecDescription", Category = CAE.DbCategories.CommonParameter)]
         [PropertyOrder(103)]
         public string DbSpecDescription { get; set; }
 
@@ -103,7 +103,7 @@ namespace Galmeria.OPS.DbObjects
         /// Falls back to DbName when the spec description is null or empty; unlike the lens record,
         /// DbDescription is not consulted.
         /// </summary>
-        [SpecField(Text = "DbSpecDescription/DbName [Empty]", Category = DbCategories.CommonParameter)]
+        [SpecField(Text = "DbSpecDescription/DbName [Empty]", Category = CAE.DbCategories.CommonParameter)]
         public string DbSpecDescriptionOrDbName
         {
             get
@@ -114,22 +114,22 @@ namespace Galmeria.OPS.DbObjects
             }
         }
 
-        [DataFieldPrimitive(Text = "Нормативный документ", Name = "DbDocument", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Text = "Нормативный документ", Name = "DbDocument", Category = CAE.DbCategories.CommonParameter)]
         [PropertyOrder(104)]
         public string DbDocument { get; set; }
 
         [PropertyOrder(105)]
-        [DataFieldPrimitive(Text = "Код оборудования, изделия, материала", Name = "Code", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Text = "Код оборудования, изделия, материала", Name = "Code", Category = CAE.DbCategories.CommonParameter)]
         public string DbCode { get; set; }
 
 
         [PropertyOrder(106)]
-        [DataFieldPrimitive(Text = "Производитель", Name = "Manufacturer", Category = DbCategories.CommonParameter)]
+        [DataFieldPrimitive(Text = "Производитель", Name = "Manufacturer", Category = CAE.DbCategories.CommonParameter)]
         public string Manufacturer { get; set; }
 
         [PropertyOrder(107)]
         [DataOldImageFieldName("DbImage")]
-        [DataFieldParent(Text = "Изображение", Category = DbCategories.CommonParameter)]
+        [DataFieldParent(Text = "Изображение", Category = CAE.DbCategories.CommonParameter)]
         public virtual DbImages DbImageRef { get; set; }
 
         [PropertyOrder(304)]

@@ -52,7 +52,7 @@ namespace Galmeria.OPS.DbObjects
 		OpsExecutiveDeviceTypeEnum _dbExecDevType = OpsExecutiveDeviceTypeEnum.ELECTRICAL_LOCK;
 
 		[PropertyOrder(200)]
-		[DataFieldPrimitive(Text = "Тип оборудования", Name = "ExecDevType", Category = DbCategories.TechnicalData, DefaultValue = OpsExecutiveDeviceTypeEnum.ELECTRICAL_LOCK, AllowFilter = true)]
+		[DataFieldPrimitive(Text = "Тип оборудования", Name = "ExecDevType", Category = CAE.DbCategories.TechnicalData, DefaultValue = OpsExecutiveDeviceTypeEnum.ELECTRICAL_LOCK, AllowFilter = true)]
 		public OpsExecutiveDeviceTypeEnum ExecDevType
 		{
 			// Goes through SetCategoryChangedValue because DbCategory is derived from this value.

@@ -200,7 +200,7 @@ namespace Galmeria.OPS.DbObjects
 
         double _dbDistanceSenderReceiver;
 
-        [DataFieldPrimitive(Name = "DbDistanceSenderReceiver", Category = DbCategories.TechnicalData, Text = "Расстояние между излуч-м и приемником, м", Description = "Максимальное расстояние между излучателем и приемником")]
+        [DataFieldPrimitive(Name = "DbDistanceSenderReceiver", Category = CAE.DbCategories.TechnicalData, Text = "Расстояние между излуч-м и приемником, м", Description = "Максимальное расстояние между излучателем и приемником")]
         [DynamicPropertyFilter("AnnunciatorType", new string[] { "11", "17" })]
         [PropertyOrder(215)]
         public double DbDistanceSenderReceiver

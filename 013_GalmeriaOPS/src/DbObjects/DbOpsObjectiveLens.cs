@@ -42,7 +42,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropPageButton(Text = "Привязка к БД", Icon = Images.DataBaseView24, HandlerType = typeof(DbIdEditorButtonHandler))]
-        [Property(Text = "Привязка к БД", Category = DbCategories.CommonParameter)]
+        [Property(Text = "Привязка к БД", Category = CAE.DbCategories.CommonParameter)]
         [TypeConverter(typeof(DbIdConverter))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(RefreshProperties.All)]

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using Galmeria.CAE;
 using Galmeria.CAE.TableService;
 
 namespace Galmeria.OPS.GostTable

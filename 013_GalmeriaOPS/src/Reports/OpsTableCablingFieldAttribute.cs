@@ -1,5 +1,4 @@
 using Galmeria.CAE;
-using Galmeria.Reports;
 using Galmeria.Data;
 using Galmeria.Common;
 using Galmeria.Reflection;

@@ -1,3 +1,5 @@
+using Galmeria.CAE.Report.UgoList;
+
 namespace Galmeria.CAE.TableService
 {
     /// <summary>
