@@ -40,6 +40,12 @@ namespace Galmeria.Data
         {
         }
 
+        /// <summary>Sets a property that the category is made from; a real change is announced as a category change.</summary>
+        protected void SetCategoryChangedValue<T>(ref T valRef, T newValue)
+        {
+            CategoryUtils.SetCategoryChangedValue(ref valRef, newValue, this);
+        }
+
         /// <summary>Called before the category changes.</summary>
         protected virtual void OnCategoryChanging()
         {

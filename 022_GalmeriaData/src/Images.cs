@@ -142,5 +142,8 @@ namespace Galmeria.Data
 
         [Image("DataFieldPrimitive.png")]
         DataFieldPrimitive,
+
+        [Image("DataBaseView24.png")]
+        DataBaseView24,
     }
 }

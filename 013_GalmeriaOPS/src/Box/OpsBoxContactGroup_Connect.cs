@@ -471,7 +471,7 @@ namespace Galmeria.OPS.Box
                 List<OpsBoxContact> contacts = GetContacts();
                 if (contacts.Count == 1)
                 {
-                    if (contacts[0].ContactSide == OpsBoxContactSide.B)
+                    if (contacts[0].ContactSide == OpsBoxLinkContactSide.B)
                         return "Сторона B";
                     return "Сторона A";
                 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Media;
 
+using Galmeria.Acad;
 using Galmeria.Controls.UI;
 using Galmeria.Data;
 using Galmeria.Data.UI;
@@ -41,7 +42,7 @@ namespace Galmeria.OPS.DbObjects
             this.Mass = "";
         }
 
-        [PropPageButton(Text = "Привязка к БД", Icon = Images.DataBaseView24, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Data.Images.DataBaseView24, HandlerType = typeof(DbIdEditorButtonHandler))]
         [Property(Text = "Привязка к БД", Category = CAE.DbCategories.CommonParameter)]
         [TypeConverter(typeof(DbIdConverter))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
