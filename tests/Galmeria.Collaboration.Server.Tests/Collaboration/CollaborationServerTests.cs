@@ -15,6 +15,10 @@ using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
+// One test class at a time: a server start scans every loaded Galmeria.* assembly, and the protobuf model that another
+// test's serializers compile is a dynamic one (Galmeria.ProtoBuf.RuntimeTypeModel) that cannot be read half built.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Galmeria.Collaboration.Server.Tests.Collaboration;
 
 /// <summary>
