@@ -24,9 +24,20 @@ namespace Galmeria.Studio.Tests.Shell
             item.PerformClick();
         }
 
-        /// <summary>Acts on the window shown next (the last open form), once its modal loop runs.</summary>
+        /// <summary>
+        /// Acts on the window shown next (the last open form), once its modal loop runs. A window still open after
+        /// ten seconds is closed, so that a broken job fails its test instead of waiting for a user.
+        /// </summary>
         private static void Answer(Action<Form> action)
         {
+            var watchdog = new Timer { Interval = 10000 };
+            watchdog.Tick += delegate
+            {
+                watchdog.Dispose();
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    open.Close();
+            };
+            watchdog.Start();
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
@@ -72,6 +83,8 @@ namespace Galmeria.Studio.Tests.Shell
         {
             StudioShell.Run(studio =>
             {
+                if (studio.Workspace.IsOpened)
+                    studio.Workspace.CloseNoSave();
                 string message = null;
                 string formLeftOpen = null;
                 Answer(form =>
@@ -125,13 +138,15 @@ namespace Galmeria.Studio.Tests.Shell
         }
 
         [Fact]
-        public void SaveAll_KeepsTheTextEditedInAnOpenedFileOfTheProject()
+        public void SaveAll_KeepsTheTextEditedInAnOpenedFileAndTheProjectsOtherFiles()
         {
             StudioShell.Run(studio =>
             {
                 IProject project = StudioShellTests.NewProject(studio, "saveall");
                 IDocument note = StudioShellTests.AddNote(studio, project, "s.note");
                 ((TestNote)note.Object).Text = "было";
+                IDocument other = StudioShellTests.AddNote(studio, project, "t.note");
+                ((TestNote)other.Object).Text = "другая";
                 studio.Workspace.SaveAll();
                 string workspace = studio.Workspace.Path;
                 studio.Workspace.CloseNoSave();
@@ -143,6 +158,8 @@ namespace Galmeria.Studio.Tests.Shell
                 Click(studio, "Файл", "Сохранить все");
 
                 Assert.Contains("стало", File.ReadAllText(note.Path));
+                // The project's other file, not opened, is left as it was.
+                Assert.Contains("другая", File.ReadAllText(other.Path));
                 studio.MainForm.Browser.CloseView(studio.MainForm.Browser.ActiveView);
                 studio.Workspace.CloseNoSave();
             });
