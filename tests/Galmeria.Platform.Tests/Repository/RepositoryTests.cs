@@ -4,6 +4,9 @@ using Galmeria.Container;
 using Galmeria.Container.Registration;
 using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.Core.Container.ProjectScope;
+using Galmeria.EventBroker;
+using Galmeria.EventBroker.Strategies;
+using Galmeria.EventBroker.Subscriptions;
 using Galmeria.ModelsRepository;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.Connection;
@@ -176,6 +179,22 @@ public sealed partial class RepositoryTests : Xunit.IAsyncLifetime
             Assert.Equal("Pipe", connection.GetCommit(connection.GetCurrentCommitId()).Message);
         }
 
+        await project.DisposeAsync();
+    }
+
+    [Fact]
+    public async Task ModelChangesReachTheEventBrokerUnderTheChangedObjectsInterface()
+    {
+        var (project, repository) = OpenProject(openExisting: false);
+        var received = new TaskCompletionSource<int>(TaskCreationOptions.RunContinuationsAsynchronously);
+        var subscription = project.CreateLifetime();
+        ContainerTests.Resolve<IConcurrentActionEventSubscriptionApplier>(subscription)
+            .Subscribe<IProduct, EventArgs, IPublicationByTimerStrategy, IAnyThreadExecutorStrategy>(subscription, pack => received.TrySetResult(pack.Count()));
+
+        CreatePipe(repository);
+
+        Assert.True(await received.Task.WaitAsync(TimeSpan.FromSeconds(10)) > 0);
+        await subscription.DisposeAsync();
         await project.DisposeAsync();
     }
 }
