@@ -14,8 +14,6 @@ using Galmeria.Studio.Utils;
 using Galmeria.Reflection;
 using Galmeria.Studio.Solution;
 
-using GalvaRio = Galmeria.Kit.Services;
-using CwButtons = Galmeria.Kit.Services.Buttons;
 
 namespace Galmeria.Acad
 {
@@ -229,7 +227,7 @@ namespace Galmeria.Acad
 				foreach (Galmeria.Common.Nets.INode node in Nodes)
 				{
 					ClearObjectFields(node);
-					node.ClearNode();
+					node.Nodes.RemoveAll();
 					ITraceVertical pipe = node as ITraceVertical;
 					if (pipe != null)
 					{
@@ -761,7 +759,7 @@ namespace Galmeria.Acad
 							// with a null worker, which yields a bare AcadNode.
 							switch (woWrapper.WoDrive.WoType)
 							{
-								case WiseObjectType.ATTRIBUTE:
+								case WiseObjectType.WO_ATTRIBUTE:
 									{
 										AcadAttributeNote attributeNote = new AcadAttributeNote();
 										attributeNote.AcId = id;
@@ -773,7 +771,7 @@ namespace Galmeria.Acad
 										}
 										return attributeNote;
 									}
-								case WiseObjectType.COMPLEX:
+								case WiseObjectType.WO_COMPLEX:
 									{
 										AcadComplex complex = new AcadComplex();
 										complex.AcId = id;
@@ -786,8 +784,8 @@ namespace Galmeria.Acad
 										}
 										return complex;
 									}
-								case WiseObjectType.GEOMETRY:
-									if (woWrapper.WoDrive.WoClass == ClassType.TEXT_ELEMENT)
+								case WiseObjectType.WO_ELEMENT:
+									if (woWrapper.WoDrive.WoClass == ClassType.CLASS_TEXTELEM)
 									{
 										AcadTextElement txtElem = new AcadTextElement();
 										txtElem.AcId = id;
@@ -952,7 +950,7 @@ namespace Galmeria.Acad
 
 					switch (attr.PrpType)
 					{
-						case PropertyType.Primitive:
+						case PropertyType.Primetive:
 							{
 								Object value = db[typeInfo.fields[i]];
 
@@ -1014,7 +1012,7 @@ namespace Galmeria.Acad
 								typeInfo.accessors[i].SetValue(obj, val);
 							}
 							break;
-						case PropertyType.ObjectCollection:
+						case PropertyType.Collection:
 							{
 								// A collection property left null by the type is skipped on load,
 								// and also skipped on save, so it is never written.
@@ -1068,7 +1066,7 @@ namespace Galmeria.Acad
 
 							objRef.AcId = value2;
 							break;
-						case PropertyType.WeakReferenceCollection:
+						case PropertyType.CollectionRefs:
 							{
 								var refs = typeInfo.accessors[i].GetValue(obj) as IList;
 
@@ -1080,11 +1078,11 @@ namespace Galmeria.Acad
 									ArrayList items = value as ArrayList;
 									for (int j = 0; j < items.Count; j++)
 									{
-										ReferenceId refId = (ReferenceId)items[j];
+										ReferenceId itemRefId = (ReferenceId)items[j];
 
 										GlobalId gId;
 
-										gId = db.getRefObjectId(refId.AcId);
+										gId = db.getRefObjectId(itemRefId.AcId);
 										if (gId.paperId == -1)
 											gId.paperId = id.paperId;
 
@@ -1117,7 +1115,7 @@ namespace Galmeria.Acad
 
 					switch (attr.PrpType)
 					{
-						case PropertyType.Primitive:
+						case PropertyType.Primetive:
 							{
 								if (pi.PropertyType.IsEnum)
 								{
@@ -1151,7 +1149,7 @@ namespace Galmeria.Acad
 								}
 							}
 							break;
-						case PropertyType.ObjectCollection:
+						case PropertyType.Collection:
 							{
 								IList list = value as IList;
 
@@ -1227,7 +1225,7 @@ namespace Galmeria.Acad
 								}
 							}
 							break;
-						case PropertyType.WeakReferenceCollection:
+						case PropertyType.CollectionRefs:
 							{
 								var acadObj = obj as AcadObject;
 								CwAssert.Assert(acadObj != null);
@@ -1286,7 +1284,7 @@ namespace Galmeria.Acad
 					PropertyInfo pi = typeInfo.child_props[i];
 					UgoPropertyAttribute attr = typeInfo.child_attrs[i];
 
-					if (attr.PrpType == PropertyType.DataArray)
+					if (attr.PrpType == PropertyType.CollectionData)
 					{
 						IList list = typeInfo.children_accessors[i].GetValue(obj) as IList;
 						list.Clear();
@@ -1333,7 +1331,7 @@ namespace Galmeria.Acad
 					UgoPropertyAttribute attr = typeInfo.child_attrs[i];
 
 					if (attr.PrpType != PropertyType.Data &&
-						attr.PrpType != PropertyType.DataArray) continue;
+						attr.PrpType != PropertyType.CollectionData) continue;
 
 					PropertyInfo pi = typeInfo.child_props[i];
 
@@ -1343,7 +1341,7 @@ namespace Galmeria.Acad
 
 					if (value != null)
 					{
-						if (attr.PrpType == PropertyType.DataArray)
+						if (attr.PrpType == PropertyType.CollectionData)
 						{
 							IList list = value as IList;
 
@@ -1384,7 +1382,7 @@ namespace Galmeria.Acad
 					}
 					else
 					{
-						if (attr.PrpType == PropertyType.DataArray)
+						if (attr.PrpType == PropertyType.CollectionData)
 						{
 							db.remDataArr(pi.Name);
 						}

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Kit;
-using Galmeria.Kit.pnid;
 using Galmeria.Platform;
+using Galmeria.Design;
 using Galmeria.Reflection;
 using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
 using System.Windows;
 using Galmeria.Common.Nets;
-using Galmeria.Utils.CommonTypes;
 using Galmeria.Studio;
 using System.IO.Packaging;               
 
@@ -169,9 +168,9 @@ namespace Galmeria.Acad
             {
                 wo.workWith(AcId);
                 wo.Open();
-                if (wo.WoDrive.WoType == WiseObjectType.connObject)
+                if (wo.WoDrive.WoType == WiseObjectType.WO_CONNECTOR)
                 {
-                    int[] lst = wo.getConnPointList(ConnectionType.ctAll);
+                    int[] lst = wo.getConnPointList(ConnectionType.CONN_ALL);
                     if (lst.Length == 1)
                     {
                         cpIndex = lst[0];
@@ -191,7 +190,7 @@ namespace Galmeria.Acad
             {
                 wo.workWith(AcId);
                 wo.Open();
-                int idx = wo.WoLinks.getCpIndexByPosition(pos, ConnectionType.ctAll);
+                int idx = wo.WoLinks.getCpIndexByPosition(pos, ConnectionType.CONN_ALL);
                 // A negative index means no connection point is at that position.
                 if (idx >= 0)
                 {
@@ -233,8 +232,8 @@ namespace Galmeria.Acad
         public virtual bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType,
                 out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.Exoskeleton;
-            arrowType = AcadNoteLineArrow.alaNone;
+            noteType = CadNoteTypeList.NO_TYPE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             strData = null;
             return false;
         }
@@ -451,7 +450,7 @@ namespace Galmeria.Acad
                     wso.ClearViews();
                     if (ob != null)
                     {
-                        if (wso.WoClass == ClassType.clName)
+                        if (wso.WoClass == ClassType.CLASS_ELEMENT)
                             wso.Show2DUgo = ob.Show2DUgo;
                         foreach (IViewPart vp in vplst)
                             vp.SetViewPart(wso);
@@ -645,9 +644,9 @@ namespace Galmeria.Acad
         /// <summary>
         /// Returns a new list, so callers may change it without changing Nodes.
         /// </summary>
-        public virtual List<INode> GetSubNodes()
+        public virtual List<Galmeria.Common.Nets.INode> GetSubNodes()
         {
-            List<INode> ret = new List<INode>();
+            List<Galmeria.Common.Nets.INode> ret = new List<Galmeria.Common.Nets.INode>();
             ret.AddRange(Nodes);
             return ret;
         }

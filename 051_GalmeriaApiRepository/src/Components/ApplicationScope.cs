@@ -100,7 +100,7 @@ internal sealed class ApplicationScope : ComponentsScope
         // the editable type definition provider registered below.
         this.Register<ExpressionEvaluator.IConcurrentCustomFunctionsSchema>(() => new ExpressionEvaluator.CommonFunctions.ConcurrentCustomFunctionsSchema(this.TypesProvider.GetInstances<ExpressionEvaluator.ICustomFunction, ExpressionEvaluator.CustomFunctionAttribute>().ToList(), this.TypesProvider.GetInstances<ExpressionEvaluator.CommonFunctions.Generators.ICustomFunctionGenerator, ExpressionEvaluator.CommonFunctions.Generators.CustomFunctionGeneratorAttribute>().ToList(), this.Resolve<DataProvider.IConcurrentEditableTypeDefinitionProvider>()));
         this.Register<ExpressionEvaluator.IValueTypeConvertersSchema>(() => new ExpressionEvaluator.CommonFunctions.ValueTypeConverters.ValueTypeConvertersSchema(this.TypesProvider.GetInstances<ExpressionEvaluator.IValueTypeConverter, ExpressionEvaluator.ValueTypeConverterAttribute>().ToList(), this.TypesProvider.GetInstances<ExpressionEvaluator.CommonFunctions.Generators.IValueTypeConverterGenerator, ExpressionEvaluator.CommonFunctions.Generators.ValueTypeConverterGeneratorAttribute>().ToList(), this.Resolve<DataProvider.IConcurrentEditableTypeDefinitionProvider>()));
-        this.Register<DataProvider.IConcurrentEditableTypeDefinitionProvider>(() => new EmptyConcurrentEditableTypeDefinitionProvider());
+        this.Register<DataProvider.IConcurrentEditableTypeDefinitionProvider>(() => new DataProvider.EmptyConcurrentEditableTypeDefinitionProvider());
 
         // The lifetime factory gets this scope, so data provider lifetimes it creates resolve from
         // the application registrations.
