@@ -18,10 +18,10 @@ namespace Galmeria.ModelsRepository.FamilyInitializers;
 public sealed class AxisInitializer : IPredefinedFamilyInitializer<IAxis>
 {
    /// <summary>
-   /// Parabolic interpolation is the starting mode for every new axis; the two points below give it
+   /// Linear interpolation is the starting mode for every new axis; the two points below give it
    /// a start and an end.
    /// </summary>
-   private const TraceSegmentInterpolation DefaultTraceSegmentInterpolation = TraceSegmentInterpolation.Parabolic;
+   private const TraceSegmentInterpolation DefaultTraceSegmentInterpolation = TraceSegmentInterpolation.Linear;
    /// <summary>
    /// A default axis runs from the origin straight up 1000 mm along Z, so a new axis has non-zero
    /// length.

@@ -25,12 +25,12 @@ internal abstract class LeaderInitializerBase<T>
    {
       ThrowIf.Argument.IsNull(familyInitializer, nameof(familyInitializer));
       // These defaults are shared by all leader kinds: text height, text indent, extension line
-      // on, bound at the right bottom.
+      // on, the extension line following the bound object.
       familyInitializer
          .SetProperty(leader => leader.TextHeight, DefaultLeaderParameters.TextHeight)
          .SetProperty(leader => leader.IndentAroundText, DefaultLeaderParameters.IndentAroundText)
          .SetProperty(leader => leader.HasExtensionLine, true)
-         .SetProperty(leader => leader.PositionBindingKind, LeaderPositionBindingKind.RightBottom);
+         .SetProperty(leader => leader.PositionBindingKind, LeaderPositionBindingKind.ExtensionLineOnly);
 
       // The derived step runs last, so a subclass can override any shared default set above.
       Initialize(familyInitializer);

@@ -26,6 +26,6 @@ public sealed class LinearVentilationEquipmentInitializer
         // length.
         familyInitializer.SetProperty(
             equipment => equipment.AbsoluteRoughness,
-            Length.CreateOrThrow(ValueObjectsAccess.Meter.FromMillimeter(val: 1)));
+            Length.CreateOrThrow(ValueObjectsAccess.Meter.FromMillimeter(1)));
     }
 }
