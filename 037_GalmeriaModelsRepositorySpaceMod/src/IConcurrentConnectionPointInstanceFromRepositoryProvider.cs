@@ -16,7 +16,6 @@ namespace Galmeria.ModelsRepository.SpaceModel
     /// Provides concurrent connection point instances from repository
     /// </summary>
     [InterceptorProxyClass]
-    [InstancePerMatchingLifetimeScope(typeof(IProjectLifetimeTag))]
     public interface IConcurrentConnectionPointInstanceFromRepositoryProvider
     {
         /// <summary>

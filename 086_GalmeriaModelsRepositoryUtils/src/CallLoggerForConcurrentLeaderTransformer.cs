@@ -1,5 +1,6 @@
 using Galmeria.Interceptors;
 using Galmeria.ModelRepository.CommonFamilyHelpers;
+using Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;

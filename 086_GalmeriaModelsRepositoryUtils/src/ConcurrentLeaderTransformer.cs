@@ -11,7 +11,7 @@ using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.SpaceModel;
 using Galmeria.ModelsRepository.Views;
 using Galmeria.Collections.WriteProtected.Constant.Dictionary;
-using Prisarix.Common;
+using Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.Core.Container.Attributes;
 using Galmeria.Core.Container.LifetimeScopes;
@@ -57,7 +57,7 @@ internal sealed partial class ConcurrentLeaderTransformer : IConcurrentLeaderTra
 		ProductInstanceId boundProductInstanceId = leader.IdOfBoundProductInstance;
 		// An unbound leader depends on no instance transformation, so its list starts empty
 		// instead of asking the provider with an empty id.
-		List<FamilyId> result = ((boundProductInstanceId == ProductInstanceId.Empty) ? new List<FamilyId>() : _instanceTransformationProvider.GetProductInstanceTransformationDependencies(readAccess, boundProductInstanceId));
+		List<FamilyId> result = ((boundProductInstanceId == ProductInstanceId.Empty) ? new List<FamilyId>() : _instanceTransformationProvider.GetProductInstanceTransformationDependenciesFamilyIds(readAccess, boundProductInstanceId));
 		// The isometric view's projection feeds the camera transformation, so the view itself is a
 		// dependency when present.
 		if (TryGetIsometricOwnerViewParameters(readAccess, leader.FamilyId, out var isometricParameters))

@@ -1,4 +1,5 @@
 using Galmeria.ModelRepository.CommonFamilyHelpers;
+using Galmeria.ModelRepository.CommonFamilyHelpers.Leaders;
 using Galmeria.ModelsRepository.BasicData;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
