@@ -40,7 +40,16 @@ namespace Galmeria.ModelsRepository.DataProvider
 				}
 
 				var wrapper = TypeDefinitionWrapper.Create(typeDefinition);
-				definitions.AddRange(generators.Select(generator => wrapper.GenerateTypeDefinition(generator)));
+				var generated = generators.Select(generator => wrapper.GenerateTypeDefinition(generator)).ToList();
+				definitions.AddRange(generated);
+
+				// A list property's value is kept as a constant like any other (082's axis points), so
+				// each list kind has its constant kind too.
+				definitions.AddRange(generated
+					.Where(definition => definition.DtoConverter is not null && definition.ValueType.IsGenericType
+						&& definition.ValueType.GetGenericTypeDefinition() == typeof(IReadOnlyList<>))
+					.SelectMany(list => generators.OfType<TypeDefinitionGenerators.ConstantValueTypeDefinitionGenerator>()
+						.Select(generator => TypeDefinitionWrapper.Create(list).GenerateTypeDefinition(generator))));
 			}
 
 			var customTypeSerializer = customTypeSerializerFactory.Create(definitions);

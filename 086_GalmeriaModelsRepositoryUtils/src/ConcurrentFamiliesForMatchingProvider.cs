@@ -3,6 +3,7 @@ using Galmeria.Core.Container.LifetimeScopes;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.Products;
+using Galmeria.Collections.WriteProtected.Constant.List;
 
 namespace Galmeria.ModelsRepository.Utils;
 
@@ -46,8 +47,8 @@ public sealed class ConcurrentFamiliesForMatchingProvider : IConcurrentFamiliesF
 
         var instanceFilters = product
             .GetPredefinedFacades<BasicData.DwgViewTemplate.IDwgViewTemplateInstanceFilter>()
-            .Where(f => matcherId == f.GraphicalLayoutMatcherId)
-            .Select(f => f.FamilyId)
+            .Where(f => matcherId.AsUntyped() == f.GraphicalLayoutMatcherId)
+            .Select(f => f.FamilyId.AsUntyped())
             .ToConstantList();
 
         // Filter-selected families come first and the instance's own families follow; duplicates

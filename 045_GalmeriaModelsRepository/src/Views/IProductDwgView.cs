@@ -1,3 +1,5 @@
+using Galmeria.ModelsRepository.DataProvider;
+
 namespace Galmeria.ModelsRepository.Views
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace Galmeria.ModelsRepository.Views
     /// </summary>
     public interface IProductDwgView : IProductView, IReadOnlyProductDwgView
     {
+        new ViewId Id { get; }
     }
 }

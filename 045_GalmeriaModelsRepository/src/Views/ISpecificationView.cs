@@ -1,3 +1,5 @@
+using Galmeria.ModelsRepository.DataProvider;
+
 namespace Galmeria.ModelsRepository.Views
 {
     /// <summary>
@@ -5,6 +7,8 @@ namespace Galmeria.ModelsRepository.Views
     /// </summary>
     public interface ISpecificationView : IProductView, IReadOnlySpecificationView
     {
+        new ViewId Id { get; }
+
         new IReadOnlySpecificationView AsReadOnly();
     }
 }

@@ -1,3 +1,5 @@
+using Galmeria.ModelsRepository.DataProvider;
+
 namespace Galmeria.ModelsRepository.Views
 {
     /// <summary>
@@ -5,6 +7,8 @@ namespace Galmeria.ModelsRepository.Views
     /// </summary>
     public interface ITableView : IProductView, IReadOnlyTableView
     {
+        new ViewId Id { get; }
+
         new IReadOnlyTableView AsReadOnly();
     }
 }

@@ -1,0 +1,93 @@
+using System;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Core.Container.Attributes;
+using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.ModelsRepository.BasicData;
+using Galmeria.ModelsRepository.DataProvider;
+using Galmeria.ModelsRepository.ObjectsProperties;
+using Galmeria.ModelsRepository.Products;
+using Galmeria.ModelsRepository.Services;
+
+namespace Galmeria.ModelsRepository.SpaceModel
+{
+    /// <summary>
+    /// The placement of a product instance is the transformation of its model in space
+    /// (<see cref="ISpaceGraphicModel"/>), read and written in the instance's own context.
+    /// An instance whose product has no model in space stands where its owner stands.
+    /// </summary>
+    [InstancePerMatchingLifetimeScope(typeof(IApplicationLifetimeTag))]
+    public sealed class ConcurrentProductInstanceTransformer : IConcurrentProductInstanceTransformer
+    {
+        private readonly DataValueFieldId _transformationFieldId;
+        private readonly IConcurrentClearPropertyInstanceValueService _clearPropertyInstanceValueService;
+
+        public ConcurrentProductInstanceTransformer(IConcurrentFamilyFacadeFieldIdProvider fieldIdProvider, IConcurrentClearPropertyInstanceValueService clearPropertyInstanceValueService)
+        {
+            if (fieldIdProvider is null)
+                throw new ArgumentNullException(nameof(fieldIdProvider));
+            _clearPropertyInstanceValueService = clearPropertyInstanceValueService ?? throw new ArgumentNullException(nameof(clearPropertyInstanceValueService));
+            _transformationFieldId = fieldIdProvider.FromPredefinedFacade((ISpaceGraphicModel model) => model.Transformation);
+        }
+
+        public void SetTransformationMatrix(IProductInstance productInstance, TransformationMatrix transformationMatrix)
+        {
+            if (transformationMatrix is null)
+                throw new ArgumentNullException(nameof(transformationMatrix));
+
+            GetFamily(productInstance).AsRepositoryObject().GetProperty<TransformationMatrix>(_transformationFieldId).SetValueIgnoringLock(transformationMatrix);
+        }
+
+        public TransformationMatrix GetTransformationMatrix(IReadOnlyProductInstance productInstance)
+        {
+            if (productInstance is null)
+                throw new ArgumentNullException(nameof(productInstance));
+
+            return productInstance.TryGetPredefinedFacade<ISpaceGraphicModel>(out var model) ? model.Transformation : TransformationMatrix.Identity;
+        }
+
+        public FamilyId GetTransformationFamilyId(IReadOnlyProductInstance productInstance)
+        {
+            if (productInstance is null)
+                throw new ArgumentNullException(nameof(productInstance));
+
+            return productInstance.GetPredefinedFamilyOrThrow<ISpaceGraphicModel>().Id;
+        }
+
+        public IReadOnlyPropertyInstance<TransformationMatrix> GetTransformationProperty(IReadOnlyProductInstance productInstance)
+        {
+            if (productInstance is null)
+                throw new ArgumentNullException(nameof(productInstance));
+
+            return productInstance.GetPredefinedFamilyOrThrow<ISpaceGraphicModel>().GetProperty<TransformationMatrix>(_transformationFieldId);
+        }
+
+        public InstanceFieldId GetTransformationInstanceFieldId(IReadOnlyProductInstance productInstance) =>
+            new InstanceFieldId(GetTransformationFamilyId(productInstance), _transformationFieldId);
+
+        public void TransformBy(IProductInstance productInstance, TransformationMatrix matrix)
+        {
+            if (productInstance is null)
+                throw new ArgumentNullException(nameof(productInstance));
+            if (matrix is null)
+                throw new ArgumentNullException(nameof(matrix));
+
+            // The given matrix is applied after the current placement, as 037's provider composes
+            // nested placements (inner * outer).
+            SetTransformationMatrix(productInstance, GetTransformationMatrix(productInstance.AsReadOnly()) * matrix);
+        }
+
+        /// <summary>
+        /// Drops the instance's own value, so the instance takes the placement of its product again.
+        /// </summary>
+        public void ClearTransformationMatrix(IProductInstance productInstance) =>
+            _clearPropertyInstanceValueService.ClearPropertyInstanceValue(GetFamily(productInstance).AsRepositoryObject(), _transformationFieldId);
+
+        private static Galmeria.ModelsRepository.PredefinedFamilies.ProductInstancePredefinedFamily<ISpaceGraphicModel> GetFamily(IProductInstance productInstance)
+        {
+            if (productInstance is null)
+                throw new ArgumentNullException(nameof(productInstance));
+
+            return productInstance.GetPredefinedFamilyOrThrow<ISpaceGraphicModel>();
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using Galmeria.Common.InternationalSystemOfUnits.Access;
+using Galmeria.Common.ValueObjects.Common;
+using Galmeria.Container;
+using Galmeria.Container.Registration;
+using Galmeria.Core.Container.LifetimeScopes;
+using Galmeria.Core.Container.ProjectScope;
+using Galmeria.ModelsRepository;
+using Galmeria.ModelsRepository.BasicData;
+using Galmeria.ModelsRepository.Connection;
+using Galmeria.ModelsRepository.BasicData.Leaders;
+using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
+using Galmeria.ModelsRepository.BasicData.Levels;
+using Galmeria.ModelsRepository.DataProvider;
+using Galmeria.ModelsRepository.DataProvider.TransactionDescriptions;
+using Galmeria.ModelsRepository.DefaultFamilyParameters;
+using Galmeria.ModelsRepository.Products;
+using Galmeria.ModelsRepository.SpaceModel;
+using Galmeria.ModelsRepository.Utils;
+using Galmeria.ModelsRepository.Views;
+using Galmeria.Platform.Tests.Container;
+
+namespace Galmeria.Platform.Tests.RepositoryServices;
+
+// The repository services of issue 16 (037, 082, 086, 092) in the repository that the platform start opens.
+[Collection("Platform start")]
+public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
+{
+    private static readonly TransactionInfo Transaction = new(TransactionDescription.Default, TransactionMode.Default);
+
+    private readonly string _folder = Directory.CreateTempSubdirectory("galmeria-services").FullName;
+    private INestedLifetime _root = null!;
+    private INestedLifetime _project = null!;
+    private IConcurrentRepository _repository = null!;
+
+    public Task InitializeAsync()
+    {
+        _root = ContainerTests.Start(new TestLogger());
+        var configuration = new ProjectConfiguration(false, _folder, "Project.gal");
+        _project = _root.CreateLifetime<IProjectLifetimeTag>([
+            new InstanceRegistration<IProjectLifetimeTag>(configuration),
+            new InstanceRegistration<IProjectLifetimeTag>(configuration.ProjectLocation)]);
+        _repository = ContainerTests.Resolve<IConcurrentRepository>(_project);
+        return Task.CompletedTask;
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _project.DisposeAsync();
+        await _root.DisposeAsync();
+        Directory.Delete(_folder, true);
+    }
+
+    private static TransformationMatrix Translation(double x, double y, double z) =>
+        new(new Position3D(ValueObjectsAccess.Meter.FromMeter(x), ValueObjectsAccess.Meter.FromMeter(y), ValueObjectsAccess.Meter.FromMeter(z)),
+            Vector3.XAxis, Vector3.YAxis, Vector3.ZAxis);
+
+    private void Execute(Action<RepositoryWriteAccess> action) => Assert.True(_repository.TryExecuteTransaction(action, Transaction));
+
+    [Fact]
+    public void FamilyInitializersFillANewLevelAndLeader()
+    {
+        ModelId productId = default;
+        Execute(access =>
+        {
+            var product = access.NewProduct();
+            Assert.True(product.TryAddPredefinedFamily<ILevel>(out _));
+            Assert.True(product.NewView<ITableView>().TryAddPredefinedFamily<ISimpleLeader>(out _));
+            productId = product.ProductId;
+        });
+
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProduct(productId, out var read));
+        Assert.Equal("Level", read.GetPredefinedFamilyOrThrow<ILevel>().Facade().LevelName);
+        var view = Assert.Single(read.ModelViewsRead);
+        Assert.True(view.TryGetPredefinedFamily<ISimpleLeader>(out var leaderFamily));
+        var leader = leaderFamily.Facade();
+        Assert.Equal(DefaultLeaderParameters.TextHeight, leader.TextHeight);
+        Assert.Equal(DefaultLeaderParameters.IndentAroundText, leader.IndentAroundText);
+        Assert.True(leader.HasExtensionLine);
+        Assert.True(leader.HasDividingLine);
+        Assert.Equal(LeaderPositionBindingKind.ExtensionLineOnly, leader.PositionBindingKind);
+    }
+
+    [Fact]
+    public void TableAndSpecificationViewsAreCreatedAndReadBack()
+    {
+        ViewId tableId = default, specificationId = default;
+        Execute(access =>
+        {
+            var product = access.NewProduct();
+            tableId = product.NewView<ITableView>().Id;
+            specificationId = product.NewView<ISpecificationView>().Id;
+        });
+
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProductView<IReadOnlyTableView>(tableId, out var table));
+        Assert.IsType<Galmeria.ViewDocuments.Implementation.TableView>(table);
+        Assert.True(connection.TryGetProductView<IReadOnlySpecificationView>(specificationId, out var specification));
+        Assert.Equal(specificationId, specification.Id);
+        Assert.False(connection.TryGetProductView<IReadOnlyTableView>(specificationId, out _));
+    }
+
+    // A pipe placed at (1, 2, 3) with its connection point, placed in an assembly that is itself placed
+    // at (10, 0, 0) in a building.
+    private (ModelId Assembly, ModelId Building, ProductInstanceId PipeInAssembly) CreatePlacedPipe()
+    {
+        ModelId assemblyId = default, buildingId = default;
+        Execute(access =>
+        {
+            var pipe = access.NewProduct();
+            Assert.True(pipe.TryAddPredefinedFamily<ISpaceGraphicModel>(out var model));
+            model.EditableFacade().SetProperty(f => f.Transformation, Translation(1, 2, 3));
+            Assert.True(pipe.TryAddPredefinedFamily<ISpaceConnectionPoint>(out var point));
+            point.EditableFacade().SetProperty(f => f.Width, Length.CreateOrThrow(ValueObjectsAccess.Meter.FromMillimeter(200)));
+
+            var assembly = access.NewProduct();
+            Assert.True(assembly.TryAddPredefinedFamily<ISpaceGraphicModel>(out var assemblyModel));
+            assemblyModel.EditableFacade().SetProperty(f => f.Transformation, Translation(10, 0, 0));
+            assembly.NewProductInstance(pipe);
+
+            var building = access.NewProduct();
+            building.NewProductInstance(assembly);
+            assemblyId = assembly.ProductId;
+            buildingId = building.ProductId;
+        });
+
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProduct(assemblyId, out var read));
+        return (assemblyId, buildingId, Assert.Single(read.NestedInstances).Id);
+    }
+
+    [Fact]
+    public void ConnectionPointsOfProductsAreFoundWhereTheirInstancesStandInSpace()
+    {
+        var (assemblyId, buildingId, _) = CreatePlacedPipe();
+        var provider = ContainerTests.Resolve<IConcurrentConnectionPointInstanceFromRepositoryProvider>(_project);
+
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProduct(assemblyId, out var assembly));
+        var point = Assert.Single(provider.GetConnectionPointsOfProduct(connection, assembly));
+        Assert.Equal(Translation(1, 2, 3), point.Matrix);
+        Assert.Equal(ValueObjectsAccess.Meter.FromMillimeter(200), point.Parameters.Width.Meter);
+
+        // One level up the pipe's placement is taken into the assembly's.
+        Assert.True(connection.TryGetProduct(buildingId, out var building));
+        var inBuilding = Assert.Single(provider.GetConnectionPointsOfProduct(connection, building));
+        Assert.Equal(Translation(11, 2, 3), inBuilding.Matrix);
+        Assert.False(provider.TryGetConnectionPointOfProductByPredicate(connection, building, (parameters, _) => parameters.Width.Meter > ValueObjectsAccess.Meter.FromMeter(1), out _));
+    }
+
+    [Fact]
+    public void LeaderBoundToAnInstanceKeepsItsPlaceAndFollowsTheInstanceThrough086()
+    {
+        var (assemblyId, _, pipeId) = CreatePlacedPipe();
+        var transformer = ContainerTests.Resolve<IConcurrentLeaderTransformer>(_project);
+        var global = new LeaderPositionParameters(
+            new Position2D(ValueObjectsAccess.Meter.FromMeter(5), ValueObjectsAccess.Meter.FromMeter(5)),
+            new Position2D(ValueObjectsAccess.Meter.FromMeter(1), ValueObjectsAccess.Meter.FromMeter(2)),
+            ValueObjectsAccess.Meter.FromMeter(3));
+        FamilyId leaderId = default;
+
+        Execute(access =>
+        {
+            Assert.True(access.GetProduct(assemblyId).NewView<ITableView>().TryAddPredefinedFamily<ISimpleLeader>(out var leader));
+            transformer.BindLeaderPositionToProductInstance(access.ReadAccess, leader.AsPredefined(), LeaderPositionBindingKind.WholeLeader, pipeId, in global);
+            leaderId = leader.Id;
+
+            // Stored in the instance's coordinates: the extension line ends at the instance's origin.
+            Assert.Equal(Position2D.Zero, leader.Facade().ExtensionLinePosition);
+            Assert.Equal(global, transformer.GetGlobalPositionsWithDependencies(access.ReadAccess, leader.Facade(), out var dependencies));
+            Assert.Contains(access.GetProductInstance(pipeId).GetPredefinedFamilyOrThrow<ISpaceGraphicModel>().Id, dependencies);
+
+            // Unbound positions alone move with the model: a whole-bound leader stays with its instance.
+            transformer.TransformUnboundPositions(leader.AsPredefined(), Translation(0, 0, 7));
+            Assert.Equal(global, transformer.GetGlobalPositionsWithDependencies(access.ReadAccess, leader.Facade(), out _));
+
+            // Unbound again, the leader keeps its global place, and now the model shift moves it.
+            transformer.SetPositionBindingKind(access.ReadAccess, leader.AsPredefined(), LeaderPositionBindingKind.None);
+            transformer.TransformUnboundPositions(leader.AsPredefined(), Translation(0, 0, 7));
+            Assert.Equal(global with { LeaderPositionHeight = ValueObjectsAccess.Meter.FromMeter(10) },
+                transformer.GetGlobalPositionsWithDependencies(access.ReadAccess, leader.Facade(), out _));
+        });
+    }
+}
