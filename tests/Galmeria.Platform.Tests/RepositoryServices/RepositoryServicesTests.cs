@@ -181,4 +181,29 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
                 transformer.GetGlobalPositionsWithDependencies(access.ReadAccess, leader.Facade(), out _));
         });
     }
+
+    // 039's object factory clones a product from a sample root object into a new model (the reference
+    // cloners' engine, ICloner, has no implementation and no caller); the clone comparers the start
+    // registers tell the clone from another product.
+    [Fact]
+    public void ProductClonedFromASampleIsTakenForItsSourceByTheCloneComparer()
+    {
+        var (assemblyId, _, _) = CreatePlacedPipe();
+        ModelId cloneId = default, otherId = default;
+        Execute(access =>
+        {
+            cloneId = access.NewProduct(access.GetProduct(assemblyId).AsReadOnly()).ProductId;
+            otherId = access.NewProduct().ProductId;
+        });
+
+        var comparers = ContainerTests.Resolve<IReadOnlyList<Galmeria.ModelsRepository.CloneComparer.IConcurrentObjectCloneComparer>>(_root.CreateLifetime());
+        var productComparer = Assert.Single(comparers, c => c.ObjectType == typeof(IReadOnlyProduct));
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProduct(assemblyId, out var source));
+        Assert.True(connection.TryGetProduct(cloneId, out var clone));
+        Assert.True(connection.TryGetProduct(otherId, out var other));
+        Assert.NotEqual(assemblyId, cloneId);
+        Assert.True(productComparer.CompareObjects(source, clone));
+        Assert.False(productComparer.CompareObjects(source, other));
+    }
 }
