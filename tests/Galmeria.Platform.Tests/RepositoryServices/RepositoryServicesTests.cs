@@ -57,13 +57,14 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
     private void Execute(Action<RepositoryWriteAccess> action) => Assert.True(_repository.TryExecuteTransaction(action, Transaction));
 
     [Fact]
-    public void FamilyInitializersFillANewLevelAndLeader()
+    public void FamilyInitializersFillANewLevelLeaderAndVentilationEquipment()
     {
         ModelId productId = default;
         Execute(access =>
         {
             var product = access.NewProduct();
             Assert.True(product.TryAddPredefinedFamily<ILevel>(out _));
+            Assert.True(product.TryAddPredefinedFamily<Galmeria.ModelsRepository.VentilationData.ILinearVentilationEquipment>(out _));
             Assert.True(product.NewView<ITableView>().TryAddPredefinedFamily<ISimpleLeader>(out _));
             productId = product.ProductId;
         });
@@ -71,6 +72,8 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         using var connection = _repository.ReadConnection(true);
         Assert.True(connection.TryGetProduct(productId, out var read));
         Assert.Equal("Level", read.GetPredefinedFamilyOrThrow<ILevel>().Facade().LevelName);
+        Assert.Equal(Length.CreateOrThrow(ValueObjectsAccess.Meter.FromMillimeter(1)),
+            read.GetPredefinedFamilyOrThrow<Galmeria.ModelsRepository.VentilationData.ILinearVentilationEquipment>().Facade().AbsoluteRoughness);
         var view = Assert.Single(read.ModelViewsRead);
         Assert.True(view.TryGetPredefinedFamily<ISimpleLeader>(out var leaderFamily));
         var leader = leaderFamily.Facade();
