@@ -71,9 +71,9 @@ namespace Galmeria.ModelsRepository.SpaceModel
             if (matrix is null)
                 throw new ArgumentNullException(nameof(matrix));
 
-            // The given matrix is applied after the current placement, as 037's provider composes
-            // nested placements (inner * outer).
-            SetTransformationMatrix(productInstance, GetTransformationMatrix(productInstance.AsReadOnly()) * matrix);
+            // A product of matrices applies the right one first: the current placement, then the
+            // given matrix.
+            SetTransformationMatrix(productInstance, matrix * GetTransformationMatrix(productInstance.AsReadOnly()));
         }
 
         /// <summary>
