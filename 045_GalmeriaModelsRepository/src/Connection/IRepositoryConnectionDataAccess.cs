@@ -3,6 +3,7 @@ using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProviderAccess;
 using Galmeria.ModelsRepository.Families;
 using Galmeria.ModelsRepository.Objects;
+using Galmeria.ModelsRepository.ObjectsProperties;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 
 namespace Galmeria.ModelsRepository.Connection;
@@ -15,6 +16,12 @@ public interface IRepositoryConnectionDataAccess : IRepositoryFamilyFacadeProvid
 {
   IConcurrentFamilyFacadeSchema FamilyFacadeSchema { get; }
   IConcurrentTypeDefinitionSchema TypeDefinitionSchema { get; }
+
+  /// <summary>
+  /// One token per repository: objects read through two connections of the same repository belong
+  /// to the same connection in the sense of IReadOnlyRepositoryObjectReflection.BelongToSameRepositoryConnection.
+  /// </summary>
+  IRepositoryConnectionToken ConnectionToken { get; }
 
   IDataProviderReadAccess ReadAccess();
   IDataProviderWriteAccess WriteAccess();
@@ -40,6 +47,12 @@ public interface IRepositoryConnectionDataAccess : IRepositoryFamilyFacadeProvid
   T NewRootObject<T>(IReadOnlyRepositoryRootObject sampleRootObject) where T : class, IReadWriteRepositoryRootObject;
   T NewRootObjectWithTargetId<T>(RepositoryObjectId targetId) where T : class, IReadWriteRepositoryRootObject;
 
+  FamilyFacadeId GetFacadeId(FamilyId familyId);
   bool TryGetFamilyOwnerKind(FamilyId familyId, out FamilyOwnerKind familyOwnerKind);
   bool TryGetFamilyOwner(FamilyId familyId, out OneOfFamilyOwners familyOwner);
+
+  /// <summary>
+  /// A property instance of the family for one of its description's properties (families cache it).
+  /// </summary>
+  IPropertyInstance CreatePropertyInstance(FamilyId familyId, IPropertyDescription propertyDescription);
 }
