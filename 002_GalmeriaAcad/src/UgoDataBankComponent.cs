@@ -169,7 +169,7 @@ namespace Galmeria.Acad
 				if (attrs.Length > 0)
 				{
 					UgoPropertyAttribute attrp = attrs[0];
-					if (attrp.PrpType == PropertyType.Collection)
+					if (attrp.PrpType == PropertyType.CollectionData)
 					{
 						// An explicit ItemType wins; otherwise only List<T> gives the element
 						// type. Any other collection leaves type2 null and the next line throws.

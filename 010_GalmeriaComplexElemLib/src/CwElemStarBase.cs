@@ -561,7 +561,7 @@ namespace Galmeria.ComplexElemLib
                 Generate();
             }
         }
-        [UgoProperty(PrpType = PropertyType.Collection, ItemType = typeof(Branch))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(Branch))]
         public IList<Branch> Branches
         {
             get { return _branches.Value; }

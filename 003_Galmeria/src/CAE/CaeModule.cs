@@ -71,6 +71,8 @@ namespace Galmeria.CAE
             // This must come before any database access, because the manager reads from the folder
             // given here.
             DataBaseManagerSrv.LoadDbDirDestanation(dataBasePath);
+            // The note patterns' settings file sits in the same per-user data folder.
+            NoteService.ConfigPath = Path.Combine(toolwarePath, NoteService.Notes + ".config");
             // This replaces the process-wide spreadsheet generator, so any generator set earlier
             // is overwritten when this module loads.
             Data.AddIn.ExcelGenerator = new CaeTableGenerator();

@@ -368,7 +368,8 @@ namespace WsAcadWrapper
     {
         public string Root { get; set; } = Path.GetDirectoryName(typeof(GlobVarsService).Assembly.Location);
 
-        string IGlobVarsService.InstallPath { get { return Root; } }
+        // Ends with a separator, as the plug-in's callers append to it; its "Mod" folder holds the plug-in's modules.
+        string IGlobVarsService.InstallPath { get { return Root + Path.DirectorySeparatorChar; } }
         string IGlobVarsService.UserDataPath { get { return Path.Combine(Root, "UserData"); } }
         string IGlobVarsService.UgoRootPath { get { return Path.Combine(Root, "Ugo"); } }
         string IGlobVarsService.XmlPath { get { return Path.Combine(Root, "Xml"); } }

@@ -16,7 +16,7 @@ namespace WsAcadWrapper
     }
 
     /// <summary>The objects of all papers, by GlobalId.</summary>
-    public sealed class ObjectStore
+    public sealed partial class ObjectStore
     {
         private readonly Dictionary<GlobalId, CadObject> _objects = new Dictionary<GlobalId, CadObject>();
         private uint _lastHandle;
@@ -96,8 +96,8 @@ namespace WsAcadWrapper
         GlobalId IWoWrapper.GlbId { get { return _obj == null ? GlobalId.Null : _obj.Id; } }
         ObjectId IWoWrapper.ObjId { get { return _obj == null ? ObjectId.Null : _obj.ObjId; } }
         IWoWorker IWoWrapper.WoDrive { get { return this; } }
-        // The stand-in keeps no data records on its objects: the plug-in reads that as an object without one.
-        IDoWorker IWoWrapper.DoDrive { get { return null; } }
+        // The data record the plug-in made by giving the object its data type; an object without one gives none.
+        IDoWorker IWoWrapper.DoDrive { get { return _obj == null ? null : Get<DataRecord>("DataRecord"); } }
         IConnection IWoWrapper.WoLinks { get { return this; } }
         IConnector IWoWrapper.Connector { get { return this; } }
         IElement IWoWrapper.Element { get { return this; } }

@@ -18,20 +18,10 @@ namespace WsAcadWrapper
 
     internal sealed partial class DataFieldRegisterService : IDataFieldRegisterService
     {
-        ErrCode IDataFieldRegisterService.registerNames(string name, DF_INFO[] fields, int version) { throw Unsupported(); }
-        ErrCode IDataFieldRegisterService.unregisterNames(string name) { throw Unsupported(); }
-        DF_INFO[] IDataFieldRegisterService.getRegisteredNames(string name) { throw Unsupported(); }
-        int IDataFieldRegisterService.getDOCIDVersionId(string name) { throw Unsupported(); }
-        bool IDataFieldRegisterService.isName(string name) { throw Unsupported(); }
     }
 
     internal sealed partial class UgoService : IUgoService
     {
-        ErrCode IUgoService.addUgoFile(string fName) { throw Unsupported(); }
-        ErrCode IUgoService.remUgoFile(string fName) { throw Unsupported(); }
-        string[] IUgoService.getUgoFiles() { throw Unsupported(); }
-        ErrCode IUgoService.reloadUgoBase() { throw Unsupported(); }
-        WoUgoData[] IUgoService.getUgoList() { throw Unsupported(); }
         WoUgoData[] IUgoService.getUgoListFromCurFile() { throw Unsupported(); }
         ObjectId IUgoService.getUgoId(string fileName, string ugoName) { throw Unsupported(); }
         ObjectId IUgoService.copyUgoId(GlobalId ugoId, string toDbFileName) { throw Unsupported(); }
@@ -180,9 +170,6 @@ namespace WsAcadWrapper
         ErrCode IAcadDrawService.createRectContour(GlobalId id) { throw Unsupported(); }
         double IAcadDrawService.queryZ(string caption, bool isConn, double connHeight) { throw Unsupported(); }
         System.Drawing.SizeF IAcadDrawService.getTextSize(string textValue, string fontName, double fontHeight) { throw Unsupported(); }
-        void IAcadDrawService.complexSetLineWeight(int weight) { throw Unsupported(); }
-        void IAcadDrawService.complexSetColor(Galmeria.Utils.CwColor color) { throw Unsupported(); }
-        void IAcadDrawService.complexReset() { throw Unsupported(); }
         void IAcadDrawService.switchElemRotationModeOn() { throw Unsupported(); }
         void IAcadDrawService.switchElemRotationModeOff() { throw Unsupported(); }
     }
@@ -272,8 +259,6 @@ namespace WsAcadWrapper
         void IWsWoWrapper.getCpSegPosition(int id, ref int vertexId, ref double pos) { throw Unsupported(); }
         void IWsWoWrapper.getSegmentCpIdInfo(int id, ref int vertexId, ref Point3d pos) { throw Unsupported(); }
         void IWsWoWrapper.rotateElement(double angle, Point3d refVec) { throw Unsupported(); }
-        Point3d[] IWsWoWrapper.get_ConnPointArray(int fCpInd, int sCpInd) { throw Unsupported(); }
-        Point3d[] IWsWoWrapper.get_ConnPointArray() { throw Unsupported(); }
         bool IWsWoWrapper.get_ConnIsCurved() { throw Unsupported(); }
         Point3d IWsWoWrapper.get_ConnDirection(int cpInd) { throw Unsupported(); }
         Point3d IWsWoWrapper.get_ConnSegDirection(int segId) { throw Unsupported(); }
@@ -284,26 +269,12 @@ namespace WsAcadWrapper
         void IWsWoWrapper.ComplexScaleView(double scaleFactor) { throw Unsupported(); }
         void IWsWoWrapper.calcComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint) { throw Unsupported(); }
         void IWsWoWrapper.getComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint) { throw Unsupported(); }
-        ObjectId[] IWsWoWrapper.getComplexObjList() { throw Unsupported(); }
         ErrCode IWsWoWrapper.setComplexFromObjList(ObjectId[] objIds) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addObjectToComplex(ObjectId objId) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.remObjectFromComplex(ObjectId objId) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addLineToComplex(Point3d sPoint, Point3d ePoint) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addHatchToComplex(Point3d[] pnts) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addArcToComplex(Point3d center, double radius, double startAngle, double endAngle) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addCircleToComplex(Point3d center, double radius, Point3d normal) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addEllipseToComplex(Point3d center, Point3d normal, Point3d majorAxis, double radiusRatio) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addTextToComplex(Point3d pos, Point3d direction, string text, string fontName, double fontHeight) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addBlockReferenceToComplex(string blockName, Point3d center) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addBoxToComplex(Point3d pos, double xLen, double yLen, double zLen) { throw Unsupported(); }
-        ErrCode IWsWoWrapper.addSphereToComplex(Point3d pos, double radius) { throw Unsupported(); }
         ErrCode IWsWoWrapper.addDimensionToComplex(string dimStyle, bool useXAxis, Point3d definingPoint, Point3d leaderEndPoint, Point3d origin, string dimText, double dimScale) { throw Unsupported(); }
         ErrCode IWsWoWrapper.addDimensionToComplex(string dimStyle, double rotation, Point3d xLine1Point, Point3d xLine2Point, Point3d dimLinePoint, string dimText, double dimScale) { throw Unsupported(); }
         void IWsWoWrapper.showComplexSubView() { throw Unsupported(); }
         void IWsWoWrapper.hideComplexSubView() { throw Unsupported(); }
         bool IWsWoWrapper.isShowComplexSubView() { throw Unsupported(); }
-        void IWsWoWrapper.processComplexMove() { throw Unsupported(); }
-        void IWsWoWrapper.initComplexCreate() { throw Unsupported(); }
         void IWsWoWrapper.setCircleTextStyle() { throw Unsupported(); }
         Point3d[] IWsWoWrapper.CountourRectVertexArray(int index) { throw Unsupported(); }
         void IWsWoWrapper.CountourRectData(int index, ref double w, ref double h) { throw Unsupported(); }
@@ -341,23 +312,10 @@ namespace WsAcadWrapper
         bool IWoWorker.VolumeIncut { get { return Get<bool>("VolumeIncut"); } set { Set("VolumeIncut", value); } }
         bool IWoWorker.Independence { get { return Get<bool>("Independence"); } }
         ObjectId IWoWorker.ComplexOwner { get { return Get<ObjectId>("ComplexOwner"); } }
-        void IWoWorker.SetDataType(string type) { throw Unsupported(); }
-        void IWoWorker.ChangeDataType(string type) { throw Unsupported(); }
         void IWoWorker.Highlight(int r, int g, int b) { throw Unsupported(); }
         void IWoWorker.UnhighlightObject() { throw Unsupported(); }
-        int IConnection.addConnectionPoint(Point3d point, ConnectionType type, int idUser, int linkLimit) { throw Unsupported(); }
-        void IConnection.remConnectionPoint(int index) { throw Unsupported(); }
-        int[] IConnection.getConnPointList(ConnectionType type) { throw Unsupported(); }
-        int IConnection.getCpIndexByUserIndex(int index, ConnectionType type) { throw Unsupported(); }
-        int IConnection.getCpIndexByPosition(Point3d point, ConnectionType type) { throw Unsupported(); }
-        int IConnection.getUserIndexByCpIndex(int id) { throw Unsupported(); }
-        Point3d IConnection.getCpPosition(int id) { throw Unsupported(); }
-        void IConnection.setCpPosition(int id, Point3d pos) { throw Unsupported(); }
         void IConnection.setCpSegPosition(int id, int vertexId, double pos) { throw Unsupported(); }
         void IConnection.getCpSegPosition(int id, out int vertexId, out double pos) { throw Unsupported(); }
-        int IConnection.getCpLimit(int id) { throw Unsupported(); }
-        void IConnection.setCpLimit(int id, int limit) { throw Unsupported(); }
-        ConnectionType IConnection.getType(int id) { throw Unsupported(); }
         bool IConnection.addLink(int id, Link link) { throw Unsupported(); }
         bool IConnection.remLink(int id, Link link) { throw Unsupported(); }
         Link[] IConnection.getLinks(int id) { throw Unsupported(); }
@@ -370,8 +328,6 @@ namespace WsAcadWrapper
         Point3d INode.CadPosition { get { return Get<Point3d>("CadPosition"); } set { Set("CadPosition", value); } }
         int INode.Marker { get { return Get<int>("Marker"); } set { Set("Marker", value); } }
         Link[] INode.Links { get { return Get<Link[]>("Links"); } }
-        Point3d IConnector.this[int index] { get { throw Unsupported(); } set { throw Unsupported(); } }
-        int IConnector.Count { get { return Get<int>("Count"); } }
         bool IConnector.IsTrunk { get { return Get<bool>("IsTrunk"); } set { Set("IsTrunk", value); } }
         bool IConnector.IsVertival { get { return Get<bool>("IsVertival"); } set { Set("IsVertival", value); } }
         bool IConnector.IsSingleSegment { get { return Get<bool>("IsSingleSegment"); } set { Set("IsSingleSegment", value); } }
@@ -379,9 +335,6 @@ namespace WsAcadWrapper
         double IConnector.Height3D { get { return Get<double>("Height3D"); } set { Set("Height3D", value); } }
         ConnectorOrientation IConnector.conOrientation { get { return Get<ConnectorOrientation>("conOrientation"); } set { Set("conOrientation", value); } }
         bool IConnector.conShowOrientation { get { return Get<bool>("conShowOrientation"); } set { Set("conShowOrientation", value); } }
-        int IConnector.Add(Point3d point) { throw Unsupported(); }
-        void IConnector.Insert(int index, Point3d vertex) { throw Unsupported(); }
-        void IConnector.RemoveAt(int index) { throw Unsupported(); }
         int IConnector.getVertexId(int index) { throw Unsupported(); }
         double IConnector.getSegmentLength(int fCpInd, int sCpInd) { throw Unsupported(); }
         void IConnector.DrawFromSecondVertex() { throw Unsupported(); }

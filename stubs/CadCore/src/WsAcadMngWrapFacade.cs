@@ -53,7 +53,7 @@ namespace WsAcadWrapper
         private readonly IAcadReportService _report = new ReportService();
         private readonly IAcadTextNoteService _notes = new TextNoteService();
         private readonly IAcadWoLinker _linker = new WoLinkerService();
-        private readonly IAcadDrawService _draw = new DrawService();
+        private readonly IAcadDrawService _draw;
         private readonly IAcadAcsoService _acso = new AcsoService();
         private readonly ITextStylesMgr _textStyles = new TextStylesMgrService();
         private readonly IMathService _math = new MathService();
@@ -65,6 +65,7 @@ namespace WsAcadWrapper
             _database = new DatabaseSetterService(Papers);
             _farLinks = new FarLinkService(Objects);
             _woFactory = new WoFactoryService(Objects, Papers);
+            _draw = new DrawService(Objects);
         }
 
         public IAcadCommandRegisterService Commands { get { return CommandTable; } }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
+using Galmeria.Kit;
+using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Bootstrap;
 using Galmeria.Studio.Core;
 using Galmeria.Studio.Tests.Shell;
@@ -20,6 +22,9 @@ namespace Galmeria.Studio.Tests.Cad
     {
         private static IStudio _studio;
 
+        /// <summary>The host's document-core dialogs (the note and report settings).</summary>
+        public static readonly HostDocCoreUI DocCore = new HostDocCoreUI();
+
         public static CadHost Host
         {
             get { return WsAcadMngWrapFacade.Host; }
@@ -32,6 +37,10 @@ namespace Galmeria.Studio.Tests.Cad
                 if (_studio == null)
                 {
                     GC.KeepAlive(Host);
+                    // The CAD system is installed in the test's output folder (not in the runner's shadow copy), with
+                    // its per-user data folder.
+                    Host.Folders.Root = System.IO.Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
+                    System.IO.Directory.CreateDirectory(Host.GlobVars.UserDataPath);
                     // The Studio's shell registered the singletons already; the start registers them again,
                     // so the services the shell handed out are put back.
                     ICwSystemColors colors = GalvaRio.Utils.SystemColors;
@@ -43,7 +52,13 @@ namespace Galmeria.Studio.Tests.Cad
                         CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
                         CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new HostUnitTests());
                         CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new HostUpdates());
+                        CwPlatform.Container.RegisterInstance<IDocCoreUIService>(DocCore);
                     });
+                    // The CAE add-in's start on the CAD installs the symbol types that its assembly's UgoAssembly lines
+                    // name. The Studio of this process started before the CAD plug-in, and that start opens the CAD's
+                    // project first, through IProjectService, which Mono cannot load (it names WPF types): the host
+                    // takes the install step of it.
+                    ToolwareModule.AcadAssemblyInstaller.InstallAssembly(typeof(Galmeria.CAE.CaeAddin).Assembly);
                 }
                 action(_studio);
             });
@@ -61,6 +76,25 @@ namespace Galmeria.Studio.Tests.Cad
         {
             throw new NotSupportedException("The unit-test runner is a WPF window.");
         }
+    }
+
+    /// <summary>
+    /// The host's document-core dialogs: the Studio's settings form holds a WPF tree, which Mono cannot load, so the
+    /// settings it is handed are kept; the other dialogs are WPF windows too.
+    /// </summary>
+    public class HostDocCoreUI : IDocCoreUIService
+    {
+        public readonly List<SettingsItem> SettingsShown = new List<SettingsItem>();
+
+        public void ShowDocSettingsForm(SettingsItem settingsItem)
+        {
+            SettingsShown.Add(settingsItem);
+        }
+
+        public bool SelectTables(out DocSchemaTable selectedTable, List<DocSchemaTable> tables) { throw new NotSupportedException("A WPF window."); }
+        public void ShowPatternEditorForm(DocSchema schema, IPattern pattern) { throw new NotSupportedException("A WPF window."); }
+        public bool ShowRenameForm(string oldName, string description, out string newName) { throw new NotSupportedException("A WPF window."); }
+        public DocSubPatternAttribute SelectSubStructure(List<DocSubPatternAttribute> subPatternAttributes) { throw new NotSupportedException("A WPF window."); }
     }
 
     /// <summary>The host's update check: this host has no update server (the Kit's checker asks one), so none is made.</summary>

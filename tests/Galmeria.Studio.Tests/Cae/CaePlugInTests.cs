@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Galmeria.Acad;
 using Galmeria.CAE;
+using Galmeria.ComplexElemLib;
+using Galmeria.Studio.DocCore;
+using Galmeria.Studio.NoteCore;
 using Galmeria.Studio.Tests.Cad;
+using WsAcadWrapper;
 using Xunit;
 
 namespace Galmeria.Studio.Tests.Cae
@@ -52,6 +57,57 @@ namespace Galmeria.Studio.Tests.Cae
                 Assert.Equal(shown, CaeModule.SelectionPropPageService.ShowHiddenObjects);
 
                 Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+            });
+        }
+
+        [Fact]
+        public void NoteConfigurationOpensItsFormOnTheNotesSettingsOfTheUserDataFolder()
+        {
+            CadShell.Run(studio =>
+            {
+                string configPath = CaeModule.NoteService.ConfigPath;
+                Assert.Equal(Path.Combine(CadShell.Host.GlobVars.UserDataPath, "Notes.config"), configPath);
+                File.Delete(configPath);
+                CadShell.DocCore.SettingsShown.Clear();
+
+                CadShell.Host.ExecuteCommand("CW_NOTE_CONFIG");
+
+                // No settings file yet: the form gets fresh settings of the notes' schema, which are saved when it closes.
+                var settings = Assert.IsType<NotePatternsSettingsItem>(Assert.Single(CadShell.DocCore.SettingsShown));
+                Assert.Equal(("Notes", configPath), (settings.SchemaName, settings.FileName));
+                Assert.True(File.Exists(configPath));
+            });
+        }
+
+        [Fact]
+        public void TheTestSolidCommandsDrawIntoComplexesOfTheElementTypesTheCaeAddInInstalled()
+        {
+            CadShell.Run(studio =>
+            {
+                // The CAE add-in's UgoAssembly line names 010's assembly in the CAD's module folder; its start installed
+                // the element types into the symbol bank.
+                Assert.Equal(100016, ToolwareModule.UgoTypes.GetTypeId(typeof(TestComplex)));
+                int drawn = CadShell.Host.Objects.Drawn.Count;
+
+                CadShell.Host.ExecuteCommand("CW_TESTSOLID_BOX");
+
+                DrawCall box = Assert.Single(CadShell.Host.Objects.Drawn.Skip(drawn));
+                Assert.Equal("addBoxToComplex({100,0,0}, 10, 20, 10)", box.ToString());
+                Assert.IsType<TestComplex>(AcadObject.OpenObject(box.Owner));
+            });
+        }
+
+        [Fact]
+        public void TraceGenerationResetsTheComplexDrawingAndDrawsNothingWithoutACaeProject()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.Null(CaeApplication.CurProject);
+                int drawn = CadShell.Host.Objects.Drawn.Count;
+
+                CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
+
+                Assert.Equal("complexReset()", Assert.Single(CadShell.Host.Objects.Drawn.Skip(drawn)).ToString());
             });
         }
 

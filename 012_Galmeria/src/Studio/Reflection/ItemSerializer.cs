@@ -111,11 +111,13 @@ namespace Galmeria.Studio.Reflection
         #region Load
 
         /// <summary>
-        /// Creates the item named by the root element and fills it; null when no serializable
-        /// class has that name.
+        /// Creates the item named by the root element and fills it; null when the file is absent
+        /// (its callers then make fresh settings) or no serializable class has that name.
         /// </summary>
         public IItem Load(string fileName)
         {
+            if (!System.IO.File.Exists(fileName))
+                return null;
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
             document.Load(fileName);
