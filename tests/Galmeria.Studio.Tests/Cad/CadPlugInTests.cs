@@ -80,7 +80,7 @@ namespace Galmeria.Studio.Tests.Cad
 
     /// <summary>
     /// The host's document-core dialogs: the Studio's settings form holds a WPF tree, which Mono cannot load, so the
-    /// settings it is handed are kept; the other dialogs are WPF windows too.
+    /// settings it is handed are kept; the other dialogs are not asked for here.
     /// </summary>
     public class HostDocCoreUI : IDocCoreUIService
     {
@@ -91,10 +91,10 @@ namespace Galmeria.Studio.Tests.Cad
             SettingsShown.Add(settingsItem);
         }
 
-        public bool SelectTables(out DocSchemaTable selectedTable, List<DocSchemaTable> tables) { throw new NotSupportedException("A WPF window."); }
-        public void ShowPatternEditorForm(DocSchema schema, IPattern pattern) { throw new NotSupportedException("A WPF window."); }
-        public bool ShowRenameForm(string oldName, string description, out string newName) { throw new NotSupportedException("A WPF window."); }
-        public DocSubPatternAttribute SelectSubStructure(List<DocSubPatternAttribute> subPatternAttributes) { throw new NotSupportedException("A WPF window."); }
+        public bool SelectTables(out DocSchemaTable selectedTable, List<DocSchemaTable> tables) { throw new NotSupportedException("Not shown by this host."); }
+        public void ShowPatternEditorForm(DocSchema schema, IPattern pattern) { throw new NotSupportedException("Not shown by this host."); }
+        public bool ShowRenameForm(string oldName, string description, out string newName) { throw new NotSupportedException("Not shown by this host."); }
+        public DocSubPatternAttribute SelectSubStructure(List<DocSubPatternAttribute> subPatternAttributes) { throw new NotSupportedException("Not shown by this host."); }
     }
 
     /// <summary>The host's update check: this host has no update server (the Kit's checker asks one), so none is made.</summary>
