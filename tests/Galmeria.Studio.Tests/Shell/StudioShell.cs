@@ -57,8 +57,9 @@ namespace Galmeria.Studio.Tests.Shell
     }
 
     /// <summary>
-    /// Plays the Studio's host: one UI thread for the Studio's windows, the services registered, the settings
-    /// beside Galmeria.Studio.dll (no splash; this assembly as add-in), then Studio.Instance through Startup.Studio.
+    /// Plays the Studio's host: one UI thread for the Studio's windows, the services registered (plain ones for the
+    /// Kit's WPF services), the settings beside Galmeria.Studio.dll (no splash; this assembly as add-in: the runner
+    /// may load the assemblies from a copy without 021's own files), then Studio.Instance through Startup.Studio.
     /// </summary>
     public static class StudioShell
     {
@@ -132,6 +133,9 @@ namespace Galmeria.Studio.Tests.Shell
             File.WriteAllText(Path.Combine(bin, "studio-addins.xml"),
                 "<AddinDataset><AddIn><Path>" + typeof(StudioShell).Assembly.GetName().Name + "</Path></AddIn></AddinDataset>");
 
+            // The Studio runs here without the CAD system; the CAE add-in (its assembly is referenced, so the plug-in
+            // system loads it too) then leaves its CAD wiring out, as its switch says.
+            Galmeria.CAE.CaeAddin.IsCadPlatform = false;
             _studio = Startup.Studio;
             if (_studio == null || _studio.MainForm == null)
                 throw new InvalidOperationException("The Studio did not start: " + string.Join("\n", Errors.Reports.ConvertAll(r => r.Summary + " " + r.Description)));

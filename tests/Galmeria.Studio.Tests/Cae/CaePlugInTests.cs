@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Galmeria.Acad;
+using Galmeria.CAE;
+using Galmeria.ComplexElemLib;
+using Galmeria.Studio.DocCore;
+using Galmeria.Studio.NoteCore;
+using Galmeria.Studio.Tests.Cad;
+using WsAcadWrapper;
+using Xunit;
+
+namespace Galmeria.Studio.Tests.Cae
+{
+    /// <summary>
+    /// The CAE plug-in (003) and the complex elements (010) as the plug-in's start (104) attaches them on the CAD stand-in.
+    /// </summary>
+    public class CaePlugInTests
+    {
+        /// <summary>Runs the command by name and closes the first dialog it opens; returns that dialog's type.</summary>
+        private static Type RunClosingDialog(string command)
+        {
+            Type opened = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null)
+                        return;
+                    opened = dialog.GetType();
+                    dialog.Close();
+                };
+                timer.Start();
+                CadShell.Host.ExecuteCommand(command);
+            }
+            return opened;
+        }
+
+        [Fact]
+        public void TheCaeAndElementCommandsAreRegisteredAndRunByName()
+        {
+            CadShell.Run(studio =>
+            {
+                var names = CadShell.Host.CommandTable.Registered.Select(c => c.CmdName).ToList();
+                Assert.Contains("CAE_TABLE_STRUCT_EDITOR", names);
+                Assert.Contains("CW_NOTE_CONFIG", names);
+                Assert.Contains("CW_SHOW_HIDDEN_OBJ", names);
+                Assert.Contains("CW_GEN3DTRACE", names);
+
+                bool shown = CaeModule.SelectionPropPageService.ShowHiddenObjects;
+                CadShell.Host.ExecuteCommand("CW_SHOW_HIDDEN_OBJ");
+                Assert.Equal(!shown, CaeModule.SelectionPropPageService.ShowHiddenObjects);
+                CadShell.Host.ExecuteCommand("CW_SHOW_HIDDEN_OBJ");
+                Assert.Equal(shown, CaeModule.SelectionPropPageService.ShowHiddenObjects);
+
+                Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+            });
+        }
+
+        [Fact]
+        public void NoteConfigurationOpensItsFormOnTheNotesSettingsOfTheUserDataFolder()
+        {
+            CadShell.Run(studio =>
+            {
+                string configPath = CaeModule.NoteService.ConfigPath;
+                Assert.Equal(Path.Combine(CadShell.Host.GlobVars.UserDataPath, "Notes.config"), configPath);
+                File.Delete(configPath);
+                CadShell.DocCore.SettingsShown.Clear();
+
+                CadShell.Host.ExecuteCommand("CW_NOTE_CONFIG");
+
+                // No settings file yet: the form gets fresh settings of the notes' schema, which are saved when it closes.
+                var settings = Assert.IsType<NotePatternsSettingsItem>(Assert.Single(CadShell.DocCore.SettingsShown));
+                Assert.Equal(("Notes", configPath), (settings.SchemaName, settings.FileName));
+                Assert.True(File.Exists(configPath));
+            });
+        }
+
+        [Fact]
+        public void TheTestSolidCommandsDrawIntoComplexesOfTheElementTypesTheCaeAddInInstalled()
+        {
+            CadShell.Run(studio =>
+            {
+                // The CAE add-in's UgoAssembly line names 010's assembly in the CAD's module folder; its start installed
+                // the element types into the symbol bank.
+                Assert.Equal(100016, ToolwareModule.UgoTypes.GetTypeId(typeof(TestComplex)));
+                int drawn = CadShell.Host.Objects.Drawn.Count;
+
+                CadShell.Host.ExecuteCommand("CW_TESTSOLID_BOX");
+
+                DrawCall box = Assert.Single(CadShell.Host.Objects.Drawn.Skip(drawn));
+                Assert.Equal("addBoxToComplex({100,0,0}, 10, 20, 10)", box.ToString());
+                Assert.IsType<TestComplex>(AcadObject.OpenObject(box.Owner));
+            });
+        }
+
+        [Fact]
+        public void TraceGenerationResetsTheComplexDrawingAndDrawsNothingWithoutACaeProject()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.Null(CaeApplication.CurProject);
+                int drawn = CadShell.Host.Objects.Drawn.Count;
+
+                CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
+
+                Assert.Equal("complexReset()", Assert.Single(CadShell.Host.Objects.Drawn.Skip(drawn)).ToString());
+            });
+        }
+
+        [Fact]
+        public void TheGeneralReactorAnswersAMovedAndAnErasedObject()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.Contains(CaeModule.GeneralEventReactor, CadShell.Host.Reactors.Reactors);
+                IEventReactor host = CadShell.Host.Reactors;
+                var id = new GlobalId { handle = new HandleId { low = 21 }, paperId = 1 };
+
+                Assert.Equal(ErrCode.sOK, host.objectMoved(new[] { id }));
+                Assert.Equal(ErrCode.sOK, host.woErased(new[] { id }, new[] { true }));
+            });
+        }
+
+        [Fact]
+        public void TheOnePlaneCheckReportsARoomThatDoesNotLieInOnePlane()
+        {
+            CadShell.Run(studio =>
+            {
+                var flat = new AcadContour();
+                flat.CurvePnts.AddRange(new[] { new Point3d(0, 0, 3), new Point3d(10, 0, 3), new Point3d(10, 10, 3) });
+                var sloped = new AcadContour();
+                sloped.CurvePnts.AddRange(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 5) });
+                AcadNet net = AcadNet.NewNet();
+                net.AddVirtualNode(flat);
+                net.AddVirtualNode(sloped);
+                var check = new CaeOnePlaneCheck { IsChecked = true };
+
+                CaeModule.CheckService.DoCheckSilent(net, new List<CaeBaseCheck> { check });
+
+                CaeCheckErrorObj error = Assert.Single(check.ErrorList);
+                Assert.Same(sloped, Assert.Single(error.ErrorObject));
+                Assert.StartsWith("Помещение", error.ErrorMsg);
+                Assert.Equal(1, check.CountSuccObject);
+            });
+        }
+    }
+}
