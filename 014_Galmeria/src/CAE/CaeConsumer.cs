@@ -4,7 +4,6 @@ using Galmeria.Acad;
 using Galmeria.Electrica;
 using Galmeria.SCS;
 using Galmeria.Kit;
-using Galmeria.Markable;
 
 namespace Galmeria.CAE
 {

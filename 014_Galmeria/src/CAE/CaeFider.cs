@@ -8,24 +8,14 @@ using Galmeria.Acad;
 using Galmeria.Reflection;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using Galmeria.Electrica;
-using Galmeria.Electrica.SCS;
 using Galmeria.SCS;
-using Galmeria.Studio.CoverItem;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.DocCore.Table;
-using Galmeria.Studio.View.Semantics;
-using Galmeria.Studio.Controls;
 using Galmeria.Studio.Core;
 using Galmeria.Studio;
-using Galmeria.Studio.Document.Catalog;
-using Galmeria.Studio.Document.Chart;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Electrica.Reports.ShellReport;
 using Galmeria.Utils.NetLib;
 using Galmeria.Common.Nets;
-using Galmeria.Electrica.Train;
-using Galmeria.Electrica.Markings;
-using Galmeria.Electrica.PropertyGridEditors;
 using Galmeria.Et;
 
 namespace Galmeria.CAE

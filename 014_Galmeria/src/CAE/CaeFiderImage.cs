@@ -1,6 +1,5 @@
 using System;
 using Galmeria.CAE;
-using Galmeria.Utility;
 
 namespace Galmeria.CAE
 {

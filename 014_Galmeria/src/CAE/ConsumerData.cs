@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Electrica;
-using Galmeria.Electrical.BusSystem;
 using Galmeria.Et;
 using Galmeria.Reflection;
 

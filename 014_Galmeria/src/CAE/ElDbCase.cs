@@ -4,24 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Galmeria.Acad;
-using Galmeria.Cad;
 using Galmeria.Data;
 using Galmeria.Data.UI;
 using Galmeria.Electrica;
 using Galmeria.Electrica.DbObjects;
-using Galmeria.Electrica.Reports.StructObj;
 using Galmeria.Kit;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Documents.Forms;
-using Galmeria.Transaction;
-using Galmeria.Utils.Cs;
-using Galmeria.Utils.Net;
 using Galmeria.Utils.NetLib;
-using Galmeria.Utils.Reflection;
-using Galmeria.UI;
 using Image = Galmeria.Data.Images;
 
 

@@ -9,7 +9,6 @@ using Galmeria.Kit;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio;
-using Galmeria.Studio.Services;
 using Galmeria.Design;
 
 namespace Galmeria.CAE

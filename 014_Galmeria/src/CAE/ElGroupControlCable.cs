@@ -1,5 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.Controls;
 using Galmeria.Et;
 using Galmeria.SCS;
 using Galmeria.Studio.Tree;

@@ -1,4 +1,3 @@
-using Galmeria.Common.SCS;
 using Galmeria.Acad;
 using Galmeria.SCS;
 using Galmeria.Common.Nets;

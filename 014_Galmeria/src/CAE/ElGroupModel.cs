@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using Galmeria.Common.Utils.Tree;
-using Galmeria.Controls.LogControl;
-using Galmeria.Markable;
 using Galmeria.SCS;
 using Galmeria.Acad;
 using Galmeria.Et;
 using Galmeria.Electrica;
 using Galmeria.Utils;
 using System.Linq;
-using Galmeria.Common.Project;
 using System;
 using System.Windows;
 

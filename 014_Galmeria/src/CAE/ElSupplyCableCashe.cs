@@ -1,6 +1,5 @@
 using Galmeria.Acad;
 using System.Collections.Generic;
-using Galmeria.CAE.Wires;
 
 namespace Galmeria.CAE
 {

@@ -3,8 +3,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Platform.Utils;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Studio.Drawing;
 using Galmeria.Utils;
 using PointF = System.Drawing.PointF;

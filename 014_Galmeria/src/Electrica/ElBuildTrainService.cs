@@ -4,7 +4,6 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.ModuleBase;
 using Galmeria.SCS;
-using Galmeria.Acad.Scenario;
 using Galmeria.Common.Nets;
 using static GalvaRio.Utils;
 

@@ -11,16 +11,13 @@ namespace Galmeria.Electrica {
 	using Galmeria.Data;
 	using Galmeria.Data.UI;
 	using Galmeria.Electrica.DbObjects;
-	using Galmeria.ModelLink;
 	using Galmeria.ObjectLib.WireCommon;
 	using Galmeria.Reflection;
 	using Galmeria.SCS;
 	using Galmeria.Studio.Reflection;
 	using Galmeria.Utils;
-	using Galmeria.Utils.StudioLib;
 	using Galmeria.Utils.NetLib;
 	using CadToolware = Galmeria.Acad.ToolwareModule;
-	using CadInterface = Galmeria.Acad.InterfaceModule;
 	using CaeModule = Galmeria.CAE.CaeModule;
 
 	/// <summary>

@@ -1,7 +1,6 @@
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Integration.Acad.Refs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

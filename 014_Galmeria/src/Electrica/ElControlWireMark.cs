@@ -3,32 +3,11 @@ using Galmeria.Reflection;
 using System;
 using Galmeria.Utils;
 using Galmeria.Wpf.PropertyGrid.Editors;
-using Galmeria.Wpf.PropertyGrid.Editors.DbReferenceEditor;
-using Galmeria.Data.DataProviders.Factory;
 using System.ComponentModel;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.DataBase.Model.DataProviders.QueryExecutors;
-using Galmeria.Studio.CommonDataBase;
-using Galmeria.Reflection.Attributes;
-using NHibernate.Criterion;
-using Galmeria.Reflection.Data;
 using Galmeria.Acad;
 using Galmeria.Electrica.Reports.ShellReport;
-using Galmeria.Kit.Application.ReportGenerator;
-using NHibernate;
-using Galmeria.Acad.Dimensioning;
-using Galmeria.Electrica.Reports.SpecificationReport;
-using Galmeria.Acad.HatchWrap;
-using Galmeria.Kit.Documents;
-using Galmeria.Acad.Symbol;
 using Galmeria.ModuleBase;
-using Galmeria.Studio.Data.Provider;
-using Galmeria.Electrica.Catalogs;
-using Galmeria.Gost51238_2008;
-using Galmeria.Studio.Logic.RuModel;
-using NHibernate.Linq;
-using Galmeria.Common.Project.Graphics;
-using Galmeria.Cad.ModelObjects;
 
 namespace Galmeria.Electrica
 {

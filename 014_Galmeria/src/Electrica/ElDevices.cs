@@ -1,15 +1,9 @@
 using System;
 
 using Galmeria.Acad;
-using Galmeria.Acad.Common;
 using Galmeria.Data;
 using Galmeria.Controls;
-using Galmeria.ComplexElemLib;
-using Galmeria.Theme.UI;
 using Galmeria.CAE;
-using Galmeria.Electrica.Xml;
-using Galmeria.Modular;
-using Galmeria.Drawing;
 
 namespace Galmeria.Electrica
 {

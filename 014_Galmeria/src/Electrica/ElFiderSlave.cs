@@ -1,8 +1,6 @@
 using System;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.Mounting;
-using Galmeria.CAE.PortArchitecture;
 using Galmeria.Data;
 using Galmeria.Kit;
 using Galmeria.Reflection;

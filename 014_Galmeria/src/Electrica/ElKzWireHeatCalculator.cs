@@ -5,7 +5,6 @@ using Galmeria.CAE;
 using Galmeria.ModuleBase;
 using Galmeria.Platform;
 using Galmeria.SCS;
-using Cos.Fw.Utils;
 
 namespace Galmeria.Electrica
 {

@@ -2,22 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Acad.Model;
 using Galmeria.CAE;
-using Galmeria.Cad.Model;
 using Galmeria.Et;
-using Galmeria.HDP.Model;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Platform.UI.Menu;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Data;
 using Galmeria.SCS;
 using Galmeria.Electrica.Calc;
-using Galmeria.Cad.ElWork;
-using Galmeria.DictionaryLib;
-using Galmeria.Studio.Kit;
 
 namespace Galmeria.Electrica
 {

@@ -1,4 +1,3 @@
-using Galmeria.UI.Forms;
 using System.Windows;
 using Galmeria.CAE;
 using Galmeria.Platform;

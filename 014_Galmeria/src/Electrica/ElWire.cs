@@ -10,14 +10,12 @@ using Galmeria.Kit;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Tree;
-using Galmeria.UI.ActionLib;
 using Galmeria.CAE;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using Galmeria.SCS;
 using Galmeria.Studio.Forms;
 using Galmeria.Platform;
 using System.Windows.Media;
-using Galmeria.ObjectLib.Core;
 
 namespace Galmeria.Electrica
 {

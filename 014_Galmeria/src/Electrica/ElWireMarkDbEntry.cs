@@ -4,7 +4,6 @@ using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio;
 using Galmeria.Studio.Tree;
-using Galmeria.Workbench;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using System;
 using Galmeria.CAE;

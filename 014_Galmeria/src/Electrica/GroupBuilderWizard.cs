@@ -1,5 +1,3 @@
-using Galmeria.Studio.Model;
-using Galmeria.Studio.Kit;
 using Galmeria.Controls.UI;
 using Galmeria.Kit;
 using Galmeria.ModuleBase;

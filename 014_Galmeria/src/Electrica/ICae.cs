@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.CAE;
-using Galmeria.Acad.Common;
 using Galmeria.Acad;
 
 namespace Galmeria.Electrica

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 
 using Galmeria.Acad;
-using Galmeria.Acad.Common;
 using Galmeria.Controls;
-using Galmeria.ComplexElemLib;
-using Galmeria.Theme.UI;
 using Galmeria.CAE;
-using Galmeria.Electrica.Xml;
 using Galmeria.SCS;
 
 namespace Galmeria.Electrica

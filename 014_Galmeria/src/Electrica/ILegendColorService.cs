@@ -1,6 +1,3 @@
-using Galmeria.Studio.Kit;
-using Galmeria.DB;
-using Galmeria.Models;
 using Galmeria.SCS;
 
 

@@ -1,6 +1,5 @@
 namespace Galmeria.Electrica
 {
-    using Galmeria.Utils.Extensions;
     using Galmeria.Acad;
     using System;
     using System.Collections.Generic;

@@ -5,7 +5,7 @@ using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Studio.Drawing;
 using Galmeria.SCS;
-using Galmeria.SCS.ScsWireCommonModule;
+using static Galmeria.SCS.ScsWireCommonModule;
 
 namespace Galmeria.Electrica
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Galmeria.Studio.Interface;
 using System.Windows.Media;
 using Galmeria.SCS;
 using Galmeria.Acad;

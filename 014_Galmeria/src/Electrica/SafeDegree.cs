@@ -2,7 +2,6 @@ using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Workbench;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using System;
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Galmeria.Acad;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio;
-using GalvaRio.UI.Platform;
+using static GalvaRio.UI.Platform;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.Et

@@ -8,7 +8,6 @@ using Galmeria.Electrica;
 using Galmeria.Reflection;
 using Galmeria.Data;
 using Microsoft.Win32;
-using Galmeria.Cad;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS.DbObjects;
 namespace Galmeria.Et

@@ -7,7 +7,6 @@ using Galmeria.SCS;
 using Galmeria.SCS.RoomServices;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.UgoEditor;
 
 namespace Galmeria.Et
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using Galmeria.Acad;
 using Galmeria.Utils;
-using Galmeria.SCS.ScsWireCommonModule;
+using static Galmeria.SCS.ScsWireCommonModule;
 using Galmeria.ObjectLib.WireCommon;
 
 using Galmeria.Studio.Forms;

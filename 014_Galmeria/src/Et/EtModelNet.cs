@@ -4,13 +4,10 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Common;
 using Galmeria.Common.Nets;
-using Galmeria.MasterSlave;
 using Galmeria.SCS;
 using Galmeria.SCS.RoomServices;
 using Galmeria.Studio;
-using Galmeria.Studio.Messaging;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.UgoEditor;
 using Galmeria.Reflection;
 
 namespace Galmeria.Et

@@ -3,23 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.CaeModule;
+using static Galmeria.CAE.CaeModule;
 using Galmeria.ModuleBase;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Settings;
 using Galmeria.Studio.Tree;
-using Galmeria.Utils.Studio;
-using Galmeria.Wizards;
-using Galmeria.Acad.ElV2;
-using Galmeria.Et.OprosnyjList;
-using Galmeria.Et.PortToFloorReference;
-using Galmeria.Et.PortToRainPipeReference;
-using Galmeria.Et.PortToTreeReference;
 using Galmeria.SCS;
-using Galmeria.Settings.Exchanger.Et;
-using Galmeria.Wizards.OpenIfcSchemeWizard;
-using Galmeria.Wizards.RecognitionSchemeWizard;
 using Galmeria.Utils;
 
 namespace Galmeria.Et

@@ -5,7 +5,6 @@ using Galmeria.Common.Nets;
 using Galmeria.Electrica;
 using Galmeria.SCS;
 using Galmeria.SCS.RoomServices;
-using Galmeria.Studio.Messaging;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.Et

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Studio;
-using Galmeria.Studio.Kit;
-using Galmeria.Toolware;
 using Galmeria.Acad;
 
 namespace Galmeria.Et

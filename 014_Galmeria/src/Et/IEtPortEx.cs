@@ -1,5 +1,4 @@
 using Galmeria.Acad;
-using Galmeria.Acad.Common;
 using Galmeria.CAE;
 
 namespace Galmeria.Et

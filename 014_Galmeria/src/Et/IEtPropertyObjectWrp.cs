@@ -1,4 +1,3 @@
-using Galmeria.DB;
 
 namespace Galmeria.Et
 {

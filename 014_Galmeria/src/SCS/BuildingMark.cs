@@ -4,7 +4,7 @@ using System.Linq;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Common.Nets;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Electrica;
 using Galmeria.CAE.MarkService;
 namespace Galmeria.SCS

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.Framework.Internal;
-using Galmeria.Acad.Framework;
 using Galmeria;
 using Galmeria.Electrica;
 using Galmeria.Reflection;

@@ -1,6 +1,5 @@
 using System;
 using Galmeria.CAE;
-using Galmeria.Controls._3DView;
 
 namespace Galmeria.SCS
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Acad.DbObjects;
 using Galmeria.ModuleBase;
 using Galmeria.SCS.DbObjects;
 

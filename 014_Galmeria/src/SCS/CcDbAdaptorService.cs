@@ -1,5 +1,5 @@
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.SCS.DbObjects;

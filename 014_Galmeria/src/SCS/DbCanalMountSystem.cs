@@ -1,6 +1,5 @@
 namespace Galmeria.SCS
 {
-    using Galmeria.Utils.Reflection;
     using System;
     using System.Collections.Generic;
     using Acad;

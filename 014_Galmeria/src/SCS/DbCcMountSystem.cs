@@ -4,20 +4,15 @@ namespace Galmeria.SCS
     using System.Collections.Generic;
     using Acad;
     using Controls.UI;
-    using Galmeria.Cad.Commands;
-    using Galmeria.Cad.ProjectTools;
     using Galmeria.Reflection;
     using Data;
     using DbObjects;
     using ObjectLib.WireCommon;
     using Studio;
     using Studio.Forms;
-    using Studio.KitApp.ObjectPanel;
-    using Studio.Presentation.ObjectConfig;
     using Studio.Reflection;
     using Studio.Tree;
     using Utils;
-    using Utils.Reflection;
 
     /// <summary>
     /// Кабельная конструкция присоединяемых трасс кабельных каналов

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
 using Galmeria.Data;
-using Galmeria.SCS.DB.DOM;
-using Galmeria.Studio.Kit;
 using Galmeria.Studio.Tree;
-using Galmeria.SCS.DB.ObjectsDB;
-using Galmeria.SCS.DBAccessLayer.DataBaseAgent;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CwCommonService.ResourceHelpers;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.SCS.DataBase;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 

@@ -10,7 +10,6 @@ using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.CAE;
-using Galmeria.CAE.Project;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS

@@ -1,4 +1,3 @@
-using Galmeria.ComplexElemLib;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS.DbObjects;
 using System;

@@ -3,8 +3,6 @@ using Galmeria.Data;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Reflection;
 using Galmeria.Reflection;
-using Galmeria.Studio.UI.Editor;
-using Galmeria.Studio.Reflection.Design;
 using Galmeria.Acad;
 using Galmeria.SCS;
 using Galmeria.ObjectLib.WireCommon;

@@ -8,7 +8,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.ObjectLib.WireCommon;
 using System.Drawing.Design;
 using Galmeria.Data.UI;
-using Galmeria.SCS.JcContainers.DbObjects;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Acad;
 

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
-using Galmeria.Control;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.Runtime;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS

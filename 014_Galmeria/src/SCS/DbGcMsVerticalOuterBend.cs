@@ -1,8 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Galmeria.Attributes;
-using Galmeria.CAE.Messages;
-using Galmeria.CAE.Messages.UserData;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;

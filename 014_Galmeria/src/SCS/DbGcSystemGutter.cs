@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Galmeria.CAE;
-using Galmeria.CAE.Licence;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Studio;
@@ -12,7 +11,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.Acad;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
-using DataGrid = Galmeria.Studio.Forms.DataGrid;
 
 // ReSharper disable once CheckNamespace
 namespace Galmeria.SCS

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Data;
-using Galmeria.ComplexElemLib;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;

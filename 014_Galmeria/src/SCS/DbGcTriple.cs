@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using Galmeria.Control;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
-using Galmeria.Runtime;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS

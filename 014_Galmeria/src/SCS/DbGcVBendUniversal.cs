@@ -1,8 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Galmeria.AdjointItems;
-using Galmeria.Attributes;
-using Galmeria.CAE.Messages;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;

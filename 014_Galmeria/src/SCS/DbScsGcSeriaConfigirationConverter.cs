@@ -1,13 +1,10 @@
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.Provider;
-using Galmeria.CAE.Schemas;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Studio.Tree;
 using System;
 using System.Collections.Generic;
-using Galmeria.Studio.DataBase.Loader;
 
 namespace Galmeria.SCS
 {

@@ -4,7 +4,6 @@ using Galmeria.Data;
 using Galmeria.Data.Forms.WPF;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
-using Galmeria.Reflection.Editors;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Galmeria.Acad;
-using Galmeria.ComplexElemLib.Wires;
-using Galmeria.ObjectLib.Wires;
 using Galmeria.Electrica.Wires;
 using Galmeria.Reflection;
 

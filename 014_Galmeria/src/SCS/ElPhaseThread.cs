@@ -1,6 +1,5 @@
 using Acad = Galmeria.Acad;
 using Reflection = Galmeria.Reflection;
-using Galmeria.Studio.Helpers.TypeConvertors;
 
 namespace Galmeria.SCS
 {

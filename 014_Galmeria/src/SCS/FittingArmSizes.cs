@@ -7,9 +7,8 @@ using Galmeria.Kit;
 using Galmeria.Data;
 using Galmeria.Studio;
 using Galmeria.SCS.DbObjects;
-using Galmeria.SCS.ScsWireCommonModule;
+using static Galmeria.SCS.ScsWireCommonModule;
 using Galmeria.Reflection;
-using PropertyItem = Galmeria.Reflection.PropertyItem;
 
 namespace Galmeria.SCS
 {

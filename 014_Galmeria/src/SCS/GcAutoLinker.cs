@@ -7,8 +7,6 @@ using Galmeria.ModuleBase;
 using Galmeria.Platform;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 
 namespace Galmeria.SCS
 {

@@ -2,7 +2,6 @@ using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 using System.Collections.Generic;
-using Galmeria.ComplexElemLib.Tools;
 
 using Galmeria.ModuleBase;
 

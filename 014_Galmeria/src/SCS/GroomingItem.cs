@@ -7,7 +7,6 @@ namespace Galmeria.SCS
     using Galmeria.Acad;
     using Galmeria.CAE;
     using Galmeria.Design;
-    using Galmeria.CAE.SCS;
     using Galmeria.ObjectLib.WireCommon;
     using Galmeria.Reflection;
     using Galmeria.SCS.DbObjects;

@@ -4,7 +4,6 @@ using Galmeria.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CwCommon;
 using Galmeria.Design;
 using Galmeria.ObjectLib.WireCommon;
 

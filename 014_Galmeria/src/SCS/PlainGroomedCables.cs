@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Galmeria.Studio.CAE;
 using Galmeria.Studio.DocCore;
 
 namespace Galmeria.SCS

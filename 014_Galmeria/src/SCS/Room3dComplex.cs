@@ -1,13 +1,7 @@
 using System;
 
-using Galmeria.Kit.CoreLib;
 using Galmeria.Acad;
-using Galmeria.Cad.Model;
-using Galmeria.Controls.Wpf;
-using Galmeria.Controls.Wpf.Ugo.Common;
 using Galmeria.Platform;
-using Galmeria.Studio.Model;
-using Galmeria.Utils.Loc;
 
 using SL = System.Windows;
 

@@ -1,11 +1,9 @@
 using System;
 using Galmeria.Studio.Reflection;
 using Galmeria.Acad;
-using Galmeria.Combiner;
 using Galmeria.Data;
 using Galmeria.Studio.Tree;
 using System.Collections.Generic;
-using Galmeria.SCS.Forms;
 
 namespace Galmeria.SCS
 {

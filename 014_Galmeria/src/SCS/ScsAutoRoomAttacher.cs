@@ -6,7 +6,6 @@ using Galmeria.Common.Nets;
 using Galmeria.SCS;
 using System.Linq;
 using System.Drawing;
-using Galmeria.Acad.Commands.Attach;
 
 namespace Galmeria.SCS
 {

@@ -2,7 +2,6 @@ using System;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.SCS.DbUtil;
 
 namespace Galmeria.SCS
 {

@@ -4,7 +4,6 @@ using Galmeria.Acad;
 using Galmeria.Et;  // для Et.IEtPropertyObjectWrp
 using Galmeria.CAE;
 using Galmeria.Reflection;
-using Galmeria.ObjectLib.WireCommon.GUI;
 
 namespace Galmeria.SCS
 {

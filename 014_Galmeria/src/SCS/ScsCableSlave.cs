@@ -1,9 +1,6 @@
 using System;
 using Galmeria.Acad;
-using Galmeria.Acad.Auxiliary;
-using Galmeria.Acad.ModelData;
 using Galmeria.CAE;
-using Galmeria.CAE.Workbench;
 
 
 namespace Galmeria.SCS

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Common.Nets;
 using Galmeria.SCS;
 using Galmeria.ModuleBase;

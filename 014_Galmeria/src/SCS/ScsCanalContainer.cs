@@ -1,6 +1,5 @@
 using System;
 using Galmeria.Acad;
-using Galmeria.Acad.Tools;
 using System.Collections.Generic;
 
 namespace Galmeria.SCS {

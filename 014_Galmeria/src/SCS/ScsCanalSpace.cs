@@ -1,8 +1,6 @@
 using Galmeria.SCS;
 using Galmeria.Acad;
 using Galmeria.Kit;
-using Galmeria.Markable;
-using Galmeria.CAE.Report.WiresList;
 
 namespace Galmeria.SCS
 {

@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel;
 using Galmeria.Acad;
 using System.Xml.Serialization;
-using Galmeria.Acad.Scenario;
 using System.Drawing;
-using Galmeria.UI;
 using Galmeria.Reflection;
 using Galmeria.Data.UI;
 using Galmeria.SCS.DbObjects;
-using Galmeria.Studio.UI.PropertyBrowser;
 using Galmeria.ObjectLib.WireCommon;
 
 namespace Galmeria.SCS

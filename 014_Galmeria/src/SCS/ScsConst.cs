@@ -1,5 +1,3 @@
-using Galmeria.Drawing;
-using Galmeria.Modular;
 using Galmeria.Reflection;
 
 namespace Galmeria.SCS

@@ -6,23 +6,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using Galmeria.CAE;
 using Galmeria.Et;
-using Galmeria.Layout;
 using Galmeria.ModuleBase;
 using Galmeria.Acad;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Platform.UI;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
-using Galmeria.Studio.DataBase.Scheme;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
-using Galmeria.Studio.Instruments;
 using Galmeria.Utils;
-using Galmeria.Controls.Windows;
-using Galmeria.Cad.Model;
 using Galmeria.Common.Nets;
 
 namespace Galmeria.SCS

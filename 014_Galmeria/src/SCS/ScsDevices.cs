@@ -5,8 +5,6 @@ using Galmeria.CAE;
 using Galmeria.Kit;
 using Galmeria.Reflection;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 using Galmeria.Utils;
 using DB_Point = System.Data.SqlTypes.SqlDouble;
 

@@ -3,11 +3,9 @@ using Galmeria.Acad;
 using Galmeria.Electrica.Reports.ShellReport;
 using Galmeria.Utils;
 using System.Xaml;
-using Galmeria.Studio.UI.EditorService;
 using Galmeria.Electrica;
 using Galmeria.Controls.UI;
 using Galmeria.Reflection;
-using Galmeria.CAE.Project.Serialization;
 
 namespace Galmeria.SCS
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.Classification;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
-using Galmeria.Plan.Cable;
 using Galmeria.Reflection;
 
 namespace Galmeria.SCS

@@ -11,8 +11,6 @@ using Galmeria.Data;
 using Galmeria.Data.UI;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using PropertyItem = Galmeria.Reflection.PropertyItem;
-using Galmeria.Kit.Math;
 using Galmeria.Controls;
 
 namespace Galmeria.SCS

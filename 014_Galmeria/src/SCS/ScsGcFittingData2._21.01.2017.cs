@@ -8,7 +8,6 @@ using Galmeria.CAE;
 using Galmeria.Reflection;
 using Galmeria.Data;
 using Galmeria.Data.UI;
-using Galmeria.Utilities;
 using Galmeria.Studio.Tree;
 using Galmeria.SCS.DbObjects;
 

@@ -1,7 +1,6 @@
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.Plan.Cable;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.SCS.DbObjects;
-using Galmeria.Studio.DataBase.Model;
 
 namespace Galmeria.SCS
 {

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Data.Library;
 using Galmeria.Electrica;
-using Galmeria.Platform.DataBase;
 using Galmeria.Reflection;
-using Galmeria.SCS.Settings;
 using Galmeria.Studio;
 using Galmeria.Studio.Reflection;
 using Galmeria.CAE.Report.RoomExplication;
-using Galmeria.Platform.Data.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;

@@ -8,7 +8,6 @@ using Galmeria.Data.UI;
 using Galmeria.Platform;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
-using Galmeria.SCS.UI;
 using Galmeria.SCS.Utility;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Common.Nets;
 using Galmeria.Acad;
-using Galmeria.Studio.DataBase.Client;
 using Galmeria.ModuleBase;
 using System.Drawing.Drawing2D;
 using System.Drawing;

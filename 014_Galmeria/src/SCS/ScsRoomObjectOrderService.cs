@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Galmeria.Acad;
-using Galmeria.Platform.UI;
-using Galmeria.Studio.Kit.Helpers;
-using Galmeria.Studio.Kit.Model;
 using Galmeria.ModuleBase;
 
 namespace Galmeria.SCS {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using Galmeria.Acad;
-using Galmeria.Acad.DbObjects;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Data.UI;

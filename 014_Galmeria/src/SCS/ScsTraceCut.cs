@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Acad.Ugo;
 using Galmeria.CAE;
 using Galmeria.Electrica;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.DocDosis;
 using Galmeria.Studio.Drawing;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.NoteCore;
 using Galmeria.Utils.NetLib;
-using Db = Galmeria.Studio.DataBase.Db;
 
 namespace Galmeria.SCS
 {

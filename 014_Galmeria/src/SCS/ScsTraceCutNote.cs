@@ -2,12 +2,10 @@ namespace Galmeria.SCS {
 	using System;
 	using System.Windows.Media;
 	using Galmeria.Acad;
-	using Galmeria.ModelLink;
 	using Galmeria.Studio.Forms;
 	using Galmeria.Reflection;
 	using CaeModule = Galmeria.CAE.CaeModule;
 	using CadTool = Acad.ToolwareModule;
-	using CadInterface = Acad.InterfaceModule;
 	using Galmeria.CAE;
 
 	/// <summary>

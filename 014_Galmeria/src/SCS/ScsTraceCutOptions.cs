@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.ComplexElemLib;
 using Galmeria.Design;
 using Galmeria.ModuleBase;
 using Galmeria.Platform;

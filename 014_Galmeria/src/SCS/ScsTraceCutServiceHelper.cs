@@ -4,7 +4,6 @@ using System.Linq;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Common.Nets;
-using Galmeria.Storage;
 
 namespace Galmeria.SCS
 {

@@ -5,15 +5,12 @@ using System.IO;
 using Galmeria.CAE;
 using Galmeria.Common;
 using Galmeria.ModuleBase;
-using Galmeria.Platform.Settings;
-using Galmeria.Platform.UI;
 using Galmeria.Platform;
 using Galmeria.Settings;
 using Galmeria.Studio.Core;
 using Galmeria.Studio;
 using Galmeria.Utils;
 
-using Galmeria.Controls.Windows;
 
 
 

@@ -5,7 +5,6 @@ namespace Galmeria.SCS
   using System.Windows.Forms;
   using System.Windows.Media;
   
-  using Galmeria.AcadLib;
   using Galmeria.Acad;
   using CAE;
   using Galmeria.Data;

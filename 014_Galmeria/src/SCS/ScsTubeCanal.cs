@@ -5,7 +5,6 @@ namespace Galmeria.SCS
     using Galmeria.Data;
     using Galmeria.CAE;
     using Galmeria.Studio.Tree;
-    using Galmeria.Studio.Kit;
     using Galmeria.Kit;
     using Galmeria.Reflection;
     using Galmeria.ObjectLib.WireCommon;

@@ -9,7 +9,6 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.Studio.DataBase.Client;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;

@@ -3,22 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Data;
 using Galmeria.Data.UI;
-using Galmeria.Toolware;
-using Galmeria.Utils.Geometry;
-using Galmeria.Catalog;
 using Galmeria.Acad;
 using Galmeria.Studio;
 using Galmeria.Electrica;
 using Galmeria.CAE;
-using Galmeria.Studio.Kits.Electro;
-using Galmeria.JetExt.Intf;
 using Galmeria.Utils;
-using Galmeria.Studio.Kits.Comm.Equipment;
 using Galmeria.Kit;
-using Galmeria.Studio.Kits.Comm;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
-using Galmeria.Rules;
 using Galmeria.Utils.NetLib;
 
 #region namespace SCS

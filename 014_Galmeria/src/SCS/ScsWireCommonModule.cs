@@ -1,5 +1,4 @@
 using Galmeria.CAE;
-using Galmeria.CAE.Autorouter;
 using Galmeria.Electrica;
 using Galmeria.Et;
 using Galmeria.ModuleBase;

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Kit;
-using Galmeria.Prj.News;
 using Galmeria.SCS.DbObjects;
-using Galmeria.Std;
-using Galmeria.UsingCAE;
-using Galmeria.UsingCAE.XDataKitXData;
 using Galmeria.Utils;
 
 namespace Galmeria.SCS

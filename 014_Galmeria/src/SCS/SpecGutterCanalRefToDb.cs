@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Acad;
-using Galmeria.Cad.Model;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.Welrilia.Design;
-using Galmeria.CAE.PTR;
 using Galmeria.Data;
-using Galmeria.Debugging;
 using Galmeria.Studio;
 using Galmeria.CAE;
 

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.Mounting;
-using Galmeria.CAE.PortArchitecture;
 using Galmeria.Data;
 using Galmeria.Kit;
-using Galmeria.Kit.DataBase;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
-using Galmeria.PlatformUtils.Math;
 using Galmeria.Utils;
 using System;
 using Galmeria.Electrica;

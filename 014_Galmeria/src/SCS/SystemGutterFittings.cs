@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Galmeria.Reflection;
 using System.ComponentModel;
-using Galmeria.Studio.Kit;
 using Galmeria.Acad;
 using Galmeria.Studio.Tree;
-using Galmeria.Platform.AppKit;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS

@@ -6,7 +6,6 @@ using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
 using Galmeria.CAE;
 using Galmeria.Electrica;
-using Galmeria.Studio.DataBase.Model;
 
 namespace Galmeria.SCS
 {

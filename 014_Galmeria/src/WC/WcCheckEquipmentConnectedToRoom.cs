@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Galmeria.Acad.Tools;
 using Galmeria.CAE;
 
 namespace Galmeria.WC {

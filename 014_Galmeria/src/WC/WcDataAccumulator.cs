@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Electrica;
 using Galmeria.SCS;
-using Galmeria.SCS.ImageBuilders;
 namespace Galmeria.WC
 {
     /// <summary>

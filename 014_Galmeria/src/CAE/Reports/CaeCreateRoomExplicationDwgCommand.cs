@@ -5,7 +5,6 @@ using Galmeria.Utils;
 using Galmeria.CAE.Reports;
 using Galmeria.Acad;
 using Galmeria.SCS;
-using Galmeria.Welrilia.Design;
 
 namespace Galmeria.CAE.Reports
 {

@@ -8,11 +8,8 @@ using Galmeria.CAE;
 using Galmeria.Et;
 using Galmeria.Reflection;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Model;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Electrica;
 using Galmeria.Platform;
-using Galmeria.Cad.Toolware;
 using Galmeria.ObjectLib.WireCommon;
 
 namespace Galmeria.Electrica.Calc

@@ -1,11 +1,7 @@
 using Galmeria.Acad;
-using Galmeria.Cad.Accounters.Interfaces;
 using Galmeria.CAE;
 using Galmeria.SCS;
 using Galmeria.WC;
-using Galmeria.Cad.Accounters.ViewsHelper;
-using Galmeria.Acad.WalkThrough;
-using Galmeria.Cad.Accounters.DwgFind;
 
 /// <summary>
 /// Проверка условия наличия связи для дальних связей (Спуски/Подъемы)

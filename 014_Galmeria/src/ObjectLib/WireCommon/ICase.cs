@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.CAE;
-using Galmeria.Acad.Common;
-using Galmeria.Modular;
-using Galmeria.Drawing;
 using Galmeria.Data;
 
 namespace Galmeria.ObjectLib.WireCommon

@@ -6,7 +6,6 @@ using Galmeria.CAE;
 using Galmeria.Studio;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Kit.Base;
 
 namespace Galmeria.SCS.DbObjects
 {

@@ -1,7 +1,6 @@
 using Galmeria.Acad;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.SCS.Dictionaries;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
 using System;

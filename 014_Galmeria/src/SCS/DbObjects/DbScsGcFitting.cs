@@ -9,7 +9,6 @@ using Galmeria.Studio.Forms;
 using System.Drawing.Design;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
-using Galmeria.Studio.Kit.Base;
 
 
 namespace Galmeria.SCS.DbObjects

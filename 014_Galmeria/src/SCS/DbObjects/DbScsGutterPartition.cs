@@ -2,7 +2,6 @@ using System;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.Query;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 

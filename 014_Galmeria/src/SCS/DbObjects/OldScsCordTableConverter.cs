@@ -6,7 +6,6 @@ using Galmeria.Reflection;
 using Galmeria.Electrica;
 using static GalvaRio.Utils;
 using Galmeria.Studio.Forms;
-using Galmeria.CAE.Project;
 
 namespace Galmeria.SCS.DbObjects
 {

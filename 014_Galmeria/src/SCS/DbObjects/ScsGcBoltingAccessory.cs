@@ -1,5 +1,4 @@
 using System;
-using Galmeria.ComplexElemLib;
 using Galmeria.Data;
 using Galmeria.Platform;
 using Galmeria.Reflection;

@@ -1,7 +1,6 @@
 using System;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.SCS.Running;
 
 namespace Galmeria.SCS.DbObjects
 {

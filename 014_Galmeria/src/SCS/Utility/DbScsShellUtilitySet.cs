@@ -5,7 +5,6 @@ using Galmeria.Studio.Reflection;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Integration.Acad.Refs;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS.Utility

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CAE.SpecCore;
-using Galmeria.CAE.UI;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Utils;

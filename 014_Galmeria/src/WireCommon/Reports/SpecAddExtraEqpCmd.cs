@@ -1,6 +1,5 @@
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.WireCommon.Reports

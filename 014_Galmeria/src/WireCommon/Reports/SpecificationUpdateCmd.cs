@@ -7,12 +7,10 @@ using Galmeria.Data;
 using Galmeria.SCS;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio;
-using Galmeria.Studio.AO;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Kit;
 using Galmeria.Utils;
 
 namespace Galmeria.WireCommon.Reports

@@ -1,4 +1,3 @@
-using Galmeria.Cad.Model.Attributes;
 using Galmeria.Data;
 
 namespace Galmeria.CAE.Report.RoomExplication
