@@ -17,6 +17,8 @@ using Galmeria.Electrica.Reports.ShellReport;
 using Galmeria.Utils.NetLib;
 using Galmeria.Common.Nets;
 using Galmeria.Et;
+using Galmeria.Design;
+using Galmeria.Utils;
 
 namespace Galmeria.CAE
 {

@@ -1,3 +1,4 @@
+using Galmeria.Data;
 namespace Galmeria.CAE
 {
 	using System;

@@ -8,6 +8,7 @@ using Galmeria.Acad;
 
 using System.ComponentModel;
 using Galmeria.ObjectLib.WireCommon;
+using Galmeria.Design;
 
 namespace Galmeria.Electrica
 {

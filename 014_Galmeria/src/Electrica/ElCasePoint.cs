@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Controls;
 using Galmeria.Acad;
 using Galmeria.CAE;
+using Galmeria.SCS;
 
 namespace Galmeria.Electrica
 {

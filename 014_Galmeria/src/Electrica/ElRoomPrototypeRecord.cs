@@ -9,6 +9,7 @@ using Galmeria.Studio.Utils;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS;
+using Galmeria.Design;
 
 namespace Galmeria.Electrica
 {

@@ -7,6 +7,7 @@ using Galmeria.Studio.Tree;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using System;
 using Galmeria.CAE;
+using Galmeria.Design;
 
 namespace Galmeria.Electrica
 {

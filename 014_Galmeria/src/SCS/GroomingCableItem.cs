@@ -8,6 +8,7 @@ using Galmeria.Studio;
 using System.ComponentModel;
 using Galmeria.Reflection;
 using Galmeria.CAE;
+using Galmeria.Design;
 
 namespace Galmeria.SCS
 {

@@ -11,6 +11,7 @@ using Galmeria.CAE;
 using Galmeria.Studio;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.DocCore;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
   {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Galmeria.Studio.DocCore;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
 {

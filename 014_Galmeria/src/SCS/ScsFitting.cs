@@ -4,6 +4,7 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
+using Galmeria.Data;
 
 namespace Galmeria.SCS
 {

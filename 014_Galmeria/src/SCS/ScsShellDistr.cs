@@ -8,6 +8,8 @@ using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
 using Galmeria.Electrica;
 using Galmeria.Studio.DocCore;
+using Galmeria.Data;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
 {

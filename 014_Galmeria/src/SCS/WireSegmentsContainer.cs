@@ -6,6 +6,7 @@ using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
 using Galmeria.CAE;
 using Galmeria.Electrica;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
 {

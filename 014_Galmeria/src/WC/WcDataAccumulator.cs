@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Electrica;
 using Galmeria.SCS;
+using Galmeria.CAE;
 namespace Galmeria.WC
 {
     /// <summary>

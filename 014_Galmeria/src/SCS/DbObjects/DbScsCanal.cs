@@ -6,6 +6,7 @@ using Galmeria.Wpf.PropertyGrid.Editors;
 using System.Windows.Media;
 using Galmeria.Reflection;
 using Galmeria.Studio;
+using Galmeria.CAE;
 
 namespace Galmeria.SCS.DbObjects
 {

@@ -11,6 +11,7 @@ namespace Galmeria.SCS.DbObjects {
 	using Galmeria.Studio;
 	using Galmeria.Wpf.PropertyGrid.Editors;
 using Galmeria.CAE;
+using Galmeria.Design;
 
 	/// <summary>
 	/// Базовый класс для организаторов и вертикальных центров
