@@ -523,7 +523,7 @@ namespace Galmeria.CAE
         public virtual string ContentName { get { return String.Empty; } }
 
 
-        [Property(Text = "Тип фидера", Category = CommonCategories.Characteristic, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical })]
+        [Property(Text = "Тип фидера", Category = CommonCategories.Characteristic, Application = new[] { ApplicationTypeEnum.Electrica })]
         [PropertyOrder(110)]
         public FiderTypeEnum FiderType
         {
@@ -593,7 +593,7 @@ namespace Galmeria.CAE
             Text = "Номер группы",
             Category = CommonCategories.Characteristic,
             ReadOnly = true,
-            Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical },
+            Application = new[] { ApplicationTypeEnum.Electrica },
             Visible = false)]
         [PropertyOrder(121)]
         public string GroupNumber
@@ -688,7 +688,7 @@ namespace Galmeria.CAE
                 List<ElPhaseEnum> result = new List<ElPhaseEnum>();
                 // Only the electrical application offers the three-phase value and the single
                 // phases; other applications get only P.
-                if (CaeApplication.ApplicationType == ApplicationTypeEnum.Electrical)
+                if (CaeApplication.ApplicationType == ApplicationTypeEnum.Electrica)
                 {
                     result.Add(ElPhaseEnum.ABC);
                     result.Add(ElPhaseEnum.A);
@@ -1043,7 +1043,7 @@ namespace Galmeria.CAE
         Property(
             Text = "Расчеты",
             Category = "2. Расчетные данные",
-            Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical })
+            Application = new[] { ApplicationTypeEnum.Electrica })
         ]
         public ScsPwCalcResult CalcResult
         {

@@ -10,8 +10,7 @@ using Galmeria.Studio.Reflection;
 namespace Galmeria.CAE
 {
     [ItemSerializable]
-    [DataType(Text = "Комплектации материалов", Category = "Материалы и комплектации",
-        ExceptApplication = new ApplicationTypeEnum[] {ApplicationTypeEnum.WebServer, ApplicationTypeEnum.WindowsService})]
+    [DataType(Text = "Комплектации материалов", Category = "Материалы и комплектации")]
     public class DbCaeMaterialUtilitySet : DbUtilitySet
     {
         public DbCaeMaterialUtilitySet()

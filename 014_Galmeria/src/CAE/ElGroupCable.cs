@@ -117,7 +117,7 @@ namespace Galmeria.CAE
       get { return Math.Round(CableLength, 2); }
     }
 
-    [PropertyAttribute(Text = "Имя трассы", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.Project }), PropertyOrder(104)]
+    [PropertyAttribute(Text = "Имя трассы", ReadOnly = true, Category = "Участок"), PropertyOrder(104)]
     public string TraceName
     {
       get
@@ -131,7 +131,7 @@ namespace Galmeria.CAE
       }
     }
 
-    [PropertyAttribute(Text = "Ток, A", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.Project }), PropertyOrder(105)]
+    [PropertyAttribute(Text = "Ток, A", ReadOnly = true, Category = "Участок"), PropertyOrder(105)]
     public string IcalcPrp
     {
       get
@@ -146,13 +146,13 @@ namespace Galmeria.CAE
       get { return dUthis; }
     }
 
-    [Property(Text = "∆U участка", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.Project }), PropertyOrder(106)]
+    [Property(Text = "∆U участка", ReadOnly = true, Category = "Участок"), PropertyOrder(106)]
     public string DeltaUPrp
     {
       get { return string.Format("{0} %", Math.Round(DeltaU, 3)); }
     }
 
-    [PropertyAttribute(Text = "Sin", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.Project }), PropertyOrder(107)]
+    [PropertyAttribute(Text = "Sin", ReadOnly = true, Category = "Участок"), PropertyOrder(107)]
     public string SinPrp
     {
       get
@@ -162,7 +162,7 @@ namespace Galmeria.CAE
       }
     }
 
-    [Property(Text = "Cos", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.Project }), PropertyOrder(108)]
+    [Property(Text = "Cos", ReadOnly = true, Category = "Участок"), PropertyOrder(108)]
     public string CosPrp
     {
       get

@@ -51,7 +51,7 @@ namespace Galmeria.CAE
                 {
                     var trace = cabel.TraceSegment.RealTrace as IScsWireTraceSegment;
                     if(trace!=null)
-                        prevUserCable = trace.GetUserCable(ApplicationTypeEnum.Elec, CableTypeEnum.POWER,  _groupId, prevCabelId);
+                        prevUserCable = trace.GetUserCable(ApplicationTypeEnum.Electrica, CableTypeEnum.POWER,  _groupId, prevCabelId);
                 }
                 AddCabel(curItem as ElGroupCable, prevCabelId, prevUserCable);
             }

@@ -146,7 +146,7 @@ namespace Galmeria.CAE
 			}
 		}
 
-		[ColumnInfo(Name = "Iд.д (А)",ReadOnly = true, ColumnNumber = 5, Width = 12, Application = new[] { ApplicationTypeEnum.AcadPlugin })]
+		[ColumnInfo(Name = "Iд.д (А)",ReadOnly = true, ColumnNumber = 5, Width = 12)]
 		public string LongCurrentPrp
 		{
 			get
@@ -191,7 +191,7 @@ namespace Galmeria.CAE
 			set { _Qk = value; }
 		}
 
-		[ColumnInfo(Name = "Тнагр.кз", ReadOnly = true, ColumnNumber = 7, Width = 12, Application = new[] { ApplicationTypeEnum.AcadPlugin })]
+		[ColumnInfo(Name = "Тнагр.кз", ReadOnly = true, ColumnNumber = 7, Width = 12)]
 		public string QkPrp
 		{
 			get { return Math.Round(Qk, 0).ToString(); }

@@ -64,13 +64,13 @@ namespace Galmeria.CAE
                 if (sc.SegId != segment.SegmentId) continue;
 
                 //Ищем кабели по сегменту
-                if (sc.AppType == Studio.ApplicationTypeEnum.ELECTRIC &&
+                if (sc.AppType == Studio.ApplicationTypeEnum.Electrica &&
                 sc.ConnectionType == SCS.CableTypeEnum.POWER)
                 {
                     cables.Add(sc);
                 }
                 else
-                    if (sc.AppType == Studio.ApplicationTypeEnum.ELECTRIC &&
+                    if (sc.AppType == Studio.ApplicationTypeEnum.Electrica &&
                     sc.ConnectionType == SCS.CableTypeEnum.CONTROL)
                 {
                     cables.Add(sc);

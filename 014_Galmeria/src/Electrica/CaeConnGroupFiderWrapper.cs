@@ -96,11 +96,11 @@ namespace Galmeria.Electrica
         /// </summary>
         [PropertyOrder(100)]
         [Property(Text = "Ip, А", Category = "4. Параметры фидера", Description = "Iр - расчетный ток в линии, А",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         public double CalcCurrent { get { return Math.Round(_fider.CalcResult.Icalc, 2); } }
 
         [Property(Text = "Iпуск, А", Category = "4. Параметры фидера", Description = "Iпуск - пусковой ток в линии, А",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         [PropertyOrder(101)]
         [DynamicPropertyFilter("IsStartCurrent", "True")]
         public double StartCurrent { get { return Math.Round(_fider.CalcResult.Istart, 2); } }
@@ -110,20 +110,20 @@ namespace Galmeria.Electrica
         public bool IsStartCurrent { get { if (_fider.CalcResult.Istart > _fider.CalcResult.Icalc) return true; return false; } }
 
         [Property(Text = "Iкз 1ф min, кА", Category = "4. Параметры фидера", Description = "Iкз 1ф min - минимальный ток однофазного короткого замыкания, кА",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         [PropertyOrder(102)]
         public double KzCurrentMin { get { return Math.Round(_fider.CalcResult.KzResult.Ikz_min_1.Ikz, 2); } }
 
         [PropertyOrder(103)]
         [Property(Text = "Iкз 1ф max, кА", Category = "4. Параметры фидера", Description = "Iкз 1ф max - максимальный ток однофазного короткого замыкания, кА",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         [DynamicPropertyFilter("IsKzCurrentMax3f", "False")]
         public double KzCurrentMax1f { get { return Math.Round(_fider.CalcResult.KzResult.Ikz_max_1.Ikz, 2); } }
 
         [DynamicPropertyFilter("IsKzCurrentMax3f", "True")]
         [PropertyOrder(103)]
         [Property(Text = "Iкз 3ф max, кА", Category = "4. Параметры фидера", Description = "Iкз 3ф max - максимальный ток трехфазного короткого замыкания, кА",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         public double KzCurrentMax3f { get { return Math.Round(_fider.CalcResult.KzResult.Ikz_max_3.Ikz, 2); } }
 
         [Property(Text = "Наличие тока кз 3ф", Category = "4. Параметры фидера", ReadOnly = true, Visible = false)]
@@ -132,11 +132,11 @@ namespace Galmeria.Electrica
 
         [PropertyOrder(104)]
         [Property(Text = "Iкз уд, кА", Category = "4. Параметры фидера", Description = "Iкз уд - ударный ток короткого замыкания, кА",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         public double ShockCurrent { get { return Math.Round(_fider.CalcResult.KzResult.Ishock, 2); } }
 
         [Property(Text = "∆U = ∆Uверх + ∆Uниз, %", Category = "4. Параметры фидера", Description = "∆U - полная потеря напряжения в сети, %\n∆Uверх - потеря напряжения в сети выше РУ, %\n∆Uниз - потеря напряжения в отходящей линии, %",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         [PropertyOrder(112)]
         public string DeltaUup {
             // Total voltage drop as "total = upstream + line", for example "5 = 2 + 3".
@@ -145,7 +145,7 @@ namespace Galmeria.Electrica
 
         [PropertyOrder(115)]
         [Property(Text = "Iутечки, мА", Category = "4. Параметры фидера", Description = "Iутечки - ток утечки, мА",
-            ReadOnly = true, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Project })]
+            ReadOnly = true)]
         public string LeakI { get { return _fider.CalcResult.LeakIStr; } }
 
         #endregion

@@ -10,7 +10,7 @@ namespace Galmeria.Electrica
 	/// Климатическое исполнение
 	/// </summary>
 	[Serializable]
-	[DataType(Name = "ClimateTable", Text = "Климатические исполнения", Category = @"Параметры исполнения", Application=new []{ApplicationTypeEnum.Elec})]
+	[DataType(Name = "ClimateTable", Text = "Климатические исполнения", Category = @"Параметры исполнения", Application = new[] { ApplicationTypeEnum.Electrica })]
 	public class ClimateTable : INotSpecExtraEquipment, IDbIdProvider
 	{
         // Starts as an empty string, so ToString never returns null unless null is set explicitly.

@@ -235,20 +235,14 @@ namespace Galmeria.Electrica
       }
 
       [PropertyOrder(104)]
-      [Property(Text = "Имя трассы", ReadOnly = true, Category = "Участок", ExceptApplication = new[]
-      {
-        ApplicationTypeEnum.SCS_Engineer
-      })]
+      [Property(Text = "Имя трассы", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
       public string TraceName
       {
         get { return string.Empty; }
       }
 
       [PropertyOrder(105)]
-      [Property(Text = "Ток, A", ReadOnly = true, Category = "Участок", ExceptApplication = new[]
-      {
-        ApplicationTypeEnum.SCS_Engineer
-      })]
+      [Property(Text = "Ток, A", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
       public string Icalc
       {
         get
@@ -267,10 +261,7 @@ namespace Galmeria.Electrica
         }
       }
 
-      [Property(Text = "∆U участка", ReadOnly = true, Category = "Участок", ExceptApplication = new[]
-      {
-        ApplicationTypeEnum.SCS_Engineer
-      })]
+      [Property(Text = "∆U участка", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
       [PropertyOrder(106)]
       public string DeltaUPrp
       {
@@ -281,10 +272,7 @@ namespace Galmeria.Electrica
         }
       }
 
-      [Property(Text = "Sin", ReadOnly = true, Category = "Участок", ExceptApplication = new[]
-      {
-        ApplicationTypeEnum.SCS_Engineer
-      })]
+      [Property(Text = "Sin", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
       [PropertyOrder(107)]
       public string Sin
       {
@@ -296,10 +284,7 @@ namespace Galmeria.Electrica
       }
 
       [PropertyOrder(108)]
-      [Property(Text = "Cos", ReadOnly = true, Category = "Участок", ExceptApplication = new[]
-      {
-        ApplicationTypeEnum.SCS_Engineer
-      })]
+      [Property(Text = "Cos", ReadOnly = true, Category = "Участок", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
       public string Cos
       {
         get

@@ -70,7 +70,7 @@ namespace Galmeria.Electrica
 
 		private string _shortName = "";
 
-		[DataFieldPrimitive(Text = "Короткое имя", Category = "1. Общие параметры", Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.КабельныеСети })]
+		[DataFieldPrimitive(Text = "Короткое имя", Category = "1. Общие параметры", Application = new[] { ApplicationTypeEnum.WireSystems })]
 		[PropertyOrder(101)]
 		public string ShortName
 		{

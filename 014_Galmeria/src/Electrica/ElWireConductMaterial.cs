@@ -10,8 +10,7 @@ namespace Galmeria.Electrica
 
     [DataType(Name = "ElWireConductMaterial", Category = "Кабельно-проводниковая продукция",
         Text = "Материалы жил",
-        Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.CAE_ELECTRIC, ApplicationTypeEnum.SCS },
-        ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.CAE_AUTOMATION})]
+        Application = new[] { ApplicationTypeEnum.Electrica, ApplicationTypeEnum.SCS })]
 
     #endregion DataType
     public class ElWireConductMaterial : INotSpecExtraEquipment, IDbIdProvider

@@ -6,7 +6,7 @@ using Galmeria.Studio;
 namespace Galmeria.Electrica
 {
     [DataType(Text = "Материалы изоляции кабелей", Name = "ElWireIsolationMaterial", Category = "Кабельно-проводниковая продукция",
-       Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Client, ApplicationTypeEnum.Tool }, ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.Studio })]
+       Application = new[] { ApplicationTypeEnum.Client })]
     public class ElWireIsolationMaterial : INotSpecExtraEquipment, IDbIdProvider
     {
         // Shared single instance with default temperatures and a null name, used as the empty

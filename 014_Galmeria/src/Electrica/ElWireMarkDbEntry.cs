@@ -38,7 +38,7 @@ namespace Galmeria.Electrica
 			// cables are hidden; any other variant accepts every mark.
 			switch (appType)
 			{
-				case ApplicationTypeEnum.WIRECOMMON:
+				case ApplicationTypeEnum.WireSystems:
 					if (wireMark.WireCategory == DbWireCategory.OPTIC) // Убрать оптоволоконные кабели
 						return false;
 					break;
@@ -115,7 +115,7 @@ namespace Galmeria.Electrica
 			// PACCC and SCS default to PAIR; every other variant defaults to POWER.
 			switch (appType)
 			{
-				case ApplicationTypeEnum.WIRECOMMON:
+				case ApplicationTypeEnum.WireSystems:
 					WireCategory = DbWireCategory.POWER;
 					break;
 				case ApplicationTypeEnum.PACCC:
@@ -286,7 +286,7 @@ namespace Galmeria.Electrica
 				var appType = CaeApplication.ApplicationType;
 				switch (appType)
 				{
-					case ApplicationTypeEnum.WIRECOMMON:
+					case ApplicationTypeEnum.WireSystems:
 						retVal.Add(DbWireCategory.POWER);
 						retVal.Add(DbWireCategory.CONTROL);
 						retVal.Add(DbWireCategory.PAIR);
@@ -374,9 +374,7 @@ namespace Galmeria.Electrica
 		[Data.DataFieldParent(Text = "Материал изоляции", 
 			Name = "isolationMaterialId", 
 			Category = "3. Механические данные", 
-			Application = new ApplicationTypeEnum[] {
-				ApplicationTypeEnum.WIRECOMMON,
-				ApplicationTypeEnum.SCSNew    })]
+			Application = new[] { ApplicationTypeEnum.WireSystems, ApplicationTypeEnum.SCSNew })]
 		public virtual ElWireIsolationMaterial IsolationMaterial
 		{
 			get { return _isolationMaterial; }
@@ -404,9 +402,7 @@ namespace Galmeria.Electrica
 		[Data.DataFieldParent(Text = "Материал жил", 
 			Category = "3. Механические данные", 
 			Name = "materialId", 
-			Application= new ApplicationTypeEnum[]{
-				ApplicationTypeEnum.WIRECOMMON, 
-				ApplicationTypeEnum.SCSNew})]
+			Application = new[] { ApplicationTypeEnum.WireSystems, ApplicationTypeEnum.SCSNew })]
 		public virtual ElWireConductMaterial Material
 		{
 			get { return _material; }
@@ -431,9 +427,7 @@ namespace Galmeria.Electrica
 		/// “ип оболочки
 		/// </summary>
 		[PropertyOrder(302)]
-		[Data.DataFieldPrimitive(Text = "Тип оболочки", Category = "3. Механические данные", Name = "WireShellFire", DefaultValue = ElWireShellFireEnum.FIRE_SAFE_BUNCH, Application = new ApplicationTypeEnum[] {
-				ApplicationTypeEnum.WIRECOMMON,
-				ApplicationTypeEnum.SCSNew    })]
+		[Data.DataFieldPrimitive(Text = "Тип оболочки", Category = "3. Механические данные", Name = "WireShellFire", DefaultValue = ElWireShellFireEnum.FIRE_SAFE_BUNCH, Application = new[] { ApplicationTypeEnum.WireSystems, ApplicationTypeEnum.SCSNew })]
 		public ElWireShellFireEnum WireShellFire
 		{
 			get { return _wireShellFire; }
@@ -452,17 +446,14 @@ namespace Galmeria.Electrica
 		/// Ѕазовый кратность минимального радиуса изгиба
 		/// </summary>
 		[PropertyOrder(304)]
-		[Data.DataFieldPrimitive(Text = "(R/D) Кратность минимального радиуса изгиба к диаметру кабеля, о.е.", Description="Кратность минимального радиуса изгиба к диаметру кабеля (R/D), о.е.", Category = "3. Механические данные", Name = "minBendRadius", Application = new ApplicationTypeEnum[] {
-				ApplicationTypeEnum.WIRECOMMON,
-				ApplicationTypeEnum.SCSNew    })]
+		[Data.DataFieldPrimitive(Text = "(R/D) Кратность минимального радиуса изгиба к диаметру кабеля, о.е.", Description="Кратность минимального радиуса изгиба к диаметру кабеля (R/D), о.е.", Category = "3. Механические данные", Name = "minBendRadius", Application = new[] { ApplicationTypeEnum.WireSystems, ApplicationTypeEnum.SCSNew })]
 		public double MinBendRadius
 		{
 			get { return _minBendRadius; }
 			set { _minBendRadius = value; }
 		}
 		[PropertyOrder(305)]
-		[Data.DataFieldPrimitive(Text = "Защита", Name = "WireArmor", Category = "3. Механические данные", DefaultValue = ElWireArmorEnum.ARMOR, Application = new ApplicationTypeEnum[] {
-				ApplicationTypeEnum.WIRECOMMON    })]
+		[Data.DataFieldPrimitive(Text = "Защита", Name = "WireArmor", Category = "3. Механические данные", DefaultValue = ElWireArmorEnum.ARMOR, Application = new[] { ApplicationTypeEnum.WireSystems })]
 		/// <summary>
 		/// Ѕронирование
 		/// </summary> 

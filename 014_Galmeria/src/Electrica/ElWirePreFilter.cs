@@ -32,8 +32,8 @@ namespace Galmeria.Electrica
                     if (wire.WireCategory == DbWireCategory.CONTROL)
                         return false;
                     break;
-                case ApplicationTypeEnum.Scs:
-                case ApplicationTypeEnum.Ops:
+                case ApplicationTypeEnum.SCS:
+                case ApplicationTypeEnum.OPS:
                     // SCS and Ops hide only optical wires; any other application keeps every wire.
                     if (wire.WireCategory == DbWireCategory.OPTIC)
                         return false;

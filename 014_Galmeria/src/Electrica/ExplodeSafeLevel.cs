@@ -10,8 +10,7 @@ namespace Galmeria.Electrica
     /// Дополнительная информация оборудования — маркировки по взрывозащите (Тип: SpecExtraEquip)
     /// </summary>
     [DataType(Name = "ExplodeSafeLevel",
-     Text = "Маркировки по взрывозащите", Category = @"Параметры исполнения",
-     Application = new[] { ApplicationTypeEnum.Studio })]
+     Text = "Маркировки по взрывозащите", Category = @"Параметры исполнения")]
     public class ExplodeSafeLevel : INotSpecExtraEquipment, IDbIdProvider
     {
         // "-" is the name shown until a marking name is set.

@@ -45,7 +45,7 @@ namespace Galmeria.Electrica
 
         public static ILightCalcService PmCalcLightService { get; set; }
 
-        [UgoProperty, RoomExplField(Text="Данные расчета освещенности"), PropertyTabs(TabName="Светотехнические свойства", Application=new ApplicationTypeEnum[] { ApplicationTypeEnum.CAD })]
+        [UgoProperty, RoomExplField(Text="Данные расчета освещенности"), PropertyTabs(TabName="Светотехнические свойства")]
         public ScsLumRoomData LumRoomData
         {
             get

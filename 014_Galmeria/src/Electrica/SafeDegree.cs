@@ -15,7 +15,7 @@ namespace Galmeria.Electrica
 	[Serializable]
 	[DataType(Name = "SafeDegree", Text = "Степени защиты",
 		Category = "Параметры исполнения",
-	Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.WIRECOMMON })]
+	Application = new[] { ApplicationTypeEnum.WireSystems })]
 	public class SafeDegree : Data.INotSpecExtraEquipment, Data.IDbIdProvider
 	{
 		#region private members

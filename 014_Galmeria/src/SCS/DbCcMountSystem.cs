@@ -18,8 +18,7 @@ namespace Galmeria.SCS
     /// Кабельная конструкция присоединяемых трасс кабельных каналов
     /// </summary>
     [DataType(Text = "Конфигурации трасс настенных коробов",
-        Category = @"Кабеленесущие системы\Конфигурации КНС",
-        ExceptApplication = new[] { ApplicationTypeEnum.DoNormative, ApplicationTypeEnum.DoRefs })]
+        Category = @"Кабеленесущие системы\Конфигурации КНС")]
     [ItemSerializable]
     public class DbCcMountSystem : DbCanalMountSystem
     {

@@ -86,7 +86,7 @@ namespace Galmeria.SCS
             {
                 return true;
             }
-            if (CaeApplication.ApplicationType == ApplicationTypeEnum.Scs ||
+            if (CaeApplication.ApplicationType == ApplicationTypeEnum.SCS ||
                     CaeApplication.ApplicationType == ApplicationTypeEnum.House)
             {
                 return true;
@@ -120,7 +120,7 @@ namespace Galmeria.SCS
                     // Mirrors ConfigurationFilter: a configuration tied to another series is
                     // dropped when the tray changes, except in Scs and House, where series are not
                     // matched.
-                    if (CaeApplication.ApplicationType != ApplicationTypeEnum.Scs &&
+                    if (CaeApplication.ApplicationType != ApplicationTypeEnum.SCS &&
                         CaeApplication.ApplicationType != ApplicationTypeEnum.House && 
                         !string.IsNullOrEmpty(Configuration.GutterSegment.GutterSeria))
                     {

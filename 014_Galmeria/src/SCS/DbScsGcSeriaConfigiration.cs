@@ -16,7 +16,7 @@ namespace Galmeria.SCS
 	/// <summary>
 	/// Универсальная конфигурация соединительных элементов лотка(кабеленесущей системы).
 	/// </summary>
-	[ DataType( Text = "Конфигурации соединительных элементов", Category = @"Кабеленесущие системы\Лотки", ExceptApplication = new[] { ApplicationTypeEnum.Expert, ApplicationTypeEnum.Test } ) ]
+	[ DataType( Text = "Конфигурации соединительных элементов", Category = @"Кабеленесущие системы\Лотки" ) ]
 	[ ItemSerializable ]
    [DbConverter( typeof( DbScsGcSeriaConfigirationConverter ) )]
    public class DbScsGcSeriaConfigiration : DbKit, INotSpecExtraEquipment, IItemPermanentMenuItems

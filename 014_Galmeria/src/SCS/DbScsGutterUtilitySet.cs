@@ -10,7 +10,7 @@ using Galmeria.Studio.Reflection;
 namespace Galmeria.SCS {
 	#region DbGutterUtilitySet
 	[ItemSerializable,
-	DataType(Text = "Конфигурации узлов крепления", Category = "Кабеленесущие системы\\Крепления лотков", ExceptApplication = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.WeekView, Studio.ApplicationTypeEnum.EditSchematic }),
+	DataType(Text = "Конфигурации узлов крепления", Category = "Кабеленесущие системы\\Крепления лотков"),
 	DbConverter(typeof (DbGcKnotConverter))]
 	public partial class DbScsGutterUtilitySet : DbKit, IPropertyGridImageProvider, INotSpecExtraEquipment {
 		#region Переменные

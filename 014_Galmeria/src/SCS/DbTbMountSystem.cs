@@ -23,8 +23,7 @@ namespace Galmeria.SCS
 	/// </summary>
 	[Galmeria.Studio.Reflection.ItemSerializable]
 	[Galmeria.Data.DataType(Text = "Конфигурации трасс труб",
-		Category = @"Кабеленесущие системы\Конфигурации КНС", ExceptApplication =
-		new[] { Studio.ApplicationTypeEnum.AutodeskInventor, Studio.ApplicationTypeEnum.Unigraphics })]
+		Category = @"Кабеленесущие системы\Конфигурации КНС")]
 	public class DbTbMountSystem : DbCanalMountSystem
 	{
 		#region Constructors

@@ -8,8 +8,7 @@ namespace Galmeria.SCS
     /// The DataType attribute keeps this type out of web clients, web servers and Windows services.
     /// </summary>
     [Serializable]
-    [Data.DataType(Name = "ScsCableSystemType", Text = "Типы кабельных систем", Category = "Кабельно-проводниковая продукция",
-        ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.WebClient, ApplicationTypeEnum.WebServer, ApplicationTypeEnum.WindowsService })]
+    [Data.DataType(Name = "ScsCableSystemType", Text = "Типы кабельных систем", Category = "Кабельно-проводниковая продукция")]
     public class ScsCableSystemType : IDbIdProvider, INotSpecExtraEquipment
     {
 

@@ -257,7 +257,7 @@ namespace Galmeria.SCS
 
 
         [Reflection.Property(Text = "Частота установки узлов крепления, м",
-           Category = "3. Конфигурация КНС", Application = new Studio.ApplicationTypeEnum[]{Studio.ApplicationTypeEnum.ELECTRIC})]
+           Category = "3. Конфигурация КНС", Application = new[] { Studio.ApplicationTypeEnum.Electrica })]
 		[Reflection.DynamicPropertyFilter("IsDbCanal", "True")]
         [Reflection.PropertyOrder(140)]
         public double MountFreq

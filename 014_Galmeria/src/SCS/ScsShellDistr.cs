@@ -765,7 +765,7 @@ namespace Galmeria.SCS
         [DataType(Name = "ScsShellUtility",
                             Text = "Аксессуары шкафов",
                             Category = "Устройства\\Монтажные шкафы и панели",
-                            Application = new[] { Studio.ApplicationTypeEnum.Client, Studio.ApplicationTypeEnum.Server })]
+                            Application = new[] { Studio.ApplicationTypeEnum.Client })]
         public class DbScsShellUtility : DbAcadDbData
         {
             #region DbProperty definition

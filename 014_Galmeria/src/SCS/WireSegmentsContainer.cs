@@ -285,7 +285,7 @@ namespace Galmeria.SCS
 				List<ScsSegmentCable> ret = new List<ScsSegmentCable>();
 				foreach (ScsSegmentCable cable in RouteCables)
 				{
-					if (cable.AppType == ApplicationTypeEnum.ELECTRICA)
+					if (cable.AppType == ApplicationTypeEnum.Electrica)
 					{
 						cable.SetNet(_ownerObj.Net);
 						if (cable.SegId == 0)
@@ -307,7 +307,7 @@ namespace Galmeria.SCS
 				// Built from ElSegments, which already keeps only ELECTRICA cables with SegId 0.
 				foreach (ScsSegmentCable cable in ElSegments)
 				{
-					if (cable.AppType == ApplicationTypeEnum.ELECTRICA &&
+					if (cable.AppType == ApplicationTypeEnum.Electrica &&
 						cable.ConnectionType == CableTypeEnum.POWER )
 					{
 						cable.SetNet(_ownerObj.Net);
@@ -329,7 +329,7 @@ namespace Galmeria.SCS
 				List<ScsSegmentCable> ret = new List<ScsSegmentCable>();
 				foreach (ScsSegmentCable cable in ElSegments)
 				{
-					if (cable.AppType == ApplicationTypeEnum.ELECTRICA &&
+					if (cable.AppType == ApplicationTypeEnum.Electrica &&
 						cable.ConnectionType == CableTypeEnum.CONTROL)
 					{
 						cable.SetNet(_ownerObj.Net);

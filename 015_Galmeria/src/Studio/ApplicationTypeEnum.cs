@@ -27,6 +27,23 @@ namespace Galmeria.Studio
 		[Galmeria.Reflection.EnumValueAttribute("Конструктор КНС")]
 		SewerageConstructor = 10,
 		[Galmeria.Reflection.EnumValueAttribute("СПДС")]
-		SPDS = 11
+		SPDS = 11,
+		// Variants of the other product lines that 014 compares against; no start here sets them.
+		SCSNew = 12,
+		PACCC = 13,
+		Engineer_Schemas_Gener = 14,
+		Power = 15,
+		Client = 16,
+		House = 17,
+		Cable = 18,
+		Scs2Viewer = 19,
+		Scs2ClientConnection = 20,
+		Acad = 21,
+		MAGISTRAL = 22,
+		PCPS = 23,
+		MECHANICAL = 24,
+		ProServer = 25,
+		CAE = 26,
+		TransAM = 27
 	}
 }

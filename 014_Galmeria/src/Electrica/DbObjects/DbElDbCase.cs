@@ -17,7 +17,7 @@ using FormsDB = Galmeria.Data.Forms;
 namespace Galmeria.Electrica.DbObjects
 {
 	/// Объект БД - разветвительная коробка
-	[DataType(Name = "ElDbCase", Category = "Электроустановочные изделия", Text = "Разветвительные коробки", ExceptApplication = new [] { ApplicationTypeEnum.DataBaseEditor, ApplicationTypeEnum.ProjectEditor, ApplicationTypeEnum.ProjectEditorL, ApplicationTypeEnum.ProjectEditorMK })]
+	[DataType(Name = "ElDbCase", Category = "Электроустановочные изделия", Text = "Разветвительные коробки")]
 	public class DbElDbCase : DbObject, IPropertyGridImageProvider
 	{
 		public override Type ObjectType()

@@ -15,9 +15,7 @@ namespace Galmeria.SCS.DbObjects
     [DataType(
         Category = @"Материалы и комплектации",
         Name = "CaeMaterialUtility",
-        Text = "Материалы",
-        ExceptApplication = new[]{ ApplicationTypeEnum.PrivateData,
-                    ApplicationTypeEnum.ReferenceData })]
+        Text = "Материалы")]
     public class DbCaeMaterialUtility : DbAcadDbData, IDbImageProvider, IDbUtilityUnitTypeProvider
     {
         #region Локальные атрибуты

@@ -11,8 +11,7 @@ namespace Galmeria.SCS.DbObjects
     /// </summary>
     [DataType(Name = "ScsCabelCanal",
         Text = "Короба",
-        Category = @"Кабеленесущие системы\Короба",
-         ExceptApplication = new[] { ApplicationTypeEnum.FEM, ApplicationTypeEnum.OMEGA }
+        Category = @"Кабеленесущие системы\Короба"
         )]
 	public class DbScsCabelCanal:DbScsCanal
 	{

@@ -12,7 +12,7 @@ namespace Galmeria.SCS.DbObjects
     /// Catalogue entry for duct fittings; the data type is hidden from the Electrica and Trub
     /// applications.
     /// </summary>
-    [DataType(Name = "ScsCableFitting", Text = "Соединительные элементы", Category = @"Кабеленесущие системы\Короба", ExceptApplication = new[] { ApplicationTypeEnum.Electrica, ApplicationTypeEnum.Trub })]
+    [DataType(Name = "ScsCableFitting", Text = "Соединительные элементы", Category = @"Кабеленесущие системы\Короба", ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
     public class DbScsCableFitting : DbAcadDbData
     {
         // Holds the empty reference handed in through SetEmptyObject; it is shared by every

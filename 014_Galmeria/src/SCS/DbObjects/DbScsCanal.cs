@@ -267,8 +267,7 @@ namespace Galmeria.SCS.DbObjects
 	/// </summary>
 	[DataTypeAttribute(Name = "ScsPipe", Text = "Трубы",
 		Category = "Кабеленесущие системы\\Трубы",
-		Icon = Galmeria.ObjectLib.WireCommon.Images.connector,
-		ExceptApplication = new ApplicationTypeEnum[] { ApplicationTypeEnum.GalmeriaAccess, ApplicationTypeEnum.ReportProcessor })]
+		Icon = Galmeria.ObjectLib.WireCommon.Images.connector)]
 	public class DbScsTubeCanal : DbScsCanal
 	{
 		private string _Mass = "";

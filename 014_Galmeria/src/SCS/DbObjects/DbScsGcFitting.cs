@@ -21,9 +21,7 @@ namespace Galmeria.SCS.DbObjects
     [DataType(
         Category = @"Кабеленесущие системы\Лотки\Секции соединительные",
         Name = "ScsGcFitting",
-        Text = "Лотки",
-        ExceptApplication = new[]{ ApplicationTypeEnum.PrivateData,
-					ApplicationTypeEnum.ReferenceData })]
+        Text = "Лотки")]
     public class DbScsGcFitting : DbAcadDbData
     {
         static DbScsGcFitting() { }

@@ -9,7 +9,7 @@ using Galmeria.Studio;
 namespace Galmeria.SCS.DbObjects
 {
     [DbConverter(typeof(DbGcBoltingAccessoryConverter))]
-    [DataType(Name = "ScsGutterBolting", Text = "Элементы крепления", Category = @"Кабеленесущие системы\Крепления лотков", ExceptApplication = new ApplicationTypeEnum[] {ApplicationTypeEnum.EQP, ApplicationTypeEnum.ELT})]
+    [DataType(Name = "ScsGutterBolting", Text = "Элементы крепления", Category = @"Кабеленесущие системы\Крепления лотков")]
     public class DbScsGutterBolting : DbAcadDbData
     {
         public override Type ObjectType() { return typeof(ScsGutterBolting); }

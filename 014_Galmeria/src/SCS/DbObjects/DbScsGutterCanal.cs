@@ -14,7 +14,7 @@ using Galmeria.Utils;
 namespace Galmeria.SCS.DbObjects
 {
     [DataType(Name = "ScsGutterCanal", Text = "Лотки",
-     Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.Implant, ApplicationTypeEnum.ScsCabinet })]
+     Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGutterCanal : DbScsCanal
     {
         private static IDbObject _dbEmptyRef;

@@ -7,7 +7,7 @@ namespace Galmeria.SCS.DbObjects
 {
     [DataType(Text = "Крышки",
     Category = @"Кабеленесущие системы\Лотки\Секции прямые",
-    ExceptApplication = new[] { ApplicationTypeEnum.ScsCabinet })]
+    ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGutterCover : DbAcadDbData
     {
         // Static, so the empty reference is shared by all covers.

@@ -8,7 +8,7 @@ using Galmeria.Studio;
 namespace Galmeria.SCS.DbObjects
 {
     [DataType(Text = "Перегородки",
-      Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.Implant, ApplicationTypeEnum.ScsCabinet })]
+      Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGutterPartition : DbAcadDbData
     {
         // Static, so the empty reference is shared by all partitions.

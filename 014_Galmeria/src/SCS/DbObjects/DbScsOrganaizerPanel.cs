@@ -10,7 +10,7 @@ namespace Galmeria.SCS.DbObjects {
 
 	[ItemSerializable]
 	[DataType(Name = "Кабельные органайзеры", Text = "Кабельные организаторы", Category = "Устройства\\Монтажные шкафы и панели",
-		Icon = ObjectLib.WireCommon.Images.connector, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Main, ApplicationTypeEnum.Manage })]
+		Icon = ObjectLib.WireCommon.Images.connector)]
 	public class DbScsOrganaizerPanel : DbScsPanel {
 		// Shared empty reference for all organizer records, set through SetEmptyObject.
 		private static IDbObject _dbEmptyRef;

@@ -10,7 +10,7 @@ namespace Galmeria.SCS.DbObjects
   [DataType(Name = "Монтажный шкаф",
     Text = "Монтажные шкафы",
     Category = "Устройства\\Монтажные шкафы и панели",
-    Application = new[] { ApplicationTypeEnum.Project, ApplicationTypeEnum.Scs })]
+    Application = new[] { ApplicationTypeEnum.SCS })]
   public class DbScsShellDistr : DbScsShell
   {
     // A single empty record shared by every instance; the last SetEmptyObject call wins.

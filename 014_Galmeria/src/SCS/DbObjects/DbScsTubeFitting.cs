@@ -12,7 +12,7 @@ namespace Galmeria.SCS.DbObjects
     /// <summary>
     ///  Соединительные элементы.
     /// </summary>
-    [DataType(Name = "ScsTubeFitting", Text = "Соединительные элементы", Category = @"Кабеленесущие системы\Трубы", ExceptApplication = new [] { ApplicationTypeEnum.StudioExplorer, ApplicationTypeEnum.StudioCad })]
+    [DataType(Name = "ScsTubeFitting", Text = "Соединительные элементы", Category = @"Кабеленесущие системы\Трубы")]
     public class DbScsTubeFitting : DbAcadDbData
     {
         #region Fields

@@ -10,7 +10,7 @@ namespace Galmeria.SCS.DbObjects
 	/// <summary>
 	/// БД объект: Аксессуар к лоткам (Элементы)
 	/// </summary>
-	[DataType(Text = "Аксессуары лотков", Category = @"Кабеленесущие системы\Лотки", ExceptApplication = new[] { ApplicationTypeEnum.Scs, ApplicationTypeEnum.ScsProject })]
+	[DataType(Text = "Аксессуары лотков", Category = @"Кабеленесущие системы\Лотки", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
 	[DbConverter(typeof(DbScsGcAccessoryUnitConverter))]
 	public class DbScsGcAccessoryUnit : DbAcadDbData, IDbImageProvider
 	{

@@ -11,7 +11,7 @@ namespace Galmeria.SCS.DbObjects
 	/// <summary>
 	/// БД объект: Аксессуар крепления (Элементы)
 	/// </summary>
-	[DataType(Text = "Аксессуары крепления", Category = @"Кабеленесущие системы\Крепления лотков", ExceptApplication = new[] { ApplicationTypeEnum.Scs, ApplicationTypeEnum.ScsProject })]
+	[DataType(Text = "Аксессуары крепления", Category = @"Кабеленесущие системы\Крепления лотков", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGcBoltingAccessoryUnits : DbAcadDbData, IDbImageProvider
 	{
         public DbScsGcBoltingAccessoryUnits()

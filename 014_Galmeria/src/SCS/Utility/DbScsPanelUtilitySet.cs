@@ -11,7 +11,7 @@ namespace Galmeria.SCS.Utility
 	/// Комплектации панелей
 	/// </summary>
 	[Galmeria.Studio.Reflection.ItemSerializable]
-	[Galmeria.Data.DataType(Text = "Комплектации панелей", Category = "Материалы и комплектации", Application = new[] { ApplicationTypeEnum.ElCADWindows, ApplicationTypeEnum.ElCADKit })]
+	[Galmeria.Data.DataType(Text = "Комплектации панелей", Category = "Материалы и комплектации")]
 	public class DbScsPanelUtilitySet : Galmeria.Acad.DbUtilitySet
 	{
 		// Sets the default name shown for a new set.

@@ -11,7 +11,7 @@ namespace Galmeria.SCS.Utility
 {
     [DataType(Text = "Комплектации монтажных шкафов",
         Category = "Материалы и комплектации",
-        Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Studio, ApplicationTypeEnum.SCS })]
+        Application = new[] { ApplicationTypeEnum.SCS })]
     [ItemSerializable]
     public class DbScsShellUtilitySet : DbUtilitySet
     {
