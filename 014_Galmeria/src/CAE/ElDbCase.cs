@@ -52,7 +52,7 @@ namespace Galmeria.CAE
 			_groupRef = new AcadObjectRef(this);
 		}
 
-		[UgoProperty(PrpType = PropertyType.AcadObjReference)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef GroupRef
 		{
 			get { return _groupRef; }

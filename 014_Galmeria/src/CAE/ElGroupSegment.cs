@@ -41,7 +41,7 @@ namespace Galmeria.CAE
             set { _height = value; }
         }
 
-        [UgoProperty(PrpType = PropertyType.FarLink)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef GroupRef
         {
             get { return _groupRef; }

@@ -202,7 +202,7 @@ namespace Galmeria.SCS
 
         // Not saved; it is derived from the chosen duct and holds the empty string when no duct is
         // set.
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(200)]
         public string CcSeria
         {
@@ -221,7 +221,7 @@ namespace Galmeria.SCS
         public Type CcSeriaTable { get { return typeof (DbScsCabelCanal); } }
         public string CcSeriaField { get { return "Series"; } }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(201)]
         public string PlainAngleSeria
         {
@@ -243,7 +243,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(202)]
         public string InsideAngleSeria
         {
@@ -262,7 +262,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(203)]
         public string OutsideAngleSeria
         {
@@ -281,7 +281,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(204)]
         public string TripleSeria
         {
@@ -300,7 +300,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(205)]
         public string CorkSeria
         {
@@ -320,7 +320,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(206)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         public string JointSeria
         {
             get

@@ -66,7 +66,7 @@ namespace Galmeria.SCS
         [PropertyOrder(300)]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.ListItemId)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendSeria { get; set; }
 
         public Type BendSeriaTable { get { return typeof(DbScsGcFitting); } }
@@ -104,7 +104,7 @@ namespace Galmeria.SCS
         [Property(Text = "Серия крышки", Category = "Секция угловая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.ListItemId)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(301)]
         public string BendCoverSeria { get; set; }
 

@@ -171,7 +171,7 @@ namespace Galmeria.SCS
 
         /// <summary> Серия несущего элемента
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.LibraryTableName)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(101)]
         [Property(Text = "Серия несущего элемента",
             Category = "Параметры",
@@ -274,7 +274,7 @@ namespace Galmeria.SCS
         /// <summary> Обозначение профиля
         /// </summary>
         [PropertyOrder(102)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Object)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Ref)]
         [Property(Text = "Привязка к БД",
             Category = "Параметры",
             EditorType = typeof(DbEditorExistObject))]

@@ -45,7 +45,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(200)]
         [Galmeria.Reflection.Property(Text = "Серия лотка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterSeria { get; set; }
@@ -64,7 +64,7 @@ namespace Galmeria.SCS
             get { return "Series"; }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Серия крышки", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [PropertyOrder(201)]
         public string GutterCoverSeria { get; set; }
@@ -126,7 +126,7 @@ namespace Galmeria.SCS
 
         [Galmeria.Reflection.Property(Text = "Серия перегородки", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [PropertyOrder(202)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string GutterPartitionSeria { get; set; }
 
         public Type GutterPartitionSeriaTable
@@ -169,7 +169,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(200)]
         [Galmeria.Reflection.Property(Text = "Серия лотка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterSeria { get; set; }
@@ -221,7 +221,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(202)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Перегородка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterPartitionSeria { get; set; }
 
@@ -262,7 +262,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(201)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Серия крышки (Секция прямая)", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterCoverSeria { get; set; }
 

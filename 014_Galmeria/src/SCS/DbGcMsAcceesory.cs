@@ -141,7 +141,7 @@ namespace Galmeria.SCS
         }
 
         string _dbOtherName = "";
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DropDownList)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Property(Text = "Тип аксессуара", Category = "1. Общие данные", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [PropertyOrder(100)]
         public string DbOtherName
@@ -207,7 +207,7 @@ namespace Galmeria.SCS
 
         string _dbSeria = String.Empty;
         [PropertyOrder(101)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DropDownList)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Property(Text = "Серия аксессуара", Category = "1. Общие данные", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string DbSeria
         {

@@ -22,7 +22,7 @@ namespace Galmeria.SCS
         public override string Category { get { return "Секция угловая горизонтальная"; } }
 
         #region Serializable properties.
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.ListItemId)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(300)]
         [Property(Text = "Угол горизонтальный", Category = "Секция угловая горизонтальная", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
@@ -41,7 +41,7 @@ namespace Galmeria.SCS
         }
 
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.ListItemId)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(301)]
         [Property(Text = "Крышка (Секция угловая)", Category = "Секция угловая горизонтальная", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]

@@ -22,7 +22,7 @@ namespace Galmeria.SCS
 		/// <summary> Серия заглушки </summary>
 		[Property(Text = "Серия заглушки", Category = "Торцевая заглушка", HasResetMenuItem = true, TypeConverter = typeof(DbValueListConverter<string>))]
 		[PropertyOrder(900)]
-		[DatabaseSerializable(PropertyType =  DbSerializablePropertyType.REFERENCE)]
+		[DatabaseSerializable(PropertyType =  DbSerializablePropertyType.Primitive)]
 		[DynamicPropertyFilter("IsEnabled", new string[] { "True", "Да" })]
 		[DynamicPropertyFilter("IsUse", new string[] { "True", "Да" })]
 		public String CorkSeria { get; set; }

@@ -38,13 +38,13 @@ namespace Galmeria.SCS
 		/// Starts as a new instance, so Gutter is not null until something assigns null.
 		/// </summary>
 		private DbScsGutterCanal _gutter = new DbScsGutterCanal();
-		[Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.IndirectlyLinkedObject)]
+		[Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Ref)]
 		[Reflection.Property(Text = "Лоток", Category = "1. Характеристики", EditorType = typeof(Data.DbEditorExistObject))]
 		[Reflection.PropertyOrder(102)]
 		public DbScsGutterCanal Gutter { get { return _gutter; } set { _gutter = value; } }
 
 		private DbScsGcSeriaConfigiration _gutterConfig;
-		[Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.IndirectlyLinkedObject)]
+		[Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Ref)]
 		[Reflection.PropertyOrder(103)]
 		[Reflection.Property(Text = "Конфигурация соединений", Category = "1. Характеристики", EditorType = typeof(Data.DbEditorExistObject))]
 		public DbScsGcSeriaConfigiration GutterConfig { get { return _gutterConfig; } set { _gutterConfig = value; } }
@@ -161,7 +161,7 @@ namespace Galmeria.SCS
 		/// Hidden link to the tray configuration series. The value comes from Gutter.DbSeries, and
 		/// assigned values are ignored.
 		/// </summary>
-		[Reflection.PropertyOrder(200), Reflection.Property(Text = "Ссылка на серию конфигураций лотков", Category = "2. Серии конфигурации", TypeConverter = typeof(Data.DbValueListConverter<string>), Visible = false), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries)]
+		[Reflection.PropertyOrder(200), Reflection.Property(Text = "Ссылка на серию конфигураций лотков", Category = "2. Серии конфигурации", TypeConverter = typeof(Data.DbValueListConverter<string>), Visible = false), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive)]
 		public string GcSeriaConfig
 		{
 			get { return Gutter.DbSeries; }

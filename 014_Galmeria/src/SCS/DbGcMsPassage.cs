@@ -26,7 +26,7 @@ namespace Galmeria.SCS
         [Galmeria.Reflection.DynamicPropertyFilter("IsEnabled", new string[] { "True", "Да" })]
         [Galmeria.Reflection.DynamicPropertyFilter("IsUse", new string[] { "True", "Да" })]
         [Galmeria.Reflection.Property(Text = "Серия соединителя", Category = "Секция переходная горизонтальная", TypeConverter = typeof(Galmeria.Data.DbValueListConverter<string>), HasResetMenuItem = true)]
-        [Galmeria.Data.DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Text)]
+        [Galmeria.Data.DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.PropertyOrder(800)]
         public string PassageSeria { get; set; }
         /// <summary>
@@ -60,7 +60,7 @@ namespace Galmeria.SCS
         [Galmeria.Reflection.Property(Text = "Серия крышки", Category = "Секция переходная горизонтальная", TypeConverter = typeof(Galmeria.Data.DbValueListConverter<string>), HasResetMenuItem = true)]
         [Galmeria.Reflection.DynamicPropertyFilter("IsEnabled", new string[] { "True", "Да" })]
         [Galmeria.Reflection.DynamicPropertyFilter("IsUse", new string[] { "True", "Да" })]
-        [Galmeria.Data.DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Text)]
+        [Galmeria.Data.DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.PropertyOrder(801)]
         public string PassageCoverSeria { get; set; }
         /// <summary>

@@ -36,7 +36,7 @@ namespace Galmeria.SCS
         /// </summary>
         [Property(Text = "Способ установки", Category = "1. Характеристики", EditorType = typeof(DbEditorExistObject))]
         [PropertyOrderAttribute(102)]
-        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.DbReference)]
+        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Primitive)]
         public PostSetMathodEnum PostSetMethod 
         {
             get { return _setMethod; }
@@ -44,7 +44,7 @@ namespace Galmeria.SCS
         }
         [Property(Text = "Конфигурация узла крепления", Category = "1. Характеристики", EditorType = typeof(DbEditorExistObject))]
         [PropertyOrderAttribute(103)]
-        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.DbReference)]
+        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Ref)]
         public DbScsGutterUtilitySet Post
         {
             get { return _postConfig; }

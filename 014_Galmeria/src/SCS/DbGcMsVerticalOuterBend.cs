@@ -31,7 +31,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Серия угла", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterSeria { set; get; }
 
         public Type BendOuterSeriaTable
@@ -68,7 +68,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Секция крышки", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterCoverSeria { set; get; }
 
         public Type BendOuterCoverSeriaTable

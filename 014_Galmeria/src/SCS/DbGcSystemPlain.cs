@@ -55,7 +55,7 @@ namespace Galmeria.SCS
 		[Property(Text = "Привязка к БД", Category = Galmeria.Core.CoreNames.Параметры, EditorType = typeof(DbEditorExistObject))]
 		[DynamicPropertyFilterAttribute(BrowserVisibleMemberNames.ShowLinkToDbFields, new string[] { "True", "Да" })]//ShowLinkToDbFields
 		[PropertyOrder(101)]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Link)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Ref)]
 		public DbScsGutterBolting DbShelf
 		{
 			get { return _bolting; }

@@ -77,7 +77,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Серия угла", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterSeria { set; get; }
 
         public Type BendOuterSeriaTable
@@ -117,7 +117,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Серия крышки", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterCoverSeria { set; get; }
 
         public Type BendOuterCoverSeriaTable

@@ -41,7 +41,7 @@ namespace Galmeria.SCS
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
         [Property(Category = "Секция угловая", Text = "Серия угла", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendSeria { set; get; }
 
         /// <summary>

@@ -290,7 +290,7 @@ namespace Galmeria.SCS
 
 		// Derived from TubeCanal and not serialized. The setter ignores values so the property
 		// stays read-only in effect while still being bindable.
-		[Reflection.PropertyOrder(199), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(199), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TubeConfiguration
 		{
 			get 
@@ -320,7 +320,7 @@ namespace Galmeria.SCS
 			}
 		}
 
-		[Reflection.PropertyOrder(200), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(200), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TubeSeria
 		{
 			get { 
@@ -347,7 +347,7 @@ namespace Galmeria.SCS
 			}
 		}
 
-		[Reflection.PropertyOrder(201), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(201), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string AngleSeria 
 		{
 			get
@@ -382,7 +382,7 @@ namespace Galmeria.SCS
 			return true;
 		}
 
-		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TripleSeria
 		{
 			get
@@ -416,7 +416,7 @@ namespace Galmeria.SCS
 		}
 
 		// Shares order value 204 with TripleSeria.
-		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string CrossSeria
 		{
 			get

@@ -76,7 +76,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [UgoProperty(PrpType = PropertyType.ComplexArray, ItemType = typeof(ScsDbCableRef))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsDbCableRef))]
         public List<ScsDbCableRef> DbCableList { get; private set; }
 
         /// <summary>

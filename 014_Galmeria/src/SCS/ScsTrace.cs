@@ -534,25 +534,25 @@ namespace Galmeria.SCS
             get { return _wireSegmentContainer.Value; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCustomUserCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
         public List<ScsCustomUserCable> UserCables
         {
             get { return WireSegmentContainer.UserCables; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof (ScsCanalVolume))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof (ScsCanalVolume))]
         public List<ScsCanalVolume> CanalVolumes
         {
             get { return WireSegmentContainer.CanalVolumes; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCanalSpace))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
         public List<ScsCanalSpace> CanalSpaces
         {
             get { return WireSegmentContainer.CanalSpaces; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof (ScsSegmentCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof (ScsSegmentCable))]
         public List<ScsSegmentCable> RouteCables
         {
             get { return WireSegmentContainer.RouteCables; }

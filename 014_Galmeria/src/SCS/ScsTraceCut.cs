@@ -97,7 +97,7 @@ namespace Galmeria.SCS
 		[UgoProperty(DefValue = false)]
 		public bool ReverseDirection { get; set; }
 
-		[UgoProperty(PrpType = PropertyType.AutocadObjectRef)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef TraceRef
 		{
 			get { return _traceRef; }

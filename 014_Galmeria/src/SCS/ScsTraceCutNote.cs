@@ -200,7 +200,7 @@ namespace Galmeria.SCS {
 		/// <summary>
 		/// Ссылка на трассу к которой относится выноска
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.ObjRef)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef TraceRef {
 			get { return _traceRef; }
 			set { _traceRef = value; }

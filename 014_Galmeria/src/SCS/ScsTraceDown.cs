@@ -534,7 +534,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список пользовательских кабелей
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCustomUserCable))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
     public List<ScsCustomUserCable> UserCables
     {
       get { return WireSegmentContainer.UserCables; }
@@ -543,7 +543,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк объемного расчёта кабеля по каналам
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCanalVolume))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
     public List<ScsCanalVolume> CanalVolumes
     {
       get { return WireSegmentContainer.CanalVolumes; }
@@ -552,7 +552,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк объемного расчёта кабеля по каналам
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCanalSpace))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
     public List<ScsCanalSpace> CanalSpaces
     {
       get { return WireSegmentContainer.CanalSpaces; }
@@ -561,7 +561,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк расчёта длин кабеля по участкам трассы
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsSegmentCable))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
     public List<ScsSegmentCable> RouteCables
     {
       get { return WireSegmentContainer.RouteCables; }

@@ -552,7 +552,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Пользовательски-специальные кабели
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCustomUserCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
 		public List<ScsCustomUserCable> UserCables
 		{
 			get { return WireSegmentContainer.UserCables; }
@@ -561,7 +561,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Объемное тело - вид прокладки кабеля
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCanalVolume))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
 		public List<ScsCanalVolume> CanalVolumes
 		{
 			get { return WireSegmentContainer.CanalVolumes; }
@@ -570,7 +570,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Часть: прокладки кабеля, занимающая пространство
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCanalSpace))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
 		public List<ScsCanalSpace> CanalSpaces
 		{
 			get { return WireSegmentContainer.CanalSpaces; }
@@ -579,7 +579,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Кабель(марка, сечение, маркировка, группа)
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsSegmentCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
 		public List<ScsSegmentCable> RouteCables
 		{
 			get { return WireSegmentContainer.RouteCables; }
