@@ -5,12 +5,12 @@ using Galmeria.Data;
 namespace Galmeria.ObjectLib.WireCommon
 {
     /// <summary>
-    /// Characteristic is 0 and therefore the default value.
+    /// Property-grid categories, the text of Properties/CommonCategories.resx as constants for the attributes.
     /// </summary>
-    public enum CommonCategories
+    public static class CommonCategories
     {
-        Characteristic,
-        Calc_param
+        public const string Characteristic = "Дополнительные характеристики";
+        public const string Calc_param = "Параметры, детализирующие расчет кабеля";
     }
     /// <summary>
     /// Numbered by position from db = 0, so each member is an image index: Canal is 11 and CcCork
