@@ -284,7 +284,7 @@ namespace Galmeria.SCS
         {
             if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER)
                 return false;
-            if (gutterCoverCanal.CoverType != ScsCanalCoverTypeEnum.STRIGHT)
+            if (gutterCoverCanal.CoverType != ScsGcCoverType.STRIGHT)
                 return false;
             return true;
         }

@@ -56,7 +56,7 @@ namespace Galmeria.SCS
         {
             // The supplement table holds more than covers, so non-cover rows are dropped before
             // the cover type is checked.
-            if (gutterCoverCanal.CanalSupplement != DbGcCanalSupplement.COVER) return false;
+            if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER) return false;
             if (gutterCoverCanal.CoverType != ScsGcCoverType.BEND) return false;
             return true;
         }

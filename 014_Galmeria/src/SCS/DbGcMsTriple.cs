@@ -57,7 +57,7 @@ namespace Galmeria.SCS
         /// </summary>
         public bool TripleCoverSeriaFilter(DbObjects.DbScsGutterSupplement gutterCoverCanal)
         {
-            if (gutterCoverCanal.CanalSupplement != ScsGcSupplementTypeEnum.COVER) return false;
+            if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER) return false;
             if (gutterCoverCanal.CoverType != ScsGcCoverType.TRIPLE) return false;
             return true;
         }

@@ -6,7 +6,7 @@ namespace Galmeria.SCS
     /// The attribute's Version reads this constant, so raising it changes the version stored for
     /// joints.
     /// </summary>
-    [UgoType(Ugo.Joint , Text = "Соединение", Version = version)]
+    [UgoType(UgoTypes.Joint , Text = "Соединение", Version = version)]
     [Serializable]
     public class ScsJoint : AcadJoint
     {

@@ -17,7 +17,7 @@ using Galmeria.Design;
 
 namespace Galmeria.SCS
 {
-    [UgoType(Ugo.ScsLumRoomData, Text = "ScsLumRoomData", Version = version, IsDo = true)]
+    [UgoType(UgoTypes.ScsLumRoomData, Text = "ScsLumRoomData", Version = version, IsDo = true)]
     public class ScsLumRoomData
     {
         /// <summary>

@@ -31,7 +31,7 @@ namespace Galmeria.SCS
 
 	// ReSharper disable InconsistentNaming
     [NoteTable(Text = "Контур помещения")]
-    [UgoType(Images.RoomCircle, Text = "Контур помещения", Version = version, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
+    [UgoType(UgoTypes.RoomCircle, Text = "Контур помещения", Version = version, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
     [PropertyGridMenuProvider(typeof(ScsRoomContourMenu))]
     public class ScsRoomContour : AcadContour, IArq, IPortArchitecture, IComparable<ScsRoomContour>, IObjectContextMnuCommandProvider, ILpmArea, 
         ILumRoomDataProvider, IRoomMgrContour,ICalcMethodImageProvider, INotifyPropertyChanged, I3DViewPartsObject{

@@ -15,7 +15,7 @@ using Galmeria.Utils.NetLib;
 
 namespace Galmeria.SCS
 {
-	[UgoType(SchemaObjectType.ScsTraceCut, Text = "Сечение трассы",
+	[UgoType(UgoTypes.ScsTraceCut, Text = "Сечение трассы",
 				Version = version, IsVisibleInUgoEditor = false)]
 	[PropertyGridMenuProvider(typeof (ScsTraceCutMenu))]
 	[NoteTable(Text = "Титульная выноска сечения")]

@@ -1,0 +1,10 @@
+namespace Galmeria.Core
+{
+	/// <summary>
+	/// Category names shared by the property attributes.
+	/// </summary>
+	public static class CoreNames
+	{
+		public const string Параметры = "Параметры";
+	}
+}
