@@ -55,7 +55,10 @@ namespace Galmeria.SCS
 			set { _isSpec = value; }
 		}
 
-		List<IDbSpecificationObject> IDbSpecificationObject.ChildReportObjects
+		/// <summary>
+		/// The rows this object adds below itself; none unless a subclass says so.
+		/// </summary>
+		public virtual List<IDbSpecificationObject> ChildReportObjects
 		{
 			get { return new List<IDbSpecificationObject>(); }
 		}

@@ -282,3 +282,20 @@ namespace Galmeria.SCS.CableGrooming
 		DIFFERENT_SHELFS
 	}
 }
+
+namespace Galmeria.CAE.Wire
+{
+	/// <summary>The TripleType values of DbGcTriple: U (0, TripleU) and Y (any other, TripleY).</summary>
+	public static class TripleType
+	{
+		public const int U = 0;
+		public const int Y = 1;
+	}
+
+	/// <summary>The CrossType values of DbGcCross: U (0, CrossU) and Y (any other, CrossY).</summary>
+	public static class CrossType
+	{
+		public const int U = 0;
+		public const int Y = 1;
+	}
+}
