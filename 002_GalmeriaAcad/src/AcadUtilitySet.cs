@@ -108,6 +108,14 @@ namespace Galmeria.Acad
 		{
 			return new List<Type>();
 		}
+
+		/// <summary>
+		/// The catalogue table of sets of this kind; a subclass names its own.
+		/// </summary>
+		public virtual Type GetDbUtilitySetType()
+		{
+			return typeof(DbUtilitySet);
+		}
         public override Enum Image
         {
             get { return Images.Folder; }

@@ -157,7 +157,7 @@ namespace Galmeria.CAE
 		[Property(Text = "Привязка к БД", Category = "Параметры БД", ReadOnly = false)]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
-		[PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.db_cell, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[TypeConverter(typeof(DbIdConverter))]
 		public int DbId
 		{

@@ -257,7 +257,7 @@ namespace Galmeria.Electrica {
 		[UgoProperty]
 		[Reflection.Property(Text = "Привязка к БД", Category = CommonCategories.Characteristic)]
 		[Reflection.PropertyOrder(110)]
-		[Reflection.PropPageButton(Text = "Привязка к БД", Icon = Data.Images.Pointer, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[Reflection.PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[TypeConverter(typeof(DbIdConverter))]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]

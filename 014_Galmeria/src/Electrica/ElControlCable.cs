@@ -105,7 +105,7 @@ namespace Galmeria.Electrica
         /// Redeclared only to attach the database-binding editor attributes; storage stays in the
         /// base DbId.
         /// </summary>
-        [Reflection.Property(ReadOnly=false, Text="Привязка к БД", Category="Параметры БД"), TypeConverter(typeof(DbIdConverter)), UgoProperty, PropPageButton(HandlerType=typeof(DbIdEditorButtonHandler), Text="Привязка к БД", Icon=Images.DataBase), RefreshProperties(RefreshProperties.All), Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
+        [Reflection.Property(ReadOnly=false, Text="Привязка к БД", Category="Параметры БД"), TypeConverter(typeof(DbIdConverter)), UgoProperty, PropPageButton(HandlerType=typeof(DbIdEditorButtonHandler), Text="Привязка к БД", Icon=Galmeria.Data.Images.dbs), RefreshProperties(RefreshProperties.All), Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         public int DbId
         {
             get => 

@@ -917,7 +917,7 @@ namespace Galmeria.Electrica
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(RefreshProperties.All)]
         [Property(Text = "Привязка к БД", Category = "Параметры БД", ReadOnly = false)]
-        [PropPageButton(HandlerType = typeof(DbIdEditorButtonHandler), Text = "Привязка к БД", Icon = Images.dbRef)]
+        [PropPageButton(HandlerType = typeof(DbIdEditorButtonHandler), Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs)]
         public int DbId
         {
             get

@@ -28,3 +28,20 @@ namespace Galmeria.Et
         string Name { get; }
     }
 }
+
+namespace Galmeria.Et
+{
+    ///<summary>
+    ///Панель инструментов модуля (EtToolbar)
+    ///</summary>
+    public interface IEtToolbar : IEtMenu
+    {
+    }
+
+    ///<summary>
+    ///Пункт главного меню модуля (EtMainMenuItem)
+    ///</summary>
+    public interface IEtMainMenuItem : IEtMenu
+    {
+    }
+}

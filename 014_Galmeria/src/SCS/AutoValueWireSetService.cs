@@ -10,6 +10,7 @@ using Galmeria.Electrica.Wires;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
 using Galmeria.Utils;
+using IDataObject = Galmeria.Data.IDataObject;
 
 namespace Galmeria.SCS
 {

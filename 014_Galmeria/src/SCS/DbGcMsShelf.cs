@@ -47,7 +47,7 @@ namespace Galmeria.SCS
         private bool _isUse = true;
 
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.ObliqueIntersection,
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs,
         HandlerType = typeof(DbIdEditorButtonHandler))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverter))]

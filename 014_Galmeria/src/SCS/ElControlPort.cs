@@ -262,7 +262,7 @@ namespace Galmeria.SCS
         /// </summary>
         [Property(Text = "Привязка к БД", Category = "2. Технические параметры", EditorType = typeof(Galmeria.Data.UI.DbIdEditorModal))]
         [PropertyOrder(201)]
-        [TypeConverter(typeof(Galmeria.Data.UI.DbIdConverter))]
+        [TypeConverter(typeof(Galmeria.Acad.DbIdConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public int DbId
         {

@@ -18,7 +18,7 @@ namespace Galmeria.SCS
   /// <summary>
   ///  Интерфейс, для объектов котоыре имеют понятие номер мастер-устройства
   /// </summary>
-  public interface IMasterDeviceNumberProvider: IAcadObject, INode, IItemContainerOwner, INotifyPropertyChanged // INode временный
+  public interface IMasterDeviceNumberProvider: IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged // INode временный
     {
     string MasterDeviceNumber { get; }
     }
@@ -271,7 +271,7 @@ namespace Galmeria.SCS
   /// Интерфейс для объектов, участвующих в группировке по мастер-устройствам.
   /// </summary>
   public interface IBusDevice: IAcadVerticalTrace, IAcadNode, IAcadMasterSlaveObject,
-                                IAcadObject, INode, IItemContainerOwner,
+                                IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner,
                                 INotifyPropertyChanged, IAreaObject, IDbIdProvider
     {
     IDbObject Db { get; }

@@ -58,7 +58,7 @@ namespace Galmeria.SCS
         [RefreshProperties(RefreshProperties.All)]
         [PropertyOrder(101)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
-        [PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dropdown, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [TypeConverter(typeof(DbIdConverter))]
         [Property(Text = "Привязка к БД", Category = ObjectLib.WireCommon.CommonCategories.Characteristic)]
         /// <summary>

@@ -34,7 +34,7 @@ namespace Galmeria.SCS
         }
 
         [Property( Category = CommonCategories.Characteristic, Text = "Привязка к БД")]
-        [PropPageButton(Text = "Привязка к БД", HandlerType = typeof(DbIdEditorButtonHandler), Icon = Galmeria.Data.Images.Notch)]
+        [PropPageButton(Text = "Привязка к БД", HandlerType = typeof(DbIdEditorButtonHandler), Icon = Galmeria.Data.Images.dbs)]
         [TypeConverter(typeof(DbIdConverter))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(RefreshProperties.All)]

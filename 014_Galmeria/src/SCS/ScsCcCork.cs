@@ -102,7 +102,7 @@ namespace Galmeria.SCS
         /// custom title is lost.
         /// </summary>
         [Galmeria.Reflection.Property(Text = "Привязка к БД", Category = "1. Характеристики")]
-        [Galmeria.Reflection.PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.PHPBBIDB, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [Galmeria.Reflection.PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverter))]

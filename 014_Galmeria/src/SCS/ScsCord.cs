@@ -50,7 +50,7 @@ namespace Galmeria.SCS
         [TypeConverter(typeof(DbIdConverter))]
         [Property(Text = "Привязка к БД", Category = "1. Характеристики",
                 EditorType = typeof(DbIdEditor<DbIdEditorButtonHandler>))]
-        [PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dropdown, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [UgoProperty]
         public int DbId
         {

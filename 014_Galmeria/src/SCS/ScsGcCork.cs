@@ -99,7 +99,7 @@ namespace Galmeria.SCS
         [TypeConverter(typeof(DbIdConverter))]
         [Reflection.Property(Text = "Привязка к БД", Category = "1. Характеристики")]
         [Reflection.PropertyOrder(101)]
-        [PropPageButton(Text = "Привязка к БД", Icon = Images.Db, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         public int DbIdProp

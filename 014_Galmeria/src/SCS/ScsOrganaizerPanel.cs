@@ -52,7 +52,7 @@ namespace Galmeria.SCS
       }
 
       [PropertyOrder( 102 ), TypeConverter( typeof ( DbIdConverter ) ), Property(Text = "Привязка к БД", Category = "1. Характеристики")
-      , PropPageButton( Text = "Привязка к БД", Icon = Galmeria.Data.Images.EditButton, HandlerType = typeof ( DbIdEditorButtonHandler ) )
+      , PropPageButton( Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof ( DbIdEditorButtonHandler ) )
       ,RefreshProperties( RefreshProperties.All ), EditorAttribute( typeof ( DbIdEditor<DbIdEditorButtonHandler> ), typeof ( UITypeEditor ) )]
       public int DbIdProp
       {

@@ -91,7 +91,7 @@ namespace Galmeria.SCS
         [PropertyOrder(101)]
         [PropPageButton(
             Text = "Привязка к БД",
-            Icon = Images.PencilGray,
+            Icon = Galmeria.Data.Images.dbs,
             HandlerType = typeof(DbIdEditorButtonHandler)
         )]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof (UITypeEditor))]

@@ -45,7 +45,7 @@ namespace Galmeria.SCS
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(System.ComponentModel.RefreshProperties.All)]
         [TypeConverter(typeof(DbIdConverter))]
-        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.DatabaseKey, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [PropertyOrder(102)]
         public virtual int DbIdPrp
         {
