@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Galmeria.Acad;
+using Galmeria.Studio.Bootstrap;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Tests.Shell;
+using Galmeria.Studio.Utils;
+using Galmeria.Utils;
+using Unity;
+using WsAcadWrapper;
+
+namespace Galmeria.Studio.Tests.Cad
+{
+    /// <summary>
+    /// Plays the CAD system: loads its core (the stand-in) and starts the plug-in through 104 once,
+    /// on the Studio's UI thread, with the host's plain services in place of the Kit's WPF ones.
+    /// </summary>
+    public static class CadShell
+    {
+        private static IStudio _studio;
+
+        public static CadHost Host
+        {
+            get { return WsAcadMngWrapFacade.Host; }
+        }
+
+        public static void Run(Action<IStudio> action)
+        {
+            StudioShell.Run(shell =>
+            {
+                if (_studio == null)
+                {
+                    GC.KeepAlive(Host);
+                    // The Studio's shell registered the singletons already; the start registers them again,
+                    // so the services the shell handed out are put back.
+                    ICwSystemColors colors = GalvaRio.Utils.SystemColors;
+                    Galmeria.CAE.CaeAddin.IsCadPlatform = true;
+                    _studio = CadPlugIn.Start(() =>
+                    {
+                        CwPlatform.Container.RegisterInstance(colors);
+                        CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
+                        CwPlatform.Container.RegisterInstance<IBvMessageBox>(StudioShell.Messages);
+                        CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new HostUnitTests());
+                        CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new HostUpdates());
+                    });
+                }
+                action(_studio);
+            });
+        }
+    }
+
+    /// <summary>The host's unit-test service: the Kit's runner is a WPF window, so the folders are kept and no run is offered.</summary>
+    public class HostUnitTests : IBvUnitTestService
+    {
+        public string TestBoxPath { get; set; }
+
+        public string DefaultTestBoxPath { get; set; }
+
+        public List<Galmeria.Studio.UnitTest.UnitTestResultRecord> Run(bool silent)
+        {
+            throw new NotSupportedException("The unit-test runner is a WPF window.");
+        }
+    }
+
+    /// <summary>The host's update check: this host has no update server (the Kit's checker asks one), so none is made.</summary>
+    public class HostUpdates : IBvUpdateChecker
+    {
+        public bool IsAutoUpdate { get; set; }
+
+        public void AutoCheckUpdate()
+        {
+        }
+
+        public void CheckUpdates(bool isAuto)
+        {
+        }
+    }
+
+    public class CadPlugInTests
+    {
+        [Fact]
+        public void ThePlugInStartsOnTheCadCoreAndRegistersItsContextMenuHandler()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.NotNull(studio.MainForm);
+                Assert.Same(CadShell.Host, ToolwareModule.AcadServices);
+                Assert.Contains(ToolwareModule.MnuCommandHandler, CadShell.Host.MenuHandlers.Handlers);
+
+                // A right click on one element that the core keeps: the plug-in opens it and its provider fills the
+                // host's menu.
+                IWsWoWrapper element = CadShell.Host.WoFactory.NewWsWoWrapper();
+                element.Create(WiseObjectType.WO_ELEMENT, ClassType.CLASS_ELEMENT, 0, ObjectId.Null, ObjectId.Null);
+                int errors = StudioShell.Errors.Reports.Count;
+                IList<CadMenuItem> menu = CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_ELEMENT, element.GlbId);
+                Assert.NotNull(menu);
+                Assert.Equal(errors, StudioShell.Errors.Reports.Count);
+                CadMenuItem properties = menu.First(i => i.Command == "CW_PROPERTIES");
+                Assert.Equal("Свойства CW", properties.Text);
+                Assert.Equal(40000, properties.Index);
+                Assert.Equal("Повернуть", menu.First(i => i.Command == "CW_ROT_LEFT").Popup);
+
+                // An object type the plug-in has no menu for leaves the host's menu to itself.
+                Assert.Null(CadShell.Host.MenuHandlers.ShowContextMenu(WiseObjectType.WO_NODE, new GlobalId()));
+            });
+        }
+
+        [Fact]
+        public void ARegisteredContextCommandRunsByNameAndAnUnknownOneIsNotHandled()
+        {
+            CadShell.Run(studio =>
+            {
+                var calls = new List<Tuple<WiseObjectType, string, GlobalId[]>>();
+                ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("CW_TEST_COMMAND",
+                    (type, name, ids) => calls.Add(Tuple.Create(type, name, ids))));
+                var id = new GlobalId { handle = new HandleId { low = 7 }, paperId = 1 };
+
+                Assert.True(CadShell.Host.MenuHandlers.RunContextCommand(WiseObjectType.WO_CONNECTOR, "CW_TEST_COMMAND", id));
+                Assert.False(CadShell.Host.MenuHandlers.RunContextCommand(WiseObjectType.WO_CONNECTOR, "CW_NO_SUCH_COMMAND", id));
+
+                var call = Assert.Single(calls);
+                Assert.Equal(WiseObjectType.WO_CONNECTOR, call.Item1);
+                Assert.Equal("CW_TEST_COMMAND", call.Item2);
+                Assert.Equal(new[] { id }, call.Item3);
+            });
+        }
+
+        [Fact]
+        public void DisconnectingALiftingPostMakesBothEndsOfEachFarLinkForgetTheOther()
+        {
+            CadShell.Run(studio =>
+            {
+                var post = new AcadLiftingPost();
+                var up = new AcadLiftingPostUp { AcId = new GlobalId { handle = new HandleId { low = 11 }, paperId = 1 } };
+                var down = new AcadLiftingPostDown { AcId = new GlobalId { handle = new HandleId { low = 12 }, paperId = 2 } };
+                up.OutRef.RefObject = down;
+                down.InRef.RefObject = up;
+                post.ContentList.Add(up);
+
+                post.DisconnectLinks();
+
+                Assert.True(up.OutRef.AcId.IsNull);
+                Assert.True(down.InRef.AcId.IsNull);
+                Assert.Same(up, post.GetUpLink());
+            });
+        }
+    }
+}
