@@ -340,7 +340,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.CcMountSystem; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CcMountSystem; }
         }
     }
 }

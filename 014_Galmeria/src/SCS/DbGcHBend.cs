@@ -123,6 +123,6 @@ namespace Galmeria.SCS
         /// <summary>
         /// A disabled section shows a separate icon so it stands out in the tree.
         /// </summary>
-        public override Enum Image { get { return IsEnabled ? Images.AnglePlain : Images.AnglePlainNone; } }
+        public override Enum Image { get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AnglePlain : Galmeria.ObjectLib.WireCommon.Images.AnglePlainNone; } }
     }
 }

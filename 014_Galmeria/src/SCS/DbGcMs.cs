@@ -92,7 +92,7 @@ namespace Galmeria.SCS
         {
             // IsEnabled is compared with true, so a null value (if the type allows it) shows the
             // disabled image.
-            get { return (IsEnabled == true) ? Images.GcSegment : Images.GcSegmentNone; }
+            get { return (IsEnabled == true) ? Galmeria.ObjectLib.WireCommon.Images.GcSegment : Galmeria.ObjectLib.WireCommon.Images.GcSegmentNone; }
         }
     }
 
@@ -146,7 +146,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return (IsEnabled == true) ? Images.GcSegment : Images.GcSegmentNone; }
+            get { return (IsEnabled == true) ? Galmeria.ObjectLib.WireCommon.Images.GcSegment : Galmeria.ObjectLib.WireCommon.Images.GcSegmentNone; }
         }
     }
     /// <summary>

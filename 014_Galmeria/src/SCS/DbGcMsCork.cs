@@ -67,9 +67,9 @@ namespace Galmeria.SCS
 			get
 			{
 				if (IsEnabled)
-					return Images.CcCork;
+					return Galmeria.ObjectLib.WireCommon.Images.CcCork;
 				else
-					return Images.CcCorkNone;
+					return Galmeria.ObjectLib.WireCommon.Images.CcCorkNone;
 			}
 		}
 		#endregion

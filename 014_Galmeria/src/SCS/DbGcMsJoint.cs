@@ -75,9 +75,9 @@ namespace Galmeria.SCS
             {
                 // The greyed image is shown while the joint is disabled.
                 if (IsEnabled)
-                    return Images.GcJoint;
+                    return Galmeria.ObjectLib.WireCommon.Images.GcJoint;
                 else
-                    return Images.GcJointNone;
+                    return Galmeria.ObjectLib.WireCommon.Images.GcJointNone;
             }
         }
     }

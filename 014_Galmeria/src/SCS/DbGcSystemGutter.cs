@@ -171,7 +171,7 @@ namespace Galmeria.SCS
                 var childObjectTreeMenu = new ContextMenuCommandItem()
                 {
                     Text="Проверить подбор соединительных элементов",
-                    Image = Images.ChooseButton,
+                    Image = Galmeria.ObjectLib.WireCommon.Images.ChooseButton,
                     ClickDelegate = LinkItemClick
                 };
                 items.Add(childObjectTreeMenu);
@@ -297,7 +297,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.GcSystemGutter; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.GcSystemGutter; }
         }
         #endregion
     }

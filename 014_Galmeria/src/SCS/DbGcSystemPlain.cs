@@ -222,7 +222,7 @@ namespace Galmeria.SCS
 		{
 			get
 			{
-				return Images.GcKnotPlain;
+				return Galmeria.ObjectLib.WireCommon.Images.GcKnotPlain;
 			}
 		}
 

@@ -85,9 +85,9 @@ namespace Galmeria.SCS
             {
                 // The greyed image is shown while the part is disabled.
                 if (IsEnabled)
-                    return Images.Triple;
+                    return Galmeria.ObjectLib.WireCommon.Images.Triple;
                 else
-                    return Images.TripleNone;
+                    return Galmeria.ObjectLib.WireCommon.Images.TripleNone;
             }
         }
     }

@@ -148,7 +148,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return IsEnabled ? Images.AngleOutSide : Images.AngleOutSideNone; }
+            get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AngleOutSide : Galmeria.ObjectLib.WireCommon.Images.AngleOutSideNone; }
         }
         }
 }

@@ -78,7 +78,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return IsEnabled ? Images.AngleVertical : Images.AngleVerticalNone; }
+            get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AngleVertical : Galmeria.ObjectLib.WireCommon.Images.AngleVerticalNone; }
         }
         }
 }

@@ -638,7 +638,7 @@ namespace Galmeria.SCS
 			var hideMenu = new ContextMenuCommandItem()
 			{
 				Text = "Скрыть неиспользуемые соединительные элементы",
-				Image = Images.Eye,
+				Image = Galmeria.ObjectLib.WireCommon.Images.Eye,
 				ClickDelegate = ShowFittingsVisiblePageClick,
 				Checked = IsShowVisibleFittings,
 				CheckOnClick = true,
@@ -651,7 +651,7 @@ namespace Galmeria.SCS
 		{
 			get
 			{
-				return Images.GcSeriaConfigiration;
+				return Galmeria.ObjectLib.WireCommon.Images.GcSeriaConfigiration;
 			}
 		}
 	}

@@ -187,7 +187,7 @@ namespace Galmeria.SCS {
 		}
 		#endregion
 		#region Методы позволяющие работать с паспортизацией hack 15.03.2013
-		public override Enum Image { get { return Images.GcKnot; } }
+		public override Enum Image { get { return Galmeria.ObjectLib.WireCommon.Images.GcKnot; } }
 		#endregion hack
 
 		#region данные(устарели)

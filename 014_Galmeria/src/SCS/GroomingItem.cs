@@ -69,7 +69,7 @@ namespace Galmeria.SCS
         /// <param name="canal"></param>
         public GroomingItem(ScsCanal canal)
         {
-            Image = Images.CanalMountSystem;
+            Image = Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem;
             Text = "Кабельные объемы КНС";
             Canal = canal;
             IsCategorized = true;

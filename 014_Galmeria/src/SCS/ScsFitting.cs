@@ -232,7 +232,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.Triple; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.Triple; }
         }
 
         #endregion

@@ -14,6 +14,7 @@ using System.Xml;
 using System.Text;
 using Galmeria.Data.UI;
 using Galmeria.Design;
+using Galmeria.SCS.RoomServices;
 
 namespace Galmeria.SCS
 {

@@ -12,6 +12,7 @@ using Galmeria.CAE.Report.RoomExplication;
 using Galmeria.Electrica;
 using Galmeria.Platform;
 using Galmeria.Reflection;
+using Galmeria.Design;
 using Galmeria.SCS.RoomServices;
 using Galmeria.Studio;
 using Galmeria.Studio.DocCore;

@@ -124,7 +124,7 @@ namespace Galmeria.SCS
         result.Add(unusedWrap);
 
       ContourRootWrap lightingWrap = new ContourRootWrap("Зоны освещения");
-      lightingWrap.ContourImage = Images.LightingArea;
+      lightingWrap.ContourImage = Galmeria.ObjectLib.WireCommon.Images.LightingArea;
       foreach (LightingAreaContour lightingArea in _lightingAreaList)
       {
         lightingWrap.AreaObjects.Add(lightingArea);

@@ -297,7 +297,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.Trace; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.Trace; }
         }
 
         [Property(Visible = false)]

@@ -653,7 +653,7 @@ namespace Galmeria.SCS
 
 		public override Enum Image
 		{
-			get { return Images.CanalMountSystem; }
+			get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
 		}
 
 		/// <summary>

@@ -396,7 +396,7 @@ namespace Galmeria.SCS
     {
       get
       {
-        return Images.Trace;
+        return Galmeria.ObjectLib.WireCommon.Images.Trace;
       }
     }
 

@@ -3,6 +3,7 @@ using Galmeria.Electrica;
 using Galmeria.Et;
 using Galmeria.ModuleBase;
 using Galmeria.SCS.CableGrooming;
+using Galmeria.SCS.RoomServices;
 
 namespace Galmeria.SCS
 {

@@ -27,7 +27,7 @@ namespace Galmeria.SCS.CableGrooming
             IsCategorized = true;
         }
 
-        public override Enum Image { get { return Images.Trace; } }
+        public override Enum Image { get { return Galmeria.ObjectLib.WireCommon.Images.Trace; } }
 
         /// <summary>
         /// Used by GroomingRootItem.Add to group segments; if it returns null, Add throws when it
