@@ -448,7 +448,7 @@ namespace Galmeria.Acad
         /// Collects the rows of every equipment child of the kit and scales them again by the kit
         /// count, e.g. 6 × 2 = 12.
         /// </summary>
-        public static IEnumerable<IDbSpecificationObject> GetUtilities(DbKitItem kit, double count)
+        public static IEnumerable<IDbSpecificationObject> GetUtilities(DbKitItem kit, double count = 1)
         {
             List<IDbSpecificationObject> result = new List<IDbSpecificationObject>();
             foreach (var item in kit.GetChildren<DbUtilityUnit>())

@@ -1218,19 +1218,19 @@ namespace Galmeria.CAE
                             // built-in one.
                             if (CaeFiderImage.AppInImage != null)
                                 return CaeFiderImage.AppInImage;
-                            return Images.InputFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.InputFider;
                         }
                     case FiderTypeEnum.OUTPUT_FIDER:
                         {
                             if (CaeFiderImage.AppOutImage != null)
                                 return CaeFiderImage.AppOutImage;
-                            return Images.OutputFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.OutputFider;
                         }
                     case FiderTypeEnum.SECTION_FIDER:
                         {
                             if (CaeFiderImage.AppSecImage != null)
                                 return CaeFiderImage.AppSecImage;
-                            return Images.SectionFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.SectionFider;
                         }
 
                     default:

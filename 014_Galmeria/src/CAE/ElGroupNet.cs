@@ -163,16 +163,16 @@ namespace Galmeria.CAE {
                         newItem.PropertyObject = newItem;
                         newItem.Cabel = records;
                         cables.Add(newItem);
-                        if (newItem.SegmentCable == null) newItem.ItemImage = Images.PowerWire;
+                        if (newItem.SegmentCable == null) newItem.ItemImage = Galmeria.ObjectLib.WireCommon.Images.PowerWire;
                         else switch (newItem.SegmentCable.CableType) {
                                 case CableTypeEnum.POWER:
-                                    newItem.ItemImage = Images.PowerWire;
+                                    newItem.ItemImage = Galmeria.ObjectLib.WireCommon.Images.PowerWire;
                                     break;
                                 case CableTypeEnum.CONTROL:
-                                    newItem.ItemImage = Images.ControlWire;
+                                    newItem.ItemImage = Galmeria.ObjectLib.WireCommon.Images.ControlWire;
                                     break;
                                 default:
-                                    newItem.ItemImage = Images.PowerWire;
+                                    newItem.ItemImage = Galmeria.ObjectLib.WireCommon.Images.PowerWire;
                                     break;
                             }
                         continue;
@@ -222,7 +222,7 @@ namespace Galmeria.CAE {
                 ElGroupDevice breakpoint = new ElGroupCaseDevice(this);
                 breakpoint.Text = "Коробка";
                 breakpoint.ItemColor = CwColors.Chocolate;
-                breakpoint.ItemImage = Images.EtmCase;
+                breakpoint.ItemImage = Galmeria.ObjectLib.WireCommon.Images.EtmCase;
 
                 breakpoint.IsNetResistance = false;
                 breakpoint.Parent = prevItem;

@@ -173,7 +173,7 @@ namespace Galmeria.CAE
         {
             get
             {
-                return Images.GroupSegment;
+                return Galmeria.ObjectLib.WireCommon.Images.GroupSegment;
             }
         }
 

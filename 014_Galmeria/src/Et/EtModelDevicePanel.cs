@@ -200,7 +200,7 @@ namespace Galmeria.Et
                     _roomTreeControl.ExpandFilter = RoomExpandFilterForBuildings;
                     break;
                 case RoomViewEnum.Device:
-                    var master = new ItemComposite() { Image = Images.Equipment, Name = DeviceStr, Text = DeviceStr, IsCategorized = true };
+                    var master = new ItemComposite() { Image = Galmeria.ObjectLib.WireCommon.Images.Equipment, Name = DeviceStr, Text = DeviceStr, IsCategorized = true };
                     var rcis = RoomSlavesService.GetRoomCircleItems(EtModelNet);
                     foreach (var rci in rcis)
                     {

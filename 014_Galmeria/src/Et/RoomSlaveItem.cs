@@ -140,7 +140,7 @@ namespace Galmeria.Et
                 var showObjectsOnPlanMenuItem = new ContextMenuCommandItem("Показать на плане")
                 {
                     ClickDelegate = (e) => EtModelNet.ShowObjectsOnPlan(new List<AcadNode>() {_roomSlave as AcadNode}),
-                    Image = Images.ShowObjectsOnPlan
+                    Image = Galmeria.ObjectLib.WireCommon.Images.ShowObjectsOnPlan
                 };
                 menuItems.Add(showObjectsOnPlanMenuItem);
             }

@@ -31,7 +31,7 @@ namespace Galmeria.SCS
         /// Builds one catalogue object per wrapper that has a linked accessory; quantity is the
         /// wrapper count times count, e.g. 4 per unit and 2.5 units gives 10.
         /// </summary>
-        public static List<IDbSpecificationObject> GetAccesssories(List<DbGcMsAcceesoryWrp> list, double count)
+        public static List<IDbSpecificationObject> GetAccesssories(List<DbGcMsAcceesoryWrp> list, double count = 1)
         {
             List<IDbSpecificationObject> result = new List<IDbSpecificationObject>();
             foreach (DbGcMsAcceesoryWrp item in list)

@@ -89,9 +89,9 @@ namespace Galmeria.SCS
             {
                 // The greyed image is shown while the part is disabled.
                 if (IsEnabled)
-                    return Images.Cross;
+                    return Galmeria.ObjectLib.WireCommon.Images.Cross;
                 else
-                    return Images.CrossNone;
+                    return Galmeria.ObjectLib.WireCommon.Images.CrossNone;
             }
         }
     }

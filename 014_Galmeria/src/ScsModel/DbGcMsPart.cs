@@ -96,7 +96,7 @@ namespace Galmeria.SCS
 
 		public override System.Enum Image
 		{
-			get { return Galmeria.Acad.Images.MountingSeches; }
+			get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
 		}
 	}
 }

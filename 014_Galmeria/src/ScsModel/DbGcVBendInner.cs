@@ -148,7 +148,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return IsEnabled ? Images.AngleInside : Images.AngleInsideNone; }
+            get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AngleInside : Galmeria.ObjectLib.WireCommon.Images.AngleInsideNone; }
         }
         }
 }

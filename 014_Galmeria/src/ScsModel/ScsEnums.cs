@@ -298,4 +298,11 @@ namespace Galmeria.CAE.Wire
 		public const int U = 0;
 		public const int Y = 1;
 	}
+
+	/// <summary>The PassageType values of DbGcMsPassage: H (0, HPassage) and V (any other, VPassage).</summary>
+	public static class PassageType
+	{
+		public const int H = 0;
+		public const int V = 1;
+	}
 }
