@@ -23,7 +23,7 @@ namespace Galmeria.SCS
                 "CW_ROOM_CONTOUR_LAYER",
                 CwColors.HotPink,
                 false,
-                LineWeigh.Auto
+                LineWeigh.Default
             );
 
 		    // The "_CTEXT" suffix gives room marks their own key, so they can sit on a separate
@@ -34,7 +34,7 @@ namespace Galmeria.SCS
 		        "CW_ROOM_CONTOUR_MARK_LAYER",
 		        CwColors.HotPink,
 		        false,
-		        LineWeigh.Auto
+		        LineWeigh.Default
 		    );
             
             CAE.CaeModule.SettingsService.LayerSettings.AddLayer(
@@ -43,7 +43,7 @@ namespace Galmeria.SCS
                 "CW_FITTING_LAYER",
                 new CwColor(),
                 false, 
-                LineWeigh.Auto
+                LineWeigh.Default
             );
 
             // Callouts are the only layer registered here with true for the flag that is false for
@@ -54,7 +54,7 @@ namespace Galmeria.SCS
                 "CW_NOTE_LAYER",
                 new CwColor(),
                 true,
-                LineWeigh.Auto
+                LineWeigh.Default
             );
 
             CAE.CaeModule.SettingsService.LayerSettings.AddLayer(
@@ -63,7 +63,7 @@ namespace Galmeria.SCS
                 "CW_FLOOR_CONTOUR_LAYER",
                 CwColors.Chocolate,
                 false,
-                LineWeigh.Auto
+                LineWeigh.Default
             );
 
 		    // The layers are added before the base activation runs, so they are already registered

@@ -59,9 +59,16 @@ namespace Galmeria.SCS
     {
       _ports.Nodes.Clear();
       _masterLabel.Text = masterObject == null ? "Объект не выбран" : masterObject.TitleName;
-      if (masterObject != null)
-        ItemTreeFiller.Fill(_ports.Nodes, masterObject, _filter);
-      _ports.ExpandAll();
+      if (masterObject == null)
+        return;
+      // The master's parts (its ports among them), as far as the master's filter lets them through.
+      foreach (AcadObject part in masterObject.GetChildren<AcadObject>(typeof(AcadObject)))
+      {
+        IItem item = part as IItem;
+        if (item != null && _filter != null && !_filter(item))
+          continue;
+        _ports.Nodes.Add(part.TitleName).Tag = part;
+      }
     }
 
     private void Finish(ScsControlCableMaster.WizardAction action, IAcadObject port)

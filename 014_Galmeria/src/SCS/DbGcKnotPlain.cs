@@ -46,7 +46,7 @@ namespace Galmeria.SCS
             if (!isReadOnly)
             {
 
-                result.Add(new ContextMenuCommandItem {CommandType = ContextMenuCommandItemType.Separator});
+                result.Add(new ContextMenuCommandItem {CommandType = ContextMenuCommandItemType.SeparatorItem});
 
                 var copyPlainStructureOnKnot = new ContextMenuCommandItem
                                       {

@@ -280,7 +280,7 @@ namespace Galmeria.SCS
                     {
                         switch (config.ComplectType)
                         {
-                            case DbGcStrightSegmentComplectType.TRASS:
+                            case DbGcStrightSegmentComplectType.METER:
                                 partiotinCount = Math.Ceiling(length);
                                 break;
                             case DbGcStrightSegmentComplectType.SEGMENT:

@@ -281,7 +281,7 @@ namespace Galmeria.SCS
                 //Spredeno если прижатый к стене кронштейн
                 if (gutter.Stand.StandType == DbGcKnotStandType.NO &&
                     gutter.Stand.LevelType == DbGcKnotLevelType.C_BRACKET &&
-                    gutter.Stand.InstallType == DbGcKnotInstallType.Spredeno)
+                    gutter.Stand.InstallType == DbGcKnotInstallType.WALL)
                 {
                     double height = 0;
                     // A copy is sorted, highest layer first, so the plain list of the system keeps

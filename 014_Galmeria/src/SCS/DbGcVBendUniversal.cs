@@ -69,7 +69,7 @@ namespace Galmeria.SCS
             // is hidden from the series list.
             if (gutterFitting.FittingType != ScsGutterFittingTypeEnum.VERTICAL_BENT_UNIVERSE)
                 return false;
-            if (gutterFitting.VerticalUniversalBendType != ScsVerticalUniversalBendType.PM90)
+            if (gutterFitting.VerticalUniversalBendType != ScsVerticalUniversalBendTypeEnum.ANGLE_90)
                 return false;
             return true;
         }

@@ -204,24 +204,24 @@ namespace Galmeria.SCS {
                 // end. After that, matching orientations mean the corner turns one way. Mixed
                 // orientations leave modify false.
                 if(arm1.CpInd == 0) {
-                    if(cOr1 == ConnectorOrientation.BACKWARD) {
-                        cOr1 = ConnectorOrientation.FORWARD;
+                    if(cOr1 == ConnectorOrientation.RIGHT) {
+                        cOr1 = ConnectorOrientation.LEFT;
                     } else {
-                        cOr1 = ConnectorOrientation.BACKWARD;
+                        cOr1 = ConnectorOrientation.RIGHT;
                     }
                 }
                 if(arm2.CpInd == 1) {
-                    if(cOr2 == ConnectorOrientation.BACKWARD) {
-                        cOr2 = ConnectorOrientation.FORWARD;
+                    if(cOr2 == ConnectorOrientation.RIGHT) {
+                        cOr2 = ConnectorOrientation.LEFT;
                     } else {
-                        cOr2 = ConnectorOrientation.BACKWARD;
+                        cOr2 = ConnectorOrientation.RIGHT;
                     }
                 }
-                if(cOr1 == ConnectorOrientation.BACKWARD && cOr2 == ConnectorOrientation.BACKWARD) {
+                if(cOr1 == ConnectorOrientation.RIGHT && cOr2 == ConnectorOrientation.RIGHT) {
                     modify = true;
                     clockwise = true;
                 }
-                if(cOr1 == ConnectorOrientation.FORWARD && cOr2 == ConnectorOrientation.FORWARD) {
+                if(cOr1 == ConnectorOrientation.LEFT && cOr2 == ConnectorOrientation.LEFT) {
                     modify = true;
                     clockwise = false;
                 }

@@ -92,7 +92,7 @@ namespace Galmeria.SCS
                 Children.Clear();
                 _canal = value;
 
-                if (_canal == null || _canal.CanalType == ScsCanalTypeEnum.NOT_SET)
+                if (_canal == null || _canal.CanalType == ScsCanalTypeEnum.NONE)
                 {
                     return;
                 }

@@ -516,7 +516,7 @@ namespace Galmeria.SCS
                 CableI.VolumeLabel = SpaceLabel;
                 //В первом методе разбиения элементы фиксируются на этапе разбора, поэтому деля их, нельзя делить кабели - ошибка пало в задаче 113365
                 //поэтому отключена раскладка кабелей по объемам.
-                if ((MainParent as GroomingItem).GroomingMethod == GroomingMethodEnum.METHOD_1) return;
+                if ((MainParent as GroomingItem).GroomingMethod == GroomingMethodEnum.NOT_SET) return;
                 GroomingVolumeItem volume = GetVolumeByPue(CableI.PueCableGroup);
                 if (volume != null) return;
                 var volumes = GetChildren<GroomingVolumeItem>();

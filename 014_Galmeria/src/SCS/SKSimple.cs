@@ -99,7 +99,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion
@@ -224,7 +224,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion
@@ -267,7 +267,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion

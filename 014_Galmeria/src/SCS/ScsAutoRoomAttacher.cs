@@ -19,7 +19,7 @@ namespace Galmeria.SCS
         public void AutoAttach(bool detachRoomSlaves, AcadNet net)
         {
             var curNet = net;
-            using (GalvaRio.Utils.Cursor.SetCursor())
+            using (GalvaRio.Utils.Cursor.SetCursor(Galmeria.Utils.BvCursors.Wait))
             {
                 if (curNet == null)
                 {

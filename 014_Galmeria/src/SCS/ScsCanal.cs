@@ -395,7 +395,7 @@ namespace Galmeria.SCS
 
         public virtual double CanalGeomH { get { return -1; } }
 
-        public virtual CanalShape CanalGeomShape { get { return CanalShape.ROUND; } }
+        public virtual CanalShape CanalGeomShape { get { return CanalShape.CIRCLE; } }
 
         public virtual double CanalGeomW { get { return -1; } }
 

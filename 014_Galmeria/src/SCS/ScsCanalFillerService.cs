@@ -18,7 +18,7 @@ namespace Galmeria.SCS
         {
             List<IScsWireTraceSegment> wireTraceSegments = new List<IScsWireTraceSegment>();
 
-            foreach (INode node in net.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in net.Nodes)
             {
                 IScsWireTraceSegment wireTraceSegment = node as IScsWireTraceSegment;
                 if (wireTraceSegment != null)

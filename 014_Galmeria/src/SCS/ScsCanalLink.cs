@@ -132,10 +132,10 @@ namespace Galmeria.SCS
 			
 			// Levels are built only when the vertical trace has exactly one canal; otherwise
 			// Levels stays empty.
-			if(this._trace.CanalList.Count != 1)
+			if(((ITraceObject)this._trace).CanalList.Count != 1)
 				return;
 			
-			var can = this._trace.CanalList[0] as ScsCanal;
+			var can = ((ITraceObject)this._trace).CanalList[0] as ScsCanal;
 
 				this._canalType = can.CanalType;
 				FillLevels();
@@ -147,7 +147,7 @@ namespace Galmeria.SCS
 
 			foreach (ScsTrace tr in this._outTraces)
 			{
-				var can = tr.CanalList[0] as ScsCanal;
+				var can = ((ITraceObject)tr).CanalList[0] as ScsCanal;
 				if(can == null) continue ;
 				
 				var level = this.GetLevel(can.Height);
@@ -158,7 +158,7 @@ namespace Galmeria.SCS
 			// it is both.
 			this.Levels.Sort();
 
-			var vertCanal = this._trace.CanalList[0] as ScsCanal;
+			var vertCanal = ((ITraceObject)this._trace).CanalList[0] as ScsCanal;
 
             if (Levels.Count > 0)
             {

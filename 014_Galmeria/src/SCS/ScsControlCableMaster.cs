@@ -160,7 +160,7 @@ namespace Galmeria.SCS
 			commands.objCMenu_AddMenuItem( "ShowControlCableMaster", "Мастер контрольных соединений", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false );
 
 			// The command handler is registered once; the menu item itself is added on every call.
-			if ( ( (IAcadMnuHandler)ToolwareModule.MnuCommandHandler ).isCommandHanlder( WiseObjectType.ET_ACAD_VISUAL_OBJECT, "ShowControlCableMaster", null ) )
+			if ( ( (IAcadMnuHandler)ToolwareModule.MnuCommandHandler ).isCommandHanlder( WiseObjectType.WO_UNKNOWN, "ShowControlCableMaster", null ) )
 				return;
 
 			ToolwareModule.MnuCommandHandler.registerMnuCommand( new AcadMnuCommand( "ShowControlCableMaster", new AcadMnuCommandDelegate( OnShowControlCableMaster ) ) );

@@ -351,7 +351,7 @@ namespace Galmeria.SCS
                     if (node is ScsTrace)
                     {
                         ScsTrace trace = node as ScsTrace;
-                        List<ICanalObject> canals = trace.CanalList;
+                        List<ICanalObject> canals = ((ITraceObject)trace).CanalList;
                         // Only traces holding exactly one channel are checked, and only exact
                         // ScsCabelCanal or ScsGutterCanal types, not subclasses.
                         if (canals.Count == 1)
@@ -472,7 +472,7 @@ namespace Galmeria.SCS
                 WoUgoData ugoProps = new WoUgoData();
                 if (type == typeof(ScsCcCork))
                 {
-                    if (ToolwareModule.AcadServices.Ugo.getUgoData("SCS_CC_CORK", out ugoProps) != ErrCode.SUCCESS)
+                    if (ToolwareModule.AcadServices.Ugo.getUgoData("SCS_CC_CORK", out ugoProps) != ErrCode.sOK)
                     {
                         ToolwareModule.ArxService.acadConsoleWrite("\nНе найдено УГО заглушки короба:");
                         return null;
@@ -480,7 +480,7 @@ namespace Galmeria.SCS
                 }
                 if (type == typeof(ScsGcCork))
                 {
-                    if (ToolwareModule.AcadServices.Ugo.getUgoData("SCS_GC_CORK", out ugoProps) != ErrCode.SUCCESS)
+                    if (ToolwareModule.AcadServices.Ugo.getUgoData("SCS_GC_CORK", out ugoProps) != ErrCode.sOK)
                     {
                         ToolwareModule.ArxService.acadConsoleWrite("\nНе найдено УГО заглушки лотка:");
                         return null;

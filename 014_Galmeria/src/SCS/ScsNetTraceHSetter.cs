@@ -24,7 +24,7 @@ namespace Galmeria.SCS
          // Networks that do not fill geometry on load are left untouched.
          if ( !net.FillGeomDataOnLoad )
             return;
-         foreach ( INode node in net.Nodes )
+         foreach ( Galmeria.Common.Nets.INode node in net.Nodes )
          {
             ITraceSegment trace = node as ITraceSegment;
             if (trace == null)

@@ -913,7 +913,7 @@ namespace Galmeria.SCS
                     // The handler is registered once per command name, so opening the menu
                     // repeatedly does not add duplicate handlers. A new menu index is still taken
                     // on each opening.
-                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.MNU_AREA, KiCalcLightService.CommandName))
+                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, KiCalcLightService.CommandName))
                     {
                         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(KiCalcLightService.CommandName, KiCalcLightService.CalcLight));
                     }
@@ -921,7 +921,7 @@ namespace Galmeria.SCS
                 if (PmCalcLightService != null)
                 {
                     cmdSvc.objCMenu_AddMenuItem(PmCalcLightService.CommandName, "Расчет освещенности: Точечный метод", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex());
-                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.MNU_AREA, PmCalcLightService.CommandName))
+                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, PmCalcLightService.CommandName))
                     {
                         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(PmCalcLightService.CommandName, PmCalcLightService.CalcLight));
                     }

@@ -128,7 +128,7 @@ namespace Galmeria.SCS
             out global::Galmeria.Acad.AcadNoteLineArrow arrowType,
             out string[] strData)
         {
-            noteType = CadNoteTypeList.DataCell;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
             strData = null;
             // -1 is cast to mean no arrow. It is set along with the other out values, so every
             // path leaves them assigned.
@@ -141,11 +141,11 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.VERY_LONG:
                     return false;
                 case NoteTypeEnum.BRIEF:
-                    noteType = CadNoteTypeList.Markir;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] { Label };
                     return true;
                 case NoteTypeEnum.MIDLE:
-                    noteType = CadNoteTypeList.MarkirH;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] { Label, MountingHeight.ToString() };
                     return true;
                 default:

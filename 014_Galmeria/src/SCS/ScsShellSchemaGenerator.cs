@@ -99,11 +99,11 @@ namespace Galmeria.SCS
                 try
                 {
                     // открываем библиотеки
-                    if( ToolwareModule.AcadServices.Database.openDataBase( SlotFileName, false ) != ErrCode.Ok )
+                    if( ToolwareModule.AcadServices.Database.openDataBase( SlotFileName, false ) != ErrCode.sOK )
                     {
                         throw new Exception( "Can't find " + SlotFileName );
                     }
-                    if( ToolwareModule.AcadServices.Database.openDataBase( PanelViewFileName, false ) != ErrCode.Ok )
+                    if( ToolwareModule.AcadServices.Database.openDataBase( PanelViewFileName, false ) != ErrCode.sOK )
                     {
                         throw new Exception( "Can't find " + PanelViewFileName );
                     }
@@ -119,7 +119,7 @@ namespace Galmeria.SCS
                         if( pagblock == null ) return;
 
                         IRpText txt = pagblock.GetWidget( "U_DESC" ) as IRpText;
-                        txt.SetAlign( RpAlign.TopCenter );
+                        txt.SetAlign( RpAlign.aTopCenter );
                         txt.SetHeight( textHeight * 1.5 );
                         txt.SetStyle( textStyle );
 
@@ -253,7 +253,7 @@ namespace Galmeria.SCS
                 if( slot == null ) return null;
 
                 IRpText txt = slot.GetWidget( "U_N" ) as IRpText;
-                txt.SetAlign( RpAlign.MiddleRight );
+                txt.SetAlign( RpAlign.aMiddleRight );
                 txt.SetHeight( textHeight );
                 txt.SetStyle( textStyle );
                 txt.SetText( ( unitNumber + 1 ).ToString() + "U" );
@@ -280,13 +280,13 @@ namespace Galmeria.SCS
                 }
 
                 IRpText txt = slot.GetWidget( "U_N" ) as IRpText;
-                txt.SetAlign( RpAlign.MiddleRight );
+                txt.SetAlign( RpAlign.aMiddleRight );
                 txt.SetHeight( textHeight );
                 txt.SetStyle( textStyle );
                 txt.SetText( ( unitNumber + 1 ).ToString() + "U" );
 
                 IRpText place = slot.GetWidget( "U_DESC" ) as IRpText;
-                place.SetAlign( RpAlign.MiddleLeft );
+                place.SetAlign( RpAlign.aMiddleLeft );
                 place.SetHeight( textHeight );
                 place.SetStyle( textStyle );
 

@@ -101,7 +101,7 @@ namespace Galmeria.SCS
         {
             noteType = 0;
             strData = null;
-            arrowType = AcadNoteLineArrow.Undifined;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             // Reserve, Full and Short produce no note for a trace. The dynamic note types return
             // no text, because their content is resolved elsewhere by the note type.
             switch (type)
@@ -112,16 +112,16 @@ namespace Galmeria.SCS
                     return false;
                 case NoteTypeEnum.Number:
                 case NoteTypeEnum.TraceName:
-                    noteType = CadNoteTypeList.Single;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] {TraceName};
-                    arrowType = AcadNoteLineArrow.Down;
+                    arrowType = AcadNoteLineArrow.ARROW_LINE;
                     return true;
                 case NoteTypeEnum.ScsDbCanalName:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.Single;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
                         strData = new string[] {DbCanalName};
-                        arrowType = AcadNoteLineArrow.Down;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     else
@@ -129,35 +129,35 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.ScsLevelCanal:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.DynamicUriTextOnly;
-                        arrowType = AcadNoteLineArrow.Down;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     else
                         return false;
                 case NoteTypeEnum.ScsCanalLevelNote:
-                    noteType = CadNoteTypeList.Single;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] {CanalLevelNote};
-                    arrowType = AcadNoteLineArrow.Up;
+                    arrowType = AcadNoteLineArrow.ARROW_LINE;
                     return true;
                 case NoteTypeEnum.ScsPathName:
-                    noteType = CadNoteTypeList.Single;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] {GetGroupNote()};
-                    arrowType = AcadNoteLineArrow.Down;
+                    arrowType = AcadNoteLineArrow.ARROW_LINE;
                     return true;
                 case NoteTypeEnum.TubeNumber:
-                    noteType = CadNoteTypeList.Single;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] {ThreadNumber.ToString()};
-                    arrowType = AcadNoteLineArrow.Down;
+                    arrowType = AcadNoteLineArrow.ARROW_LINE;
                     return true;
                 case NoteTypeEnum.ThreadCuts:
-                    noteType = CadNoteTypeList.DynamicImage;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] {ThreadCuts};
-                    arrowType = AcadNoteLineArrow.Undifined;
+                    arrowType = AcadNoteLineArrow.NO_LINE;
                     return true;
                 case NoteTypeEnum.ThreadLevel:
-                    noteType = CadNoteTypeList.DynamicUriTextOnly;
-                    arrowType = AcadNoteLineArrow.Down;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
+                    arrowType = AcadNoteLineArrow.ARROW_LINE;
                     return true;
             }
             return false;
@@ -679,7 +679,7 @@ namespace Galmeria.SCS
             bool o = false;
             // The cut image is mirrored when exactly one of these holds: the direction is
             // reversed, or the segment is oriented "anti".
-            if (Orientation == ConnectorOrientation.anti)
+            if (Orientation == ConnectorOrientation.RIGHT)
             {
                 o = true;
             }
@@ -784,7 +784,7 @@ namespace Galmeria.SCS
             var viewParts = new List<IViewPart>();
             // A section view is built only for a canal with a defined geometric shape. Otherwise
             // the list is empty.
-            if (this.Canal != null && this.Canal.CanalGeomShape != CanalShape.Undefined)
+            if (this.Canal != null && this.Canal.CanalGeomShape != CanalShape.NO)
             {
                 var viewPart = new SectionTraceViewPart(false, 0, 0, 0);
                 SectionTraceViewPart.AddCanalSectionItems(this.Canal, viewPart );

@@ -176,7 +176,7 @@ namespace Galmeria.SCS
 				// outside the picture at its extreme X or Y.
 				Point3d cMinPoint = new Point3d();
 				Point3d cMaxPoint = new Point3d();
-				CalcBoundBox(ref cMinPoint, ref cMaxPoint);
+				CalcBoundBox(out cMinPoint, out cMaxPoint);
 				cMinPoint -= GetComplexCenter();
 				cMaxPoint -= GetComplexCenter();
 
@@ -200,7 +200,7 @@ namespace Galmeria.SCS
 
 				// The bounds are measured again because ScaleView has changed the geometry; the
 				// title and notes must sit against the scaled picture.
-				CalcBoundBox(ref cMinPoint, ref cMaxPoint);
+				CalcBoundBox(out cMinPoint, out cMaxPoint);
 
 				DrawTitle(cMinPoint, cMaxPoint, gcMaxColWidth);
 
@@ -271,15 +271,15 @@ namespace Galmeria.SCS
 				CadNoteTypeList viewType = notePatternItem.NoteViewType;
 				AcadNoteLineArrow noteArrowType = notePatternItem.ArrowType;
 				if (!notePatternItem.HasOutLine)
-					noteArrowType = AcadNoteLineArrow.None;
+					noteArrowType = AcadNoteLineArrow.NO_LINE;
 				string[] noteText = {"Пусто"};
 				var noteList = new List<string>();
 				noteList.AddRange(notePatternItem.Process(plain));
 				// A text note with a border but no split line is drawn as a simple grip, with two
 				// blank lines added.
-				if (viewType == CadNoteTypeList.Text && notePatternItem.HasRectBorder && !notePatternItem.HasSplitLine)
+				if (viewType == CadNoteTypeList.INLINE_TEXT_TYPE && notePatternItem.HasRectBorder && !notePatternItem.HasSplitLine)
 				{
-					viewType = CadNoteTypeList.SimpleGrip;
+					viewType = CadNoteTypeList.UP_LINE_TYPE;
 					noteList.Add(string.Empty);
 					noteList.Add(string.Empty);
 				}
@@ -316,7 +316,7 @@ namespace Galmeria.SCS
 			foreach (AcadAttributeNote noteObject in noteIdList)
 			{
 				Point3d newNotePoint = new Point3d(notePoint);
-				noteObject.GetBoundBox(ref note_minPoint, ref note_maxPoint);
+				noteObject.GetBoundBox(out note_minPoint, out note_maxPoint);
 				// The note goes under the previous one if it still stays above the picture's
 				// bottom. Otherwise a new column starts at the top, one gap right of the widest
 				// note placed so far.
@@ -358,7 +358,7 @@ namespace Galmeria.SCS
 		{
 			Point3d note_minPoint = new Point3d();
 			Point3d note_maxPoint = new Point3d();
-			note.GetBoundBox(ref note_minPoint, ref note_maxPoint);
+			note.GetBoundBox(out note_minPoint, out note_maxPoint);
 			if (colMaxX < note_maxPoint.X)
 			{
 				colMaxX = note_maxPoint.X;
@@ -596,13 +596,13 @@ namespace Galmeria.SCS
 			CadNoteTypeList viewType = notePatternItem.NoteViewType;
 			AcadNoteLineArrow noteArrowType = notePatternItem.ArrowType;
 			if (!notePatternItem.HasOutLine)
-				noteArrowType = AcadNoteLineArrow.None;
+				noteArrowType = AcadNoteLineArrow.NO_LINE;
 			string[] noteText = {"Пусто"};
 			var noteList = new List<string>();
 			noteList.AddRange(notePatternItem.Process(this));
-			if (viewType == CadNoteTypeList.Text && notePatternItem.HasRectBorder && !notePatternItem.HasSplitLine)
+			if (viewType == CadNoteTypeList.INLINE_TEXT_TYPE && notePatternItem.HasRectBorder && !notePatternItem.HasSplitLine)
 			{
-				viewType = CadNoteTypeList.SimpleGrip;
+				viewType = CadNoteTypeList.UP_LINE_TYPE;
 				noteList.Add(string.Empty);
 				noteList.Add(string.Empty);
 			}
@@ -627,7 +627,7 @@ namespace Galmeria.SCS
 
 			Point3d note_minPoint = new Point3d();
 			Point3d note_maxPoint = new Point3d();
-			noteObject.GetBoundBox(ref note_minPoint, ref note_maxPoint);
+			noteObject.GetBoundBox(out note_minPoint, out note_maxPoint);
 			// Half sizes are used so that the note's center ends up over the picture's center. It
 			// is raised by half its height plus the CutTitle gap.
 			double noteSizeX = (note_maxPoint.X - note_minPoint.X)/2;

@@ -68,7 +68,7 @@ namespace Galmeria.SCS {
 			cmdService.objCMenu_AddMenuItem("МАКЕ_TRACE_CUT_NOTE", "Установить сечение", nCMenuIndex, false);
 
 			// Registers the command handler once; later menu builds reuse it.
-			if (!CadTool.MnuCommandHandler.isCommandHanlder(WiseObjectType.OBJECT_DEPEND_ON_TYPE_COMMAND, "МАКЕ_TRACE_CUT_NOTE", null))
+			if (!CadTool.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "МАКЕ_TRACE_CUT_NOTE", null))
 				CadTool.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("МАКЕ_TRACE_CUT_NOTE", ScsWireCommonModule.TraceCutService.OnMakeTraceCutNote));
 		}
 

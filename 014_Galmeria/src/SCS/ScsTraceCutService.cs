@@ -168,7 +168,7 @@ namespace Galmeria.SCS
             }
 
             WoUgoData cutWoData;
-            if (ToolwareModule.AcadServices.Ugo.getUgoData(CutUgoName, out cutWoData) != ErrCode.Ok)
+            if (ToolwareModule.AcadServices.Ugo.getUgoData(CutUgoName, out cutWoData) != ErrCode.sOK)
             {
                 GalvaRio.Utils.MessageBox.Show("Не найден блок вспомогательного УГО для выноски сечений: " + CutUgoName,
                                                     "Установка выноски сечения", Galmeria.Utils.BvMessageBoxButton.OK,
@@ -295,7 +295,7 @@ namespace Galmeria.SCS
             // Returns null if the user cancels point selection; the wizard then passes that null
             // to AddCut.
             var res = ToolwareModule.AcadServices.Selection.selectUserPoint(out pt, "\nУкажите точку вставки разреза");
-            if (res != ErrCode.Ok)
+            if (res != ErrCode.sOK)
                 return null;
 
             var cut = ToolwareModule.ObjFactory.CreateComplexElement(typeof(ScsTraceCut), pt) as ScsTraceCut;

@@ -206,7 +206,7 @@ namespace Galmeria.SCS
       get
       {
         // For a descent, the mounting depth is the DownHeight of the trace.
-        return DownHeight;
+        return ((ITraceVertical)this).DownHeight;
       }
     }
 
@@ -361,9 +361,9 @@ namespace Galmeria.SCS
         case NoteTypeEnum.DataTableShowCanal: // Канал
           if (TraceCanal != null)
           {
-            noteType = CadNoteTypeList.NoteTon;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
             strData = new String[] { TraceCanal.DbCanalName };
-            arrowType = AcadNoteLineArrow.None;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             return true;
           }
           else
@@ -374,8 +374,8 @@ namespace Galmeria.SCS
           {
             // A depth callout needs no text data, so strData stays null here even though the
             // method returns true.
-            noteType = CadNoteTypeList.DownMetka;
-            arrowType = AcadNoteLineArrow.None;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             return true;
           }
           else

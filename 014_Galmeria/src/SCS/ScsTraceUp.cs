@@ -147,9 +147,9 @@ namespace Galmeria.SCS
 
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.None;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
-            arrowType = AcadNoteLineArrow.None;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             switch (type)
             {
                 case NoteTypeEnum.Name:
@@ -162,9 +162,9 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.Canal:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.Text;
+                        noteType = CadNoteTypeList.INLINE_TEXT_TYPE;
                         strData = new string[] { TraceCanal.DbCanalName };
-                        arrowType = AcadNoteLineArrow.Arrow;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -173,8 +173,8 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.CanalSection:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.CanalSection;
-                        arrowType = AcadNoteLineArrow.Arrow;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;

@@ -130,7 +130,7 @@ namespace Galmeria.SCS
         /// </summary>
         public double MountingHeight
         {
-            get { return DownHeight; }
+            get { return ((ITraceVertical)this).DownHeight; }
         }
 
         public void RecalcHeight()
@@ -199,9 +199,9 @@ namespace Galmeria.SCS
 
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.none;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
-            arrowType = AcadNoteLineArrow.NONE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             // Attached and automatic notes are refused; channel notes need a channel; a name note
             // is always allowed even though no text is filled in.
             switch (type)
@@ -214,9 +214,9 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.TRACE_CANAL:
                     if (this.TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.WithText;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
                         strData = new string[] { this.TraceCanal.DbCanalName };
-                        arrowType = AcadNoteLineArrow.ARROW;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -224,8 +224,8 @@ namespace Galmeria.SCS
                     if (this.TraceCanal != null)
                     {
                         // A line-only note: an arrow without text, so strData stays null.
-                        noteType = CadNoteTypeList.EmptyText;
-                        arrowType = AcadNoteLineArrow.ARROW;
+                        noteType = CadNoteTypeList.NO_TYPE;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;

@@ -103,7 +103,7 @@ namespace Galmeria.SCS
 		#region Height
 		public double MountingHeight
 		{
-			get { return DownHeight; }
+			get { return ((ITraceVertical)this).DownHeight; }
 		}
 
 		public void RecalcHeight()
@@ -214,7 +214,7 @@ namespace Galmeria.SCS
 
 		public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
 		{
-			noteType = CadNoteTypeList.Undefine;
+			noteType = CadNoteTypeList.NO_TYPE;
 			strData = null;
 			// The value -1 marks the arrow as unset for note types that return false.
 			arrowType = (AcadNoteLineArrow)(-1);
@@ -229,17 +229,17 @@ namespace Galmeria.SCS
 				case NoteTypeEnum.NgNetName:
 					if (TraceCanal != null)
 					{
-						noteType = CadNoteTypeList.Line1Right1TopArrow;
+						noteType = CadNoteTypeList.UP_LINE_TYPE;
 						strData = new string[1] { TraceCanal.DbCanalName };
-						arrowType = AcadNoteLineArrow.none;
+						arrowType = AcadNoteLineArrow.NO_LINE;
 						return true;
 					}
 					break;
 				case NoteTypeEnum.NgSegmentsContainer:
 					if (TraceCanal != null)
 					{
-						noteType = CadNoteTypeList.Diagonal1Bot;
-						arrowType = AcadNoteLineArrow.none;
+						noteType = CadNoteTypeList.UP_LINE_TYPE;
+						arrowType = AcadNoteLineArrow.NO_LINE;
 						return true;
 					}
 					break;

@@ -115,9 +115,9 @@ namespace Galmeria.SCS
             {
                 // With a catalogue reference, an empty catalogue name gives an empty result and
                 // does not fall back to the title.
-                if (RefToDb != null)
+                if (((IRefToDb)this).RefToDb != null)
                 {
-                    string dbName = RefToDb.DbName;
+                    string dbName = ((IRefToDb)this).RefToDb.DbName;
                     if (string.IsNullOrEmpty(dbName))
                         return string.Empty;
                     return dbName;

@@ -16,7 +16,7 @@ namespace Galmeria.SCS
 			var commands = ToolwareModule.AcadServices.Commands;
 			commands.objCMenu_AddMenuItem("ShellSchemaCreate", "Создать схему", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false, AcadCommandTypeEnum.UOF);
 			// The handler is registered only once, so repeated calls only add the menu item again.
-			if(!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.UGO,"ShellSchemaCreate"))
+			if(!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN,"ShellSchemaCreate"))
 				ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("ShellSchemaCreate", CreateShellSchemaFunction));
 		}
 	}

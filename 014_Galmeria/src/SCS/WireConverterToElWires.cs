@@ -54,7 +54,7 @@ namespace Galmeria.SCS
         /// </summary>
         private static void ConvertControlPorts( AcadNet net )
         {
-            foreach( INode node in net.Nodes )
+            foreach( Galmeria.Common.Nets.INode node in net.Nodes )
             {
                 ElControlPort port = node as ElControlPort;
 

@@ -88,7 +88,7 @@ namespace Galmeria.SCS.CableGrooming
         {
             GroomingRootItem items = new GroomingRootItem();
 
-            foreach (INode node in net.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in net.Nodes)
             {
                 var acadTraceSegment = node as ITraceSegment;
                 // Nodes that are not trace segments, or that have no real trace, are skipped.

@@ -42,7 +42,7 @@ namespace Galmeria.SCS.RoomServices
       HashSet<IPortSlave> inRooms = new HashSet<IPortSlave>();
       foreach (ScsRoomContour room in GetRooms(etModelNet))
       {
-        foreach (IPortSlave slave in room.Slaves)
+        foreach (IPortSlave slave in ((IPort)room).Slaves)
           inRooms.Add(slave);
       }
 
