@@ -31,7 +31,7 @@ namespace Galmeria.Electrica
             cmdService.objCMenu_AddSeparator();
 
             cmdService.objCMenu_AddMenuItem("EL_TRAIN_CM_CMD", "Сформировать шлейф электропитания", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
-            if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.ACAD_OBJECT, "EL_TRAIN_CM_CMD", null))
+            if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "EL_TRAIN_CM_CMD", null))
             {
                 ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("EL_TRAIN_CM_CMD", TrainBuilder));
             }
@@ -39,12 +39,12 @@ namespace Galmeria.Electrica
             if (IsTrainInDevice(obj))
             {
                 cmdService.objCMenu_AddMenuItem("EL_SHOW_TRAIN_CM_CMD", "Показать шлейф электропитания", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
-                if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.ACAD_OBJECT, "EL_SHOW_TRAIN_CM_CMD", null))
+                if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "EL_SHOW_TRAIN_CM_CMD", null))
                 {
                     ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("EL_SHOW_TRAIN_CM_CMD", ShowTrain));
                 }
                 cmdService.objCMenu_AddMenuItem("EL_REMOVE_TRAIN_CM_CMD", "Расформировать шлейф электропитания", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
-                if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.ACAD_OBJECT, "EL_REMOVE_TRAIN_CM_CMD", null))
+                if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "EL_REMOVE_TRAIN_CM_CMD", null))
                 {
                     ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("EL_REMOVE_TRAIN_CM_CMD", RemoveTrain));
                 }

@@ -143,6 +143,15 @@ namespace Galmeria.Electrica
         }
 
         /// <summary>
+        /// A branch point carries no marking of its own (its label comes from its boxes).
+        /// </summary>
+        public override bool IsDoMarking
+        {
+            get { return false; }
+            set { }
+        }
+
+        /// <summary>
         ///   Обозначение устройства
         /// </summary>
         public override string Label

@@ -390,7 +390,7 @@ namespace Galmeria.Electrica
 
         public override System.Enum Image
         {
-            get { return Images.RoomRecord; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.RoomRecord; }
         }
     }
 }

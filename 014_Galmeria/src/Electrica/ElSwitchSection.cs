@@ -40,7 +40,7 @@ namespace Galmeria.Electrica
 
         public override Enum Image
         {
-            get { return AppImage ?? Images.SwitchSection; }
+            get { return AppImage ?? Galmeria.ObjectLib.WireCommon.Images.SwitchSection; }
         }
 
         [UgoProperty]

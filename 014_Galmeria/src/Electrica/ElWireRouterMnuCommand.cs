@@ -15,7 +15,7 @@ namespace Galmeria.Electrica
             const string localName = "Прокладка кабеля электропитания";
             const string globalName = "EL_WIRE_ROUTER";
             cmdservice.objCMenu_AddMenuItem(globalName, localName, ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
-            if (!((IAcadMnuHandler)ToolwareModule.MnuCommandHandler).isCommandHanlder(WiseObjectType.WiseDevice, globalName, null))
+            if (!((IAcadMnuHandler)ToolwareModule.MnuCommandHandler).isCommandHanlder(WiseObjectType.WO_UNKNOWN, globalName, null))
             {
                 ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(globalName, OnWireRoute));
             }

@@ -1,4 +1,4 @@
-using Galmeria.SCS;
+using Galmeria.SCS.RoomServices;
 
 
 namespace Galmeria.Electrica

@@ -136,7 +136,7 @@ namespace Galmeria.Electrica
             return string.Format("Зона освещения {0}\nПлощадь {1}  м^2\nВысота рабочей поверхности {2} м", this.AreaName, this.LightingAreaSquare, this.WorkSurfaceHeight);
         }
 
-        public override Enum Image => Images.RoomCircle;
+        public override Enum Image => Galmeria.ObjectLib.WireCommon.Images.RoomCircle;
 
         public void AppendMnuCommands(ContextMnuCommandType menuType)
         {
@@ -149,7 +149,7 @@ namespace Galmeria.Electrica
                     commands.objCMenu_AddMenuItem(PmCalcLightService.CommandName, "Расчет освещенности: Точечный метод", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
                     // The handler is registered only once, though the menu item is added on every
                     // call.
-                    if (!((IAcadMnuHandler) ToolwareModule.MnuCommandHandler).isCommandHanlder(WiseObjectType.GWO, PmCalcLightService.CommandName, null))
+                    if (!((IAcadMnuHandler) ToolwareModule.MnuCommandHandler).isCommandHanlder(WiseObjectType.WO_UNKNOWN, PmCalcLightService.CommandName, null))
                     {
                         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(PmCalcLightService.CommandName, new AcadMnuCommandDelegate(LightingAreaContour.PmCalcLightService.CalcLight)));
                     }
@@ -169,7 +169,7 @@ namespace Galmeria.Electrica
         {
             get
             {
-                return Images.LightingArea;
+                return Galmeria.ObjectLib.WireCommon.Images.LightingArea;
             }
         }
 
@@ -179,9 +179,9 @@ namespace Galmeria.Electrica
             {
                 if (this.LumRoomData.PmCalcComplete)
                 {
-                    return Images.Pm;
+                    return Galmeria.ObjectLib.WireCommon.Images.Pm;
                 }
-                return Images.Pm;
+                return Galmeria.ObjectLib.WireCommon.Images.Pm;
             }
         }
 

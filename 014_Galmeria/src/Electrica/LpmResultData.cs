@@ -6,6 +6,7 @@ namespace Galmeria.Electrica
     using System.Windows;
     using Galmeria.Reflection;
     using Galmeria.SCS;
+    using Galmeria.SCS.RoomServices;
     using System.Linq;
     
 	/// <summary>

@@ -1170,7 +1170,7 @@ namespace Galmeria.Electrica.Calc
 		{
 			get
 			{
-				return Images.DefaultPcResult;
+				return Galmeria.ObjectLib.WireCommon.Images.DefaultPcResult;
 			}
 		}
 
