@@ -171,7 +171,7 @@ namespace Galmeria.Et
             ToolStripItem toolstripMenu = null;
             switch(menuItem.CommandType)
             {
-                case ContextMenuCommandItemType.MenuCommandItem:
+                case ContextMenuCommandItemType.MenuItem:
                     toolstripMenu = new ToolStripMenuItem(
                         menuItem.Text,
                         ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));
@@ -185,10 +185,10 @@ namespace Galmeria.Et
                         CreateMenuItem(item, (toolstripMenu as ToolStripMenuItem).DropDownItems);
                     }
                     break;
-                case ContextMenuCommandItemType.SeparatorCommandItem:
+                case ContextMenuCommandItemType.SeparatorItem:
                     toolstripMenu = new ToolStripSeparator();
                     break;
-                case ContextMenuCommandItemType.DropDownCommandItem:
+                case ContextMenuCommandItemType.DropDownItem:
                     toolstripMenu = new ToolStripDropDownButton(
                         menuItem.Text,
                         ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));

@@ -31,7 +31,7 @@ namespace Galmeria.Et
         {
             return new Studio.Tree.ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = Studio.Tree.ContextMenuCommandItemType.Normal,
+                CommandType = Studio.Tree.ContextMenuCommandItemType.MenuItem,
                 DisplayStyle = Studio.Tree.ItemDisplayStyle.ImageAndText,
             };
         }
@@ -39,7 +39,7 @@ namespace Galmeria.Et
         {
             return new Studio.Tree.ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = Studio.Tree.ContextMenuCommandItemType.Normal,
+                CommandType = Studio.Tree.ContextMenuCommandItemType.MenuItem,
                 DisplayStyle = Studio.Tree.ItemDisplayStyle.ImageAndText,
             };
         }

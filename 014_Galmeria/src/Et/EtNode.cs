@@ -186,19 +186,19 @@ namespace Galmeria.Et
             ToolStripItem item = null;
             switch (menuItem.CommandType)
             {
-                case ContextMenuCommandItemType.CommandItem:
+                case ContextMenuCommandItemType.MenuItem:
                     item = new ToolStripMenuItem(menuItem.Text, ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     item.Click += _toolStripMenuItemClick;
                     item.Tag = menuItem;
                     break;
 
-                case ContextMenuCommandItemType.Separator:
+                case ContextMenuCommandItemType.SeparatorItem:
                     item = new ToolStripSeparator();
                     break;
 
                 // Collections recurse, so nested submenus of any depth are built; any other
                 // command type adds no item.
-                case ContextMenuCommandItemType.CommandCollection:
+                case ContextMenuCommandItemType.DropDownItem:
                     item = new ToolStripMenuItem(menuItem.Text, ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     foreach (ContextMenuCommandItem item1 in (menuItem as ContextMenuCommandCollection).CommandItems)
                     {

@@ -20,7 +20,7 @@ namespace Galmeria.Et
         {
             return new ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = ContextMenuCommandItemType.Button,
+                CommandType = ContextMenuCommandItemType.MenuItem,
                 DisplayStyle = ItemDisplayStyle.Image,
             };
         }
@@ -33,7 +33,7 @@ namespace Galmeria.Et
             return new ContextMenuCommandItem(text, image, clickDelegate)
             {
                 DisplayStyle = ItemDisplayStyle.Image,
-                CommandType = ContextMenuCommandItemType.DropDown
+                CommandType = ContextMenuCommandItemType.DropDownItem
             };
         }
 

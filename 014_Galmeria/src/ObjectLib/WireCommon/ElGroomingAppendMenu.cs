@@ -35,7 +35,7 @@ namespace Galmeria.ObjectLib.WireCommon
         commandsService.objCMenu_AddMenuItem("GROOMING", "Раскладка кабеля", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
 
         ///Контекстное меню для объекта "Трасса". Обработчики комманды.
-        if(!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.T_CONTHANDLER, "GROOMING"))
+        if(!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "GROOMING"))
           ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("GROOMING", GroomingFunction));
       }
 
@@ -50,7 +50,7 @@ namespace Galmeria.ObjectLib.WireCommon
       commandsService.objCMenu_AddMenuItem("МАКЕ_TRACE_CUT", "Установить выноску сечения", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
 
       //Контекстное меню для объекта "Трасса". Обработчики комманды.
-      if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.T_CONTHANDLER, "МАКЕ_TRACE_CUT"))
+      if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "МАКЕ_TRACE_CUT"))
         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("МАКЕ_TRACE_CUT", ScsWireCommonModule.TraceCutService.OnMakeTraceCut));
     }
   }
