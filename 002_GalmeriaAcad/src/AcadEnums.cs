@@ -51,6 +51,14 @@ namespace Galmeria.Acad {
     AddUtility = 8,
     Folder = 9,
     Material = 10,
+    // The pictures of the tray configuration parts and canal units (014); blank placeholders.
+    Gutter = 11,
+    Galmeria = 12,
+    Camera = 13,
+    Group = 14,
+    PicNone = 15,
+    Section = 16,
+    Marker = 17,
   }
 
   /// <summary>

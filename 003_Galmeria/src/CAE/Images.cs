@@ -58,6 +58,10 @@ namespace Galmeria.CAE
         ErrorProp,
         AddExistDwg,
         UpdateDwgScale,
-        PlaceOnDwg
+        PlaceOnDwg,
+        // The cabinet panel's and distribution cabinet's menu pictures (014); blank placeholders.
+        UpAll,
+        DownAll,
+        ConnectionGroup
     }
 }

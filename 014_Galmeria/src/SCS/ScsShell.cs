@@ -194,7 +194,7 @@ namespace Galmeria.SCS
         {
             get
             {
-                return InsertPoint3dGenType.InsertPointCenter;
+                return InsertPoint3dGenType.MIDDLE;
             }
         }
 

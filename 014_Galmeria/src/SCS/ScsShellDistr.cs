@@ -529,7 +529,7 @@ namespace Galmeria.SCS
                 return menuCollection;
             ContextMenuCommandItem mnuAddGroup = new ContextMenuCommandItem("Добавить группу подключений")
             {
-                DisplayStyle = ItemDisplayStyle.ButtonAndMenuText,
+                DisplayStyle = ItemDisplayStyle.ImageAndText,
                 Image = Galmeria.CAE.Images.ConnectionGroup
             };
             mnuAddGroup.ClickDelegate = eventArgs => AddConnectionGroup();

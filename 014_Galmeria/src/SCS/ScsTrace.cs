@@ -765,7 +765,7 @@ namespace Galmeria.SCS
 
         public void AppendMnuCommands(ContextMnuCommandType menuType)
         {
-            IAcadCommands cmds = ToolwareModule.AcadServices.Commands;
+            IAcadCommandRegisterService cmds = ToolwareModule.AcadServices.Commands;
 
             if (menuType == ContextMnuCommandType.BackForth)
             {

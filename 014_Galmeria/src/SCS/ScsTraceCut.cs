@@ -703,7 +703,7 @@ namespace Galmeria.SCS
 				return;
 			int newCmdIndex = ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex();
 			IAcadCommandRegisterService acadComm = ToolwareModule.AcadServices.Commands;
-			if (GripMode == ComplexGripMode.Unfreezed)
+			if (GripMode == ComplexGripMode.OWN_GRIPS)
 				acadComm.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Заморозить", newCmdIndex, false);
 			else
 				acadComm.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Разморозить", newCmdIndex, false);

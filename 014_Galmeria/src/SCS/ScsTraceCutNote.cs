@@ -249,7 +249,7 @@ namespace Galmeria.SCS {
 				int nCMenuIndex = CadTool.ObjContextMenuProvider.GetNewCmdIndex();
 				var cmdService = CadTool.AcadServices.Commands;
 				// The menu text is the action that toggles the current grip state.
-				if (GripMode == ComplexGripMode.CGM_LOCKED_COMPLEX)
+				if (GripMode == ComplexGripMode.OWN_GRIPS)
 					cmdService.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Заморозить", nCMenuIndex, false);
 				else
 					cmdService.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Разморозить", nCMenuIndex, false);

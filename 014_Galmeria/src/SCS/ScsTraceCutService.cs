@@ -203,7 +203,7 @@ namespace Galmeria.SCS
             GlobalId traceId;
             try
             {
-                pt = p.AreaPosition;
+                pt = ((IAreaObject)p).AreaPosition;
                 rot = p.GetUgoRotation();
                 Point3d.MathSrv.angleToVector(new Point3d(1.0, 0.0, 0.0), rot, new Point3d(0.0, 0.0, 1.0));
 

@@ -147,7 +147,7 @@ namespace Galmeria.SCS
                 ScsCanal can = GetChild<ScsCanal>(typeof(ScsCanal));
                 if (can == null)
                     return null;
-                return can.Db.GetBitmapOnLevel(can.Height);
+                return can.Db.GetBitmapOnLevel(can.Height, false);
             }
         }
 

@@ -14,7 +14,7 @@ namespace Galmeria.SCS
 		public static void AppendMnuCommands()
 		{
 			var commands = ToolwareModule.AcadServices.Commands;
-			commands.objCMenu_AddMenuItem("ShellSchemaCreate", "Создать схему", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false, AcadCommandTypeEnum.UOF);
+			commands.objCMenu_AddMenuItem("ShellSchemaCreate", "Создать схему", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false, AcadCommandTypeEnum.CMD_SESSION);
 			// The handler is registered only once, so repeated calls only add the menu item again.
 			if(!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN,"ShellSchemaCreate"))
 				ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("ShellSchemaCreate", CreateShellSchemaFunction));

@@ -11,9 +11,14 @@ namespace Galmeria.SCS
             _label = label;
         }
 
-        public static ThreadLabel A = new ThreadLabel(0, "A");
-        public static ThreadLabel B = new ThreadLabel(1, "B");
-        public static ThreadLabel C = new ThreadLabel(2, "C");
+        /// <summary>
+        /// The ids of phases A, B and C as constants (for switch cases over Id).
+        /// </summary>
+        public const int A_id = 0, B_id = 1, C_id = 2;
+
+        public static ThreadLabel A = new ThreadLabel(A_id, "A");
+        public static ThreadLabel B = new ThreadLabel(B_id, "B");
+        public static ThreadLabel C = new ThreadLabel(C_id, "C");
         public static ThreadLabel N = new ThreadLabel(3, "N");
         public static ThreadLabel PE = new ThreadLabel(4, "PE");
         public static ThreadLabel PEN = new ThreadLabel(5, "PEN");
