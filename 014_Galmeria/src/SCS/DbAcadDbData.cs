@@ -55,7 +55,7 @@ namespace Galmeria.SCS
             set
             {
                 _name = value;
-                InvokePropertyChanged(new PropertyChangedEventArgs("Text"));
+                OnPropertyChanged("Text");
             }
         }
 
