@@ -5,6 +5,7 @@ using Galmeria.Common.Nets;
 using Galmeria.ModuleBase;
 using Galmeria.SCS;
 using Galmeria.Studio;
+using Galmeria.Electrica;
 
 namespace Galmeria.CAE
 {
@@ -73,7 +74,7 @@ namespace Galmeria.CAE
 
         foreach (var cableContainer in traceSegment.CabelContainers)
         {
-          foreach (var scsGroupCable in cableContainer.SegmentCabels)
+          foreach (ElGroupCable scsGroupCable in cableContainer.SegmentCabels)
           {
             ElWire wire = scsGroupCable.CableRef.DbWire as ElWire;
             if (wire == null)

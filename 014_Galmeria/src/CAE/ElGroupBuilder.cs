@@ -130,7 +130,7 @@ namespace Galmeria.CAE
 			foreach (ITraceSegment seg in net.DijTraceSegments)
 			{
 				var e = seg as ScsTraceSegment;
-				if (e != null) e.ClearThreads();
+				if (e != null) e.ClearThreads(GlobalId.Null);
 			}
 		}
 

@@ -496,7 +496,7 @@ namespace Galmeria.CAE {
             // The equipment starts as the group's slaves. Upstream boxes are added after them, and
             // the group's cable out goes last. The cable out is required, and the build stops with
             // an exception without it.
-            List<IPortSlave> list = _group.Slaves;
+            List<IPortSlave> list = ((IPort)_group).Slaves;
             foreach (IPortSlave slave in list) {
                 AcadObject obj = slave as AcadObject;
                 if (obj != null) Equipment.Add(obj);
@@ -719,7 +719,7 @@ namespace Galmeria.CAE {
             if (joint == null) return;
             if (nodes.ContainsKey(joint.GetHashCode())) return;
             nodes.Add(joint.GetHashCode(), joint);
-            INode node = joint as INode;
+            Galmeria.Common.Nets.INode node = joint as Galmeria.Common.Nets.INode;
             if (node == null)return;
             foreach (Node bNode in node.Nodes) {
                 AcadTraceVirtual vTrace = bNode as AcadTraceVirtual;
@@ -776,10 +776,10 @@ namespace Galmeria.CAE {
             if (eqObj == null) return;
             bool portIsMaster = false;
             CaeFider portGroup = eqObj.ParentObject as CaeFider;
-            if (portGroup != null && portGroup.Slaves.Count != 0) portIsMaster = true;
-            if (port.Slaves.Count != 0) portIsMaster = true;
+            if (portGroup != null && ((IPort)portGroup).Slaves.Count != 0) portIsMaster = true;
+            if (((IPort)port).Slaves.Count != 0) portIsMaster = true;
             ElSwitchSection swSect = eqObj.ParentObject as ElSwitchSection;
-            if (swSect != null && swSect.Slaves.Count > 0)portIsMaster = true;
+            if (swSect != null && ((IPort)swSect).Slaves.Count > 0)portIsMaster = true;
             if (!portIsMaster) return;
             IAcadObject cCase = eqObj.MainAcadNodeOwner;
             if (cCase == null) return;

@@ -50,7 +50,7 @@ namespace Galmeria.CAE
                 // data objects are skipped.
                 var net = AcadNet.NewNet();
                 net.Load();
-                foreach (INode node in net.Nodes)
+                foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
                     var node1 = node as AcadNode;
 
@@ -84,7 +84,7 @@ namespace Galmeria.CAE
                 // Изменяем вид листа между 2Д и 3Д
                 var is3D = Change3DView();
 
-                foreach (INode node in net.Nodes)
+                foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
                     var node1 = node as AcadNode;
 
@@ -175,7 +175,7 @@ namespace Galmeria.CAE
                 var net = AcadNet.NewNet();
                 net.Load(paperID);
 
-                foreach (INode node in net.Nodes)
+                foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
                     var node1 = node as AcadNode;
 

@@ -174,7 +174,7 @@ namespace Galmeria.Et
                 case ContextMenuCommandItemType.MenuItem:
                     toolstripMenu = new ToolStripMenuItem(
                         menuItem.Text,
-                        ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));
+                        ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     toolstripMenu.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                     toolstripMenu.Click += new System.EventHandler(OnToolStripMenuItemClick);
                     // The click handler finds the command through Tag. Only plain menu items get a
@@ -191,7 +191,7 @@ namespace Galmeria.Et
                 case ContextMenuCommandItemType.DropDownItem:
                     toolstripMenu = new ToolStripDropDownButton(
                         menuItem.Text,
-                        ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));
+                        ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     toolstripMenu.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                     foreach(ContextMenuCommandItem item in menuItem.CommandItems)
                     {

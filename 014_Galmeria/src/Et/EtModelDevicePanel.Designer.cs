@@ -80,7 +80,7 @@ namespace Galmeria.Et
             this._roomTreeControl.Location = new System.Drawing.Point(0, 25);
             this._roomTreeControl.Name = "_roomTreeControl";
             this._roomTreeControl.SelectedItem = null;
-            this._roomTreeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.Multiple;
+            this._roomTreeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.MultiExtended;
             this._roomTreeControl.ShowImages = true;
             this._roomTreeControl.ShowNodeToolTips = true;
             this._roomTreeControl.Size = new System.Drawing.Size(235, 430);

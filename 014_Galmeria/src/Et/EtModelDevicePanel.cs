@@ -11,6 +11,7 @@ using Galmeria.ObjectLib.WireCommon;
 
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
+using Galmeria.SCS.RoomServices;
 using static GalvaRio.Utils;
 using Studio.Kit.FormsToWpf;
 

@@ -125,7 +125,7 @@ namespace Galmeria.Et
 
 		AcadNet RebuildNet(bool useForm)
 		{
-			using (GalvaRio.Utils.Cursor.SetCursor(Utils.BvCursors.BvCursorWait))
+			using (GalvaRio.Utils.Cursor.SetCursor(Utils.BvCursors.Wait))
             {
                 AcadNet net = AcadNet.NewNet();
 

@@ -73,7 +73,7 @@ namespace Galmeria.Et
 		public void BuildDevices()
 		{
 			RoomSlaves.Clear();
-			foreach (IPortSlave dbItem in _room.Slaves)
+			foreach (IPortSlave dbItem in ((IPort)_room).Slaves)
 			{
 				IRoomSlave roomSlave = dbItem as IRoomSlave;
 				// Slaves that are not room slaves, or have no category, are not shown.

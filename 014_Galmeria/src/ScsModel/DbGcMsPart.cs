@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Galmeria.Acad;
 using Galmeria.Data;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;

@@ -3,6 +3,7 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.SCS;
 using Galmeria.Electrica;
+using Galmeria.Studio;
 
 namespace Galmeria.ObjectLib.WireCommon
 {

@@ -2,9 +2,11 @@
 
 using System.IO;
 using Galmeria.Acad;
+using Galmeria.CAE;
 using Galmeria.Common.Nets;
 using Galmeria.ModuleBase;
 using Galmeria.Platform.ModuleBase;
+using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Studio;
 
 #endregion
@@ -25,6 +27,15 @@ namespace Galmeria.SCS.CableGrooming
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The trace's "Раскладка кабеля" menu item (ElGroomingAppendMenu) opens the grooming wizard.
+        /// </summary>
+        public override int activate()
+        {
+            ElGroomingAppendMenu.GroomingFunction = (objType, cmdName, objIds) => ShowWizard();
+            return base.activate();
+        }
 
         /// <summary>
         /// Settings are stored as CableGroomingSettings.xml in the same folder as the project file.
@@ -67,6 +78,9 @@ namespace Galmeria.SCS.CableGrooming
 
         public void ShowWizard()
         {
+            // The settings are the open project's, read from beside its file on first use.
+            if (CableGroomingSettings == null && CaeApplication.CurProject != null)
+                LoadSettings(CaeApplication.CurProject.Path);
             // A fresh net is built from the drawing each time, so the wizard shows the current
             // segments.
             var net = AcadNet.NewNet();
