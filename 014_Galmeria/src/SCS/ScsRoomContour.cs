@@ -881,7 +881,7 @@ namespace Galmeria.SCS
         void IObjectContextMnuCommandProvider.AppendMnuCommands(ContextMnuCommandType menuType)
         {
             var cmdSvc = ToolwareModule.AcadServices.Commands;
-            if (menuType == ContextMnuCommandType.Contour)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 // The note commands appear only in Electrica, while room splitting is offered in
                 // both Electrica and TransAM.
@@ -902,7 +902,7 @@ namespace Galmeria.SCS
                 }
             }
 
-            if (menuType == ContextMnuCommandType.Area)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 // Lighting items are offered only when at least one calculation service is set and
                 // a project is open.

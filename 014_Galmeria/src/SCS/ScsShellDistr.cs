@@ -542,7 +542,7 @@ namespace Galmeria.SCS
         public override void AppendMnuCommands(ContextMnuCommandType menuType)
         {
             base.AppendMnuCommands(menuType);
-            if (menuType == ContextMnuCommandType.DwgSchemeEditor)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 ShellShemaMenuAppender.AppendMnuCommands();
             }

@@ -767,7 +767,7 @@ namespace Galmeria.SCS
         {
             IAcadCommandRegisterService cmds = ToolwareModule.AcadServices.Commands;
 
-            if (menuType == ContextMnuCommandType.BackForth)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 ElGroomingAppendMenu.AppendMnuCommands(this);
             }

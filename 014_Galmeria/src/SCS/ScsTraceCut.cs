@@ -699,7 +699,7 @@ namespace Galmeria.SCS
 		{
 			// The freeze/unfreeze item is added only for the full menu. Its text shows the
 			// opposite of the current grip mode.
-			if (menuType != ContextMnuCommandType.All)
+			if (menuType != ContextMnuCommandType.COMMON)
 				return;
 			int newCmdIndex = ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex();
 			IAcadCommandRegisterService acadComm = ToolwareModule.AcadServices.Commands;

@@ -245,7 +245,7 @@ namespace Galmeria.SCS {
 			return Number.CompareTo(other.Number);
 		}
 		void IObjectContextMnuCommandProvider.AppendMnuCommands(ContextMnuCommandType menuType) {
-			if (menuType == ContextMnuCommandType.NON_OBJECT_CONTEXT_COMMAND_MENU) {
+			if (menuType == ContextMnuCommandType.COMMON) {
 				int nCMenuIndex = CadTool.ObjContextMenuProvider.GetNewCmdIndex();
 				var cmdService = CadTool.AcadServices.Commands;
 				// The menu text is the action that toggles the current grip state.

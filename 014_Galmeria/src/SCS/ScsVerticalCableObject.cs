@@ -698,7 +698,7 @@ namespace Galmeria.SCS
 		public virtual void AppendMnuCommands(ContextMnuCommandType menuType)
 		{
 			// Commands are added only for the drawing object menu; other menu types add nothing.
-			if (menuType == ContextMnuCommandType.ACAD_OBJECT_MNU_COMMAND)
+			if (menuType == ContextMnuCommandType.COMMON)
 			{
 				ConnectingsAppender.AppendMnuCommands(this);
 				ScsWireCommonModule.ControlCableMaster.AppendConnectingMasterMenu(this);
