@@ -93,7 +93,7 @@ namespace Galmeria.WireCommon.Reports
         {
             _floorList = new List<ScsFloorContour>();
             _unknownObjects = new List<IAreaObject>();
-            foreach (INode node in net.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in net.Nodes)
             {
                 var floorCont = node as ScsFloorContour;
                 if (floorCont != null)
