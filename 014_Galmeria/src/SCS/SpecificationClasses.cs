@@ -123,7 +123,7 @@ namespace Galmeria.SCS
                     case ScsCanalSupplementEnum.COVER:
                         switch (Db.CoverType)
                         {
-                            case ScsCoverType.WITH_GLUE:
+                            case ScsGcCoverType.WITH_GLUE:
                                 return false;
                         }
                         break;

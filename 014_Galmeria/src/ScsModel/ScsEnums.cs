@@ -103,7 +103,9 @@ namespace Galmeria.SCS
 		TRIPLE = 4,
 		CROSS = 5,
 		HORIZONTAL_PASSAGE = 6,
-		VERTICAL_PASSAGE = 7
+		VERTICAL_PASSAGE = 7,
+		// A cover glued on, counted by length (the supplements' specification).
+		WITH_GLUE = 8
 	}
 
 	/// <summary>Tray kinds.</summary>
