@@ -1905,7 +1905,7 @@ namespace Galmeria.Electrica
 					x = (float) startX - rect.Width;
 
 				_drawContext.DrawString(str, fontFamily, fontSize, _drawContext.Brushes.Black, new PointF((float) x, (float) y),
-					90.0);
+					90.0, PointF.Empty);
 			}
 		}
 

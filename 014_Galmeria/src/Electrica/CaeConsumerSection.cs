@@ -86,7 +86,7 @@ namespace Galmeria.Electrica
         // A three-phase feeder adds a single P thread. Otherwise it adds the feeder's phase plus
         // AdditionalPhaseThreads extra numbered threads, which is 0 here unless a subclass
         // overrides it.
-        if(fider.PhaseVal == ThreadType.THREE_PHASE)
+        if(fider.PhaseVal == ElPhaseEnum.ABC)
         {
           result.AppendThread(new ElPhaseThread(sectionId, earthMasterId, ThreadTypeConverter.GetThreadType(ElPhaseEnum.P)));
         }
@@ -143,7 +143,7 @@ namespace Galmeria.Electrica
         ScsCableSlave cableSlave = _slaveObjRef.RefObject as ScsCableSlave;
         if(cableSlave != null)
         {
-          IWireThreadObject wireThreadObject = cableSlave.SlaveOwner as IWireThreadObject;
+          IWireThreadObject wireThreadObject = ((IPortSlave)cableSlave).SlaveOwner as IWireThreadObject;
 
           if(wireThreadObject != null)
           {

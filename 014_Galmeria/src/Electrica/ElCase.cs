@@ -305,7 +305,7 @@ namespace Galmeria.Electrica {
 		public override void AppendMnuCommands(ContextMnuCommandType menuType) {
 			base.AppendMnuCommands(menuType);
 
-			if (menuType == ContextMnuCommandType.OBJECT_CONTEXT_COMMAND_MENU) {
+			if (menuType == ContextMnuCommandType.COMMON) {
 				ElGroomingAppendMenu.AppendMnuCommands(this);
 			}
 		}

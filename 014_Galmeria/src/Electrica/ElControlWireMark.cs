@@ -8,6 +8,7 @@ using Galmeria.Studio.Tree;
 using Galmeria.Acad;
 using Galmeria.Electrica.Reports.ShellReport;
 using Galmeria.ModuleBase;
+using Galmeria.Studio;
 
 namespace Galmeria.Electrica
 {

@@ -107,7 +107,7 @@ namespace Galmeria.Electrica
                 // For a three-phase fider only the phases that connected consumers actually draw
                 // from this section are required; any other phase value yields one thread of the
                 // matching type.
-                if (fider.PhaseVal == PhaseValue.Three)
+                if (fider.PhaseVal == ElPhaseEnum.ABC)
                 {
                     var phaseA = false;
                     var phaseB = false;

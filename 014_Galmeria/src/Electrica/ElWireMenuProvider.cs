@@ -19,7 +19,7 @@ namespace Galmeria.Electrica
             List<DataTypeContextMenuItem> items = new List<DataTypeContextMenuItem>();
 
             DataTypeContextMenuItem item = new DataTypeContextMenuItem("Задать параметры из справочных данных");
-            item.Image = Images.Procedure;
+            item.Image = Galmeria.Platform.Images.Settings;
             item.Click = AutoSetWireData;
             items.Add(item);
 

@@ -144,7 +144,7 @@ namespace Galmeria.Electrica
             if ((PmCalcLightService != null) && (CaeApplication.CurProject != null))
             {
                 IAcadCommandRegisterService commands = ToolwareModule.AcadServices.Commands;
-                if (menuType == ContextMnuCommandType.AWO)
+                if (menuType == ContextMnuCommandType.COMMON)
                 {
                     commands.objCMenu_AddMenuItem(PmCalcLightService.CommandName, "Расчет освещенности: Точечный метод", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
                     // The handler is registered only once, though the menu item is added on every

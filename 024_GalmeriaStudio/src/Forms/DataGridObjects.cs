@@ -106,6 +106,16 @@ namespace Galmeria.Studio.Forms
         public bool HasPropertiesBtn { get { return _propButton.Visible; } set { _propButton.Visible = value; } }
         public bool ShowPropertyPage { get { return _showPropertyPage; } set { _showPropertyPage = value; } }
 
+        /// <summary>
+        /// The grid's tool strip, for a host form's designer to set up.
+        /// </summary>
+        public ToolStrip ToolStrip { get { return _toolStrip; } }
+
+        /// <summary>
+        /// The host's own handling of "properties" for the picked row; when set it replaces the property page.
+        /// </summary>
+        public Action<object> ShowProperty { get; set; }
+
         public bool ShowPopupMenu
         {
             get { return _showPopupMenu; }
@@ -326,6 +336,13 @@ namespace Galmeria.Studio.Forms
             object item = SelectedObject;
             if (!_showPropertyPage || item == null)
                 return;
+            if (ShowProperty != null)
+            {
+                ShowProperty(item);
+                FillRow(_dataGridView.CurrentRow, item);
+                OnCollectionChanged();
+                return;
+            }
             var upp = new UppForm();
             upp.SelectObject(item);
             upp.ShowDialog();
