@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Galmeria.Acad;
@@ -23,12 +25,10 @@ namespace Galmeria.SCS.RoomServices
       CalcLightPm,
     }
 
-    private readonly TreeView _tree = new TreeView();
-    private readonly Button _attachCustomFloor;
-    private readonly Button _attachManualCustomFloor;
-    private readonly Button _calcLight;
-    private readonly Button _calcLightPm;
-    private ScsRoomNumerator _numerator;
+    // The controls are reached through these delegates only: the numerator holds a wizard field,
+    // and a class without WPF-typed fields loads where WPF is missing (Mono).
+    private readonly Func<AcadContour> _selectedContour;
+    private readonly Action<ScsRoomNumerator> _setData;
 
     public RoomMgrWizard()
     {
@@ -38,25 +38,52 @@ namespace Galmeria.SCS.RoomServices
       WindowStartupLocation = WindowStartupLocation.CenterOwner;
       ShowInTaskbar = false;
 
+      TreeView tree = new TreeView();
       DockPanel root = new DockPanel { Margin = new Thickness(6) };
       StackPanel buttons = new StackPanel { Margin = new Thickness(6, 0, 0, 0) };
       DockPanel.SetDock(buttons, Dock.Right);
       buttons.Children.Add(CreateButton("Привязать все", DlgResultEnum.AttachFloor));
-      _attachCustomFloor = CreateButton("Нумеровать этаж", DlgResultEnum.AttachCustomFloor);
-      buttons.Children.Add(_attachCustomFloor);
-      _attachManualCustomFloor = CreateButton("Нумеровать вручную", DlgResultEnum.AttachManualCustomFloor);
-      buttons.Children.Add(_attachManualCustomFloor);
-      _calcLight = CreateButton("Расчет: метод КИ", DlgResultEnum.CALC_LIGHT);
-      buttons.Children.Add(_calcLight);
-      _calcLightPm = CreateButton("Расчет: точечный", DlgResultEnum.CalcLightPm);
-      buttons.Children.Add(_calcLightPm);
+      Button attachCustomFloor = CreateButton("Нумеровать этаж", DlgResultEnum.AttachCustomFloor);
+      buttons.Children.Add(attachCustomFloor);
+      Button attachManualCustomFloor = CreateButton("Нумеровать вручную", DlgResultEnum.AttachManualCustomFloor);
+      buttons.Children.Add(attachManualCustomFloor);
+      Button calcLight = CreateButton("Расчет: метод КИ", DlgResultEnum.CALC_LIGHT);
+      buttons.Children.Add(calcLight);
+      Button calcLightPm = CreateButton("Расчет: точечный", DlgResultEnum.CalcLightPm);
+      buttons.Children.Add(calcLightPm);
       buttons.Children.Add(CreateButton("Закрыть", DlgResultEnum.Cancel));
       root.Children.Add(buttons);
-      root.Children.Add(_tree);
+      root.Children.Add(tree);
       Content = root;
 
-      _tree.SelectedItemChanged += (sender, e) => UpdateButtons();
-      UpdateButtons();
+      _selectedContour = () =>
+      {
+        TreeViewItem item = tree.SelectedItem as TreeViewItem;
+        return item == null ? null : item.Tag as AcadContour;
+      };
+      _setData = numerator =>
+      {
+        tree.Items.Clear();
+        foreach (ContourRootWrap wrap in numerator.GetBuildingsForWizard())
+          tree.Items.Add(CreateItem(numerator, wrap, wrap.AreaObjects));
+      };
+
+      // Numbering a floor needs a floor; the lighting calculations need a room or lighting area
+      // and show only when their calculation service is set.
+      Action updateButtons = () =>
+      {
+        AcadContour contour = SelectedContour;
+        bool isFloor = contour is ScsFloorContour;
+        attachCustomFloor.IsEnabled = isFloor;
+        attachManualCustomFloor.IsEnabled = isFloor;
+        bool isLighted = contour is ICalcMethodImageProvider;
+        calcLight.Visibility = ScsRoomContour.KiCalcLightService != null ? Visibility.Visible : Visibility.Collapsed;
+        calcLight.IsEnabled = isLighted;
+        calcLightPm.Visibility = ScsRoomContour.PmCalcLightService != null ? Visibility.Visible : Visibility.Collapsed;
+        calcLightPm.IsEnabled = isLighted;
+      };
+      tree.SelectedItemChanged += (sender, e) => updateButtons();
+      updateButtons();
     }
 
     /// <summary>
@@ -69,27 +96,20 @@ namespace Galmeria.SCS.RoomServices
     /// </summary>
     public AcadContour SelectedContour
     {
-      get
-      {
-        TreeViewItem item = _tree.SelectedItem as TreeViewItem;
-        return item == null ? null : item.Tag as AcadContour;
-      }
+      get { return _selectedContour(); }
     }
 
     public void SetData(ScsRoomNumerator numerator)
     {
-      _numerator = numerator;
-      _tree.Items.Clear();
-      foreach (ContourRootWrap wrap in numerator.GetBuildingsForWizard())
-        _tree.Items.Add(CreateItem(wrap, wrap.AreaObjects));
+      _setData(numerator);
     }
 
-    private TreeViewItem CreateItem(IRoomMgrContour contour, IEnumerable children)
+    private static TreeViewItem CreateItem(ScsRoomNumerator numerator, IRoomMgrContour contour, IEnumerable children)
     {
       TreeViewItem item = new TreeViewItem { Header = contour.ContourName, Tag = contour, IsExpanded = true };
       // Contours on another sheet than the current one are greyed.
       AcadContour acadContour = contour as AcadContour;
-      if (acadContour != null && _numerator != null && !_numerator.IsContourBelongsToCurPaper(acadContour))
+      if (acadContour != null && !numerator.IsContourBelongsToCurPaper(acadContour))
         item.Foreground = System.Windows.Media.Brushes.Gray;
       if (children == null)
         return item;
@@ -99,7 +119,7 @@ namespace Galmeria.SCS.RoomServices
         if (childContour == null)
           continue;
         ScsFloorContour floor = child as ScsFloorContour;
-        item.Items.Add(CreateItem(childContour, floor != null ? floor.AreaObjects : null));
+        item.Items.Add(CreateItem(numerator, childContour, floor != null ? floor.AreaObjects : null));
       }
       return item;
     }
@@ -113,23 +133,6 @@ namespace Galmeria.SCS.RoomServices
         DialogResult = result != DlgResultEnum.Cancel;
       };
       return button;
-    }
-
-    /// <summary>
-    /// Numbering a floor needs a floor; the lighting calculations need a room or lighting area and
-    /// show only when their calculation service is set.
-    /// </summary>
-    private void UpdateButtons()
-    {
-      AcadContour contour = SelectedContour;
-      bool isFloor = contour is ScsFloorContour;
-      _attachCustomFloor.IsEnabled = isFloor;
-      _attachManualCustomFloor.IsEnabled = isFloor;
-      bool isLighted = contour is ICalcMethodImageProvider;
-      _calcLight.Visibility = ScsRoomContour.KiCalcLightService != null ? Visibility.Visible : Visibility.Collapsed;
-      _calcLight.IsEnabled = isLighted;
-      _calcLightPm.Visibility = ScsRoomContour.PmCalcLightService != null ? Visibility.Visible : Visibility.Collapsed;
-      _calcLightPm.IsEnabled = isLighted;
     }
   }
 }
