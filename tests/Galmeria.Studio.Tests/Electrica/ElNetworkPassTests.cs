@@ -1,3 +1,4 @@
+using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Electrica;
 using Galmeria.SCS;
@@ -89,6 +90,38 @@ namespace Galmeria.Studio.Tests.Electrica
                 Assert.Equal(expected, sockets.CalcResult.KzResult.Ikz_max_3.Ikz, 6);
                 Assert.Equal(0.03, sockets.KzResistUp.Rkz_up, 9);
                 Assert.Equal(3, lighting.CalcResult.KzResult.PhaseCount);
+            });
+        }
+        private static GlobalId Id(uint low)
+        {
+            return new GlobalId { handle = new HandleId { low = low }, paperId = 1 };
+        }
+
+        [Fact]
+        public void AConsumerLinkedToAGroupButNotReachedByItsCablesIsReportedByTheGroupsCheck()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNet net = AcadNet.NewNet();
+                CaeFider group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
+                var board = new AcadNode();
+                board.AddChild(group);
+                // A consumer: a node that takes supply through its feeder slave, linked to the group.
+                var consumer = new AcadNode();
+                var slave = new ElFiderSlave();
+                consumer.AddChild(slave);
+                // The ids the drawing gives them (the objects stay in memory: the stand-in draws nothing).
+                board.AcId = Id(1);
+                group.AcId = Id(2);
+                consumer.AcId = Id(3);
+                slave.AcId = Id(4);
+                ((IPort)group).AddSlave(new System.Collections.Generic.List<AcadMasterSlaveObject> { consumer });
+
+                var groupNet = new ElGroupNet();
+                groupNet.Build(net, group);
+
+                Assert.Equal(FiderConnState.FALSE_CONN, groupNet.GroupConnState);
+                Assert.Equal(new[] { consumer }, groupNet.ErrorObjects);
             });
         }
     }
