@@ -9,7 +9,8 @@ namespace Galmeria.Studio.Tests.Electrica
     /// <summary>
     /// The voltage-drop and short-circuit passes of 014's network calculation (the steps ElNetCalculator runs through
     /// ElDeltaUCalculator and ElKzCalculator) over a board's input group and the two output groups it feeds, each with its
-    /// group net, on the CAD stand-in that the plug-in's start (104) runs on.
+    /// group net, and the group net's check of the consumers linked to a group, on the CAD stand-in that the plug-in's
+    /// start (104) runs on.
     /// </summary>
     public class ElNetworkPassTests
     {
