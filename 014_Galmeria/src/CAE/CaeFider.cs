@@ -8,25 +8,17 @@ using Galmeria.Acad;
 using Galmeria.Reflection;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using Galmeria.Electrica;
-using Galmeria.Electrica.SCS;
 using Galmeria.SCS;
-using Galmeria.Studio.CoverItem;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.DocCore.Table;
-using Galmeria.Studio.View.Semantics;
-using Galmeria.Studio.Controls;
 using Galmeria.Studio.Core;
 using Galmeria.Studio;
-using Galmeria.Studio.Document.Catalog;
-using Galmeria.Studio.Document.Chart;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Electrica.Reports.ShellReport;
 using Galmeria.Utils.NetLib;
 using Galmeria.Common.Nets;
-using Galmeria.Electrica.Train;
-using Galmeria.Electrica.Markings;
-using Galmeria.Electrica.PropertyGridEditors;
 using Galmeria.Et;
+using Galmeria.Design;
+using Galmeria.Utils;
 
 namespace Galmeria.CAE
 {
@@ -531,7 +523,7 @@ namespace Galmeria.CAE
         public virtual string ContentName { get { return String.Empty; } }
 
 
-        [Property(Text = "Тип фидера", Category = CommonCategories.Characteristic, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical })]
+        [Property(Text = "Тип фидера", Category = CommonCategories.Characteristic, Application = new[] { ApplicationTypeEnum.Electrica })]
         [PropertyOrder(110)]
         public FiderTypeEnum FiderType
         {
@@ -601,7 +593,7 @@ namespace Galmeria.CAE
             Text = "Номер группы",
             Category = CommonCategories.Characteristic,
             ReadOnly = true,
-            Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical },
+            Application = new[] { ApplicationTypeEnum.Electrica },
             Visible = false)]
         [PropertyOrder(121)]
         public string GroupNumber
@@ -696,7 +688,7 @@ namespace Galmeria.CAE
                 List<ElPhaseEnum> result = new List<ElPhaseEnum>();
                 // Only the electrical application offers the three-phase value and the single
                 // phases; other applications get only P.
-                if (CaeApplication.ApplicationType == ApplicationTypeEnum.Electrical)
+                if (CaeApplication.ApplicationType == ApplicationTypeEnum.Electrica)
                 {
                     result.Add(ElPhaseEnum.ABC);
                     result.Add(ElPhaseEnum.A);
@@ -1051,7 +1043,7 @@ namespace Galmeria.CAE
         Property(
             Text = "Расчеты",
             Category = "2. Расчетные данные",
-            Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrical })
+            Application = new[] { ApplicationTypeEnum.Electrica })
         ]
         public ScsPwCalcResult CalcResult
         {
@@ -1226,19 +1218,19 @@ namespace Galmeria.CAE
                             // built-in one.
                             if (CaeFiderImage.AppInImage != null)
                                 return CaeFiderImage.AppInImage;
-                            return Images.InputFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.InputFider;
                         }
                     case FiderTypeEnum.OUTPUT_FIDER:
                         {
                             if (CaeFiderImage.AppOutImage != null)
                                 return CaeFiderImage.AppOutImage;
-                            return Images.OutputFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.OutputFider;
                         }
                     case FiderTypeEnum.SECTION_FIDER:
                         {
                             if (CaeFiderImage.AppSecImage != null)
                                 return CaeFiderImage.AppSecImage;
-                            return Images.SectionFider;
+                            return Galmeria.ObjectLib.WireCommon.Images.SectionFider;
                         }
 
                     default:

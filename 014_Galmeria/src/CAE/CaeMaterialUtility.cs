@@ -1,19 +1,7 @@
 using System;
 using Galmeria.Acad;
-using Galmeria.Cad.Model.Attributes;
-using Galmeria.Cad.Model.Services;
-using Galmeria.Cad.Specifications.Model.Attributes;
-using Galmeria.Cad.Specifications.Querying;
-using Galmeria.Cad.Specifications.Services;
-using Galmeria.CAE.Spec;
-using Galmeria.Controls.Specification;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.WC.Controls;
-using Galmeria.Cad.Data.Model.Attributes;
-using Galmeria.Cad.Data.Querying;
-using Galmeria.Cad.Support.Querying;
-using Galmeria.Cad.Support.Services;
 using Galmeria.SCS;
 using Galmeria.SCS.DbObjects;
 using CellValueChangedEventHandler = System.Windows.Forms.DataGridViewCellEventHandler;
@@ -23,7 +11,7 @@ namespace Galmeria.CAE
     /// <summary>
 	/// Материалы
 	/// </summary>
-    [UgoType(UgoTypeEnum.CaeMaterialUtility, Text = "Материалы", Version = 2, IsDo = true)]
+    [UgoType(UgoTypes.CaeMaterialUtility, Text = "Материалы", Version = 2, IsDo = true)]
     [SpecTable(Text = "Материалы", Category = "Материалы")]
     [SpecTableSb(Text = "Материалы", Category = "Материалы")]
     public class CaeMaterialUtility : AcadDbData, ISpecEquipCountProvider

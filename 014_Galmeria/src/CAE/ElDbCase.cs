@@ -4,24 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Galmeria.Acad;
-using Galmeria.Cad;
 using Galmeria.Data;
 using Galmeria.Data.UI;
 using Galmeria.Electrica;
 using Galmeria.Electrica.DbObjects;
-using Galmeria.Electrica.Reports.StructObj;
 using Galmeria.Kit;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Documents.Forms;
-using Galmeria.Transaction;
-using Galmeria.Utils.Cs;
-using Galmeria.Utils.Net;
 using Galmeria.Utils.NetLib;
-using Galmeria.Utils.Reflection;
-using Galmeria.UI;
 using Image = Galmeria.Data.Images;
 
 
@@ -60,7 +52,7 @@ namespace Galmeria.CAE
 			_groupRef = new AcadObjectRef(this);
 		}
 
-		[UgoProperty(PrpType = PropertyType.AcadObjReference)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef GroupRef
 		{
 			get { return _groupRef; }
@@ -165,7 +157,7 @@ namespace Galmeria.CAE
 		[Property(Text = "Привязка к БД", Category = "Параметры БД", ReadOnly = false)]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
-		[PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.db_cell, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[TypeConverter(typeof(DbIdConverter))]
 		public int DbId
 		{

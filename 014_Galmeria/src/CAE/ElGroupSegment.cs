@@ -4,8 +4,7 @@ using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio.DocCore;
-using Galmeria.Acad.DocCore;
-using Galmeria.Acad.ToolwareModule;
+using static Galmeria.Acad.ToolwareModule;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Drawing;
@@ -42,7 +41,7 @@ namespace Galmeria.CAE
             set { _height = value; }
         }
 
-        [UgoProperty(PrpType = PropertyType.FarLink)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef GroupRef
         {
             get { return _groupRef; }
@@ -174,7 +173,7 @@ namespace Galmeria.CAE
         {
             get
             {
-                return Images.GroupSegment;
+                return Galmeria.ObjectLib.WireCommon.Images.GroupSegment;
             }
         }
 

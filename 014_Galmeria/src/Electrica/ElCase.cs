@@ -11,16 +11,13 @@ namespace Galmeria.Electrica {
 	using Galmeria.Data;
 	using Galmeria.Data.UI;
 	using Galmeria.Electrica.DbObjects;
-	using Galmeria.ModelLink;
 	using Galmeria.ObjectLib.WireCommon;
 	using Galmeria.Reflection;
 	using Galmeria.SCS;
 	using Galmeria.Studio.Reflection;
 	using Galmeria.Utils;
-	using Galmeria.Utils.StudioLib;
 	using Galmeria.Utils.NetLib;
 	using CadToolware = Galmeria.Acad.ToolwareModule;
-	using CadInterface = Galmeria.Acad.InterfaceModule;
 	using CaeModule = Galmeria.CAE.CaeModule;
 
 	/// <summary>
@@ -260,7 +257,7 @@ namespace Galmeria.Electrica {
 		[UgoProperty]
 		[Reflection.Property(Text = "Привязка к БД", Category = CommonCategories.Characteristic)]
 		[Reflection.PropertyOrder(110)]
-		[Reflection.PropPageButton(Text = "Привязка к БД", Icon = Data.Images.Pointer, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[Reflection.PropPageButton(Text = "Привязка к БД", Icon = Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[TypeConverter(typeof(DbIdConverter))]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
@@ -308,7 +305,7 @@ namespace Galmeria.Electrica {
 		public override void AppendMnuCommands(ContextMnuCommandType menuType) {
 			base.AppendMnuCommands(menuType);
 
-			if (menuType == ContextMnuCommandType.OBJECT_CONTEXT_COMMAND_MENU) {
+			if (menuType == ContextMnuCommandType.COMMON) {
 				ElGroomingAppendMenu.AppendMnuCommands(this);
 			}
 		}

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Controls;
 using Galmeria.Acad;
 using Galmeria.CAE;
+using Galmeria.SCS;
 
 namespace Galmeria.Electrica
 {
@@ -138,6 +139,15 @@ namespace Galmeria.Electrica
             // Always -1 because the point has no database record of its own; assignments are
             // ignored.
             get { return -1; }
+            set { }
+        }
+
+        /// <summary>
+        /// A branch point carries no marking of its own (its label comes from its boxes).
+        /// </summary>
+        public override bool IsDoMarking
+        {
+            get { return false; }
             set { }
         }
 

@@ -9,6 +9,7 @@ using Galmeria.Studio.Utils;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS;
+using Galmeria.Design;
 
 namespace Galmeria.Electrica
 {
@@ -389,7 +390,7 @@ namespace Galmeria.Electrica
 
         public override System.Enum Image
         {
-            get { return Images.RoomRecord; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.RoomRecord; }
         }
     }
 }

@@ -10,14 +10,12 @@ using Galmeria.Kit;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.Tree;
-using Galmeria.UI.ActionLib;
 using Galmeria.CAE;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using Galmeria.SCS;
 using Galmeria.Studio.Forms;
 using Galmeria.Platform;
 using System.Windows.Media;
-using Galmeria.ObjectLib.Core;
 
 namespace Galmeria.Electrica
 {
@@ -72,7 +70,7 @@ namespace Galmeria.Electrica
 
 		private string _shortName = "";
 
-		[DataFieldPrimitive(Text = "Короткое имя", Category = "1. Общие параметры", Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.КабельныеСети })]
+		[DataFieldPrimitive(Text = "Короткое имя", Category = "1. Общие параметры", Application = new[] { ApplicationTypeEnum.WireSystems })]
 		[PropertyOrder(101)]
 		public string ShortName
 		{
@@ -919,7 +917,7 @@ namespace Galmeria.Electrica
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(RefreshProperties.All)]
         [Property(Text = "Привязка к БД", Category = "Параметры БД", ReadOnly = false)]
-        [PropPageButton(HandlerType = typeof(DbIdEditorButtonHandler), Text = "Привязка к БД", Icon = Images.dbRef)]
+        [PropPageButton(HandlerType = typeof(DbIdEditorButtonHandler), Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs)]
         public int DbId
         {
             get

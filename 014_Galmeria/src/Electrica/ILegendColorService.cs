@@ -1,7 +1,4 @@
-using Galmeria.Studio.Kit;
-using Galmeria.DB;
-using Galmeria.Models;
-using Galmeria.SCS;
+using Galmeria.SCS.RoomServices;
 
 
 namespace Galmeria.Electrica

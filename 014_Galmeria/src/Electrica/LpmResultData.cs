@@ -1,12 +1,12 @@
 namespace Galmeria.Electrica
 {
-    using Galmeria.Utils.Extensions;
     using Galmeria.Acad;
     using System;
     using System.Collections.Generic;
     using System.Windows;
     using Galmeria.Reflection;
     using Galmeria.SCS;
+    using Galmeria.SCS.RoomServices;
     using System.Linq;
     
 	/// <summary>

@@ -2,7 +2,6 @@ using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.Studio;
-using Galmeria.Workbench;
 using Galmeria.Wpf.PropertyGrid.Editors;
 using System;
 
@@ -16,7 +15,7 @@ namespace Galmeria.Electrica
 	[Serializable]
 	[DataType(Name = "SafeDegree", Text = "Степени защиты",
 		Category = "Параметры исполнения",
-	Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.WIRECOMMON })]
+	Application = new[] { ApplicationTypeEnum.WireSystems })]
 	public class SafeDegree : Data.INotSpecExtraEquipment, Data.IDbIdProvider
 	{
 		#region private members

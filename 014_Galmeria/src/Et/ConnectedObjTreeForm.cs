@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Galmeria.Acad;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio;
-using GalvaRio.UI.Platform;
+using static GalvaRio.UI.Platform;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.Et
@@ -171,10 +171,10 @@ namespace Galmeria.Et
             ToolStripItem toolstripMenu = null;
             switch(menuItem.CommandType)
             {
-                case ContextMenuCommandItemType.MenuCommandItem:
+                case ContextMenuCommandItemType.MenuItem:
                     toolstripMenu = new ToolStripMenuItem(
                         menuItem.Text,
-                        ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));
+                        ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     toolstripMenu.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                     toolstripMenu.Click += new System.EventHandler(OnToolStripMenuItemClick);
                     // The click handler finds the command through Tag. Only plain menu items get a
@@ -185,13 +185,13 @@ namespace Galmeria.Et
                         CreateMenuItem(item, (toolstripMenu as ToolStripMenuItem).DropDownItems);
                     }
                     break;
-                case ContextMenuCommandItemType.SeparatorCommandItem:
+                case ContextMenuCommandItemType.SeparatorItem:
                     toolstripMenu = new ToolStripSeparator();
                     break;
-                case ContextMenuCommandItemType.DropDownCommandItem:
+                case ContextMenuCommandItemType.DropDownItem:
                     toolstripMenu = new ToolStripDropDownButton(
                         menuItem.Text,
-                        ImageUtils.BitmapSourceToBitmap(Images.GetImage(menuItem.Image)));
+                        ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                     toolstripMenu.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                     foreach(ContextMenuCommandItem item in menuItem.CommandItems)
                     {

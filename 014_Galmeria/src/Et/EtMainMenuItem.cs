@@ -8,7 +8,6 @@ using Galmeria.Electrica;
 using Galmeria.Reflection;
 using Galmeria.Data;
 using Microsoft.Win32;
-using Galmeria.Cad;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS.DbObjects;
 namespace Galmeria.Et
@@ -32,7 +31,7 @@ namespace Galmeria.Et
         {
             return new Studio.Tree.ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = Studio.Tree.ContextMenuCommandItemType.Normal,
+                CommandType = Studio.Tree.ContextMenuCommandItemType.MenuItem,
                 DisplayStyle = Studio.Tree.ItemDisplayStyle.ImageAndText,
             };
         }
@@ -40,7 +39,7 @@ namespace Galmeria.Et
         {
             return new Studio.Tree.ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = Studio.Tree.ContextMenuCommandItemType.Normal,
+                CommandType = Studio.Tree.ContextMenuCommandItemType.MenuItem,
                 DisplayStyle = Studio.Tree.ItemDisplayStyle.ImageAndText,
             };
         }

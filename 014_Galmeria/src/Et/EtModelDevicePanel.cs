@@ -6,11 +6,12 @@ using System.Windows.Forms;
 
 using Galmeria.Acad;
 using Galmeria.Utils;
-using Galmeria.SCS.ScsWireCommonModule;
+using static Galmeria.SCS.ScsWireCommonModule;
 using Galmeria.ObjectLib.WireCommon;
 
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
+using Galmeria.SCS.RoomServices;
 using static GalvaRio.Utils;
 using Studio.Kit.FormsToWpf;
 
@@ -200,7 +201,7 @@ namespace Galmeria.Et
                     _roomTreeControl.ExpandFilter = RoomExpandFilterForBuildings;
                     break;
                 case RoomViewEnum.Device:
-                    var master = new ItemComposite() { Image = Images.Equipment, Name = DeviceStr, Text = DeviceStr, IsCategorized = true };
+                    var master = new ItemComposite() { Image = Galmeria.ObjectLib.WireCommon.Images.Equipment, Name = DeviceStr, Text = DeviceStr, IsCategorized = true };
                     var rcis = RoomSlavesService.GetRoomCircleItems(EtModelNet);
                     foreach (var rci in rcis)
                     {

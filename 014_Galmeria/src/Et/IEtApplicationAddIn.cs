@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Galmeria.Studio;
-using Galmeria.Studio.Kit;
-using Galmeria.Toolware;
 using Galmeria.Acad;
 
 namespace Galmeria.Et
@@ -28,5 +26,22 @@ namespace Galmeria.Et
         /// Name belongs to the menu itself; the command items come from the inherited collection.
         /// </summary>
         string Name { get; }
+    }
+}
+
+namespace Galmeria.Et
+{
+    ///<summary>
+    ///Панель инструментов модуля (EtToolbar)
+    ///</summary>
+    public interface IEtToolbar : IEtMenu
+    {
+    }
+
+    ///<summary>
+    ///Пункт главного меню модуля (EtMainMenuItem)
+    ///</summary>
+    public interface IEtMainMenuItem : IEtMenu
+    {
     }
 }

@@ -1,6 +1,5 @@
 namespace Galmeria.SCS
 {
-    using Galmeria.Utils.Reflection;
     using System;
     using System.Collections.Generic;
     using Acad;
@@ -134,7 +133,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.CanalMountSystem; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         /// <summary>

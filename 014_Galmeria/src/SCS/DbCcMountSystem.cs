@@ -4,27 +4,21 @@ namespace Galmeria.SCS
     using System.Collections.Generic;
     using Acad;
     using Controls.UI;
-    using Galmeria.Cad.Commands;
-    using Galmeria.Cad.ProjectTools;
     using Galmeria.Reflection;
     using Data;
     using DbObjects;
     using ObjectLib.WireCommon;
     using Studio;
     using Studio.Forms;
-    using Studio.KitApp.ObjectPanel;
-    using Studio.Presentation.ObjectConfig;
     using Studio.Reflection;
     using Studio.Tree;
     using Utils;
-    using Utils.Reflection;
 
     /// <summary>
     /// Кабельная конструкция присоединяемых трасс кабельных каналов
     /// </summary>
     [DataType(Text = "Конфигурации трасс настенных коробов",
-        Category = @"Кабеленесущие системы\Конфигурации КНС",
-        ExceptApplication = new[] { ApplicationTypeEnum.DoNormative, ApplicationTypeEnum.DoRefs })]
+        Category = @"Кабеленесущие системы\Конфигурации КНС")]
     [ItemSerializable]
     public class DbCcMountSystem : DbCanalMountSystem
     {
@@ -208,7 +202,7 @@ namespace Galmeria.SCS
 
         // Not saved; it is derived from the chosen duct and holds the empty string when no duct is
         // set.
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(200)]
         public string CcSeria
         {
@@ -227,7 +221,7 @@ namespace Galmeria.SCS
         public Type CcSeriaTable { get { return typeof (DbScsCabelCanal); } }
         public string CcSeriaField { get { return "Series"; } }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(201)]
         public string PlainAngleSeria
         {
@@ -249,7 +243,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(202)]
         public string InsideAngleSeria
         {
@@ -268,7 +262,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(203)]
         public string OutsideAngleSeria
         {
@@ -287,7 +281,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(204)]
         public string TripleSeria
         {
@@ -306,7 +300,7 @@ namespace Galmeria.SCS
             return true;
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [PropertyOrder(205)]
         public string CorkSeria
         {
@@ -326,7 +320,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(206)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Property, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         public string JointSeria
         {
             get
@@ -346,7 +340,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.CcMountSystem; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CcMountSystem; }
         }
     }
 }

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Acad;
 using Galmeria.CAE;
-using Galmeria.CwCommonService.ResourceHelpers;
 using Galmeria.Data;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.SCS.DataBase;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 
@@ -48,7 +46,7 @@ namespace Galmeria.SCS
             if (!isReadOnly)
             {
 
-                result.Add(new ContextMenuCommandItem {CommandType = ContextMenuCommandItemType.Separator});
+                result.Add(new ContextMenuCommandItem {CommandType = ContextMenuCommandItemType.SeparatorItem});
 
                 var copyPlainStructureOnKnot = new ContextMenuCommandItem
                                       {
@@ -173,7 +171,7 @@ namespace Galmeria.SCS
 
         /// <summary> Серия несущего элемента
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.LibraryTableName)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(101)]
         [Property(Text = "Серия несущего элемента",
             Category = "Параметры",
@@ -276,7 +274,7 @@ namespace Galmeria.SCS
         /// <summary> Обозначение профиля
         /// </summary>
         [PropertyOrder(102)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Object)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Ref)]
         [Property(Text = "Привязка к БД",
             Category = "Параметры",
             EditorType = typeof(DbEditorExistObject))]

@@ -10,7 +10,6 @@ using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using Galmeria.CAE;
-using Galmeria.CAE.Project;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS
@@ -281,7 +280,7 @@ namespace Galmeria.SCS
                     {
                         switch (config.ComplectType)
                         {
-                            case DbGcStrightSegmentComplectType.TRASS:
+                            case DbGcStrightSegmentComplectType.METER:
                                 partiotinCount = Math.Ceiling(length);
                                 break;
                             case DbGcStrightSegmentComplectType.SEGMENT:

@@ -2,22 +2,14 @@ using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Design;
 using Galmeria.Reflection;
-using Galmeria.Studio.Controls;
-using Galmeria.Studio.Data;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.ObjectModel;
-using Galmeria.Studio.Project;
 using System;
 using Galmeria.Studio.Reflection;
 using Galmeria.Studio.Tree;
 using System.ComponentModel;
 using Galmeria.SCS.DbObjects;
-using Galmeria.CAE.Deprecated;
-using Galmeria.Acad.IO.Dxf;
-using Galmeria.SCS.Grooming;
 using Galmeria.ObjectLib.WireCommon;
 using System.Drawing;
-using CwCommon;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Color = System.Windows.Media.Color;
@@ -53,7 +45,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(200)]
         [Galmeria.Reflection.Property(Text = "Серия лотка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterSeria { get; set; }
@@ -72,7 +64,7 @@ namespace Galmeria.SCS
             get { return "Series"; }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Серия крышки", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [PropertyOrder(201)]
         public string GutterCoverSeria { get; set; }
@@ -100,7 +92,7 @@ namespace Galmeria.SCS
         {
             // IsEnabled is compared with true, so a null value (if the type allows it) shows the
             // disabled image.
-            get { return (IsEnabled == true) ? Images.GcSegment : Images.GcSegmentNone; }
+            get { return (IsEnabled == true) ? Galmeria.ObjectLib.WireCommon.Images.GcSegment : Galmeria.ObjectLib.WireCommon.Images.GcSegmentNone; }
         }
     }
 
@@ -134,7 +126,7 @@ namespace Galmeria.SCS
 
         [Galmeria.Reflection.Property(Text = "Серия перегородки", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [PropertyOrder(202)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string GutterPartitionSeria { get; set; }
 
         public Type GutterPartitionSeriaTable
@@ -154,7 +146,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return (IsEnabled == true) ? Images.GcSegment : Images.GcSegmentNone; }
+            get { return (IsEnabled == true) ? Galmeria.ObjectLib.WireCommon.Images.GcSegment : Galmeria.ObjectLib.WireCommon.Images.GcSegmentNone; }
         }
     }
     /// <summary>
@@ -177,7 +169,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(200)]
         [Galmeria.Reflection.Property(Text = "Серия лотка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterSeria { get; set; }
@@ -229,7 +221,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(202)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Перегородка", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterPartitionSeria { get; set; }
 
@@ -270,7 +262,7 @@ namespace Galmeria.SCS
         }
 
         [PropertyOrder(201)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Pointer)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Galmeria.Reflection.Property(Text = "Серия крышки (Секция прямая)", Category = "Секция прямая", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         public string GutterCoverSeria { get; set; }
 
@@ -292,7 +284,7 @@ namespace Galmeria.SCS
         {
             if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER)
                 return false;
-            if (gutterCoverCanal.CoverType != ScsCanalCoverTypeEnum.STRIGHT)
+            if (gutterCoverCanal.CoverType != ScsGcCoverType.STRIGHT)
                 return false;
             return true;
         }

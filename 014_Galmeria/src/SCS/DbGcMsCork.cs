@@ -22,7 +22,7 @@ namespace Galmeria.SCS
 		/// <summary> Серия заглушки </summary>
 		[Property(Text = "Серия заглушки", Category = "Торцевая заглушка", HasResetMenuItem = true, TypeConverter = typeof(DbValueListConverter<string>))]
 		[PropertyOrder(900)]
-		[DatabaseSerializable(PropertyType =  DbSerializablePropertyType.REFERENCE)]
+		[DatabaseSerializable(PropertyType =  DbSerializablePropertyType.Primitive)]
 		[DynamicPropertyFilter("IsEnabled", new string[] { "True", "Да" })]
 		[DynamicPropertyFilter("IsUse", new string[] { "True", "Да" })]
 		public String CorkSeria { get; set; }
@@ -67,9 +67,9 @@ namespace Galmeria.SCS
 			get
 			{
 				if (IsEnabled)
-					return Images.CcCork;
+					return Galmeria.ObjectLib.WireCommon.Images.CcCork;
 				else
-					return Images.CcCorkNone;
+					return Galmeria.ObjectLib.WireCommon.Images.CcCorkNone;
 			}
 		}
 		#endregion

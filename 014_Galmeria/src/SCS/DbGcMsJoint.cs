@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using Galmeria.Control;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
-using Galmeria.Runtime;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS
@@ -77,9 +75,9 @@ namespace Galmeria.SCS
             {
                 // The greyed image is shown while the joint is disabled.
                 if (IsEnabled)
-                    return Images.GcJoint;
+                    return Galmeria.ObjectLib.WireCommon.Images.GcJoint;
                 else
-                    return Images.GcJointNone;
+                    return Galmeria.ObjectLib.WireCommon.Images.GcJointNone;
             }
         }
     }

@@ -3,8 +3,6 @@ using Galmeria.Data;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Reflection;
 using Galmeria.Reflection;
-using Galmeria.Studio.UI.Editor;
-using Galmeria.Studio.Reflection.Design;
 using Galmeria.Acad;
 using Galmeria.SCS;
 using Galmeria.ObjectLib.WireCommon;
@@ -38,7 +36,7 @@ namespace Galmeria.SCS
         /// </summary>
         [Property(Text = "Способ установки", Category = "1. Характеристики", EditorType = typeof(DbEditorExistObject))]
         [PropertyOrderAttribute(102)]
-        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.DbReference)]
+        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Primitive)]
         public PostSetMathodEnum PostSetMethod 
         {
             get { return _setMethod; }
@@ -46,7 +44,7 @@ namespace Galmeria.SCS
         }
         [Property(Text = "Конфигурация узла крепления", Category = "1. Характеристики", EditorType = typeof(DbEditorExistObject))]
         [PropertyOrderAttribute(103)]
-        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.DbReference)]
+        [DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Ref)]
         public DbScsGutterUtilitySet Post
         {
             get { return _postConfig; }

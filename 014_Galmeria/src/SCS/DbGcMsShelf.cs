@@ -8,7 +8,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.ObjectLib.WireCommon;
 using System.Drawing.Design;
 using Galmeria.Data.UI;
-using Galmeria.SCS.JcContainers.DbObjects;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Acad;
 
@@ -48,7 +47,7 @@ namespace Galmeria.SCS
         private bool _isUse = true;
 
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.ObliqueIntersection,
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs,
         HandlerType = typeof(DbIdEditorButtonHandler))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverter))]

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
-using Galmeria.Control;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.Runtime;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS
@@ -59,7 +57,7 @@ namespace Galmeria.SCS
         /// </summary>
         public bool TripleCoverSeriaFilter(DbObjects.DbScsGutterSupplement gutterCoverCanal)
         {
-            if (gutterCoverCanal.CanalSupplement != ScsGcSupplementTypeEnum.COVER) return false;
+            if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER) return false;
             if (gutterCoverCanal.CoverType != ScsGcCoverType.TRIPLE) return false;
             return true;
         }

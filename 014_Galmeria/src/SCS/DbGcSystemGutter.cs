@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Galmeria.CAE;
-using Galmeria.CAE.Licence;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Studio;
@@ -12,7 +11,6 @@ using Galmeria.Studio.Tree;
 using Galmeria.Acad;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
-using DataGrid = Galmeria.Studio.Forms.DataGrid;
 
 // ReSharper disable once CheckNamespace
 namespace Galmeria.SCS
@@ -88,7 +86,7 @@ namespace Galmeria.SCS
             {
                 return true;
             }
-            if (CaeApplication.ApplicationType == ApplicationTypeEnum.Scs ||
+            if (CaeApplication.ApplicationType == ApplicationTypeEnum.SCS ||
                     CaeApplication.ApplicationType == ApplicationTypeEnum.House)
             {
                 return true;
@@ -122,7 +120,7 @@ namespace Galmeria.SCS
                     // Mirrors ConfigurationFilter: a configuration tied to another series is
                     // dropped when the tray changes, except in Scs and House, where series are not
                     // matched.
-                    if (CaeApplication.ApplicationType != ApplicationTypeEnum.Scs &&
+                    if (CaeApplication.ApplicationType != ApplicationTypeEnum.SCS &&
                         CaeApplication.ApplicationType != ApplicationTypeEnum.House && 
                         !string.IsNullOrEmpty(Configuration.GutterSegment.GutterSeria))
                     {
@@ -173,7 +171,7 @@ namespace Galmeria.SCS
                 var childObjectTreeMenu = new ContextMenuCommandItem()
                 {
                     Text="Проверить подбор соединительных элементов",
-                    Image = Images.ChooseButton,
+                    Image = Galmeria.ObjectLib.WireCommon.Images.ChooseButton,
                     ClickDelegate = LinkItemClick
                 };
                 items.Add(childObjectTreeMenu);
@@ -299,7 +297,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.GcSystemGutter; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.GcSystemGutter; }
         }
         #endregion
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Data;
-using Galmeria.ComplexElemLib;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS.DbObjects;
@@ -56,7 +55,7 @@ namespace Galmeria.SCS
 		[Property(Text = "Привязка к БД", Category = Galmeria.Core.CoreNames.Параметры, EditorType = typeof(DbEditorExistObject))]
 		[DynamicPropertyFilterAttribute(BrowserVisibleMemberNames.ShowLinkToDbFields, new string[] { "True", "Да" })]//ShowLinkToDbFields
 		[PropertyOrder(101)]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Link)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Ref)]
 		public DbScsGutterBolting DbShelf
 		{
 			get { return _bolting; }
@@ -223,7 +222,7 @@ namespace Galmeria.SCS
 		{
 			get
 			{
-				return Images.GcKnotPlain;
+				return Galmeria.ObjectLib.WireCommon.Images.GcKnotPlain;
 			}
 		}
 
@@ -282,7 +281,7 @@ namespace Galmeria.SCS
                 //Spredeno если прижатый к стене кронштейн
                 if (gutter.Stand.StandType == DbGcKnotStandType.NO &&
                     gutter.Stand.LevelType == DbGcKnotLevelType.C_BRACKET &&
-                    gutter.Stand.InstallType == DbGcKnotInstallType.Spredeno)
+                    gutter.Stand.InstallType == DbGcKnotInstallType.WALL)
                 {
                     double height = 0;
                     // A copy is sorted, highest layer first, so the plain list of the system keeps

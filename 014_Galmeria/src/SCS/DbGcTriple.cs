@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using Galmeria.Control;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
-using Galmeria.Runtime;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS
@@ -87,9 +85,9 @@ namespace Galmeria.SCS
             {
                 // The greyed image is shown while the part is disabled.
                 if (IsEnabled)
-                    return Images.Triple;
+                    return Galmeria.ObjectLib.WireCommon.Images.Triple;
                 else
-                    return Images.TripleNone;
+                    return Galmeria.ObjectLib.WireCommon.Images.TripleNone;
             }
         }
     }

@@ -1,8 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Galmeria.AdjointItems;
-using Galmeria.Attributes;
-using Galmeria.CAE.Messages;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
@@ -80,7 +77,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Серия угла", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterSeria { set; get; }
 
         public Type BendOuterSeriaTable
@@ -120,7 +117,7 @@ namespace Galmeria.SCS
         [Property(Category = "Секция угловая", Text = "Серия крышки", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendOuterCoverSeria { set; get; }
 
         public Type BendOuterCoverSeriaTable
@@ -151,7 +148,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return IsEnabled ? Images.AngleOutSide : Images.AngleOutSideNone; }
+            get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AngleOutSide : Galmeria.ObjectLib.WireCommon.Images.AngleOutSideNone; }
         }
         }
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Galmeria.AdjointItems;
-using Galmeria.Attributes;
-using Galmeria.CAE.Messages;
 using Galmeria.Data;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
@@ -44,7 +41,7 @@ namespace Galmeria.SCS
         [DynamicPropertyFilter("IsEnabled", "True", "Да")]
         [DynamicPropertyFilter("IsUse", "True", "Да")]
         [Property(Category = "Секция угловая", Text = "Серия угла", TypeConverter = typeof(DbValueListConverter<string>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.StringValue)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public string BendSeria { set; get; }
 
         /// <summary>
@@ -72,7 +69,7 @@ namespace Galmeria.SCS
             // is hidden from the series list.
             if (gutterFitting.FittingType != ScsGutterFittingTypeEnum.VERTICAL_BENT_UNIVERSE)
                 return false;
-            if (gutterFitting.VerticalUniversalBendType != ScsVerticalUniversalBendType.PM90)
+            if (gutterFitting.VerticalUniversalBendType != ScsVerticalUniversalBendTypeEnum.ANGLE_90)
                 return false;
             return true;
         }
@@ -81,7 +78,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return IsEnabled ? Images.AngleVertical : Images.AngleVerticalNone; }
+            get { return IsEnabled ? Galmeria.ObjectLib.WireCommon.Images.AngleVertical : Galmeria.ObjectLib.WireCommon.Images.AngleVerticalNone; }
         }
         }
 }

@@ -16,7 +16,7 @@ namespace Galmeria.SCS
 	/// <summary>
 	/// Универсальная конфигурация соединительных элементов лотка(кабеленесущей системы).
 	/// </summary>
-	[ DataType( Text = "Конфигурации соединительных элементов", Category = @"Кабеленесущие системы\Лотки", ExceptApplication = new[] { ApplicationTypeEnum.Expert, ApplicationTypeEnum.Test } ) ]
+	[ DataType( Text = "Конфигурации соединительных элементов", Category = @"Кабеленесущие системы\Лотки" ) ]
 	[ ItemSerializable ]
    [DbConverter( typeof( DbScsGcSeriaConfigirationConverter ) )]
    public class DbScsGcSeriaConfigiration : DbKit, INotSpecExtraEquipment, IItemPermanentMenuItems
@@ -638,7 +638,7 @@ namespace Galmeria.SCS
 			var hideMenu = new ContextMenuCommandItem()
 			{
 				Text = "Скрыть неиспользуемые соединительные элементы",
-				Image = Images.Eye,
+				Image = Galmeria.ObjectLib.WireCommon.Images.Eye,
 				ClickDelegate = ShowFittingsVisiblePageClick,
 				Checked = IsShowVisibleFittings,
 				CheckOnClick = true,
@@ -651,7 +651,7 @@ namespace Galmeria.SCS
 		{
 			get
 			{
-				return Images.GcSeriaConfigiration;
+				return Galmeria.ObjectLib.WireCommon.Images.GcSeriaConfigiration;
 			}
 		}
 	}

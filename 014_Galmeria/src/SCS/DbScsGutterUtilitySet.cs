@@ -4,14 +4,13 @@ using Galmeria.Data;
 using Galmeria.Data.Forms.WPF;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
-using Galmeria.Reflection.Editors;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Reflection;
 
 namespace Galmeria.SCS {
 	#region DbGutterUtilitySet
 	[ItemSerializable,
-	DataType(Text = "Конфигурации узлов крепления", Category = "Кабеленесущие системы\\Крепления лотков", ExceptApplication = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.WeekView, Studio.ApplicationTypeEnum.EditSchematic }),
+	DataType(Text = "Конфигурации узлов крепления", Category = "Кабеленесущие системы\\Крепления лотков"),
 	DbConverter(typeof (DbGcKnotConverter))]
 	public partial class DbScsGutterUtilitySet : DbKit, IPropertyGridImageProvider, INotSpecExtraEquipment {
 		#region Переменные
@@ -188,7 +187,7 @@ namespace Galmeria.SCS {
 		}
 		#endregion
 		#region Методы позволяющие работать с паспортизацией hack 15.03.2013
-		public override Enum Image { get { return Images.GcKnot; } }
+		public override Enum Image { get { return Galmeria.ObjectLib.WireCommon.Images.GcKnot; } }
 		#endregion hack
 
 		#region данные(устарели)

@@ -23,8 +23,7 @@ namespace Galmeria.SCS
 	/// </summary>
 	[Galmeria.Studio.Reflection.ItemSerializable]
 	[Galmeria.Data.DataType(Text = "Конфигурации трасс труб",
-		Category = @"Кабеленесущие системы\Конфигурации КНС", ExceptApplication =
-		new[] { Studio.ApplicationTypeEnum.AutodeskInventor, Studio.ApplicationTypeEnum.Unigraphics })]
+		Category = @"Кабеленесущие системы\Конфигурации КНС")]
 	public class DbTbMountSystem : DbCanalMountSystem
 	{
 		#region Constructors
@@ -291,7 +290,7 @@ namespace Galmeria.SCS
 
 		// Derived from TubeCanal and not serialized. The setter ignores values so the property
 		// stays read-only in effect while still being bindable.
-		[Reflection.PropertyOrder(199), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(199), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TubeConfiguration
 		{
 			get 
@@ -321,7 +320,7 @@ namespace Galmeria.SCS
 			}
 		}
 
-		[Reflection.PropertyOrder(200), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(200), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TubeSeria
 		{
 			get { 
@@ -348,7 +347,7 @@ namespace Galmeria.SCS
 			}
 		}
 
-		[Reflection.PropertyOrder(201), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(201), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string AngleSeria 
 		{
 			get
@@ -383,7 +382,7 @@ namespace Galmeria.SCS
 			return true;
 		}
 
-		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string TripleSeria
 		{
 			get
@@ -417,7 +416,7 @@ namespace Galmeria.SCS
 		}
 
 		// Shares order value 204 with TripleSeria.
-		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.LinkToRevitConfigurationSeries, NotSerialize = true)]
+		[Reflection.PropertyOrder(204), Data.DatabaseSerializable(PropertyType = Data.DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		public string CrossSeria
 		{
 			get

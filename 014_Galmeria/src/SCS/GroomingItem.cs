@@ -7,7 +7,6 @@ namespace Galmeria.SCS
     using Galmeria.Acad;
     using Galmeria.CAE;
     using Galmeria.Design;
-    using Galmeria.CAE.SCS;
     using Galmeria.ObjectLib.WireCommon;
     using Galmeria.Reflection;
     using Galmeria.SCS.DbObjects;
@@ -70,7 +69,7 @@ namespace Galmeria.SCS
         /// <param name="canal"></param>
         public GroomingItem(ScsCanal canal)
         {
-            Image = Images.CanalMountSystem;
+            Image = Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem;
             Text = "Кабельные объемы КНС";
             Canal = canal;
             IsCategorized = true;
@@ -93,7 +92,7 @@ namespace Galmeria.SCS
                 Children.Clear();
                 _canal = value;
 
-                if (_canal == null || _canal.CanalType == ScsCanalTypeEnum.NOT_SET)
+                if (_canal == null || _canal.CanalType == ScsCanalTypeEnum.NONE)
                 {
                     return;
                 }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Galmeria.Studio.CAE;
 using Galmeria.Studio.DocCore;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
 {

@@ -1,11 +1,9 @@
 using System;
 using Galmeria.Studio.Reflection;
 using Galmeria.Acad;
-using Galmeria.Combiner;
 using Galmeria.Data;
 using Galmeria.Studio.Tree;
 using System.Collections.Generic;
-using Galmeria.SCS.Forms;
 
 namespace Galmeria.SCS
 {
@@ -101,7 +99,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion
@@ -226,7 +224,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion
@@ -269,7 +267,7 @@ namespace Galmeria.SCS
 
         public override System.Enum Image
         {
-            get { return Galmeria.Acad.Images.MountingSeches; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.CanalMountSystem; }
         }
 
         #endregion

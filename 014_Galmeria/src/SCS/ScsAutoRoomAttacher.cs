@@ -6,7 +6,6 @@ using Galmeria.Common.Nets;
 using Galmeria.SCS;
 using System.Linq;
 using System.Drawing;
-using Galmeria.Acad.Commands.Attach;
 
 namespace Galmeria.SCS
 {
@@ -20,7 +19,7 @@ namespace Galmeria.SCS
         public void AutoAttach(bool detachRoomSlaves, AcadNet net)
         {
             var curNet = net;
-            using (GalvaRio.Utils.Cursor.SetCursor())
+            using (GalvaRio.Utils.Cursor.SetCursor(Galmeria.Utils.BvCursors.Wait))
             {
                 if (curNet == null)
                 {

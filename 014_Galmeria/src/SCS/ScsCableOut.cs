@@ -4,14 +4,13 @@ using Galmeria.Acad;
 using Galmeria.Et;  // для Et.IEtPropertyObjectWrp
 using Galmeria.CAE;
 using Galmeria.Reflection;
-using Galmeria.ObjectLib.WireCommon.GUI;
 
 namespace Galmeria.SCS
 {
     /// <summary>
     /// AcadBase - т.к. этот элемент может быть мастером (указывают на след. элементы) и слейвом (указывается из предыдущих элементов)
     /// </summary>
-    [UgoType(UgoTypeID.OUT_CABLE, Text = "ElCaseCabelOut", Version = 4, IsDo = true)]
+    [UgoType(UgoTypes.OUT_CABLE, Text = "ElCaseCabelOut", Version = 4, IsDo = true)]
     public class ScsCableOut : Galmeria.Acad.AcadData, IStructureCompose, Galmeria.Et.IEtPropertyObjectWrp, CAE.IPort, Galmeria.CAE.IPortArchitecture
     {
         public const int version = 4;
@@ -77,7 +76,7 @@ namespace Galmeria.SCS
             }
         }
 
-        [UgoProperty(PrpType = PropertyType.ComplexArray, ItemType = typeof(ScsDbCableRef))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsDbCableRef))]
         public List<ScsDbCableRef> DbCableList { get; private set; }
 
         /// <summary>

@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel;
 using Galmeria.Acad;
 using System.Xml.Serialization;
-using Galmeria.Acad.Scenario;
 using System.Drawing;
-using Galmeria.UI;
 using Galmeria.Reflection;
 using Galmeria.Data.UI;
 using Galmeria.SCS.DbObjects;
-using Galmeria.Studio.UI.PropertyBrowser;
 using Galmeria.ObjectLib.WireCommon;
 
 namespace Galmeria.SCS
@@ -16,7 +13,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// The attribute version must match the version constant below.
     /// </summary>
-    [UgoType(Ugo.CanalUtility, Text = "ScsCanalUtility", Version = 3, IsDo = true)]
+    [UgoType(UgoTypes.CanalUtility, Text = "ScsCanalUtility", Version = 3, IsDo = true)]
     [Obsolete]
     public class ScsCanalUtility : AcadData, IStructureCompose
     {
@@ -37,7 +34,7 @@ namespace Galmeria.SCS
         }
 
         [Property( Category = CommonCategories.Characteristic, Text = "Привязка к БД")]
-        [PropPageButton(Text = "Привязка к БД", HandlerType = typeof(DbIdEditorButtonHandler), Icon = Galmeria.Data.Images.Notch)]
+        [PropPageButton(Text = "Привязка к БД", HandlerType = typeof(DbIdEditorButtonHandler), Icon = Galmeria.Data.Images.dbs)]
         [TypeConverter(typeof(DbIdConverter))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(RefreshProperties.All)]

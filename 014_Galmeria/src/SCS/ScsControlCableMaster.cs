@@ -6,23 +6,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using Galmeria.CAE;
 using Galmeria.Et;
-using Galmeria.Layout;
 using Galmeria.ModuleBase;
 using Galmeria.Acad;
 using Galmeria.Platform;
 using Galmeria.Platform.ModuleBase;
-using Galmeria.Platform.UI;
 using Galmeria.Studio.DataBase;
-using Galmeria.Studio.DataBase.Model;
-using Galmeria.Studio.DataBase.Scheme;
-using Galmeria.Studio.Kit;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio;
-using Galmeria.Studio.Instruments;
 using Galmeria.Utils;
-using Galmeria.Controls.Windows;
-using Galmeria.Cad.Model;
 using Galmeria.Common.Nets;
 
 namespace Galmeria.SCS
@@ -169,7 +160,7 @@ namespace Galmeria.SCS
 			commands.objCMenu_AddMenuItem( "ShowControlCableMaster", "Мастер контрольных соединений", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false );
 
 			// The command handler is registered once; the menu item itself is added on every call.
-			if ( ( (IAcadMnuHandler)ToolwareModule.MnuCommandHandler ).isCommandHanlder( WiseObjectType.ET_ACAD_VISUAL_OBJECT, "ShowControlCableMaster", null ) )
+			if ( ( (IAcadMnuHandler)ToolwareModule.MnuCommandHandler ).isCommandHanlder( WiseObjectType.WO_UNKNOWN, "ShowControlCableMaster", null ) )
 				return;
 
 			ToolwareModule.MnuCommandHandler.registerMnuCommand( new AcadMnuCommand( "ShowControlCableMaster", new AcadMnuCommandDelegate( OnShowControlCableMaster ) ) );

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.Classification;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
-using Galmeria.Plan.Cable;
 using Galmeria.Reflection;
+using Galmeria.Data;
 
 namespace Galmeria.SCS
 {
@@ -233,7 +232,7 @@ namespace Galmeria.SCS
 
         public override Enum Image
         {
-            get { return Images.Triple; }
+            get { return Galmeria.ObjectLib.WireCommon.Images.Triple; }
         }
 
         #endregion

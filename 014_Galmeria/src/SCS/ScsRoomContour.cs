@@ -12,12 +12,11 @@ using Galmeria.CAE.Report.RoomExplication;
 using Galmeria.Electrica;
 using Galmeria.Platform;
 using Galmeria.Reflection;
+using Galmeria.Design;
 using Galmeria.SCS.RoomServices;
 using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.DocCore.Note;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Utils;
 using Galmeria.Studio.WPF.PropertyGrid;
 using System.Windows.Forms;
@@ -33,7 +32,7 @@ namespace Galmeria.SCS
 
 	// ReSharper disable InconsistentNaming
     [NoteTable(Text = "Контур помещения")]
-    [UgoType(Images.RoomCircle, Text = "Контур помещения", Version = version, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
+    [UgoType(UgoTypes.RoomCircle, Text = "Контур помещения", Version = version, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
     [PropertyGridMenuProvider(typeof(ScsRoomContourMenu))]
     public class ScsRoomContour : AcadContour, IArq, IPortArchitecture, IComparable<ScsRoomContour>, IObjectContextMnuCommandProvider, ILpmArea, 
         ILumRoomDataProvider, IRoomMgrContour,ICalcMethodImageProvider, INotifyPropertyChanged, I3DViewPartsObject{
@@ -882,7 +881,7 @@ namespace Galmeria.SCS
         void IObjectContextMnuCommandProvider.AppendMnuCommands(ContextMnuCommandType menuType)
         {
             var cmdSvc = ToolwareModule.AcadServices.Commands;
-            if (menuType == ContextMnuCommandType.Contour)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 // The note commands appear only in Electrica, while room splitting is offered in
                 // both Electrica and TransAM.
@@ -903,7 +902,7 @@ namespace Galmeria.SCS
                 }
             }
 
-            if (menuType == ContextMnuCommandType.Area)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 // Lighting items are offered only when at least one calculation service is set and
                 // a project is open.
@@ -914,7 +913,7 @@ namespace Galmeria.SCS
                     // The handler is registered once per command name, so opening the menu
                     // repeatedly does not add duplicate handlers. A new menu index is still taken
                     // on each opening.
-                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.MNU_AREA, KiCalcLightService.CommandName))
+                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, KiCalcLightService.CommandName))
                     {
                         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(KiCalcLightService.CommandName, KiCalcLightService.CalcLight));
                     }
@@ -922,7 +921,7 @@ namespace Galmeria.SCS
                 if (PmCalcLightService != null)
                 {
                     cmdSvc.objCMenu_AddMenuItem(PmCalcLightService.CommandName, "Расчет освещенности: Точечный метод", ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex());
-                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.MNU_AREA, PmCalcLightService.CommandName))
+                    if (!ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, PmCalcLightService.CommandName))
                     {
                         ToolwareModule.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand(PmCalcLightService.CommandName, PmCalcLightService.CalcLight));
                     }

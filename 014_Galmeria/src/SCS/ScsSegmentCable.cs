@@ -4,8 +4,6 @@ using System.Linq;
 using System.Drawing.Design;
 using Galmeria.Utils;
 using Galmeria.Acad;
-using Galmeria.Toolware;
-using Galmeria.Catalog;
 using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
 using Galmeria.Data;
@@ -13,7 +11,6 @@ using Galmeria.Data.UI;
 using Galmeria.Platform;
 using Galmeria.Electrica;
 using Galmeria.Kit;
-using Galmeria.Studio.Kits.Electro;
 using Galmeria.CAE;
 using System.ComponentModel;
 using Galmeria.Reflection;
@@ -94,7 +91,7 @@ namespace Galmeria.SCS
         [PropertyOrder(101)]
         [PropPageButton(
             Text = "Привязка к БД",
-            Icon = Images.PencilGray,
+            Icon = Galmeria.Data.Images.dbs,
             HandlerType = typeof(DbIdEditorButtonHandler)
         )]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof (UITypeEditor))]

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using Galmeria.Acad;
-using Galmeria.Acad.DbObjects;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Data.UI;
@@ -46,7 +45,7 @@ namespace Galmeria.SCS
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [RefreshProperties(System.ComponentModel.RefreshProperties.All)]
         [TypeConverter(typeof(DbIdConverter))]
-        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.DatabaseKey, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.dbs, HandlerType = typeof(DbIdEditorButtonHandler))]
         [PropertyOrder(102)]
         public virtual int DbIdPrp
         {
@@ -129,7 +128,7 @@ namespace Galmeria.SCS
             out global::Galmeria.Acad.AcadNoteLineArrow arrowType,
             out string[] strData)
         {
-            noteType = CadNoteTypeList.DataCell;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
             strData = null;
             // -1 is cast to mean no arrow. It is set along with the other out values, so every
             // path leaves them assigned.
@@ -142,11 +141,11 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.VERY_LONG:
                     return false;
                 case NoteTypeEnum.BRIEF:
-                    noteType = CadNoteTypeList.Markir;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] { Label };
                     return true;
                 case NoteTypeEnum.MIDLE:
-                    noteType = CadNoteTypeList.MarkirH;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new string[] { Label, MountingHeight.ToString() };
                     return true;
                 default:
@@ -195,7 +194,7 @@ namespace Galmeria.SCS
         {
             get
             {
-                return InsertPoint3dGenType.InsertPointCenter;
+                return InsertPoint3dGenType.MIDDLE;
             }
         }
 

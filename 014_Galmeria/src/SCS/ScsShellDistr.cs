@@ -8,6 +8,8 @@ using Galmeria.Utils;
 using Galmeria.Utils.NetLib;
 using Galmeria.Electrica;
 using Galmeria.Studio.DocCore;
+using Galmeria.Data;
+using Galmeria.Reflection;
 
 namespace Galmeria.SCS
 {
@@ -527,7 +529,7 @@ namespace Galmeria.SCS
                 return menuCollection;
             ContextMenuCommandItem mnuAddGroup = new ContextMenuCommandItem("Добавить группу подключений")
             {
-                DisplayStyle = ItemDisplayStyle.ButtonAndMenuText,
+                DisplayStyle = ItemDisplayStyle.ImageAndText,
                 Image = Galmeria.CAE.Images.ConnectionGroup
             };
             mnuAddGroup.ClickDelegate = eventArgs => AddConnectionGroup();
@@ -540,7 +542,7 @@ namespace Galmeria.SCS
         public override void AppendMnuCommands(ContextMnuCommandType menuType)
         {
             base.AppendMnuCommands(menuType);
-            if (menuType == ContextMnuCommandType.DwgSchemeEditor)
+            if (menuType == ContextMnuCommandType.COMMON)
             {
                 ShellShemaMenuAppender.AppendMnuCommands();
             }
@@ -763,7 +765,7 @@ namespace Galmeria.SCS
         [DataType(Name = "ScsShellUtility",
                             Text = "Аксессуары шкафов",
                             Category = "Устройства\\Монтажные шкафы и панели",
-                            Application = new[] { Studio.ApplicationTypeEnum.Client, Studio.ApplicationTypeEnum.Server })]
+                            Application = new[] { Studio.ApplicationTypeEnum.Client })]
         public class DbScsShellUtility : DbAcadDbData
         {
             #region DbProperty definition

@@ -2,12 +2,10 @@ namespace Galmeria.SCS {
 	using System;
 	using System.Windows.Media;
 	using Galmeria.Acad;
-	using Galmeria.ModelLink;
 	using Galmeria.Studio.Forms;
 	using Galmeria.Reflection;
 	using CaeModule = Galmeria.CAE.CaeModule;
 	using CadTool = Acad.ToolwareModule;
-	using CadInterface = Acad.InterfaceModule;
 	using Galmeria.CAE;
 
 	/// <summary>
@@ -70,7 +68,7 @@ namespace Galmeria.SCS {
 			cmdService.objCMenu_AddMenuItem("МАКЕ_TRACE_CUT_NOTE", "Установить сечение", nCMenuIndex, false);
 
 			// Registers the command handler once; later menu builds reuse it.
-			if (!CadTool.MnuCommandHandler.isCommandHanlder(WiseObjectType.OBJECT_DEPEND_ON_TYPE_COMMAND, "МАКЕ_TRACE_CUT_NOTE", null))
+			if (!CadTool.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN, "МАКЕ_TRACE_CUT_NOTE", null))
 				CadTool.MnuCommandHandler.registerMnuCommand(new AcadMnuCommand("МАКЕ_TRACE_CUT_NOTE", ScsWireCommonModule.TraceCutService.OnMakeTraceCutNote));
 		}
 
@@ -202,7 +200,7 @@ namespace Galmeria.SCS {
 		/// <summary>
 		/// Ссылка на трассу к которой относится выноска
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.ObjRef)]
+		[UgoProperty(PrpType = PropertyType.Conditional)]
 		public AcadObjectRef TraceRef {
 			get { return _traceRef; }
 			set { _traceRef = value; }
@@ -247,11 +245,11 @@ namespace Galmeria.SCS {
 			return Number.CompareTo(other.Number);
 		}
 		void IObjectContextMnuCommandProvider.AppendMnuCommands(ContextMnuCommandType menuType) {
-			if (menuType == ContextMnuCommandType.NON_OBJECT_CONTEXT_COMMAND_MENU) {
+			if (menuType == ContextMnuCommandType.COMMON) {
 				int nCMenuIndex = CadTool.ObjContextMenuProvider.GetNewCmdIndex();
 				var cmdService = CadTool.AcadServices.Commands;
 				// The menu text is the action that toggles the current grip state.
-				if (GripMode == ComplexGripMode.CGM_LOCKED_COMPLEX)
+				if (GripMode == ComplexGripMode.OWN_GRIPS)
 					cmdService.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Заморозить", nCMenuIndex, false);
 				else
 					cmdService.objCMenu_AddMenuItem("CW_CHANGE_COMPLEX_GRIPS", "Разморозить", nCMenuIndex, false);

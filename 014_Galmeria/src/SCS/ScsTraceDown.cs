@@ -5,7 +5,6 @@ namespace Galmeria.SCS
   using System.Windows.Forms;
   using System.Windows.Media;
   
-  using Galmeria.AcadLib;
   using Galmeria.Acad;
   using CAE;
   using Galmeria.Data;
@@ -207,7 +206,7 @@ namespace Galmeria.SCS
       get
       {
         // For a descent, the mounting depth is the DownHeight of the trace.
-        return DownHeight;
+        return ((ITraceVertical)this).DownHeight;
       }
     }
 
@@ -362,9 +361,9 @@ namespace Galmeria.SCS
         case NoteTypeEnum.DataTableShowCanal: // Канал
           if (TraceCanal != null)
           {
-            noteType = CadNoteTypeList.NoteTon;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
             strData = new String[] { TraceCanal.DbCanalName };
-            arrowType = AcadNoteLineArrow.None;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             return true;
           }
           else
@@ -375,8 +374,8 @@ namespace Galmeria.SCS
           {
             // A depth callout needs no text data, so strData stays null here even though the
             // method returns true.
-            noteType = CadNoteTypeList.DownMetka;
-            arrowType = AcadNoteLineArrow.None;
+            noteType = CadNoteTypeList.UP_LINE_TYPE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             return true;
           }
           else
@@ -397,7 +396,7 @@ namespace Galmeria.SCS
     {
       get
       {
-        return Images.Trace;
+        return Galmeria.ObjectLib.WireCommon.Images.Trace;
       }
     }
 
@@ -535,7 +534,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список пользовательских кабелей
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCustomUserCable))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
     public List<ScsCustomUserCable> UserCables
     {
       get { return WireSegmentContainer.UserCables; }
@@ -544,7 +543,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк объемного расчёта кабеля по каналам
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCanalVolume))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
     public List<ScsCanalVolume> CanalVolumes
     {
       get { return WireSegmentContainer.CanalVolumes; }
@@ -553,7 +552,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк объемного расчёта кабеля по каналам
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsCanalSpace))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
     public List<ScsCanalSpace> CanalSpaces
     {
       get { return WireSegmentContainer.CanalSpaces; }
@@ -562,7 +561,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// список строк расчёта длин кабеля по участкам трассы
     /// </summary>
-    [UgoProperty(PrpType = PropertyType.PropertyTable, ItemType = typeof(ScsSegmentCable))]
+    [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
     public List<ScsSegmentCable> RouteCables
     {
       get { return WireSegmentContainer.RouteCables; }

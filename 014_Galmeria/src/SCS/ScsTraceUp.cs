@@ -15,7 +15,7 @@ using Galmeria.Data;
 
 namespace Galmeria.SCS
 {
-    [SpecTableRoot, NoteTable(Text = "Трасса: Подъем вверх"), UgoType(UgoType.Trace, Text = "Трасса: Подъем вверх", Version = 8)]
+    [SpecTableRoot, NoteTable(Text = "Трасса: Подъем вверх"), UgoType(UgoTypes.Trace, Text = "Трасса: Подъем вверх", Version = 8)]
     [Serializable]
     public class ScsTraceUp : AcadTraceUp, IRoomSlave, IPortArchitecture, IDbSpecificationObject, IDbIdProvider, IWcPostObject, IScsWireTraceSegment, IPropertyGridImageProvider, I3DRecalcHeightObject, ICustomPropetyPage, INotRatatableDuringIndert
     {
@@ -147,9 +147,9 @@ namespace Galmeria.SCS
 
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.None;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
-            arrowType = AcadNoteLineArrow.None;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             switch (type)
             {
                 case NoteTypeEnum.Name:
@@ -162,9 +162,9 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.Canal:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.Text;
+                        noteType = CadNoteTypeList.INLINE_TEXT_TYPE;
                         strData = new string[] { TraceCanal.DbCanalName };
-                        arrowType = AcadNoteLineArrow.Arrow;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -173,8 +173,8 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.CanalSection:
                     if (TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.CanalSection;
-                        arrowType = AcadNoteLineArrow.Arrow;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -360,25 +360,25 @@ namespace Galmeria.SCS
             get { return _wireSegmentContainer.Value; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCustomUserCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
         public List<ScsCustomUserCable> UserCables
         {
             get { return WireSegmentContainer.UserCables; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCanalVolume))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
         public List<ScsCanalVolume> CanalVolumes
         {
             get { return WireSegmentContainer.CanalVolumes; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCanalSpace))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
         public List<ScsCanalSpace> CanalSpaces
         {
             get { return WireSegmentContainer.CanalSpaces; }
         }
 
-        [UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsSegmentCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
         public List<ScsSegmentCable> RouteCables
         {
             get { return WireSegmentContainer.RouteCables; }

@@ -5,9 +5,6 @@ using Galmeria.CAE;
 using Galmeria.CAE.ChecksLib.Checks;
 using Galmeria.CAE.Module;
 using Galmeria.Data;
-using Galmeria.Data.Interface;
-using Galmeria.Forms.Input;
-using Galmeria.ObjectLib.WireCommon.ObjectTree;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 using Galmeria.Studio.DocCore;
@@ -133,7 +130,7 @@ namespace Galmeria.SCS
         /// </summary>
         public double MountingHeight
         {
-            get { return DownHeight; }
+            get { return ((ITraceVertical)this).DownHeight; }
         }
 
         public void RecalcHeight()
@@ -150,7 +147,7 @@ namespace Galmeria.SCS
                 ScsCanal can = GetChild<ScsCanal>(typeof(ScsCanal));
                 if (can == null)
                     return null;
-                return can.Db.GetBitmapOnLevel(can.Height);
+                return can.Db.GetBitmapOnLevel(can.Height, false);
             }
         }
 
@@ -202,9 +199,9 @@ namespace Galmeria.SCS
 
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
         {
-            noteType = CadNoteTypeList.none;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
-            arrowType = AcadNoteLineArrow.NONE;
+            arrowType = AcadNoteLineArrow.NO_LINE;
             // Attached and automatic notes are refused; channel notes need a channel; a name note
             // is always allowed even though no text is filled in.
             switch (type)
@@ -217,9 +214,9 @@ namespace Galmeria.SCS
                 case NoteTypeEnum.TRACE_CANAL:
                     if (this.TraceCanal != null)
                     {
-                        noteType = CadNoteTypeList.WithText;
+                        noteType = CadNoteTypeList.UP_LINE_TYPE;
                         strData = new string[] { this.TraceCanal.DbCanalName };
-                        arrowType = AcadNoteLineArrow.ARROW;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -227,8 +224,8 @@ namespace Galmeria.SCS
                     if (this.TraceCanal != null)
                     {
                         // A line-only note: an arrow without text, so strData stays null.
-                        noteType = CadNoteTypeList.EmptyText;
-                        arrowType = AcadNoteLineArrow.ARROW;
+                        noteType = CadNoteTypeList.NO_TYPE;
+                        arrowType = AcadNoteLineArrow.ARROW_LINE;
                         return true;
                     }
                     return false;
@@ -423,25 +420,25 @@ namespace Galmeria.SCS
             get { return _wireSegmentContainer.Value; }
         }
 
-        [UgoProperty(PrpType = PropertyType.LinkList, ItemType = typeof(ScsCustomUserCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
         public List<ScsCustomUserCable> UserCables
         {
             get { return WireSegmentContainer.UserCables; }
         }
 
-        [UgoProperty(PrpType = PropertyType.LinkList, ItemType = typeof(ScsCanalVolume))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
         public List<ScsCanalVolume> CanalVolumes
         {
             get { return WireSegmentContainer.CanalVolumes; }
         }
 
-        [UgoProperty(PrpType = PropertyType.LinkList, ItemType = typeof(ScsCanalSpace))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
         public List<ScsCanalSpace> CanalSpaces
         {
             get { return WireSegmentContainer.CanalSpaces; }
         }
 
-        [UgoProperty(PrpType = PropertyType.LinkList, ItemType = typeof(ScsSegmentCable))]
+        [UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
         public List<ScsSegmentCable> RouteCables
         {
             get { return WireSegmentContainer.RouteCables; }

@@ -5,13 +5,12 @@ namespace Galmeria.SCS
     using Galmeria.Data;
     using Galmeria.CAE;
     using Galmeria.Studio.Tree;
-    using Galmeria.Studio.Kit;
     using Galmeria.Kit;
     using Galmeria.Reflection;
     using Galmeria.ObjectLib.WireCommon;
 
     [Serializable]
-    [UgoType(UgoCodeEnum.TUBE_PIPE, Text = "Труба (СКС)", Version = 18, IsDo = true)]
+    [UgoType(UgoTypes.TUBE_PIPE, Text = "Труба (СКС)", Version = 18, IsDo = true)]
     public class ScsTubeCanal : ScsCanal
     {
         #region fields

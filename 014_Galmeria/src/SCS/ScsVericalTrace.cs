@@ -9,7 +9,6 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Reflection;
-using Galmeria.Studio.DataBase.Client;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Forms;
 using Galmeria.Studio.Tree;
@@ -104,7 +103,7 @@ namespace Galmeria.SCS
 		#region Height
 		public double MountingHeight
 		{
-			get { return DownHeight; }
+			get { return ((ITraceVertical)this).DownHeight; }
 		}
 
 		public void RecalcHeight()
@@ -215,7 +214,7 @@ namespace Galmeria.SCS
 
 		public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
 		{
-			noteType = CadNoteTypeList.Undefine;
+			noteType = CadNoteTypeList.NO_TYPE;
 			strData = null;
 			// The value -1 marks the arrow as unset for note types that return false.
 			arrowType = (AcadNoteLineArrow)(-1);
@@ -230,17 +229,17 @@ namespace Galmeria.SCS
 				case NoteTypeEnum.NgNetName:
 					if (TraceCanal != null)
 					{
-						noteType = CadNoteTypeList.Line1Right1TopArrow;
+						noteType = CadNoteTypeList.UP_LINE_TYPE;
 						strData = new string[1] { TraceCanal.DbCanalName };
-						arrowType = AcadNoteLineArrow.none;
+						arrowType = AcadNoteLineArrow.NO_LINE;
 						return true;
 					}
 					break;
 				case NoteTypeEnum.NgSegmentsContainer:
 					if (TraceCanal != null)
 					{
-						noteType = CadNoteTypeList.Diagonal1Bot;
-						arrowType = AcadNoteLineArrow.none;
+						noteType = CadNoteTypeList.UP_LINE_TYPE;
+						arrowType = AcadNoteLineArrow.NO_LINE;
 						return true;
 					}
 					break;
@@ -354,25 +353,25 @@ namespace Galmeria.SCS
 		}
 
 
-		[UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCustomUserCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
 		public List<ScsCustomUserCable> UserCables
 		{
 			get { return WireSegmentContainer.UserCables; }
 		}
 
-		[UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCanalVolume))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
 		public List<ScsCanalVolume> CanalVolumes
 		{
 			get { return WireSegmentContainer.CanalVolumes; }
 		}
 
-		[UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsCanalSpace))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
 		public List<ScsCanalSpace> CanalSpaces
 		{
 			get { return WireSegmentContainer.CanalSpaces; }
 		}
 
-		[UgoProperty(PrpType = PropertyType.List, ItemType = typeof(ScsSegmentCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
 		public List<ScsSegmentCable> RouteCables
 		{
 			get { return WireSegmentContainer.RouteCables; }

@@ -3,22 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Data;
 using Galmeria.Data.UI;
-using Galmeria.Toolware;
-using Galmeria.Utils.Geometry;
-using Galmeria.Catalog;
 using Galmeria.Acad;
 using Galmeria.Studio;
 using Galmeria.Electrica;
 using Galmeria.CAE;
-using Galmeria.Studio.Kits.Electro;
-using Galmeria.JetExt.Intf;
 using Galmeria.Utils;
-using Galmeria.Studio.Kits.Comm.Equipment;
 using Galmeria.Kit;
-using Galmeria.Studio.Kits.Comm;
 using Galmeria.Reflection;
 using Galmeria.Studio.DocCore;
-using Galmeria.Rules;
 using Galmeria.Utils.NetLib;
 
 #region namespace SCS
@@ -123,9 +115,9 @@ namespace Galmeria.SCS
             {
                 // With a catalogue reference, an empty catalogue name gives an empty result and
                 // does not fall back to the title.
-                if (RefToDb != null)
+                if (((IRefToDb)this).RefToDb != null)
                 {
-                    string dbName = RefToDb.DbName;
+                    string dbName = ((IRefToDb)this).RefToDb.DbName;
                     if (string.IsNullOrEmpty(dbName))
                         return string.Empty;
                     return dbName;
@@ -560,7 +552,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Пользовательски-специальные кабели
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCustomUserCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCustomUserCable))]
 		public List<ScsCustomUserCable> UserCables
 		{
 			get { return WireSegmentContainer.UserCables; }
@@ -569,7 +561,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Объемное тело - вид прокладки кабеля
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCanalVolume))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalVolume))]
 		public List<ScsCanalVolume> CanalVolumes
 		{
 			get { return WireSegmentContainer.CanalVolumes; }
@@ -578,7 +570,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Часть: прокладки кабеля, занимающая пространство
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsCanalSpace))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsCanalSpace))]
 		public List<ScsCanalSpace> CanalSpaces
 		{
 			get { return WireSegmentContainer.CanalSpaces; }
@@ -587,7 +579,7 @@ namespace Galmeria.SCS
 		/// <summary>
 		/// Кабель(марка, сечение, маркировка, группа)
 		/// </summary>
-		[UgoProperty(PrpType = PropertyType.IsPhantom, ItemType = typeof(ScsSegmentCable))]
+		[UgoProperty(PrpType = PropertyType.CollectionData, ItemType = typeof(ScsSegmentCable))]
 		public List<ScsSegmentCable> RouteCables
 		{
 			get { return WireSegmentContainer.RouteCables; }
@@ -706,7 +698,7 @@ namespace Galmeria.SCS
 		public virtual void AppendMnuCommands(ContextMnuCommandType menuType)
 		{
 			// Commands are added only for the drawing object menu; other menu types add nothing.
-			if (menuType == ContextMnuCommandType.ACAD_OBJECT_MNU_COMMAND)
+			if (menuType == ContextMnuCommandType.COMMON)
 			{
 				ConnectingsAppender.AppendMnuCommands(this);
 				ScsWireCommonModule.ControlCableMaster.AppendConnectingMasterMenu(this);

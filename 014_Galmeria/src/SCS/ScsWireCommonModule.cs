@@ -1,9 +1,9 @@
 using Galmeria.CAE;
-using Galmeria.CAE.Autorouter;
 using Galmeria.Electrica;
 using Galmeria.Et;
 using Galmeria.ModuleBase;
 using Galmeria.SCS.CableGrooming;
+using Galmeria.SCS.RoomServices;
 
 namespace Galmeria.SCS
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.Electrica;
 using Galmeria.SCS;
-using Galmeria.SCS.ImageBuilders;
+using Galmeria.CAE;
 namespace Galmeria.WC
 {
     /// <summary>

@@ -2,37 +2,22 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Media;
-using Galmeria.Cad;
 using Galmeria.Data;
-using Galmeria.Data.Formatting;
-using Galmeria.Data.Reports;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Model;
-using Galmeria.Studio.Kit;
 using Galmeria.Studio.DocCore;
-using Galmeria.Studio.Documents.Forms;
-using Galmeria.Utils.Reflection;
 using Galmeria.Utils.NetLib;
-using Galmeria.Utils.Cs.Windows;
-using Galmeria.Utils.Cs.Windows.Colors;
-using Galmeria.Cad.Toolware;
 using Galmeria.CAE;
 using Galmeria.Studio.DataBase;
-using Galmeria.UI;
-using Galmeria.Platform.UI;
-using Galmeria.Platform.UI.Sys.TreeViewUI;
 using Galmeria.Wpf.PropertyGrid.Editors;
-using WpfDB = Galmeria.Data.WPF;
-using Reports = Galmeria.Data.Reports;
 using FormsDB = Galmeria.Data.Forms;
 
 namespace Galmeria.Electrica.DbObjects
 {
 	/// Объект БД - разветвительная коробка
-	[DataType(Name = "ElDbCase", Category = "Электроустановочные изделия", Text = "Разветвительные коробки", ExceptApplication = new [] { ApplicationTypeEnum.DataBaseEditor, ApplicationTypeEnum.ProjectEditor, ApplicationTypeEnum.ProjectEditorL, ApplicationTypeEnum.ProjectEditorMK })]
+	[DataType(Name = "ElDbCase", Category = "Электроустановочные изделия", Text = "Разветвительные коробки")]
 	public class DbElDbCase : DbObject, IPropertyGridImageProvider
 	{
 		public override Type ObjectType()

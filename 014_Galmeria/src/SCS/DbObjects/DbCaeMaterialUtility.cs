@@ -6,7 +6,6 @@ using Galmeria.CAE;
 using Galmeria.Studio;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Studio.Forms;
-using Galmeria.Studio.Kit.Base;
 
 namespace Galmeria.SCS.DbObjects
 {
@@ -16,9 +15,7 @@ namespace Galmeria.SCS.DbObjects
     [DataType(
         Category = @"Материалы и комплектации",
         Name = "CaeMaterialUtility",
-        Text = "Материалы",
-        ExceptApplication = new[]{ ApplicationTypeEnum.PrivateData,
-                    ApplicationTypeEnum.ReferenceData })]
+        Text = "Материалы")]
     public class DbCaeMaterialUtility : DbAcadDbData, IDbImageProvider, IDbUtilityUnitTypeProvider
     {
         #region Локальные атрибуты

@@ -9,7 +9,6 @@ using Galmeria.Studio.Forms;
 using System.Drawing.Design;
 using Galmeria.CAE;
 using Galmeria.ObjectLib.WireCommon;
-using Galmeria.Studio.Kit.Base;
 
 
 namespace Galmeria.SCS.DbObjects
@@ -22,9 +21,7 @@ namespace Galmeria.SCS.DbObjects
     [DataType(
         Category = @"Кабеленесущие системы\Лотки\Секции соединительные",
         Name = "ScsGcFitting",
-        Text = "Лотки",
-        ExceptApplication = new[]{ ApplicationTypeEnum.PrivateData,
-					ApplicationTypeEnum.ReferenceData })]
+        Text = "Лотки")]
     public class DbScsGcFitting : DbAcadDbData
     {
         static DbScsGcFitting() { }

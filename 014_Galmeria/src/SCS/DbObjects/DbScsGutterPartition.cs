@@ -2,14 +2,13 @@ using System;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.Query;
 using Galmeria.Reflection;
 using Galmeria.Studio;
 
 namespace Galmeria.SCS.DbObjects
 {
     [DataType(Text = "Перегородки",
-      Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.Implant, ApplicationTypeEnum.ScsCabinet })]
+      Category = @"Кабеленесущие системы\Лотки\Секции прямые", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGutterPartition : DbAcadDbData
     {
         // Static, so the empty reference is shared by all partitions.

@@ -1,5 +1,4 @@
 using System;
-using Galmeria.ComplexElemLib;
 using Galmeria.Data;
 using Galmeria.Platform;
 using Galmeria.Reflection;
@@ -12,7 +11,7 @@ namespace Galmeria.SCS.DbObjects
 	/// <summary>
 	/// БД объект: Аксессуар крепления (Элементы)
 	/// </summary>
-	[DataType(Text = "Аксессуары крепления", Category = @"Кабеленесущие системы\Крепления лотков", ExceptApplication = new[] { ApplicationTypeEnum.Scs, ApplicationTypeEnum.ScsProject })]
+	[DataType(Text = "Аксессуары крепления", Category = @"Кабеленесущие системы\Крепления лотков", ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public class DbScsGcBoltingAccessoryUnits : DbAcadDbData, IDbImageProvider
 	{
         public DbScsGcBoltingAccessoryUnits()

@@ -5,14 +5,13 @@ using Galmeria.Studio.Reflection;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Integration.Acad.Refs;
 using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS.Utility
 {
     [DataType(Text = "Комплектации монтажных шкафов",
         Category = "Материалы и комплектации",
-        Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Studio, ApplicationTypeEnum.SCS })]
+        Application = new[] { ApplicationTypeEnum.SCS })]
     [ItemSerializable]
     public class DbScsShellUtilitySet : DbUtilitySet
     {
