@@ -59,14 +59,6 @@ namespace Galmeria.Data
             OnPropertyChanged("Category");
         }
 
-        /// <summary>
-        /// Sets a field that the category depends on, raising OnCategoryChanged when the value changes.
-        /// </summary>
-        protected void SetCategoryChangedValue<T>(ref T valRef, T newValue)
-        {
-            CategoryUtils.SetCategoryChangedValue(ref valRef, newValue, this);
-        }
-
         protected void OnPropertyChanged(string propertyName)
         {
             var handler = PropertyChanged;
