@@ -45,6 +45,7 @@ namespace Galmeria.Studio.Tests.Shell
                 IDocumentType noteType = studio.DocTypes.Cast<IDocumentType>().Single(t => t.Object == typeof(TestNote));
 
                 IWorkspace workspace = studio.Workspace;
+                int messages = StudioShell.Messages.Texts.Count;
                 workspace.Create();
                 workspace.SaveAs(Path.Combine(folder, "work.csw"));
                 IProject project = workspace.AddNew(type, Path.Combine(folder, "first.tprj"));
@@ -57,7 +58,7 @@ namespace Galmeria.Studio.Tests.Shell
                 Assert.False(workspace.IsOpened);
 
                 workspace.Open(Path.Combine(folder, "work.csw"));
-                Assert.True(StudioShell.Messages.Texts.Count == 0, string.Join("\n", StudioShell.Messages.Texts));
+                Assert.True(StudioShell.Messages.Texts.Count == messages, string.Join("\n", StudioShell.Messages.Texts));
 
                 IProject reopened = workspace.Projects[0];
                 Assert.Equal("first", reopened.Name);
