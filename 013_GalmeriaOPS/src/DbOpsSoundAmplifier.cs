@@ -68,7 +68,7 @@ namespace Galmeria.OPS
         /// <summary>Изображение.</summary>
         /// <value>The image.</value>
         public override Enum Image
-            { get { return Images.CtrlPanel; } }
+            { get { return Galmeria.CAE.Images.CtrlPanel; } }
         #endregion
         }
     }

@@ -5,6 +5,7 @@ using System.Text;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Electrica;
+using Galmeria.ObjectLib.WireCommon;
 using Galmeria.OPS.DbObjects;
 using Galmeria.OPS.Reports;
 using Galmeria.Reflection;
@@ -16,8 +17,8 @@ namespace Galmeria.OPS
   /// <summary>
   /// Detector device; connected through a single slave socket to a controller or control panel.
   /// </summary>
-  [Studio.DocCore.NoteTable(Text = "Извещатели")]
-  public class OpsAnnunciator : OpsDevice, ICaeConsumerSectionObject
+  [Galmeria.Reflection.NoteTable(Text = "Извещатели")]
+  public class OpsAnnunciator : OpsDevice, ICaeConsumerSectionObject, IPortSlave
   {
     public new const int version = 18;
 

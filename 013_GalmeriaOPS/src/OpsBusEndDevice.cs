@@ -1,10 +1,10 @@
 using System;
+using Galmeria.Data;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Kit;
 using Galmeria.SCS;
 using Galmeria.OPS.DbObjects;
-using GalmeriaStudioEx;
 
 namespace Galmeria.OPS
     {

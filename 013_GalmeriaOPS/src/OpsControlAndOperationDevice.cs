@@ -11,7 +11,6 @@ using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Utils;
-using Galmeria.Utils.EventExtensions;
 
 namespace Galmeria.OPS
 {
@@ -38,7 +37,7 @@ namespace Galmeria.OPS
 
         [TypeConverter(typeof(DbIdConverter))]
         [PropertyOrder(101)]
-        [PropPageButton(Text = "Привязка к БД", Icon = Images.Edit, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
+        [PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Acad.Images.Edit, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
         [Editor(typeof(DbIdEditor<OpsDeviceDbIdChangerButtonHandler>), typeof(UITypeEditor))]
         [Reflection.Property(Text = "Привязка к БД", Category = CommonCategories.Common)]
         [RefreshProperties(RefreshProperties.All)]

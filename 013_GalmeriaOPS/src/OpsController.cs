@@ -5,10 +5,8 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Data.UI;
-using Galmeria.Model;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.OPS.DbObjects;
-using Galmeria.OPS.Params;
 using Galmeria.Reflection;
 using Galmeria.SCS;
 using Galmeria.Studio.Reflection;
@@ -19,7 +17,7 @@ namespace Galmeria.OPS
 	/// Network controller, always a master device. Its number is the "Номер СУ" used in marks of
 	/// the devices below it.
 	/// </summary>
-	[SpecTable("Сетевые устройства", Category = "Приборы приемно-контрольные")]
+	[SpecTable(Text = "Сетевые устройства", Category = "Приборы приемно-контрольные")]
 	[UgoType((int) OpsObjectsEnum.NET_CONTROLLER, Version = version, Text = "Сетевые устройства")]
 	public class OpsController : OpsDevice, IControlDevice, IObjectContextMnuCommandProvider, IMasterDeviceNumberProvider, IOpsSchemaObject, IBusDevice
 	{
@@ -40,7 +38,7 @@ namespace Galmeria.OPS
 			return DbOpsController.EmptyObjRef;
 		}
 
-		[PropPageButton(Text = "Привязка к БД", Icon = Images.SvgPaper_In_PlusSvg, HandlerType = typeof (OpsDeviceDbIdChangerButtonHandler))]
+		[PropPageButton(Text = "Привязка к БД", Icon = Galmeria.CAE.Images.SvgPaper_In_PlusSvg, HandlerType = typeof (OpsDeviceDbIdChangerButtonHandler))]
 		[PropertyOrder(101)]
 		[Property(Text = "Привязка к БД", Category = CommonCategories.Common)]
 		[TypeConverter(typeof (DbIdConverter))]

@@ -12,8 +12,6 @@ using Galmeria.Controls.UI;
 using Galmeria.Data;
 using Galmeria.Data.UI;
 using Galmeria.Electrica;
-using Galmeria.Electrica.Utils;
-using Galmeria.ObjectKit.Common;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.OPS.Box;
 using Galmeria.OPS.DbObjects;
@@ -30,7 +28,7 @@ namespace Galmeria.OPS
   /// ports, each slave socket linking to at most one master socket on a controlling device.
   /// </summary>
   [DebuggerDisplay("Label = {Label} Type = {GetType()}")]
-  [Studio.DocCore.NoteTable(Text = "Оборудование ОПС")]
+  [Galmeria.Reflection.NoteTable(Text = "Оборудование ОПС")]
   public class OpsDevice : ScsVerticalCableObject, IPortMaster, IPortMasterSlave, IPortArchitecture,
                           ILabeledObject, ICaeDevice, ICaeSubFiderObjects, IFidersShell, IBusDevice, IMultiLetterCodeProvider
   {
@@ -148,7 +146,7 @@ namespace Galmeria.OPS
     [TypeConverter(typeof(DbIdConverter))]
     [Reflection.Property(Text = "Привязка к БД", Category = CommonCategories.Main)]
     [Reflection.PropPageButton(Text = "Привязка к БД",
-                     Icon = Images.DbIdLink,
+                     Icon = Galmeria.CAE.Images.DbIdLink,
                      HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
     [RefreshProperties(RefreshProperties.All)]
     [Editor(typeof(DbIdEditor<OpsDeviceDbIdChangerButtonHandler>), typeof(UITypeEditor))]
@@ -225,7 +223,7 @@ namespace Galmeria.OPS
     #region Выноска трассы
 
     [Reflection.PropertyOrder(121)]
-    [Studio.DocCore.NoteField(Text = "Высота установки (мм) [Выноска]")]
+    [Galmeria.Reflection.NoteField(Text = "Высота установки (мм) [Выноска]")]
     public string MountingHeightStr
     {
       // Height is in metres and shown in millimetres with an explicit sign, e.g. 2.5 gives "+2500"

@@ -1,4 +1,5 @@
 using System;
+using Galmeria.Data;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Text;
@@ -10,7 +11,6 @@ using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.OPS.DbObjects;
 using Galmeria.SCS;
-using GalmeriaStudioEx;
 
 namespace Galmeria.OPS
     {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.Acad;
-using Galmeria.Acad.ToolwareModule;
-using Galmeria.Acad.ToolwareModule.AcadServices;
 using Galmeria.ModuleBase;
 using Galmeria.SCS;
 using Galmeria.Utils;

@@ -2,7 +2,6 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.OPS.DbObjects;
 using Galmeria.Data;
-using Galmeria.Data.SpecDB.BD;
 
 
 namespace Galmeria.OPS

@@ -4,7 +4,6 @@ using System.Text;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Data;
-using Galmeria.Model;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Platform;
 using Galmeria.Reflection;

@@ -5,6 +5,7 @@ namespace Galmeria.OPS
     using Galmeria.Acad;
     using Galmeria.CAE;
     using Galmeria.Data;
+    using Galmeria.ObjectLib.WireCommon;
     using Galmeria.OPS.DbObjects;
     using Galmeria.OPS.Reports;
     using Galmeria.OPS.Reports.SchemaReport;

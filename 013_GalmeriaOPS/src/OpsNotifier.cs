@@ -2,21 +2,17 @@ using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Studio.DocCore;
 using System.ComponentModel;
-using Galmeria.Studio.Model;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Linq;
 using Galmeria.Data;
 using Galmeria.Studio.Forms;
-using Galmeria.Acad.Core.OfficeUtils;
 using Galmeria.CAE.MarkService;
 using Galmeria.Platform;
 using Galmeria.OPS.DbObjects;
 using Galmeria.Reflection;
-using Galmeria.Controls.Services;
 using Galmeria.Data.UI;
-using Galmeria.Studio.Model.Events;
 using Galmeria.Electrica;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Utils.NetLib;
@@ -27,7 +23,7 @@ namespace Galmeria.OPS
 	/// <summary>
 	/// оповещатели
 	/// </summary>
-	[Galmeria.Studio.DocCore.NoteTable(Text = "Оповещатели")]
+	[Galmeria.Reflection.NoteTable(Text = "Оповещатели")]
 	[Galmeria.CAE.SpecTable(Text = "Оповещатель", Category = "Оповещатели")]
 	[Galmeria.Acad.UgoType(5004, Text = "Оповещатели", Version = OpsNotifier.version)]
 	[Galmeria.Studio.Forms.PropertyGridMenuProvider(typeof(OpsNotifierMenu))]
@@ -195,7 +191,7 @@ namespace Galmeria.OPS
 		/// </summary>
 		[Galmeria.Reflection.Property(Text = "Pуст, Установленная мощность, Вт", Category = "2. Оповещение", Description = "Выставленная мощность одного извещателя, Вт")]
 		[PropertyOrder(206)]
-		[Galmeria.Studio.DocCore.NoteField(Text = "Pуст, Установленная мощность, Вт")]
+		[Galmeria.Reflection.NoteField(Text = "Pуст, Установленная мощность, Вт")]
 		[DynamicPropertyFilter(nameof(IsPowerSPL), "True", "Да")]
 		[Galmeria.CAE.SpecField(Text = "Pуст, Установленная мощность, Вт")]
 		public double Power

@@ -4,9 +4,7 @@ using Galmeria.CAE.AttacherComponent;
 using Galmeria.Electrica;
 using Galmeria.ModuleBase;
 using Galmeria.OPS.Box;
-using Galmeria.Platform.Selection;
 using Galmeria.SCS;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.OPS

@@ -1,10 +1,10 @@
 using System;
+using Galmeria.Data;
 using System.ComponentModel;
 using System.Text;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.OPS.DbObjects;
-using Galmeria.OPS.Fire1;
 using Galmeria.SCS;
 
 namespace Galmeria.OPS

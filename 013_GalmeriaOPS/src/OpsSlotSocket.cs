@@ -22,7 +22,7 @@ namespace Galmeria.OPS
 {
     [UgoType(5001, Text = "OpsSlotSocket (ОПС)", Version = 16, IsVisibleInUgoEditor = false)]
     public class OpsSlotSocket
-        : AcadData, IPort, IPortSlave, IPortMasterSlave, IPortArchitecture, IDbIdProvider, IStructureCompose, IAcadObject, INode, IItemContainerOwner, INotifyPropertyChanged
+        : AcadData, IPort, IPortSlave, IPortMasterSlave, IPortArchitecture, IDbIdProvider, IStructureCompose, IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged
     {
         public const int version = 16;
 

@@ -1,7 +1,7 @@
 using System;
+using Galmeria.Data;
 using System.ComponentModel;
 using System.Text;
-using GalmeriaStudioEx;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.OPS.DbObjects;

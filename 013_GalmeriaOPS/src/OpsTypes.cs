@@ -205,7 +205,7 @@ namespace Galmeria.OPS
 
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
-        [TypeConverter(typeof(DbIdConverter))]
+        [TypeConverter(typeof(Galmeria.Acad.DbIdConverter))]
         [Reflection.Property(Text = "Привязка к БД", Category = CAE.DbCategories.CommonParameter, ReadOnly = false)]
         [Reflection.PropPageButton(Text = "Привязка к БД", Icon = Galmeria.Data.Images.link_edit, HandlerType = typeof(DbIdEditorButtonHandler))]
         public int DbId

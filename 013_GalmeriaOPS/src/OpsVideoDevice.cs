@@ -19,7 +19,7 @@ namespace Galmeria.OPS
     /// </summary>
     [SpecTable(Text = "Оборудование видеонаблюдения", Category = "Видеонаблюдение")]
     [Acad.UgoType(5032, Version = 17, Text = "Оборудование")]
-    public sealed class OpsVideoDevice : OpsDevice, IControlDevice
+    public sealed class OpsVideoDevice : OpsDevice, IControlDevice, IBusDevice
     {
         /// <summary>
         /// Версия объекта

@@ -145,5 +145,11 @@ namespace Galmeria.Data
 
         [Image("DataBaseView24.png")]
         DataBaseView24,
+
+        // The OPS devices' "link to the catalogue" buttons (013); blank placeholders.
+        ChangeDbId,
+        AbonentToDbId,
+        link_edit,
+        OpsControlDeviceGroup,
     }
 }

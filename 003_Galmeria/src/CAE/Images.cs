@@ -62,6 +62,10 @@ namespace Galmeria.CAE
         // The cabinet panel's and distribution cabinet's menu pictures (014); blank placeholders.
         UpAll,
         DownAll,
-        ConnectionGroup
+        ConnectionGroup,
+        // The OPS devices' pictures (013); blank placeholders.
+        DbIdLink,
+        SvgPaper_In_PlusSvg,
+        CtrlPanel
     }
 }

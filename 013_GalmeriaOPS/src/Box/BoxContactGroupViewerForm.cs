@@ -123,7 +123,7 @@ namespace Galmeria.OPS.Box
     private IContainer components;
     private SaveFormPosition _saveFormPosition;
     private Button _createContactGroup;
-    private TreeControl _treeControl;
+    private Galmeria.Studio.Forms.TreeControl _treeControl;
     private Button _chooseBtn;
     private Button _cancelBtn;
     private OpsBox _box;
@@ -140,7 +140,7 @@ namespace Galmeria.OPS.Box
     {
         components = new Container();
         _saveFormPosition = new SaveFormPosition( components );
-        _treeControl = new TreeControl();
+        _treeControl = new Galmeria.Studio.Forms.TreeControl();
         _createContactGroup = new Button();
         _cancelBtn = new Button();
         _chooseBtn = new Button();

@@ -20,7 +20,7 @@ namespace Galmeria.OPS.Box
             _slotSocketRef = new AcadObjectRef(this);
         }
 
-        [UgoProperty(PrpType = PropertyType.CadObj)]
+        [UgoProperty(PrpType = PropertyType.Conditional)]
         public AcadObjectRef SlotSocketRef
         {
             get { return _slotSocketRef; }

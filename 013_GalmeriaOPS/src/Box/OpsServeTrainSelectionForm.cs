@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Galmeria.Acad;
-using Galmeria.CAE.Project;
 using Galmeria.Studio.Tree;
 using Galmeria.Utils;
 

@@ -4,7 +4,6 @@ using Galmeria.Acad;
 using Galmeria.Data;
 using Galmeria.OPS.Box;
 using Galmeria.Studio.Attributes;
-using Galmeria.Studio.Sys;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.OPS.BusBuilder

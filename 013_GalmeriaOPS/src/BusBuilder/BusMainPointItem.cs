@@ -3,9 +3,7 @@ using System;
 using System.Linq;
 using Galmeria.Acad;
 using Galmeria.OPS.Box;
-using Galmeria.Studio.Kit;
 using Galmeria.Utils;
-using Galmeria.OPS.Device;
 #endregion
 
 namespace Galmeria.OPS.BusBuilder

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.Acad;
 using Galmeria.Common.Nets;
-using Galmeria.Common.OPS.ReportObjects;
 using Galmeria.OPS;
 using Galmeria.SCS;
 

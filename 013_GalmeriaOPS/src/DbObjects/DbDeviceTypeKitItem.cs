@@ -49,7 +49,7 @@ namespace Galmeria.OPS.DbObjects
 		/// <summary>
 		/// Тип устройства параектный
 		/// </summary>
-		[DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.Item)]
+		[DatabaseSerializable(PropertyType = Galmeria.Data.DbSerializablePropertyType.DbObject)]
 		public DbOpsDeviceType DeviceType
 		{
 			get { return _deviceType; }

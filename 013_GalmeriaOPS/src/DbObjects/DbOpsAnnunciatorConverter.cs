@@ -1,6 +1,5 @@
 using Galmeria.Data;
 using Galmeria.CAE;
-using Galmeria.CAE.Misc;
 using Galmeria.OPS.DbObjects;
 using Galmeria.Reflection;
 

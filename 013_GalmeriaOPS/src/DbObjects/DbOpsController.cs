@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Galmeria.Data;
-using Galmeria.Studio.Model;
-using Galmeria.Studio.DataBase.Model;
 using Galmeria.Reflection;
 using Galmeria.Studio.Reflection;
 

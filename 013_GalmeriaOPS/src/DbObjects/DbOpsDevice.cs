@@ -8,7 +8,6 @@ using Galmeria.Reflection;
 using Galmeria.Studio.Forms;
 using Galmeria.CAE;
 using Galmeria.Studio.Reflection;
-using Galmeria.Studio.Kit;
 using Galmeria.Studio.Tree;
 
 namespace Galmeria.OPS.DbObjects

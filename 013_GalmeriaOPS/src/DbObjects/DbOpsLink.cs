@@ -154,7 +154,7 @@ namespace Galmeria.OPS.DbObjects
             get { return _dbEmptyRef; }
         }
 
-        [Data(Text = @"Имя", Name = @"DbName", Main = true, Category = "1. Параметры подключения")]
+        [DataFieldPrimitive(Text = @"Имя", Name = @"DbName", Main = true, Category = "1. Параметры подключения")]
         [PropertyOrder(100)]
         public override string DbName
         {
@@ -176,7 +176,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(102)]
-        [Data(Name = @"SlotSocketType", Text = @"Тип подключения", Category = "1. Параметры подключения")]
+        [DataFieldPrimitive(Name = @"SlotSocketType", Text = @"Тип подключения", Category = "1. Параметры подключения")]
         public OpsLinkTypeEnum LinkType
         {
             get { return _linkType; }
@@ -195,7 +195,7 @@ namespace Galmeria.OPS.DbObjects
             set { LinkType = (OpsLinkTypeEnum)value; }
         }
 
-        [Data(Name = "AddressType", Text = "Тип шлейфа", DefaultValue = OpsAddressTypeEnum.NOT_DEFINED, Category = "2. Параметры шлейфа")]
+        [DataFieldPrimitive(Name = "AddressType", Text = "Тип шлейфа", DefaultValue = OpsAddressTypeEnum.NOT_DEFINED, Category = "2. Параметры шлейфа")]
         [PropertyOrder(103)]
         [DynamicPropertyFilter("SlotSocketType", new[]{"0","BUS"})]
         public OpsAddressTypeEnum AddressType
@@ -209,7 +209,7 @@ namespace Galmeria.OPS.DbObjects
             get { return (int)AddressType; }
             set { AddressType = (OpsAddressTypeEnum)value; }
         }
-        [Data(Name = "ThroughAddressing", Text = "Сквозная адресация всех устройств", DefaultValue = true, Category = "2. Параметры шлейфа")]
+        [DataFieldPrimitive(Name = "ThroughAddressing", Text = "Сквозная адресация всех устройств", DefaultValue = true, Category = "2. Параметры шлейфа")]
         [PropertyOrder(104)]
         [DynamicPropertyFilter("AddressType", new[] { "LINE", "2" })]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
@@ -220,7 +220,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(105)]
-        [Data(Name = "AddressCount", Text = "Количество адресов", DefaultValue = 128, Category = "2. Параметры шлейфа")]
+        [DataFieldPrimitive(Name = "AddressCount", Text = "Количество адресов", DefaultValue = 128, Category = "2. Параметры шлейфа")]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
         [DynamicPropertyFilter("AddressType", new[] { "ADDRESS", "1", "LINE", "2" })]
         public int AddressCount
@@ -235,7 +235,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(106)]
-        [Data(Name = @"BusSlotType", Text = @"Топология шлейфа", Category = "2. Параметры шлейфа")]
+        [DataFieldPrimitive(Name = @"BusSlotType", Text = @"Топология шлейфа", Category = "2. Параметры шлейфа")]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
         public OpsTrainTopologyTypeEnum BusSlotType
         {
@@ -258,7 +258,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(300)]
-        [Data(Name = "RangeAnnStart", Text = "Первый", DefaultValue = 1, Category = "3. Диапазон адресов для извещателей")]
+        [DataFieldPrimitive(Name = "RangeAnnStart", Text = "Первый", DefaultValue = 1, Category = "3. Диапазон адресов для извещателей")]
         [DynamicPropertyFilter("ThroughAddressing", "False")]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
         [DynamicPropertyFilter("AddressType", new[] { "LINE", "2" })]
@@ -276,7 +276,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(301)]
-        [Data(Name = "RangeAnnEnd", Text = "Последний", DefaultValue = 99, Category = "3. Диапазон адресов для извещателей")]
+        [DataFieldPrimitive(Name = "RangeAnnEnd", Text = "Последний", DefaultValue = 99, Category = "3. Диапазон адресов для извещателей")]
         [DynamicPropertyFilter("ThroughAddressing", "False")]
         [DynamicPropertyFilter("AddressType", new[] { "LINE", "2" })]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
@@ -294,7 +294,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(400)]
-        [Data(Name = "RangeAddressDevStart", Text = "Первый", DefaultValue = 1, Category = "4. Диапазон адресов для устройств")]
+        [DataFieldPrimitive(Name = "RangeAddressDevStart", Text = "Первый", DefaultValue = 1, Category = "4. Диапазон адресов для устройств")]
         [DynamicPropertyFilter("ThroughAddressing", "False")]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
         [DynamicPropertyFilter("AddressType", new[] { "LINE", "2" })]
@@ -312,7 +312,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(401)]
-        [Data(Name = "RangeAddressDevEnd", Text = "Последний", DefaultValue = 99, Category = "4. Диапазон адресов для устройств")]
+        [DataFieldPrimitive(Name = "RangeAddressDevEnd", Text = "Последний", DefaultValue = 99, Category = "4. Диапазон адресов для устройств")]
         [DynamicPropertyFilter("ThroughAddressing", "False")]
         [DynamicPropertyFilter("AddressType", new[] { "LINE", "2" })]
         [DynamicPropertyFilter("SlotSocketType", new[] { "0", "BUS" })]
@@ -328,7 +328,7 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(103)]
-        [Data(Text = @"Назначение электропитания", Category = "1. Параметры подключения")]
+        [DataFieldPrimitive(Text = @"Назначение электропитания", Category = "1. Параметры подключения")]
         [DynamicPropertyFilter("SlotSocketType", new[] { "6", "POWER" })]
         public ElLinkTypeEnum ElLinkType
         {
@@ -344,7 +344,7 @@ namespace Galmeria.OPS.DbObjects
             set { ElLinkType = (ElLinkTypeEnum)value; }
         }
 
-        [Data(Name = "SystemType", DefaultValue = OpsSystemType.NO, Visible = false)]
+        [DataFieldPrimitive(Name = "SystemType", DefaultValue = OpsSystemType.NO, Visible = false)]
         [PropertyOrder(108)]
         public OpsSystemType SystemTypeOld
         {
@@ -358,12 +358,12 @@ namespace Galmeria.OPS.DbObjects
             set { SystemTypeOld = (OpsSystemType)value; }
         }
 
-        [Data(Text = @"Диапазон напряжений, верхний, В", Category = "4. Электротехнические данные", DefaultValue = 30,
+        [DataFieldPrimitive(Text = @"Диапазон напряжений, верхний, В", Category = "4. Электротехнические данные", DefaultValue = 30,
             Name = "TrainVoltage", Visible = false)]
         [PropertyOrder(109)]
         public double VoltageRangeUpper { get; set; }
 
-        [Data(Text = @"Диапазон напряжений, нижний, В", Category = "4. Электротехнические данные", DefaultValue = 9,
+        [DataFieldPrimitive(Text = @"Диапазон напряжений, нижний, В", Category = "4. Электротехнические данные", DefaultValue = 9,
             Visible = false)]
         [PropertyOrder(110)]
         public double VoltageRangeLower { get; set; }

@@ -1,13 +1,7 @@
-using Galmeria.Cad.Model;
 using Galmeria.CAE;
 using Galmeria.Controls.UI;
 using Galmeria.Data;
-using Galmeria.Data.CatalogModel;
-using Galmeria.Object.Lib.Documents;
-using Galmeria.Object.Lib.Model;
-using Galmeria.Property.Editor.Eea;
 using Galmeria.Reflection;
-using Galmeria.Studio.Model;
 using Galmeria.Studio.Reflection;
 using Galmeria.Utils;
 using System;

@@ -12,7 +12,7 @@ namespace Galmeria.OPS.DbObjects
         private DbOpsReservePowerSupplyType _deviceType;
         private static IDbObject _dbEmptyRef;
 
-        [Data(Name = @"DeviceType", Text = @"Тип устройства", Category = "2. Технические данные",
+        [DataFieldPrimitive(Name = @"DeviceType", Text = @"Тип устройства", Category = "2. Технические данные",
             DefaultValue = DbOpsReservePowerSupplyType.UninterruptedPower)]
         [PropertyOrder(199)]
         public DbOpsReservePowerSupplyType DeviceType
@@ -27,15 +27,15 @@ namespace Galmeria.OPS.DbObjects
         }
 
         [PropertyOrder(201)]
-        [Data(Text = @"Номинальный выходной ток, А", Category = "2. Технические данные")]
+        [DataFieldPrimitive(Text = @"Номинальный выходной ток, А", Category = "2. Технические данные")]
         public double RatedOutputCurrent { get; set; }
 
         [PropertyOrder(202)]
-        [Data(Text = @"Емкость батарей, А*ч", Category = "2. Технические данные")]
+        [DataFieldPrimitive(Text = @"Емкость батарей, А*ч", Category = "2. Технические данные")]
         public double BatteryCapacity { get; set; }
 
         [PropertyOrder(203)]
-        [Data(Text = @"Выходное напряжение, В", Category = "2. Технические данные")]
+        [DataFieldPrimitive(Text = @"Выходное напряжение, В", Category = "2. Технические данные")]
         public double OutputVoltage { get; set; }
 
         public int DeviceTypeDbEnum

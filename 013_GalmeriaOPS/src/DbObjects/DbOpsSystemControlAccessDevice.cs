@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Galmeria.CAE;
-using Galmeria.CAE.Project.Pandora;
 using Galmeria.Data;
-using Galmeria.Db;
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.Reflection;
 using Galmeria.Studio.Reflection;
-using Galmeria.CAE.Project.Pandora.Components.Catalog;
-using Galmeria.CAE.Project.Pandora.Connectivity;
-using Galmeria.CAE.Project.Pandora.Mapping;
-using Galmeria.CAE.Project.Pandora.ObjectTypes.ArchitectureModel;
-using Galmeria.CAE.Module.Parameters;
 
 namespace Galmeria.OPS.DbObjects
 {    

@@ -131,7 +131,7 @@ namespace Galmeria.OPS.DbObjects {
         /// </summary>
         [Property(Text = "Привязка к БД", Category = "Свойства", EditorType = typeof(DbEditorExistObject))]
         [PropertyOrder(101)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbSerializable)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         public DbOpsLink DbSlotSocket {
             get { return this._dbSlotSocket; }
             set {
@@ -153,7 +153,7 @@ namespace Galmeria.OPS.DbObjects {
         /// </summary>
         [PropertyOrder(102)]
         [Property(Text = "Типы устройств", Category = "Свойства", ReadOnly = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbSerializable)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         public List<DbOpsDeviceType> DeviceTypes {
             // The list is read live from the linked record each time.
             get { return this.DbSlotSocket.GetDeviceTypes(); }

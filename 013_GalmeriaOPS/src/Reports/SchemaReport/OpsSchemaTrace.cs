@@ -3,7 +3,6 @@ using Galmeria.Acad;
 
 using Galmeria.ObjectLib.WireCommon;
 using Galmeria.SCS;
-using GalmeriaStudioEx;
 #endregion
 
 namespace Galmeria.OPS.Reports.SchemaReport

@@ -11,6 +11,13 @@ namespace Galmeria.ObjectLib.WireCommon
     {
         public const string Characteristic = "Дополнительные характеристики";
         public const string Calc_param = "Параметры, детализирующие расчет кабеля";
+        // The OPS devices' categories (013).
+        public const string Main = "Основные";
+        public const string MainGroup = Main;
+        public const string Common = "Общие";
+        public const string None = "Прочее";
+        public const string Reference = "Справочные данные";
+        public const string Technical = "Технические данные";
     }
     /// <summary>
     /// Numbered by position from db = 0, so each member is an image index: Canal is 11 and CcCork
