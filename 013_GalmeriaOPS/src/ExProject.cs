@@ -307,6 +307,8 @@ namespace Galmeria.OPS
         NOT_ADDRESS,
         ADDRESS,
         ADDRESS_ANALOGOUS,
+        // The kind a line loop refuses (OpsSlotSocket); no catalogue entry offers it.
+        EMPTY,
     }
 
     [Reflection.Enum(

@@ -63,18 +63,18 @@ namespace Galmeria.OPS
 
     public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
     {
-      noteType = CadNoteTypeList.Single;
+      noteType = CadNoteTypeList.UP_LINE_TYPE;
       strData = null;
       // -1 marks that no arrow type is chosen.
       arrowType = (AcadNoteLineArrow)(-1);
       switch (type)
       {
         case NoteTypeEnum.Marking:
-          noteType = CadNoteTypeList.TwoLine;
+          noteType = CadNoteTypeList.DBL_TYPE;
           strData = new[] { Label };
           return true;
         case NoteTypeEnum.Dimension:
-          noteType = CadNoteTypeList.DoubleDimension;
+          noteType = CadNoteTypeList.DBL_TYPE;
           strData = new[] { Label, MountingHeight.ToString() };
           return true;
       }

@@ -62,7 +62,7 @@ namespace Galmeria.OPS
             {
             // Every out parameter is set before the switch, so the early false returns still leave
             // defined values.
-            noteType = CadNoteTypeList.None;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
             // -1 is outside the named arrow values and is left for the caller to read as "no arrow
             // chosen".
@@ -75,11 +75,11 @@ namespace Galmeria.OPS
                 case NoteTypeEnum.Callout:
                     return false;
                 case NoteTypeEnum.ArrowIndividual:
-                    noteType = CadNoteTypeList.OneRow;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new[] { Label };
                     break;
                 case NoteTypeEnum.ArrowConnected:
-                    noteType = CadNoteTypeList.TwoRow;
+                    noteType = CadNoteTypeList.DBL_TYPE;
                     // Two-row note: the label on the first row, the mounting height on the second,
                     // e.g. "1.2".
                     strData = new[] { Label, MountingHeight.ToString() };

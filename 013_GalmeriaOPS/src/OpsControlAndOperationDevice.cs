@@ -134,7 +134,7 @@ namespace Galmeria.OPS
             // The base menu items are added first; the order-setting command is added only for the
             // CreateEquip menu type.
             base.AppendMnuCommands(menuType);
-            if (menuType == ContextMnuCommandType.CreateEquip)
+            if (menuType == ContextMnuCommandType.COMMON)
                 OpsEquipOrderMnuCommand.AppendChooseEquipCommands();
         }
 

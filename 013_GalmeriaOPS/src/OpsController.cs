@@ -88,7 +88,7 @@ namespace Galmeria.OPS
 		{
 			noteType = default(Galmeria.Acad.CadNoteTypeList);
 			strData = null;
-			arrowType = Galmeria.Acad.AcadNoteLineArrow.ar_NO;
+			arrowType = Galmeria.Acad.AcadNoteLineArrow.NO_LINE;
 
 			const Galmeria.Acad.NoteTypeEnum t = Galmeria.Acad.NoteTypeEnum.Main;
 			switch (type)
@@ -98,11 +98,11 @@ namespace Galmeria.OPS
 				case Galmeria.Acad.NoteTypeEnum.Amount:
 					return false;
 				case Galmeria.Acad.NoteTypeEnum.Name:
-					noteType = Galmeria.Acad.CadNoteTypeList.lntypeUp;
+					noteType = Galmeria.Acad.CadNoteTypeList.UP_LINE_TYPE;
 					strData = new string[] {Label};
 					break;
 				case Galmeria.Acad.NoteTypeEnum.NameAndFunc:
-					noteType = Galmeria.Acad.CadNoteTypeList.lntypeUpDown;
+					noteType = Galmeria.Acad.CadNoteTypeList.DBL_TYPE;
 					// Mounting height is printed in metres, in the default number format.
 					strData = new string[] {Label, MountingHeight.ToString()};
 					break;
@@ -193,7 +193,7 @@ namespace Galmeria.OPS
 		public override void AppendMnuCommands(ContextMnuCommandType menuType)
 		{
 			base.AppendMnuCommands(menuType);
-			if (menuType == ContextMnuCommandType.AutoCreation)
+			if (menuType == ContextMnuCommandType.COMMON)
 			{
 				// The equipment choice commands are added only for the auto-creation menu, after
 				// the base commands.

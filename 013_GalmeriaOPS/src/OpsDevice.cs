@@ -621,15 +621,15 @@ namespace Galmeria.OPS
         }
         switch (fider.FiderType)
         {
-          case FiderTypeEnum.Normal:
+          case FiderTypeEnum.OUTPUT_FIDER:
             n++;
             fider.GroupNumber = n.ToString();
             break;
-          case FiderTypeEnum.Service:
+          case FiderTypeEnum.INPUT_FIDER:
             s++;
             fider.GroupNumber = prefix + s;
             break;
-          case FiderTypeEnum.Reserved:
+          case FiderTypeEnum.SECTION_FIDER:
             l++;
             fider.GroupNumber = l.ToString();
             break;

@@ -19,7 +19,7 @@ namespace Galmeria.OPS
                                               ToolwareModule.ObjContextMenuProvider.GetNewCmdIndex(), false);
             // The check keeps the "CreateEquip" handler from being registered twice when the menu
             // is built repeatedly. The item itself is still added on every call.
-            bool isHandled = ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.GalmeriaObject,
+            bool isHandled = ToolwareModule.MnuCommandHandler.isCommandHanlder(WiseObjectType.WO_UNKNOWN,
                                                                                "CreateEquip", null);
             // CreateOrderFunction must be assigned before the first call, because the delegate is
             // captured when the handler is registered.

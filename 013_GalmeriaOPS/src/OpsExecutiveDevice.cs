@@ -72,7 +72,7 @@ namespace Galmeria.OPS
         /// </returns>
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
             {
-            noteType = CadNoteTypeList.None;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
             arrowType = (AcadNoteLineArrow)(-1);
             switch (type)
@@ -81,11 +81,11 @@ namespace Galmeria.OPS
                 case NoteTypeEnum.Callout:
                     return false;
                 case NoteTypeEnum.ArrowIndividual:
-                    noteType = CadNoteTypeList.OneRow;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new[] { Label };
                     break;
                 case NoteTypeEnum.ArrowConnected:
-                    noteType = CadNoteTypeList.TwoRow;
+                    noteType = CadNoteTypeList.DBL_TYPE;
                     strData = new[] { Label, MountingHeight.ToString() };
                     break;
                 default:

@@ -188,7 +188,7 @@ namespace Galmeria.OPS
             // The second angleToVector call gives the angle between opposite axes, which is used
             // as the half-turn so the result is in degrees; the divisor is the same value
             // GetConeProjectionLength uses.
-            double angle = MathService.angleToVector(notifier.Rotation, (point - currentPoint)) * 180 / MathService.angleToVector(Point3d.AxeX, Point3d.AxeX * (-1), Point3d.AxeZ);
+            double angle = ToolwareModule.AcadServices.MathService.angleToVector(notifier.Rotation, (point - currentPoint)) * 180 / ToolwareModule.AcadServices.MathService.angleToVector(Point3d.AxeX, Point3d.AxeX * (-1), Point3d.AxeZ);
 
             if (Math.Abs(angle) > notifier.Db.ConeAngle / 2)
             {
@@ -204,7 +204,7 @@ namespace Galmeria.OPS
             // this height, presumably metres, into drawing millimetres.
             double h = notifier.MountingHeight - OpsNotifier.ListenHeight;
 
-            double abstractAngle = MathService.angleToVector(Point3d.AxeX, 
+            double abstractAngle = ToolwareModule.AcadServices.MathService.angleToVector(Point3d.AxeX, 
                                                              Point3d.AxeX * -1, 
                                                              Point3d.AxeZ);
 

@@ -59,7 +59,7 @@ namespace Galmeria.OPS
 		{
 			noteType = default(CadNoteTypeList);
 			strData = null;
-			arrowType = AcadNoteLineArrow.ar_NO;
+			arrowType = AcadNoteLineArrow.NO_LINE;
 
 			// With no sensor child, no callout is produced at all, not even the name.
 			var opsLinearSensor = GetChild<OpsLinearSensor>(typeof (OpsLinearSensor));
@@ -74,11 +74,11 @@ namespace Galmeria.OPS
 				case Galmeria.Acad.NoteTypeEnum.Amount:
 					return false;
 				case Galmeria.Acad.NoteTypeEnum.Name:
-					noteType = CadNoteTypeList.lntypeUp;
+					noteType = CadNoteTypeList.UP_LINE_TYPE;
 					strData = new string[] {Label};
 					break;
 				case Galmeria.Acad.NoteTypeEnum.NameAndFunc:
-					noteType = CadNoteTypeList.lntypeUpDown;
+					noteType = CadNoteTypeList.DBL_TYPE;
 					// The second callout line is the mounting height in metres, taken from the
 					// sensor.
 					strData = new string[] {Label, MountHeight.ToString()};

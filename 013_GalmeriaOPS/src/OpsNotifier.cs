@@ -369,9 +369,9 @@ namespace Galmeria.OPS
 
 		public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
 		{
-			noteType = CadNoteTypeList.Notice;
+			noteType = CadNoteTypeList.NO_TYPE;
 			strData = null;
-			arrowType = AcadNoteLineArrow.None;
+			arrowType = AcadNoteLineArrow.NO_LINE;
 
 			switch (type)
 			{
@@ -379,11 +379,11 @@ namespace Galmeria.OPS
 				case NoteTypeEnum.Panels:
 					return false;
 				case NoteTypeEnum.Specification:
-					noteType = CadNoteTypeList.Specification;
+					noteType = CadNoteTypeList.UP_LINE_TYPE;
 					strData = new[] { this.Label };
 					return true;
 				case NoteTypeEnum.Topology:
-					noteType = CadNoteTypeList.Topology;
+					noteType = CadNoteTypeList.DBL_TYPE;
 					strData = new[] { this.Label, this.MountingHeight.ToString() };
 					return true;
 			}
@@ -558,7 +558,7 @@ namespace Galmeria.OPS
 			// the picked point would be in a different space.
 			if (ToolwareModule.AcadServices.Database.getCurrentPaperId() != notifier.AcId.paperId) return;
 			Point3d ptTo;
-			if (ToolwareModule.AcadServices.Selection.selectUserPoint(notifier.Position, out ptTo, "Выберите точку") != ErrCode.OK)
+			if (ToolwareModule.AcadServices.Selection.selectUserPoint(notifier.Position, out ptTo, "Выберите точку") != ErrCode.sOK)
 				return;
 			// The vector is stored relative to the notifier position, so it stays valid if the
 			// notifier moves.
@@ -666,9 +666,9 @@ namespace Galmeria.OPS
 
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
         {
-	        noteType = CadNoteTypeList.Notice;
+	        noteType = CadNoteTypeList.NO_TYPE;
 	        strData = null;
-	        arrowType = AcadNoteLineArrow.None;
+	        arrowType = AcadNoteLineArrow.NO_LINE;
 
 	        switch (type)
 	        {
@@ -676,11 +676,11 @@ namespace Galmeria.OPS
 		        case NoteTypeEnum.Panels:
 			        return false;
 		        case NoteTypeEnum.Specification:
-			        noteType = CadNoteTypeList.Specification;
+			        noteType = CadNoteTypeList.UP_LINE_TYPE;
 			        strData = new[] {this.Label};
 			        return true;
 		        case NoteTypeEnum.Topology:
-			        noteType = CadNoteTypeList.Topology;
+			        noteType = CadNoteTypeList.DBL_TYPE;
 			        strData = new[] { this.Label, this.MountingHeight.ToString() };
 			        return true;
 	        }
@@ -735,7 +735,7 @@ namespace Galmeria.OPS
 			base.AppendMnuCommands(menuType);
 			// Equipment-order commands are added only for the edit menu; other menu types get only
 			// the base commands.
-			if (menuType !=ContextMnuCommandType.Edit)
+			if (menuType !=ContextMnuCommandType.COMMON)
 				return;
 			OpsEquipOrderMnuCommand.AppendChooseEquipCommands();
 		}

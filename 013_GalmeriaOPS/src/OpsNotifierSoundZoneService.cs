@@ -56,7 +56,7 @@ namespace Galmeria.OPS
                 var notifier = obj as OpsNotifier;
                 // The room is looked up at the notifier position on its own paper space.
                 var room = ToolwareModule.AreaContourAttacher.GetAreaForPoint(notifier.Net, typeof (ScsRoomContour),
-                                                                              notifier.AreaPosition,
+                                                                              ((IAreaObject)notifier).AreaPosition,
                                                                               notifier.AcId.paperId, true) as
                            ScsRoomContour;
                 // With no room the farthest point cannot be found, so only a user-set vector
@@ -86,7 +86,7 @@ namespace Galmeria.OPS
                 return;
             var zeroPoint = new Point3d(zeroCoord, zeroCoord, zeroCoord);
             var room = ToolwareModule.AreaContourAttacher.GetAreaForPoint(notifier.Net, typeof (ScsRoomContour),
-                                                                          notifier.AreaPosition, notifier.AcId.paperId,
+                                                                          ((IAreaObject)notifier).AreaPosition, notifier.AcId.paperId,
                                                                           true) as ScsRoomContour;
             if (room == null && !notifier.IsUserSupportingVector)
                 return;

@@ -197,7 +197,7 @@ namespace Galmeria.OPS
             // application menu only.
             base.AppendMnuCommands(menuType);
             // приложение
-            if (menuType == ContextMnuCommandType.Application)
+            if (menuType == ContextMnuCommandType.COMMON)
                 {
                 OpsEquipOrderMnuCommand.AppendChooseEquipCommands();
                 }

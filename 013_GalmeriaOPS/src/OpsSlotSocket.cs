@@ -98,7 +98,7 @@ namespace Galmeria.OPS
                 {
                     foreach (var port in devide.PortList)
                     {
-                        RemoveSlave(port);
+                        RemoveSlave((AcadMasterSlaveObject)port);
                     }
                 }
                 var slot = obj as OpsSlotSocket;
@@ -693,11 +693,11 @@ namespace Galmeria.OPS
                     switch (Db.ElLinkType)
                     {
                         case ElLinkTypeEnum.INPUT:
-                            return Images.Inlet32x32;
+                            return Galmeria.CAE.Images.Inlet32x32;
                         case ElLinkTypeEnum.OUTPUT:
-                            return Images.Outlet32x32;
+                            return Galmeria.CAE.Images.Outlet32x32;
                         case ElLinkTypeEnum.SWITCH:
-                            return Images.PassThrowLink32x32;
+                            return Galmeria.CAE.Images.PassThrowLink32x32;
                     }
                 }
                 return Db.Image;

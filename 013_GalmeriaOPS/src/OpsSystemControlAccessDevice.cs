@@ -81,7 +81,7 @@ namespace Galmeria.OPS
         public override bool GetNoteData(NoteTypeEnum type, out CadNoteTypeList noteType, out AcadNoteLineArrow arrowType, out string[] strData)
             {
             // The out values are preset so the false branches still leave them assigned.
-            noteType = CadNoteTypeList.None;
+            noteType = CadNoteTypeList.NO_TYPE;
             strData = null;
             // -1 is outside the named arrow values and means no arrow type.
             arrowType = (AcadNoteLineArrow)(-1);
@@ -91,11 +91,11 @@ namespace Galmeria.OPS
                 case NoteTypeEnum.Callout:
                     return false;
                 case NoteTypeEnum.ArrowIndividual:
-                    noteType = CadNoteTypeList.OneRow;
+                    noteType = CadNoteTypeList.UP_LINE_TYPE;
                     strData = new[] { Label };
                     break;
                 case NoteTypeEnum.ArrowConnected:
-                    noteType = CadNoteTypeList.TwoRow;
+                    noteType = CadNoteTypeList.DBL_TYPE;
                     strData = new[] { Label, MountingHeight.ToString() };
                     break;
                 default:
@@ -174,7 +174,7 @@ namespace Galmeria.OPS
             get
                 {
                 // Every type other than RIP is labeled as an access control system.
-                return Db.DbScaType == OpsScaTypeEnum.RIP ? RIP : SCA;
+                return Db.DbScaType == OpsScaTypeEnum.RESERVE_POWER_SUPPLY ? RIP : SCA;
                 }
             }
         }

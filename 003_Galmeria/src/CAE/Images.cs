@@ -66,6 +66,11 @@ namespace Galmeria.CAE
         // The OPS devices' pictures (013); blank placeholders.
         DbIdLink,
         SvgPaper_In_PlusSvg,
-        CtrlPanel
+        CtrlPanel,
+        Inlet32x32,
+        Outlet32x32,
+        PassThrowLink32x32,
+        ApplyChanges,
+        EditSupportAxis
     }
 }

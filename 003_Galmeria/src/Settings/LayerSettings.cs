@@ -33,8 +33,9 @@ namespace Galmeria.Settings
             return record;
         }
 
-        public void AddLayer(string categoryName, string descName, string layerName, CwColor layerColor,
-            bool isPrintable, LineWeigh lineWeigh)
+        // The OPS layers (013) give only the names, or the names, color and print flag.
+        public void AddLayer(string categoryName, string descName, string layerName, CwColor layerColor = default(CwColor),
+            bool isPrintable = true, LineWeigh lineWeigh = LineWeigh.Default)
         {
             // CategoryName and DescName are set after construction, so the constructor never sees
             // them.

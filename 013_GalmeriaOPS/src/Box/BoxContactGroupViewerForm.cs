@@ -159,13 +159,13 @@ namespace Galmeria.OPS.Box
         _treeControl.Location = new System.Drawing.Point(0, 1);
         _treeControl.Name = "_treeControl";
         _treeControl.PropertyGrid = null;
-        _treeControl.SelectionMode = SelectionModeEnum.SingleElementOnly;
+        _treeControl.SelectionMode = SelectionModeEnum.Single;
         _treeControl.ShowColapseChildrenButton = false;
         _treeControl.ShowImages = true;
         _treeControl.ShowItemImage = true;
         _treeControl.ShowNodeToolTips = true;
         _treeControl.Size = new System.Drawing.Size(370, 282);
-        _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.No;
+        _treeControl.Sorting = Galmeria.Studio.WPF.TreeControl.SortOrder.None;
         _treeControl.SortTable = null;
         _treeControl.TabIndex = 7;
         _treeControl.CheckBoxes = true;

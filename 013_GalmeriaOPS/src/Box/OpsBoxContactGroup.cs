@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using Galmeria.Acad;
+using static Galmeria.Acad.ToolwareModule;
+using static Galmeria.CAE.CaeModule;
 using Galmeria.CAE;
 using Galmeria.Controls.UI;
 using Galmeria.Data;
@@ -221,12 +223,12 @@ namespace Galmeria.OPS.Box
 			{
                 // With both sides filled, NO_RETURN is refused without notice and the old value
                 // stays.
-                if (GetContacts().Count == 2 && value == OpsBoxCableRoutingEnum.NO_RETURN)
+                if (GetContacts().Count == 2 && value == OpsBoxCableRoutingEnum.WITHOUT_RETURN)
                     return;
                 
                 // Switching to NO_RETURN removes the existing return link first, so no return
                 // connection is left behind.
-                if (value != BoxCableRouting && value == OpsBoxCableRoutingEnum.NO_RETURN)
+                if (value != BoxCableRouting && value == OpsBoxCableRoutingEnum.WITHOUT_RETURN)
                 {
                     DeleteBoxConnection(true);
                 }
@@ -322,7 +324,7 @@ namespace Galmeria.OPS.Box
 				IAcadObject iAcadObject = Device;
 				if (iAcadObject is OpsBoxContactGroup)
 					return false; 
-				if (BoxCableRouting == OpsBoxCableRoutingEnum.NO_RETURN)
+				if (BoxCableRouting == OpsBoxCableRoutingEnum.WITHOUT_RETURN)
 					return false;
 				return true;
 			}

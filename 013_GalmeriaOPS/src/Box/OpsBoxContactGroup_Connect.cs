@@ -6,6 +6,8 @@ using System.Text;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using Galmeria.Acad;
+using static Galmeria.Acad.ToolwareModule;
+using static Galmeria.CAE.CaeModule;
 using Galmeria.CAE;
 using Galmeria.Controls.UI;
 using Galmeria.Data;
@@ -395,7 +397,7 @@ namespace Galmeria.OPS.Box
                 return;
             }
             // В сторону ЛКП
-            if (BoxCableRouting == OpsBoxCableRoutingEnum.NO_RETURN)
+            if (BoxCableRouting == OpsBoxCableRoutingEnum.WITHOUT_RETURN)
             {
                 string systemOutgoingCables = String.Empty;
                 foreach (OpsBoxContact contact in contacts)

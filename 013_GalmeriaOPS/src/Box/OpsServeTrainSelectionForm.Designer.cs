@@ -71,7 +71,7 @@ namespace Galmeria.OPS.Box
             this._treeControl.Location = new System.Drawing.Point(1, 1);
             this._treeControl.Name = "_treeControl";
             this._treeControl.PropertyGrid = null;
-            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.ExtendedSelect;
+            this._treeControl.SelectionMode = Galmeria.Studio.Forms.SelectionModeEnum.MultiExtended;
             this._treeControl.ShowColapseChildrenButton = false;
             this._treeControl.ShowImages = true;
             this._treeControl.ShowItemImage = false;

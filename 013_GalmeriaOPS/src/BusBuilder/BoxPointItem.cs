@@ -66,7 +66,7 @@ namespace Galmeria.OPS.BusBuilder
 			OpsBoxContactGroup nextContactGroup = null;
 			// For separate cables the first opposite group is taken as is, without looking at
 			// connected devices.
-			if ( ContactGroup.BoxCableRouting == OpsBoxCableRoutingEnum.SEPARATELY_CABELS )
+			if ( ContactGroup.BoxCableRouting == OpsBoxCableRoutingEnum.DIFFERENT_CABLE_RETURN )
 			{
 				var opposites = Box.GetOpositeGroups( ContactGroup );
 				if ( opposites.Count > 0 )
@@ -242,7 +242,7 @@ namespace Galmeria.OPS.BusBuilder
 		internal PointItem GetReturnWay(OpsDevice mainObject)
 		{
 			OpsBoxContactGroup nextContactGroup = null;
-			if ( ContactGroup.BoxCableRouting == OpsBoxCableRoutingEnum.SEPARATELY_CABELS )
+			if ( ContactGroup.BoxCableRouting == OpsBoxCableRoutingEnum.DIFFERENT_CABLE_RETURN )
 			{
 				var opposites = Box.GetOpositeGroups( ContactGroup );
 				if ( opposites.Count > 0 )

@@ -128,9 +128,9 @@ namespace Galmeria.OPS.BusBuilder
         {
             get
             {
-                // With BY_LENGTH the length comes from the segments and the value set here is
+                // With Precise the length comes from the segments and the value set here is
                 // ignored; otherwise the stored value is used.
-                if (TraceRoutingMethod == TraceRoutingMethodEnum.BY_LENGTH)
+                if (TraceRoutingMethod == TraceRoutingMethodEnum.Precise)
                     return GetLength();
                 else
                     return _length;

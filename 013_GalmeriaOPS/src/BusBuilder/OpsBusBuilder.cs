@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Galmeria.CAE;
 using Galmeria.Acad;
+using static Galmeria.Acad.ToolwareModule;
+using Galmeria.Studio;
 using Galmeria.Common.Nets;
 using Galmeria.SCS;
 using Galmeria.Studio.Tree;
@@ -194,7 +196,7 @@ namespace Galmeria.OPS.BusBuilder
                 {
                     // Each record adds its cable Count times to the real tray. Sections that are
                     // not SCS traces, or that have no real wire trace behind them, are skipped.
-                    realTrace.AppendCable(ApplicationTypeEnum.OTLSHOTS, CableTypeEnum.Forward, trace.SegmentId, slotRecord.Slot.AcId, new GlobalId(),
+                    realTrace.AppendCable(ApplicationTypeEnum.OPS, CableTypeEnum.CONTROL, trace.SegmentId, slotRecord.Slot.AcId, new GlobalId(),
                         slotRecord.Cord.Db, slotRecord.Count);
                 }
 
@@ -350,9 +352,8 @@ namespace Galmeria.OPS.BusBuilder
 
             PointItem lastItem = RouteWay(net.RootItem, ref stCounter, controlName, nodeCount, ref currentNumber, slaveSocketList, usingCord, slotSocket);
 
-            // A ring is closed only when both the link type and the bus slot type of the output
-            // are Ring.
-            if((slotSocket.Db as OpsSlotSocketDb).LinkType == SlotLinkTypeEnum.Ring && (slotSocket.Db as OpsSlotSocketDb).BusSlotType == OpsTrainTopologyTypeEnum.RING)
+            // A ring is closed only when the output is a loop (BUS) whose topology is RING.
+            if(slotSocket.Db.LinkType == OpsLinkTypeEnum.BUS && slotSocket.Db.BusSlotType == OpsTrainTopologyTypeEnum.RING)
             {
                 // lastItem comes from RouteWay and is never null: with no next object it returns
                 // the root itself.
@@ -459,7 +460,7 @@ namespace Galmeria.OPS.BusBuilder
             // A single-cable box, or no box at all, closes the ring with one direct segment back
             // to the master, followed by a second master point. Otherwise the ring goes back
             // through the boxes' return ways.
-            if (box == null || box.ContactGroup.BoxCableRouting == OpsCableRoutingEnum.One)
+            if (box == null || box.ContactGroup.BoxCableRouting == OpsBoxCableRoutingEnum.SAME_CABLE_RETURN)
             {
                 var segment = GetPathSegment(root.MainObject, endDevice, ref segmentCounter, controlDeviceName, nodeCount, masterSlotSocket);
 
@@ -472,7 +473,7 @@ namespace Galmeria.OPS.BusBuilder
 
                 root.Children.Add(segment);
 
-                root.Children.Add(new BusPointItem(masterSlotSocket));
+                root.Children.Add(new BusPointItem(masterSlotSocket, masterSlotSocket.UsingCord));
             }
             else
             {
@@ -841,7 +842,7 @@ namespace Galmeria.OPS.BusBuilder
             // Dijkstra runs once per joint of the master. The first slave joint that can be
             // reached from it gives the route, which is not necessarily the shortest over all
             // joint pairs.
-            foreach (INode node in masterObj.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in masterObj.Nodes)
             {
                 IJointObject joint = node as IJointObject;
 
@@ -852,7 +853,7 @@ namespace Galmeria.OPS.BusBuilder
                 PerfomanceMeasurement.StartPerfomanceAccumulator("DijkstraAlgorithm.DoDijkstra");
                 DijkstraResult res = masterObj.Net.DijkstraAlgorithm.DoDijkstra(joint as IDijkstraJoint);
                 PerfomanceMeasurement.StopPerfomanceAccumulator("DijkstraAlgorithm.DoDijkstra");
-                foreach (INode slaveNode in slaveObj.Nodes)
+                foreach (Galmeria.Common.Nets.INode slaveNode in slaveObj.Nodes)
                 {
                     IJointObject slaveJoint = slaveNode as IJointObject;
 
@@ -959,7 +960,7 @@ namespace Galmeria.OPS.BusBuilder
         {
             BusSegmentItem busSegmentItem = new BusSegmentItem(segmentCounter, controlDeviceName);
 
-            foreach (INode node in masterObj.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in masterObj.Nodes)
             {
                 IJointObject joint = node as IJointObject;
 
@@ -990,7 +991,7 @@ namespace Galmeria.OPS.BusBuilder
                 return false;
             }
 
-            foreach (INode node in (joint as Node).Nodes)
+            foreach (Galmeria.Common.Nets.INode node in (joint as Node).Nodes)
             {
                 ScsTraceSegment trace = node as ScsTraceSegment;
 
@@ -1010,13 +1011,13 @@ namespace Galmeria.OPS.BusBuilder
 
             }
 
-            foreach (INode node in (joint as Node).Nodes)
+            foreach (Galmeria.Common.Nets.INode node in (joint as Node).Nodes)
             {
                 ScsTraceSegment trace = node as ScsTraceSegment;
 
                 if (trace != null)
                 {
-                    foreach (INode inner in trace.Nodes)
+                    foreach (Galmeria.Common.Nets.INode inner in trace.Nodes)
                     {
                        IJointObject innerJoint = inner as IJointObject;
 

@@ -202,7 +202,7 @@ namespace Galmeria.OPS.BusBuilder
         private static Way GetWay(IAcadObject obj1, IAcadObject obj2)
         {
             var links = new List<IFarLinkObject>();
-            foreach (INode node in obj1.Net.Nodes)
+            foreach (Galmeria.Common.Nets.INode node in obj1.Net.Nodes)
             {
                 var farLinkObject = node as IFarLinkObject;
                 if (farLinkObject == null)

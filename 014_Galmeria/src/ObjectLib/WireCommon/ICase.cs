@@ -126,5 +126,9 @@ namespace Galmeria.ObjectLib.WireCommon
         Panel,
         AddOpsSlotSocket,
         CabelOrganaizer,
+        // The OPS train kit's link pictures (013).
+        CwDeviceInput,
+        CwDeviceOut,
+        CwDeviceSwitch,
     }
 }
