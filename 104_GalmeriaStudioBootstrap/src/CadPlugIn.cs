@@ -4,6 +4,7 @@ using Galmeria.CAE;
 using Galmeria.ComplexElemLib;
 using Galmeria.Data;
 using Galmeria.ModuleBase;
+using Galmeria.OPS;
 using Galmeria.SCS;
 using Galmeria.Studio.Core;
 using Galmeria.Utils;
@@ -40,6 +41,7 @@ namespace Galmeria.Studio.Bootstrap
             Platform.attachModule(new CaeModule());
             Platform.attachModule(new ElemLibModule());
             Platform.attachModule(new ScsWireCommonModule());
+            Platform.attachModule(new OpsModule());
             if (Platform.runSystem() != 1)
                 throw new InvalidOperationException("The CAD plug-in's modules did not start.");
 
