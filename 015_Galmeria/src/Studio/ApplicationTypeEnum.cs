@@ -44,6 +44,8 @@ namespace Galmeria.Studio
 		MECHANICAL = 24,
 		ProServer = 25,
 		CAE = 26,
-		TransAM = 27
+		TransAM = 27,
+		// The OPS/SCS catalogue database editor (028).
+		ScsDataBaseEditor = 28
 	}
 }

@@ -11,10 +11,8 @@ using Galmeria.Platform;
 using Galmeria.Data;
 
 using Galmeria.CAE;
-using Galmeria.CAE.Config;
-using Galmeria.CAE.Services;
 using Galmeria.CAE.GraphEditor;
-using Galmeria.CAE.CaeModule;
+using static Galmeria.CAE.CaeModule;
 
 using Galmeria.DocumentReport;
 
@@ -47,6 +45,8 @@ namespace ScsDataBaseEditor
             Application.ThreadException +=new System.Threading.ThreadExceptionEventHandler(ApplicationThreadException);
             Application.EnableVisualStyles();
             CwPlatformRegistrator.RegisterSingletons();
+            if (MonoHostServices.IsMono)
+                MonoHostServices.Register();
             try
             {
                 // Anything thrown during startup is logged here, so the process ends quietly
@@ -77,7 +77,12 @@ namespace ScsDataBaseEditor
             {
                 typeof(ToolwareModule).Assembly,
                 typeof(ScsTrace).Assembly,
+#if OPS_MODULE
                 typeof(OpsFirePointSensor).Assembly,
+#else
+                // 013's CAD objects wait for the rest of 013 (README); its catalogue tables are in the same assembly.
+                typeof(OpsFireSensorBase).Assembly,
+#endif
                 typeof(TreeControl).Assembly,
                 typeof(AddIn).Assembly,
                 typeof(GraphItem).Assembly
@@ -96,13 +101,19 @@ namespace ScsDataBaseEditor
             // folder.
             TableViewService.LoadTables();
 
+#if OPS_MODULE
             OpsModule.TrainResolver.initialize();
+#endif
 
             SetRbdAppInfo();
 
             Updater.CheckUpdates(true);
 
+#if OPS_MODULE
             DataBaseEditor.RunDbEditor(anonAssemblies, typeof(OpsFirePointSensor).Assembly);
+#else
+            DataBaseEditor.RunDbEditor(anonAssemblies, typeof(OpsFireSensorBase).Assembly);
+#endif
         }
 
         /// <summary>
