@@ -571,6 +571,8 @@ namespace Galmeria.Data
 			}
 			foreach (DataFieldParent dataField in DataType.DataFieldsParent)
 			{
+				// The parent's id, read back by DataFieldParent.GetParentData under the field's name.
+				_dataTable.Columns.Add(new DataColumn(dataField.Name) { DataType = typeof(int), DefaultValue = DBNull.Value });
 				foreach (DataFieldChild dataChildField in dataField.RelationType.DataFieldsChildren)
 				{
 					if (dataChildField.RelationField == dataField.Name)
