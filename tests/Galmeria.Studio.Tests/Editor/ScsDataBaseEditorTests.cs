@@ -80,6 +80,48 @@ namespace Galmeria.Studio.Tests.Editor
         }
     }
 
+    /// <summary>
+    /// The editor runs in an application domain of its own, as in a process of its own: under Mono a type that failed to
+    /// load once (the Kit's WPF tree, which other tests' windows hold) stays failed in its domain, and the editor's start
+    /// names it (typeof(TreeControl)); its process-wide state (the data model, the opened databases) stays out of the
+    /// other tests too.
+    /// </summary>
+    public static class EditorDomain
+    {
+        private static AppDomain _domain;
+
+        public static void Run(CrossAppDomainDelegate test)
+        {
+            lock (typeof(EditorDomain))
+            {
+                if (_domain == null)
+                {
+                    string folder = Path.GetDirectoryName(new Uri(typeof(EditorDomain).Assembly.CodeBase).LocalPath);
+                    _domain = AppDomain.CreateDomain("ScsDataBaseEditor", null, new AppDomainSetup { ApplicationBase = folder });
+                }
+                _domain.SetData("failure", null);
+                _domain.DoCallBack(test);
+                var failure = (string)_domain.GetData("failure");
+                if (failure != null)
+                    throw new Xunit.Sdk.XunitException(failure);
+            }
+        }
+
+        /// <summary>Runs in the editor's domain: a failure goes back to the test as text.</summary>
+        public static void Report(Action test)
+        {
+            try
+            {
+                EditorStart.Run();
+                test();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+    }
+
     public class ScsDataBaseEditorTests
     {
         private static void Click(IDataTypedSource table, string item)
@@ -91,97 +133,117 @@ namespace Galmeria.Studio.Tests.Editor
         [Fact]
         public void The_editor_starts_on_the_shipped_OPS_database_with_its_tables_and_goes_on_to_the_manager_window()
         {
-            EditorStart.Run();
+            EditorDomain.Run(StartInItsDomain);
+        }
 
-            Assert.Equal(ApplicationTypeEnum.ScsDataBaseEditor, CaeApplication.ApplicationType);
-            Assert.Equal(FormModeEnum.Change, DbModule.DataBaseManagerSrv.Mode);
-            Assert.IsType<CaeTableGenerator>(AddIn.ExcelGenerator);
-            Assert.Equal(EditorStart.DataFolder, DbModule.DataBaseManagerSrv.DbFolder);
-            IDataSource ops = EditorStart.OpsSource;
-            Assert.True(ops.IsOpened);
-            var tables = ops.DataTypedSources.Cast<IDataTypedSource>().Select(t => t.DataType.Type).ToList();
-            Assert.Contains(typeof(OpsFireSensorBase), tables);
-            Assert.Contains(typeof(DbOpsObjectiveLens), tables);
-            Assert.Contains(typeof(DbOpsInterfaceType), tables);
-            Assert.Contains(typeof(DbImages), tables);
-            // The empty file shipped got the tables on its first open.
-            Assert.True(new FileInfo(ops.Path).Length > 0);
-            // Under Mono the start ends at the manager window, which holds the Kit's WPF tree.
-            Assert.Contains("DataBaseManagerForm", EditorStart.Error.Message);
+        private static void StartInItsDomain()
+        {
+            EditorDomain.Report(() =>
+            {
+                Assert.Equal(ApplicationTypeEnum.ScsDataBaseEditor, CaeApplication.ApplicationType);
+                Assert.Equal(FormModeEnum.Change, DbModule.DataBaseManagerSrv.Mode);
+                Assert.IsType<CaeTableGenerator>(AddIn.ExcelGenerator);
+                Assert.Equal(EditorStart.DataFolder, DbModule.DataBaseManagerSrv.DbFolder);
+                IDataSource ops = EditorStart.OpsSource;
+                Assert.True(ops.IsOpened);
+                var tables = ops.DataTypedSources.Cast<IDataTypedSource>().Select(t => t.DataType.Type).ToList();
+                Assert.Contains(typeof(OpsFireSensorBase), tables);
+                Assert.Contains(typeof(DbOpsObjectiveLens), tables);
+                Assert.Contains(typeof(DbOpsInterfaceType), tables);
+                Assert.Contains(typeof(DbImages), tables);
+                // The empty file shipped got the tables on its first open.
+                Assert.True(new FileInfo(ops.Path).Length > 0);
+                // Under Mono the start ends at the manager window, which holds the Kit's WPF tree.
+                Assert.Contains("DataBaseManagerForm", EditorStart.Error.Message);
+            });
         }
 
         [Fact]
         public void A_row_added_through_the_tables_menu_and_saved_is_in_the_database_file()
         {
-            EditorStart.Run();
-            IDataSource ops = EditorStart.OpsSource;
-            IDataTypedSource bases = ops.DataTypedSources[typeof(OpsFireSensorBase)];
-            int before = bases.DataObjects.Count;
+            EditorDomain.Run(AddRowInItsDomain);
+        }
 
-            Click(bases, "Добавить объект");
-            IDataObject row = bases.DataObjects[before];
-            var sensorBase = row.LoadObject<OpsFireSensorBase>(true);
-            sensorBase.DbName = "Б-" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            sensorBase.DbSeries = "ИП 212";
-            ops.SaveObject(sensorBase, row.Id);
-            ops.Save();
-
-            using (var connection = new SqlCeConnection("Data Source=" + ops.Path))
-            using (var select = new SqlCeCommand("SELECT [Series] FROM [OpsFireSensorBase] WHERE [Name] = @name", connection))
+        private static void AddRowInItsDomain()
+        {
+            EditorDomain.Report(() =>
             {
-                connection.Open();
-                select.Parameters.Add(new SqlCeParameter("@name", sensorBase.DbName));
-                Assert.Equal("ИП 212", select.ExecuteScalar());
-            }
+                IDataSource ops = EditorStart.OpsSource;
+                IDataTypedSource bases = ops.DataTypedSources[typeof(OpsFireSensorBase)];
+                int before = bases.DataObjects.Count;
+
+                Click(bases, "Добавить объект");
+                IDataObject row = bases.DataObjects[before];
+                var sensorBase = row.LoadObject<OpsFireSensorBase>(true);
+                sensorBase.DbName = "Б-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                sensorBase.DbSeries = "ИП 212";
+                ops.SaveObject(sensorBase, row.Id);
+                ops.Save();
+
+                using (var connection = new SqlCeConnection("Data Source=" + ops.Path))
+                using (var select = new SqlCeCommand("SELECT [Series] FROM [OpsFireSensorBase] WHERE [Name] = @name", connection))
+                {
+                    connection.Open();
+                    select.Parameters.Add(new SqlCeParameter("@name", sensorBase.DbName));
+                    Assert.Equal("ИП 212", select.ExecuteScalar());
+                }
+            });
         }
 
         [Fact]
         public void A_table_goes_to_Excel_through_CaeTableGenerator_and_comes_back_through_it()
         {
-            EditorStart.Run();
-            IDataSource ops = EditorStart.OpsSource;
-            IDataTypedSource interfaces = ops.DataTypedSources[typeof(DbOpsInterfaceType)];
-            Click(interfaces, "Добавить объект");
-            IDataObject row = interfaces.DataObjects.Last();
-            var interfaceType = row.LoadObject<DbOpsInterfaceType>(true);
-            interfaceType.DbName = "Шлейф-" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            ops.SaveObject(interfaceType, row.Id);
-            ops.Save();
+            EditorDomain.Run(ExcelInItsDomain);
+        }
 
-            int running = Excel.ApplicationClass.Running.Count;
-            Click(interfaces, "Экпортировать в MS Excel");
-            Assert.Equal(running + 1, Excel.ApplicationClass.Running.Count);
-            Excel.ApplicationClass excel = Excel.ApplicationClass.Running.Last();
-            string file = Path.GetTempFileName();
-            try
+        private static void ExcelInItsDomain()
+        {
+            EditorDomain.Report(() =>
             {
-                excel.Workbooks[1].SaveAs(file);
-                excel.Quit();
-                List<IRow> rows = AddIn.ExcelGenerator.Read(file);
-                Assert.Contains(rows.Skip(2), r => r.Columns.Contains(interfaceType.DbName));
+                IDataSource ops = EditorStart.OpsSource;
+                IDataTypedSource interfaces = ops.DataTypedSources[typeof(DbOpsInterfaceType)];
+                Click(interfaces, "Добавить объект");
+                IDataObject row = interfaces.DataObjects.Last();
+                var interfaceType = row.LoadObject<DbOpsInterfaceType>(true);
+                interfaceType.DbName = "Шлейф-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                ops.SaveObject(interfaceType, row.Id);
+                ops.Save();
 
-                // The sheet imported into a new database: the interface type comes back as a row of its table.
-                string other = Path.Combine(Path.GetTempPath(), "galmeria-" + Guid.NewGuid().ToString("N") + ".sdf");
-                var target = AddIn.DataModel.CreateDataSource(typeof(DbOpsInterfaceType).Assembly);
-                target.Create(other);
-                CwPlatform.Silent = true;
-                ImportExportLog log;
+                int running = Excel.ApplicationClass.Running.Count;
+                Click(interfaces, "Экпортировать в MS Excel");
+                Assert.Equal(running + 1, Excel.ApplicationClass.Running.Count);
+                Excel.ApplicationClass excel = Excel.ApplicationClass.Running.Last();
+                string file = Path.GetTempFileName();
                 try
                 {
-                    log = (ImportExportLog)target.DataTypedSources[typeof(DbOpsInterfaceType)].ImportFromExcelRows(rows);
+                    excel.Workbooks[1].SaveAs(file);
+                    excel.Quit();
+                    List<IRow> rows = AddIn.ExcelGenerator.Read(file);
+                    Assert.Contains(rows.Skip(2), r => r.Columns.Contains(interfaceType.DbName));
+
+                    // The sheet imported into a new database: the interface type comes back as a row of its table.
+                    string other = Path.Combine(Path.GetTempPath(), "galmeria-" + Guid.NewGuid().ToString("N") + ".sdf");
+                    var target = AddIn.DataModel.CreateDataSource(typeof(DbOpsInterfaceType).Assembly);
+                    target.Create(other);
+                    CwPlatform.Silent = true;
+                    ImportExportLog log;
+                    try
+                    {
+                        log = (ImportExportLog)target.DataTypedSources[typeof(DbOpsInterfaceType)].ImportFromExcelRows(rows);
+                    }
+                    finally
+                    {
+                        CwPlatform.Silent = false;
+                    }
+                    target.Close();
+                    Assert.Contains(log.Entries, e => e.ErrorCode == ImportExportErrorCode.Successful && e.ObjectName == interfaceType.DbName);
+                    File.Delete(other);
                 }
                 finally
                 {
-                    CwPlatform.Silent = false;
+                    File.Delete(file);
                 }
-                target.Close();
-                Assert.Contains(log.Entries, e => e.ErrorCode == ImportExportErrorCode.Successful && e.ObjectName == interfaceType.DbName);
-                File.Delete(other);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            });
         }
     }
 }
