@@ -77,12 +77,7 @@ namespace ScsDataBaseEditor
             {
                 typeof(ToolwareModule).Assembly,
                 typeof(ScsTrace).Assembly,
-#if OPS_MODULE
                 typeof(OpsFirePointSensor).Assembly,
-#else
-                // 013's CAD objects wait for the rest of 013 (README); its catalogue tables are in the same assembly.
-                typeof(OpsFireSensorBase).Assembly,
-#endif
                 typeof(TreeControl).Assembly,
                 typeof(AddIn).Assembly,
                 typeof(GraphItem).Assembly
@@ -101,19 +96,13 @@ namespace ScsDataBaseEditor
             // folder.
             TableViewService.LoadTables();
 
-#if OPS_MODULE
             OpsModule.TrainResolver.initialize();
-#endif
 
             SetRbdAppInfo();
 
             Updater.CheckUpdates(true);
 
-#if OPS_MODULE
             DataBaseEditor.RunDbEditor(anonAssemblies, typeof(OpsFirePointSensor).Assembly);
-#else
-            DataBaseEditor.RunDbEditor(anonAssemblies, typeof(OpsFireSensorBase).Assembly);
-#endif
         }
 
         /// <summary>
