@@ -74,6 +74,8 @@ namespace Galmeria.Studio.Tests.Scs
                 }
                 Assert.Equal(shown + 1, StudioShell.Messages.Texts.Count);
                 Assert.Equal("Создание объектов возможно только в пространстве модели", StudioShell.Messages.Texts.Last());
+                // The shell's tests expect a session without messages.
+                StudioShell.Messages.Texts.RemoveAt(shown);
             });
         }
     }
