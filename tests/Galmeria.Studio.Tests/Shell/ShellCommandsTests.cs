@@ -78,6 +78,19 @@ namespace Galmeria.Studio.Tests.Shell
             Find<Button>(dialog, b => b.Text == "Open").PerformClick();
         }
 
+        /// <summary>
+        /// Answers the file dialog shown next with the file. Mono's dialog opens in the folder it showed last, kept in
+        /// the user's ~/.mono/mwf_config (shared by every Mono program and by earlier runs), and its thumbnail thread
+        /// deadlocks with the UI thread when that folder holds pictures and the file's type is then chosen: so the
+        /// dialog is opened in the file's own folder, as a user would go there first.
+        /// </summary>
+        private static void AnswerFileDialog(string path)
+        {
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(path) });
+            Answer(dialog => ChooseFile(dialog, path));
+        }
+
         [Fact]
         public void CreateProject_WithAnEmptyName_IsRefusedWithTheFormsMessage()
         {
@@ -123,7 +136,7 @@ namespace Galmeria.Studio.Tests.Shell
                 string folder = Path.GetDirectoryName(project.Path);
                 studio.Workspace.CloseNoSave();
 
-                Answer(dialog => ChooseFile(dialog, Path.Combine(folder, "opened.csw")));
+                AnswerFileDialog(Path.Combine(folder, "opened.csw"));
                 Click(studio, "Файл", "Открыть проект...");
 
                 Assert.True(studio.Workspace.IsOpened);
@@ -152,7 +165,7 @@ namespace Galmeria.Studio.Tests.Shell
                 studio.Workspace.CloseNoSave();
                 studio.Workspace.Open(workspace);
 
-                Answer(dialog => ChooseFile(dialog, note.Path));
+                AnswerFileDialog(note.Path);
                 Click(studio, "Файл", "Открыть файл...");
                 ((TestNote)studio.MainForm.Browser.ActiveDocument.Object).Text = "стало";
                 Click(studio, "Файл", "Сохранить все");
