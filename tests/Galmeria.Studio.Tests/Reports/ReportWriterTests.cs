@@ -191,14 +191,14 @@ namespace Galmeria.Studio.Tests.Reports
                     dataSource.SaveObject(new TestCable { Mark = "ВВГнг 3х2,5", Section = 2.5, Cores = 3 }, row.Id);
                     var cable = (IItem)cables.DataObjects.Single();
                     int running = Excel.ApplicationClass.Running.Count;
+                    int messages = StudioShell.Messages.Texts.Count;
 
                     ContextMenuCommandItem export = cable.GetMenuItems(false).Single(i => i.Text == "Экспортировать в MS Excel");
                     export.ClickDelegate(new MenuItemClickEventArgs(new List<IItem> { cable }, null));
 
+                    Assert.Equal(messages + 1, StudioShell.Messages.Texts.Count);
                     Assert.Equal(MessageStrs.BOX_MESSAGE, StudioShell.Messages.Texts.Last());
                     Assert.Equal(running, Excel.ApplicationClass.Running.Count);
-                    // The message was this test's; the shell's other tests expect none.
-                    StudioShell.Messages.Texts.RemoveAt(StudioShell.Messages.Texts.Count - 1);
                 }
                 finally
                 {
