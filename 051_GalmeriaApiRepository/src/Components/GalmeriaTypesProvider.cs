@@ -7,15 +7,15 @@ using Galmeria.ExpressionEvaluator.CommonFunctions;
 using Galmeria.Interceptors;
 using Galmeria.ModelsRepository.BasicData.Building;
 using Galmeria.ModelsRepository.DataProvider.TypeDefinitions;
-// using Galmeria.ModelsRepository.FamilyInitializers;
-// using Galmeria.ModelsRepository.FamilyInitializers.Ventilation;
+using Galmeria.ModelsRepository.FamilyInitializers;
+using Galmeria.ModelsRepository.FamilyInitializers.Ventilation;
 using Galmeria.ModelsRepository.Implementation.FamilyFacades.SerializedAsDifferentTypePropertyConverters;
 using Galmeria.ModelsRepository.Objects.Implementation.Families;
 using Galmeria.ModelsRepository.PredefinedFamilies;
 using Galmeria.ModelsRepository.VentilationData;
 using Galmeria.ObjectsClassification;
 using Galmeria.ValueObjectsComparison;
-// using Galmeria.ViewDocuments.Implementation;
+using Galmeria.ViewDocuments.Implementation;
 using Galmeria.Collections.WriteProtected.Constant.List;
 using Galmeria.Extensions;
 
@@ -30,15 +30,14 @@ internal sealed class GalmeriaTypesProvider : IGalmeriaTypesProvider
     public ConstantList<System.Reflection.Assembly> Assemblies { get; } = new List<System.Reflection.Assembly>
     {
         typeof(CustomFamilyDescription).Assembly,               // Classification и DataProvider в Collaboration
-        // 082, 083 and 092 do not build yet (README): their initializers and views are not scanned.
-        // typeof(ProductSpaceDwgView).Assembly,                   // Assembly вида
+        typeof(ProductSpaceDwgView).Assembly,                   // Assembly вида
         typeof(IBuilding).Assembly,                             // Базовые классы моделей
         typeof(IAirDistributorEquipment).Assembly,              // Зависимости от TotalControl
         typeof(AngleTypeDefinition).Assembly,                   // Совместимые классы моделей
         typeof(AbsFunction).Assembly,
         typeof(FamilyIdAsInstanceIdPropertyConverter).Assembly, // разные сборки в репозитории
-        // typeof(AxisInitializer).Assembly,
-        // typeof(LinearVentilationEquipmentInitializer).Assembly, // Зависимости от TotalControl
+        typeof(AxisInitializer).Assembly,
+        typeof(LinearVentilationEquipmentInitializer).Assembly, // Зависимости от TotalControl
         typeof(ClearInstanceValueOperationSerializer).Assembly,
         typeof(Classification).Assembly,                        // Зависимости от TotalControl
         typeof(IConcurrentValueObjectsComparatorsProvider).Assembly
