@@ -202,6 +202,23 @@ namespace WsAcadWrapper
         void IWsWoWrapper.processComplexMove() { }
 
         ObjectId[] IWsWoWrapper.getComplexObjList() { return List<ObjectId>("ComplexObjects").ToArray(); }
+        /// <summary>The object's own graphics (its "WoGraphics"): kept with the object and among the drawing calls.</summary>
+        void IWsWoWrapper.WoGraphicsClear() { List<DrawCall>("WoGraphics").Clear(); _store.Draw(Current.Id, "WoGraphicsClear"); }
+
+        void IWsWoWrapper.WoGraphicsAddLine(Point3d pos1, Point3d pos2, string lName, bool localCS)
+        {
+            var call = new DrawCall(Current.Id, "WoGraphicsAddLine", new object[] { pos1, pos2, lName, localCS });
+            List<DrawCall>("WoGraphics").Add(call);
+            _store.Drawn.Add(call);
+        }
+
+        void IWsWoWrapper.WoGraphicsAddArc(Point3d center, Point3d normal, double startAngle, double endAngle, double radius, string lName, bool localCS)
+        {
+            var call = new DrawCall(Current.Id, "WoGraphicsAddArc", new object[] { center, normal, startAngle, endAngle, radius, lName, localCS });
+            List<DrawCall>("WoGraphics").Add(call);
+            _store.Drawn.Add(call);
+        }
+
         ErrCode IWsWoWrapper.addObjectToComplex(ObjectId objId) { List<ObjectId>("ComplexObjects").Add(objId); return AddPart("addObjectToComplex", objId.objId); }
         ErrCode IWsWoWrapper.remObjectFromComplex(ObjectId objId) { return List<ObjectId>("ComplexObjects").Remove(objId) ? ErrCode.sOK : ErrCode.eNotFound; }
         ErrCode IWsWoWrapper.addLineToComplex(Point3d sPoint, Point3d ePoint) { return AddPart("addLineToComplex", sPoint, ePoint); }

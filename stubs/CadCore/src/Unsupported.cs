@@ -288,9 +288,6 @@ namespace WsAcadWrapper
         void IWsWoWrapper.getTextNoteBoundBox(ref Point3d minPoint, ref Point3d maxPoint) { throw Unsupported(); }
         void IWsWoWrapper.setDataDotField(Point3d[] pnts, string[] tooltips, int[] rArr, int[] gArr, int[] bArr) { throw Unsupported(); }
         void IWsWoWrapper.getDataDotField(ref Point3d[] pnts, ref string[] tooltips, ref int[] rArr, ref int[] gArr, ref int[] bArr) { throw Unsupported(); }
-        void IWsWoWrapper.WoGraphicsClear() { throw Unsupported(); }
-        void IWsWoWrapper.WoGraphicsAddLine(Point3d pos1, Point3d pos2, string lName, bool localCS) { throw Unsupported(); }
-        void IWsWoWrapper.WoGraphicsAddArc(Point3d center, Point3d normal, double startAngle, double endAngle, double radius, string lName, bool localCS) { throw Unsupported(); }
         void IWsWoWrapper.ClearViews() { throw Unsupported(); }
         void IWsWoWrapper.AddBoxView(Point3d pnt1, double x, double y, double z, bool rotate3DByUgo, double xRot, double yRot, double zRot, string layerName) { throw Unsupported(); }
         void IWsWoWrapper.AddConeView(Point3d pnt1, double radius1, double radius2, double height, bool rotate3DByUgo, double xRot, double yRot, double zRot, string layerName) { throw Unsupported(); }
