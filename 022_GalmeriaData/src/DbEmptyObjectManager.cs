@@ -40,9 +40,28 @@ namespace Galmeria.Data
 
         static void LoadAssembly(Assembly ass)
         {
-            foreach (Type type in ass.GetTypes())
+            Type[] types;
+            try
             {
-                if (!typeof(IDbObject).IsAssignableFrom(type)) continue;
+                types = ass.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                // Under Mono there is no WPF: the types built on it can't load, the others come back.
+                types = ex.Types;
+            }
+            foreach (Type type in types)
+            {
+                if (type == null) continue;
+                try
+                {
+                    if (!typeof(IDbObject).IsAssignableFrom(type)) continue;
+                }
+                catch (TypeLoadException)
+                {
+                    // (a type holding a WPF control, which Mono can't load either)
+                    continue;
+                }
                 DbTypes.Add(type);
             }
         }

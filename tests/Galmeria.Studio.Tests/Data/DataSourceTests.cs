@@ -31,11 +31,12 @@ namespace Galmeria.Studio.Tests.Data
         public bool Shielded { get; set; }
     }
 
-    /// <summary>The data model of this assembly, built once as the database editor builds it.</summary>
+    /// <summary>
+    /// The data model of this assembly: the Studio's data add-in builds it on the Studio's start, from the assemblies its
+    /// plug-in system reflects (this one is the Studio's add-in).
+    /// </summary>
     public static class TestCatalog
     {
-        private static bool _registered;
-
         public static Assembly Assembly
         {
             get { return typeof(TestCable).Assembly; }
@@ -43,14 +44,7 @@ namespace Galmeria.Studio.Tests.Data
 
         public static void Register()
         {
-            lock (typeof(TestCatalog))
-            {
-                if (_registered)
-                    return;
-                Base.StudioPlatform.EnsureRegistered();
-                DataBaseEditor.RegisterDb(new List<Assembly> { Assembly });
-                _registered = true;
-            }
+            Shell.StudioShell.Run(studio => { });
         }
 
         public static string NewFile()

@@ -180,7 +180,6 @@ namespace Galmeria.Studio.Tests.Reports
                 DataGridObjects.Lcm = Galmeria.Acad.ToolwareModule.ArxService;
                 Assert.False(DataGridObjects.IsFv);
 
-                TestCatalog.Register();
                 string path = TestCatalog.NewFile();
                 var dataSource = Galmeria.Data.AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
                 try
