@@ -25,4 +25,10 @@ internal sealed class CloningRepositoryAccess : ICloningRepositoryAccess
   public bool TryGetObject<T>(InstanceId id, [MaybeNullWhen(false)] out T @object, ObjectAccessStrategy objectAccessStrategy)
     where T : class, IRepositoryObject
     => _connectionDataAccess.TryGetObject(id, out @object, objectAccessStrategy);
+
+  public T NewRootObject<T>(IReadOnlyRepositoryRootObject sampleRootObject) where T : class, IReadWriteRepositoryRootObject
+    => _connectionDataAccess.NewRootObject<T>(sampleRootObject);
+
+  public T NewRootObjectWithTargetId<T>(RepositoryObjectId targetId) where T : class, IReadWriteRepositoryRootObject
+    => _connectionDataAccess.NewRootObjectWithTargetId<T>(targetId);
 }

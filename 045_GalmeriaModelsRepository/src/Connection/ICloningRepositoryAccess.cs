@@ -15,4 +15,14 @@ public interface ICloningRepositoryAccess : ICloningRepositoryReadAccess
   /// </summary>
   bool TryGetObject<T>(InstanceId id, [MaybeNullWhen(false)] out T @object, ObjectAccessStrategy objectAccessStrategy)
     where T : class, IRepositoryObject;
+
+  /// <summary>
+  /// A new model whose root (and owned objects) take the ids of the sample's objects in that model.
+  /// </summary>
+  T NewRootObject<T>(IReadOnlyRepositoryRootObject sampleRootObject) where T : class, IReadWriteRepositoryRootObject;
+
+  /// <summary>
+  /// A new model with the target's model id, whose root takes the target's id.
+  /// </summary>
+  T NewRootObjectWithTargetId<T>(RepositoryObjectId targetId) where T : class, IReadWriteRepositoryRootObject;
 }
