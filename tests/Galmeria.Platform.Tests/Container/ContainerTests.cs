@@ -93,12 +93,12 @@ public class ContainerTests
         _ = typeof(Galmeria.GraphicSymbol.GraphicSymbolConstants).Assembly;
         // The models repository, whose data provider creator starts with the root and whose repository
         // starts with every project: the API (045), its implementation (039), the repository objects
-        // (084), the data provider (079) with the collaboration core and serializers (053, 054) and the
+        // (084) with the cloning engine and reference cloners (078), the data provider (079) with the collaboration core and serializers (053, 054) and the
         // HTTP client (056), the expression evaluator (072) with its functions (071), the formula-value
         // converter and leader transformer (086) over the space model (037), the family initializers (082, 083)
         // with the ventilation families (097, which 034 loads), the view documents (092) and the
         // classification enums of the basic-data families (077, 088).
-        foreach (var name in new[] { "Galmeria.ModelsRepository", "Galmeria.ModelsRepository.Implementation", "Galmeria.ModelsRepository.Objects.Implementation",
+        foreach (var name in new[] { "Galmeria.ModelsRepository", "Galmeria.ModelsRepository.Implementation", "Galmeria.ModelsRepository.Objects.Implementation", "Galmeria.ModelsRepository.Cloning",
                      "Galmeria.ModelsRepository.CollaborationDataProvider", "Galmeria.Collaboration.Core", "Galmeria.Collaboration.Serialization",
                      "Galmeria.CollaborationClient.Implementation", "Galmeria.ExpressionEvaluator.Implementation", "Galmeria.ExpressionEvaluator.CommonFunctions",
                      "Galmeria.ModelsRepository.Utils", "Galmeria.ObjectsClassification", "Galmeria.ModelsRepository.BasicData",

@@ -10,6 +10,8 @@ using Galmeria.ModelsRepository.Connection;
 using Galmeria.ModelsRepository.BasicData.Leaders;
 using Galmeria.ModelsRepository.BasicData.Leaders.Enums;
 using Galmeria.ModelsRepository.BasicData.Levels;
+using Galmeria.ModelsRepository.CloneComparer;
+using Galmeria.ModelsRepository.Cloning;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.ModelsRepository.DataProvider.TransactionDescriptions;
 using Galmeria.ModelsRepository.DefaultFamilyParameters;
@@ -31,20 +33,30 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
     private INestedLifetime _root = null!;
     private INestedLifetime _project = null!;
     private IConcurrentRepository _repository = null!;
+    private readonly string _secondFolder = Directory.CreateTempSubdirectory("galmeria-clones").FullName;
+    private INestedLifetime? _second;
 
     public Task InitializeAsync()
     {
         _root = ContainerTests.Start(new TestLogger());
-        var configuration = new ProjectConfiguration(false, _folder, "Project.gal");
-        _project = _root.CreateLifetime<IProjectLifetimeTag>([
-            new InstanceRegistration<IProjectLifetimeTag>(configuration),
-            new InstanceRegistration<IProjectLifetimeTag>(configuration.ProjectLocation)]);
+        _project = OpenProject(_folder);
         _repository = ContainerTests.Resolve<IConcurrentRepository>(_project);
         return Task.CompletedTask;
     }
 
+    private INestedLifetime OpenProject(string folder)
+    {
+        var configuration = new ProjectConfiguration(false, folder, "Project.gal");
+        return _root.CreateLifetime<IProjectLifetimeTag>([
+            new InstanceRegistration<IProjectLifetimeTag>(configuration),
+            new InstanceRegistration<IProjectLifetimeTag>(configuration.ProjectLocation)]);
+    }
+
     public async Task DisposeAsync()
     {
+        if (_second is not null)
+            await _second.DisposeAsync();
+        Directory.Delete(_secondFolder, true);
         await _project.DisposeAsync();
         await _root.DisposeAsync();
         Directory.Delete(_folder, true);
@@ -185,9 +197,8 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         });
     }
 
-    // 039's object factory clones a product from a sample root object into a new model (the reference
-    // cloners' engine, ICloner, has no implementation and no caller); the clone comparers the start
-    // registers tell the clone from another product.
+    // 039's object factory makes a product from a sample root object in a new model; the clone comparers
+    // the start registers tell it from another product.
     [Fact]
     public void ProductClonedFromASampleIsTakenForItsSourceByTheCloneComparer()
     {
@@ -208,5 +219,61 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         Assert.NotEqual(assemblyId, cloneId);
         Assert.True(productComparer.CompareObjects(source, clone));
         Assert.False(productComparer.CompareObjects(source, other));
+    }
+
+    // 078's engine clones a building into a second project's repository with the assembly and pipe its
+    // instances reference; 037's comparer takes each clone for its source.
+    [Fact]
+    public void ClonerCopiesAProductWithTheProductsItReferencesIntoAnotherRepository()
+    {
+        var (_, buildingId, _) = CreatePlacedPipe();
+        _second = OpenProject(_secondFolder);
+        var destination = ContainerTests.Resolve<IConcurrentRepository>(_second);
+        var cloner = ContainerTests.Resolve<ICloner>(_second);
+        using var source = _repository.ReadConnection(true);
+        Assert.True(source.TryGetProduct(buildingId, out var building));
+        ICloneMap map = null!;
+        Assert.True(destination.TryExecuteTransaction(access => map = cloner.RestoreOrCloneModel(access.GetCloningRepositoryAccess(), building, false), Transaction));
+
+        var comparer = Assert.Single(ContainerTests.Resolve<IReadOnlyList<IConcurrentObjectCloneComparer>>(_second), c => c.ObjectType == typeof(IReadOnlyProduct));
+        using var clones = destination.ReadConnection(true);
+        Assert.True(clones.TryGetProduct(buildingId, out var buildingClone));
+        Assert.True(comparer.CompareObjects(building, buildingClone));
+        var assembly = Assert.Single(building.NestedInstances).Product;
+        var assemblyClone = Assert.Single(buildingClone.NestedInstances).Product;
+        Assert.True(comparer.CompareObjects(assembly, assemblyClone));
+        Assert.True(map.TryGetClonePair(assembly, out var pair) && pair.WasCloned);
+        var pipeClone = Assert.Single(assemblyClone.NestedInstances).Product;
+        Assert.Equal(Translation(1, 2, 3), pipeClone.GetPredefinedFamilyOrThrow<ISpaceGraphicModel>().Facade().Transformation);
+        Assert.Equal(3, clones.GetProducts().Count);
+    }
+
+    // A referenced product the destination already holds is translated, not cloned twice; forced new ids
+    // put the clone in a new model.
+    [Fact]
+    public void ClonerTranslatesAReferencedProductAlreadyThereAndForcesANewId()
+    {
+        var (assemblyId, _, _) = CreatePlacedPipe();
+        _second = OpenProject(_secondFolder);
+        var destination = ContainerTests.Resolve<IConcurrentRepository>(_second);
+        var cloner = ContainerTests.Resolve<ICloner>(_second);
+        using var source = _repository.ReadConnection(true);
+        Assert.True(source.TryGetProduct(assemblyId, out var assembly));
+        var pipe = Assert.Single(assembly.NestedInstances).Product;
+        ModelId copyId = default;
+        Assert.True(destination.TryExecuteTransaction(access =>
+        {
+            cloner.RestoreOrCloneModel(access.GetCloningRepositoryAccess(), pipe, false);
+            var map = cloner.RestoreOrCloneModel(access.GetCloningRepositoryAccess(), assembly, true);
+            Assert.True(map.TryGetClonePair(pipe, out var pair));
+            Assert.False(pair.WasCloned);
+            copyId = map.GetClone<IProduct>(assembly).ProductId;
+        }, Transaction));
+
+        using var clones = destination.ReadConnection(true);
+        Assert.NotEqual(assemblyId, copyId);
+        Assert.Equal(2, clones.GetProducts().Count);
+        Assert.True(clones.TryGetProduct(copyId, out var copy));
+        Assert.Equal(pipe.ProductId, Assert.Single(copy.NestedInstances).Product.ProductId);
     }
 }
