@@ -14,6 +14,11 @@ namespace Galmeria.WC
         }
         #endregion
 
+        public override CAE.CaeDataAccumulator CreateDataAccumalator()
+        {
+            return new WcNetDataAccumulator();
+        }
+
         #region Реализация проверки
 
         /// <summary>

@@ -17,6 +17,11 @@ namespace Galmeria.WC
             AddChildCheck(new WcCheckRoomConnectedToFloor());
             AddChildCheck(new WcCheckRoomName());
         }
+
+        public override CaeDataAccumulator CreateDataAccumalator()
+        {
+            return new WcNetDataAccumulator();
+        }
     }
 
     /// <summary> Проверка принадлежности помещения к этажу</summary>

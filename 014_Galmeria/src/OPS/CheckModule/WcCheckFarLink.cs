@@ -15,6 +15,12 @@ namespace Galmeria.OPS.CheckModule
             Text = "Дальние связи";
             _nameOfCheck = "Проверка наличия соединения для дальних связей (спуски/подъемы)";
         }
+
+        public override CaeDataAccumulator CreateDataAccumalator()
+        {
+            return new WcNetDataAccumulator();
+        }
+
         protected override void Check()
         {
             // Works only with a WcDataAccumulator; any other accumulator gives no results.
