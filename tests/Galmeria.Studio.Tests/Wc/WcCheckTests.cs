@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.SCS;
 using Galmeria.Studio.Tests.Cad;
 using Galmeria.WC;
+using WsAcadWrapper;
 
 namespace Galmeria.Studio.Tests.Wc
 {
@@ -13,6 +15,22 @@ namespace Galmeria.Studio.Tests.Wc
     /// </summary>
     public class WcCheckTests
     {
+        /// <summary>The node attached to a wise object drawn at the position, a contour's with its vertices.</summary>
+        private static T Drawn<T>(T node, Point3d position, params Point3d[] vertices) where T : AcadNode
+        {
+            IWsWoWrapper wo = CadShell.Host.WoFactory.NewWsWoWrapper();
+            wo.Create(WiseObjectType.WO_NODE, ClassType.CLASS_ELEMENT, 0, ObjectId.Null, ObjectId.Null);
+            wo.Node.CadPosition = position;
+            CadShell.Host.Objects.Find(wo.GlbId).Properties["ContourVertexArray"] = vertices;
+            node.Attach(wo);
+            return node;
+        }
+
+        private static Point3d[] Square(double size)
+        {
+            return new[] { new Point3d(0, 0, 0), new Point3d(size, 0, 0), new Point3d(size, size, 0), new Point3d(0, size, 0) };
+        }
+
         [Fact]
         public void TheCanalFillingCheckReportsTheTraceOfACanalFilledPastAHundredPercent()
         {
@@ -34,6 +52,33 @@ namespace Galmeria.Studio.Tests.Wc
                 Assert.Same(trace, Assert.Single(error.ErrorObject));
                 Assert.Equal(1, check.CountErrorObject);
                 Assert.Equal(1, check.CountSuccObject);
+            });
+        }
+
+        [Fact]
+        public void TheRoomChecksPlaceTheObjectsByTheirDrawnPositionsAndReportTheDeviceInNoRoom()
+        {
+            CadShell.Run(studio =>
+            {
+                // Floor 2 of building 1, a room of it in its corner, a device in the room and one on the floor outside it.
+                var floor = Drawn(new ScsFloorContour { RoomFloor = 2, BuildingIndex = 1 }, new Point3d(50, 50, 0), Square(100));
+                var room = Drawn(new ScsRoomContour(), new Point3d(5, 5, 0), Square(10));
+                room.RoomFloor = 2;
+                room.BuildingIndex = 1;
+                room.RoomName = "201";
+                var inRoom = Drawn(new AcadNode(), new Point3d(5, 5, 0));
+                var outside = Drawn(new AcadNode(), new Point3d(50, 50, 0));
+                AcadNet net = AcadNet.NewNet();
+                foreach (AcadNode node in new AcadNode[] { floor, room, inRoom, outside })
+                    net.AddVirtualNode(node);
+                var check = new WcRoomCheck();
+
+                CaeModule.CheckService.DoCheckSilent(net, new List<CaeBaseCheck> { check });
+
+                // The room lies on its floor with its numbers; only the device outside the room is reported.
+                CaeCheckErrorObj error = Assert.Single(check.Children.Cast<CaeBaseCheck>().SelectMany(c => c.ErrorList));
+                Assert.Same(outside, Assert.Single(error.ErrorObject));
+                Assert.Equal(1, check.CountErrorObject);
             });
         }
     }
