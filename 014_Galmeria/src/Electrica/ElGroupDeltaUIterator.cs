@@ -6,7 +6,8 @@ namespace Galmeria.Electrica
 {
     /// <summary>
     /// Итератор потерь напряжения по групповой сети: на пути вниз каждый узел получает потерю от
-    /// источника до себя (dUup = потеря у питающего узла + потеря своего участка dUthis), на
+    /// источника до себя (dUup = потеря у питающего узла + потеря своего участка dUthis, у кабеля
+    /// она считается здесь), на
     /// обратном пути - наибольшую потерю до дальнего потребителя (dUdown).
     /// Вводной фидер другого щита в сети продолжает расчёт по этому щиту.
     /// </summary>
@@ -22,6 +23,10 @@ namespace Galmeria.Electrica
 
         protected override void DoBefor(ElGroupNetItem thisItem, ElGroupNetItem prevItem)
         {
+            // Потеря участка кабеля - по току и сопротивлениям, которые ему дал расчет мощностей.
+            ElGroupCable cable = thisItem as ElGroupCable;
+            if (cable != null && cable.WireCable != null)
+                cable.CalcThisDeltaU();
             double upper = prevItem == null ? _dUup : prevItem.dUup;
             thisItem.dUup = upper + thisItem.dUthis;
             thisItem.dUdown = thisItem.dUup;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Electrica;
@@ -7,10 +9,9 @@ using Galmeria.Studio.Tests.Cad;
 namespace Galmeria.Studio.Tests.Electrica
 {
     /// <summary>
-    /// The voltage-drop and short-circuit passes of 014's network calculation (the steps ElNetCalculator runs through
-    /// ElDeltaUCalculator and ElKzCalculator) over a board's input group and the two output groups it feeds, each with its
-    /// group net, and the group net's check of the consumers linked to a group, on the CAD stand-in that the plug-in's
-    /// start (104) runs on.
+    /// 014's network calculation (ElNetCalculator: power, voltage drop, short circuit) over a panel, its groups and
+    /// consumers, the voltage-drop pass over a board's input group and the two output groups it feeds, and the group
+    /// net's check of the consumers linked to a group, on the CAD stand-in that the plug-in's start (104) runs on.
     /// </summary>
     public class ElNetworkPassTests
     {
@@ -67,30 +68,85 @@ namespace Galmeria.Studio.Tests.Electrica
                 Assert.Equal(3.1, input.CalcResult.FiderDeltaU, 6);
             });
         }
+        /// <summary>The product's settings hand in the cable allowances; the host gives none.</summary>
+        private class HostCableLengths : IElCableAddLengthService
+        {
+            public double GetAddLength(AcadObject RealTrace) { return 0; }
+            public double GetCableSafeCoef() { return 0; }
+            public double GetCableSafeCoefToSpec() { return 0; }
+            public double GetCableRoundCoef() { return 0; }
+        }
+
+        private static ElConsumer NewConsumer(AcadNet net, uint id, double pnom)
+        {
+            var consumer = new ElConsumer { Pnom = pnom, CosPhi = 0.8, Phase = ElPhaseEnum.ABC };
+            var slave = new ElFiderSlave();
+            consumer.AddChild(slave);
+            consumer.AcId = Id(id);
+            slave.AcId = Id(id + 100);
+            net.AddNetNode(consumer);
+            return consumer;
+        }
+
         [Fact]
-        public void EachOutputGroupsShortCircuitCurrentComesFromTheResistanceAboveItsInput()
+        public void ThePanelsNetworkGetsItsPowerWithTheDemandFactorItsCablesDropAndItsShortCircuitCurrents()
         {
             CadShell.Run(studio =>
             {
+                ElGroupCable._cableInfoService = new HostCableLengths();
+                AcadNet net = AcadNet.NewNet();
+                // A panel fed from a system of R 30, X 40 mOhm, its input and one output group.
+                var panel = new CaeShell { SystemR = 30, SystemX = 40, SystemR0 = 30, SystemX0 = 40, SystemZnull = 100 };
                 CaeFider input = NewFider(FiderTypeEnum.INPUT_FIDER);
-                CaeFider lighting = NewFider(FiderTypeEnum.OUTPUT_FIDER);
-                CaeFider sockets = NewFider(FiderTypeEnum.OUTPUT_FIDER);
-                input.AddChild(lighting);
-                input.AddChild(sockets);
-                NewGroupNet(lighting);
-                NewGroupNet(sockets);
-                // The supply above the board: R 0.03, X 0.04 (|Z| 0.05 ohm).
-                input.KzResistUp.Rkz_up = 0.03;
-                input.KzResistUp.Xkz_up = 0.04;
+                CaeFider group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
+                panel.AddChild(input);
+                panel.AddChild(group);
+                panel.AcId = Id(1);
+                input.AcId = Id(2);
+                group.AcId = Id(3);
+                net.AddNetNode(panel);
+                net.AddNetNode(input);
+                net.AddNetNode(group);
+                // Two three-phase consumers of 10 and 6 kW (cos 0.8) on the group.
+                ElConsumer motor = NewConsumer(net, 4, 10);
+                ElConsumer heater = NewConsumer(net, 5, 6);
+                ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { motor, heater });
+                // The group's net as its builder lays it: the group, a 50 m cable (7.41 and 0.104 mOhm/m), the two consumers.
+                var groupNet = new ElGroupNet();
+                var root = new ElGroupDevice(groupNet) { ItemObject = group };
+                var wire = new ElWire { R1 = 7.41, X1 = 0.104 };
+                var cable = new ElGroupCable(groupNet)
+                {
+                    ItemObject = new ScsTraceSegment { SegmentLength = 50000 },
+                    CableRef = new ScsDbCableRef { DbWire = wire }
+                };
+                root.Children.Add(cable);
+                cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = motor, IsNetResistance = false });
+                cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = heater, IsNetResistance = false });
+                groupNet.RootItem = root;
+                group.FiderGroupNet = groupNet;
 
-                new ElShellKzIterator(new ElKzParameters { IsCalcMinMode = false }).DoPass(input, null);
+                ScsWireCommonModule.NetCalc.CalculateAcadNet(net);
 
-                // Three-phase: 400 V / (sqrt(3) * 0.05 ohm).
-                double expected = 400 / (System.Math.Sqrt(3) * 0.05);
-                Assert.Equal(expected, lighting.CalcResult.KzResult.Ikz_max_3.Ikz, 6);
-                Assert.Equal(expected, sockets.CalcResult.KzResult.Ikz_max_3.Ikz, 6);
-                Assert.Equal(0.03, sockets.KzResistUp.Rkz_up, 9);
-                Assert.Equal(3, lighting.CalcResult.KzResult.PhaseCount);
+                double sqrt3 = Math.Sqrt(3);
+                // The group sums its consumers: 16 kW, Q 16 * 0.75, cos 0.8.
+                Assert.Equal(16, group.CalcResult.PcalcNormal, 6);
+                Assert.Equal(0.8, group.CalcResult.CosPhiNormal, 6);
+                double groupI = 16 * 1000 / (0.8 * VoltageData.ThreePhaseVoltage * sqrt3);
+                Assert.Equal(groupI, group.CalcResult.IcalcNormal, 6);
+                // The input takes the demand factor of two consumers (0.9): 14.4 kW of the 16 kW installed.
+                Assert.Equal(16, input.CalcResult.PinstNormal, 6);
+                Assert.Equal(14.4, input.CalcResult.PcalcNormal, 6);
+                Assert.Equal(18 * 1000 / (VoltageData.ThreePhaseVoltage * sqrt3), input.CalcResult.IcalcNormal, 6);
+                // The cable's drop in % at the group's current: I (R cos + X sin) L sqrt3 / (10 U).
+                double dU = groupI * (7.41 * 0.8 + 0.104 * 0.6) * 50 * sqrt3 / (VoltageData.U380 * 10);
+                Assert.Equal(dU, cable.dUthis, 6);
+                Assert.Equal(dU, group.CalcResult.FiderDeltaU, 6);
+                Assert.Equal(dU, input.CalcResult.FiderDeltaU, 6);
+                // Short circuit: the largest at the group from the system alone, the least at the cable's far end.
+                Assert.Equal(400 / (sqrt3 * 50), group.CalcResult.KzResult.Ikz_max_3.Ikz, 6);
+                double r = 30 + 7.41 * 50, x = 40 + 0.104 * 50;
+                Assert.Equal(400 / (sqrt3 * Math.Sqrt(r * r + x * x)), group.CalcResult.KzResult.Ikz_min_3.Ikz, 6);
             });
         }
         private static GlobalId Id(uint low)
