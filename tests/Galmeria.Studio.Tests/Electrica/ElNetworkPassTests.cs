@@ -77,14 +77,13 @@ namespace Galmeria.Studio.Tests.Electrica
             public double GetCableRoundCoef() { return 0; }
         }
 
-        private static ElConsumer NewConsumer(AcadNet net, uint id, double pnom)
+        private static ElConsumer NewConsumer(uint id, double pnom)
         {
             var consumer = new ElConsumer { Pnom = pnom, CosPhi = 0.8, Phase = ElPhaseEnum.ABC };
             var slave = new ElFiderSlave();
             consumer.AddChild(slave);
             consumer.AcId = Id(id);
             slave.AcId = Id(id + 100);
-            net.AddNetNode(consumer);
             return consumer;
         }
 
@@ -101,19 +100,19 @@ namespace Galmeria.Studio.Tests.Electrica
                 CaeFider group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
                 panel.AddChild(input);
                 panel.AddChild(group);
-                panel.AcId = Id(1);
-                input.AcId = Id(2);
-                group.AcId = Id(3);
-                net.AddNetNode(panel);
-                net.AddNetNode(input);
-                net.AddNetNode(group);
+                // The stand-in has no drawing: the panel and its groups are the net's nodes without drawing ids, so
+                // the calculation's saving of them stores nothing; the consumers keep the ids that tell them apart.
+                net.AddVirtualNode(panel);
+                net.AddVirtualNode(input);
+                net.AddVirtualNode(group);
                 // Two three-phase consumers of 10 and 6 kW (cos 0.8) on the group.
-                ElConsumer motor = NewConsumer(net, 4, 10);
-                ElConsumer heater = NewConsumer(net, 5, 6);
+                ElConsumer motor = NewConsumer(4, 10);
+                ElConsumer heater = NewConsumer(5, 6);
                 ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { motor, heater });
-                // The group's net as its builder lays it: the group, a 50 m cable (7.41 and 0.104 mOhm/m), the two consumers.
+                // The group's net: built from the group (the stand-in has no traces, so it holds the group alone), then
+                // the 50 m cable (7.41 and 0.104 mOhm/m) to the two consumers that a trace would give it.
                 var groupNet = new ElGroupNet();
-                var root = new ElGroupDevice(groupNet) { ItemObject = group };
+                var root = (ElGroupDevice)groupNet.Build(net, group);
                 var wire = new ElWire { R1 = 7.41, X1 = 0.104 };
                 var cable = new ElGroupCable(groupNet)
                 {
@@ -123,7 +122,6 @@ namespace Galmeria.Studio.Tests.Electrica
                 root.Children.Add(cable);
                 cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = motor, IsNetResistance = false });
                 cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = heater, IsNetResistance = false });
-                groupNet.RootItem = root;
                 group.FiderGroupNet = groupNet;
 
                 ScsWireCommonModule.NetCalc.CalculateAcadNet(net);
