@@ -87,42 +87,50 @@ namespace Galmeria.Studio.Tests.Electrica
             return consumer;
         }
 
+        /// <summary>
+        /// A panel fed from a system of R 30, X 40 mOhm, its input and one output group, whose net runs a 50 m cable
+        /// (7.41 and 0.104 mOhm/m) to two three-phase consumers (cos 0.8).
+        /// </summary>
+        private static ElGroupCable NewPanelNetwork(AcadNet net, double pFirst, double pSecond, out CaeFider input, out CaeFider group)
+        {
+            ElGroupCable._cableInfoService = new HostCableLengths();
+            var panel = new CaeShell { SystemR = 30, SystemX = 40, SystemR0 = 30, SystemX0 = 40, SystemZnull = 100 };
+            input = NewFider(FiderTypeEnum.INPUT_FIDER);
+            group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
+            panel.AddChild(input);
+            panel.AddChild(group);
+            // The stand-in has no drawing: the panel and its groups are the net's nodes without drawing ids, so the
+            // calculation's saving of them stores nothing; the consumers keep the ids that tell them apart.
+            net.AddVirtualNode(panel);
+            net.AddVirtualNode(input);
+            net.AddVirtualNode(group);
+            ElConsumer first = NewConsumer(4, pFirst);
+            ElConsumer second = NewConsumer(5, pSecond);
+            ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { first, second });
+            // The group's net: built from the group (the stand-in has no traces, so it holds the group alone), then the
+            // cable to the two consumers that a trace would give it.
+            var groupNet = new ElGroupNet();
+            var root = (ElGroupDevice)groupNet.Build(net, group);
+            var cable = new ElGroupCable(groupNet)
+            {
+                ItemObject = new ScsTraceSegment { SegmentLength = 50000 },
+                CableRef = new ScsDbCableRef { DbWire = new ElWire { R1 = 7.41, X1 = 0.104 } }
+            };
+            root.Children.Add(cable);
+            cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = first, IsNetResistance = false });
+            cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = second, IsNetResistance = false });
+            group.FiderGroupNet = groupNet;
+            return cable;
+        }
+
         [Fact]
         public void ThePanelsNetworkGetsItsPowerWithTheDemandFactorItsCablesDropAndItsShortCircuitCurrents()
         {
             CadShell.Run(studio =>
             {
-                ElGroupCable._cableInfoService = new HostCableLengths();
                 AcadNet net = AcadNet.NewNet();
-                // A panel fed from a system of R 30, X 40 mOhm, its input and one output group.
-                var panel = new CaeShell { SystemR = 30, SystemX = 40, SystemR0 = 30, SystemX0 = 40, SystemZnull = 100 };
-                CaeFider input = NewFider(FiderTypeEnum.INPUT_FIDER);
-                CaeFider group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
-                panel.AddChild(input);
-                panel.AddChild(group);
-                // The stand-in has no drawing: the panel and its groups are the net's nodes without drawing ids, so
-                // the calculation's saving of them stores nothing; the consumers keep the ids that tell them apart.
-                net.AddVirtualNode(panel);
-                net.AddVirtualNode(input);
-                net.AddVirtualNode(group);
-                // Two three-phase consumers of 10 and 6 kW (cos 0.8) on the group.
-                ElConsumer motor = NewConsumer(4, 10);
-                ElConsumer heater = NewConsumer(5, 6);
-                ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { motor, heater });
-                // The group's net: built from the group (the stand-in has no traces, so it holds the group alone), then
-                // the 50 m cable (7.41 and 0.104 mOhm/m) to the two consumers that a trace would give it.
-                var groupNet = new ElGroupNet();
-                var root = (ElGroupDevice)groupNet.Build(net, group);
-                var wire = new ElWire { R1 = 7.41, X1 = 0.104 };
-                var cable = new ElGroupCable(groupNet)
-                {
-                    ItemObject = new ScsTraceSegment { SegmentLength = 50000 },
-                    CableRef = new ScsDbCableRef { DbWire = wire }
-                };
-                root.Children.Add(cable);
-                cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = motor, IsNetResistance = false });
-                cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = heater, IsNetResistance = false });
-                group.FiderGroupNet = groupNet;
+                CaeFider input, group;
+                ElGroupCable cable = NewPanelNetwork(net, 10, 6, out input, out group);
 
                 ScsWireCommonModule.NetCalc.CalculateAcadNet(net);
 
@@ -145,6 +153,23 @@ namespace Galmeria.Studio.Tests.Electrica
                 Assert.Equal(400 / (sqrt3 * 50), group.CalcResult.KzResult.Ikz_max_3.Ikz, 6);
                 double r = 30 + 7.41 * 50, x = 40 + 0.104 * 50;
                 Assert.Equal(400 / (sqrt3 * Math.Sqrt(r * r + x * x)), group.CalcResult.KzResult.Ikz_min_3.Ikz, 6);
+            });
+        }
+
+        [Fact]
+        public void TheDemandFactorDoesNotTakeThePowerBelowTheLargestConsumers()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNet net = AcadNet.NewNet();
+                CaeFider input, group;
+                NewPanelNetwork(net, 10, 1, out input, out group);
+
+                ScsWireCommonModule.PowerCalculator.CalculatePower(net, new[] { input, group }, new IElSupplyObject[] { input, group });
+
+                // 0.9 * 11 kW would be 9.9 kW, below the 10 kW consumer: the input takes 10 kW at the same cos (S 12.5 kVA).
+                Assert.Equal(10, input.CalcResult.PcalcNormal, 6);
+                Assert.Equal(12.5 * 1000 / (VoltageData.ThreePhaseVoltage * Math.Sqrt(3)), input.CalcResult.IcalcNormal, 6);
             });
         }
         private static GlobalId Id(uint low)
