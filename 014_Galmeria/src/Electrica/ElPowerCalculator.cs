@@ -36,7 +36,7 @@ namespace Galmeria.Electrica
         }
 
         [NotCheckedFieldOrPropCwComponent]
-        private IPowerCalcFactory _appCalcFactory = new CaePowerCalcFactory();
+        private IPowerCalcFactory _appCalcFactory;
         public IPowerCalcFactory AppCalcFactory { get { return _appCalcFactory; } set { _appCalcFactory = value; } }
 
         /// <summary>

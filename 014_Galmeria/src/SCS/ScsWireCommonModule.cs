@@ -53,7 +53,7 @@ namespace Galmeria.SCS
     static ShellBusBuilder _shellBusBuilder = new ShellBusBuilder();
     static FiderCreator _fiderCreator = new FiderCreator();
     static ElNetCalculator _netCalc = new ElNetCalculator();
-    static ElPowerCalculator _spCalcService = new ElPowerCalculator();
+    static ElPowerCalculator _spCalcService = new ElPowerCalculator { AppCalcFactory = new Galmeria.Electrica.Calc.CaePowerCalcFactory() };
     static ElDeltaUCalculator _deltaUcalc = new ElDeltaUCalculator();
     static ElLeakICalculator _leakICalculator = new ElLeakICalculator();
     static ElKzCalculator _kzCalculatorByIter = new ElKzCalculator();
