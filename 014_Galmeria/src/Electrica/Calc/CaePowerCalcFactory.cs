@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Galmeria.CAE;
 
@@ -33,7 +32,7 @@ namespace Galmeria.Electrica.Calc
 
         public IPowerCalcData CreateCalcData(IElSupplyObject calcObject)
         {
-            FactoryPcData data = new FactoryPcData(calcObject, this);
+            FactoryPcData data = new FactoryPcData(calcObject);
             data.UseLowerU = calcObject.UseLowerU;
             data.LowerU1F = calcObject.LowerU1F;
             data.LowerU3F = calcObject.LowerU3F;
@@ -91,7 +90,7 @@ namespace Galmeria.Electrica.Calc
         /// <summary>
         /// Кс по числу потребителей (установленная мощность на него не влияет).
         /// </summary>
-        public double GetKc(int consumersCount, double Pinst)
+        private static double GetKc(int consumersCount, double Pinst)
         {
             int last = KcTable.GetLength(0) - 1;
             if (consumersCount <= KcTable[0, 0]) return KcTable[0, 1];
@@ -117,17 +116,14 @@ namespace Galmeria.Electrica.Calc
         /// </summary>
         private class FactoryPcData : CaePcData
         {
-            private readonly CaePowerCalcFactory _factory;
-
-            public FactoryPcData(IElSupplyObject calcObject, CaePowerCalcFactory factory)
+            public FactoryPcData(IElSupplyObject calcObject)
                 : base(calcObject)
             {
-                _factory = factory;
             }
 
             protected override double GetKc(int consumersCount, double Pinst)
             {
-                return _factory.GetKc(consumersCount, Pinst);
+                return CaePowerCalcFactory.GetKc(consumersCount, Pinst);
             }
         }
     }
