@@ -4,21 +4,21 @@ using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.Electrica;
 using Galmeria.SCS;
+using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Tests.Cad;
 using Galmeria.Studio.Tests.Data;
 
 namespace Galmeria.Studio.Tests.Scs
 {
     /// <summary>
-    /// The filling of a channel's trace segment (014 WireSegmentsContainer.CalculateFilling) from the diameters of the
-    /// cables' catalogue records, read through the Toolware's database proxy from a database of 014's own catalogue
-    /// (its data model built by the data add-in on the Studio's start), made the active source as the database manager
-    /// makes it.
+    /// The grooming run of 014's canal filling service (ScsCanalFillerService → WireSegmentsContainer.DoGrooming →
+    /// GroomingItem) over a trace whose channel and cables are records of 014's own catalogue (its data model built by
+    /// the data add-in on the Studio's start), made the active source as the database manager makes it.
     /// </summary>
     public class ScsCanalFillingTests
     {
         [Fact]
-        public void TwoCablesInAChannelFillItWithTheSumOfTheirDiametersSquared()
+        public void TwoCablesInAChannelFillItWithTheSumOfTheirDiametersSquaredOverItsSection()
         {
             CadShell.Run(studio =>
             {
@@ -28,26 +28,30 @@ namespace Galmeria.Studio.Tests.Scs
                 catalogue.Create(path);
                 try
                 {
-                    IDataTypedSource wires = catalogue.DataTypedSources[typeof(ElWire)];
-                    IDataObject thin = wires.AddNewDataObject();
-                    catalogue.SaveObject(new ElWire { Diameter = 10 }, thin.Id);
-                    IDataObject thick = wires.AddNewDataObject();
-                    catalogue.SaveObject(new ElWire { Diameter = 20 }, thick.Id);
+                    // Written as the database editor writes them: the row's own object, changed and saved.
+                    IDataObject thin = Add<ElWire>(catalogue, w => w.Diameter = 10);
+                    IDataObject thick = Add<ElWire>(catalogue, w => w.Diameter = 20);
+                    IDataObject duct = Add<DbScsCabelCanal>(catalogue, c => { c.CabelWidth = 40; c.CabelDepth = 25; });
+                    IDataObject configuration = Add<DbCcMountSystem>(catalogue, m => m.CableCanal = (DbScsCabelCanal)duct.Object);
                     catalogue.AcceptChanges();
                     AddIn.SetActiveSource(catalogue);
 
-                    var segment = new ScsTraceDown();
-                    WireSegmentsContainer channel = segment.WireSegmentContainer;
-                    channel.AppendCable(ApplicationTypeEnum.SCS, CableTypeEnum.INFO, 0, GlobalId.Null, GlobalId.Null,
+                    var trace = new ScsTrace();
+                    var channel = new ScsCabelCanal { DbId = configuration.Id };
+                    trace.ContentList.Add(channel);
+                    trace.WireSegmentContainer.AppendCable(ApplicationTypeEnum.SCS, CableTypeEnum.INFO, 0, GlobalId.Null, GlobalId.Null,
                         new ElWire { DbId = thin.Id }, 2);
-                    channel.AppendCable(ApplicationTypeEnum.SCS, CableTypeEnum.INFO, 0, GlobalId.Null, GlobalId.Null,
+                    trace.WireSegmentContainer.AppendCable(ApplicationTypeEnum.SCS, CableTypeEnum.INFO, 0, GlobalId.Null, GlobalId.Null,
                         new ElWire { DbId = thick.Id }, 1);
+                    AcadNet net = AcadNet.NewNet();
+                    net.AddVirtualNode(trace);
 
-                    double filling;
-                    int count;
-                    channel.CalculateFilling(out filling, out count);
-                    Assert.Equal(2 * 10 * 10 + 20 * 20, filling);
-                    Assert.Equal(3, count);
+                    ScsWireCommonModule.CanalFilerService.FillCanals(net);
+
+                    // Laid in several layers, each cable takes its diameter squared of the 40 x 25 duct's section.
+                    Assert.Equal(2 * 10 * 10 + 20 * 20, channel.CordS);
+                    Assert.Equal(3, channel.CordN);
+                    Assert.Equal(60d, channel.Filling);
                 }
                 finally
                 {
@@ -56,6 +60,15 @@ namespace Galmeria.Studio.Tests.Scs
                     File.Delete(path);
                 }
             });
+        }
+
+        private static IDataObject Add<T>(IDataSource catalogue, System.Action<T> set)
+        {
+            IDataObject row = catalogue.DataTypedSources[typeof(T)].AddNewDataObject();
+            var record = (T)row.Object;
+            set(record);
+            row.SaveObject(record);
+            return row;
         }
     }
 }
