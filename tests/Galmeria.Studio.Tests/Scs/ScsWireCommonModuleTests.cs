@@ -34,6 +34,8 @@ namespace Galmeria.Studio.Tests.Scs
                 Assert.Equal("SECTION_NOTE", ScsTraceCutNote.BlockName);
                 Assert.Equal("note_ugo.dwg", Path.GetFileName(ScsTraceCutNote.BlockFileName));
 
+                // ScsCableGroomingService.activate gives the trace's "Раскладка кабеля" item its handler, the grooming wizard.
+                Assert.NotNull(ElGroomingAppendMenu.GroomingFunction);
                 Assert.NotNull(ScsWireCommonModule.CanalFilerService);
                 Assert.NotNull(ScsWireCommonModule.TbAutoLinker);
             });
