@@ -4,3 +4,6 @@ using Galmeria.Data;
 // that the database editor (028) opens.
 [assembly: DataAssembly(Name = "Galmeria.OPS", Text = "ОПС")]
 [assembly: DataAssembliesInclude(TypesForAssembly = new[] { typeof(DbImages) })]
+// Its kit classes ([ItemSerializable]: the OPS link and its parts) are registered by the Studio's reflection pass,
+// which reads a kit's stored structure back by them.
+[assembly: Galmeria.Studio.Reflection.ItemAssemblySerializableAttrubute]
