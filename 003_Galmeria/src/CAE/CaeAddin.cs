@@ -137,20 +137,21 @@ namespace Galmeria.CAE
         {
 	        if (!IsCadPlatform) return;
 
-
+            CaeApplication.CurProject = project;
         }
 
         void DocumentEvents_ProjectOpened(Studio.Solution.IProject project)
         {
 	        if (!IsCadPlatform) return;
-           
 
+            CaeApplication.CurProject = project;
         }
 
         void DocumentEvents_ProjectClosing(Studio.Solution.IProject project)
         {
 	        if (!IsCadPlatform) return;
 
+            CaeApplication.CurProject = null;
         }
 
 

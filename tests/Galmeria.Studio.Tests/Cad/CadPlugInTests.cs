@@ -54,11 +54,12 @@ namespace Galmeria.Studio.Tests.Cad
                         CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new HostUpdates());
                         CwPlatform.Container.RegisterInstance<IDocCoreUIService>(DocCore);
                     });
-                    // The CAE add-in's start on the CAD installs the symbol types that its assembly's UgoAssembly lines
-                    // name. The Studio of this process started before the CAD plug-in, and that start opens the CAD's
-                    // project first, through IProjectService, which Mono cannot load (it names WPF types): the host
-                    // takes the install step of it.
-                    ToolwareModule.AcadAssemblyInstaller.InstallAssembly(typeof(Galmeria.CAE.CaeAddin).Assembly);
+                    // The Studio of this process started before the CAD plug-in, off the CAD: the host runs the CAE
+                    // add-in's start on the CAD now. It opens the CAD's project, follows the Studio's projects and installs
+                    // the symbol types that the add-ins' UgoAssembly lines name.
+                    foreach (IPlugIn plugIn in _studio.PlugIns.PlugIns)
+                        foreach (var addin in plugIn.Extensions.OfType<Galmeria.CAE.CaeAddin>())
+                            addin.OnStartUp(_studio);
                 }
                 action(_studio);
             });
