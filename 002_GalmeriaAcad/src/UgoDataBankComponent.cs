@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.Reflection;
 using Galmeria.Acad.Emit;
@@ -33,7 +34,19 @@ namespace Galmeria.Acad
 
 			emitService.InitializeAssembly();
 
-			foreach (Type type in assembly.GetTypes())
+			// GetTypes throws ReflectionTypeLoadException if any type fails to load (under Mono: the types
+			// built on WPF, which is missing there); the types that did load are installed.
+			Type[] types;
+			try
+			{
+				types = assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException ex)
+			{
+				types = ex.Types.Where(t => t != null).ToArray();
+			}
+
+			foreach (Type type in types)
 			{
 				// Only the first UgoTypeAttribute is used; inherited attributes count, so a
 				// derived class of a symbol type is installed as its own type.

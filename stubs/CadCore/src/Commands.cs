@@ -61,7 +61,8 @@ namespace WsAcadWrapper
 
         void IAcadCommandRegisterService.setPropCommandName(string cmdName) { PropertyCommandName = cmdName; }
         void IAcadCommandRegisterService.sendStringToExecute(string cmdName) { Run(cmdName.Trim()); }
-        void IAcadCommandRegisterService.zoomAll() { throw CadHost.Unsupported(); }
+        // The stand-in shows no view: there is nothing to zoom.
+        void IAcadCommandRegisterService.zoomAll() { }
         bool IAcadCommandRegisterService.isModalSpace() { return ModelSpace; }
         void IAcadCommandRegisterService.objCMenu_Clear() { _menu.Clear(); _popups.Clear(); }
 

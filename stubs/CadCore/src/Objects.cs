@@ -116,7 +116,8 @@ namespace WsAcadWrapper
         ErrCode IWoWrapper.Delete(ObjectId id) { var obj = _store.Find(id); return obj == null ? ErrCode.eNotFound : ((IWsWoWrapper)this).Delete(obj.Id); }
         ErrCode IWoWrapper.Draw(ObjectId id) { throw Unsupported(); }
         ErrCode IWoWrapper.Open(ObjectId id) { _obj = _store.Find(id); return _obj == null ? ErrCode.eNotFound : ErrCode.sOK; }
-        ErrCode IWoWrapper.Close() { _obj = null; return ErrCode.sOK; }
+        // The wrapper keeps working with the object it closes: Open() opens it again.
+        ErrCode IWoWrapper.Close() { return _obj == null ? ErrCode.eNotFound : ErrCode.sOK; }
 
         void IWsWoWrapper.workWith(GlobalId id) { _obj = _store.Find(id); }
         // The insertion point is the object's CadPosition, where one was set.

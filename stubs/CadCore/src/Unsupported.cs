@@ -9,9 +9,7 @@ namespace WsAcadWrapper
         ErrCode IBankCollectionService.addPaperBank(int paperId) { throw Unsupported(); }
         ErrCode IBankCollectionService.remPaperBank(int paperId) { throw Unsupported(); }
         ErrCode IBankCollectionService.resetBank() { throw Unsupported(); }
-        ErrCode IBankCollectionService.loadBank() { throw Unsupported(); }
         ErrCode IBankCollectionService.loadPaperBank(int paperId) { throw Unsupported(); }
-        GlobalId[] IBankCollectionService.getBankColl(int depId) { throw Unsupported(); }
         GlobalId[] IBankCollectionService.getPaperColl(int depId, int paperId) { throw Unsupported(); }
         GlobalId[] IBankCollectionService.getCurrentPaperObjects(int depId) { throw Unsupported(); }
     }
@@ -45,12 +43,9 @@ namespace WsAcadWrapper
         bool IGraphIterator.isNodeSet(GlobalId nodeId) { throw Unsupported(); }
         GlobalId IGraphIterator.getNode(GlobalId woId, int cpInd) { throw Unsupported(); }
         GlobalId IGraphIterator.getMainObjectNode(GlobalId woId) { throw Unsupported(); }
-        GlobalId[] IGraphIterator.getConnectionNodes(GlobalId woId) { throw Unsupported(); }
-        GlobalId[] IGraphIterator.getNodes(GlobalId woId) { throw Unsupported(); }
         ErrCode IGraphIterator.getNodes(out GlobalId[] nodeIds, out int[] woCpIds, GlobalId woId) { throw Unsupported(); }
         int IGraphIterator.getCpIndexByNode(GlobalId nodeId, GlobalId woId) { throw Unsupported(); }
         NextNodeData[] IGraphIterator.getNextNodes(GlobalId thisNode) { throw Unsupported(); }
-        NextNodeData[] IGraphIterator.getConenctorStructure(GlobalId conn, bool useAttrLinks) { throw Unsupported(); }
         ErrCode IGraphIterator.getNodeObjects(out GlobalId[] connObjs, out GlobalId[] elemObjs, GlobalId thisNode) { throw Unsupported(); }
         GlobalId[] IGraphIterator.getConnectionLines(GlobalId fNode, GlobalId sNode) { throw Unsupported(); }
         void IGraphIterator.checkWoLinks() { throw Unsupported(); }
@@ -80,11 +75,6 @@ namespace WsAcadWrapper
         void IAcadReportService.showTextSettings() { throw Unsupported(); }
         IRpDocument IAcadReportService.makeDocument() { throw Unsupported(); }
         IRpDocument IAcadReportService.curDocument() { throw Unsupported(); }
-        ErrCode IAcadReportService.SetTextHeight(string name, double height) { throw Unsupported(); }
-        ErrCode IAcadReportService.SetTextStyle(string name, string styleName) { throw Unsupported(); }
-        string IAcadReportService.GetTextStyle(string name) { throw Unsupported(); }
-        double IAcadReportService.GetTextHeight(string name) { throw Unsupported(); }
-        ErrCode IAcadReportService.InsertTextStyle(string name, string DescName, double textSize) { throw Unsupported(); }
         ErrCode IAcadReportService.LoadTextStyleInfo() { throw Unsupported(); }
         ErrCode IAcadReportService.LoadTextStyleToCurrentDocument(string textStyle) { throw Unsupported(); }
         void IAcadReportService.CreateTable(string tableFileName, System.Collections.IList data, double scaleFactor) { throw Unsupported(); }
@@ -151,19 +141,7 @@ namespace WsAcadWrapper
         void IAcadDrawService.SetObjectsSS(ObjectId[] netIds) { throw Unsupported(); }
         ObjectId[] IAcadDrawService.GetObjectsSS() { throw Unsupported(); }
         void IAcadDrawService.EraseEntity(ObjectId entId) { throw Unsupported(); }
-        bool IAcadDrawService.IsAcadLayer(string layerName) { throw Unsupported(); }
-        bool IAcadDrawService.CreateAcadLayer(string layerName) { throw Unsupported(); }
         void IAcadDrawService.SetEntityColor(ObjectId entId, Galmeria.Utils.CwColor color) { throw Unsupported(); }
-        void IAcadDrawService.SetAcadLayerColor(string layerName, Galmeria.Utils.CwColor color) { throw Unsupported(); }
-        void IAcadDrawService.SetAcadLayerVisibility(string layerName, bool isVis) { throw Unsupported(); }
-        void IAcadDrawService.SetAcadLayerPlotable(string layerName, bool isPlot) { throw Unsupported(); }
-        void IAcadDrawService.SetAcadLayerWeight(string layerName, int Weight) { throw Unsupported(); }
-        void IAcadDrawService.SaveLayerColor(string layerName) { throw Unsupported(); }
-        void IAcadDrawService.SetSavedLayerColor(string layerName) { throw Unsupported(); }
-        Galmeria.Utils.CwColor IAcadDrawService.GetAcadLayerColor(string layerName) { throw Unsupported(); }
-        bool IAcadDrawService.GetAcadLayerVisibility(string layerName) { throw Unsupported(); }
-        bool IAcadDrawService.GetAcadLayerPlotable(string layerName) { throw Unsupported(); }
-        int IAcadDrawService.GetAcadLayerWeight(string layerName) { throw Unsupported(); }
         bool IAcadDrawService.IsAcadFont(string fontName) { throw Unsupported(); }
         void IAcadDrawService.explodeComplex(ObjectId id) { throw Unsupported(); }
         void IAcadDrawService.explodeConnector(GlobalId id, bool isLinkFramments) { throw Unsupported(); }
@@ -259,8 +237,6 @@ namespace WsAcadWrapper
         void IWsWoWrapper.getCpSegPosition(int id, ref int vertexId, ref double pos) { throw Unsupported(); }
         void IWsWoWrapper.getSegmentCpIdInfo(int id, ref int vertexId, ref Point3d pos) { throw Unsupported(); }
         void IWsWoWrapper.rotateElement(double angle, Point3d refVec) { throw Unsupported(); }
-        bool IWsWoWrapper.get_ConnIsCurved() { throw Unsupported(); }
-        Point3d IWsWoWrapper.get_ConnDirection(int cpInd) { throw Unsupported(); }
         Point3d IWsWoWrapper.get_ConnSegDirection(int segId) { throw Unsupported(); }
         ErrCode IWsWoWrapper.getConnClosestPoint(ref Point3d closestPoint, ref int segId, Point3d pickPoint, Point3d viewDir) { throw Unsupported(); }
         ErrCode IWsWoWrapper.getConnCpIdDirection(int cpInd, ref Point3d vec) { throw Unsupported(); }

@@ -44,10 +44,10 @@ namespace WsAcadWrapper
         private object _project;
         private readonly FarLinkService _farLinks;
         private readonly WoFactoryService _woFactory;
-        private readonly IBankCollectionService _bank = new BankCollectionService();
+        private readonly IBankCollectionService _bank;
         private readonly IDataFieldRegisterService _dataReg = new DataFieldRegisterService();
         private readonly IUgoService _ugo = new UgoService();
-        private readonly IGraphIterator _graph = new GraphIteratorService();
+        private readonly IGraphIterator _graph;
         private readonly IAcadSettingsService _settings = new SettingsService();
         private readonly ISpecificationBuilder _spec = new SpecificationBuilderService();
         private readonly IAcadReportService _report = new ReportService();
@@ -66,6 +66,8 @@ namespace WsAcadWrapper
             _farLinks = new FarLinkService(Objects);
             _woFactory = new WoFactoryService(Objects, Papers);
             _draw = new DrawService(Objects);
+            _bank = new BankCollectionService(Objects);
+            _graph = new GraphIteratorService(Objects);
         }
 
         public IAcadCommandRegisterService Commands { get { return CommandTable; } }

@@ -9,11 +9,30 @@ using Galmeria.ComplexElemLib;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.NoteCore;
 using Galmeria.Studio.Tests.Cad;
+using Galmeria.Studio.Tests.Shell;
+using Galmeria.Data;
+using Galmeria.SCS;
+using Galmeria.Studio.Attributes;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Solution;
 using WsAcadWrapper;
 using Xunit;
 
+// This add-in (see StudioShell) brings the SCS symbol types of 014 into the CAD's symbol bank, as an application's
+// add-in does: the CAE add-in's start on the CAD installs them from the CAD's "Mod" folder.
+[assembly: UgoAssembly("Galmeria.ObjectLib.WireCommon.dll")]
+
 namespace Galmeria.Studio.Tests.Cae
 {
+    /// <summary>A project type of the CAE line, as the application add-ins bring theirs (this assembly is an add-in).</summary>
+    [Project("Проект САПР", "Тест", FileExt = new[] { "cprj" })]
+    public class TestCaeProject : CaeOpsScsProject
+    {
+        protected override void SetActiveDataBase(IDataSource dbSource)
+        {
+        }
+    }
+
     /// <summary>
     /// The CAE plug-in (003) and the complex elements (010) as the plug-in's start (104) attaches them on the CAD stand-in.
     /// </summary>
@@ -97,17 +116,58 @@ namespace Galmeria.Studio.Tests.Cae
             });
         }
 
+        /// <summary>A trace of the current paper that the CAD system keeps: its vertices, a connection point at each end, one canal.</summary>
+        private static GlobalId NewTrace(params Point3d[] vertices)
+        {
+            GlobalId id = ToolwareModule.ObjFactory.createConnector(typeof(ScsTrace));
+            using (IWsWoWrapper wo = CadShell.Host.WoFactory.NewWsWoWrapper())
+            {
+                wo.workWith(id);
+                foreach (Point3d vertex in vertices)
+                    wo.Connector.Add(vertex);
+                wo.WoLinks.addConnectionPoint(vertices[0], ConnectionType.CONN_NODE, 0, 1);
+                wo.WoLinks.addConnectionPoint(vertices[vertices.Length - 1], ConnectionType.CONN_NODE, 1, 1);
+            }
+            var trace = (ScsTrace)AcadNet.NewNet().OpenObject(id);
+            trace.ContentList.Add(new ScsCanal());
+            trace.Save();
+            return id;
+        }
+
         [Fact]
-        public void TraceGenerationResetsTheComplexDrawingAndDrawsNothingWithoutACaeProject()
+        public void TraceGenerationOfTheCaeProjectDrawsThePiecesOfEachTrace()
         {
             CadShell.Run(studio =>
             {
+                string folder = Path.Combine(StudioShell.Folder, "trace3d");
+                Directory.CreateDirectory(folder);
+                studio.Workspace.Create();
+                studio.Workspace.SaveAs(Path.Combine(folder, "trace3d.csw"));
+                IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(TestCaeProject));
+                IProject project = studio.Workspace.AddNew(type, Path.Combine(folder, "trace3d.cprj"));
+                try
+                {
+                    Assert.Same(project, CaeApplication.CurProject);
+                    CadShell.Host.Papers.AddPaper(Path.Combine(folder, "plan.dwg"));
+                    // The application keeps its objects' data in the drawing (nothing on the start turns this on).
+                    ToolwareModule.WoCreator.IsObjectData = true;
+                    GlobalId straight = NewTrace(new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
+                    GlobalId bent = NewTrace(new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
+                    int drawn = CadShell.Host.Objects.Drawn.Count;
+
+                    CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
+
+                    List<DrawCall> calls = CadShell.Host.Objects.Drawn.Skip(drawn).ToList();
+                    Assert.Equal("complexReset()", calls[0].ToString());
+                    var pieces = calls.Skip(1).GroupBy(c => c.Owner).Select(g => AcadObject.OpenObject(g.Key)).ToList();
+                    Assert.Equal(3, pieces.Count);
+                }
+                finally
+                {
+                    ToolwareModule.WoCreator.IsObjectData = false;
+                    studio.Workspace.CloseNoSave();
+                }
                 Assert.Null(CaeApplication.CurProject);
-                int drawn = CadShell.Host.Objects.Drawn.Count;
-
-                CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
-
-                Assert.Equal("complexReset()", Assert.Single(CadShell.Host.Objects.Drawn.Skip(drawn)).ToString());
             });
         }
 
