@@ -246,6 +246,16 @@ namespace Galmeria.Acad
                         continue;
                     }
 
+					// A collection of child objects (the content list) is stored as their object ids, as the
+					// serializer writes and reads it.
+					if (attrp.PrpType == PropertyType.Collection)
+					{
+						attrp.Type = DF_Type.T_VIDARRAY;
+						props.Add(prop);
+						attrsp.Add(attrp);
+						continue;
+					}
+
 					// Angles are always stored in radians whatever the property type.
 					if (attrp.PrpType == PropertyType.Angle)
 					{

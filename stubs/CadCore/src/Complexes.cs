@@ -38,7 +38,8 @@ namespace WsAcadWrapper
 
         public object this[DF_INFO field]
         {
-            get { object value; return _values.TryGetValue(field.Name, out value) ? value : field.DefVal; }
+            // An object-id array never written holds no ids.
+            get { object value; return _values.TryGetValue(field.Name, out value) ? value : field.Type == DF_Type.T_VIDARRAY ? new System.Collections.ArrayList() : field.DefVal; }
             set { _values[field.Name] = value; }
         }
 
@@ -218,6 +219,10 @@ namespace WsAcadWrapper
             List<DrawCall>("WoGraphics").Add(call);
             _store.Drawn.Add(call);
         }
+
+        // Without a kernel the parts are not turned: the rotations are kept among the drawing calls.
+        void IWsWoWrapper.ComplexRotate(Point3d direction) { _store.Draw(Current.Id, "ComplexRotate", direction); }
+        void IWsWoWrapper.ComplexRotate(double angle, Point3d rotAxe) { _store.Draw(Current.Id, "ComplexRotate", angle, rotAxe); }
 
         ErrCode IWsWoWrapper.addObjectToComplex(ObjectId objId) { List<ObjectId>("ComplexObjects").Add(objId); return AddPart("addObjectToComplex", objId.objId); }
         ErrCode IWsWoWrapper.remObjectFromComplex(ObjectId objId) { return List<ObjectId>("ComplexObjects").Remove(objId) ? ErrCode.sOK : ErrCode.eNotFound; }

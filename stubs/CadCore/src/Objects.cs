@@ -50,7 +50,7 @@ namespace WsAcadWrapper
         internal WoFactoryService(ObjectStore store, PaperList project) { _store = store; _project = project; }
 
         IWsWoWrapper IWoFactory.NewWsWoWrapper() { return new WsWoWrapper(_store, _project); }
-        IWsDoWrapper IWoFactory.NewWsDoWrapper() { return new WsDoWrapper(); }
+        IWsDoWrapper IWoFactory.NewWsDoWrapper() { return new WsDoWrapper(_store, _project); }
         ObjectId IWoFactory.GetIdByHandle(HandleId handle) { return ObjectStore.ToObjectId(handle); }
         HandleId IWoFactory.GetHandleById(ObjectId handle) { return ObjectStore.ToHandle(handle); }
 
@@ -60,8 +60,8 @@ namespace WsAcadWrapper
             return obj != null ? obj.Id : new GlobalId { handle = ObjectStore.ToHandle(id), paperId = _project.CurrentPaperId };
         }
 
-        bool IWoFactory.IsWiseObject(GlobalId id) { return _store.Find(id) != null; }
-        bool IWoFactory.IsDataObject(GlobalId id) { return false; }
+        bool IWoFactory.IsWiseObject(GlobalId id) { var obj = _store.Find(id); return obj != null && !ObjectStore.IsData(obj); }
+        bool IWoFactory.IsDataObject(GlobalId id) { var obj = _store.Find(id); return obj != null && ObjectStore.IsData(obj); }
     }
 
     /// <summary>Opens one object of the store at a time; its plain properties read and write the object's bag.</summary>

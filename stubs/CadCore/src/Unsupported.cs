@@ -240,8 +240,6 @@ namespace WsAcadWrapper
         Point3d IWsWoWrapper.get_ConnSegDirection(int segId) { throw Unsupported(); }
         ErrCode IWsWoWrapper.getConnClosestPoint(ref Point3d closestPoint, ref int segId, Point3d pickPoint, Point3d viewDir) { throw Unsupported(); }
         ErrCode IWsWoWrapper.getConnCpIdDirection(int cpInd, ref Point3d vec) { throw Unsupported(); }
-        void IWsWoWrapper.ComplexRotate(Point3d direction) { throw Unsupported(); }
-        void IWsWoWrapper.ComplexRotate(double angle, Point3d rotAxe) { throw Unsupported(); }
         void IWsWoWrapper.ComplexScaleView(double scaleFactor) { throw Unsupported(); }
         void IWsWoWrapper.calcComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint) { throw Unsupported(); }
         void IWsWoWrapper.getComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint) { throw Unsupported(); }
@@ -322,33 +320,5 @@ namespace WsAcadWrapper
         void IAcadTextTable.setTextData(System.Collections.Generic.List<Galmeria.Studio.AcadTableLineData> content) { throw Unsupported(); }
         System.Collections.Generic.List<Galmeria.Studio.AcadTableLineData> IAcadTextTable.getTextData() { throw Unsupported(); }
         double IAcadTextTable.getStringLength(string strLine) { throw Unsupported(); }
-    }
-
-    internal sealed partial class WsDoWrapper : IWsDoWrapper
-    {
-        GlobalId IWsDoWrapper.GlbId { get { throw Unsupported(); } }
-        void IWsDoWrapper.workWith(GlobalId id) { throw Unsupported(); }
-        ErrCode IWsDoWrapper.Delete(GlobalId id) { throw Unsupported(); }
-        ErrCode IWsDoWrapper.Open() { throw Unsupported(); }
-        ObjectId IDoWrapper.Id { get { throw Unsupported(); } }
-        IDoWorker IDoWrapper.DoDrive { get { throw Unsupported(); } }
-        ErrCode IDoWrapper.Create(string typeName, string doName, string depName) { throw Unsupported(); }
-        ErrCode IDoWrapper.Delete() { throw Unsupported(); }
-        ErrCode IDoWrapper.Delete(ObjectId id) { throw Unsupported(); }
-        ErrCode IDoWrapper.Open(ObjectId id) { throw Unsupported(); }
-        ErrCode IDoWrapper.Close() { throw Unsupported(); }
-        object IDoWorker.this[DF_INFO field] { get { throw Unsupported(); } set { throw Unsupported(); } }
-        int IDoWorker.AppId { get { throw Unsupported(); } }
-        string IDoWorker.TypeName { get { throw Unsupported(); } }
-        HandleId IDoWorker.DoParentId { get { throw Unsupported(); } set { throw Unsupported(); } }
-        bool IDoWorker.CopyStruct(IDoWorker doWorker) { throw Unsupported(); }
-        ErrCode IDoWorker.addData(string dataType, string dataName, int id) { throw Unsupported(); }
-        ErrCode IDoWorker.remData(string dataName, int id) { throw Unsupported(); }
-        IDoWorker IDoWorker.getDoDrive(string dataName, int id) { throw Unsupported(); }
-        int IDoWorker.getDataLength(string dataName) { throw Unsupported(); }
-        ErrCode IDoWorker.remDataArr(string dataName) { throw Unsupported(); }
-        GlobalId IDoWorker.getFarLink(GlobalId refId) { throw Unsupported(); }
-        void IDoWorker.updateExistingFarLinks() { throw Unsupported(); }
-        GlobalId IDoWorker.getRefObjectId(GlobalId refId) { throw Unsupported(); }
     }
 }

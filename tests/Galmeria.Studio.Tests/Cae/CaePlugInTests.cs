@@ -117,7 +117,7 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         /// <summary>A trace of the current paper that the CAD system keeps: its vertices, a connection point at each end, one canal.</summary>
-        private static GlobalId NewTrace(params Point3d[] vertices)
+        private static void NewTrace(params Point3d[] vertices)
         {
             GlobalId id = ToolwareModule.ObjFactory.createConnector(typeof(ScsTrace));
             using (IWsWoWrapper wo = CadShell.Host.WoFactory.NewWsWoWrapper())
@@ -129,9 +129,8 @@ namespace Galmeria.Studio.Tests.Cae
                 wo.WoLinks.addConnectionPoint(vertices[vertices.Length - 1], ConnectionType.CONN_NODE, 1, 1);
             }
             var trace = (ScsTrace)AcadNet.NewNet().OpenObject(id);
-            trace.ContentList.Add(new ScsCanal());
+            trace.ContentList.Add(ToolwareModule.DoCreator.Create(typeof(ScsCanal)));
             trace.Save();
-            return id;
         }
 
         [Fact]
@@ -151,20 +150,23 @@ namespace Galmeria.Studio.Tests.Cae
                     CadShell.Host.Papers.AddPaper(Path.Combine(folder, "plan.dwg"));
                     // The application keeps its objects' data in the drawing (nothing on the start turns this on).
                     ToolwareModule.WoCreator.IsObjectData = true;
-                    GlobalId straight = NewTrace(new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
-                    GlobalId bent = NewTrace(new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
+                    NewTrace(new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
+                    NewTrace(new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
                     int drawn = CadShell.Host.Objects.Drawn.Count;
 
                     CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
 
                     List<DrawCall> calls = CadShell.Host.Objects.Drawn.Skip(drawn).ToList();
                     Assert.Equal("complexReset()", calls[0].ToString());
-                    var pieces = calls.Skip(1).GroupBy(c => c.Owner).Select(g => AcadObject.OpenObject(g.Key)).ToList();
-                    Assert.Equal(3, pieces.Count);
+                    // Each straight run of a trace becomes a tube, each turn a bend: two tubes for the straight trace,
+                    // two and a bend for the bent one, each a complex drawn through the CAD's draw service.
+                    var pieces = calls.Skip(1).GroupBy(c => c.Owner).Select(g => AcadObject.OpenObject(g.Key).GetType().Name).ToList();
+                    Assert.Equal(new[] { "CwElem3DBendProfile", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube" }, pieces.OrderBy(n => n));
                 }
                 finally
                 {
                     ToolwareModule.WoCreator.IsObjectData = false;
+                    project.Close();
                     studio.Workspace.CloseNoSave();
                 }
                 Assert.Null(CaeApplication.CurProject);
