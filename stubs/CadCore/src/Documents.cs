@@ -96,8 +96,8 @@ namespace WsAcadWrapper
     }
 
     /// <summary>
-    /// The project service over the paper list. Mono, which has no WPF, cannot load this class (a member's
-    /// signature names WPF types): the host creates it only when the plug-in asks for the project service.
+    /// The project service over the paper list. A member's signature names WPF types: under Mono, which has no WPF,
+    /// this class loads only with the WPF stand-ins beside it, so the host creates it only when the plug-in asks for it.
     /// </summary>
     public sealed partial class ProjectService : IProjectService
     {
