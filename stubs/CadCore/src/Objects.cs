@@ -50,7 +50,7 @@ namespace WsAcadWrapper
         internal WoFactoryService(ObjectStore store, PaperList project) { _store = store; _project = project; }
 
         IWsWoWrapper IWoFactory.NewWsWoWrapper() { return new WsWoWrapper(_store, _project); }
-        IWsDoWrapper IWoFactory.NewWsDoWrapper() { return new WsDoWrapper(); }
+        IWsDoWrapper IWoFactory.NewWsDoWrapper() { return new WsDoWrapper(_store, _project); }
         ObjectId IWoFactory.GetIdByHandle(HandleId handle) { return ObjectStore.ToObjectId(handle); }
         HandleId IWoFactory.GetHandleById(ObjectId handle) { return ObjectStore.ToHandle(handle); }
 
@@ -60,8 +60,8 @@ namespace WsAcadWrapper
             return obj != null ? obj.Id : new GlobalId { handle = ObjectStore.ToHandle(id), paperId = _project.CurrentPaperId };
         }
 
-        bool IWoFactory.IsWiseObject(GlobalId id) { return _store.Find(id) != null; }
-        bool IWoFactory.IsDataObject(GlobalId id) { return false; }
+        bool IWoFactory.IsWiseObject(GlobalId id) { var obj = _store.Find(id); return obj != null && !ObjectStore.IsData(obj); }
+        bool IWoFactory.IsDataObject(GlobalId id) { var obj = _store.Find(id); return obj != null && ObjectStore.IsData(obj); }
     }
 
     /// <summary>Opens one object of the store at a time; its plain properties read and write the object's bag.</summary>
@@ -116,7 +116,8 @@ namespace WsAcadWrapper
         ErrCode IWoWrapper.Delete(ObjectId id) { var obj = _store.Find(id); return obj == null ? ErrCode.eNotFound : ((IWsWoWrapper)this).Delete(obj.Id); }
         ErrCode IWoWrapper.Draw(ObjectId id) { throw Unsupported(); }
         ErrCode IWoWrapper.Open(ObjectId id) { _obj = _store.Find(id); return _obj == null ? ErrCode.eNotFound : ErrCode.sOK; }
-        ErrCode IWoWrapper.Close() { _obj = null; return ErrCode.sOK; }
+        // The wrapper keeps working with the object it closes: Open() opens it again.
+        ErrCode IWoWrapper.Close() { return _obj == null ? ErrCode.eNotFound : ErrCode.sOK; }
 
         void IWsWoWrapper.workWith(GlobalId id) { _obj = _store.Find(id); }
         // The insertion point is the object's CadPosition, where one was set.
