@@ -284,15 +284,5 @@ internal sealed class CloningSession : ICloningSession
     // The generic helpers are called for field types known only at run time; their own exceptions
     // come out as they are.
     private static object? Invoke(MethodInfo method, object? target, params object?[] arguments)
-    {
-        try
-        {
-            return method.Invoke(target, arguments);
-        }
-        catch (TargetInvocationException e) when (e.InnerException is not null)
-        {
-            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            throw;
-        }
-    }
+        => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
 }

@@ -83,7 +83,7 @@ namespace Galmeria.CAE
 
         public List<IPort> ShellFilling
         {
-            get { return GetChildren<IPort>(typeof(CaeFider)); }
+            get { return PortList; }
         }
 
         public List<CaeFider> InputFiders
