@@ -1,13 +1,17 @@
 // Example: plays the CAD system's part on the CAD stand-in (stubs/CadCore). It loads its core and the plug-in, calls the
-// plug-in's start (104), lists the commands and the context menu the plug-in registered, runs them by name and shows the
-// Studio's main window. Under Mono the Kit's WPF services cannot load: the host puts plain ones in their place.
+// plug-in's start (104), creates a project of the OPS/SCS line through the Studio, lists the commands and the context
+// menu the plug-in registered, runs them by name, generates the 3D pieces of two traces and shows the Studio's main
+// window. Under Mono the Kit's WPF services cannot load: the host puts plain ones in their place.
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Galmeria.Acad;
+using Galmeria.CAE;
+using Galmeria.SCS;
 using Galmeria.Studio.Core;
+using Galmeria.Studio.Solution;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
 using Unity;
@@ -64,6 +68,23 @@ namespace Galmeria.CadHost
             public void CheckUpdates(bool isAuto) { }
         }
 
+        /// <summary>A trace of the current paper: its vertices, a connection point at each end, one canal.</summary>
+        private static void NewTrace(WsAcadWrapper.CadHost host, params Point3d[] vertices)
+        {
+            GlobalId id = ToolwareModule.ObjFactory.createConnector(typeof(ScsTrace));
+            using (IWsWoWrapper wo = host.WoFactory.NewWsWoWrapper())
+            {
+                wo.workWith(id);
+                foreach (Point3d vertex in vertices)
+                    wo.Connector.Add(vertex);
+                wo.WoLinks.addConnectionPoint(vertices[0], ConnectionType.CONN_NODE, 0, 1);
+                wo.WoLinks.addConnectionPoint(vertices[vertices.Length - 1], ConnectionType.CONN_NODE, 1, 1);
+            }
+            var trace = (ScsTrace)AcadNet.NewNet().OpenObject(id);
+            trace.ContentList.Add(ToolwareModule.DoCreator.Create(typeof(ScsCanal)));
+            trace.Save();
+        }
+
         [STAThread]
         private static int Main(string[] args)
         {
@@ -84,6 +105,17 @@ namespace Galmeria.CadHost
                 CwPlatform.Container.RegisterInstance<IBvUnitTestService>(new UnitTests());
                 CwPlatform.Container.RegisterInstance<IBvUpdateChecker>(new NoUpdates());
             }) });
+
+            // A workspace and, in it, a project of the line's type (the Studio offers it from its add-in Galmeria.OPS),
+            // as Файл → Создать проект makes them; it becomes the CAE add-in's current project.
+            string folder = Path.Combine(Path.GetTempPath(), "galmeria-cadhost", DateTime.Now.ToString("yyyyMMdd-HHmmss"));
+            Directory.CreateDirectory(folder);
+            studio.Workspace.Create();
+            studio.Workspace.SaveAs(Path.Combine(folder, "cadhost.csw"));
+            IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(Galmeria.OPS.OpsScsProject));
+            IProject project = studio.Workspace.AddNew(type, Path.Combine(folder, "cadhost.prj"));
+            Console.WriteLine("Project " + type.Name + ": " + project.Path + (CaeApplication.CurProject == project ? " (current)" : ""));
+            host.Papers.AddPaper(Path.Combine(folder, "plan.dwg"));
 
             Console.WriteLine("Commands registered: " + host.CommandTable.Registered.Count);
             // The user closes each dialog a command opens.
@@ -109,7 +141,6 @@ namespace Galmeria.CadHost
                     Console.WriteLine("    " + e.GetType().Name + ": " + e.Message);
                 }
             }
-            closer.Stop();
             Console.WriteLine("Context-menu handlers registered: " + host.MenuHandlers.Handlers.Count);
 
             // One element drawn (the core keeps it), a right click on it, then the menu's items picked by name.
@@ -120,6 +151,18 @@ namespace Galmeria.CadHost
                 bool handled = host.MenuHandlers.RunContextCommand(WiseObjectType.WO_ELEMENT, item.Command, element.GlbId);
                 Console.WriteLine("  " + item + (handled ? ": run by the plug-in" : ": left to the CAD system"));
             }
+
+            // Two traces of the plan, each with a canal (the application keeps its objects' data in the drawing), then
+            // CW_GEN3DTRACE: each straight run becomes a tube, each turn a bend.
+            ToolwareModule.WoCreator.IsObjectData = true;
+            NewTrace(host, new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
+            NewTrace(host, new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
+            int drawn = host.Objects.Drawn.Count;
+            host.ExecuteCommand("CW_GEN3DTRACE");
+            Console.WriteLine("CW_GEN3DTRACE drew:");
+            foreach (var piece in host.Objects.Drawn.Skip(drawn).GroupBy(c => c.Owner))
+                Console.WriteLine("  " + (piece.Key.IsNull ? string.Join("; ", piece) : AcadObject.OpenObject(piece.Key).GetType().Name + ": " + piece.Count() + " drawing calls"));
+            closer.Stop();
 
             var mainForm = (Form)studio.MainForm;
             mainForm.Show();

@@ -113,7 +113,18 @@ namespace Galmeria.Studio.Solution
         {
             // Only public classes are looked at, and only the first ItemAttribute, not inherited
             // ones. A class whose attribute is none of the three kinds is skipped.
-            foreach (Type type in assembly.GetExportedTypes())
+            // GetExportedTypes throws ReflectionTypeLoadException if any type fails to load (under Mono: the types
+            // built on WPF, which is missing there); the public types that did load are installed.
+            Type[] types;
+            try
+            {
+                types = assembly.GetExportedTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                types = Array.FindAll(ex.Types, t => t != null && t.IsVisible);
+            }
+            foreach (Type type in types)
 			{
 			    if (!type.IsClass) continue;
                 object[] attrs = type.GetCustomAttributes(typeof (ItemAttribute), false);

@@ -6,6 +6,7 @@ using Galmeria.Kit;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Bootstrap;
 using Galmeria.Studio.Core;
+using Galmeria.Studio.Solution;
 using Galmeria.Studio.Tests.Shell;
 using Galmeria.Studio.Utils;
 using Galmeria.Utils;
@@ -63,6 +64,30 @@ namespace Galmeria.Studio.Tests.Cad
                 }
                 action(_studio);
             });
+        }
+
+        /// <summary>
+        /// A new workspace in a folder of its own and, in it, a project of the OPS/SCS line's type (013's OpsScsProject,
+        /// which the Studio offers since it loads Galmeria.OPS as an add-in), created as the Studio's new-project command
+        /// creates one; it is closed with its workspace once the action is done.
+        /// </summary>
+        public static void WithProject(IStudio studio, string name, Action<IProject> action)
+        {
+            string folder = System.IO.Path.Combine(StudioShell.Folder, name);
+            System.IO.Directory.CreateDirectory(folder);
+            studio.Workspace.Create();
+            studio.Workspace.SaveAs(System.IO.Path.Combine(folder, name + ".csw"));
+            IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(Galmeria.OPS.OpsScsProject));
+            IProject project = studio.Workspace.AddNew(type, System.IO.Path.Combine(folder, name + ".prj"));
+            try
+            {
+                action(project);
+            }
+            finally
+            {
+                project.Close();
+                studio.Workspace.CloseNoSave();
+            }
         }
     }
 

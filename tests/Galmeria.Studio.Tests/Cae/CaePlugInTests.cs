@@ -18,21 +18,8 @@ using Galmeria.Studio.Solution;
 using WsAcadWrapper;
 using Xunit;
 
-// This add-in (see StudioShell) brings the SCS symbol types of 014 into the CAD's symbol bank, as an application's
-// add-in does: the CAE add-in's start on the CAD installs them from the CAD's "Mod" folder.
-[assembly: UgoAssembly("Galmeria.ObjectLib.WireCommon.dll")]
-
 namespace Galmeria.Studio.Tests.Cae
 {
-    /// <summary>A project type of the CAE line, as the application add-ins bring theirs (this assembly is an add-in).</summary>
-    [Project("Проект САПР", "Тест", FileExt = new[] { "cprj" })]
-    public class TestCaeProject : CaeOpsScsProject
-    {
-        protected override void SetActiveDataBase(IDataSource dbSource)
-        {
-        }
-    }
-
     /// <summary>
     /// The CAE plug-in (003) and the complex elements (010) as the plug-in's start (104) attaches them on the CAD stand-in.
     /// </summary>
@@ -134,41 +121,36 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         [Fact]
-        public void TraceGenerationOfTheCaeProjectDrawsThePiecesOfEachTrace()
+        public void TraceGenerationOfAProjectOfTheLineDrawsThePiecesOfEachTrace()
         {
             CadShell.Run(studio =>
             {
-                string folder = Path.Combine(StudioShell.Folder, "trace3d");
-                Directory.CreateDirectory(folder);
-                studio.Workspace.Create();
-                studio.Workspace.SaveAs(Path.Combine(folder, "trace3d.csw"));
-                IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(TestCaeProject));
-                IProject project = studio.Workspace.AddNew(type, Path.Combine(folder, "trace3d.cprj"));
-                try
+                CadShell.WithProject(studio, "trace3d", project =>
                 {
                     Assert.Same(project, CaeApplication.CurProject);
-                    CadShell.Host.Papers.AddPaper(Path.Combine(folder, "plan.dwg"));
+                    CadShell.Host.Papers.AddPaper(Path.Combine(Path.GetDirectoryName(project.Path), "plan.dwg"));
                     // The application keeps its objects' data in the drawing (nothing on the start turns this on).
                     ToolwareModule.WoCreator.IsObjectData = true;
-                    NewTrace(new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
-                    NewTrace(new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
-                    int drawn = CadShell.Host.Objects.Drawn.Count;
+                    try
+                    {
+                        NewTrace(new Point3d(0, 0, 0), new Point3d(1000, 0, 0));
+                        NewTrace(new Point3d(0, 500, 0), new Point3d(0, 1500, 0), new Point3d(800, 1500, 0));
+                        int drawn = CadShell.Host.Objects.Drawn.Count;
 
-                    CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
+                        CadShell.Host.ExecuteCommand("CW_GEN3DTRACE");
 
-                    List<DrawCall> calls = CadShell.Host.Objects.Drawn.Skip(drawn).ToList();
-                    Assert.Equal("complexReset()", calls[0].ToString());
-                    // Each straight run of a trace becomes a tube, each turn a bend: two tubes for the straight trace,
-                    // two and a bend for the bent one, each a complex drawn through the CAD's draw service.
-                    var pieces = calls.Skip(1).GroupBy(c => c.Owner).Select(g => AcadObject.OpenObject(g.Key).GetType().Name).ToList();
-                    Assert.Equal(new[] { "CwElem3DBendProfile", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube" }, pieces.OrderBy(n => n));
-                }
-                finally
-                {
-                    ToolwareModule.WoCreator.IsObjectData = false;
-                    project.Close();
-                    studio.Workspace.CloseNoSave();
-                }
+                        List<DrawCall> calls = CadShell.Host.Objects.Drawn.Skip(drawn).ToList();
+                        Assert.Equal("complexReset()", calls[0].ToString());
+                        // Each straight run of a trace becomes a tube, each turn a bend: two tubes for the straight trace,
+                        // two and a bend for the bent one, each a complex drawn through the CAD's draw service.
+                        var pieces = calls.Skip(1).GroupBy(c => c.Owner).Select(g => AcadObject.OpenObject(g.Key).GetType().Name).ToList();
+                        Assert.Equal(new[] { "CwElem3DBendProfile", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube", "CwElem3DTube" }, pieces.OrderBy(n => n));
+                    }
+                    finally
+                    {
+                        ToolwareModule.WoCreator.IsObjectData = false;
+                    }
+                });
                 Assert.Null(CaeApplication.CurProject);
             });
         }

@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Galmeria.Acad;
+using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.OPS;
 using Galmeria.OPS.DbObjects;
@@ -17,23 +16,18 @@ namespace Galmeria.Studio.Tests.Ops
         [Fact]
         public void A_wall_sound_notifier_draws_its_vector_cone_and_arc_scaled_to_the_paper()
         {
-            CadShell.Run(studio =>
+            CadShell.Run(studio => CadShell.WithProject(studio, "soundzone", project =>
             {
-                // The OPS catalogue with one wall-mounted sound notifier of a 90 degree cone.
-                string path = Path.Combine(Path.GetTempPath(), "galmeria-" + Guid.NewGuid().ToString("N") + ".sdf");
-                // The CAD start reflects no data assembly: the OPS tables join the data model as the database editor joins them.
-                IDataSource ops = AddIn.DataModel.CreateDataSource(typeof(DbOpsNotifier).Assembly);
-                if (ops == null)
-                {
-                    // (with the assemblies the editor reflects beside it, less the Kit's WPF tree)
-                    DataBaseEditor.RegisterDb(new List<Assembly>
-                    {
-                        typeof(ToolwareModule).Assembly, typeof(Galmeria.SCS.ScsTrace).Assembly, typeof(DbOpsNotifier).Assembly,
-                        typeof(AddIn).Assembly, typeof(Galmeria.CAE.GraphEditor.GraphItem).Assembly
-                    });
-                    ops = AddIn.DataModel.CreateDataSource(typeof(DbOpsNotifier).Assembly);
-                }
-                ops.Create(path);
+                // The project's OPS database, with one wall-mounted sound notifier of a 90 degree cone: the OPS tables are
+                // in the data model, as the Studio reflects its add-in Galmeria.OPS; the project makes its database active.
+                string path = Path.Combine(Path.GetDirectoryName(project.Path), "ОПС.sdf");
+                IDataSource file = AddIn.DataModel.CreateDataSource(typeof(DbOpsNotifier).Assembly);
+                file.Create(path);
+                file.Close();
+                var dataBase = new OpsDataBase();
+                dataBase.Open(path);
+                ((CaeProject)project.Object).DataBase = dataBase;
+                IDataSource ops = dataBase.DataSource;
                 try
                 {
                     IDataObject row = ops.DataTypedSources[typeof(DbOpsNotifier)].AddNewDataObject();
@@ -42,7 +36,6 @@ namespace Galmeria.Studio.Tests.Ops
                         NotifierType = OpsNotifierTypeEnum.Sound, MountType = OpsNotifierMountType.WALL, ConeAngle = 90
                     }, row.Id);
                     ops.AcceptChanges();
-                    AddIn.SetActiveSource(ops);
                     // The tables' empty records are made at the Studio's start, which in this process ran before the CAD
                     // plug-in loaded the OPS assembly: the host makes the notifier's as DbEmptyObjectManager makes each.
                     if (DbOpsNotifier.EmptyObjRef == null)
@@ -93,10 +86,9 @@ namespace Galmeria.Studio.Tests.Ops
                 finally
                 {
                     AddIn.ResetActiveSource(typeof(DbOpsNotifier).Assembly);
-                    ops.Close();
-                    File.Delete(path);
+                    dataBase.Dispose();
                 }
-            });
+            }));
         }
     }
 }

@@ -6,35 +6,40 @@ using Galmeria.Electrica;
 using Galmeria.SCS;
 using Galmeria.SCS.DbObjects;
 using Galmeria.Studio.Tests.Cad;
-using Galmeria.Studio.Tests.Data;
 
 namespace Galmeria.Studio.Tests.Scs
 {
     /// <summary>
     /// The grooming run of 014's canal filling service (ScsCanalFillerService → WireSegmentsContainer.DoGrooming →
     /// GroomingItem) over a trace whose channel and cables are records of 014's own catalogue (its data model built by
-    /// the data add-in on the Studio's start), made the active source as the database manager makes it.
+    /// the data add-in on the Studio's start), the database of a project of the line, which the project makes active.
     /// </summary>
     public class ScsCanalFillingTests
     {
         [Fact]
         public void TwoCablesInAChannelFillItWithTheSumOfTheirDiametersSquaredOverItsSection()
         {
-            CadShell.Run(studio =>
+            CadShell.Run(studio => CadShell.WithProject(studio, "canals", project =>
             {
-                IDataSource catalogue = AddIn.DataModel.CreateDataSource(typeof(ElWire).Assembly);
-                Assert.NotNull(catalogue);
-                string path = TestCatalog.NewFile();
-                catalogue.Create(path);
+                // The project's database: a new file of 014's catalogue (the Studio reflects 014 through its add-in
+                // Galmeria.OPS), opened as the project's database, which the project makes the active source.
+                string path = Path.Combine(Path.GetDirectoryName(project.Path), "База данных.sdf");
+                IDataSource file = AddIn.DataModel.CreateDataSource(typeof(ElWire).Assembly);
+                file.Create(path);
+                file.Close();
+                var dataBase = new ScsDataBase();
+                dataBase.Open(path);
+                ((CaeProject)project.Object).DataBase = dataBase;
+                IDataSource catalogue = dataBase.DataSource;
                 try
                 {
+                    Assert.Same(catalogue, AddIn.GetActiveSource(typeof(DbCcMountSystem)));
                     // Written as the database editor writes them: the row's own object, changed and saved.
                     IDataObject thin = Add<ElWire>(catalogue, w => w.Diameter = 10);
                     IDataObject thick = Add<ElWire>(catalogue, w => w.Diameter = 20);
                     IDataObject duct = Add<DbScsCabelCanal>(catalogue, c => { c.CabelWidth = 40; c.CabelDepth = 25; });
                     IDataObject configuration = Add<DbCcMountSystem>(catalogue, m => m.CableCanal = (DbScsCabelCanal)duct.Object);
                     catalogue.AcceptChanges();
-                    AddIn.SetActiveSource(catalogue);
 
                     var trace = new ScsTrace();
                     var channel = new ScsCabelCanal { DbId = configuration.Id };
@@ -56,10 +61,9 @@ namespace Galmeria.Studio.Tests.Scs
                 finally
                 {
                     AddIn.SetActiveSource(null, catalogue.DataAssembly);
-                    catalogue.Close();
-                    File.Delete(path);
+                    dataBase.Dispose();
                 }
-            });
+            }));
         }
 
         private static IDataObject Add<T>(IDataSource catalogue, System.Action<T> set)

@@ -10,8 +10,8 @@ using WsAcadWrapper;
 namespace Galmeria.Studio.Tests.Wc
 {
     /// <summary>
-    /// 014's WC checks run by 003's check service as a project's check list is run (CaeProject.RunChecker), each over
-    /// the net through the accumulator the WC checks create, on the CAD stand-in that the plug-in's start (104) runs on.
+    /// 014's WC checks run by 003's check service as the line's project runs its check list (OpsScsProject.RunChecks), each
+    /// over the net through the accumulator the WC checks create, on the CAD stand-in that the plug-in's start (104) runs on.
     /// </summary>
     public class WcCheckTests
     {
@@ -31,6 +31,14 @@ namespace Galmeria.Studio.Tests.Wc
             return new[] { new Point3d(0, 0, 0), new Point3d(size, 0, 0), new Point3d(size, size, 0), new Point3d(0, size, 0) };
         }
 
+        /// <summary>The project's check run over the net, silent: the checks of its list, run.</summary>
+        private static List<CaeBaseCheck> RunProjectChecks(Core.IStudio studio, string name, AcadNet net)
+        {
+            List<CaeBaseCheck> checks = null;
+            CadShell.WithProject(studio, name, project => checks = ((CaeProject)project.Object).RunChecks(true, net));
+            return checks;
+        }
+
         [Fact]
         public void TheCanalFillingCheckReportsTheTraceOfACanalFilledPastAHundredPercent()
         {
@@ -44,9 +52,8 @@ namespace Galmeria.Studio.Tests.Wc
                 trace.ContentList.Add(overfilled);
                 AcadNet net = AcadNet.NewNet();
                 net.AddVirtualNode(trace);
-                var check = new WcCheckCanalFilling();
 
-                CaeModule.CheckService.DoCheckSilent(net, new List<CaeBaseCheck> { check });
+                var check = RunProjectChecks(studio, "canalcheck", net).OfType<WcCheckCanalFilling>().Single();
 
                 CaeCheckErrorObj error = Assert.Single(check.ErrorList);
                 Assert.Same(trace, Assert.Single(error.ErrorObject));
@@ -71,9 +78,8 @@ namespace Galmeria.Studio.Tests.Wc
                 AcadNet net = AcadNet.NewNet();
                 foreach (AcadNode node in new AcadNode[] { floor, room, inRoom, outside })
                     net.AddVirtualNode(node);
-                var check = new WcRoomCheck();
 
-                CaeModule.CheckService.DoCheckSilent(net, new List<CaeBaseCheck> { check });
+                var check = RunProjectChecks(studio, "roomcheck", net).OfType<WcRoomCheck>().Single();
 
                 // The room lies on its floor with its numbers; only the device outside the room is reported.
                 CaeCheckErrorObj error = Assert.Single(check.Children.Cast<CaeBaseCheck>().SelectMany(c => c.ErrorList));

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Galmeria.Acad;
+using Galmeria.CAE;
+using Galmeria.Data;
+using Galmeria.Studio.Attributes;
+using Galmeria.WC;
+
+namespace Galmeria.OPS
+{
+	/// <summary>
+	/// The project of the OPS/SCS line that the Studio offers: its name is the one the CAE add-in checks a project file
+	/// against under the SCS application (CaeApplication.ValidateProject).
+	/// </summary>
+	[Project("СКС", "САПР", FileExt = new[] { "prj" })]
+	public class OpsScsProject : CaeOpsScsProject
+	{
+		/// <summary>
+		/// The project's database becomes the active source of its data assembly.
+		/// </summary>
+		protected override void SetActiveDataBase(IDataSource dbSource)
+		{
+			AddIn.SetActiveSource(dbSource);
+		}
+
+		/// <summary>
+		/// The checks of the line: the room checks and the canal filling check.
+		/// </summary>
+		public override List<CaeBaseCheck> RunChecks(bool isSilentMode, AcadNet net = null, bool isShowOnPlanBtn = true)
+		{
+			return RunChecker(isSilentMode, new List<CaeBaseCheck> { new WcRoomCheck(), new WcCheckCanalFilling() }, net, isShowOnPlanBtn);
+		}
+	}
+}
