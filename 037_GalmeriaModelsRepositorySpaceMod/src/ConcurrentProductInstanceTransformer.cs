@@ -34,7 +34,11 @@ namespace Galmeria.ModelsRepository.SpaceModel
             if (transformationMatrix is null)
                 throw new ArgumentNullException(nameof(transformationMatrix));
 
-            GetFamily(productInstance).AsRepositoryObject().GetProperty<TransformationMatrix>(_transformationFieldId).SetValueIgnoringLock(transformationMatrix);
+            // The placement is computed, never open on the product: the instance's value is read only
+            // once the product's field (and each enclosing context's) is opened for it.
+            var property = GetFamily(productInstance).AsRepositoryObject().GetProperty<TransformationMatrix>(_transformationFieldId);
+            property.UnlockAcrossAllPreviousContexts();
+            property.SetValueIgnoringLock(transformationMatrix);
         }
 
         public TransformationMatrix GetTransformationMatrix(IReadOnlyProductInstance productInstance)

@@ -197,6 +197,51 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         });
     }
 
+    // 037's transformer places the assembly's instance in the building apart from the assembly's own
+    // placement (10, 0, 0); cleared, the instance stands where the assembly stands again.
+    [Fact]
+    public void TransformerPlacesAnInstanceApartFromItsProductUntilCleared()
+    {
+        var (assemblyId, buildingId, _) = CreatePlacedPipe();
+        var transformer = ContainerTests.Resolve<IConcurrentProductInstanceTransformer>(_project);
+        ProductInstanceId instanceId = default;
+        Execute(access =>
+        {
+            var instance = Assert.Single(access.GetProduct(buildingId).NestedInstances);
+            instanceId = instance.Id;
+            transformer.SetTransformationMatrix(instance, Translation(0, 5, 0));
+            Assert.Equal(Translation(0, 5, 0), transformer.GetTransformationMatrix(instance.AsReadOnly()));
+            transformer.TransformBy(instance, Translation(1, 0, 0));
+        });
+
+        TransformationMatrix Read()
+        {
+            using var connection = _repository.ReadConnection(true);
+            Assert.True(connection.TryGetProductInstance(instanceId, out var read));
+            return transformer.GetTransformationMatrix(read);
+        }
+        Assert.Equal(Translation(1, 5, 0), Read());
+        Execute(access =>
+        {
+            Assert.Equal(Translation(10, 0, 0), access.GetProduct(assemblyId).GetPredefinedFamilyOrThrow<ISpaceGraphicModel>().Facade().Transformation);
+            transformer.ClearTransformationMatrix(access.GetProductInstance(instanceId));
+        });
+        Assert.Equal(Translation(10, 0, 0), Read());
+    }
+
+    // An instance whose product has no model in space stands where its owner stands and takes no placement.
+    [Fact]
+    public void TransformerRefusesAnInstanceWhoseProductHasNoModelInSpace()
+    {
+        var transformer = ContainerTests.Resolve<IConcurrentProductInstanceTransformer>(_project);
+        Execute(access =>
+        {
+            var instance = access.NewProduct().NewProductInstance(access.NewProduct());
+            Assert.Throws<InvalidOperationException>(() => transformer.SetTransformationMatrix(instance, Translation(0, 5, 0)));
+            Assert.Equal(TransformationMatrix.Identity, transformer.GetTransformationMatrix(instance.AsReadOnly()));
+        });
+    }
+
     // 039's object factory makes a product from a sample root object in a new model; the clone comparers
     // the start registers tell it from another product.
     [Fact]
