@@ -370,7 +370,8 @@ namespace WsAcadWrapper
 
         // Ends with a separator, as the plug-in's callers append to it; its "Mod" folder holds the plug-in's modules.
         string IGlobVarsService.InstallPath { get { return Root + Path.DirectorySeparatorChar; } }
-        string IGlobVarsService.UserDataPath { get { return Path.Combine(Root, "UserData"); } }
+        // A CAD install has its per-user data folder (the plug-in writes its settings there): the stand-in makes it.
+        string IGlobVarsService.UserDataPath { get { string path = Path.Combine(Root, "UserData"); Directory.CreateDirectory(path); return path; } }
         string IGlobVarsService.UgoRootPath { get { return Path.Combine(Root, "Ugo"); } }
         string IGlobVarsService.XmlPath { get { return Path.Combine(Root, "Xml"); } }
         string IGlobVarsService.DbFilePath { get { return Path.Combine(Root, "Db"); } }

@@ -37,10 +37,8 @@ namespace Galmeria.Studio.Tests.Cad
                 if (_studio == null)
                 {
                     GC.KeepAlive(Host);
-                    // The CAD system is installed in the test's output folder (not in the runner's shadow copy), with
-                    // its per-user data folder.
+                    // The CAD system is installed in the test's output folder (not in the runner's shadow copy).
                     Host.Folders.Root = System.IO.Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
-                    System.IO.Directory.CreateDirectory(Host.GlobVars.UserDataPath);
                     // The Studio's shell registered the singletons already; the start registers them again,
                     // so the services the shell handed out are put back.
                     ICwSystemColors colors = GalvaRio.Utils.SystemColors;

@@ -75,7 +75,19 @@ namespace Galmeria.Studio.Tests.Cae
                 CadShell.Host.ExecuteCommand("CW_SHOW_HIDDEN_OBJ");
                 Assert.Equal(shown, CaeModule.SelectionPropPageService.ShowHiddenObjects);
 
-                Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+                // The CAD installed in a folder without its per-user data folder yet: the table structure editor saves
+                // its tables there whatever the dialog's result.
+                string root = CadShell.Host.Folders.Root;
+                CadShell.Host.Folders.Root = Directory.CreateDirectory(Path.Combine(StudioShell.Folder, "cad")).FullName;
+                try
+                {
+                    Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+                    Assert.True(File.Exists(Path.Combine(StudioShell.Folder, "cad", "UserData", "tables.dat")));
+                }
+                finally
+                {
+                    CadShell.Host.Folders.Root = root;
+                }
             });
         }
 
