@@ -1,5 +1,6 @@
 // Stand-in for the CAD core: the wise objects of the drawings, kept by GlobalId with their properties, the
-// wrapper that the plug-in opens them through, and the vector math and text styles the plug-in asks for.
+// wrapper that the plug-in opens them through, the notes attached to them, and the vector math and text styles the
+// plug-in asks for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,6 +153,33 @@ namespace WsAcadWrapper
         private static Exception Unsupported() { return CadHost.Unsupported(); }
 
         bool IFarLinkService.isObjectAlive(GlobalId objId) { return _store.Find(objId) != null; }
+    }
+
+    /// <summary>The notes attached to objects: each a wise attribute object on its object's paper, with what it was given.</summary>
+    internal sealed partial class TextNoteService
+    {
+        private readonly ObjectStore _store;
+
+        internal TextNoteService(ObjectStore store) { _store = store; }
+
+        GlobalId[] IAcadTextNoteService.getObjectNotes(GlobalId objId)
+        {
+            return _store.All.Where(o => o.Properties.ContainsKey("NoteOwner") && (GlobalId)o.Properties["NoteOwner"] == objId)
+                .Select(o => o.Id).OrderBy(id => id.handle.low).ToArray();
+        }
+
+        GlobalId IAcadTextNoteService.addNoteToObject(GlobalId objId, CadNoteTypeList noteType, string noteDataType, AcadNoteLineArrow arrowType, string[] data)
+        {
+            if (_store.Find(objId) == null)
+                return GlobalId.Null;
+            CadObject note = _store.Add(objId.paperId, WiseObjectType.WO_ATTRIBUTE, ClassType.CLASS_ATTRIBUTE);
+            note.Properties["NoteOwner"] = objId;
+            note.Properties["NoteType"] = noteType;
+            note.Properties["NoteDataType"] = noteDataType;
+            note.Properties["NoteArrow"] = arrowType;
+            note.Properties["NoteData"] = data;
+            return note.Id;
+        }
     }
 
     internal sealed partial class WoLinkerService

@@ -92,8 +92,6 @@ namespace WsAcadWrapper
 
     internal sealed partial class TextNoteService : IAcadTextNoteService
     {
-        GlobalId[] IAcadTextNoteService.getObjectNotes(GlobalId objId) { throw Unsupported(); }
-        GlobalId IAcadTextNoteService.addNoteToObject(GlobalId objId, CadNoteTypeList noteType, string noteDataType, AcadNoteLineArrow arrowType, string[] data) { throw Unsupported(); }
         GlobalId IAcadTextNoteService.addNoteToObject(GlobalId objId, CadNoteTypeList noteType, string noteDataType, AcadNoteLineArrow arrowType, string[] data, Point3d pos) { throw Unsupported(); }
         void IAcadTextNoteService.addNote(CadNoteTypeList noteType, string noteDataType, AcadNoteLineArrow arrowType, string[] data, bool isAttribute) { throw Unsupported(); }
         void IAcadTextNoteService.addNote(CadNoteTypeList noteType, string noteDataType, AcadNoteLineArrow arrowType, string[] data, bool isAttribute, bool left, Point3d pos, Point3d line) { throw Unsupported(); }

@@ -51,7 +51,7 @@ namespace WsAcadWrapper
         private readonly IAcadSettingsService _settings = new SettingsService();
         private readonly ISpecificationBuilder _spec = new SpecificationBuilderService();
         private readonly IAcadReportService _report = new ReportService();
-        private readonly IAcadTextNoteService _notes = new TextNoteService();
+        private readonly IAcadTextNoteService _notes;
         private readonly IAcadWoLinker _linker = new WoLinkerService();
         private readonly IAcadDrawService _draw;
         private readonly IAcadAcsoService _acso = new AcsoService();
@@ -64,6 +64,7 @@ namespace WsAcadWrapper
             MenuHandlers = new HandlerService(CommandTable);
             _database = new DatabaseSetterService(Papers);
             _farLinks = new FarLinkService(Objects);
+            _notes = new TextNoteService(Objects);
             _woFactory = new WoFactoryService(Objects, Papers);
             _draw = new DrawService(Objects);
             _bank = new BankCollectionService(Objects);

@@ -186,6 +186,24 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         [Fact]
+        public void RemovingNotesDeletesTheNotesOfAnElementOfTheCurrentPaper()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNode element = ToolwareModule.ObjFactory.CreateComplexElement(typeof(TestComplex), new Point3d(0, 0, 0));
+                GlobalId note = CadShell.Host.NoteService.addNoteToObject(element.AcId, CadNoteTypeList.FULL_TYPE, "Name",
+                    AcadNoteLineArrow.SIMPLE_LINE, new[] { "A1" });
+
+                CadShell.Host.ExecuteCommand("CW_REMOVE_NOTES");
+
+                Assert.Empty(CadShell.Host.NoteService.getObjectNotes(element.AcId));
+                Assert.Null(CadShell.Host.Objects.Find(note));
+                Assert.NotNull(CadShell.Host.Objects.Find(element.AcId));
+                element.Delete();
+            });
+        }
+
+        [Fact]
         public void TheGeneralReactorAnswersAMovedAndAnErasedObject()
         {
             CadShell.Run(studio =>
