@@ -62,7 +62,19 @@ namespace Galmeria.Studio.Tests.Cae
                 CadShell.Host.ExecuteCommand("CW_SHOW_HIDDEN_OBJ");
                 Assert.Equal(shown, CaeModule.SelectionPropPageService.ShowHiddenObjects);
 
-                Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+                // The CAD installed in a folder without its per-user data folder yet: the table structure editor saves
+                // its tables there whatever the dialog's result.
+                string root = CadShell.Host.Folders.Root;
+                CadShell.Host.Folders.Root = Directory.CreateDirectory(Path.Combine(StudioShell.Folder, "cad")).FullName;
+                try
+                {
+                    Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+                    Assert.True(File.Exists(Path.Combine(StudioShell.Folder, "cad", "UserData", "tables.dat")));
+                }
+                finally
+                {
+                    CadShell.Host.Folders.Root = root;
+                }
             });
         }
 
@@ -152,6 +164,24 @@ namespace Galmeria.Studio.Tests.Cae
                     }
                 });
                 Assert.Null(CaeApplication.CurProject);
+            });
+        }
+
+        [Fact]
+        public void RemovingNotesDeletesTheNotesOfAnElementOfTheCurrentPaper()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNode element = ToolwareModule.ObjFactory.CreateComplexElement(typeof(TestComplex), new Point3d(0, 0, 0));
+                GlobalId note = CadShell.Host.NoteService.addNoteToObject(element.AcId, CadNoteTypeList.FULL_TYPE, "Name",
+                    AcadNoteLineArrow.SIMPLE_LINE, new[] { "A1" });
+
+                CadShell.Host.ExecuteCommand("CW_REMOVE_NOTES");
+
+                Assert.Empty(CadShell.Host.NoteService.getObjectNotes(element.AcId));
+                Assert.Null(CadShell.Host.Objects.Find(note));
+                Assert.NotNull(CadShell.Host.Objects.Find(element.AcId));
+                element.Delete();
             });
         }
 
