@@ -65,6 +65,22 @@ namespace Galmeria.Studio.Tests.Cad
         }
 
         /// <summary>
+        /// A new database file of the data assembly in the project's folder, opened as the project's database, which the
+        /// project makes the active source of that assembly.
+        /// </summary>
+        public static T NewProjectDataBase<T>(IProject project, System.Reflection.Assembly dataAssembly) where T : Galmeria.Data.DataBaseDocument, new()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(project.Path), typeof(T).Name + ".sdf");
+            Galmeria.Data.IDataSource file = Galmeria.Data.AddIn.DataModel.CreateDataSource(dataAssembly);
+            file.Create(path);
+            file.Close();
+            var dataBase = new T();
+            dataBase.Open(path);
+            ((Galmeria.CAE.CaeProject)project.Object).DataBase = dataBase;
+            return dataBase;
+        }
+
+        /// <summary>
         /// A new workspace in a folder of its own and, in it, a project of the OPS/SCS line's type (013's OpsScsProject,
         /// which the Studio offers since it loads Galmeria.OPS as an add-in), created as the Studio's new-project command
         /// creates one; it is closed with its workspace once the action is done.

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Galmeria.Acad;
-using Galmeria.CAE;
 using Galmeria.Data;
 using Galmeria.OPS;
 using Galmeria.OPS.DbObjects;
@@ -20,13 +19,7 @@ namespace Galmeria.Studio.Tests.Ops
             {
                 // The project's OPS database, with one wall-mounted sound notifier of a 90 degree cone: the OPS tables are
                 // in the data model, as the Studio reflects its add-in Galmeria.OPS; the project makes its database active.
-                string path = Path.Combine(Path.GetDirectoryName(project.Path), "ОПС.sdf");
-                IDataSource file = AddIn.DataModel.CreateDataSource(typeof(DbOpsNotifier).Assembly);
-                file.Create(path);
-                file.Close();
-                var dataBase = new OpsDataBase();
-                dataBase.Open(path);
-                ((CaeProject)project.Object).DataBase = dataBase;
+                OpsDataBase dataBase = CadShell.NewProjectDataBase<OpsDataBase>(project, typeof(DbOpsNotifier).Assembly);
                 IDataSource ops = dataBase.DataSource;
                 try
                 {

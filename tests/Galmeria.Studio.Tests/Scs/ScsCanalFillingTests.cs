@@ -23,13 +23,7 @@ namespace Galmeria.Studio.Tests.Scs
             {
                 // The project's database: a new file of 014's catalogue (the Studio reflects 014 through its add-in
                 // Galmeria.OPS), opened as the project's database, which the project makes the active source.
-                string path = Path.Combine(Path.GetDirectoryName(project.Path), "База данных.sdf");
-                IDataSource file = AddIn.DataModel.CreateDataSource(typeof(ElWire).Assembly);
-                file.Create(path);
-                file.Close();
-                var dataBase = new ScsDataBase();
-                dataBase.Open(path);
-                ((CaeProject)project.Object).DataBase = dataBase;
+                ScsDataBase dataBase = CadShell.NewProjectDataBase<ScsDataBase>(project, typeof(ElWire).Assembly);
                 IDataSource catalogue = dataBase.DataSource;
                 try
                 {
