@@ -186,6 +186,29 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         [Fact]
+        public void AProjectOfTheLineSavedAndOpenedAgainIsTheCurrentProjectWithItsFields()
+        {
+            CadShell.Run(studio => CadShell.WithProject(studio, "reopen", project =>
+            {
+                ((CaeOpsScsProject)project.Object).OrganizationNumber = "ГАЛМ";
+                project.Save();
+                project.Close();
+                studio.Workspace.Children.Remove(project);
+
+                IProject opened = studio.Workspace.AddFromFile(project.Path);
+                try
+                {
+                    Assert.Same(opened, CaeApplication.CurProject);
+                    Assert.Equal("ГАЛМ", Assert.IsType<Galmeria.OPS.OpsScsProject>(opened.Object).OrganizationNumber);
+                }
+                finally
+                {
+                    opened.Close();
+                }
+            }));
+        }
+
+        [Fact]
         public void TheGeneralReactorAnswersAMovedAndAnErasedObject()
         {
             CadShell.Run(studio =>
