@@ -9,6 +9,12 @@ using Galmeria.RBim.AddIn.Commands;
 using Galmeria.RBim.RPlatform.Application;
 using Galmeria.RPlatform.Realization.General;
 using Application = Autodesk.Revit.ApplicationServices.Application;
+using Xunit;
+
+// Under Mono, test classes run side by side sometimes load the Revit line's types wrongly (MissingMethodException for
+// RevitDocument's constructor, TypeLoadException for the commands' vtables, about one run in eight), so the tests of
+// this assembly run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Galmeria.RBim.Tests.Exchange
 {
