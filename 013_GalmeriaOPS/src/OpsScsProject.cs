@@ -8,8 +8,8 @@ using Galmeria.WC;
 namespace Galmeria.OPS
 {
 	/// <summary>
-	/// The project of the OPS/SCS line that the Studio offers: its name is the one the CAE add-in checks a project file
-	/// against under the SCS application (CaeApplication.ValidateProject).
+	/// The project of the OPS/SCS line that the Studio offers: its name is the one CaeApplication.ValidateProject accepts
+	/// for a project file under the SCS application.
 	/// </summary>
 	[Project("СКС", "САПР", FileExt = new[] { "prj" })]
 	public class OpsScsProject : CaeOpsScsProject
