@@ -14,12 +14,16 @@ namespace Galmeria.OPS
 	[Project("СКС", "САПР", FileExt = new[] { "prj" })]
 	public class OpsScsProject : CaeOpsScsProject
 	{
+		private IDataSource _activeSource;
+
 		/// <summary>
-		/// The project's database becomes the active source of its data assembly.
+		/// The project's database becomes the active source of its data assembly; without one, the source it made
+		/// active is reset.
 		/// </summary>
 		protected override void SetActiveDataBase(IDataSource dbSource)
 		{
-			AddIn.SetActiveSource(dbSource);
+			AddIn.SetActiveSource(dbSource, _activeSource == null ? null : _activeSource.DataAssembly);
+			_activeSource = dbSource;
 		}
 
 		/// <summary>

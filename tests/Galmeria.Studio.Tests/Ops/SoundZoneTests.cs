@@ -78,7 +78,7 @@ namespace Galmeria.Studio.Tests.Ops
                 }
                 finally
                 {
-                    AddIn.ResetActiveSource(typeof(DbOpsNotifier).Assembly);
+                    ((Galmeria.CAE.CaeProject)project.Object).DataBase = null;
                     dataBase.Dispose();
                 }
             }));

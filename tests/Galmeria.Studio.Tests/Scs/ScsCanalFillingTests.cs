@@ -51,10 +51,14 @@ namespace Galmeria.Studio.Tests.Scs
                     Assert.Equal(2 * 10 * 10 + 20 * 20, channel.CordS);
                     Assert.Equal(3, channel.CordN);
                     Assert.Equal(60d, channel.Filling);
+
+                    // Without its database the project leaves the catalogue's assembly with no active source.
+                    ((CaeProject)project.Object).DataBase = null;
+                    Assert.Null(AddIn.GetActiveSource(typeof(DbCcMountSystem)));
                 }
                 finally
                 {
-                    AddIn.SetActiveSource(null, catalogue.DataAssembly);
+                    ((CaeProject)project.Object).DataBase = null;
                     dataBase.Dispose();
                 }
             }));
