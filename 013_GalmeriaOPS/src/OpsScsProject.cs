@@ -17,6 +17,14 @@ namespace Galmeria.OPS
 		private IDataSource _activeSource;
 
 		/// <summary>
+		/// The project's database is an OPS database: the OPS catalogue, which includes 014's cabling catalogue.
+		/// </summary>
+		protected override System.Type DataBaseType
+		{
+			get { return typeof(OpsDataBase); }
+		}
+
+		/// <summary>
 		/// The project's database becomes the active source of its data assembly; without one, the source it made
 		/// active is reset.
 		/// </summary>

@@ -185,12 +185,14 @@ namespace Galmeria.Data
         /// <summary>
         /// Opens the file; with needModifyTables the tables and columns the assembly's types have
         /// and the file lacks are added (SQL CE files). The tables are filled when first read;
-        /// loadOnlyInformationTable leaves them unread.
+        /// loadOnlyInformationTable leaves them unread. No path: a new database, which becomes a file when it is saved.
         /// </summary>
         public void Open(string path, bool loadOnlyInformationTable, bool needModifyTables)
         {
             if (_isOpened)
                 Close();
+            if (string.IsNullOrEmpty(path))
+                return;
 
             SetPath(path);
             DataBaseType = GetDataBaseType(path);
@@ -435,6 +437,8 @@ namespace Galmeria.Data
             bool isUpdatable = _isUpdatable;
             // Rows read from the file must not be written back while they are added.
             _isUpdatable = false;
+            // The rows' objects are made once every table is filled, so a record finds the records it refers to.
+            var filled = new List<DataTypedSource>();
             try
             {
                 foreach (DataTypedSource typedSource in DataTypedSources)
@@ -446,14 +450,8 @@ namespace Galmeria.Data
                     if (ContainsSqlTable(table.TableName))
                     {
                         typedSource.BeginLoadData();
-                        try
-                        {
-                            adapter.Fill(table);
-                        }
-                        finally
-                        {
-                            typedSource.EndLoadData();
-                        }
+                        filled.Add(typedSource);
+                        adapter.Fill(table);
                     }
                     typedSource.DataAdapter = adapter;
 
@@ -471,6 +469,8 @@ namespace Galmeria.Data
             }
             finally
             {
+                foreach (DataTypedSource typedSource in filled)
+                    typedSource.EndLoadData();
                 _isUpdatable = isUpdatable;
                 _isLoadingTables = false;
             }

@@ -50,16 +50,24 @@ namespace Galmeria.Data
                 if (_object == null || _object != value)
                 {
                     var categoryProvider = _object as ICategoryProvider;
-                    if (categoryProvider != null && _object != null)
+                    try
                     {
-                        CategoryChangedWeakEventManager.RemoveListener(categoryProvider, this);
+                        if (categoryProvider != null && _object != null)
+                        {
+                            CategoryChangedWeakEventManager.RemoveListener(categoryProvider, this);
+                        }
+                        categoryProvider = value as ICategoryProvider;
+                        if (categoryProvider != null)
+                        {
+                            CategoryChangedWeakEventManager.AddListener(categoryProvider, this);
+                        }
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // Mono's WindowsBase has no WeakEventManager.GetCurrentManager: there a category change of the
+                        // record's object is not passed on.
                     }
                     _object = value;
-                    categoryProvider = _object as ICategoryProvider;
-                    if (categoryProvider != null)
-                    {
-                        CategoryChangedWeakEventManager.AddListener(categoryProvider, this);
-                    }
                 }
             }
         }
@@ -88,7 +96,15 @@ namespace Galmeria.Data
                     var kit = _object as DbKit;
                     if (kit != null)
                     {
-                        kit.SubscribeStructureChanged(this);
+                        try
+                        {
+                            kit.SubscribeStructureChanged(this);
+                        }
+                        catch (NotImplementedException)
+                        {
+                            // Mono has no WeakEventManager.GetCurrentManager (see SetObject): there a change of the
+                            // kit's structure is not passed on.
+                        }
                     }
                 }
 

@@ -138,6 +138,7 @@ namespace Galmeria.CAE
 	        if (!IsCadPlatform) return;
 
             CaeApplication.CurProject = project;
+            LoadProjectItems(project, true);
         }
 
         void DocumentEvents_ProjectOpened(Studio.Solution.IProject project)
@@ -145,6 +146,44 @@ namespace Galmeria.CAE
 	        if (!IsCadPlatform) return;
 
             CaeApplication.CurProject = project;
+            LoadProjectItems(project, false);
+        }
+
+        /// <summary>
+        /// Имя базы данных проекта
+        /// </summary>
+        public const string ProjectDataBaseName = "База данных";
+
+        /// <summary>
+        /// Fills a CAE project's items from the documents of its folder, making those it lacks: its database and its
+        /// reports. A new project first takes the database the user chose (copied into its folder) and gets the
+        /// default plan.
+        /// </summary>
+        static void LoadProjectItems(IProject project, bool isNew)
+        {
+            CaeProject caeProject = project.Object as CaeProject;
+            if (caeProject == null) return;
+
+            bool isDefaultDb = project.IsDefaultDataBase;
+            string dbFile = isNew ? SelectRealDbType(ref isDefaultDb, project.DataBasePath) : string.Empty;
+            string projectDbFile = isNew && !isDefaultDb ? Path.Combine(Path.GetDirectoryName(project.Path), ProjectDataBaseName + ".sdf") : string.Empty;
+            DataBaseDocument.CopyDataBase(dbFile, projectDbFile, isDefaultDb);
+            DataBaseDocument.NewDbName = projectDbFile;
+            CaeProjectItemManager.SetParams(_Studio, project);
+            try
+            {
+                caeProject.DataBase = (DataBaseDocument)CaeProjectItemManager.GetProjectDatabaseItem(caeProject.DataBaseType, ProjectDataBaseName);
+                caeProject.Specification = CaeProjectItemManager.GetProjectItem<Specification>();
+                caeProject.WorkingDrawingsList = CaeProjectItemManager.GetProjectItem<WorkingDrawingsList>();
+                caeProject.AppliedDocsList = CaeProjectItemManager.GetProjectItem<AppliedDocsList>();
+            }
+            finally
+            {
+                CaeProjectItemManager.ResetParams();
+                DataBaseDocument.NewDbName = string.Empty;
+            }
+            if (isNew)
+                CaeProjectItemManager.AddDefaultPlan(project, _Studio);
         }
 
         void DocumentEvents_ProjectClosing(Studio.Solution.IProject project)
@@ -162,6 +201,7 @@ namespace Galmeria.CAE
             // Set before the platform check so Studio is non-null even when the CAD platform is
             // off.
             _Studio = studio;
+            CaeApplication.Studio = studio;
             if (!IsCadPlatform) return;
 
 	        _Studio.Directories.ProgramInstallation = Galmeria.Acad.ToolwareModule.AcadServices.GlobVars.UserDataPath;

@@ -220,6 +220,11 @@ namespace Galmeria.CAE
 		protected abstract void SetActiveDataBase(IDataSource dbSource);
 
 		/// <summary>
+		/// The document type of the project's database (a DataBaseDocument of its data assembly).
+		/// </summary>
+		protected internal abstract Type DataBaseType { get; }
+
+		/// <summary>
 		/// Возвращает репорты для автотестов
 		/// </summary>
 		public virtual List<object> GetReportsForTest()

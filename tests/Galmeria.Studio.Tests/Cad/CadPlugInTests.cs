@@ -65,34 +65,19 @@ namespace Galmeria.Studio.Tests.Cad
         }
 
         /// <summary>
-        /// A new database file of the data assembly in the project's folder, opened as the project's database, which the
-        /// project makes the active source of that assembly.
-        /// </summary>
-        public static T NewProjectDataBase<T>(IProject project, System.Reflection.Assembly dataAssembly) where T : Galmeria.Data.DataBaseDocument, new()
-        {
-            string path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(project.Path), typeof(T).Name + ".sdf");
-            Galmeria.Data.IDataSource file = Galmeria.Data.AddIn.DataModel.CreateDataSource(dataAssembly);
-            file.Create(path);
-            file.Close();
-            var dataBase = new T();
-            dataBase.Open(path);
-            ((Galmeria.CAE.CaeProject)project.Object).DataBase = dataBase;
-            return dataBase;
-        }
-
-        /// <summary>
         /// A new workspace in a folder of its own and, in it, a project of the OPS/SCS line's type (013's OpsScsProject,
-        /// which the Studio offers since it loads Galmeria.OPS as an add-in), created as the Studio's new-project command
-        /// creates one; it is closed with its workspace once the action is done.
+        /// which the Studio offers since it loads Galmeria.OPS as an add-in), created as the Studio's new-project form
+        /// creates one: with the database file the user chose, or, without one, with the default database; it is closed
+        /// with its workspace once the action is done.
         /// </summary>
-        public static void WithProject(IStudio studio, string name, Action<IProject> action)
+        public static void WithProject(IStudio studio, string name, Action<IProject> action, string dataBasePath = null)
         {
             string folder = System.IO.Path.Combine(StudioShell.Folder, name);
             System.IO.Directory.CreateDirectory(folder);
             studio.Workspace.Create();
             studio.Workspace.SaveAs(System.IO.Path.Combine(folder, name + ".csw"));
             IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(Galmeria.OPS.OpsScsProject));
-            IProject project = studio.Workspace.AddNew(type, System.IO.Path.Combine(folder, name + ".prj"));
+            IProject project = studio.Workspace.AddNew(type, System.IO.Path.Combine(folder, name + ".prj"), dataBasePath == null, dataBasePath);
             try
             {
                 action(project);

@@ -186,10 +186,14 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         [Fact]
-        public void AProjectOfTheLineSavedAndOpenedAgainIsTheCurrentProjectWithItsFields()
+        public void AProjectOfTheLineSavedAndOpenedAgainIsTheCurrentProjectWithItsFieldsDatabaseAndReports()
         {
             CadShell.Run(studio => CadShell.WithProject(studio, "reopen", project =>
             {
+                // Created with the default database: its own, made in its folder.
+                IDataSource source = ((CaeProject)project.Object).DataBase.DataSource;
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(project.Path), "База данных.sdf"), source.Path);
+                Assert.True(File.Exists(source.Path));
                 ((CaeOpsScsProject)project.Object).OrganizationNumber = "ГАЛМ";
                 project.Save();
                 project.Close();
@@ -199,13 +203,34 @@ namespace Galmeria.Studio.Tests.Cae
                 try
                 {
                     Assert.Same(opened, CaeApplication.CurProject);
-                    Assert.Equal("ГАЛМ", Assert.IsType<Galmeria.OPS.OpsScsProject>(opened.Object).OrganizationNumber);
+                    var reopened = Assert.IsType<Galmeria.OPS.OpsScsProject>(opened.Object);
+                    Assert.Equal("ГАЛМ", reopened.OrganizationNumber);
+                    Assert.Same(source, reopened.DataBase.DataSource);
+                    Assert.Same(source, Galmeria.Data.AddIn.GetActiveSource(typeof(Galmeria.OPS.DbObjects.DbOpsNotifier)));
+                    Assert.Same(opened.Documents["Specification.xml"].Object, reopened.Specification);
+                    Assert.Same(opened.Documents["DocumentList.xml"].Object, reopened.WorkingDrawingsList);
+                    Assert.Same(opened.Documents["ReferenceList.xml"].Object, reopened.AppliedDocsList);
                 }
                 finally
                 {
                     opened.Close();
                 }
             }));
+        }
+
+        [Fact]
+        public void AProjectFileOfAnotherTypeIsRefusedUnderTheScsApplication()
+        {
+            CadShell.Run(studio =>
+            {
+                string folder = Path.Combine(StudioShell.Folder, "heating");
+                Directory.CreateDirectory(folder);
+                string path = Path.Combine(folder, "heating.prj");
+                File.WriteAllText(path, "<Project Type=\"Отопление\" Name=\"heating\"/>");
+
+                Exception refused = Assert.ThrowsAny<Exception>(() => studio.Workspace.AddFromFile(path));
+                Assert.Equal("Данный тип проекта не поддерживается программным комплексом.", refused.Message);
+            });
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace Galmeria.Studio.Tests.Kit
                 reopened.Open(path);
 
                 Assert.Equal("first line", reopened.Object.Text);
-                Assert.Equal(Path.GetFileNameWithoutExtension(path), reopened.Name);
+                Assert.Equal(Path.GetFileName(path), reopened.Name);
                 Assert.False(reopened.IsDirty);
                 Assert.True(reopened.IsOpened);
             }

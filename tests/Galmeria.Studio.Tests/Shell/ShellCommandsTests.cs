@@ -128,7 +128,7 @@ namespace Galmeria.Studio.Tests.Shell
         [Fact]
         public void OpenProject_BacksTheProjectFolderUpOnceInItsBackupFolder()
         {
-            StudioShell.Run(studio =>
+            StudioShell.RunWithAnyProjectType(studio =>
             {
                 IProject project = StudioShellTests.NewProject(studio, "opened");
                 StudioShellTests.AddNote(studio, project, "n.note");
@@ -153,7 +153,7 @@ namespace Galmeria.Studio.Tests.Shell
         [Fact]
         public void SaveAll_KeepsTheTextEditedInAnOpenedFileAndTheProjectsOtherFiles()
         {
-            StudioShell.Run(studio =>
+            StudioShell.RunWithAnyProjectType(studio =>
             {
                 IProject project = StudioShellTests.NewProject(studio, "saveall");
                 IDocument note = StudioShellTests.AddNote(studio, project, "s.note");

@@ -91,6 +91,26 @@ namespace Galmeria.Studio.Tests.Shell
             thread.Start();
         }
 
+        /// <summary>
+        /// Runs the action with the workspace opening project files of any type: the CAE add-in, which the plug-in system
+        /// loads here too, joins its check of a project file's type (CaeApplication.ValidateProject) to the workspace.
+        /// </summary>
+        public static void RunWithAnyProjectType(Action<IStudio> action)
+        {
+            Run(studio =>
+            {
+                studio.Workspace.OnValidateProjectFile -= Galmeria.CAE.CaeApplication.ValidateProject;
+                try
+                {
+                    action(studio);
+                }
+                finally
+                {
+                    studio.Workspace.OnValidateProjectFile += Galmeria.CAE.CaeApplication.ValidateProject;
+                }
+            });
+        }
+
         /// <summary>Runs the action on the Studio's UI thread and waits for it.</summary>
         public static void Run(Action<IStudio> action)
         {

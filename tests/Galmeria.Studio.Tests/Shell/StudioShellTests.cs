@@ -37,7 +37,7 @@ namespace Galmeria.Studio.Tests.Shell
         [Fact]
         public void Project_CreatedSavedAndReopened_KeepsItsDocuments()
         {
-            StudioShell.Run(studio =>
+            StudioShell.RunWithAnyProjectType(studio =>
             {
                 string folder = Path.Combine(StudioShell.Folder, "project");
                 Directory.CreateDirectory(folder);

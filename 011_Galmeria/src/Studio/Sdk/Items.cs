@@ -29,7 +29,18 @@ namespace Galmeria.Studio.Solution
             var project = attribute as ProjectAttribute;
             FileExt = document != null ? document.FileExt : project != null ? project.FileExt : new string[0];
             User = document == null || document.User;
+            if (document != null)
+            {
+                Creator = document.Creator;
+                Serializer = document.Serializer;
+            }
         }
+
+        /// <summary>The IObjectCreator that makes a new object of the type (the attribute's Creator), if it names one.</summary>
+        public Type Creator { get; set; }
+
+        /// <summary>The IObjectSerializer that writes and reads the type's files (the attribute's Serializer), if it names one.</summary>
+        public Type Serializer { get; set; }
 
         public string[] FileExt { get; protected set; }
         public bool IsAutoLoad { get; set; }
@@ -112,12 +123,12 @@ namespace Galmeria.Studio.Solution
             }
         }
 
-        /// <summary>Sets the path; the name becomes the file name without extension (Item raises OnNameChanged).</summary>
+        /// <summary>Sets the path; the name becomes the file name, the text the name without extension (Item raises OnNameChanged).</summary>
         protected virtual void SetPath(string path)
         {
             _path = path;
-            Name = System.IO.Path.GetFileNameWithoutExtension(path);
-            Text = Name;
+            Name = System.IO.Path.GetFileName(path);
+            Text = System.IO.Path.GetFileNameWithoutExtension(path);
             if (PathChanged != null) PathChanged(this, EventArgs.Empty);
         }
 
@@ -179,7 +190,10 @@ namespace Galmeria.Studio.Solution
         }
     }
 
-    /// <summary>A document: a file of a DocumentType with the views open on it.</summary>
+    /// <summary>
+    /// A document: a file of a DocumentType with the views open on it. It starts in its type's category; its type's
+    /// creator and serializer, where the type names them, make its object and write and read its file.
+    /// </summary>
     public class Document<T> : PersistentItem<T>, IDocument
     {
         private readonly ViewCollection _views = new ViewCollection();
@@ -187,6 +201,18 @@ namespace Galmeria.Studio.Solution
         public Document(ItemType type)
             : base(type)
         {
+            if (type != null)
+            {
+                Category = type.Category;
+            }
+        }
+
+        public override void Create()
+        {
+            ItemType type = (ItemType)ItemType;
+            if (Object == null && type != null && type.Creator != null)
+                Object = (T)((IObjectCreator)Activator.CreateInstance(type.Creator)).Create();
+            base.Create();
         }
 
         public IDocumentType DocType
@@ -218,10 +244,24 @@ namespace Galmeria.Studio.Solution
             foreach (IView view in _views) view.Update();
         }
 
-        /// <summary>The object is written as XML (XmlSerializer of its runtime type).</summary>
+        private IObjectSerializer TypeSerializer
+        {
+            get
+            {
+                ItemType type = (ItemType)ItemType;
+                return type == null || type.Serializer == null ? null : (IObjectSerializer)Activator.CreateInstance(type.Serializer);
+            }
+        }
+
+        /// <summary>The object is written by its type's serializer, else as XML (XmlSerializer of its runtime type).</summary>
         protected override void Serialize()
         {
             if (Object == null) return;
+            if (TypeSerializer != null)
+            {
+                TypeSerializer.Serialize(Path, Object);
+                return;
+            }
             var serializer = new System.Xml.Serialization.XmlSerializer(Object.GetType());
             using (var stream = System.IO.File.Create(Path))
                 serializer.Serialize(stream, Object);
@@ -229,6 +269,11 @@ namespace Galmeria.Studio.Solution
 
         protected override void Deserialize()
         {
+            if (TypeSerializer != null)
+            {
+                Object = (T)TypeSerializer.Deserialize(Path);
+                return;
+            }
             if (!System.IO.File.Exists(Path) || typeof(T) == typeof(object)) return;
             var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
             using (var stream = System.IO.File.OpenRead(Path))
