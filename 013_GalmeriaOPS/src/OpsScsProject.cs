@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Galmeria.Acad;
 using Galmeria.CAE;
+using Galmeria.CAE.ChecksLib.Checks;
 using Galmeria.Data;
+using Galmeria.OPS.CheckModule;
 using Galmeria.Studio.Attributes;
 using Galmeria.WC;
 
@@ -27,11 +29,13 @@ namespace Galmeria.OPS
 		}
 
 		/// <summary>
-		/// The checks of the line: the room checks and the canal filling check.
+		/// The checks of the line: the room checks, the canal filling check, the one-plane check of traces and rooms, the
+		/// trace geometry check, the check of the traces coming to the vertical objects and the far link check.
 		/// </summary>
 		public override List<CaeBaseCheck> RunChecks(bool isSilentMode, AcadNet net = null, bool isShowOnPlanBtn = true)
 		{
-			return RunChecker(isSilentMode, new List<CaeBaseCheck> { new WcRoomCheck(), new WcCheckCanalFilling() }, net, isShowOnPlanBtn);
+			return RunChecker(isSilentMode, new List<CaeBaseCheck> { new WcRoomCheck(), new WcCheckCanalFilling(),
+				new CaeOnePlaneCheck(), new CaeTrace180TurnCheck(), new CaeObjectConnectedWithTraceCheck(), new WcCheckFarLink() }, net, isShowOnPlanBtn);
 		}
 	}
 }

@@ -33,6 +33,7 @@ namespace WsAcadWrapper
 
         GlobalId[] IGraphIterator.getConnectionNodes(GlobalId woId) { return new GlobalId[0]; }
         GlobalId[] IGraphIterator.getNodes(GlobalId woId) { return new GlobalId[0]; }
+        GlobalId IGraphIterator.getMainObjectNode(GlobalId woId) { return GlobalId.Null; }
 
         NextNodeData[] IGraphIterator.getConenctorStructure(GlobalId conn, bool useAttrLinks)
         {

@@ -42,7 +42,6 @@ namespace WsAcadWrapper
         ErrCode IGraphIterator.setNode(GlobalId nodeId) { throw Unsupported(); }
         bool IGraphIterator.isNodeSet(GlobalId nodeId) { throw Unsupported(); }
         GlobalId IGraphIterator.getNode(GlobalId woId, int cpInd) { throw Unsupported(); }
-        GlobalId IGraphIterator.getMainObjectNode(GlobalId woId) { throw Unsupported(); }
         ErrCode IGraphIterator.getNodes(out GlobalId[] nodeIds, out int[] woCpIds, GlobalId woId) { throw Unsupported(); }
         int IGraphIterator.getCpIndexByNode(GlobalId nodeId, GlobalId woId) { throw Unsupported(); }
         NextNodeData[] IGraphIterator.getNextNodes(GlobalId thisNode) { throw Unsupported(); }

@@ -10,7 +10,7 @@ using WsAcadWrapper;
 namespace Galmeria.Studio.Tests.Wc
 {
     /// <summary>
-    /// 014's WC checks run by 003's check service as the line's project runs its check list (OpsScsProject.RunChecks), each
+    /// The line's checks run by 003's check service as the line's project runs its check list (OpsScsProject.RunChecks), each
     /// over the net through the accumulator the WC checks create, on the CAD stand-in that the plug-in's start (104) runs on.
     /// </summary>
     public class WcCheckTests
@@ -84,6 +84,26 @@ namespace Galmeria.Studio.Tests.Wc
                 // The room lies on its floor with its numbers; only the device outside the room is reported.
                 CaeCheckErrorObj error = Assert.Single(check.Children.Cast<CaeBaseCheck>().SelectMany(c => c.ErrorList));
                 Assert.Same(outside, Assert.Single(error.ErrorObject));
+                Assert.Equal(1, check.CountErrorObject);
+            });
+        }
+
+        [Fact]
+        public void TheOnePlaneCheckReportsARoomWhoseVerticesDoNotShareOneZ()
+        {
+            CadShell.Run(studio =>
+            {
+                // A room whose third vertex is 3 above the others.
+                var room = Drawn(new ScsRoomContour(), new Point3d(5, 5, 0), new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 3), new Point3d(0, 10, 0));
+                room.RoomName = "101";
+                AcadNet net = AcadNet.NewNet();
+                net.AddVirtualNode(room);
+
+                var check = RunProjectChecks(studio, "oneplanecheck", net).OfType<CaeOnePlaneCheck>().Single();
+
+                CaeCheckErrorObj error = Assert.Single(check.ErrorList);
+                Assert.Equal("Помещение '101' лежит не в одной плоскости", error.ErrorMsg);
+                Assert.Same(room, Assert.Single(error.ErrorObject));
                 Assert.Equal(1, check.CountErrorObject);
             });
         }
