@@ -107,14 +107,19 @@ namespace Galmeria.CadHost
             }) });
 
             // A workspace and, in it, a project of the line's type (the Studio offers it from its add-in Galmeria.OPS),
-            // as Файл → Создать проект makes them; it becomes the CAE add-in's current project.
+            // as Файл → Создать проект makes them with its default database box checked; it becomes the CAE add-in's
+            // current project, which makes its documents: its own database, the report documents and the default plan.
             string folder = Path.Combine(Path.GetTempPath(), "galmeria-cadhost", DateTime.Now.ToString("yyyyMMdd-HHmmss"));
             Directory.CreateDirectory(folder);
             studio.Workspace.Create();
             studio.Workspace.SaveAs(Path.Combine(folder, "cadhost.csw"));
             IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(Galmeria.OPS.OpsScsProject));
-            IProject project = studio.Workspace.AddNew(type, Path.Combine(folder, "cadhost.prj"));
+            IProject project = studio.Workspace.AddNew(type, Path.Combine(folder, "cadhost.prj"), true, null);
             Console.WriteLine("Project " + type.Name + ": " + project.Path + (CaeApplication.CurProject == project ? " (current)" : ""));
+            foreach (IDocument document in project.Documents)
+                Console.WriteLine("  " + document.Category + ": " + document.Name + " (" + document.DocType.Name + ")");
+            Galmeria.Data.IDataSource dataBase = ((CaeProject)project.Object).DataBase.DataSource;
+            Console.WriteLine("  its database " + dataBase.Path + (Galmeria.Data.AddIn.GetActiveSource(dataBase.DataAssembly) == dataBase ? " is the active source" : " is not active"));
             host.Papers.AddPaper(Path.Combine(folder, "plan.dwg"));
 
             Console.WriteLine("Commands registered: " + host.CommandTable.Registered.Count);

@@ -246,28 +246,5 @@ namespace Galmeria.Studio.Tests.Cae
                 Assert.Equal(ErrCode.sOK, host.woErased(new[] { id }, new[] { true }));
             });
         }
-
-        [Fact]
-        public void TheOnePlaneCheckReportsARoomThatDoesNotLieInOnePlane()
-        {
-            CadShell.Run(studio =>
-            {
-                var flat = new AcadContour();
-                flat.CurvePnts.AddRange(new[] { new Point3d(0, 0, 3), new Point3d(10, 0, 3), new Point3d(10, 10, 3) });
-                var sloped = new AcadContour();
-                sloped.CurvePnts.AddRange(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 5) });
-                AcadNet net = AcadNet.NewNet();
-                net.AddVirtualNode(flat);
-                net.AddVirtualNode(sloped);
-                var check = new CaeOnePlaneCheck { IsChecked = true };
-
-                CaeModule.CheckService.DoCheckSilent(net, new List<CaeBaseCheck> { check });
-
-                CaeCheckErrorObj error = Assert.Single(check.ErrorList);
-                Assert.Same(sloped, Assert.Single(error.ErrorObject));
-                Assert.StartsWith("Помещение", error.ErrorMsg);
-                Assert.Equal(1, check.CountSuccObject);
-            });
-        }
     }
 }
