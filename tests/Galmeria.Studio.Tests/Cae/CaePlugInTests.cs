@@ -219,6 +219,17 @@ namespace Galmeria.Studio.Tests.Cae
         }
 
         [Fact]
+        public void ADatabasePathThatNamesNoFileGivesANewProjectADatabaseOfItsOwn()
+        {
+            CadShell.Run(studio => CadShell.WithProject(studio, "nodatabase", project =>
+            {
+                IDataSource source = ((CaeProject)project.Object).DataBase.DataSource;
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(project.Path), "База данных.sdf"), source.Path);
+                Assert.Empty(source.DataTypedSources[typeof(Galmeria.OPS.DbObjects.DbOpsNotifier)].DataObjects);
+            }, Path.Combine(StudioShell.Folder, "missing.sdf")));
+        }
+
+        [Fact]
         public void AProjectFileOfAnotherTypeIsRefusedUnderTheScsApplication()
         {
             CadShell.Run(studio =>
