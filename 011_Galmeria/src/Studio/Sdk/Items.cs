@@ -257,9 +257,10 @@ namespace Galmeria.Studio.Solution
         protected override void Serialize()
         {
             if (Object == null) return;
-            if (TypeSerializer != null)
+            IObjectSerializer typeSerializer = TypeSerializer;
+            if (typeSerializer != null)
             {
-                TypeSerializer.Serialize(Path, Object);
+                typeSerializer.Serialize(Path, Object);
                 return;
             }
             var serializer = new System.Xml.Serialization.XmlSerializer(Object.GetType());
@@ -269,9 +270,10 @@ namespace Galmeria.Studio.Solution
 
         protected override void Deserialize()
         {
-            if (TypeSerializer != null)
+            IObjectSerializer typeSerializer = TypeSerializer;
+            if (typeSerializer != null)
             {
-                Object = (T)TypeSerializer.Deserialize(Path);
+                Object = (T)typeSerializer.Deserialize(Path);
                 return;
             }
             if (!System.IO.File.Exists(Path) || typeof(T) == typeof(object)) return;
