@@ -256,10 +256,20 @@ namespace Galmeria.CAE
             Studio.Events.ProjectEvents.ProjectClosing += new Studio.Core.Events.ProjectHandler(Galmeria.Acad.AcadNet.ProjectEvents_ProjectClosing);
 			
             //установка сборок в Acad Ugo
+			var assemblies = new List<Assembly>();
 			foreach (Galmeria.Studio.Core.IPlugIn plugin in Studio.PlugIns.PlugIns)
 			{
 				Galmeria.Acad.ToolwareModule.AcadAssemblyInstaller.InstallAssembly(plugin.Assembly);
+				assemblies.Add(plugin.Assembly);
 			}
+
+			// The report documents' and the notes' schemas, built once over the plug-ins' data assemblies.
+			CaeModule.ReportInitializer.InitWorkingDrawingList();
+			CaeModule.ReportInitializer.InitAppliedDocsList();
+			Specification.CreateSchema(assemblies, typeof(SpecTableRootAttribute));
+			RoomExplication.CreateSchema(assemblies);
+			UgoList.CreateSchema(assemblies);
+			CaeModule.NoteService.InstallNotes(assemblies, null);
 			
 			// File blocks are loaded first and plugin blocks second, after the plugin assemblies
 			// were installed by the loop above.

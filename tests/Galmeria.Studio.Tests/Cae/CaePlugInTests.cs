@@ -188,8 +188,12 @@ namespace Galmeria.Studio.Tests.Cae
         [Fact]
         public void AProjectOfTheLineSavedAndOpenedAgainIsTheCurrentProjectWithItsFieldsDatabaseAndReports()
         {
+            int errors = 0;
+            CadShell.Run(studio => errors = StudioShell.Errors.Reports.Count);
             CadShell.Run(studio => CadShell.WithProject(studio, "reopen", project =>
             {
+                // The report documents got their default patterns from the schemas the add-in's start built.
+                Assert.Equal(errors, StudioShell.Errors.Reports.Count);
                 // Created with the default database: its own, made in its folder.
                 IDataSource source = ((CaeProject)project.Object).DataBase.DataSource;
                 Assert.Equal(Path.Combine(Path.GetDirectoryName(project.Path), "База данных.sdf"), source.Path);
@@ -210,6 +214,12 @@ namespace Galmeria.Studio.Tests.Cae
                     Assert.Same(opened.Documents["Specification.xml"].Object, reopened.Specification);
                     Assert.Same(opened.Documents["DocumentList.xml"].Object, reopened.WorkingDrawingsList);
                     Assert.Same(opened.Documents["ReferenceList.xml"].Object, reopened.AppliedDocsList);
+                    Assert.IsType<SpecPatternDocumentItem>(reopened.Specification.Report.Pattern.Document);
+                    IView view = studio.MainForm.Browser.OpenView(opened.Documents["Specification.xml"]);
+                    Assert.IsType<Galmeria.CAE.Report.DocReportView>(view);
+                    studio.MainForm.Browser.CloseView(view);
+                    Assert.Contains(DocSchema.GetSchema("Notes").SchemaTables, t => t.TableType == typeof(ScsTraceUp));
+                    Assert.Equal(errors, StudioShell.Errors.Reports.Count);
                 }
                 finally
                 {

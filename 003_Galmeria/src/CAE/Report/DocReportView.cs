@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Galmeria.Studio.Attributes;
 using Galmeria.Studio.DocCore;
 using Galmeria.Studio.Solution;
 
@@ -8,6 +9,7 @@ namespace Galmeria.CAE.Report
     /// The Studio's view of a report document (specification, lists, schedules): its records in the document grid,
     /// under the columns of the report's pattern.
     /// </summary>
+    [View("Отчет")]
     public class DocReportView : UserControl, IView
     {
         private readonly DataGridDocumentControl _grid = new DataGridDocumentControl();

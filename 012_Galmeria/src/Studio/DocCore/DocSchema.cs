@@ -35,8 +35,15 @@ namespace Galmeria.Studio.DocCore
             {
                 Type[] types;
                 // GetTypes throws ReflectionTypeLoadException when any type of the assembly cannot
-                // load.
-                types = assembly.GetTypes();
+                // load (under Mono: the types built on WPF, which is missing there); the types that did load are used.
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = Array.FindAll(ex.Types, t => t != null);
+                }
                 foreach (var type in types)
                 {
                     foreach (var att in TableAttributes)
