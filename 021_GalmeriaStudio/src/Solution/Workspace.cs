@@ -309,8 +309,10 @@ namespace Galmeria.Studio.Solution
         public void CloseNoSave()
         {
             // Closing is raised before the base close and Closed after the lists are emptied, so
-            // handlers see the workspace whole, then empty.
+            // handlers see the workspace whole, then empty; each project closes (ProjectClosing) in between.
             Core.Studio.Instance.Events.WorkspaceEvents.RaiseClosing(this);
+            foreach (IProject project in _Projects)
+                project.Close();
             base.Close();
             _Documents.Clear();
             _Projects.Clear();

@@ -84,7 +84,6 @@ namespace Galmeria.Studio.Tests.Cad
             }
             finally
             {
-                project.Close();
                 studio.Workspace.CloseNoSave();
             }
         }

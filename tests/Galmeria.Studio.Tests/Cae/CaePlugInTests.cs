@@ -25,8 +25,8 @@ namespace Galmeria.Studio.Tests.Cae
     /// </summary>
     public class CaePlugInTests
     {
-        /// <summary>Runs the command by name and closes the first dialog it opens; returns that dialog's type.</summary>
-        private static Type RunClosingDialog(string command)
+        /// <summary>Runs the action and closes the first dialog it opens; returns that dialog's type.</summary>
+        private static Type RunClosingDialog(Action run)
         {
             Type opened = null;
             using (var timer = new Timer { Interval = 50 })
@@ -40,7 +40,7 @@ namespace Galmeria.Studio.Tests.Cae
                     dialog.Close();
                 };
                 timer.Start();
-                CadShell.Host.ExecuteCommand(command);
+                run();
             }
             return opened;
         }
@@ -68,7 +68,7 @@ namespace Galmeria.Studio.Tests.Cae
                 CadShell.Host.Folders.Root = Directory.CreateDirectory(Path.Combine(StudioShell.Folder, "cad")).FullName;
                 try
                 {
-                    Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog("CAE_TABLE_STRUCT_EDITOR"));
+                    Assert.Equal(typeof(CaeTablesEditorForm), RunClosingDialog(() => CadShell.Host.ExecuteCommand("CAE_TABLE_STRUCT_EDITOR")));
                     Assert.True(File.Exists(Path.Combine(StudioShell.Folder, "cad", "UserData", "tables.dat")));
                 }
                 finally
@@ -226,6 +226,18 @@ namespace Galmeria.Studio.Tests.Cae
                     opened.Close();
                 }
             }));
+        }
+
+        [Fact]
+        public void ClosingTheWorkspaceClosesItsProjectSoTheCheckRunHasNoProject()
+        {
+            CadShell.Run(studio =>
+            {
+                CadShell.WithProject(studio, "closing", project => Assert.Same(project, CaeApplication.CurProject));
+
+                Assert.Null(CaeApplication.CurProject);
+                Assert.Null(RunClosingDialog(() => CaeApplication.RunChecker(AcadNet.NewNet())));
+            });
         }
 
         [Fact]
