@@ -203,28 +203,22 @@ namespace Galmeria.Studio.Tests.Cae
                 project.Close();
                 studio.Workspace.Children.Remove(project);
 
+                // Opened again; it closes with its workspace when the action is done.
                 IProject opened = studio.Workspace.AddFromFile(project.Path);
-                try
-                {
-                    Assert.Same(opened, CaeApplication.CurProject);
-                    var reopened = Assert.IsType<Galmeria.OPS.OpsScsProject>(opened.Object);
-                    Assert.Equal("ГАЛМ", reopened.OrganizationNumber);
-                    Assert.Same(source, reopened.DataBase.DataSource);
-                    Assert.Same(source, Galmeria.Data.AddIn.GetActiveSource(typeof(Galmeria.OPS.DbObjects.DbOpsNotifier)));
-                    Assert.Same(opened.Documents["Specification.xml"].Object, reopened.Specification);
-                    Assert.Same(opened.Documents["DocumentList.xml"].Object, reopened.WorkingDrawingsList);
-                    Assert.Same(opened.Documents["ReferenceList.xml"].Object, reopened.AppliedDocsList);
-                    Assert.IsType<SpecPatternDocumentItem>(reopened.Specification.Report.Pattern.Document);
-                    IView view = studio.MainForm.Browser.OpenView(opened.Documents["Specification.xml"]);
-                    Assert.IsType<Galmeria.CAE.Report.DocReportView>(view);
-                    studio.MainForm.Browser.CloseView(view);
-                    Assert.Contains(DocSchema.GetSchema("Notes").SchemaTables, t => t.TableType == typeof(ScsTraceUp));
-                    Assert.Equal(errors, StudioShell.Errors.Reports.Count);
-                }
-                finally
-                {
-                    opened.Close();
-                }
+                Assert.Same(opened, CaeApplication.CurProject);
+                var reopened = Assert.IsType<Galmeria.OPS.OpsScsProject>(opened.Object);
+                Assert.Equal("ГАЛМ", reopened.OrganizationNumber);
+                Assert.Same(source, reopened.DataBase.DataSource);
+                Assert.Same(source, Galmeria.Data.AddIn.GetActiveSource(typeof(Galmeria.OPS.DbObjects.DbOpsNotifier)));
+                Assert.Same(opened.Documents["Specification.xml"].Object, reopened.Specification);
+                Assert.Same(opened.Documents["DocumentList.xml"].Object, reopened.WorkingDrawingsList);
+                Assert.Same(opened.Documents["ReferenceList.xml"].Object, reopened.AppliedDocsList);
+                Assert.IsType<SpecPatternDocumentItem>(reopened.Specification.Report.Pattern.Document);
+                IView view = studio.MainForm.Browser.OpenView(opened.Documents["Specification.xml"]);
+                Assert.IsType<Galmeria.CAE.Report.DocReportView>(view);
+                studio.MainForm.Browser.CloseView(view);
+                Assert.Contains(DocSchema.GetSchema("Notes").SchemaTables, t => t.TableType == typeof(ScsTraceUp));
+                Assert.Equal(errors, StudioShell.Errors.Reports.Count);
             }));
         }
 
