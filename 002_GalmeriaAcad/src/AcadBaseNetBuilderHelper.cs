@@ -364,6 +364,8 @@ namespace Galmeria.Acad
                     return objJoint;
 
                 var vertTrace = node as ITraceVertical;
+                if (vertTrace == null)
+                    return null;
 
                 objJoint = vertTrace.GetJoint(AcadJointType.MIDLE);
                 if (objJoint != null) 
