@@ -156,10 +156,13 @@ namespace Galmeria.Acad
 			try
 			{
                 System.Collections.IList contentList = ContentList;
-                // This return is inside the try block, so wo stays closed when ContentList is
-                // null.
+                // This return is inside the try block, so wo is reopened before it when ContentList
+                // is null.
                 if (contentList == null)
+                {
+                    wo.Open();
                     return;
+                }
                 for (int i = 0; i < contentList.Count; ++i)
 				{
 					AcadNode acadObj = contentList[i] as AcadNode;
