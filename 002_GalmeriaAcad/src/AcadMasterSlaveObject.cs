@@ -163,6 +163,12 @@ namespace Galmeria.Acad
             // Removal goes through the slave's Master setter, which calls back into
             // RemoveSlavePrivate, so both sides change together.
             slaveObj.Master = null;
+            index = getSlaveIndex(slaveObj.AcId);
+            if (index != -1)
+            {
+                _slaveList.RemoveAt(index);
+                OnRemoveSlaveEvent(slaveObj);
+            }
             Modify();
         }
         public void AddSlave(AcadMasterSlaveObject slaveObj)
@@ -235,9 +241,8 @@ namespace Galmeria.Acad
         }
 
         /// <summary>
-        /// Unlike AddSlave(object), this does not check IsMaster and stores the entry with a null
-        /// cached object, so RemoveAll and RemoveSlave(GlobalId) later clear the master only for
-        /// slaves that have a cached object.
+        /// Unlike AddSlave(object), this does not check IsMaster; the entry stores the cached
+        /// object, so RemoveAll and RemoveSlave(GlobalId) later clear the slave's master.
         /// </summary>
         public void AddSlave(GlobalId id)
         {
@@ -249,13 +254,15 @@ namespace Galmeria.Acad
                 return;
 
             AcadMasterSlaveObject slaveObj = Open(id);
+            if (slaveObj == null)
+                return;
             // MasterPrivate sets only the slave's link, so the slave's previous master is not told
             // and may still list it.
             slaveObj.MasterPrivate = this;
 
             AcadObjectRef sr = new AcadObjectRef(this, _slaveList);
             sr.AcId = id;
-            sr.RefObject = null;
+            sr.RefObject = slaveObj;
             _slaveList.Add(sr);
             slaveObj.Modify();
             Modify();
