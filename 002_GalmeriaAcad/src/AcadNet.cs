@@ -94,7 +94,7 @@ namespace Galmeria.Acad
 		/// </summary>
 		public static AcadNet NewNet()
 		{
-			if (!IsNewNet)
+			if (!IsNewNet || _currentNet == null)
 			{
 				_currentNet = new AcadNet();
 			}
