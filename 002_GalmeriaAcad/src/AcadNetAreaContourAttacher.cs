@@ -53,8 +53,8 @@ namespace Galmeria.Acad
         {
             foreach (IAreaObject areaObject in areaObjectList)
             {
-                // Objects that are not AcadObject give null here, so the loop below would throw
-                // for them.
+                // Objects that are not AcadObject give an empty list here, so they get no
+                // contour links.
                 IEnumerable<AreaContour> areasContour = GetPointArea(areaObject,areaContourList);
 
                 foreach(AreaContour ac in areasContour)
@@ -76,7 +76,7 @@ namespace Galmeria.Acad
             AcadObject aoAcadObject = areaObject as AcadObject;
             if (aoAcadObject == null)
             {
-                return null;
+                return areaContours;
             }
 
             foreach (AreaContour areaContour in areaContourList)
