@@ -118,8 +118,14 @@ namespace Galmeria.Acad
         /// </summary>
         public void RemoveChild(IAcadObject child)
         {
-            // Delete detaches the child and saves this object. The remaining children are then
+            // Delete detaches the child and saves this object. A child whose AcId is null is
+            // detached here, since Delete leaves it in place. The remaining children are then
             // renumbered.
+            if (child.AcId.IsNull)
+            {
+                this.ContentList.Remove(child);
+                SaveMe();
+            }
             child.Delete();
             ((IItemContainerOwner)this).OnChildDeleted();
             ((IItemContainerOwner)this).ChildRemoved((IItemContainerOwner)child);
