@@ -136,6 +136,9 @@ namespace Galmeria.Acad
             set
             {
                 _color = value;
+                _colorR = value.R;
+                _colorG = value.G;
+                _colorB = value.B;
             }
         }
 
