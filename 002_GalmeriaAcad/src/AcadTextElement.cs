@@ -60,6 +60,7 @@ namespace Galmeria.Acad
         wo.Open ();
         wo.ElementText = _text;
         wo.ElementTextSize = _textSize;
+        wo.ElementTextUp = _isTextUp;
         wo.Close ();
       }
     }
