@@ -203,6 +203,8 @@ namespace Galmeria.Acad
 		                else
 		                {
 		                    AcadNode node = createAcadWrapperByTypeId(ugoData.UgoElemTypeId);
+		                    if (node == null)
+		                        break;
 		                    CreateDevice(node, wow);//--- создал ObjectId
 		                    net.AddNetNode(node);
 		                    res.Add(node);
