@@ -62,7 +62,7 @@ namespace Galmeria.Acad {
 
                 if (!ReferenceEquals(column, typeNameColumn) && !ReferenceEquals(column, blockNameColumn)) {
                     if (ReferenceEquals(column, CategoryColumn)) {
-                        ugoData.UgoCatalogPath = (string)row.Cells[column.Index].Value;
+                        ugoData.UgoCatalogPath = Convert.ToString(row.Cells[column.Index].Value);
                     }
                     if (ReferenceEquals(column, isLineColumn)) {
                         // A check box edit reaches this handler only once the cell commits its
