@@ -34,10 +34,9 @@ namespace Galmeria.Acad
                     
                     // Обработка разделения классов и связанных с ними объектов: DbSection\DbSectionR
                     var ugoObj = targetType.Assembly.CreateInstance(targetType.FullName) as IRefToDb;
-                    if (ugoObj != null)
+                    if (ugoObj != null && ugoObj.EmptyDbRef != null)
                     {
-                        if (ugoObj.EmptyDbRef != null)
-                            filter.FilterType = ugoObj.EmptyDbRef.GetType();
+                        filter.FilterType = ugoObj.EmptyDbRef.GetType();
                     }
                     else
                         filter.FilterType = targetType;

@@ -29,5 +29,31 @@ namespace Galmeria.Studio.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ASavedFilterOfAnElementTypeWithoutADatabaseRecordIsLoadedAgain()
+        {
+            CadShell.Run(studio =>
+            {
+                string root = CadShell.Host.Folders.Root;
+                CadShell.Host.Folders.Root = Directory.CreateDirectory(Path.Combine(StudioShell.Folder, "mends002")).FullName;
+                try
+                {
+                    int typeId = ToolwareModule.UgoTypes.GetTypeId(typeof(TestComplex));
+                    var service = new DbUgoFilterService();
+                    service.GetFilters(typeId).Add(new DbUgoFilter("Угол 90") { TypeId = typeId, FilterStr = "Angle = 90" });
+                    service.Save();
+
+                    service.Load();
+
+                    DbUgoFilter filter = Assert.Single(service.GetFilters(typeId));
+                    Assert.Equal(("Угол 90", "Angle = 90"), (filter.Name, filter.FilterStr));
+                }
+                finally
+                {
+                    CadShell.Host.Folders.Root = root;
+                }
+            });
+        }
     }
 }
