@@ -14,6 +14,7 @@ namespace Galmeria.Acad.Emit
         private readonly string _assemblyName;
         private AssemblyBuilder _assemblyBuilder;
         private ModuleBuilder _moduleBuilder;
+        private int _typeCounter;
 
         public EmitService(string assemblyName)
         {
@@ -35,9 +36,10 @@ namespace Galmeria.Acad.Emit
 
         public Type EmitType(Type sourceType, PropertyInfo propInfo)
         {
-            // The type name joins the source type name and the property name, so the same pair
-            // cannot be emitted twice into one module.
-            TypeBuilder typeBuider = _moduleBuilder.DefineType("Accessor" + sourceType.Name + propInfo.Name,
+            // The type name joins the source type name, the property name and a counter, so each
+            // emitted type name is unique within the module.
+            TypeBuilder typeBuider = _moduleBuilder.DefineType("Accessor" + sourceType.Name + propInfo.Name + "_" +
+                                                               Interlocked.Increment(ref _typeCounter),
                                                                TypeAttributes.Public | TypeAttributes.Sealed, null,
                                                                new[] {typeof (IEmitPropAccessor)});
             typeBuider.AddInterfaceImplementation(typeof (IEmitPropAccessor));
@@ -54,7 +56,8 @@ namespace Galmeria.Acad.Emit
         /// </summary>
         public Type EmitCreator(Type sourceType)
         {
-            TypeBuilder typeBuider = _moduleBuilder.DefineType("Creator" + sourceType.Name,
+            TypeBuilder typeBuider = _moduleBuilder.DefineType("Creator" + sourceType.Name + "_" +
+                                                               Interlocked.Increment(ref _typeCounter),
                                                                TypeAttributes.Public | TypeAttributes.Sealed, null,
                                                                new[] {typeof (IEmitCreator)});
             typeBuider.AddInterfaceImplementation(typeof (IEmitCreator));
@@ -107,7 +110,7 @@ namespace Galmeria.Acad.Emit
                 MethodInfo getterMeth = propInfo.GetGetMethod(true);
                 // Emitted code cannot call into a non-public type or accessor directly, so the
                 // generated method forwards to the reflection-based accessor instead.
-                if (sourceType.IsNotPublic || !getterMeth.IsPublic)
+                if (!sourceType.IsVisible || !getterMeth.IsPublic)
                 {
                     il.Emit(OpCodes.Ldarg_1);
                     il.Emit(OpCodes.Ldstr, propInfo.Name);
@@ -155,7 +158,7 @@ namespace Galmeria.Acad.Emit
             if (propInfo.CanWrite)
             {
                 MethodInfo setterMeth = propInfo.GetSetMethod(true);
-                if (sourceType.IsNotPublic || !setterMeth.IsPublic)
+                if (!sourceType.IsVisible || !setterMeth.IsPublic)
                 {
                     il.Emit(OpCodes.Ldarg_1);
                     il.Emit(OpCodes.Ldstr, propInfo.Name);
