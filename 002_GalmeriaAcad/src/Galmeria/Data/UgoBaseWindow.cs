@@ -168,9 +168,10 @@ namespace Galmeria.Data
         {
             // A double click selects only the symbol under the pointer; a click on empty space or
             // the scrollbar leaves the dialog open.
-            _selectedItem = GetElementFromPoint(_listBox, e.GetPosition(_listBox)) as Acad.UgoItemData;
-            if (_selectedItem != null)
+            var hitItem = GetElementFromPoint(_listBox, e.GetPosition(_listBox)) as Acad.UgoItemData;
+            if (hitItem != null)
             {
+                _selectedItem = hitItem;
                 DialogResult = true;
                 UgoResult = UgoResultEnum.SEL_UGO;
                 Close();
