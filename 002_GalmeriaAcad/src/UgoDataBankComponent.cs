@@ -168,6 +168,12 @@ namespace Galmeria.Acad
 				return;
 			}
 
+			// Entered before the properties are walked, so a type met again while recursing finds
+			// this entry; BuildUgoTypeInfo fills it in.
+			_typeTable.Add(attr.Name.ToString(), new UgoTypeInfo());
+			bool installed = false;
+			try
+			{
 			ArrayList props = new ArrayList();
 			ArrayList attrsp = new ArrayList();
 			ArrayList children = new ArrayList();
@@ -282,6 +288,7 @@ namespace Galmeria.Acad
 									(PropertyInfo[])child_props.ToArray(typeof(PropertyInfo)),
 									emitFieldsService
 									);
+			installed = true;
 			// Field order sent to the data store equals the order of attrsp, which is the
 			// reflection order of the properties.
 			ToolwareModule.AcadServices.DataReg.registerNames(ResourceExtractor.ExtractString(attr.Name), _typeInfo.fields, attr.Version);
@@ -291,6 +298,14 @@ namespace Galmeria.Acad
 			{
 				ToolwareModule.UgoTypes.AddType(attr.Id, type);
 				Trace.WriteLine("type N" + attr.Id + " \"" + attr.Name + "\" has been successfully installed.");
+			}
+			}
+			finally
+			{
+				if (!installed)
+				{
+					_typeTable.Remove(attr.Name.ToString());
+				}
 			}
 		}
 
@@ -303,7 +318,7 @@ namespace Galmeria.Acad
 												 PropertyInfo[] child_props,
 												 EmitService emitFieldsService)
 		{
-			UgoTypeInfo _typeInfo = new UgoTypeInfo();
+			UgoTypeInfo _typeInfo = _typeTable[typeAttr.Name.ToString()];
 
 			Type creatorType = emitFieldsService.EmitCreator(type);
 			_typeInfo.creator = Activator.CreateInstance(creatorType) as IEmitCreator;
@@ -357,9 +372,9 @@ namespace Galmeria.Acad
 				}
 			}
 
-			// Added only after creators and accessors are built, so an exception above leaves no
-			// entry for the type.
-			_typeTable.Add(typeAttr.Name.ToString(), _typeInfo);
+			// The entry was placed by InstallUgoType, which removes it again if an exception
+			// occurs above.
+			_typeTable[typeAttr.Name.ToString()] = _typeInfo;
 			return _typeInfo;
 		}
 

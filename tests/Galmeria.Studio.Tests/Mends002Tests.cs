@@ -8,8 +8,28 @@ using Galmeria.Studio.Tests.Shell;
 
 namespace Galmeria.Studio.Tests
 {
+    /// <summary>A symbol type whose parts are symbols of its own type.</summary>
+    [UgoType(0, Text = "Mends002NestedSymbol")]
+    public class Mends002NestedSymbol
+    {
+        [UgoProperty(PrpType = PropertyType.CollectionData)]
+        public List<Mends002NestedSymbol> Parts { get; set; }
+    }
+
     public class Mends002Tests
     {
+        [Fact]
+        public void ASymbolTypeWhosePartsAreOfItsOwnTypeIsInstalled()
+        {
+            CadShell.Run(studio =>
+            {
+                var bank = new UgoDataBankComponent();
+                bank.InstallUgoAssembly(typeof(Mends002NestedSymbol).Assembly);
+
+                Assert.Equal("Mends002NestedSymbol", bank.GetUgoText(typeof(Mends002NestedSymbol)));
+            });
+        }
+
         [Fact]
         public void InTheNewNetModeAProjectsCloseLeavesANetForTheNextRequest()
         {
