@@ -152,9 +152,14 @@ namespace Galmeria.Acad
                 // text persists after this call.
                 if (ugo.UgoElemDesc == "")
                     ugo.UgoElemDesc = "Нет описания";
-                // A complex symbol gets a fresh description node that is not attached to the
-                // parent folder; InstallUgo puts the symbol item into this node's Tag.
-                return new CatalogItem(ugo.UgoElemDesc) {Tag = new List<UgoItemData>()};
+                // A complex symbol gets a fresh description node that is attached to the
+                // parent folder, or to the roots; InstallUgo puts the symbol item into this node's Tag.
+                CatalogItem complexNode = new CatalogItem(ugo.UgoElemDesc) {Tag = new List<UgoItemData>()};
+                if (invited != null)
+                    invited.Children.Add(complexNode);
+                else
+                    _roots.Add(complexNode);
+                return complexNode;
             }
             // The && binds tighter than the ||, so a type subfolder is added either when the type
             // id is positive and its name is not excluded, or whenever no folder was found at all.
