@@ -283,6 +283,9 @@ namespace Galmeria.Acad
                 }
                 catch(Exception)
                 {
+                    try { ww.Delete(); }
+                    finally { ww.Dispose(); }
+                    throw;
                 }
                 finally
                 {
