@@ -78,6 +78,8 @@ namespace Galmeria.CAE
                     else
                     {
                         Galmeria.Acad.ToolwareModule.AcadServices.Project.addNewPaper(doc.Path, null);
+                        if (doc.Object == null)
+                            doc.Open(doc.Path);
                         DwgDocument DwgDoc = doc.Object as DwgDocument;
                         if (DwgDoc == null)
                             return;
@@ -480,7 +482,7 @@ namespace Galmeria.CAE
         }
 
         /// <summary>
-        /// A missing or unreadable file leaves the list empty, since every error is swallowed. DTD
+        /// A missing file leaves the list empty; errors reading an existing file reach the caller. DTD
         /// processing and external resolving are turned off for the XML read.
         /// </summary>
         private void LoadTablesFromXml()
@@ -504,6 +506,8 @@ namespace Galmeria.CAE
             }
             catch (Exception)
             {
+                if (File.Exists(FilePath))
+                    throw;
             }
         }
 
