@@ -337,11 +337,13 @@ namespace Galmeria.CAE
         }
 
         /// <summary>
-        /// Runs only this node's own Check, without resetting counters or visiting children.
+        /// Runs only this node's own Check on a cleared error list, without visiting children.
         /// </summary>
         void IUnitTestItem.RunUnitTest()
         {
+            ErrorList.Clear();
             Check();
+            ErrorCount = ErrorList.Count;
         }
 
         string IUnitTestItem.TestMessage
