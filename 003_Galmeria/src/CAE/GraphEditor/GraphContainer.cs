@@ -39,9 +39,9 @@ namespace Galmeria.CAE.GraphEditor
                 // Without the XInZero or YInZero flags, the axes cross at the item's begin values.
                 double x = this.GraphItem.XBeginValue, y = this.GraphItem.YBeginValue;
                 if (this.GraphItem.XInZero)
-                    y = ((int)MinY / (int)StepY) * StepY;
+                    y = Math.Truncate(MinY / StepY) * StepY;
                 if (this.GraphItem.YInZero)
-                    x = ((int)MinX / (int)StepX) * StepX;
+                    x = Math.Truncate(MinX / StepX) * StepX;
                 return new Point(x, y);
             }
         }
@@ -337,11 +337,11 @@ namespace Galmeria.CAE.GraphEditor
             if (x == 0) return 0;
             if (this.GraphItem.ScaleTypeX == ScaleTypes.Linear)
             {
-                // The number of rounding digits is taken from the text of the step after a comma.
-                // This only works where the culture's decimal separator is a comma. For example,
+                // The number of rounding digits is taken from the text of the step after the
+                // culture's decimal separator. For example,
                 // "0,25" gives ",25", which rounds to 3 digits.
                 string st = this.GraphItem.StepX.ToString();
-                int index = st.IndexOf(',');
+                int index = st.IndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, StringComparison.Ordinal);
                 string cut = index == -1 ? string.Empty : st.Substring(index);
                 return Math.Round(x * this.ImageWidth / _imageSize.Width, cut.Length);
             }
@@ -364,7 +364,7 @@ namespace Galmeria.CAE.GraphEditor
             if (this.GraphItem.ScaleTypeY == ScaleTypes.Linear)
             {
                 string st = this.GraphItem.StepY.ToString();
-                int index = st.IndexOf(',');
+                int index = st.IndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, StringComparison.Ordinal);
                 string cut = index == -1 ? string.Empty : st.Substring(index);
 
                 return Math.Round(y * this.ImageHeight / _imageSize.Height, cut.Length);
