@@ -25,7 +25,7 @@ namespace Galmeria.CAE
         private TableLayoutPanel tableLayoutPanel2;
         private IMasterDeviceConnecting _masterDeviceConnecting;
         private Acad.AcadNet _acadNet;
-        private Results _dlgResult;
+        private Results _dlgResult = Results.Nothing;
         private Acad.AcadMasterSlaveObject _selectedItem;
 
 
