@@ -354,7 +354,7 @@ namespace Galmeria.CAE.Report.UgoList
             {
                 // Unlabeled objects use their title both as the note and as the description.
                 rowData.UgoNote = objIter.Obj.TitleName;
-                rowData.Description += objIter.Obj.TitleName;
+                rowData.Description = objIter.Obj.TitleName;
             }
 
             return rowData;
