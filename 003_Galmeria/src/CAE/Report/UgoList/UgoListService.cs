@@ -41,8 +41,7 @@ namespace Galmeria.CAE.Report.UgoList
                 return;
             }
 
-            // The file is loaded through ConfigName, not ConfigPath, so the two are expected to
-            // name the same file.
+            // The file is loaded through ConfigPath.
             if (File.Exists(ConfigPath))
             {
                 // Если файл шаблона существует, то загружаем его конфигурацию и сохраняем данные в базу.
@@ -128,7 +127,11 @@ namespace Galmeria.CAE.Report.UgoList
         private void LoadConfigItem()
         {
             bool result;
-            ConfigItem = global::Galmeria.CAE.UgoList.Open(ConfigName, out result);
+            ConfigItem = global::Galmeria.CAE.UgoList.Open(ConfigPath, out result);
+            if (!result || ConfigItem == null)
+            {
+                MakeDefaultConfigItem();
+            }
         }
 
         #endregion
