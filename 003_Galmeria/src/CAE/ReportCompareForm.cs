@@ -92,7 +92,7 @@ namespace Galmeria.CAE
                 // different.
                 return object.Equals(obj1, obj2);
             }
-            return !(obj1 == obj2);
+            return obj1 == obj2;
         }
 
         public Type RecordType
