@@ -365,7 +365,10 @@ namespace Galmeria.CAE
                 return;
             }
             ObjectArg objectArg = new ObjectArg(SelectedObject);
-            AddItem(this, objectArg);
+            if (AddItem != null)
+            {
+                AddItem(this, objectArg);
+            }
         }
 
         private void EraseButtonClick(object sender, EventArgs e)
@@ -451,7 +454,10 @@ namespace Galmeria.CAE
                 return;
             }
             ObjectArg objectArg = new ObjectArg(SelectedObject);
-            AddUtilitySetItem(this, objectArg);
+            if (AddUtilitySetItem != null)
+            {
+                AddUtilitySetItem(this, objectArg);
+            }
         }
 
         private IAcadObject SelectedObject
@@ -633,7 +639,7 @@ namespace Galmeria.CAE
         class StructureSorter : IComparer<IItem>
         {
             /// <summary>
-            /// When x is a container owned by an AcadUtilitySet, it is ordered after y; every other
+            /// A container owned by an AcadUtilitySet is ordered after any other item; every other
             /// pair compares as equal.
             /// </summary>
             public int Compare(IItem x, IItem y)
@@ -644,11 +650,17 @@ namespace Galmeria.CAE
                     AcadUtilitySet utilitySet = container.ContainerOwner as AcadUtilitySet;
                     if (utilitySet != null)
                     {
-                        return 1; 
+                        return IsUtilitySetContainer(y) ? 0 : 1; 
                     }
                 }
 
-                return 0;
+                return IsUtilitySetContainer(y) ? -1 : 0;
+            }
+
+            private static bool IsUtilitySetContainer(IItem item)
+            {
+                ItemContainer container = item as ItemContainer;
+                return container != null && container.ContainerOwner is AcadUtilitySet;
             }
         }
 
