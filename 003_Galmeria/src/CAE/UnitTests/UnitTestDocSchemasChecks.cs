@@ -46,9 +46,9 @@ namespace Galmeria.CAE.UnitTests
                                 patterns = new PatternsSettingsItem();
                                 patterns.SchemaName = schemaName;
                             }
-                            // FileName is set to the active pattern before the loop, because each
+                            // FileName is set to the settings file before the loop, because each
                             // child file path is resolved relative to its directory.
-                            patterns.FileName = currentTemplateFile;
+                            patterns.FileName = docConfigName;
                             foreach (SettingFileItem setting in patterns.Children)
                             {
                                 string configDir = Path.GetDirectoryName(patterns.FileName);
