@@ -63,8 +63,8 @@ namespace Galmeria.Extensions {
             }
             foreach (var keyValuePair in sender) {
                 if (other.TryGetValue(keyValuePair.Key, out var otherVal)) {
-                    // A null value in sender throws here.
-                    if (keyValuePair.Value.Equals(otherVal)) {
+                    // A null value in sender matches only a null value in other.
+                    if (Equals(keyValuePair.Value, otherVal)) {
                         continue;
                     }
                 }
@@ -82,7 +82,7 @@ namespace Galmeria.Extensions {
             }
 
             // Same rule as the Dictionary overload, for any IDictionary.
-            var allSame = sender.All(kv => other.TryGetValue(kv.Key, out var otherValue) && kv.Value.Equals(otherValue));
+            var allSame = sender.All(kv => other.TryGetValue(kv.Key, out var otherValue) && Equals(kv.Value, otherValue));
             if (allSame) {
                 return true;
             }
