@@ -153,12 +153,29 @@ public static class EnumerableExtensions
             firstCount != secondCount)
             return false;
 
-        var secondElements = CreateElementsInfo(second, comparer);
+        // Null elements cannot be dictionary keys, so they are counted separately.
+        var nullCount = 0;
+        var secondElements = CreateElementsInfo(second.Where(e =>
+        {
+            if (e is not null)
+                return true;
+
+            nullCount++;
+            return false;
+        }), comparer);
 
         foreach (var item in first)
         {
             // Each item of the first sequence consumes one occurrence from the counts; an item
             // with no remaining occurrence means a mismatch.
+            if (item is null)
+            {
+                if (--nullCount < 0)
+                    return false;
+
+                continue;
+            }
+
             if (!secondElements.TryGetValue(item, out var count))
                 return false;
 
@@ -168,7 +185,7 @@ public static class EnumerableExtensions
                 secondElements.Remove(item);
         }
 
-        return secondElements.Count == 0;
+        return secondElements.Count == 0 && nullCount == 0;
     }
 
     /// <summary>
