@@ -83,7 +83,7 @@ public static class ListExtensions
 	}
 
 	/// <summary>
-	/// Checks only that no element is smaller than its predecessor, so equal neighbours still pass.
+	/// Checks that every element is strictly greater than its predecessor, so equal neighbours fail.
 	/// </summary>
 	[Pure]
 	public static bool IsUniquelySorted<T>(this List<T> container, Comparer<T> comparer)
@@ -92,7 +92,7 @@ public static class ListExtensions
 		ThrowIf.Argument.IsNull(comparer, nameof(comparer));
 		
 		for (var i = 1; i < container.Count; ++i)
-			if (comparer.Compare(container[i], container[i - 1]) < 0)
+			if (comparer.Compare(container[i], container[i - 1]) <= 0)
 				return false;
 
 		return true;
