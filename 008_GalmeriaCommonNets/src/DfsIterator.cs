@@ -70,7 +70,7 @@ namespace Galmeria.Common.Nets
             {
                 /*Добавляем ребро, если ребра к этому нод не добавлены, если добавлены значит
                  * ребро было добавлено с противоположного нода*/
-                if (!edge.Target.Edges.isEdge(node))
+                if (!edge.Target.IterMarker || !edge.Target.Edges.isEdge(node))
                     node.Edges.Add(edge);
 
                 /*Если нод посещен, то обратной связи нет, однако нод является частью
