@@ -23,13 +23,13 @@ public sealed class SpecificPower : ValueInInternationalSystemOfUnits
   public static SpecificPower FromWattsPerSquareMeter(double valueInWattsPerSquareMeter) => new(valueInWattsPerSquareMeter);
   
   /// <summary>
-  /// Dividing here and multiplying on output make the two conversions inverses.
+  /// Multiplying here and dividing on output make the two conversions inverses.
   /// </summary>
-  public static SpecificPower FromWattsPerSquareFeet(double valueInWattsPerSquareFeet) => new(valueInWattsPerSquareFeet / SquareFeetInSquareMeters);
+  public static SpecificPower FromWattsPerSquareFeet(double valueInWattsPerSquareFeet) => new(valueInWattsPerSquareFeet * SquareFeetInSquareMeters);
 
   protected internal override double ValueInSI => _valueInWattsPerSquareMeter;
 
   public Units.WattPerSquareMeter GetValueInWattsPerSquareMeter() => new (_valueInWattsPerSquareMeter);
   
-  public Units.WattPerSquareFeet GetValueInWattsPerSquareFeet() => new (_valueInWattsPerSquareMeter * SquareFeetInSquareMeters);
+  public Units.WattPerSquareFeet GetValueInWattsPerSquareFeet() => new (_valueInWattsPerSquareMeter / SquareFeetInSquareMeters);
 }
