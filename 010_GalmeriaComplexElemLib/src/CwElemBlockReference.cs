@@ -18,9 +18,9 @@ namespace Galmeria.ComplexElemLib {
       get { return BlockName; }
       set {
         if(BlockName == value) return;
-        // Only names of blocks in the current drawing are accepted; any other value is silently
+        // Only names of blocks in the element's drawing are accepted; any other value is silently
         // ignored.
-        var blocks = new List<string>(ToolwareModule.AcadServices.Ugo.getCurDwgBlocks());
+        var blocks = BlockNamePropValues;
         if (!blocks.Contains(value)) return;
         BlockName = value;
         Generate();
