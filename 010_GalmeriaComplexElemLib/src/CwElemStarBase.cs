@@ -114,8 +114,8 @@ namespace Galmeria.ComplexElemLib
             if (IsCircle) result = AcadServices.DrawService.addCircle(string.Empty, centerPoint1, curBranch.Radius, centerPoint1);
             else
             {
-                var leftPoint = (GetLeftPoint(curBranch)) + center;
-                var rightPoint = (GetRightPoint(curBranch)) + center;
+                var leftPoint = (GetLeftPoint(curBranch));
+                var rightPoint = (GetRightPoint(curBranch));
                 var pointLeftLowOrig = new Point3d(leftPoint.X + centerPoint1.X, leftPoint.Y + centerPoint1.Y, 0);
                 var pointRightLowOrig = new Point3d(rightPoint.X + centerPoint1.X, rightPoint.Y + centerPoint1.Y, 0);
                 var points = new List<Point3d>
