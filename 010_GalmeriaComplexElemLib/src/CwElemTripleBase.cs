@@ -236,18 +236,18 @@ namespace Galmeria.ComplexElemLib {
       get {
         return this.Branch.Angle;
       }
-      // Compared in radians from Branch.Angle but clamped against 1..179, the same limits as the
-      // degree property.
+      // Compared in radians from Branch.Angle and clamped to 1..179 degrees expressed in radians,
+      // the same limits as the degree property.
       set {
         if(this.Branch.Angle == value) return;
-        if(value > 179)
+        if(value > 179 * Math.PI / 180)
         {
-          this.Branch.Angle = 179;
+          this.Branch.Angle = 179 * Math.PI / 180;
           return;
         }
-        if(value < 1)
+        if(value < Math.PI / 180)
         {
-          this.Branch.Angle = 1;
+          this.Branch.Angle = Math.PI / 180;
           return;
         }
         this.Branch.Angle = value;
