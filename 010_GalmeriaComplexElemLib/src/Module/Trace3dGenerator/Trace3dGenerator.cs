@@ -385,7 +385,7 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
                 return;
 
             // Every piece runs between edge midpoints. The first and last half-edges are straight
-            // tubes, and each inner vertex gets a bend or, when the two midpoint directions match,
+            // tubes, and each inner vertex gets a bend or, when the two midpoint directions are opposite,
             // two straight halves.
             for (var i = 0; i < points.Count; i++)
             {
@@ -415,7 +415,7 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
                     var vector2 = b - points[i];
                     vector2.Normilize();
                     
-                    if(!(vector1 == vector2))
+                    if(!(vector1 == vector2 * -1))
                         GenerateBend(a, points[i], b, traceSeg, options);
                     else
                     {
