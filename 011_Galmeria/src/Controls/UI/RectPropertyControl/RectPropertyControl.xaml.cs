@@ -237,6 +237,7 @@ namespace Galmeria.Controls.UI.RectPropertyControl
                 parentBorder.BorderBrush = new SolidColorBrush(Colors.Red);
             }
 
+            _currentHiglightArea = null;
             // This call blocks until the drop completes or is cancelled.
             DragDrop.DoDragDrop(fe, dataObject, DragDropEffects.Move);
         }
@@ -244,7 +245,7 @@ namespace Galmeria.Controls.UI.RectPropertyControl
         {
             // The drag ends once no mouse buttons or modifier keys are held; until then the visual
             // drag state is kept.
-            if (e.KeyStates != DragDropKeyStates.None)
+            if (e.KeyStates != DragDropKeyStates.None && !e.EscapePressed)
                 return;
 
             FrameworkElement fe = sender as FrameworkElement;
