@@ -148,30 +148,35 @@ namespace Galmeria.Studio.PropertyGrid.Merge
             // cumulative: a 5 ms pause pass followed by a 3 ms write pass traces 8 ms for the
             // write line.
             stopWatch.Start();
-            // устанавливаем значение свойства
-            foreach (var item in _descriptors)
+            try
             {
-                // If any setter throws, the remaining objects are not written and the paused
-                // objects never reach BeginUpdate.
-                item.Value.SetValue(setters[item.Key], value);
-            }
-            stopWatch.Stop();
-            Trace.WriteLine(String.Format("MergePropertyDescriptor.SetValue.SetValue :{0}", stopWatch.Elapsed));
-
-            stopWatch.Start();
-            // BeginUpdate is called on the same owners that were paused, in the setters' order,
-            // only after all writes are done.
-            foreach (var item in setters)
-            {
-                var updatable = item.Value as IItemObject;
-
-                if (updatable != null)
+                // устанавливаем значение свойства
+                foreach (var item in _descriptors)
                 {
-                    updatable.BeginUpdate();
+                    // If any setter throws, the remaining objects are not written; the paused
+                    // objects still reach BeginUpdate.
+                    item.Value.SetValue(setters[item.Key], value);
                 }
+                stopWatch.Stop();
+                Trace.WriteLine(String.Format("MergePropertyDescriptor.SetValue.SetValue :{0}", stopWatch.Elapsed));
             }
-            stopWatch.Stop();
-            Trace.WriteLine(String.Format("MergePropertyDescriptor.SetValue.BeginUpdate :{0}", stopWatch.Elapsed));
+            finally
+            {
+                stopWatch.Start();
+                // BeginUpdate is called on the same owners that were paused, in the setters' order,
+                // after the writes are done or one of them has thrown.
+                foreach (var item in setters)
+                {
+                    var updatable = item.Value as IItemObject;
+
+                    if (updatable != null)
+                    {
+                        updatable.BeginUpdate();
+                    }
+                }
+                stopWatch.Stop();
+                Trace.WriteLine(String.Format("MergePropertyDescriptor.SetValue.BeginUpdate :{0}", stopWatch.Elapsed));
+            }
 
             // After a successful set all objects share one value, so the differing flag is cleared
             // before listeners are notified.
