@@ -128,6 +128,7 @@ namespace Galmeria.Studio.UnitTest
 		private static void ResetUnitTests()
 		{
 			GroopItem.Children.Clear();
+			Settings.Clear();
 		}
 
 

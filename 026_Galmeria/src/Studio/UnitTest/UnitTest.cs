@@ -94,6 +94,7 @@ namespace Galmeria.Studio.UnitTest
         private static void ResetUnitTests()
         {
             (GroopItem as ItemComposite).Children.Clear();
+            Settings.Clear();
         }
 
         /// <summary>
@@ -160,8 +161,6 @@ namespace Galmeria.Studio.UnitTest
                 }
             }
 
-            // Settings is static and is never cleared, so every run adds another settings control
-            // for each class.
             if(attr.SettingsControlType != null)
             {
                 var ctrl = (ISettingsControl)Activator.CreateInstance(attr.SettingsControlType);
