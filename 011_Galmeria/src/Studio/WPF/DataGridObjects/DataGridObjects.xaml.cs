@@ -142,7 +142,7 @@ namespace Galmeria.Studio.WPF.DataGridObjects
             DataGrid.CommitEditCommand.Execute(null, _dataGrid);
             // The last grid item is the new-item placeholder row when adding rows is enabled, so
             // no property page opens for it.
-            if (_dataGrid.CurrentItem == _dataGrid.Items[_dataGrid.Items.Count - 1])
+            if (_dataGrid.CanUserAddRows && _dataGrid.CurrentItem == _dataGrid.Items[_dataGrid.Items.Count - 1])
             {
                 return;
             }
@@ -659,7 +659,9 @@ namespace Galmeria.Studio.WPF.DataGridObjects
             {
                 // A new style based on the column's current cell style is built so the background
                 // setter is added without changing a style that may be shared with other columns.
-                var style = new Style(pair.Key.CellStyle.TargetType, pair.Key.CellStyle);
+                var style = pair.Key.CellStyle == null
+                    ? new Style(typeof(DataGridCell))
+                    : new Style(pair.Key.CellStyle.TargetType, pair.Key.CellStyle);
                 style.Setters.Add(pair.Value);
                 pair.Key.CellStyle = style;
             }
@@ -1146,7 +1148,7 @@ namespace Galmeria.Studio.WPF.DataGridObjects
             }
 
             int index;
-            if (_report.DataList.Count == 0)
+            if (_report.DataList.Count == 0 || _dataGrid.SelectedCells.Count == 0)
             {
                 index = 0;
             }
@@ -1330,10 +1332,9 @@ namespace Galmeria.Studio.WPF.DataGridObjects
 
         private void UserControlUnloaded(object sender, RoutedEventArgs e)
         {
-            // The editor manager is released when the control unloads; it is null afterwards, so
-            // the control is not meant to be reused after unloading.
+            // The editor cache is cleared when the control unloads; the manager stays, so the
+            // control can be loaded again, as in a tab control.
             EditorManager.Clean();
-            EditorManager = null;
         }
     }
 }
