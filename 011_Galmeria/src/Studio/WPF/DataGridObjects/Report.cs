@@ -217,11 +217,8 @@ namespace Galmeria.Studio.WPF.DataGridObjects
                 _itemViewableList.Sort();
 
             {
-                // Registers an empty map for the item type; AddNewTypeToPropertyList is never run
-                // for it, so its columns resolve no properties unless this map is filled
-                // elsewhere.
-                Dictionary<string, PropertyInfo> pd = new Dictionary<string, PropertyInfo>();
-                propertyList.Add(this._typeOfItems, pd);
+                // Registers and scans the item type so its columns resolve their properties.
+                AddNewTypeToPropertyList(this._typeOfItems);
             }
 
         }

@@ -202,10 +202,8 @@ namespace Galmeria.Studio.WPF.DataGridObjects
 			}
 
 			{
-				// Registers the item type with an empty map, so GetProperty finds no property for
-				// it and its cells read as null until this is filled in.
-				Dictionary<string, PropertyInfo> colToProp = new Dictionary<string, PropertyInfo>();
-				propertyList.Add(_typeOfItems, colToProp);
+				// Registers and scans the item type so its columns resolve their properties.
+				AddNewTypeToPropertyList(_typeOfItems);
 			}
 
 
