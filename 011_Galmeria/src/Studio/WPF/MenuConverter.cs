@@ -59,14 +59,14 @@ namespace Galmeria.Studio.WPF
 
 
 
-                    // Submenu entries get null items, so their click handlers see no selection
-                    // from the parent.
+                    // Submenu entries get the parent's items, so their click handlers see the
+                    // same selection.
                     foreach (ContextMenuCommandItem newItem in ((ContextMenuCommandCollection)menuItem).CommandItems)
                     {
 
-                        // Binds to the private two-argument overload because treeControl matches
-                        // ITreeControl exactly, which avoids recursion into the public one.
-                        var items2 = CreateMenuItem(newItem, treeControl);
+                        // Binds to the private overload because treeControl comes second, which
+                        // avoids recursion into the public one; the parent's items are passed on.
+                        var items2 = CreateMenuItem(newItem, treeControl, items);
                         foreach (Control item2 in items2)
                         {
                             (ctrl as MenuItem).Items.Add(item2);
@@ -81,11 +81,11 @@ namespace Galmeria.Studio.WPF
         /// Wraps one created control in a list and skips nulls, which an unknown command type
         /// produces.
         /// </summary>
-        private static IEnumerable<Control> CreateMenuItem(ContextMenuCommandItem menuItem, ITreeControl treeControl)
+        private static IEnumerable<Control> CreateMenuItem(ContextMenuCommandItem menuItem, ITreeControl treeControl, List<IItem> items)
         {
             List<Control> controlList = new List<Control>();
 
-            Control item = CreateMenuItem(menuItem, null, treeControl);
+            Control item = CreateMenuItem(menuItem, items, treeControl);
             if (item != null)
             {
                 controlList.Add(item);

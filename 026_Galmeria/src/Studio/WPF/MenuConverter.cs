@@ -53,9 +53,8 @@ namespace Galmeria.Studio.WPF
                 // The cast assumes that a Container item is always a ContextMenuCommandCollection.
                 foreach (var item in ((ContextMenuCommandCollection)menuItem).CommandItems)
                 {
-                    // Children get no item list, so nested commands always receive null items and
-                    // only the tree control.
-                    var controls = CreateMenuItem(item, treeControl);
+                    // Children get the parent's items, so nested commands see the same selection.
+                    var controls = CreateMenuItem(item, treeControl, items);
 
                     foreach (var control in controls)
                     {
@@ -72,11 +71,11 @@ namespace Galmeria.Studio.WPF
         /// Wraps a single control in a list and drops nulls, so unknown child types are skipped
         /// instead of being added as null entries.
         /// </summary>
-        static IEnumerable<Control> CreateMenuItem(ContextMenuCommandItem menuItem, ITreeControl treeControl)
+        static IEnumerable<Control> CreateMenuItem(ContextMenuCommandItem menuItem, ITreeControl treeControl, List<IItem> items)
         {
             var retVal = new List<Control>();
 
-            var menuControl = CreateMenuItem(menuItem, null, treeControl);
+            var menuControl = CreateMenuItem(menuItem, items, treeControl);
             if (menuControl != null)
             {
                 retVal.Add(menuControl);
