@@ -127,7 +127,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                     var item = this.Composite.Children[newIndex];
                     // OnInsertChild creates a view model that is dropped when the item already
                     // exists in its target list. The existing node therefore stays where it is,
-                    // and only new items are placed by index.
+                    // and only new or moved items are placed by index.
                     this.OnInsertChild(item, newIndex);
                     tmpIndex.Remove(item);
                 }
@@ -188,7 +188,12 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
             foreach (var child in this.Composite.Children)
             {
                 if (!this.ContainsItem(child))
-                    this.Children.Add(this.CreateItemViewModel(child));
+                {
+                    var childVm = this.CreateItemViewModel(child);
+                    this.Children.Add(childVm);
+                    childVm.BuildViewModel();
+                    this._childNodes.Add(childVm.GetItem(), childVm);
+                }
             }
         }
 
@@ -347,9 +352,19 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 return;
             }
             child.BuildViewModel();
-            // Dictionary.Add throws on a duplicate key, so an item reaches the map only once it
-            // was actually inserted into the view.
-            this._childNodes.Add(child.GetItem(), child);
+            // A node already mapped for this item sits in another list; it is detached and its map
+            // entry replaced, so an item reaches the map only once it was actually inserted into the view.
+            ItemViewModel oldChild;
+            if (this._childNodes.TryGetValue(child.GetItem(), out oldChild))
+            {
+                var oldParentVm = oldChild.ParentViewModel;
+                oldChild.UnsubscribeEvent();
+                if (oldParentVm != null)
+                    oldParentVm.Children.Remove(oldChild);
+                else
+                    this.Children.Remove(oldChild);
+            }
+            this._childNodes[child.GetItem()] = child;
         }
 
         /// <summary>

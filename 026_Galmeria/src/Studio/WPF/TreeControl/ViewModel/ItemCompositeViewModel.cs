@@ -151,7 +151,13 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
             {
                 foreach (var child in Composite.Children)
                 {
-                    if (!ContainsItem(child)) Children.Add(CreateItemViewModel(child));
+                    if (!ContainsItem(child))
+                    {
+                        var newChild = CreateItemViewModel(child);
+                        Children.Add(newChild);
+                        newChild.BuildViewModel();
+                        _childNodes.Add(newChild.GetItem(), newChild);
+                    }
                 }
             }
         }
