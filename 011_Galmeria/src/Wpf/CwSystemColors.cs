@@ -149,6 +149,9 @@ namespace Galmeria.Wpf
 						    (s.Length == 8 && (s.StartsWith("&h") || s.StartsWith("&H"))))
 						{
 							int drgb = (int)cvt.ConvertFromString(s);
+							// Six hex digits carry no alpha: the colour is made opaque.
+							if (s.Length != 9)
+								drgb |= unchecked((int)0xFF000000);
 							// With little-endian bytes, bytes[3] is the highest byte, so
 							// "#11223344" gives R=0x11, G=0x22, B=0x33, A=0x44.
 							var bytes = BitConverter.GetBytes(drgb);
