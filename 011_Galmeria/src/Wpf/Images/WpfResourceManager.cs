@@ -45,7 +45,7 @@ namespace Galmeria.Wpf.Images
                 return null;
             }
 
-            return DoGetImageSourceFromResource(type.Assembly.FullName, imageName);
+            return DoGetImageSourceFromResource(type.Assembly.GetName().Name, imageName);
         }
 
         public static ImageSource GetImageSource(object obj)

@@ -39,7 +39,7 @@ namespace Galmeria.Wpf.Images
         {
             if(type == null || string.IsNullOrEmpty(imageName))
                 return null;
-            return DoGetImageSourceFromResource(type.Assembly.FullName, imageName);
+            return DoGetImageSourceFromResource(type.Assembly.GetName().Name, imageName);
         }
 
         public static ImageSource GetImageSource(object obj)
