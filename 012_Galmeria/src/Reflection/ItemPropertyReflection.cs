@@ -212,11 +212,16 @@ namespace Galmeria.Reflection
                 }
 
                 var baseVal = base.GetValue(owner);
-
-                // Throws if the current value is null.
-                if (baseVal.GetType().IsArray)
+                Type valType = baseVal != null ? baseVal.GetType() : PropertyType;
+                if (baseVal == null && !valType.IsArray && !valType.IsAbstract)
                 {
-                    IList tmp = arr.ToArray(baseVal.GetType().GetElementType());
+                    baseVal = CreateInstance();
+                }
+
+                // A null current value takes the shape of the declared property type.
+                if (valType.IsArray)
+                {
+                    IList tmp = arr.ToArray(valType.GetElementType());
                     if (tmp != null)
                     {
                         base.SetValue(owner, tmp);
