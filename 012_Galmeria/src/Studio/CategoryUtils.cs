@@ -16,7 +16,7 @@ namespace Galmeria.Studio
 			{
 				newValIsNull = valRef.Equals(newValue);
 			}
-			else if (valRef == null && newValue != null)
+			else if (valRef != null || newValue != null)
 			{
 				newValIsNull = false;
 			}
