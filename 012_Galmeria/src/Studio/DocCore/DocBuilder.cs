@@ -491,6 +491,9 @@ namespace Galmeria.Studio.DocCore {
       // The first mask part must be a schema field whose value is a list; its items become the
       // data of the sub-pattern.
       IList data = field.GetValue(item) as IList;
+      if (data == null) {
+        return items;
+      }
 
       foreach (object obj in data) {
         items.Add(obj);
