@@ -179,7 +179,7 @@ namespace Galmeria.Studio.DocCore
 
         public void Save()
         {
-            // Saves nothing until a path was set by Load or SaveAs.
+            // Saves nothing until a path was set by Load, CreateNew or SaveAs.
             if (!String.IsNullOrEmpty(Path))
             {
                 ItemSerializer.Serializer.Save(Path, this);
@@ -195,13 +195,14 @@ namespace Galmeria.Studio.DocCore
         }
 
         /// <summary>
-        /// Writes to filePath but leaves Path unset, so a plain Save afterwards does nothing.
+        /// Writes to filePath and sets Path, so a plain Save afterwards writes there.
         /// </summary>
         public static DocPattern CreateNew(string filePath, string schemaName)
         {
             DocPattern docPat = new DocPattern();
             docPat.SchemaName = schemaName;
             docPat.CreateDefault();
+            docPat.Path = filePath;
 
             ItemSerializer.Serializer.Save(filePath, docPat);
             return docPat;

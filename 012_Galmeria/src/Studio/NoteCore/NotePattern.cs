@@ -158,8 +158,9 @@ namespace Galmeria.Studio.NoteCore
         {
             NotePattern notePattern = new NotePattern();
             notePattern.SchemaName = schemaName;
-            // The new pattern is written to filePath but its Path stays unset, so Save on the
-            // returned object does nothing until SaveAs.
+            // The new pattern is written to filePath, which becomes its Path, so Save on the
+            // returned object writes there.
+            notePattern.Path = filePath;
             ItemSerializer.Serializer.Save(filePath, notePattern);
             return notePattern;
         }
