@@ -54,9 +54,17 @@ namespace Galmeria.Studio.DocCore
             foreach (var columnItem in columnItems)
             {
                 if (columnItem.Text != part) continue;
-                // Dictionary.Add throws on a duplicate key, so two columns with the same Text make
-                // this fail.
-                result.Add(SchemaTable.TableType, columnItem.MaskParts);
+                // Parts of several columns with the same Text are merged into one new list.
+                if (result.TryGetValue(SchemaTable.TableType, out var parts))
+                {
+                    var merged = new List<MaskPart>(parts);
+                    merged.AddRange(columnItem.MaskParts);
+                    result[SchemaTable.TableType] = merged;
+                }
+                else
+                {
+                    result.Add(SchemaTable.TableType, columnItem.MaskParts);
+                }
             }
             return result;
         }
