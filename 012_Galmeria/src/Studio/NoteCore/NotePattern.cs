@@ -175,6 +175,8 @@ namespace Galmeria.Studio.NoteCore
 			// items whose table type fits the object add their results.
 			foreach (NotePatternItem item in this.Children)
 			{
+				if (item.SchemaTable == null)
+					continue;
 				if ((item.SchemaTable.TableType.IsAssignableFrom(obj.GetType())))
 				{
 					result.AddRange(item.Process(obj));
