@@ -48,7 +48,10 @@ namespace Galmeria.Studio.Tree
         public void BeginUpdate()
         {
             _update = true;
-            _changed = false;
+            if (_beginUpdateCount == 0)
+            {
+                _changed = false;
+            }
             _beginUpdateCount++;
         }
 
