@@ -202,8 +202,11 @@ namespace Galmeria.OPS.Box
 					}
 					// Drops the old link of this side only after the new one exists, so failed
 					// creation keeps the old connection.
-					DeleteBoxConnection(isReturn);
-					AddSlave(link);
+					if (link.Master != this)
+					{
+						DeleteBoxConnection(isReturn);
+						AddSlave(link);
+					}
 					link.Modify();
 				    // The cord is copied from the device's master socket only while no cable is
 				    // chosen (DbId <= 0).
@@ -318,8 +321,11 @@ namespace Galmeria.OPS.Box
 					link.IsReturn = isReturn;
 				}
 
-				DeleteBoxConnection(isReturn);
-				AddSlave(link);
+				if (link.Master != this)
+				{
+					DeleteBoxConnection(isReturn);
+					AddSlave(link);
+				}
 				
 				// Установка основного кабеля
 				if (viewer.SelectedSocket.Master != null)
