@@ -42,6 +42,8 @@ namespace Galmeria.OPS.BusBuilder
         /// </summary>
         public override object GetNextObjcet()
         {
+            if (SlotSocket == null)
+                return null;
             foreach (var link in SlotSocket.GetChildren<OpsBoxLink>(typeof(OpsBoxLink)))
             {
                 if (link.Master != null && !link.IsReturn)
