@@ -34,9 +34,8 @@ namespace Galmeria.OPS.BusBuilder
             length = GetObjHeight(mVertObj, length, ref predHeight);
 
             IAreaObject sVertObj = slaveObj as IAreaObject;
-            // The master's length is passed in and GetObjHeight returns it when sVertObj is null,
-            // which counts it twice.
-            length += GetObjHeight(sVertObj, length, ref predHeight);
+            // Zero is passed in, so GetObjHeight adds nothing when sVertObj is null.
+            length += GetObjHeight(sVertObj, 0, ref predHeight);
 
             if (mVertObj != null && sVertObj != null)
             {
