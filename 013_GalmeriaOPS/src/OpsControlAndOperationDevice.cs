@@ -144,7 +144,7 @@ namespace Galmeria.OPS
         /// </summary>
         public string MasterDeviceNumber
         {
-            get { return MarkControllerDevice; }
+            get { return ControlDeviceNumber; }
         }
     }
 }
