@@ -224,7 +224,7 @@ namespace Galmeria.OPS
 		[DynamicPropertyFilter(nameof(IsSoundNotifier), "True", "Да")]
 		[DynamicPropertyFilter(nameof(IsPowerSPL), "True", "Да")]
 		[Galmeria.CAE.SpecField(Text = "SPL(1Вт/м, N.дин)")]
-		public Double SoundSum => Math.Round(20 * Math.Log10(NotifiersCount) + this.Db.SoundLevel, 2);
+		public Double SoundSum => Math.Round(10 * Math.Log10(NotifiersCount) + this.Db.SoundLevel, 2);
 
 		/// <summary>
 		/// уровень звука динамиков, в точке установки, дБ

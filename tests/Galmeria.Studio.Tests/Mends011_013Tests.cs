@@ -10,6 +10,29 @@ namespace Galmeria.Studio.Tests
     public class Mends011_013Tests
     {
         [Fact]
+        public void Two_voice_notifiers_in_a_point_add_3_dB_to_the_sound_level_of_one()
+        {
+            CadShell.Run(studio => CadShell.WithProject(studio, "soundsum", project =>
+            {
+                IDataSource ops = Assert.IsType<OpsDataBase>(((Galmeria.CAE.CaeProject)project.Object).DataBase).DataSource;
+                IDataObject row = ops.DataTypedSources[typeof(DbOpsNotifier)].AddNewDataObject();
+                ops.SaveObject(new DbOpsNotifier { NotifierType = OpsNotifierTypeEnum.Voice, SoundLevel = 90 }, row.Id);
+                ops.AcceptChanges();
+                if (DbOpsNotifier.EmptyObjRef == null)
+                {
+                    var empty = new DbOpsNotifier();
+                    empty.SetEmptyObject(empty);
+                }
+
+                var notifier = new OpsNotifier { NotifiersCount = 2 };
+                notifier.DbId = row.Id;
+
+                // Two equal sources add 10·log10(2), about 3.01 dB.
+                Assert.Equal(93.01, notifier.SoundSum, 2);
+            }));
+        }
+
+        [Fact]
         public void A_new_document_pattern_keeps_the_edits_saved_after_it_was_made()
         {
             CadShell.Run(studio =>
