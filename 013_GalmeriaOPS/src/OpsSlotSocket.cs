@@ -132,6 +132,8 @@ namespace Galmeria.OPS
             foreach (var obj in slaveList)
             {
                 var busDevice = obj as IBusDevice;
+                if (busDevice == null)
+                    continue;
                 AddFromLinkList(busDevice, OpsLinkTypeEnum.POWER);
             }
         }
