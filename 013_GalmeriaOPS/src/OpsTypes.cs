@@ -97,11 +97,11 @@ namespace Galmeria.OPS
                 var dbOpsDeviceType = ((IItemObject)dataObject).Object as DbOpsDeviceType;
                 if (dbOpsDeviceType != null)
                 {
-                    // The combined fire-security kind collects the types whose kind is NO or
-                    // SECURITY, not FIRE or FIRE_SECURITY.
+                    // The combined fire-security kind collects the types whose kind is FIRE or
+                    // SECURITY.
                     if (systemType == OpsSystemType.FIRE_SECURITY)
                     {
-                        if (dbOpsDeviceType.SystemType == OpsSystemType.NO || dbOpsDeviceType.SystemType == OpsSystemType.SECURITY)
+                        if (dbOpsDeviceType.SystemType == OpsSystemType.FIRE || dbOpsDeviceType.SystemType == OpsSystemType.SECURITY)
                             collection.Add(dbOpsDeviceType);
                     }
                     else if (dbOpsDeviceType.SystemType == systemType)

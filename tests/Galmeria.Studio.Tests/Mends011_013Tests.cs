@@ -33,6 +33,21 @@ namespace Galmeria.Studio.Tests
         }
 
         [Fact]
+        public void The_fire_security_kind_lists_the_fire_and_the_security_device_types()
+        {
+            CadShell.Run(studio => CadShell.WithProject(studio, "traintypes", project =>
+            {
+                IDataSource ops = Assert.IsType<OpsDataBase>(((Galmeria.CAE.CaeProject)project.Object).DataBase).DataSource;
+                DbOpsDeviceType.CreateDefault(ops.DataTypedSources[typeof(DbOpsDeviceType)]);
+
+                var types = DbOpsDeviceType.GetTrainTypes(OpsSystemType.FIRE_SECURITY, ops);
+
+                Assert.Contains(types, t => t.SystemType == OpsSystemType.FIRE);
+                Assert.Contains(types, t => t.SystemType == OpsSystemType.SECURITY);
+            }));
+        }
+
+        [Fact]
         public void A_new_document_pattern_keeps_the_edits_saved_after_it_was_made()
         {
             CadShell.Run(studio =>
