@@ -141,9 +141,9 @@ namespace Galmeria.CAE
 
         public override int GetHashCode()
         {
-            // The hash is the object's identity while Equals compares content, so equal records
-            // can hash differently. Hash-based lookups will not find a match by content.
-            return base.GetHashCode();
+            // The hash is the number of cables, which Equals requires to match, so records that
+            // compare equal by content always hash the same.
+            return _cables.Count;
         }
     }
 }
