@@ -60,7 +60,7 @@ namespace Galmeria.Electrica
             // The ellipse is given by its bounding box, so the centre is the box midpoint: x=0,
             // y=0, width=4, height=2 gives (2, 1).
             var centr = new PointF((float)(x + width / 2.0), (float)(y + height / 2.0));
-            var p2 = new PointF((float)width, (float)(height / 2.0));
+            var p2 = new PointF((float)(width / 2.0), 0f);
             var pts = new PointF[]
                       {
                           centr
@@ -77,9 +77,9 @@ namespace Galmeria.Electrica
 
             var axis = new Point3d(0, 0, 1);
             var vect2 = new Point3d(vectr[0].X , vectr[0].Y, 0);
-            // The last argument is width/height; a zero height gives infinity or NaN rather than
+            // The last argument is height/width; a zero width gives infinity or NaN rather than
             // an exception, since these are doubles.
-            Complex.addEllipseToComplex(new Point3d(pts[0].X, pts[0].Y, 0), axis, vect2, width/height);
+            Complex.addEllipseToComplex(new Point3d(pts[0].X, pts[0].Y, 0), axis, vect2, height/width);
 
             ResetPen();
         }
