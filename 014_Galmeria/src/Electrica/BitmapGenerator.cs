@@ -776,10 +776,10 @@ namespace Galmeria.Electrica
 					points.Add(new PointF((float) (startX + StandWidth), (float) startY));
 					// нижний край левого столбика
 					points.Add(new PointF((float) (startX + StandWidth),
-						(float) (startY + _knotStandLength - knotLevel.Height)));
+						(float) (startY + _knotStandLength - knotLevel.Height * _resizeCoef)));
 					// нижний край ступеньки
 					points.Add(new PointF((float) (startX + StandWidth + distance),
-						(float) (startY + _knotStandLength - knotLevel.Height)));
+						(float) (startY + _knotStandLength - knotLevel.Height * _resizeCoef)));
 					// верхний край ступеньки
 					points.Add(new PointF((float) (startX + StandWidth + distance), (float) (startY)));
 					// правый верхний столбик
@@ -791,7 +791,7 @@ namespace Galmeria.Electrica
 					_drawContext.DrawLines(drawPen, points.ToArray());
 
 					DrawGutter(knotLevel, plain,
-						startX + StandWidth + GutterOffset, startY + _knotStandLength - knotLevel.Height - GutterOffsetBottom);
+						startX + StandWidth + GutterOffset, startY + _knotStandLength - knotLevel.Height * _resizeCoef - GutterOffsetBottom);
 
 					if (_knot.Stand.Levels.IndexOf(knotLevel) == _knot.Stand.Levels.Count - 1)
 					{
