@@ -65,10 +65,9 @@ namespace Galmeria.Electrica
 
 		int IComparable<ConsumerId>.CompareTo(ConsumerId other)
 		{
-			// Unique ids sort before the rest; when both are unique the result depends on the
-			// argument order.
+			// Unique ids sort before the rest; two unique ids compare as equal in order.
 			if(Uniq)
-				return -1;
+				return other.Uniq ? 0 : -1;
 			if(other.Uniq)
 				return 1;
 			var res = ObjId.CompareTo(other.ObjId);
