@@ -388,13 +388,20 @@ namespace Galmeria.Electrica
             net.SaveMeModifiedObjects();
         }
         /// <summary>
-        /// Adds the object, then recurses into each slave owner; there is no visited check, so a
-        /// ring of links would recurse without end.
+        /// Adds the object, then recurses into each slave owner; objects already visited are
+        /// skipped, so a ring of links ends the walk.
         /// </summary>
         private void HighLightConsumers(AcadObject acadObj, ConnectHighlightInfo highLighInfo)
         {
+            HighLightConsumers(acadObj, highLighInfo, new List<AcadObject>());
+        }
+        private void HighLightConsumers(AcadObject acadObj, ConnectHighlightInfo highLighInfo, List<AcadObject> visited)
+        {
             if (acadObj == null)
                 return;
+            if (visited.Contains(acadObj))
+                return;
+            visited.Add(acadObj);
             highLighInfo.GreenObjects.Add(acadObj.AcId);
             ScsCableOut cableOut = GetCableOut(acadObj);
             if (cableOut == null)
@@ -407,7 +414,7 @@ namespace Galmeria.Electrica
                 ScsCableSlave cableSlave = refObj.RefObject as ScsCableSlave;
                 if (cableSlave == null)
                     continue;
-                HighLightConsumers(cableSlave.MainAcadNodeOwner as AcadObject, highLighInfo);
+                HighLightConsumers(cableSlave.MainAcadNodeOwner as AcadObject, highLighInfo, visited);
             }
         }
         #endregion
