@@ -108,7 +108,7 @@ namespace Galmeria.Electrica {
                     double cablesNum = 1.0;
                     double cableTempKz = 1.0;
                     // Parallel duplicated cables divide resistance by their count. Example: 3
-                    // cables of 0.1 ohm give 0.0333 ohm. Reactance Xkz_up is not divided.
+                    // cables of 0.1 ohm give 0.0333 ohm. Reactance Xkz_up is divided as well.
                     if(groupCable.IsWireDuplicateMode) {
                         cablesNum /= groupCable.CabelNumber;
                     }
@@ -121,7 +121,7 @@ namespace Galmeria.Electrica {
                    
                     xikz.Znull += wire.Zr_Safe * length * cableTempKz * cablesNum;
                     xikz.Rkz_up += wire.R1_Safe * length * cableTempKz * cablesNum;
-                    xikz.Xkz_up += wire.X1_Safe * length;
+                    xikz.Xkz_up += wire.X1_Safe * length * cablesNum;
                     xikz.Rkz_up_0 += wire.R0_Safe * length * cableTempKz * cablesNum;
                     xikz.Xkz_up_0 += wire.X0_Safe * length * cablesNum;
                 }

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using Galmeria.Acad;
+using Galmeria.CAE;
+using Galmeria.Electrica;
+using Galmeria.SCS;
+using Galmeria.Studio.Tests.Cad;
+
+namespace Galmeria.Studio.Tests
+{
+    /// <summary>
+    /// 014's power and short-circuit calculation over a panel whose one group feeds one consumer through a 50 m cable.
+    /// </summary>
+    public class Mends014aTests
+    {
+        private class NoCableAllowances : IElCableAddLengthService
+        {
+            public double GetAddLength(AcadObject RealTrace) { return 0; }
+            public double GetCableSafeCoef() { return 0; }
+            public double GetCableSafeCoefToSpec() { return 0; }
+            public double GetCableRoundCoef() { return 0; }
+        }
+
+        private static CaeFider NewFider(FiderTypeEnum type)
+        {
+            var fider = new CaeFider();
+            fider.AddChild(new ScsCableOut());
+            fider.FiderType = type;
+            return fider;
+        }
+
+        private static GlobalId Id(uint low)
+        {
+            return new GlobalId { handle = new HandleId { low = low }, paperId = 1 };
+        }
+
+        /// <summary>A panel (system R 30, X 40 mOhm), its input and one output group whose cable feeds the consumer.</summary>
+        private static ElGroupCable NewPanel(AcadNet net, ElConsumer consumer, ScsDbCableRef cableRef, out CaeFider input, out CaeFider group)
+        {
+            ElGroupCable._cableInfoService = new NoCableAllowances();
+            var panel = new CaeShell { SystemR = 30, SystemX = 40, SystemR0 = 30, SystemX0 = 40, SystemZnull = 100 };
+            input = NewFider(FiderTypeEnum.INPUT_FIDER);
+            group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
+            panel.AddChild(input);
+            panel.AddChild(group);
+            net.AddVirtualNode(panel);
+            net.AddVirtualNode(input);
+            net.AddVirtualNode(group);
+            var slave = new ElFiderSlave();
+            consumer.AddChild(slave);
+            consumer.AcId = Id(4);
+            slave.AcId = Id(104);
+            ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { consumer });
+            var groupNet = new ElGroupNet();
+            var root = (ElGroupDevice)groupNet.Build(net, group);
+            var cable = new ElGroupCable(groupNet) { ItemObject = new ScsTraceSegment { SegmentLength = 50000 }, CableRef = cableRef };
+            root.Children.Add(cable);
+            cable.Children.Add(new ElGroupDevice(groupNet) { ItemObject = consumer, IsNetResistance = false });
+            group.FiderGroupNet = groupNet;
+            return cable;
+        }
+
+        [Fact]
+        public void TwoParallelCablesHalveTheReactanceOfTheShortCircuitLoop()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNet net = AcadNet.NewNet();
+                var consumer = new ElConsumer { Pnom = 10, CosPhi = 0.8, Phase = ElPhaseEnum.ABC };
+                var cableRef = new ScsDbCableRef { DbWire = new ElWire { R1 = 7.41, X1 = 0.104 }, CabelNumber = 2 };
+                CaeFider input, group;
+                ElGroupCable cable = NewPanel(net, consumer, cableRef, out input, out group);
+                cable.Cabel = new ElCabelRecord();
+
+                ScsWireCommonModule.NetCalc.CalculateAcadNet(net);
+
+                double r = 30 + 7.41 * 50 / 2, x = 40 + 0.104 * 50 / 2;
+                Assert.Equal(400 / (Math.Sqrt(3) * Math.Sqrt(r * r + x * x)), group.CalcResult.KzResult.Ikz_min_3.Ikz, 6);
+            });
+        }
+    }
+}
