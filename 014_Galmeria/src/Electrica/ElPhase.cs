@@ -13,10 +13,10 @@ namespace Galmeria.Electrica
         public static ElPhase  phaseB = new ElPhase("B", ElPhaseEnum.B);
         public static ElPhase  phaseC = new ElPhase("C", ElPhaseEnum.C);
         /// <summary>
-        /// This instance carries the C value, so its Phase field and GetPhaseCount treat it as
-        /// phase C.
+        /// This instance carries the P value, so its Phase field and GetPhaseCount treat it as
+        /// phase P.
         /// </summary>
-        public static ElPhase phaseP = new ElPhase("P", ElPhaseEnum.C);
+        public static ElPhase phaseP = new ElPhase("P", ElPhaseEnum.P);
 
         public ElPhaseEnum Phase;
         public string Name = "ABC";
