@@ -61,6 +61,23 @@ namespace Galmeria.Studio.Tests
         }
 
         [Fact]
+        public void AGroupFeedingOnlyACompensationUnitCarriesItsReactiveCurrent()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNet net = AcadNet.NewNet();
+                var unit = new ElConsumer { Pnom = 0, CosPhi = 0.8, Phase = ElPhaseEnum.ABC };
+                unit.GetConsumerData()[0].Qnom = 30;
+                CaeFider input, group;
+                NewPanel(net, unit, new ScsDbCableRef { DbWire = new ElWire { R1 = 7.41, X1 = 0.104 } }, out input, out group);
+
+                ScsWireCommonModule.PowerCalculator.CalculatePower(net, new[] { input, group }, new IElSupplyObject[] { input, group });
+
+                Assert.Equal(30 * 1000 / (VoltageData.ThreePhaseVoltage * Math.Sqrt(3)), group.CalcResult.IcalcNormal, 6);
+            });
+        }
+
+        [Fact]
         public void TwoParallelCablesHalveTheReactanceOfTheShortCircuitLoop()
         {
             CadShell.Run(studio =>

@@ -352,8 +352,8 @@ namespace Galmeria.Electrica
             }
 
             // Three-phase current: I = P*1000/(cosφ*U*√3). Example: 10 kW at cosφ 0.8 and 380 V
-            // gives about 19 A.
-            thisData.Icalc = (p1 * 1000) / (thisData.CosPhi * Unom3 * Math.Sqrt(3));
+            // gives about 19 A. Compensation alone (cosφ 0) gives its reactive current Q*1000/(U*√3).
+            thisData.Icalc = thisData.CosPhi == 0 ? Math.Abs(q1) * 1000 / (Unom3 * Math.Sqrt(3)) : (p1 * 1000) / (thisData.CosPhi * Unom3 * Math.Sqrt(3));
 
             thisData.RecalcPowerByPhaseDisbalance(PhaseCountEnum.THREE, Unom3);
         }
