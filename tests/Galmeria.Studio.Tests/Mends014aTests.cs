@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Galmeria.Acad;
 using Galmeria.CAE;
 using Galmeria.Electrica;
 using Galmeria.SCS;
 using Galmeria.Studio.Tests.Cad;
+using Galmeria.Studio.Utils;
 
 namespace Galmeria.Studio.Tests
 {
     /// <summary>
-    /// 014's power and short-circuit calculation over a panel whose one group feeds one consumer through a 50 m cable.
+    /// 014's power and short-circuit calculation over a panel whose one group feeds one consumer through a 50 m cable,
+    /// and its room prototypes' table file.
     /// </summary>
     public class Mends014aTests
     {
@@ -94,6 +97,26 @@ namespace Galmeria.Studio.Tests
                 double r = 30 + 7.41 * 50 / 2, x = 40 + 0.104 * 50 / 2;
                 Assert.Equal(400 / (Math.Sqrt(3) * Math.Sqrt(r * r + x * x)), group.CalcResult.KzResult.Ikz_min_3.Ikz, 6);
             });
+        }
+
+        [Fact]
+        public void ARoomPrototypesLedAndLampNormsBothComeBackFromItsFile()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var prototype = new ElRoomPrototypeRecord { PrototypeName = "Офис", EnvLumLl = 300, EnvLumSd = 200 };
+                TableFile.Save(typeof(ElRoomPrototypeRecord), new List<ElRoomPrototypeRecord> { prototype }, file);
+
+                var loaded = (ElRoomPrototypeRecord)TableFile.Open(typeof(ElRoomPrototypeRecord), file)[0];
+
+                Assert.Equal(300, loaded.EnvLumLl);
+                Assert.Equal(200, loaded.EnvLumSd);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -245,11 +245,11 @@ namespace Galmeria.Electrica
 
 
         /// <summary>
-        /// This uses the same column name and display order as EnvLumLl.
+        /// This uses the same display order as EnvLumLl.
         /// </summary>
         [PropertyAttribute(Text = "Нормируемая освещенность для СД", Category = "3. Светотехнические характеристики")]
         [PropertyOrder(302)]
-        [ColumnInfo(Name = "EnvLumLl")]
+        [ColumnInfo(Name = "EnvLumSd")]
         [TypeConverter(typeof(ValueListConverter<double>))]
             public double EnvLumSd
         {
