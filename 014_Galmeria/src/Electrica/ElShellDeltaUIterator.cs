@@ -67,7 +67,7 @@ namespace Galmeria.Electrica
                 }
             }
             // With no children, the value from DoBefor is kept.
-            if (masterfider != null)
+            if (masterfider != null && masterfider.dUDown > thisItem.dUDown)
             {
                 thisItem.dUDown = masterfider.dUDown;
             }
