@@ -103,6 +103,8 @@ namespace Galmeria.Electrica
                 if (fiderSlave == null)
                     return phaseThreads;
                 var fider = fiderSlave.Master as CaeFider;
+                if (fider == null)
+                    return phaseThreads;
 
                 // For a three-phase fider only the phases that connected consumers actually draw
                 // from this section are required; any other phase value yields one thread of the
@@ -113,7 +115,7 @@ namespace Galmeria.Electrica
                     var phaseB = false;
                     var phaseС = false;
 
-                    var ports = GetChildren<IPort>(typeof (ElSwitchSection));
+                    var ports = new List<IPort> { this };
 
                     foreach (var port in ports)
                     {
