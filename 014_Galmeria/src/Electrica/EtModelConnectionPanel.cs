@@ -352,7 +352,8 @@ namespace Galmeria.Electrica
         /// </summary>
         private void ShowProperty(object target)
         {
-            _curConnGroupNet.EditRecord(target);
+            if (_curConnGroupNet != null)
+                _curConnGroupNet.EditRecord(target);
         }
         /// <summary> Обработка события: выбран объект в дереве подсоединенных объектов 
         /// </summary>
@@ -423,6 +424,12 @@ namespace Galmeria.Electrica
             IConnNetObject conObj = obj as IConnNetObject;
             if (conObj == null)
             {
+                if (_curConnGroupNet != null)
+                {
+                    BuildCableTableEventManager.RemoveListener(_curConnGroupNet, this);
+                    _cabelList.SetData(_curConnGroupNet.CabelRecordType, new System.Collections.ArrayList());
+                    _curConnGroupNet = null;
+                }
                 SetConnNetItem(null);
                 return;
             }
