@@ -320,9 +320,9 @@ namespace Galmeria.Electrica
             var gs = canal.GetChildren<ElGroupSegment>(typeof(ElGroupSegment));
             foreach (var groupSegment in gs)
             {
-                // Returns null at the first segment whose reference is empty, so segments after it
-                // are never examined.
-                if (groupSegment.GroupRef.RefObject == null) return null;
+                // Segments whose reference is empty are skipped, and the search goes on to the
+                // segments after them.
+                if (groupSegment.GroupRef.RefObject == null) continue;
                 if (fider.AcId == groupSegment.GroupRef.RefObject.AcId)
                 {
                     return groupSegment;
