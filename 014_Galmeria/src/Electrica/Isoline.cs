@@ -60,8 +60,8 @@ namespace Galmeria.Electrica
         /// <summary>
         /// Requires both isolines to be non-empty. When the start points are within one grid step,
         /// the other line is added at the front of this one by reversing, merging and reversing
-        /// back. Both checks test the same pair of start points, so if the first matches the second
-        /// matches too and the merge happens twice.
+        /// back. Otherwise, when the end points are within one grid step, the other line is reversed,
+        /// added at the end of this one and reversed back.
         /// </summary>
         public bool ConnectIfNear(Isoline isoline, IDotFieldSettings settings)
         {
@@ -74,11 +74,11 @@ namespace Galmeria.Electrica
                 points.Reverse();
                 result = true;
             }
-            if (IsNear(points[0], isoline[0], settings))
+            else if (IsNear(points[points.Count - 1], isoline[isoline.Length - 1], settings))
             {
-                points.Reverse();
+                isoline.Reverse();
                 Merge(isoline);
-                points.Reverse();
+                isoline.Reverse();
                 result = true;
             }
             return result;
