@@ -172,6 +172,7 @@ namespace Galmeria.Et
             get { return _connectedObjTreeControl.AcadNet; }
             set
             {
+                if (_viewBuildingButton.Checked && EtModelNet != null) EtModelNet.Buildings.CollectionChanged -= _buildingsCollectionChanged;
                 _connectedObjTreeControl.AcadNet = value;
                 SetRooms();
                 // A new AcadNet rebuilds the tree and subscribes to its buildings only if the
