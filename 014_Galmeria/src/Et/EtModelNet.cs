@@ -115,6 +115,11 @@ namespace Galmeria.Et
 		public void ClearBuildings()
 		{
 			_buildingItems.Clear();
+			foreach (RoomContourItem roomItem in _roomContourItems)
+			{
+				roomItem.Free();
+			}
+			_roomContourItems.Clear();
 		}
 
 		public ItemList<BuildingItem> Buildings
