@@ -43,12 +43,11 @@ namespace Galmeria.SCS
 
         /// <summary>
         /// Finds a tee whose main branch has the larger depth and width and whose outlet has the
-        /// smaller ones, matched exactly. Null ms gives null, but a null fitting set on a non-null
-        /// ms is not checked here.
+        /// smaller ones, matched exactly. A null ms or a null fitting set gives null.
         /// </summary>
         public DbScsCableFitting GetTriple(FittingArmSizes sizes, DbCcMountSystem ms)
         {
-            if (ms == null)
+            if (ms == null || ms.CanalFittings == null)
             {
                 return null;
             }
@@ -376,7 +375,7 @@ namespace Galmeria.SCS
                                 fk.FittingType = ScsCableFittingTypeEnum.PLAIN_ANGLE;
                                 fk.TitleName = "Угол плоский";
                                 var canal = level.VertCanal as ScsCabelCanal;
-                                if (canal != null)
+                                if (canal != null && canal.Db != null)
                                 {
                                     fk.DbMsId = canal.Db.DbId;
                                 }
@@ -402,7 +401,7 @@ namespace Galmeria.SCS
                                     fk.FittingType = ScsCableFittingTypeEnum.TRIPLE;
                                     fk.TitleName = "Т-переход";
                                     var canal = level.VertCanal as ScsCabelCanal;
-                                    if (canal != null)
+                                    if (canal != null && canal.Db != null)
                                     {
                                         fk.DbMsId = canal.Db.DbId;
                                     }
@@ -464,8 +463,8 @@ namespace Galmeria.SCS
                 fk.FittingType = ScsCableFittingTypeEnum.CORK;
                 fk.TitleName = "Заглушка: " + ms.CableCanal.DbName;
                 fk.DbMsId = ms.DbId;
-                // CanalFittings is dereferenced without a null check here, unlike in GetAngle.
-                if (ms.CanalFittings.DbCork != null)
+                // CanalFittings is checked for null here, as in GetAngle.
+                if (ms.CanalFittings != null && ms.CanalFittings.DbCork != null)
                 {
                     fk.DbId = ms.CanalFittings.DbCork.DbId;
                 }

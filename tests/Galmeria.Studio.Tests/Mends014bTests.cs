@@ -1,0 +1,23 @@
+using Galmeria.Acad;
+using Galmeria.SCS;
+using Galmeria.Studio.Tests.Cad;
+
+namespace Galmeria.Studio.Tests
+{
+    /// <summary>
+    /// Issue 39's mends of part 014 (second half): the cabling objects of 014 on the CAD stand-in that the plug-in's
+    /// start (104) runs on.
+    /// </summary>
+    public class Mends014bTests
+    {
+        [Fact]
+        public void AMountSystemWithoutFittingsHasNoTee()
+        {
+            CadShell.Run(studio =>
+            {
+                var sizes = new FittingArmSizes();
+                Assert.Null(ScsWireCommonModule.CcAutoLinker.GetTriple(sizes, new DbCcMountSystem()));
+            });
+        }
+    }
+}
