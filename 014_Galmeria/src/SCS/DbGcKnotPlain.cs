@@ -39,9 +39,8 @@ namespace Galmeria.SCS
         {
             List<ContextMenuCommandItem> result = new List<ContextMenuCommandItem>();
 
-            // Base items are always requested as editable, and only the copy commands depend on
-            // isReadOnly.
-            result.AddRange(base.GetMenuItems(false));
+            // Base items are requested with the same isReadOnly flag as the copy commands.
+            result.AddRange(base.GetMenuItems(isReadOnly));
 
             if (!isReadOnly)
             {
