@@ -237,7 +237,7 @@ namespace Galmeria.SCS
 
 			// Joints are counted only for a positive segment length, which also avoids dividing by
 			// zero.
-			if (Gutter.SegLength > 0)
+			if (Gutter.SegLength > 0 && GutterConfig != null)
 			{
 				var jointCount = (int)(Math.Ceiling(length / Gutter.SegLength) * GutterConfig.Joint.Coef);
 				// The subtraction never goes below zero.
