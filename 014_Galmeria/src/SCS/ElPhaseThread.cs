@@ -100,7 +100,7 @@ namespace Galmeria.SCS
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (Phase.GetHashCode() * 397) ^ ThreadId;
         }
     }
 
