@@ -187,7 +187,9 @@ namespace Galmeria.SCS
                 }
 
                 DbScsCabelCanal db = cableCanal.Db.CableCanal;
-                // There is no null check on db here, unlike the tube path.
+                // A missing db is rejected here, as on the tube path.
+                if (db == null)
+                    return false;
                 if (db.DbId == -1)
                 {
                     return false;
