@@ -156,8 +156,8 @@ namespace Galmeria.SCS {
             System.Collections.Generic.List<FittingArmData> retVal =
                 new System.Collections.Generic.List<FittingArmData>();
             foreach(FittingArmData arm in this.Arms) {
-                // Assumes every arm has a canal; an arm whose trace has no canal makes this throw.
-                if(arm.Canal.CanalType == canalType) {
+                // Arms whose trace has no canal do not match any canal type.
+                if(arm.Canal != null && arm.Canal.CanalType == canalType) {
                     retVal.Add(arm);
                 }
             }

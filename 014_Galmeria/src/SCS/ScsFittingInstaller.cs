@@ -79,7 +79,8 @@ namespace Galmeria.SCS
                         {
                             // Arm channels are linked to their database records before the coupler
                             // type is set from the arm count.
-                            arm.Canal.Db.LinkToDb();
+                            if (arm.Canal != null)
+                                arm.Canal.Db.LinkToDb();
                         }
                         InstallCoupler(fdata);
                         fitting.SetDefaultObjectData();
