@@ -73,7 +73,10 @@ namespace Galmeria.SCS.Reports.SchemaReport
 				// On any read error a fresh root with the default entry replaces the loaded data,
 				// and the error is only logged.
 				_root = new CaeSchemaRootItem();
-				AddDefaultDimension();
+				T newSettings = new T();
+				newSettings.SetDefault();
+				newSettings.ConfName = "По умолчанию";
+				_root.Children.Add(newSettings);
 				string mess = string.Format("Невозможно открыть файл: {0}", _filePath);
 				ExceptionLogger.Log(ex, mess);
 			}
