@@ -19,5 +19,14 @@ namespace Galmeria.Studio.Tests
                 Assert.Null(ScsWireCommonModule.CcAutoLinker.GetTriple(sizes, new DbCcMountSystem()));
             });
         }
+
+        [Fact]
+        public void ATraceWithoutAChannelGivesNoChannelToItsFitting()
+        {
+            CadShell.Run(studio =>
+            {
+                Assert.Null(ScsCanalAutoLink.GetTraceCanal(new ScsTrace()));
+            });
+        }
     }
 }

@@ -34,8 +34,8 @@ namespace Galmeria.SCS
 		public static ScsCanal GetTraceCanal(ScsTrace traceSegment)
 		{
 			ITraceObject trace = traceSegment as ITraceObject;
-			if (trace == null)
-				return new ScsCanal();
+			if (trace == null || trace.CanalList.Count == 0)
+				return null;
 
 			return trace.CanalList[0] as ScsCanal;
 		}
