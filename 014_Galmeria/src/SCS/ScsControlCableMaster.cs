@@ -65,8 +65,8 @@ namespace Galmeria.SCS
 				// подключение к ядру
 				AcadNet net = AcadNet.NewNet();
 
-				// The stored master is read once, before the loop, so a master chosen with
-				// SELECT_MASTER is not used by the form until the wizard is opened again.
+				// The stored master is read before the loop and read again after SELECT_MASTER,
+				// so a newly chosen master is used by the form and by ADD_CONN.
 				AcadNode masterObject = GetMasterObject( net );
 
 				bool continueWizard;
@@ -93,6 +93,7 @@ namespace Galmeria.SCS
 						case WizardAction.SELECT_MASTER:
 							continueWizard = true;
 							SelectMasterObject( net );
+							masterObject = GetMasterObject( net );
 							break;
 						case WizardAction.ADD_CONN:
 							continueWizard = true;
@@ -268,7 +269,10 @@ namespace Galmeria.SCS
 				return;
 
 			// Slaves are detached before the panel children are deleted.
+			ElControlPanel slavePanel = selectedPort.SlavePanel;
 			selectedPort.RemoveAll();
+			if ( slavePanel != null )
+				slavePanel.Delete();
 
 			var children = selectedPort.GetChildren< ElControlPanel >( typeof( ElControlPanel ) );
 			foreach ( var chld in children )
