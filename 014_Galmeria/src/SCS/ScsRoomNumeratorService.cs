@@ -45,12 +45,16 @@ namespace Galmeria.SCS
           double order1 = GetOrder(obj1);
           double order2 = GetOrder(obj2);
 
-          // When two orders are equal the names break the tie. Only IRoomMgrContour objects can
+          // When two orders are equal the names break the tie. Non-contour objects can also
           // take this path, because a non-contour on both sides gives MaxValue on both sides and
-          // the cast then yields null.
+          // the cast then yields null, so those are placed after the contours.
           if (order1 == order2)
           {
-            return (obj1 as IRoomMgrContour).ContourName.CompareTo((obj2 as IRoomMgrContour).ContourName);
+            IRoomMgrContour contour1 = obj1 as IRoomMgrContour;
+            IRoomMgrContour contour2 = obj2 as IRoomMgrContour;
+            if (contour1 == null || contour2 == null)
+              return (contour1 == null).CompareTo(contour2 == null);
+            return contour1.ContourName.CompareTo(contour2.ContourName);
           }
 
           return order1.CompareTo(order2);
