@@ -28,5 +28,18 @@ namespace Galmeria.Studio.Tests
                 Assert.Null(ScsCanalAutoLink.GetTraceCanal(new ScsTrace()));
             });
         }
+
+        [Fact]
+        public void ThePathNoteOfATraceWithoutAChannelIsADash()
+        {
+            CadShell.Run(studio =>
+            {
+                CadNoteTypeList noteType;
+                AcadNoteLineArrow arrow;
+                string[] text;
+                Assert.True(new ScsTrace().GetNoteData(NoteTypeEnum.ScsPathName, out noteType, out arrow, out text));
+                Assert.Equal(new[] { "-" }, text);
+            });
+        }
     }
 }

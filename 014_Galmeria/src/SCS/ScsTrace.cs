@@ -227,8 +227,10 @@ namespace Galmeria.SCS
             var canal = TraceCanal;
             var srcCanal = new Dictionary<string, List<string>>();
             
-            // Assumes TraceCanal is not null; with zero or several canals this throws. Only the
+            // With zero or several canals TraceCanal is null and the result is "-". Only the
             // ScsPathName note reaches this method, and that case does not check the canal first.
+            if (canal == null)
+                return "-";
             foreach (var o in canal.ContentList)
             {
                 var elG = o as IGroupSegment;
@@ -305,10 +307,10 @@ namespace Galmeria.SCS
         {
             get
             {
-                // Throws when TraceCanal is null, i.e. when the segment holds zero or more than
+                // Gives false when TraceCanal is null, i.e. when the segment holds zero or more than
                 // one canal. The property filter above reads this, so a segment without exactly
-                // one canal fails here.
-                if (TraceCanal.GetType() == typeof (ScsCanal))
+                // one canal is not treated as a DB canal.
+                if (TraceCanal == null || TraceCanal.GetType() == typeof (ScsCanal))
                     return false;
                 return true;
             }
