@@ -41,5 +41,28 @@ namespace Galmeria.Studio.Tests
                 Assert.Equal(new[] { "-" }, text);
             });
         }
+
+        [Fact]
+        public void ANewCrossSectionTakesTheChosenTitleAndNotePatterns()
+        {
+            CadShell.Run(studio =>
+            {
+                ScsTraceCutOptions options = ScsWireCommonModule.TraceCutSettingService.TraceCutOptions;
+                string title = options.TitlePattern, note = options.NotePattern;
+                options.TitlePattern = "Сечение";
+                options.NotePattern = "Кабели";
+                try
+                {
+                    ScsTraceCutOptions cut = new ScsTraceCut().CutOptions;
+                    Assert.Equal("Сечение", cut.TitlePattern);
+                    Assert.Equal("Кабели", cut.NotePattern);
+                }
+                finally
+                {
+                    options.TitlePattern = title;
+                    options.NotePattern = note;
+                }
+            });
+        }
     }
 }

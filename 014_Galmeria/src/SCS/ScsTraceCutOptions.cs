@@ -48,8 +48,8 @@ namespace Galmeria.SCS
         }
 
         /// <summary>
-        /// Member-wise copy of the settings; TitlePattern, NotePattern, SubProperty and Modify are
-        /// not carried over and keep their defaults in the copy.
+        /// Member-wise copy of the settings; SubProperty and Modify are not carried over and keep
+        /// their defaults in the copy.
         /// </summary>
         public ScsTraceCutOptions Copy()
         {
@@ -72,7 +72,9 @@ namespace Galmeria.SCS
                 DrawFootplate = DrawFootplate,
                 DimensionStyle = DimensionStyle,
                 NoteTextSize = NoteTextSize,
-                TitleTextSize = TitleTextSize
+                TitleTextSize = TitleTextSize,
+                TitlePattern = TitlePattern,
+                NotePattern = NotePattern
             };
         }
 
