@@ -206,9 +206,9 @@ namespace Galmeria.SCS
                         if (!this.ProceededTraces.Contains(nextTrace))
                         {
                             ScsCanal nextCanal = null;
-                            if (trace.CanalList.Count == 1)
-                                nextCanal = trace.CanalList[0] as ScsCanal;
-                            // The run continues only when the current trace's canal uses this same
+                            if (nextTrace.CanalList.Count == 1)
+                                nextCanal = nextTrace.CanalList[0] as ScsCanal;
+                            // The run continues only when the next trace's canal uses this same
                             // mount system, or when it has no single canal.
                             if (nextCanal == null || nextCanal.Db == this.MountSystem)
                             {
