@@ -299,7 +299,7 @@ namespace Galmeria.Reflection
             internal FieldInfo FieldInfo { get; set; }
             public object[] GetAttribute(Type attrType)
             {
-                return FieldInfo.GetCustomAttributes(attrType, false);
+                return FieldInfo == null ? (object[])Array.CreateInstance(attrType, 0) : FieldInfo.GetCustomAttributes(attrType, false);
             }
 
             public override string ToString()
