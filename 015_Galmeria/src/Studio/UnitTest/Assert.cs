@@ -558,10 +558,10 @@ namespace Galmeria.Studio.UnitTest
         /// <param name="actual">The object being compared.</param>
         public static void IsInstanceOf<T>(object actual)
         {
-            // Requires an exact type match: an instance of a subclass fails. For example,
-            // IsInstanceOf<Stream>(new MemoryStream()) throws UnitTestFailedException. actual must
+            // Passes for an instance of T or of any type derived from or implementing T. For
+            // example, IsInstanceOf<Stream>(new MemoryStream()) passes. actual must
             // be non-null.
-            if (typeof(T) != actual.GetType())
+            if (!(actual is T))
             {
                 throw new UnitTestFailedException("instance of " + typeof(T).FullName, actual.GetType().FullName);
             }
