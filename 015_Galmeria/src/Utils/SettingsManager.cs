@@ -112,6 +112,19 @@ namespace Galmeria.Utils
                 // A fresh serializer is created from SerializerType on every save.
                 var serializer = Activator.CreateInstance(setInfo.SerializerType) as ISettingsSerializer;
                 if (serializer == null) return;
+                if (!setInfo.IsLoaded)
+                {
+                    try
+                    {
+                        var saved = new List<ISettingItem>();
+                        serializer.Load(saved, fileName, setInfo.RecordType);
+                        list.AddRange(saved.Where(s => !list.Any(r => r.SettingName == s.SettingName)).ToList());
+                        setInfo.IsLoaded = true;
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 serializer.Save(fileName, list, setInfo.RecordType);
             }
             catch (Exception)
@@ -130,8 +143,11 @@ namespace Galmeria.Utils
                 var fileName = Path.Combine(SettingsDirectory, name);
                 var serializer = Activator.CreateInstance(setInfo.SerializerType) as ISettingsSerializer;
                 if (serializer == null) return;
-                // Load fills the existing list, adding to records already there.
+                // Saved records replace records already there with the same name.
+                var existing = new List<ISettingItem>(list);
                 serializer.Load(list, fileName, setInfo.RecordType);
+                var loaded = list.Where(l => !existing.Contains(l)).ToList();
+                list.RemoveAll(r => existing.Contains(r) && loaded.Any(l => l.SettingName == r.SettingName));
                 setInfo.IsLoaded = true;
             }
             catch (Exception)

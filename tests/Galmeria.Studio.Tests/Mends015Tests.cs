@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using Galmeria.Data;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Solution;
+using Galmeria.Studio.Tests.Shell;
+using Galmeria.Studio.Utils;
+using Galmeria.Utils;
+using Xunit;
+
+namespace Galmeria.Studio.Tests
+{
+    /// <summary>Cases for the mends of parts 015-025 (issue 39).</summary>
+    public class Mends015Tests
+    {
+        public class WidthSetting : ISettingItem
+        {
+            public string Name { get; set; }
+            public string Value { get; set; }
+            public string SettingName { get { return Name; } }
+        }
+
+        private class WidthDefaults : ISettingInitializer
+        {
+            private readonly string _set;
+            public WidthDefaults(string set) { _set = set; }
+
+            public void InitSetting()
+            {
+                SettingsManager.AddSettingRecord(_set, new WidthSetting { Name = "Width", Value = "10" });
+            }
+        }
+
+        [Fact]
+        public void ASavedSettingIsReadInPlaceOfItsDefault()
+        {
+            StudioShell.Run(studio =>
+            {
+                const string set = "Mends015Width.config";
+                Directory.CreateDirectory(SettingsManager.SettingsDirectory);
+                TableFile.Save(typeof(WidthSetting), new List<WidthSetting> { new WidthSetting { Name = "Width", Value = "20" } },
+                    Path.Combine(SettingsManager.SettingsDirectory, set));
+
+                SettingsManager.AddSettigs<WidthSetting, TableFile>(set, new WidthDefaults(set));
+
+                Assert.Equal("20", SettingsManager.GetSettingRecord<WidthSetting>(set, "Width").Value);
+                Assert.Single(SettingsManager.GetSettingRecords<WidthSetting>(set));
+            });
+        }
+    }
+}
