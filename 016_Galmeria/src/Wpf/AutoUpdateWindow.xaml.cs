@@ -63,6 +63,11 @@ namespace Galmeria.Wpf
             _popup.VerticalOffset = contentHeight - ((FrameworkElement)_popup.Child).ActualHeight;
 
             // Запуск таймера закрытия окна - 30 сек.
+            if (_timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
             _timer = new Timer(30000);
             // The timer fires on a pool thread, so Close has to be marshalled to the window's
             // dispatcher.
@@ -71,8 +76,8 @@ namespace Galmeria.Wpf
             {
                 Dispatcher.Invoke(closeDeleg);
             };
-            // Each size change starts a new 30-second timer and overwrites the field, so only the
-            // last one is stopped on close.
+            // Each size change stops and disposes the previous timer before starting a new
+            // 30-second one, so only one timer is ever running.
             _timer.Start();
             _popup.Visibility = Visibility.Visible;
         }

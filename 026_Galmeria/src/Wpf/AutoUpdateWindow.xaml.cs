@@ -58,6 +58,11 @@ namespace Galmeria.Wpf
             _popup.HorizontalOffset = width - _popup.Child.ActualWidth;
             _popup.VerticalOffset = height - _popup.Child.ActualHeight;
 
+            if (_timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
             // A new 30-second timer is made on every size change, so the notice closes itself 30
             // seconds after the latest resize.
             _timer = new Timer(30 * 1000); //in milliseconds
