@@ -160,9 +160,8 @@ namespace Galmeria.Wpf
                 writer.WriteStartElement(string.Format(format1, frameworkElement.GetType().Name.Replace("`", "")));
                 foreach (var propertyInfo in propsWithAttr)
                 {
-                    // Throws if a marked property is null. The exception ends the whole save and
-                    // is logged by Save.
-                    writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(frameworkElement, null).ToString());
+                    // A marked property that is null is written as an empty element.
+                    writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(frameworkElement, null)?.ToString());
                 }
 
                 writer.WriteEndElement();
@@ -289,24 +288,24 @@ namespace Galmeria.Wpf
                         }
 
                     }
+                }
 
-                    // Items-control panels wrap each item in a ContentPresenter, so the real
-                    // content is unwrapped before the walk continues.
-                    var realChild = item;
-                    if (item is ContentPresenter)
+                // Items-control panels wrap each item in a ContentPresenter, so the real
+                // content is unwrapped before the walk continues.
+                var realChild = item;
+                if (item is ContentPresenter)
+                {
+                    var contentPresenter = item as ContentPresenter;
+                    if (contentPresenter.Content != null)
                     {
-                        var contentPresenter = item as ContentPresenter;
-                        if (contentPresenter.Content != null)
-                        {
-                            realChild = contentPresenter.Content;
-                        }
+                        realChild = contentPresenter.Content;
                     }
+                }
 
-                    var child = realChild as ContentControl;
-                    if (child != null)
-                    {
-                        ProcessSaveSplitters(child, writer);
-                    }
+                var child = realChild as ContentControl;
+                if (child != null)
+                {
+                    ProcessSaveSplitters(child, writer);
                 }
             }
         }
@@ -439,8 +438,8 @@ namespace Galmeria.Wpf
         /// <summary>
         /// Converts node text for string, enum and a few numeric types. Parsing uses the current
         /// culture, and bad text throws, which aborts the rest of Load. Other primitive types
-        /// (bool, char, short and so on) return null, which throws when assigned to a value-type
-        /// property. Non-primitive types other than string return null.
+        /// (bool, char, short and so on) are converted with Convert.ChangeType.
+        /// Non-primitive types other than string return null.
         /// </summary>
         object GetValFromXmlNode(PropertyInfo propertyInfo, XmlNode xmlNode)
         {
@@ -495,7 +494,7 @@ namespace Galmeria.Wpf
                 return long.Parse(xmlNode.InnerText);
             }
 
-            return null;
+            return Convert.ChangeType(xmlNode.InnerText, propertyInfo.PropertyType);
         }
 
         private void LoadForm(SaveFormPositionControl saveFormControl, XmlDocument document)
@@ -649,8 +648,8 @@ namespace Galmeria.Wpf
             {
                 foreach (var item in contentControlTabItem.Items)
                 {
-                    // Throws if a tab item is not a ContentControl, for example a plain data item.
-                    ProcessLoadElement(null, (item as ContentControl).Content, forLoad, propForLoad);
+                    // A tab item that is not a ContentControl, for example a plain data item, is skipped.
+                    ProcessLoadElement(null, (item as ContentControl)?.Content, forLoad, propForLoad);
                 }
             }
 

@@ -169,9 +169,8 @@ namespace Galmeria.Wpf
 
                 foreach (PropertyInfo propertyInfo in userSettingProperties)
                 {
-                    // A null property value throws here. The exception is logged by Save, and the
-                    // file may be left incomplete.
-                    writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(frameworkElement, null).ToString());
+                    // A null property value is written as an empty element.
+                    writer.WriteElementString(propertyInfo.Name, propertyInfo.GetValue(frameworkElement, null)?.ToString());
                 }
 
                 writer.WriteEndElement(); // usersetting(s)
@@ -212,9 +211,8 @@ namespace Galmeria.Wpf
 
             if (contentControl.Content is TabControl)
             {
-                // Items that are not ContentControl become null, and the recursive call then
-                // dereferences it.
-                foreach (var tabItem in (contentControl.Content as TabControl).Items)
+                // Items that are not ContentControl, for example plain data items, are skipped.
+                foreach (var tabItem in (contentControl.Content as TabControl).Items.OfType<ContentControl>())
                 {
                     ProcessSaveSplitters(tabItem as ContentControl, writer);
                 }
@@ -238,8 +236,7 @@ namespace Galmeria.Wpf
                     ProcessSavePanel(childPanel, writer);
                 }
 
-                // Splitters and ContentControls are looked at only when the parent is a Grid.
-                // Children of other panels are reached only through child panels.
+                // Splitters are looked at only when the parent is a Grid.
                 Grid grid = panel as Grid;
                 if (grid != null)
                 {
@@ -296,21 +293,21 @@ namespace Galmeria.Wpf
                             writer.WriteEndElement();
                         }
                     }
+                }
 
-                    object realChild = element;
-                    var contentpresenter = element as ContentPresenter;
+                object realChild = element;
+                var contentpresenter = element as ContentPresenter;
 
-                    if (contentpresenter != null && contentpresenter.Content != null)
-                    {
-                        realChild = contentpresenter.Content;
-                    }
+                if (contentpresenter != null && contentpresenter.Content != null)
+                {
+                    realChild = contentpresenter.Content;
+                }
 
-                    ContentControl contentControl = realChild as ContentControl;
+                ContentControl contentControl = realChild as ContentControl;
 
-                    if (contentControl != null)
-                    {
-                        ProcessSaveSplitters(contentControl, writer);
-                    }
+                if (contentControl != null)
+                {
+                    ProcessSaveSplitters(contentControl, writer);
                 }
             } // foreach
         }
@@ -521,7 +518,7 @@ namespace Galmeria.Wpf
 
                     #endregion
 
-                    return null;
+                    return Convert.ChangeType(xmlNode.InnerText, propertyInfo.PropertyType);
                 }
                 else
                 {
@@ -685,8 +682,8 @@ namespace Galmeria.Wpf
             {
                 foreach (object child in tabControl.Items)
                 {
-                    // Tab items that are not ContentControl cause a null dereference here.
-                    ProcessLoadElement(null, (child as ContentControl).Content, splitters, propertySplitters);
+                    // Tab items that are not ContentControl, for example plain data items, are skipped.
+                    ProcessLoadElement(null, (child as ContentControl)?.Content, splitters, propertySplitters);
                 }
             }
 
