@@ -56,7 +56,9 @@ namespace Galmeria.RBim.RPlatform.Application
             {
                 if (textPart.Length >= MinimalLineLength)
                 {
-                    formattedSringValue += adittionString + textPart;
+                    formattedSringValue += (adittionString.Length == 0 && formattedSringValue.Length > 0
+                        ? Environment.NewLine
+                        : adittionString) + textPart;
                     adittionString = string.Empty;
                 }
                 else
