@@ -19,13 +19,14 @@ namespace Galmeria.RBim.RPlatform.Application
         {
             _settings = new JsonSerializerSettings
             {
-                TypeNameHandling = TypeNameHandling.Auto
+                TypeNameHandling = TypeNameHandling.None
             };
         }
 
         protected ElementExtensibleStorageService(ExtensibleStorageServiceSettings settings) : this()
         {
             _settings.SerializationBinder = settings.Binder;
+            _settings.TypeNameHandling = TypeNameHandling.Auto;
         }
 
         protected abstract Guid SchemaId { get; }
