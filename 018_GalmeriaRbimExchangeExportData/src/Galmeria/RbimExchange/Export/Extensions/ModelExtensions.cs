@@ -51,10 +51,13 @@ namespace Galmeria.RbimExchange.Export.Extensions
                 if (token.IsCancellationRequested)
                     return null;
 
-                // The helpers return a partial list on cancellation, so a level may be added
-                // half-filled; the check at the top of the next pass or none at all follows.
+                // The helpers return a partial list on cancellation, so the token is checked
+                // again before the level is added.
                 var serializableGraphicElements = GetSerializableGraphicElements(level, viewModel, token);
                 var serializableSpatialElements = GetSerializableSpatialElements(level, viewModel, token);
+
+                if (token.IsCancellationRequested)
+                    return null;
 
                 serializableLevels.Add(new SerializableLevel(level.Id, level.Name, serializableGraphicElements, serializableSpatialElements, level.Elevation));
             }
