@@ -23,10 +23,10 @@ namespace Galmeria.RbimSerializer.Serializable
 		#endregion
 		
 		/// <summary>
-		/// GraphicIds must be present in JSON even when empty, because Required.Always makes
-		/// reading fail without it.
+		/// GraphicIds may be absent in older JSON, in which case it stays an empty list;
+		/// an explicit null is still rejected by Required.DisallowNull.
 		/// </summary>
-		[JsonProperty(Required = Required.Always)] 
+		[JsonProperty(Required = Required.DisallowNull)] 
 		public List<int> GraphicIds { get; set; } = new List<int>();
 
 		#endregion

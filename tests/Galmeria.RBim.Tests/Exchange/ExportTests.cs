@@ -20,7 +20,7 @@ namespace Galmeria.RBim.Tests.Exchange
             public event PropertyChangedEventHandler PropertyChanged;
         }
 
-        private static Model SmallModel()
+        internal static Model SmallModel()
         {
             var mesh = new MeshView(7);
             mesh.AddTriangles(new[] { new MeshTriangle(new Vector3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0)) });

@@ -1,11 +1,8 @@
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using Galmeria.Geometry.Objects;
-using Galmeria.Geometry.Objects.Mesh;
-using Galmeria.RbimExchange.Export.Data;
 using Galmeria.RbimExchange.Export.Extensions;
 using Galmeria.RbimExchange.Import.ProgressWindow;
+using Galmeria.RbimSerializer;
 
 namespace Galmeria.RBim.Tests.Exchange
 {
@@ -40,26 +37,27 @@ namespace Galmeria.RBim.Tests.Exchange
             public event PropertyChangedEventHandler PropertyChanged;
         }
 
-        private static Model OneLevelModel()
-        {
-            var mesh = new MeshView(7);
-            mesh.AddTriangles(new[] { new MeshTriangle(new Vector3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0)) });
-            var level = new Level("L1", "Level 1", 3000)
-            {
-                GraphicElements = new List<GraphicElement> { new GraphicElement("E1", "Lamp", "L1", new List<int> { 1 }, new Point3D(1, 2, 3), new RotationData()) },
-                SpatialElements = new List<SpatialElement> { new SpatialElement("R1", "101", "Office", new List<Point3D> { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 3, 0) }, "L1", 2700) }
-            };
-            return new Model(new Building("1", "Building", new List<Level> { level }), new Dictionary<int, Graphic> { [1] = new Graphic(mesh) },
-                new List<ElementMaterial> { new ElementMaterial(7, 10, 20, 30, 255) });
-        }
-
         [Fact]
         public void AnExportCancelledWhileTheLastLevelIsConvertedGivesNoModel()
         {
             using (var source = new CancellationTokenSource())
             {
-                Assert.Null(OneLevelModel().ToSerializableModel(new CancellingProgress(source, 1), source.Token));
+                Assert.Null(ExportTests.SmallModel().ToSerializableModel(new CancellingProgress(source, 1), source.Token));
             }
+        }
+
+        [Fact]
+        public void AnOlderPayloadWithOnlyTheSingleGraphicIdIsRead()
+        {
+            var formatter = new ModelFormatter();
+            var json = formatter.Serialize(ExportTests.SmallModel().ToSerializableModel(new CancellingProgress(new CancellationTokenSource(), -1), CancellationToken.None));
+            var older = json.Replace("\"GraphicId\":0,\"GraphicIds\":[1]", "\"GraphicId\":1");
+            Assert.NotEqual(json, older);
+
+            var element = formatter.Deserialize(older).Building.Levels[0].Elements[0];
+
+            Assert.Equal("E1", element.Id);
+            Assert.Empty(element.GraphicIds);
         }
     }
 }
