@@ -27,7 +27,7 @@ namespace Galmeria.DocumentReport
         public void Write(Type rowType, IList recordList, string templatePath)
         {
             List<Row> rows = GetRows(rowType, recordList);
-            Write(rows, templatePath, null);
+            Write(rows, templatePath);
         }
 
         public void Write(Type rowType, IList recordList, String templatePath, ICustomFieldValuesSource source)
