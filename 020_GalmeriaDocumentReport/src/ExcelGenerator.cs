@@ -171,8 +171,10 @@ namespace Galmeria.DocumentReport
                     startRowIndex++;
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                GalvaRio.Utils.MessageBox.Show(ex.Message, "Ошибка", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
+            }
         }
 
         private void DoColSpanAndRowSpan()
@@ -263,9 +265,9 @@ namespace Galmeria.DocumentReport
                 rnge.Value2 = column.Name;
                 rnge.Font.Color = ColorTranslator.ToOle(Color.FromArgb(column.FontColor.A, column.FontColor.R,
                                                                        column.FontColor.G, column.FontColor.B));
-                // Only the single letter is passed, so for columns past Z the style lands on
-                // columns A-Z rather than the prefixed ones.
-                SetColunmStyle(column, index, _tableData.Content.Count);
+                // The prefix and letter are passed together, so columns past Z get their own
+                // style.
+                SetColunmStyle(column, secondIndex + index, _tableData.Content.Count);
                 // After 'Z' the letters restart with an "A" prefix, giving AA, AB, ... up to AZ; a
                 // column after AZ would wrap to AA again, so only 52 columns get distinct letters.
                 if (index == 'Z')
@@ -278,14 +280,14 @@ namespace Galmeria.DocumentReport
             }
         }
 
-        private void SetColunmStyle(AcadTableColumn column, char columnIndex, int rowCount)
+        private void SetColunmStyle(AcadTableColumn column, string columnIndex, int rowCount)
         {
             if (rowCount == 0)
                 return;
             // Data rows run from row 2 to rowCount+1 because row 1 holds the headers written by
             // MakeTable.
-            string indexStart = columnIndex.ToString() + "2";
-            string indexEnd = columnIndex.ToString() + (rowCount + 1).ToString();
+            string indexStart = columnIndex + "2";
+            string indexEnd = columnIndex + (rowCount + 1).ToString();
             _worksheet.Range[indexStart, indexEnd].HorizontalAlignment = GetAlign(column.Aligment);
             // "@" is the text format, so values stay as typed instead of being turned into numbers
             // or dates.
@@ -317,7 +319,10 @@ namespace Galmeria.DocumentReport
                                                  Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                                                  Missing.Value, Missing.Value, Missing.Value, Missing.Value);
             }
-            catch { }
+            catch
+            {
+                _app.Quit();
+            }
             return ret;
         }
 
