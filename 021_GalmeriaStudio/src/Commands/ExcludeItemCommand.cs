@@ -21,7 +21,7 @@ namespace Galmeria.Studio.Commands
         /// <summary>
         /// Доступна ли команда для использования
         /// </summary>
-        public override bool Enabled { get { return true; } }
+        public override bool Enabled { get { return Studio.Instance.ActiveItem != null && Studio.Instance.ActiveItem.Parent != null; } }
 
         /// <summary>
         /// Выполнение действия для команды
