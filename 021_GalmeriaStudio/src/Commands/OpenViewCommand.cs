@@ -25,9 +25,8 @@ namespace Galmeria.Studio.Commands
 
         public void Do()
         {
-            // Reads ActiveItem, not ActiveDocument; when the active item is not a document this
-            // throws.
-            IDocument doc = Studio.Instance.ActiveItem as IDocument;
+            // Reads ActiveDocument, which Supported guarantees is present.
+            IDocument doc = Studio.Instance.ActiveDocument as IDocument;
             Studio.Instance.MainForm.Status.Message = string.Format("Открытие {0}", doc.Path);
             doc.OpenView();
         }
