@@ -80,6 +80,7 @@ namespace Galmeria.Studio.Core
 			{
 				foreach (IExtension extension in Extensions)
 				{
+					if (extension == null) continue;
 					extension.OnConnect(Studio.Instance);
 				}
 				IsConnected = true;
@@ -91,6 +92,7 @@ namespace Galmeria.Studio.Core
 
 			// Tells every plug-in added before this one about it, stopping at this plug-in; each
 			// extension's failure is logged separately.
+			if (PlugInSystem != null)
 			foreach (IPlugIn plugIn in PlugInSystem.PlugIns)
 			{
 				if (plugIn == this) break;
@@ -99,6 +101,7 @@ namespace Galmeria.Studio.Core
 
 				foreach (IExtension extension in plugIn.Extensions)
 				{
+					if (extension == null) continue;
 
 					try
 					{

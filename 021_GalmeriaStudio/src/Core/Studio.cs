@@ -385,6 +385,7 @@ namespace Galmeria.Studio.Core
 
 		    foreach (var addin in p.Extensions)
 		    {
+		      if (addin == null) continue;
 		      // Each extension is isolated, so one failing plugin does not stop the others from
 		      // starting.
 		      try
@@ -549,6 +550,7 @@ namespace Galmeria.Studio.Core
 			{
 				foreach(var addin in p.Extensions)
 				{
+					if (addin == null) continue;
 					// Plugins get OnShutDown before the layout is saved and the form closes, and
 					// OnDisconnect only afterwards.
 					addin.OnShutDown(this);	
@@ -564,6 +566,7 @@ namespace Galmeria.Studio.Core
 			{
 				foreach(var addin in p.Extensions)
 				{
+					if (addin == null) continue;
 					addin.OnDisconnect(this);	
 				}
 			}
