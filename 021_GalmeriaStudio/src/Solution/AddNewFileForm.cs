@@ -225,7 +225,7 @@ namespace Galmeria.Studio.Solution
 				defaultItem = WorkspaceExtension.DocumentTypes.Children[lastCreatedTypes[0]];
 
 			if(defaultItem == null)
-				defaultItem = WorkspaceExtension.DocumentTypes.Children[WorkspaceExtension.DocumentTypes.Children.Count > 0 ? 1 : 0];
+				defaultItem = WorkspaceExtension.DocumentTypes.Children[WorkspaceExtension.DocumentTypes.Children.Count > 1 ? 1 : 0];
 
 			_typesList.SelectedItem = defaultItem;
 
