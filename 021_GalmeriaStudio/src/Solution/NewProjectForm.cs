@@ -406,11 +406,14 @@ namespace Galmeria.Studio.Solution
                     {
                         // The workspace file is saved in the project folder, e.g. C:\Work\P\W.csw.
                         var path = Path.Combine(GetPath(), workspaceName + ".csw");
-                        // The project is created before the workspace is created and saved. On any
-                        // failure the workspace is closed and the dialog stays open.
-                        if (Workspace.CheckPathLength(path) && CreateProject())
-                        {
+                        // The workspace is created, the project is added to it, and then the
+                        // workspace is saved. On any failure the workspace is closed and the dialog
+                        // stays open.
+                        var pathFits = Workspace.CheckPathLength(path);
+                        if (pathFits)
                             workspace.Create();
+                        if (pathFits && CreateProject())
+                        {
                             workspace.SaveAs(path);
                             RecentProjectCommand.AddToHistory(workspace.Path);
                         }
