@@ -35,6 +35,38 @@ namespace Galmeria.Studio.Tests
         }
 
         [Fact]
+        public void AWorkspaceWhoseProjectIsRefusedIsNotLeftOpen()
+        {
+            StudioShell.RunWithAnyProjectType(studio =>
+            {
+                string folder = Path.Combine(StudioShell.Folder, "refused");
+                Directory.CreateDirectory(folder);
+                IPrjType type = studio.PrjTypes.Cast<IPrjType>().Single(t => t.Object == typeof(TestProject));
+                IWorkspace workspace = studio.Workspace;
+                workspace.Create();
+                workspace.SaveAs(Path.Combine(folder, "refused.csw"));
+                workspace.AddNew(type, Path.Combine(folder, "first.tprj"));
+                workspace.AddNew(type, Path.Combine(folder, "second.tprj"));
+                workspace.SaveAll();
+                workspace.CloseNoSave();
+
+                ValidateProjectDelegate refuse = path => !path.EndsWith("second.tprj");
+                workspace.OnValidateProjectFile += refuse;
+                try
+                {
+                    workspace.Open(Path.Combine(folder, "refused.csw"));
+                    Assert.False(workspace.IsOpened);
+                }
+                finally
+                {
+                    workspace.OnValidateProjectFile -= refuse;
+                    if (workspace.IsOpened)
+                        workspace.CloseNoSave();
+                }
+            });
+        }
+
+        [Fact]
         public void ASavedSettingIsReadInPlaceOfItsDefault()
         {
             StudioShell.Run(studio =>

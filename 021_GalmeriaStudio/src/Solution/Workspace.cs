@@ -272,6 +272,11 @@ namespace Galmeria.Studio.Solution
             {
                 MessageBoxes.FileNotFound(null, path);
             }
+            catch (ProjectTypeException)
+            {
+                // Deserialize has shown it already.
+                CloseNoSave();
+            }
             catch (Exception ex)
             {
                 GalvaRio.Utils.MessageBox.Show(ex.Message, "Не удалось открыть проект.", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
@@ -543,7 +548,7 @@ namespace Galmeria.Studio.Solution
                 }
 
                 // Checked before any project loads, so a newer file opens nothing. The catch below
-                // clears both lists.
+                // passes it on, and Open closes the workspace.
                 if (LastBranchVersion > 4)
                 {
                     throw new ProjectTypeException("Проект был открыт в более новой версии приложения.");
@@ -574,8 +579,7 @@ namespace Galmeria.Studio.Solution
             catch(ProjectTypeException TypeException)
             {
                 GalvaRio.Utils.MessageBox.Show(TypeException.Message, "Ошибка открытия проекта", BvMessageBoxButton.OK, BvMessageBoxImage.Warning);
-                _Projects.Clear();
-                _Documents.Clear();
+                throw;
             }
             finally
             {
