@@ -76,14 +76,20 @@ namespace Galmeria.Studio.Solution
         }
 
         /// <summary>
-        /// Per-instance lookup tables are left filled; reconnecting the same extension would hit
-        /// duplicate keys in them.
+        /// Per-instance lookup tables are cleared as well, so the same extension can be connected
+        /// again.
         /// </summary>
         public void OnDisconnect(IStudio studio)
         {
             DocumentTypes.Items.Clear();
             ProjectTypes.Items.Clear();
             _ViewTypes.Clear();
+            _DocTypeTable.Clear();
+            _DocAttrTable.Clear();
+            _ViewTypeTable.Clear();
+            _ViewAttrTable.Clear();
+            _DocumentTypeTable.Clear();
+            _DocumentAttrTable.Clear();
         }
 
         /// <summary>
