@@ -86,9 +86,8 @@ namespace Galmeria.Data
 
             foreach (FileInfo sourceFileInfo in sourceFileInfos)
             {
-                // CopyTo without overwrite throws if the destination folder already holds a file
-                // of the same name.
-                sourceFileInfo.CopyTo(Path.Combine(destinationImagesPath, sourceFileInfo.Name));
+                // A file of the same name already in the destination folder is overwritten.
+                sourceFileInfo.CopyTo(Path.Combine(destinationImagesPath, sourceFileInfo.Name), true);
             }
         }
 
