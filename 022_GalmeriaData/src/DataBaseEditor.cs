@@ -78,6 +78,7 @@ namespace Galmeria.Data
             IReflector reflector = new Reflector();
             DataModelBuilder builder = new DataModelBuilder(reflector, AddIn.DataModel);
             builder.Build();
+            ReflectorBuilders.Build(reflector);
 
             reflector.StartReflection();
             foreach (Assembly assm in assemblies)
