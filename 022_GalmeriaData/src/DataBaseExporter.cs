@@ -409,8 +409,11 @@ namespace Galmeria.Data
                     {
                         string value = val as string;
                         // Single quotes are doubled so the literal stays valid; a null string
-                        // value would throw here and the filter would stop at that point.
-                        filter += string.Format("{0} = '{1}'", itemPrimitive.Name, value.Replace("'", "''"));
+                        // value is matched with IS NULL.
+                        if (value == null)
+                            filter += string.Format("{0} IS NULL", itemPrimitive.Name);
+                        else
+                            filter += string.Format("{0} = '{1}'", itemPrimitive.Name, value.Replace("'", "''"));
                     }
                     else
                     {
@@ -432,6 +435,12 @@ namespace Galmeria.Data
                             formatInfo.NumberDecimalSeparator = ".";
                             val = ((double)val).ToString("G", formatInfo);
                         }
+
+                        if (val is DateTime)
+                            val = "#" + ((DateTime)val).ToString("yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.InvariantCulture) + "#";
+
+                        if (val is Enum)
+                            val = Convert.ChangeType(val, Enum.GetUnderlyingType(val.GetType()), CultureInfo.InvariantCulture);
 
                         filter += string.Format("{0} = {1}", itemPrimitive.Name, val);
                     }
