@@ -117,7 +117,7 @@ namespace Galmeria.Data
         var di2 = di.GetDirectories(fileNameWithoutExtension);
         if (di2.Length == 0) return;
         // The folder is always copied into the database folder, whatever the target file path is.
-        FileSystem.CopyDirectory(di2[0].FullName, Path.Combine(_dbFolder, fileNameWithoutExtension));
+        FileSystem.CopyDirectory(di2[0].FullName, Path.Combine(_dbFolder, Path.GetFileNameWithoutExtension(newFileName)), overwrite);
       }
       catch (Exception e)
       {
@@ -434,7 +434,7 @@ namespace Galmeria.Data
           var fileConfig = Path.Combine(fileDirDest, "DbConfig.cfg");
 
           // The folder is taken even when DbConfig.cfg is missing from it. The file is then
-          // overwritten with that same folder, and DbPathDir is not updated.
+          // overwritten with that same folder, and DbPathDir is set to it.
           _dbFolder = fileDirDest;
           if (!string.IsNullOrEmpty(fileDirDest) && !File.Exists(fileConfig))
           {
@@ -446,6 +446,10 @@ namespace Galmeria.Data
         }
         catch
         {
+        }
+        finally
+        {
+          DataBaseInfoRecord.DbPathDir = _dbFolder;
         }
 
       DataBaseInfoRecord.DbPathDir = _dbFolder;
