@@ -217,10 +217,10 @@ namespace Galmeria.Data
             }
 		
 		// GetValue here is DataField's version, so this is the raw column value.
-		// DataField.GetValue already maps DBNull to null or "", so the DBNull check below does not
-		// catch an empty column.
+		// DataField.GetValue already maps DBNull to null or "", so an empty column is caught as
+		// null below.
 		object value = base.GetValue((IItemObject)owner);
-		if (value is DBNull)
+		if (value == null || value is DBNull)
 			{
 			return null;
 			}
@@ -412,15 +412,20 @@ namespace Galmeria.Data
                 retVal.Add(item.DataObject);
             }
             // Rows are sorted by the "<RelationField>_index" column. A row without an index falls
-            // back to its current list position, and that position changes while the sort runs.
+            // back to its list position from before the sort.
             if (IsOrdered)
             {
+                Dictionary<IDataObject, int> positions = new Dictionary<IDataObject, int>();
+                for (int p = 0; p < retVal.Count; p++)
+                {
+                    positions[retVal[p]] = p;
+                }
                 retVal.Sort((o1, o2) =>
                 {
                     object index1 = (o1 as DataObject).DataRow[string.Format("{0}_index", RelationField)];
                     if (index1 == DBNull.Value)
                     {
-                        index1 = retVal.IndexOf(o1);
+                        index1 = positions[o1];
                     }
                     // The index column must hold an int. Any other numeric type makes this cast
                     // throw.
@@ -428,7 +433,7 @@ namespace Galmeria.Data
                     object index2 = (o2 as DataObject).DataRow[string.Format("{0}_index", RelationField)];
                     if (index2 == DBNull.Value)
                     {
-                        index2 = retVal.IndexOf(o2);
+                        index2 = positions[o2];
                     }
                     int i2 = (int)index2;
                     return i1 - i2;
