@@ -574,6 +574,7 @@ namespace Galmeria.Data
         {
             DataFieldChild retVal = base.Copy() as DataFieldChild;
             retVal.RelationField = RelationField;
+            retVal.IsOrdered = IsOrdered;
             return retVal;
         }
 

@@ -142,6 +142,7 @@ namespace Galmeria.Data
         public override IItem Copy()
         {
             var field = base.Copy() as DataFieldList;
+            field.IsOrdered = IsOrdered;
             return field;
         }
 
