@@ -74,15 +74,15 @@ namespace Galmeria.Data
             }
             // т.к. подставляется в запрос как строка то приводим к виду "." - SQLite не понимает ","(
             // конечно, лучше использовать query строку
+            object value = Value;
             if (Value.GetType() == typeof(double))
             {
-                // This overwrites Value with a string, so after the first call the property no
-                // longer holds a double.
-                Value = Value.ToString().Replace(',', '.');
+                // The converted string is kept in a local, so the Value property still holds a double.
+                value = Value.ToString().Replace(',', '.');
             }
             
             string strFieldName = " " + FieldName + " ";
-            string strValue = " " + Value + " ";
+            string strValue = " " + value + " ";
             // Добавляется пробел с обоих сторон, корректный запрос
             switch (FilterType)
             {
