@@ -122,10 +122,13 @@ namespace Galmeria.Data
       var sb = new StringBuilder();
       foreach (var item in Filters)
       {
+        var itemFilter = item.GetFilter();
+        if (string.IsNullOrEmpty(itemFilter))
+          continue;
         if (sb.Length != 0)
           sb.Append(" OR ");
         sb.Append("(");
-        sb.Append(item.GetFilter());
+        sb.Append(itemFilter);
         sb.Append(")");
       }
 
