@@ -16,12 +16,17 @@ namespace Galmeria.Data
             StringBuilder result = new StringBuilder();
             foreach (DataFilter filter in Filters)
             {
+                string childFilter = filter.GetFilter();
+                if (string.IsNullOrEmpty(childFilter))
+                {
+                    continue;
+                }
                 if (result.Length != 0)
                 {
                     result.Append(" AND ");
                 }
                 result.Append("(");
-                result.Append(filter.GetFilter());
+                result.Append(childFilter);
                 result.Append(")");
             }
             return result.ToString();

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using Galmeria.Data;
+using Galmeria.Studio.Tests.Data;
+
+namespace Galmeria.Studio.Tests
+{
+    public class Mends022Tests
+    {
+        [Fact]
+        public void A_filter_with_a_condition_without_value_selects_by_its_other_conditions_each_time_it_is_used()
+        {
+            TestCatalog.Register();
+            var path = TestCatalog.NewFile();
+            try
+            {
+                var dataSource = AddIn.DataModel.CreateDataSource(TestCatalog.Assembly);
+                dataSource.Create(path);
+                var cables = dataSource.DataTypedSources[typeof(TestCable)];
+                dataSource.SaveObject(new TestCable { Mark = "ПВ1 1,5", Section = 1.5, Cores = 1 }, cables.AddNewDataObject().Id);
+                dataSource.SaveObject(new TestCable { Mark = "ВВГ 3х4", Section = 4, Cores = 3 }, cables.AddNewDataObject().Id);
+                dataSource.AcceptChanges();
+
+                var and = new DataFilterCompositAnd();
+                and.Add("Mark", null);
+                and.Add("Section", 2.0, DataFilterType.MoreThan);
+                Assert.Equal("ВВГ 3х4", dataSource.Select<TestCable>(and).Single().Mark);
+                Assert.Equal("ВВГ 3х4", dataSource.Select<TestCable>(and).Single().Mark);
+
+                var or = new DataFilterCompositOr();
+                or.Add("Mark", null);
+                or.Add("Cores", 1);
+                Assert.Equal("ПВ1 1,5", dataSource.Select<TestCable>(or).Single().Mark);
+                dataSource.Close();
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
