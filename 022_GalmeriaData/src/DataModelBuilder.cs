@@ -336,7 +336,7 @@ namespace Galmeria.Data
                         // The field is added to the collection before its type and relation are
                         // set.
                         dataFieldParent.RelationType.DataFields.Add(drp);
-                        drp.FieldType = dataFieldParent.RelationType.Type;
+                        drp.FieldType = dataType.Type;
                         drp.RelationType = dataType;
                         drp.RelationField = dataFieldParent.Name;
                         drp.Visible = false;
