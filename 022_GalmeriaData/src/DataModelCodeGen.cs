@@ -102,7 +102,7 @@ namespace Galmeria.Data
                 foreach (EnumValueItem val in enu.Children)
                 {
                     CodeMemberField f = new CodeMemberField();
-                    f.Name = val.Name;
+                    f.Name = val.Name.Replace(' ', '_');
                     // Values are numbered by position, starting at 0, so reordering enum values
                     // changes their stored numbers.
                     f.InitExpression = new CodePrimitiveExpression(index);
@@ -206,7 +206,7 @@ namespace Galmeria.Data
 
         private static void GenerateFieldChild(CodeTypeDeclaration class1, DataFieldChild field)
         {
-            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, "System.Collections.Generic.List<"+field.TypeOfField.Name+">");
+            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, "System.Collections.Generic.List<"+field.TypeOfField.Name.Replace(' ', '_')+">");
             CodeAttributeDeclaration dec = GenItemAttrDecl(field, "Galmeria.Data.DataFieldChildAttribute");
 
             prop.CustomAttributes.Add(dec);
@@ -270,14 +270,14 @@ namespace Galmeria.Data
 
         static void GenerateFieldParent(CodeTypeDeclaration class1, DataFieldParent field)
         {
-            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, field.TypeOfField.Name);
+            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, field.TypeOfField.Name.Replace(' ', '_'));
             CodeAttributeDeclaration dec = GenItemAttrDecl(field, "Galmeria.Data.DataFieldParentAttribute");
 	        prop.CustomAttributes.Add(dec);
         }
 
         static void GenerateFieldList(CodeTypeDeclaration class1, DataFieldList field)
         {
-            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, "System.Collections.Generic.List<"+field.TypeOfField.Name+">");
+            CodeMemberProperty prop = GenPropSnipet(class1, field.Name, "System.Collections.Generic.List<"+field.TypeOfField.Name.Replace(' ', '_')+">");
             CodeAttributeDeclaration dec = GenItemAttrDecl(field, "Galmeria.Data.DataFieldListAttribute");
 
             prop.CustomAttributes.Add(dec);
