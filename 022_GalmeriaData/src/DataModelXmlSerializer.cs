@@ -21,8 +21,8 @@ namespace Galmeria.Data
 		const string fieldListTag = "list";
 		const string fieldChildTag = "child";
 		/// <summary>
-		/// Shares the element name with child fields, so on load the child branch always matches
-		/// first and a file-reference field comes back as a child field.
+		/// Shares the element name with child fields; on load an element without a type
+		/// attribute is a file-reference field, since a child field writes its type.
 		/// </summary>
 		const string fieldFRefTag = "child";
 		const string nameTag = "name";
@@ -239,10 +239,11 @@ namespace Galmeria.Data
 
 			// Грузим типы
 			_relations = new Dictionary<DataFieldRelation, string>();
+			_assembly = ass;
 			foreach (XmlElement elemType in elem.SelectNodes(typeTag))
 			{
 				// Each parsed field is attached to its type after LoadFieldPrim runs, so the enum
-				// lookup in LoadFieldPrim runs before the field has a parent.
+				// lookup in LoadFieldPrim goes through the assembly being loaded.
 				ass.Children.Add(LoadType(elemType));
 			}
 			
@@ -251,6 +252,7 @@ namespace Galmeria.Data
 				item.Key.TypeOfField = ass.DataTypes[item.Value];
 
 			_relations = null;
+			_assembly = null;
 		}
 
 		/// <summary>
@@ -302,7 +304,7 @@ namespace Galmeria.Data
 						field = LoadFieldParent(felem);
 					else if (felem.Name == fieldListTag)
 						field = LoadFieldList(felem);
-					else if (felem.Name == fieldChildTag)
+					else if (felem.Name == fieldChildTag && felem.HasAttribute(typeOfFieldTag))
 						field = LoadFieldChild(felem);
 					else if (felem.Name == fieldFRefTag)
 						field = LoadFieldFRef(felem);
@@ -324,6 +326,11 @@ namespace Galmeria.Data
 		/// Временное хранилище для relations
 		/// </summary>
 		static Dictionary<DataFieldRelation, string> _relations;
+
+		/// <summary>
+		/// Сборка, загружаемая в данный момент (для поиска enum типов)
+		/// </summary>
+		static DataAssembly _assembly;
 
 		/// <summary>
 		/// Загружает fileref поле из xml
@@ -363,7 +370,7 @@ namespace Galmeria.Data
 				{
 					string enumName = elem.GetAttribute(enumTypeOfFieldTag);
 					if(!string.IsNullOrEmpty(enumName))
-						field.EnumType = field.DataType.DataAssembly.Enums.Children[enumName] as EnumItem;
+						field.EnumType = _assembly.Enums.Children[enumName] as EnumItem;
 				}
 			}
 			catch (Exception)
