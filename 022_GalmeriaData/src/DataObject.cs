@@ -304,7 +304,7 @@ namespace Galmeria.Data
                     mainField.SetValue(this, value);
                 }
 
-                base.Text = Text;
+                base.Text = value;
             }
         }
 
@@ -647,7 +647,11 @@ namespace Galmeria.Data
                     // object through a cycle skip it instead of recursing forever.
                     _saved = false;
                 }
-                catch { }
+                catch
+                {
+                    _saved = false;
+                    throw;
+                }
             }
             finally
             {
