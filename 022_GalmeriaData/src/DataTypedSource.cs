@@ -695,17 +695,19 @@ namespace Galmeria.Data
 				AcceptChanges(keyValuePair.Key, keyValuePair.Value);
 				keyValuePair.Key.AcceptChanges();
 			}
-			try
+			// Each command is disposed after running. A failing command is logged, and the
+			// remaining commands still run and are disposed.
+			foreach (DbCommand cmd in _cmdsForUpdate)
 			{
-				// Each command is disposed after running. An exception ends the loop, and any
-				// commands left over are dropped when the list is cleared.
-				foreach (DbCommand cmd in _cmdsForUpdate)
+				try
+				{
 					using (cmd)
 						cmd.ExecuteNonQuery();
-			}
-			catch (Exception)
-			{
-
+				}
+				catch (Exception ex)
+				{
+					ExceptionLogger.Log(ex);
+				}
 			}
 			_tableForUpdate.Clear();
 			_cmdsForUpdate.Clear();
@@ -910,7 +912,7 @@ namespace Galmeria.Data
 			if (type == typeof(Boolean)) return System.Data.SqlDbType.Bit;
 			if (type == typeof(String)) return System.Data.SqlDbType.NText;
 			if (type == typeof(Decimal)) return System.Data.SqlDbType.Decimal;
-			if (type == typeof(DateTime)) return System.Data.SqlDbType.Date;
+			if (type == typeof(DateTime)) return System.Data.SqlDbType.DateTime;
 			if (type == typeof(Double)) return System.Data.SqlDbType.Float;
 			if (type == typeof(Int32)) return System.Data.SqlDbType.Int;
 			if (type == typeof(Int16)) return System.Data.SqlDbType.SmallInt;
