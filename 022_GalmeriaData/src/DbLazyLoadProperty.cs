@@ -42,8 +42,8 @@ namespace Galmeria.Data {
 
             public T GetValue() {
 
-                // The first read always goes to storage, even after SetValue, and overwrites
-                // whatever SetValue stored; after that the cached value is returned.
+                // The first read goes to storage unless SetValue was called first; after that
+                // the cached value is returned.
                 if (!IsLoaded) {
                     // DataObject must be set through SetDataObject before the first read,
                     // otherwise this dereferences null.
@@ -55,13 +55,20 @@ namespace Galmeria.Data {
             }
 
             public void SetValue(T value) {
-                // Does not set IsLoaded, so a later first read still replaces this value from
+                // Sets IsLoaded, so a later read returns this value instead of loading it from
                 // storage.
                 Value = value;
+                IsLoaded = true;
             }
+
+            public WeakReference OwnerObject { get; set; }
+
+            public LazyValue Next { get; set; }
         }
 
         readonly Dictionary<int, LazyValue> _values = new Dictionary<int, LazyValue>();
+        private int _entryCount;
+        private int _sweepAt;
        
         public DbLazyLoadProperty(string fieldName, T defVal) {
             _fieldName = fieldName;
@@ -91,13 +98,43 @@ namespace Galmeria.Data {
         private LazyValue GetLazyValue(object owner)
         {
             LazyValue val;
-            // Owners with equal hash codes share one cached value, and entries are never removed.
-            if (!_values.TryGetValue(owner.GetHashCode(), out val))
+            // Owners with equal hash codes are chained under one key and told apart by reference;
+            // entries whose owner has been collected are dropped from time to time.
+            LazyValue head;
+            _values.TryGetValue(owner.GetHashCode(), out head);
+            for (val = head; val != null; val = val.Next)
             {
-                val = new LazyValue(_fieldName, _defVal, this);
-                _values.Add(owner.GetHashCode(), val);
+                if (ReferenceEquals(val.OwnerObject.Target, owner))
+                    return val;
             }
+            if (_entryCount >= _sweepAt)
+            {
+                RemoveCollectedOwners();
+                _sweepAt = _entryCount * 2 + 1;
+                _values.TryGetValue(owner.GetHashCode(), out head);
+            }
+            val = new LazyValue(_fieldName, _defVal, this) { OwnerObject = new WeakReference(owner), Next = head };
+            _values[owner.GetHashCode()] = val;
+            _entryCount++;
             return val;
+        }
+
+        private void RemoveCollectedOwners()
+        {
+            _entryCount = 0;
+            foreach (var key in new List<int>(_values.Keys))
+            {
+                LazyValue head = null, tail = null;
+                for (var val = _values[key]; val != null; val = val.Next)
+                {
+                    if (val.OwnerObject.Target == null) continue;
+                    if (tail == null) head = val; else tail.Next = val;
+                    tail = val;
+                    _entryCount++;
+                }
+                if (tail != null) tail.Next = null;
+                if (head == null) _values.Remove(key); else _values[key] = head;
+            }
         }
 
         #region IDbLazyLoadProperty Members

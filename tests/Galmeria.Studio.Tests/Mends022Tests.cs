@@ -38,5 +38,27 @@ namespace Galmeria.Studio.Tests
                 File.Delete(path);
             }
         }
+
+        private class SameHashOwner
+        {
+            public override int GetHashCode()
+            {
+                return 7;
+            }
+        }
+
+        [Fact]
+        public void A_lazy_property_keeps_the_value_set_on_each_owner_even_when_their_hash_codes_are_equal()
+        {
+            var property = new DbLazyLoadProperty<string>("Image", null);
+            var first = new SameHashOwner();
+            var second = new SameHashOwner();
+
+            property.SetValue(first, "первое");
+            property.SetValue(second, "второе");
+
+            Assert.Equal("первое", property.GetValue(first));
+            Assert.Equal("второе", property.GetValue(second));
+        }
     }
 }
