@@ -45,14 +45,14 @@ namespace Galmeria.Data
         }
 
         /// <summary>
-        /// Clears the log and column maps before a run. The file-reference map is not cleared here,
-        /// so calling Import twice adds its keys again and Dictionary.Add throws.
+        /// Clears the log and column maps before a run.
         /// </summary>
         private void Init()
         {
             _log.Clear();
             _parentFields.Clear();
             _primitiveFields.Clear();
+            _fileRefFields.Clear();
         }
 
         public ImportExportLog Log
@@ -301,15 +301,15 @@ namespace Galmeria.Data
         }
 
         /// <summary>
-        /// A parent column only matches when the existing object has a parent whose Text equals the
-        /// cell. An empty cell never matches a linked parent.
+        /// A parent column matches when the existing object has a parent whose Text equals the
+        /// cell, or has no parent and the cell is empty. An empty cell never matches a linked parent.
         /// </summary>
         private bool CheckParentFields( List<string> list, DataObject dataObject )
         {
             foreach ( int key in _parentFields.Keys )
             {
                 DataObject parent = ( DataObject )_parentFields[key].GetParentData( dataObject );
-                if ( parent == null || parent.Text != list[key] )
+                if ( parent == null ? !string.IsNullOrEmpty( list[key] ) : parent.Text != list[key] )
                 {
                     return false;
                 }
