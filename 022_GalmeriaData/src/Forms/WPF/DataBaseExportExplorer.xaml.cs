@@ -195,9 +195,9 @@ namespace Galmeria.Data.Forms.WPF
             get { return _selectedSource; }
             set
             {
-                if (value != null && _dataSources.Contains(value))
+                if (value != null && _dataSources != null && _dataSources.Contains(value))
                 {
-                    _dataSourcesComboBox.SelectedItem = value.Text;
+                    _dataSourcesComboBox.SelectedItem = value;
                     _dataSourcesComboBox_SelectedIndexChanged(this, EventArgs.Empty);
                 }
             }
