@@ -185,7 +185,7 @@ namespace Galmeria.Data.Forms.WPF
         {
             // Closes only in pick mode and only for exactly one data object. Raising Click routes
             // through OkButtonClick, so DialogResult becomes true and the selection is remembered.
-            if (_dataBaseTreeControl.SelectedItems.Length == 1 && _dataBaseTreeControl.SelectedItems[0] is IDataObject && CloseOnDblClick)
+            if (_dataBaseTreeControl.SelectedItems.Length == 1 && _dataBaseTreeControl.SelectedItems[0] is IDataObject && CloseOnDblClick && _okButton.IsEnabled)
             {
                 _okButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
             }
