@@ -62,6 +62,7 @@ namespace Galmeria.Data.Forms.WPF {
         /// several objects; otherwise the grid is read-only even if IsReadOnly is false.
         /// </summary>
         public void SelectObjects(ITreeControl treeControl, List<IItem> list) {
+            DetachListeners(null);
             bool enableMultyEdit = false;
             if (list.Count > 0) {
                 var pr = list[0] as IDataSourceProvider;
@@ -82,11 +83,23 @@ namespace Galmeria.Data.Forms.WPF {
 
         /// <summary>
         /// One listener per item object, kept so the same instance can be removed and re-added;
-        /// entries are never removed here.
+        /// entries for objects that are no longer selected are removed.
         /// </summary>
         Dictionary<IItemObject, DbPropertyCustomControlChangedListener> _listeners = new Dictionary<IItemObject, DbPropertyCustomControlChangedListener>();
+
+        private void DetachListeners(IItemObject keep) {
+            foreach (var entry in _listeners.ToList()) {
+                if (object.Equals(entry.Key, keep)) continue;
+                INotifyPropertyChanged old = entry.Key.Object as INotifyPropertyChanged;
+                if (old != null) {
+                    PropertyChangedEventManager.RemoveListener(old, entry.Value, "DbPropertyCustomControl");
+                }
+                _listeners.Remove(entry.Key);
+            }
+        }
         
         public void SelectObject(ITreeControl control, IItemObject itemObject) {
+            DetachListeners(itemObject);
             _propertyGrid.IsReadOnly = IsReadOnly;
             if (itemObject != null) {
                 INotifyPropertyChanged obj = itemObject.Object as INotifyPropertyChanged;
