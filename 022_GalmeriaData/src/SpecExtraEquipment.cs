@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Windows.Forms;
 using Galmeria.Studio.Tree;
 using Galmeria.Studio.Utils;
 
@@ -36,8 +37,8 @@ namespace Galmeria.Data
             using (SpecExtraEquipmentEditorForm f = new SpecExtraEquipmentEditorForm())
             {
                 f.SetExtraEquip(_extraEquip[specName], activeSource);
-                // The result is read back whatever way the dialog closed.
-                f.ShowDialog();
+                // The result is read back only when the dialog is confirmed.
+                if (f.ShowDialog() != DialogResult.OK) return _extraEquip[specName];
                 Dictionary<IDataObject, int> dict = f.GetExtraEquip();
                 _extraEquip[specName].Clear();
                 foreach (KeyValuePair<IDataObject, int> pair in dict)
