@@ -244,7 +244,7 @@ namespace Galmeria.Data
                 // data rows plus the new-row placeholder), rowIndex 3 and 4 pasted lines, 3 + 4 -
                 // 5 = 2 rows are missing, plus 1 because the placeholder is not a data row, so 3
                 // rows are added.
-                if (rowIndex + rowValues.Length > rowCount)
+                if (rowIndex + rowValues.Length > rowCount - ((rowCount > 0 && _GridView.Rows[rowCount - 1].IsNewRow) ? 1 : 0))
                 {
                     int add_row_count = rowIndex + rowValues.Length - rowCount;
 
@@ -339,6 +339,9 @@ namespace Galmeria.Data
         /// </summary>
         private void _GridView_KeyDown(object sender, KeyEventArgs e)
         {
+            if ((_prevKey == Keys.ControlKey && !e.Control) || (_prevKey == Keys.ShiftKey && !e.Shift))
+                _prevKey = Keys.None;
+
             Operation op = GetOperation(e.KeyCode);
 
             switch (op)
@@ -355,7 +358,7 @@ namespace Galmeria.Data
 
         /// <summary>
         /// Control or Shift is remembered from its own KeyDown. Ctrl+C and Ctrl+Insert copy, Ctrl+V
-        /// and Shift+Insert paste. _prevKey is cleared only by C, V or Insert.
+        /// and Shift+Insert paste. _prevKey is cleared by C, V or Insert, or once its modifier is no longer held.
         /// </summary>
         private Operation GetOperation(Keys key)
         {
