@@ -95,6 +95,8 @@ namespace Galmeria.Data
                 return SqlDbType.NText;
             if (type.Equals("int", StringComparison.OrdinalIgnoreCase))
                 return SqlDbType.Int;
+            if (type.Equals("bigint", StringComparison.OrdinalIgnoreCase))
+                return SqlDbType.BigInt;
             if (type.Equals("bit", StringComparison.OrdinalIgnoreCase))
                 return SqlDbType.Bit;
             if (type.Equals("float", StringComparison.OrdinalIgnoreCase))

@@ -82,5 +82,35 @@ namespace Galmeria.Studio.Tests
                 Assert.Single(SettingsManager.GetSettingRecords<WidthSetting>(set));
             });
         }
+
+        [Fact]
+        public void ATableWithABigintColumnIsReadBack()
+        {
+            var path = Data.TestCatalog.NewFile();
+            try
+            {
+                var connectionString = "Data Source=" + path;
+                using (var engine = new SqlCeEngine(connectionString))
+                    engine.CreateDatabase();
+                using (var connection = new SqlCeConnection(connectionString))
+                {
+                    connection.Open();
+                    var table = new CeTable { Name = "Counter" };
+                    table.Columns.Add(new CeColumn { Name = "id", Type = SqlDbType.Int, Autoincrement = true, PrimaryKey = true });
+                    table.Columns.Add(new CeColumn { Name = "Total", Type = SqlDbType.BigInt });
+                    var catalog = new CeCatalog();
+                    catalog.Create(connection);
+                    catalog.AppendTable(table, connection);
+
+                    var reread = new CeCatalog();
+                    reread.Create(connection);
+                    Assert.Equal(new[] { "id:Int", "Total:BigInt" }, reread.Tables.Single().Columns.Select(c => c.Name + ":" + c.Type).ToArray());
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
