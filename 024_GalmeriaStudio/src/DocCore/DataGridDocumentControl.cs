@@ -370,6 +370,7 @@ namespace Galmeria.Studio.DocCore
             if (r == 0)
             {
                 _isNotModifySelected = false;
+                _isDataGridModifying = false;
                 return;
             }
 
@@ -554,6 +555,7 @@ namespace Galmeria.Studio.DocCore
 
             _isDataGridModifying = false;
             _dataGridView.SelectionChanged += _dataGridViewSelectionChanged;
+            UpdateToolStripBtns();
 
             if (CollectionChanged != null)
                 CollectionChanged(this, EventArgs.Empty);
@@ -584,7 +586,7 @@ namespace Galmeria.Studio.DocCore
 
             int index;
             //Определяем куда вставлять
-            if (_dataGridView.Rows.Count == 0)
+            if (_dataGridView.Rows.Count == 0 || _dataGridView.SelectedCells.Count == 0)
                 index = 0;
             else
             {
@@ -1164,6 +1166,7 @@ namespace Galmeria.Studio.DocCore
             }
             catch (Exception ex)
             {
+                _isDataGridModifying = false;
                 Trace.WriteLine(ex.ToString());
             }
 
