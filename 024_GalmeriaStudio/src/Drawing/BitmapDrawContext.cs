@@ -189,9 +189,9 @@ namespace Galmeria.Studio.Drawing
         public override void DrawEllipse(DrawPen pen, double x, double y, double width, double height)
         {
             DrawingContext.PushTransform(MatrixTransform);
-            // WPF reads the point as the centre and width/height as radii, so a width of 10 gives
-            // a shape 20 across.
-            DrawingContext.DrawEllipse(null, GetPen(pen), new System.Windows.Point(x, y), width, height);
+            // WPF reads the point as the centre and width/height as radii, so the corner and size
+            // are converted here.
+            DrawingContext.DrawEllipse(null, GetPen(pen), new System.Windows.Point(x + width/2, y + height/2), width/2, height/2);
             DrawingContext.Pop();
         }
 
