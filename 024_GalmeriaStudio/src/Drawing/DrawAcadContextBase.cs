@@ -77,7 +77,7 @@ namespace Galmeria.Studio.Drawing
          this.Transform = new Matrix(
             -this.Transform.Elements[0], this.Transform.Elements[1],
             this.Transform.Elements[2], this.Transform.Elements[3],
-            this.Transform.OffsetX + (float)this.Width, this.Transform.OffsetY);
+            (float)this.Width - this.Transform.OffsetX, this.Transform.OffsetY);
          }
 
       /// <summary>

@@ -55,14 +55,14 @@ namespace Galmeria.Studio.Drawing
         }
 
         /// <summary>
-        /// Flips about the vertical centre: negating M11 and adding Width to OffsetX maps x to
+        /// Flips about the vertical centre: negating M11 and setting OffsetX to Width - OffsetX maps x to
         /// Width - x, e.g. with Width 100 an x of 30 lands at 70. Calling it twice restores the
         /// flag.
         /// </summary>
         public void Mirror()
         {
             IsMirrored = !IsMirrored;
-            Transform = new System.Drawing.Drawing2D.Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], Transform.Elements[3], Transform.OffsetX + (float)Width, Transform.OffsetY);
+            Transform = new System.Drawing.Drawing2D.Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], Transform.Elements[3], (float)Width - Transform.OffsetX, Transform.OffsetY);
         }
 
         public bool IsMirrored { get; set; }
@@ -90,7 +90,7 @@ namespace Galmeria.Studio.Drawing
 
         /// <summary>
         /// After a reset, mirroring is applied again so a mirrored surface stays mirrored. This
-        /// path also negates M22, which Mirror itself does not do.
+        /// path applies the same flip as Mirror.
         /// </summary>
         public void ResetTransform()
         {
@@ -98,7 +98,7 @@ namespace Galmeria.Studio.Drawing
             t.Reset();
             Transform = t;
             if (IsMirrored)
-                Transform = new System.Drawing.Drawing2D.Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], -Transform.Elements[3], Transform.OffsetX + (float)Width, Transform.OffsetY);
+                Transform = new System.Drawing.Drawing2D.Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], Transform.Elements[3], (float)Width - Transform.OffsetX, Transform.OffsetY);
         }
 
         public virtual void DrawLine(DrawPen pen, double x1, double y1, double x2, double y2)
