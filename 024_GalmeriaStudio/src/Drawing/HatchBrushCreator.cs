@@ -38,7 +38,7 @@ namespace Galmeria.Studio.Drawing
             var geomDrawing = new GeometryDrawing(null, pen, lineGeometry);
             var drawGroup = new DrawingGroup();
             drawGroup.Children.Add(geomDrawing);
-            return new DrawingBrush(drawGroup) { ViewportUnits = BrushMappingMode.Absolute, Viewport= new Rect(0, 0, width, height), TileMode = TileMode.Tile };
+            return new DrawingBrush(drawGroup) { ViewboxUnits = BrushMappingMode.Absolute, Viewbox = new Rect(0, 0, width, height), ViewportUnits = BrushMappingMode.Absolute, Viewport= new Rect(0, 0, width, height), TileMode = TileMode.Tile };
         }
 
 		private static Brush GetWideUnwrapDiagonalBrush(Galmeria.Utils.CwColor background, Galmeria.Utils.CwColor foreground)
