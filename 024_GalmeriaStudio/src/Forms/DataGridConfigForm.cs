@@ -139,6 +139,9 @@ namespace Galmeria.Studio.Forms
 
 		void toolStripButtonRemoveCurrent_Click(object sender, EventArgs e)
 		{
+			// The last configuration cannot be removed.
+			if (rootItem.Children.Count <= 1)
+				return;
 			if( GalvaRio.Utils.MessageBox.Show("Текущая конфигурация будет удалена.\nВы уверены что хотите удалить текущую конфигурацию?", 
 			                    "Подтверждение удаления", BvMessageBoxButton.YesNo, BvMessageBoxImage.Warning) != BvDialogResult.Yes)
 				return;
