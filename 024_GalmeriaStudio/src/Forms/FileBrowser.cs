@@ -375,9 +375,9 @@ namespace Galmeria.Studio.Forms {
 
                     _fileSystemWatcher.IncludeSubdirectories = false;
                     _fileSystemWatcher.Path = directory;
-                    _fileSystemWatcher.Created += _fileSystemWatcher_Created;
-                    _fileSystemWatcher.Deleted += _fileSystemWatcher_Deleted;
-                    _fileSystemWatcher.Renamed += _fileSystemWatcher_Renamed;
+                    _fileSystemWatcher.Created += (s, e) => RunOnUiThread(() => _fileSystemWatcher_Created(s, e));
+                    _fileSystemWatcher.Deleted += (s, e) => RunOnUiThread(() => _fileSystemWatcher_Deleted(s, e));
+                    _fileSystemWatcher.Renamed += (s, e) => RunOnUiThread(() => _fileSystemWatcher_Renamed(s, e));
                     _fileSystemWatcher.EnableRaisingEvents = true;
                 }
             }
@@ -519,6 +519,16 @@ namespace Galmeria.Studio.Forms {
             }
 
             private FileSystemWatcher _fileSystemWatcher;
+
+            // Captured on the thread that builds the tree, so watcher events can be handled there.
+            private readonly System.Threading.SynchronizationContext _syncContext = System.Threading.SynchronizationContext.Current;
+
+            private void RunOnUiThread(Action action) {
+                if (_syncContext != null)
+                    _syncContext.Post(state => action(), null);
+                else
+                    action();
+            }
         }
 
         class FileSystemObject : ItemComposite, IFileSystemObject {
