@@ -270,9 +270,8 @@ namespace Galmeria.Studio.Forms
         /************************************************************************/
         private void DrawAxes(Graphics g)
         {
-            // Uses the control's position in its parent, so with a nonzero Left or Top the axes
-            // shift inside the client area.
-            RectangleF rect = new RectangleF(Left, Top, Width, Height);
+            // Uses the client area starting at the control's own origin.
+            RectangleF rect = new RectangleF(0, 0, Width, Height);
 
             Brush brush = new SolidBrush(textColor);
             PointF p1 = new PointF(rect.Left + _padding.Left, rect.Bottom - _padding.Bottom);
@@ -292,7 +291,7 @@ namespace Galmeria.Studio.Forms
             //Подпись к осям
             var middleX = rect.Right/2;
             PointF ext = new PointF();
-            // X title is centered on half of rect.Right, which includes Left.
+            // X title is centered on half of rect.Right, which equals the control width.
             ext.X = middleX - g.MeasureString(TitleXAxis, Font).Width/2;
 
             g.DrawString(TitleXAxis, fnt, brush, ext.X, p1.Y + 15);
