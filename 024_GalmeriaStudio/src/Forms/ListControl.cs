@@ -80,8 +80,8 @@ namespace Galmeria.Studio.Forms
 			/// <summary>
 			/// Reacts to changes made on the item's side. When the flag is already set, this change
 			/// echoes one this object made in OnCheckedChanged, so the flag is cleared and nothing
-			/// is copied back. Otherwise the flag is raised before Checked is set, so the echo
-			/// coming back through OnCheckedChanged is swallowed once.
+			/// is copied back. Otherwise the flag is raised while Checked is set, so an echo
+			/// coming back through OnCheckedChanged during that assignment is swallowed once.
 			/// </summary>
 			private void _checkable_CheckedChanged(object sender, EventArgs eventArgs)
 			{
@@ -92,6 +92,7 @@ namespace Galmeria.Studio.Forms
 				}
 				_setChecked = true;
 				Checked = _checkable.IsChecked;
+				_setChecked = false;
 			}
 
 			private void _item_DecsriptionChanged()
@@ -282,6 +283,14 @@ namespace Galmeria.Studio.Forms
 			if ((Filter != null) && (!Filter(item)))
 				return null;
 			ListViewItem lvItem = CreateItem(item);
+			if (Filter != null)
+			{
+				int shown = 0;
+				for (int i = 0; i < index; i++)
+					if (FindListItem(_itemCollection[i]) != null)
+						shown++;
+				index = shown;
+			}
 			_listView.Items.Insert(index, lvItem);
 			return lvItem;
 		}
@@ -375,6 +384,12 @@ namespace Galmeria.Studio.Forms
 
 	    public void SwapItems(int index1, int index2)
 		{
+            if (index1 < index2)
+            {
+                int t = index1;
+                index1 = index2;
+                index2 = t;
+            }
             IItem item = _itemCollection[index1];
             IItem item1 = _itemCollection[index2];
             _itemCollection.Remove(item);
@@ -385,7 +400,8 @@ namespace Galmeria.Studio.Forms
 
 		private void _listView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
 		{
-			SelectedItem = (e.Item as ListControlItem).Item;
+			if (e.IsSelected)
+				SelectedItem = (e.Item as ListControlItem).Item;
 		}
 
 		#region SelectedItem
@@ -417,7 +433,7 @@ namespace Galmeria.Studio.Forms
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public List<IItem> SelectedItems
 		{
-			get { return _selectedItems; }
+			get { FillSelectedItems(); return _selectedItems; }
 			set
 			{
 				_selectedItems.Clear();
@@ -429,11 +445,19 @@ namespace Galmeria.Studio.Forms
 						if ((li != null) && (!li.Selected))
 							li.Selected = true;
 					}
+					FillSelectedItems();
 					if (_selectedItems.Count > 0)
 						_selectedItem = _selectedItems[0];
 					OnSelectedItemChanged();
 				}
 			}
+		}
+
+		private void FillSelectedItems()
+		{
+			_selectedItems.Clear();
+			foreach (ListControlItem li in _listView.SelectedItems)
+				_selectedItems.Add(li.Item);
 		}
 
 		protected virtual void OnSelectedItemChanged()
@@ -506,6 +530,8 @@ namespace Galmeria.Studio.Forms
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				Free();
 			if (disposing && (components != null))
 				components.Dispose();
 			base.Dispose(disposing);

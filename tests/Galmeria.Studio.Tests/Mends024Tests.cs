@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Galmeria.Studio.Attributes;
+using Galmeria.Studio.Core;
+using Galmeria.Studio.Forms;
+using Galmeria.Studio.Tests.Base;
+using Galmeria.Studio.Tests.Forms;
+using Galmeria.Studio.Tests.Shell;
+using Galmeria.Studio.Utils;
+using Galmeria.Utils;
+using Unity;
+using Galmeria.Studio.Tree;
+using ListControl = Galmeria.Studio.Forms.ListControl;
+
+namespace Galmeria.Studio.Tests
+{
+    public class Mends024Tests
+    {
+        private static ListControl ShowList(Form form, ItemComposite root)
+        {
+            foreach (var text in new[] { "A", "B", "C" })
+                root.Children.Add(new Item { Text = text, Name = text });
+            var list = new ListControl { Dock = DockStyle.Fill };
+            form.Controls.Add(list);
+            form.Show();
+            list.Items = root.Children;
+            return list;
+        }
+
+        [Fact]
+        public void ListControl_swaps_the_first_and_last_items()
+        {
+            StudioPlatform.EnsureRegistered();
+            using (var form = new Form())
+            {
+                var root = new ItemComposite();
+                var list = ShowList(form, root);
+
+                list.SwapItems(0, 2);
+
+                Assert.Equal(new[] { "C", "B", "A" }, root.Children.Select(i => i.Text).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ListControl_selecting_another_item_makes_it_the_selected_item()
+        {
+            StudioPlatform.EnsureRegistered();
+            using (var form = new Form())
+            {
+                var root = new ItemComposite();
+                var list = ShowList(form, root);
+                var texts = new List<string>();
+                // Like the new-file form, the handler reads the selected item's text.
+                list.SelectedItemChanged += (s, e) => texts.Add(list.SelectedItem.Text);
+
+                list.SelectedItem = root.Children[0];
+                list.SelectedItem = root.Children[1];
+
+                Assert.Same(root.Children[1], list.SelectedItem);
+                Assert.Equal(new[] { "A", "B" }, texts.ToArray());
+                Assert.Equal(new[] { "B" }, list.ListView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+
+                // The user picks C in the list.
+                list.ListView.Items[2].Selected = true;
+
+                Assert.Same(root.Children[2], list.SelectedItem);
+                Assert.Equal(new[] { "A", "B", "C" }, texts.ToArray());
+            }
+        }
+    }
+}
