@@ -139,6 +139,7 @@ namespace Galmeria.Studio.Forms
 
         void SelectItem(int index)
         {
+            _listControl.ListView.SelectedItems.Clear();
             _listControl.ListView.Items[index].Selected = true;
             _listControl.ListView.EnsureVisible(index);
         }
