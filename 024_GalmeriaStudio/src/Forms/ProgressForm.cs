@@ -143,6 +143,8 @@ namespace Galmeria.Studio.Forms
 		}
 		void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+				DialogResult = DialogResult.Abort;
 			Close();
 		}
 
