@@ -51,8 +51,10 @@ namespace Galmeria.Studio
                     BitmapEncoder enc = new BmpBitmapEncoder();
                     enc.Frames.Add(BitmapFrame.Create(srs));
                     enc.Save(outStream);
+                    outStream.Position = 0;
                     byte[] buffer = new byte[outStream.Length];
                     outStream.Read(buffer, 0, (int)outStream.Length);
+                    int pixelOffset = System.BitConverter.ToInt32(buffer, 10);
 
                     myBitmap = new Bitmap(srs.PixelWidth, srs.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     for (int i = 0; i < srs.PixelHeight; i++)
@@ -60,8 +62,8 @@ namespace Galmeria.Studio
                         for (int j = 0; j < srs.PixelWidth; j++)
                         {
                             // Four bytes per pixel in B, G, R, A order. For width 10, the pixel at
-                            // row 1, column 2 starts at 1*10*4 + 2*4 = 48.
-                            int index = (i * srs.PixelWidth * 4) + (j * 4);
+                            // row 1, column 2 starts 1*10*4 + 2*4 = 48 bytes past the pixel data offset.
+                            int index = pixelOffset + (i * srs.PixelWidth * 4) + (j * 4);
                             int B = buffer[index];
                             int G = buffer[index + 1];
                             int R = buffer[index + 2];
