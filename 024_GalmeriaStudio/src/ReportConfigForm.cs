@@ -177,8 +177,13 @@ namespace Galmeria.Studio {
 			}
 			// Setting Parent to null detaches the config. The first remaining config then becomes
 			// current.
+			bool wasActive = this._dataGrid.Report.Configs.Current == this.currentConfig;
 			this.currentConfig.Parent = null;
 			this.currentConfig = this.rootItem.Children[0] as ReportConfig;
+			// A deleted active config is replaced in the report at once, since Cancel keeps the deletion.
+			if (wasActive) {
+				this._dataGrid.Report.Configs.Current = this.currentConfig;
+			}
 			this.UpdateConfigSelector();
 		}
 
