@@ -154,6 +154,8 @@ namespace Galmeria.Studio
 			// Interface-typed members are skipped because ReadComplexValue could not create an
 			// instance of them on load.
 			if (memberType.IsInterface) return;
+			// A collection whose element type cannot be determined is skipped for the same reason.
+			if (IsCollection(memberType) && GetElementType(memberType) == null) return;
 			if (IsCollection(memberType))
 			{
 				WriteCollectionValue(writer, value, memberType, memberInfo.Name);

@@ -72,5 +72,30 @@ namespace Galmeria.Studio.Tests
                 Assert.Equal(new[] { "A", "B", "C" }, texts.ToArray());
             }
         }
+
+        public class SettingsWithList
+        {
+            [Serialize]
+            public double Scale { get; set; }
+
+            [Serialize]
+            public ArrayList Values { get; set; }
+        }
+
+        [Fact]
+        public void Serializer_saves_an_object_with_a_plain_IList_property()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                var serializer = new Serializer<SettingsWithList>();
+                serializer.Serialize(path, new SettingsWithList { Scale = 2.5, Values = new ArrayList { 1, 2 } });
+                Assert.Equal(2.5, serializer.Deserialize(path).Scale);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
