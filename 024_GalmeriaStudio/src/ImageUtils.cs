@@ -14,10 +14,16 @@ namespace Galmeria.Studio
     {
 
         /// <summary>
-        /// Keyed by the source's hash code, and entries are never removed. A later call with an
-        /// equal hash returns the cached Bitmap instance itself.
+        /// Keyed by the source's hash code, and entries are never removed. A later call with the
+        /// same source returns the cached Bitmap instance itself.
         /// </summary>
         private static readonly Dictionary<int, Bitmap> BitmapSourceToBitmapCache = new Dictionary<int, Bitmap>();
+
+        /// <summary>
+        /// The source each cached bitmap was made from, so that equal hash codes of different
+        /// sources are told apart.
+        /// </summary>
+        private static readonly Dictionary<int, System.WeakReference> BitmapSourceKeys = new Dictionary<int, System.WeakReference>();
 
 
         /// <summary>
@@ -44,7 +50,10 @@ namespace Galmeria.Studio
             }
 
             Bitmap myBitmap;
-            if (!BitmapSourceToBitmapCache.TryGetValue(srs.GetHashCode(), out myBitmap))
+            System.WeakReference cached;
+            if (!BitmapSourceToBitmapCache.TryGetValue(srs.GetHashCode(), out myBitmap)
+                || !BitmapSourceKeys.TryGetValue(srs.GetHashCode(), out cached)
+                || !ReferenceEquals(cached.Target, srs))
             {
                 using (MemoryStream outStream = new MemoryStream())
                 {
@@ -75,7 +84,8 @@ namespace Galmeria.Studio
                         }
                     }
                 }
-                BitmapSourceToBitmapCache.Add(srs.GetHashCode(), myBitmap);
+                BitmapSourceToBitmapCache[srs.GetHashCode()] = myBitmap;
+                BitmapSourceKeys[srs.GetHashCode()] = new System.WeakReference(srs);
             }
 
             return myBitmap;

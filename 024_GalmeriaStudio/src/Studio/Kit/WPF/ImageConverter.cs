@@ -29,13 +29,22 @@ namespace Studio.Kit.WPF
         /// </summary>
         private static Dictionary<int, ImageSource> _imageSources = new Dictionary<int, ImageSource>();
 
+        /// <summary>
+        /// The image each cached source was made from, so that equal hash codes of different
+        /// images are told apart.
+        /// </summary>
+        private static Dictionary<int, WeakReference> _imageKeys = new Dictionary<int, WeakReference>();
+
         public static WM.ImageSource Convert(D.Image value)
         {
             if (value == null)
             {
                 return null;
             }
-            if (_imageSources.ContainsKey(value.GetHashCode()))
+            WeakReference cached;
+            if (_imageSources.ContainsKey(value.GetHashCode())
+                && _imageKeys.TryGetValue(value.GetHashCode(), out cached)
+                && ReferenceEquals(cached.Target, value))
             {
                 return _imageSources[value.GetHashCode()];
             }
@@ -52,6 +61,7 @@ namespace Studio.Kit.WPF
             bitmap.StreamSource = st;
             bitmap.EndInit();
             _imageSources[value.GetHashCode()] = bitmap;
+            _imageKeys[value.GetHashCode()] = new WeakReference(value);
 
             return bitmap;
         }
