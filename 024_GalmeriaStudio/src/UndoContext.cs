@@ -126,7 +126,8 @@ namespace Galmeria.Studio
 				return;
 
             //если последний объект в стеке - пустышка, то выхватим её
-            if (_StackUndo.Peek() == null)
+            bool committed = _StackUndo.Peek() == null;
+            if (committed)
                 _StackUndo.Pop();
 
             //пока флаг не поднят - откатываем
@@ -134,16 +135,26 @@ namespace Galmeria.Studio
             {
                 // Each undone step pushes its own inverse to redo, so the group can be replayed in
                 // original order.
+                IUndoCommand command = null;
                 try
                 {
-                    IUndoCommand command = _StackUndo.Pop() as IUndoCommand;
+                    command = _StackUndo.Pop() as IUndoCommand;
                     command.Do();
                     _StackRedo.Push(command.UndoCommand);
                 }
                 catch (Exception ex)
                 {
                     ExceptionLogger.Log(ex);
-                    Rollback();
+                    // Put the failed step back and replay the steps already undone in this group.
+                    _StackUndo.Push(command);
+                    while (_StackRedo.Peek() != null)
+                    {
+                        IUndoCommand redone = _StackRedo.Pop() as IUndoCommand;
+                        redone.Do();
+                        _StackUndo.Push(redone.UndoCommand);
+                    }
+                    if (committed)
+                        _StackUndo.Push(null);
                     return;
                 }
             }

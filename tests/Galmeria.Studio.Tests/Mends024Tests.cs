@@ -97,5 +97,61 @@ namespace Galmeria.Studio.Tests
                 File.Delete(path);
             }
         }
+
+        /// <summary>Adds 100 to the counter; its inverse fails.</summary>
+        public class AddWithFailingUndo : IUndoCommand
+        {
+            private readonly Counter _counter;
+
+            public AddWithFailingUndo(Counter counter)
+            {
+                _counter = counter;
+            }
+
+            public string Name => "AddWithFailingUndo";
+            public bool Do() { _counter.Value += 100; return true; }
+            public void Undo() => UndoCommand.Do();
+            public void Redo() => Do();
+            public IUndoCommand UndoCommand => new FailingCommand();
+        }
+
+        public class FailingCommand : IUndoCommand
+        {
+            public string Name => "Failing";
+            public bool Do() => throw new InvalidOperationException("cannot undo");
+            public void Undo() => Do();
+            public void Redo() => Do();
+            public IUndoCommand UndoCommand => this;
+        }
+
+        public static IEnumerable<object[]> UndoContexts()
+        {
+            yield return new object[] { (Func<IUndoContext>)(() => new UndoContext(10)) };
+            yield return new object[] { (Func<IUndoContext>)(() => new Galmeria.Studio.Solution.UndoContext(10)) };
+        }
+
+        [Theory]
+        [MemberData(nameof(UndoContexts))]
+        public void Undo_that_fails_midway_leaves_the_group_as_it_was(Func<IUndoContext> create)
+        {
+            StudioPlatform.EnsureRegistered();
+            // The failure is reported as the Studio reports errors (kept, not shown).
+            CwPlatform.Container.RegisterInstance<IExceptionLoggerForm>(StudioShell.Errors);
+            var counter = new Counter();
+            var context = create();
+            context.Do(new AddCommand(counter, 1));
+            context.Commit();
+            context.Do(new AddCommand(counter, 10));
+            context.Do(new AddWithFailingUndo(counter));
+            context.Do(new AddCommand(counter, 1000));
+            context.Commit();
+            Assert.Equal(1111, counter.Value);
+
+            context.Undo();
+
+            Assert.Equal(1111, counter.Value);
+            Assert.True(context.CanUndo);
+            Assert.False(context.CanRedo);
+        }
     }
 }

@@ -96,21 +96,32 @@ namespace Galmeria.Studio.Solution
 
 			
 			// Skips the separator on top so the loop unwinds the whole group beneath it.
-			if(_StackUndo.Peek() == null)
+			bool committed = _StackUndo.Peek() == null;
+			if(committed)
 				_StackUndo.Pop();
 
 			while(_StackUndo.Peek() != null)
 			{
+				IUndoCommand cmd = null;
 				try
 				{
-					IUndoCommand cmd = _StackUndo.Pop() as IUndoCommand;
+					cmd = _StackUndo.Pop() as IUndoCommand;
 					cmd.Do();
 					_StackRedo.Push(cmd.UndoCommand);
 				}
 				catch(Exception exc )
 				{
 					ExceptionLogger.Log(exc);
-					Rollback();
+					// Puts the failed step back and replays the steps already undone in this group.
+					_StackUndo.Push(cmd);
+					while(_StackRedo.Peek() != null)
+					{
+						IUndoCommand redone = _StackRedo.Pop() as IUndoCommand;
+						redone.Do();
+						_StackUndo.Push(redone.UndoCommand);
+					}
+					if(committed)
+						_StackUndo.Push(null);
 					return;
 				}
 			}
