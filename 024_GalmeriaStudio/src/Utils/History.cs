@@ -37,7 +37,7 @@ namespace Galmeria.Studio.Utils
 				list.RemoveAt(max);
 
 			string folder = GetFolder();
-			if (!Directory.Exists(folder))
+			if (folder.Length > 0 && !Directory.Exists(folder))
 			{
 				// Created here only; Remove writes without creating the folder.
 				Directory.CreateDirectory(folder);
