@@ -45,7 +45,7 @@ namespace Galmeria.Common.Nets
             {
                 // An edge is not stored when its target already holds an edge back to this node,
                 // so each link is stored on one side only.
-                if (nextEdge.Target.Edges.All(edge1 => edge1.Target != node))
+                if (!_visitedNodes.Contains(nextEdge.Target) || nextEdge.Target.Edges.All(edge1 => edge1.Target != node))
                 {
                     node.Edges.Add(nextEdge);
                 }
