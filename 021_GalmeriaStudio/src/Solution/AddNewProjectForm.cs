@@ -56,7 +56,7 @@ namespace Galmeria.Studio.Solution
             if (typeNames.Length > 0)
                 item = WorkspaceExtension.ProjectTypes.Children[typeNames[0]];
             // Used when there is no type history or the stored type name gives no item.
-            item ??= WorkspaceExtension.ProjectTypes.Children[WorkspaceExtension.ProjectTypes.Children.Count > 0 ? 1 : 0];
+            item ??= WorkspaceExtension.ProjectTypes.Children[WorkspaceExtension.ProjectTypes.Children.Count > 1 ? 1 : 0];
             _typesList.SelectedItem = item;
             Galmeria.Studio.Forms.ListView view = new Galmeria.Studio.Forms.ListView(_typesList);
             view.Initialize();
