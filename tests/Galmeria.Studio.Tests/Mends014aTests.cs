@@ -6,6 +6,7 @@ using Galmeria.CAE;
 using Galmeria.Electrica;
 using Galmeria.SCS;
 using Galmeria.Studio.Tests.Cad;
+using Galmeria.Studio.Tests.Electrica;
 using Galmeria.Studio.Utils;
 
 namespace Galmeria.Studio.Tests
@@ -24,26 +25,13 @@ namespace Galmeria.Studio.Tests
             public double GetCableRoundCoef() { return 0; }
         }
 
-        private static CaeFider NewFider(FiderTypeEnum type)
-        {
-            var fider = new CaeFider();
-            fider.AddChild(new ScsCableOut());
-            fider.FiderType = type;
-            return fider;
-        }
-
-        private static GlobalId Id(uint low)
-        {
-            return new GlobalId { handle = new HandleId { low = low }, paperId = 1 };
-        }
-
         /// <summary>A panel (system R 30, X 40 mOhm), its input and one output group whose cable feeds the consumer.</summary>
         private static ElGroupCable NewPanel(AcadNet net, ElConsumer consumer, ScsDbCableRef cableRef, out CaeFider input, out CaeFider group)
         {
             ElGroupCable._cableInfoService = new NoCableAllowances();
             var panel = new CaeShell { SystemR = 30, SystemX = 40, SystemR0 = 30, SystemX0 = 40, SystemZnull = 100 };
-            input = NewFider(FiderTypeEnum.INPUT_FIDER);
-            group = NewFider(FiderTypeEnum.OUTPUT_FIDER);
+            input = ElNetworkPassTests.NewFider(FiderTypeEnum.INPUT_FIDER);
+            group = ElNetworkPassTests.NewFider(FiderTypeEnum.OUTPUT_FIDER);
             panel.AddChild(input);
             panel.AddChild(group);
             net.AddVirtualNode(panel);
@@ -51,8 +39,8 @@ namespace Galmeria.Studio.Tests
             net.AddVirtualNode(group);
             var slave = new ElFiderSlave();
             consumer.AddChild(slave);
-            consumer.AcId = Id(4);
-            slave.AcId = Id(104);
+            consumer.AcId = ElNetworkPassTests.Id(4);
+            slave.AcId = ElNetworkPassTests.Id(104);
             ((IPort)group).AddSlave(new List<AcadMasterSlaveObject> { consumer });
             var groupNet = new ElGroupNet();
             var root = (ElGroupDevice)groupNet.Build(net, group);

@@ -15,7 +15,7 @@ namespace Galmeria.Studio.Tests.Electrica
     /// </summary>
     public class ElNetworkPassTests
     {
-        private static CaeFider NewFider(FiderTypeEnum type)
+        internal static CaeFider NewFider(FiderTypeEnum type)
         {
             var fider = new CaeFider();
             fider.AddChild(new ScsCableOut());
@@ -172,7 +172,7 @@ namespace Galmeria.Studio.Tests.Electrica
                 Assert.Equal(12.5 * 1000 / (VoltageData.ThreePhaseVoltage * Math.Sqrt(3)), input.CalcResult.IcalcNormal, 6);
             });
         }
-        private static GlobalId Id(uint low)
+        internal static GlobalId Id(uint low)
         {
             return new GlobalId { handle = new HandleId { low = low }, paperId = 1 };
         }
