@@ -98,11 +98,11 @@ namespace Galmeria.Studio
         }
 
         /// <summary>
-        /// A value-type argument fails the class constraint when the method is made generic.
+        /// Compares two items through the first one's IComparable&lt;T&gt; implementation.
         /// </summary>
-        private static int GenericCompare<T>(object obj, object other) where T : class
+        private static int GenericCompare<T>(object obj, object other)
         {
-            return ((IComparable<T>) obj).CompareTo(other as T);
+            return ((IComparable<T>) obj).CompareTo(other is T ? (T) other : default(T));
         }
     }
 }
