@@ -42,8 +42,8 @@ namespace Galmeria.Studio.Interpolation
                 return values[maxIndex];
             }
 
-            var valuePrev = values[index - 1];
-            var valueNext = values[index];
+            var valuePrev = arg - keys[index - 1];
+            var valueNext = keys[index] - arg;
             return (((-_a[index - 1] / 6) * (valueNext + _h[index]) * valuePrev + values[index - 1]) * valueNext +
                     ((-_a[index] / 6) * (valuePrev + _h[index]) * valueNext + values[index]) * valuePrev) / _h[index];
         }
@@ -59,7 +59,8 @@ namespace Galmeria.Studio.Interpolation
             var deltaArg = new double[count];
             for (var index = 0; index < count - 1; index++)
             {
-                deltaArg[index] = keys[index + 1] - keys[index];
+                deltaArg[index + 1] = keys[index + 1] - keys[index];
+                _h[index + 1] = deltaArg[index + 1];
             }
 
             var sub = new double[count - 1];
@@ -80,15 +81,18 @@ namespace Galmeria.Studio.Interpolation
         /// </summary>
         private void SolveMatrix(double[] sub, double[] dia, double[] sup)
         {
-            var count = sub.Length;
-            for (var index = 1; index < count; index++)
+            var count = sub.Length - 1;
+            for (var index = 2; index <= count; index++)
             {
                 sub[index] = sub[index] / dia[index - 1];
                 dia[index] = dia[index] - sub[index] * sup[index - 1];
                 _a[index] = _a[index] - sub[index] * _a[index - 1];
             }
-            _a[count] = _a[count] / dia[count];
-            for (int index = count - 2; index >= 0; index--)
+            if (count > 0)
+            {
+                _a[count] = _a[count] / dia[count];
+            }
+            for (int index = count - 1; index >= 1; index--)
             {
                 _a[index] = (_a[index] - sup[index] * _a[index + 1]) / dia[index];
             }
