@@ -98,6 +98,14 @@ namespace Galmeria.Utils.TaskRunner
 			{
 				return null;
 			}
+			catch (AggregateException)
+			{
+				if (!cancellationToken.IsCancellationRequested)
+				{
+					throw;
+				}
+				return null;
+			}
 		}
 	}
 }
