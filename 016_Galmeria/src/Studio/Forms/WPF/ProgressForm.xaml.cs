@@ -66,6 +66,8 @@ namespace Galmeria.Studio.Forms.WPF
         /// </summary>
         void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
             IsClosing = true;
             Close();
         }

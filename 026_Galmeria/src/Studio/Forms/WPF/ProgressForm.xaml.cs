@@ -63,7 +63,10 @@ namespace Galmeria.Studio.Forms.WPF {
       }
 
       private void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-         // Closes whether the job finished or threw; any error in the result is not shown.
+         // Closes whether the job finished or threw; an error in the result is shown first.
+         if (e.Error != null) {
+            MessageBox.Show(e.Error.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
+         }
          Close();
       }
 
