@@ -68,6 +68,8 @@ namespace Galmeria.Studio.WPF.DataGridObjects
         {
             byte[] argbVals = new byte[4];
             string clColor = cellContent as string;
+            if (clColor == null || clColor.Length < 9)
+                return;
             argbVals[0] = GetValFromHex(clColor.Substring(1, 2));
             argbVals[1] = GetValFromHex(clColor.Substring(3, 2));
             argbVals[2] = GetValFromHex(clColor.Substring(5, 2));
