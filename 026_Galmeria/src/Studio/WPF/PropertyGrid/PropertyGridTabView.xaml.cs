@@ -93,7 +93,8 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 
             // The first tab supplies the main grid, so refresh and event wiring go to it. This
             // assumes at least one tab was added.
-            _mainPropertyGrid = FindInVisualTreeDown((TabControl.Items[0] as TabItem).Content as DependencyObject, typeof(PropertyGridView)) as PropertyGridView;
+            _mainPropertyGrid = FindInVisualTreeDown((TabControl.Items[0] as TabItem).Content as DependencyObject, typeof(PropertyGridView)) as PropertyGridView
+                ?? ((TabControl.Items[0] as TabItem).Content is PropertyGridTabView ? ((PropertyGridTabView)(TabControl.Items[0] as TabItem).Content)._mainPropertyGrid : null);
             // The old index is restored only if it still fits the new tab count. For example,
             // index 3 with 2 tabs is dropped.
             if (selectedIndex < TabControl.Items.Count && selectedIndex >= 0)
@@ -169,7 +170,8 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             FillTabControl(tabs, selectedItems, typeDescriptor);
             FillObjectsTabControl(tabsObjects);
 
-            _mainPropertyGrid = FindInVisualTreeDown((TabControl.Items[0] as TabItem).Content as DependencyObject, typeof(PropertyGridView)) as PropertyGridView;
+            _mainPropertyGrid = FindInVisualTreeDown((TabControl.Items[0] as TabItem).Content as DependencyObject, typeof(PropertyGridView)) as PropertyGridView
+                ?? ((TabControl.Items[0] as TabItem).Content is PropertyGridTabView ? ((PropertyGridTabView)(TabControl.Items[0] as TabItem).Content)._mainPropertyGrid : null);
         }
 
         /// <summary>
@@ -370,7 +372,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             // receive them.
             add
             {
-                if (_mainPropertyGrid != null)
+                if (_mainPropertyGrid != null && Content == PropertyGrid)
                 {
                     _mainPropertyGrid.PropertyValueChanged += value;
                 }
@@ -389,7 +391,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             }
             remove
             {
-                if (_mainPropertyGrid != null)
+                if (_mainPropertyGrid != null && Content == PropertyGrid)
                 {
                     _mainPropertyGrid.PropertyValueChanged -= value;
                 }
