@@ -278,14 +278,17 @@ namespace Galmeria.Studio.WPF.PropertyGrid
       {
         INotifyCollectionChanged coll = e.OldValue as INotifyCollectionChanged;
         if (coll != null)
-          coll.CollectionChanged -= pgView.SelectedItemsChanged;
+          System.Collections.Specialized.CollectionChangedEventManager.RemoveListener(coll, pgView);
       }
 
       if (e.NewValue != null)
       {
         INotifyCollectionChanged coll = e.NewValue as INotifyCollectionChanged;
         if (coll != null)
-          coll.CollectionChanged += pgView.SelectedItemsChanged;
+          System.Collections.Specialized.CollectionChangedEventManager.AddListener(coll, pgView);
+        var list = e.NewValue as IList;
+        if (list != null)
+          pgView.SelectObjects(list.Cast<object>().ToArray());
       }
     }
 
@@ -437,6 +440,12 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 			if (managerType == typeof(PropertyChangedWeakEventManager))
 			{
 				PropertyGridPropertyChanged(sender, e as PropertyChangedEventArgs);
+				return true;
+			}
+
+			if (managerType == typeof(System.Collections.Specialized.CollectionChangedEventManager))
+			{
+				SelectedItemsChanged(sender, e as NotifyCollectionChangedEventArgs);
 				return true;
 			}
 
