@@ -24,6 +24,7 @@ namespace Galmeria.Wpf
             ((UpdateControl)_popup.Child).Message = updateMessage;
             ((UpdateControl)_popup.Child).UpdateSite = site;
             ((UpdateControl)_popup.Child).CloseButtonClicked += delegate { Close(); };
+            Closed += delegate { if (_timer != null) _timer.Dispose(); };
         }
 
         private void AutoUpdateWindow_OnLoaded(object sender, RoutedEventArgs e)
