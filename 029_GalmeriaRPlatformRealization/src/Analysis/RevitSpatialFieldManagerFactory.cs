@@ -35,9 +35,15 @@ namespace Galmeria.RPlatform.Realization.Analysis
 
             if (mWallSpatialFieldManager != null)
             {
-                // The lookup throws if the view already had a manager that was not created through
-                // this factory instance.
-                return new RevitSpatialFieldManager(mWallSpatialFieldManager, _primitiveManagers[mWallSpatialFieldManager.Id]);
+                // A manager that was not created through this factory instance gets a new primitive
+                // manager on first use.
+                if (!_primitiveManagers.TryGetValue(mWallSpatialFieldManager.Id, out var existingPrimitiveManager))
+                {
+                    existingPrimitiveManager = new SpatialFieldPrimitiveManager();
+                    _primitiveManagers.Add(mWallSpatialFieldManager.Id, existingPrimitiveManager);
+                }
+
+                return new RevitSpatialFieldManager(mWallSpatialFieldManager, existingPrimitiveManager);
             }
 
             var wallSpatialFieldManager =
