@@ -58,23 +58,16 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
         /// <summary>
         /// Unwraps each proxy to its Revit object and hands the whole unwrapped list to the action.
-        /// Exceptions from the action are swallowed, so the caller gets no error. With an empty
+        /// Exceptions from the action reach the caller. With an empty
         /// input the action is not invoked at all.
         /// </summary>
         private void DoAction(Action<IList<RevitGeometryObject>> action, IReadOnlyList<IGeometryObject> geometryObjects)
         {
             var revitObjects = geometryObjects.OfType<GeometryObject>().Select(o => o.RevitObject).ToList();
-            revitObjects.ForEach(s =>
+            if (revitObjects.Count > 0)
             {
-                try
-                {
-                    action.Invoke(revitObjects);
-                }
-                catch (Exception)
-                {
-                    // ignored
-                }
-            });
+                action.Invoke(revitObjects);
+            }
         }
     }
 }
