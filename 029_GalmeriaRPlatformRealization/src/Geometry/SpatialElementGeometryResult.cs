@@ -42,7 +42,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
 				}
 				else if (((RevitDocument)document).Document.GetElement(spatialElementBoundarySubface.SpatialBoundaryElement.LinkInstanceId) is RevitLinkInstance revitLinkInstance)
 				{
-					element = revitLinkInstance.GetLinkDocument().GetElement(spatialElementBoundarySubface.SpatialBoundaryElement.LinkedElementId);
+					element = revitLinkInstance.GetLinkDocument()?.GetElement(spatialElementBoundarySubface.SpatialBoundaryElement.LinkedElementId);
 				}
 
 				// Ceilings are reported as Roof; any other or unresolved element gives Undefined.
