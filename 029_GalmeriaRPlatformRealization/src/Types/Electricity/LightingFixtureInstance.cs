@@ -44,7 +44,7 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 		{
 			get
 			{
-				var param = ((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.KEYNOTE_PARAM);
+				var param = ((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.FBX_LIGHT_PHOTOMETRIC_FILE_CACHE);
 				// The value comes from the type, not the instance. A missing parameter gives null.
 				return param == null ? null : param.AsString();
 			}
@@ -54,7 +54,7 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 		{
 			get
 			{
-				var param = ((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.FUR_CORNER_ANGLE);
+				var param = ((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.FBX_LIGHT_SPOT_TILT_ANGLE);
 				// A missing parameter means no tilt.
 				return param == null ? Angle.Zero : Angle.FromRadians(param.AsDouble());
 			}
@@ -95,8 +95,16 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 		public ITransform GetLightSourceTransform()
 		{
 			var family = ((FamilyInstance)Element).Symbol.Family;
-			var lightFamily = LightFamily.GetLightFamily(Element.Document.EditFamily(family));
-			return new Galmeria.RPlatform.Realization.Geometry.Transform(lightFamily.GetLightSourceTransform());
+			var familyDocument = Element.Document.EditFamily(family);
+			try
+			{
+				var lightFamily = LightFamily.GetLightFamily(familyDocument);
+				return new Galmeria.RPlatform.Realization.Geometry.Transform(lightFamily.GetLightSourceTransform());
+			}
+			finally
+			{
+				familyDocument.Close(false);
+			}
 		}
 
 		#endregion
