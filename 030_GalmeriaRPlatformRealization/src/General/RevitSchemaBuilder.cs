@@ -19,30 +19,34 @@ internal sealed class RevitSchemaBuilder : IRevitSchemaBuilder
         SchemaBuilder.SetWriteAccessLevel(AccessLevel.Public);
     }
 
+    private RevitSchemaBuilder(SchemaBuilder schemaBuilder, bool keepAccessLevels)
+    {
+        SchemaBuilder = schemaBuilder;
+    }
+
     private SchemaBuilder SchemaBuilder { get; }
 
     #region IRevitSchemaBuilder Members
 
     public IRevitSchemaBuilder SetReadAccessLevel(RevitAccessLevel accessLevel)
     {
-        // Constructing the new wrapper also runs the constructor, which sets both levels back to
-        // public, so only the last setter call's level survives the wrap.
-        return new RevitSchemaBuilder(SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel()));
+        // The new wrapper is built without the public defaults, so the levels already set are kept.
+        return new RevitSchemaBuilder(SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel()), true);
     }
 
     public IRevitSchemaBuilder SetWriteAccessLevel(RevitAccessLevel accessLevel)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel()));
+        return new RevitSchemaBuilder(SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel()), true);
     }
 
     public IRevitSchemaBuilder SetVendorId(string vendorId)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetVendorId(vendorId));
+        return new RevitSchemaBuilder(SchemaBuilder.SetVendorId(vendorId), true);
     }
 
     public IRevitSchemaBuilder SetSchemaName(string schemaName)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetSchemaName(schemaName));
+        return new RevitSchemaBuilder(SchemaBuilder.SetSchemaName(schemaName), true);
     }
 
     public IRevitFieldBuilder AddSimpleField<T>(string fieldName)
