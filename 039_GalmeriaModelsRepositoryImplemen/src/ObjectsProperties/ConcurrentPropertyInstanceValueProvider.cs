@@ -201,7 +201,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                                 currentFieldId,
                                 new EvaluatedValue
                                 (
-                                    instanceId.TypedValue.AppendToTop(fieldId.FamilyId.ContextId.TrimTail(depth)),
+                                    instanceId.TypedValue.AppendToTop(currentFieldId.FamilyId.ContextId.TrimTail(depth)),
                                     instanceId.ValueType,
                                     rangeValues
                                 )
@@ -222,6 +222,8 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                                 if (context.Visited.Contains(currentFieldId))
                                 {
                                     _ = context.Stack.Pop();
+                                    // A dependency's missing dependencies are not carried over:
+                                    // CheckState would refuse this field's own value for them.
                                     evaluationState = ValueWithDependenciesEvaluate
                                     (
                                         valueWithDependencies,
@@ -231,7 +233,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                                         depth,
                                         indirectDependencies,
                                         out evaluationDependencies
-                                    );
+                                    ) ?? (evaluationState == PropertyEvaluationState.MissingDependencies ? null : evaluationState);
                                 }
                                 else if (!TryAddDependencyInstanceFieldIds(connectionDataAccess, context, currentFieldId, valueWithDependencies, depth))
                                 {
