@@ -30,9 +30,9 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties {
         public InstanceFieldId FieldId => _serializedValueInstance.FieldId;
 
         /// <summary>
-        /// This is the wrapped instance's type, the serialized type, not TProperty.
+        /// This is the presented type, TProperty, not the wrapped instance's serialized type.
         /// </summary>
-        public Type ValueType => _serializedValueInstance.ValueType;
+        public Type ValueType => typeof(TProperty);
 
         public IPropertyDescription PropertyDescription => _serializedValueInstance.PropertyDescription;
 
