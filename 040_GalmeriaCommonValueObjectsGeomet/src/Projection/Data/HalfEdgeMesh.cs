@@ -392,11 +392,16 @@ public sealed class HalfEdgeMesh
                 if (uniqueNormals.Count > 1)
                 {
                     // Groups are weighted equally here; the summed areas are not used. Two
-                    // opposite normals sum to zero, and normalizing that gives NaN.
+                    // opposite normals sum to zero, so the first group's normal is used then.
                     Vector3 avgNormal = Vector3.Zero;
                     for (int i = 0; i < uniqueNormals.Count; i++)
                     {
                         avgNormal += Vector3.Normalize(uniqueNormals[i]);
+                    }
+
+                    if (avgNormal.Length() < float.Epsilon)
+                    {
+                        return uniqueNormals[0];
                     }
 
                     avgNormal = Vector3.Normalize(avgNormal);
