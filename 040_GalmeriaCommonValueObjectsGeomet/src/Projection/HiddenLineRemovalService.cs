@@ -86,9 +86,9 @@ internal sealed class HiddenLineRemover
                 ? System.Numerics.Vector3.UnitY
                 : System.Numerics.Vector3.UnitZ;
             System.Numerics.Vector3 viewRight = System.Numerics.Vector3.Normalize(System.Numerics.Vector3.Cross(tempUp, viewDirection));
-            // Recomputed so that up is perpendicular to both the view and right axes; it is not
-            // normalized, so its length follows that of viewDirection.
-            tempUp = System.Numerics.Vector3.Cross(viewDirection, viewRight);
+            // Recomputed so that up is perpendicular to both the view and right axes; the view
+            // direction is normalized here, so up is unit length whatever its length.
+            tempUp = System.Numerics.Vector3.Cross(System.Numerics.Vector3.Normalize(viewDirection), viewRight);
 
             foreach (OriginalEdge e in edgeEnumerable)
             {

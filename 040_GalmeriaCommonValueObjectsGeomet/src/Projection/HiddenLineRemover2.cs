@@ -43,9 +43,9 @@ internal sealed class HiddenLineRemover2
             // product below stays well away from zero before normalizing.
             var worldUp = Math.Abs(viewDirection.Y) < 0.9f ? Vector3.UnitY : Vector3.UnitZ;
             var right = Vector3.Normalize(Vector3.Cross(worldUp, viewDirection));
-            // The view direction is not normalized here, so up is unit length only when
-            // viewDirection is.
-            var up = Vector3.Cross(viewDirection, right);
+            // The view direction is normalized here, so up is unit length whatever the
+            // length of viewDirection.
+            var up = Vector3.Cross(Vector3.Normalize(viewDirection), right);
 
             foreach (var edge in sigEdges)
             {
