@@ -317,7 +317,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 			Span<float> p2YSpan = cell.EndY.AsSpan(i, Vector256<float>.Count);
 			Span<int> globalISpan = cell.GlobalIndices.AsSpan(i, Vector256<float>.Count);
 
-			for (int j = i + Vector256<float>.Count; j < cellCount; j += Vector256<float>.Count)
+			for (int j = i; j < cellCount; j += Vector256<float>.Count)
 			{
 				//load the vector of the second segment
 				Span<float> p3XSpan = cell.StartX.AsSpan(j, Vector256<float>.Count);
@@ -369,9 +369,9 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 
 									//calculate the determinant and compute its inverse
 									Vector256<float> det = Avx.Subtract(Avx.Multiply(dx1aVec, dy2), Avx.Multiply(dy1aVec, dx2));
-									// AndNot clears the sign bit of negative lanes, which gives
+									// AndNot with -0 clears the sign bit of every lane, which gives
 									// the absolute value of det.
-									Vector256<float> absDet = Avx.AndNot(Avx.CompareLessThan(det, Vector256<float>.Zero), det);
+									Vector256<float> absDet = Avx.AndNot(Vector256.Create(-0f), det);
 									Vector256<float> epsilon = Vector256.Create(1e-7f);
 									Vector256<float> nonZeroMask = Avx.CompareGreaterThan(absDet, epsilon);
 
@@ -400,7 +400,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 										// A set mask lane has all bits set, which reads as NaN,
 										// and NaN compares unequal to 0, so the lane counts as a
 										// hit.
-										if (combinedMask.GetElement(b) != 0)
+										if ((j != i || b > a) && combinedMask.GetElement(b) != 0)
 										{
 											float uVal = u.GetElement(b);
 											float vVal = v.GetElement(b);
@@ -447,7 +447,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 			Span<float> p2YSpan = cell.EndY.AsSpan(blockIndex, vectorSize);
 			Span<int> globalISpan = cell.GlobalIndices.AsSpan(blockIndex, vectorSize);
 
-			int blockJIndex = blockIndex + vectorSize;
+			int blockJIndex = blockIndex;
 			while (blockJIndex < cellCount)
 			{
 				Span<float> p3XSpan = cell.StartX.AsSpan(blockJIndex, vectorSize);
@@ -487,7 +487,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 					int globalIA = globalISpan[i];
 					for (int k = 0; k < vectorSize; k++)
 					{
-						if (nonParallelEdgesMask[k] == 0)
+						if (nonParallelEdgesMask[k] == 0 || (blockJIndex == blockIndex && k <= i))
 						{
 							//don't check parallels
 							continue;
@@ -609,11 +609,11 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 							// positions where the shared part begins and ends.
 							foreach (Vector2 overlapPoint in ElementsEnumerable.Create(overlapStart, overlapEnd))
 							{
-								//calculate the parameter for the current (canonical) edge
-								float currentParam = GetSegmentParameter(canonicalStart, canonicalEnd, overlapPoint);
+								//calculate the parameter for the current edge in its own direction
+								float currentParam = GetSegmentParameter(edges[originalIndex].Start, edges[originalIndex].End, overlapPoint);
 
-								//calculate the parameter for the other (canonical) edge
-								float otherParam = GetSegmentParameter(otherCanonicalStart, otherCanonicalEnd, overlapPoint);
+								//calculate the parameter for the other edge in its own direction
+								float otherParam = GetSegmentParameter(edges[otherOriginalIndex].Start, edges[otherOriginalIndex].End, overlapPoint);
 
 								//add parameters with tolerance for endpoints
 								if (currentParam is >= -1e-7f and <= 1f + 1e-7f)
