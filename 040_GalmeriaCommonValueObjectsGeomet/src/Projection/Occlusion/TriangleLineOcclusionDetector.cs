@@ -13,6 +13,8 @@ internal sealed class TriangleLineOcclusionDetector : ITriangleLineOcclusionDete
 	private readonly UniformGrid2D _spatialIndex = new( 0.1f );
 
 	public void TestOcclusion<TContext>( Intersections.Intersections intersections, Vector3 viewDirection, Action<TContext, Segment> visibleHandle, TContext ctx, CancellationToken cancellationToken = default ) {
+		if ( intersections.Count == 0 )
+			return;
 		// Range partitioning hands each worker a contiguous batch of intersection indices.
 		var partitioner = Partitioner.Create( 0, intersections.Count );
 		// visibleHandle is called concurrently from several threads, so it and ctx must tolerate
