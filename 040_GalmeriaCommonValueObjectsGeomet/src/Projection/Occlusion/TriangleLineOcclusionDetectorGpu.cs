@@ -156,15 +156,17 @@ public sealed partial class TriangleLineOcclusionDetectorGpu : ITriangleLineOccl
         _commandQueue = CreateCommandQueue(_cl, _context, ref device);
         if (_commandQueue == IntPtr.Zero)
         {
-            // On failure the handles are released but the fields keep their values, and later
+            // On failure the handles are released and the fields are reset to zero, and later
             // checks look only at _kernel and _commandQueue.
             Cleanup(_cl, _context, _commandQueue, _program, _kernel);
+            _context = _commandQueue = _program = _kernel = 0;
             return;
         }
         _program = CreateProgram(_cl, _context, device, KernelSource);
         if (_program == IntPtr.Zero)
         {
             Cleanup(_cl, _context, _commandQueue, _program, _kernel);
+            _context = _commandQueue = _program = _kernel = 0;
             return;
         }
         _kernel = _cl.CreateKernel(_program, "test_occlusion_bvh_batch", null);
@@ -172,6 +174,7 @@ public sealed partial class TriangleLineOcclusionDetectorGpu : ITriangleLineOccl
         {
             Console.WriteLine("Failed to create kernel");
             Cleanup(_cl, _context, _commandQueue, _program, _kernel);
+            _context = _commandQueue = _program = _kernel = 0;
             return;
         }
     }
@@ -421,7 +424,7 @@ public sealed partial class TriangleLineOcclusionDetectorGpu : ITriangleLineOccl
         var occlusion = TestOcclusion(segments, viewDirection, cancellationToken);
         for (int i = 0; i < segments.Count; i++)
         {
-            if (!occlusion[i])
+            if (i >= occlusion.Count || !occlusion[i])
                 visibleHandle(ctx, segments[i]);
         }
     }
@@ -456,13 +459,15 @@ public sealed partial class TriangleLineOcclusionDetectorGpu : ITriangleLineOccl
         }
         _bvhNodeCount = 0;
         _bvhTriangleCount = 0;
+        _nodes = null;
+        _triangles = null;
 
         // Build BVH
         var accelerator = new BvhAccelerator(triangles);
         accelerator.SerializeForGpu(out var gpuNodes, out var gpuTriangles);
 
         // Both counts are reset and the old buffers released before this point, so an empty scene
-        // leaves no BVH bound; _nodes and _triangles still keep the previous arrays.
+        // leaves no BVH bound; _nodes and _triangles are cleared as well.
         if (gpuNodes.Length == 0 || gpuTriangles.Length == 0)
         {
             // No geometry to upload
