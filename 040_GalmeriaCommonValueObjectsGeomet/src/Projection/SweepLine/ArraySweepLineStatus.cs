@@ -85,12 +85,28 @@ public sealed class ArraySweepLineStatus : ISweepLineStatus
             var mid = left + (right - left) / 2;
             var compare = CompareEdgesAtY(_edges[mid], edge, _currentY);
             // A comparison of zero does not prove identity, so a reference check is needed too. If
-            // equal-keyed edges sit next to each other, the search can miss the target and return
-            // -1.
-            if (compare == 0 && ReferenceEquals(_edges[mid], edge))
+            // equal-keyed edges sit next to each other, the whole run of equal keys is scanned.
+            if (compare == 0)
             {
-                _lastInsertionIndex = mid;
-                return mid;
+                for (var i = mid; i >= 0 && CompareEdgesAtY(_edges[i], edge, _currentY) == 0; i--)
+                {
+                    if (ReferenceEquals(_edges[i], edge))
+                    {
+                        _lastInsertionIndex = i;
+                        return i;
+                    }
+                }
+
+                for (var i = mid + 1; i < _edges.Count && CompareEdgesAtY(_edges[i], edge, _currentY) == 0; i++)
+                {
+                    if (ReferenceEquals(_edges[i], edge))
+                    {
+                        _lastInsertionIndex = i;
+                        return i;
+                    }
+                }
+
+                break;
             }
 
             if (compare < 0) left = mid + 1;
