@@ -30,6 +30,9 @@ internal sealed class EdgeSpatialHashGrid
     /// coordinates so they start at zero.
     /// </summary>
     private Vector2Int _gridSize;
+    private int _gridWidth;
+    private int _gridHeight;
+    private readonly List<ProjectedEdge> _edges = new();
     private Vector2 _min;
     private Vector2 _max;
     private bool _boundsInitialized;
@@ -75,6 +78,7 @@ internal sealed class EdgeSpatialHashGrid
             _grid = null!;
         }
 
+        _edges.Clear();
         _boundsInitialized = false;
     }
 
@@ -110,6 +114,9 @@ internal sealed class EdgeSpatialHashGrid
             for (var x = cellMin.X - _gridSize.X; x <= cellMax.X - _gridSize.X; x++)
                 AddEdgeToCell(edge, x, y);
         }
+
+        if (edge.IsVertical || edge.IsHorizontal)
+            _edges.Add(edge);
     }
 
     /// <summary>
@@ -138,18 +145,22 @@ internal sealed class EdgeSpatialHashGrid
                 continue;
 
             // Вычисляем индекс для массива
-            var index = xCell;
-            // The rented array can be longer than requested, so the length check alone does not
-            // prove a slot was ever filled.
-            if (index >= _grid.Length)
-                continue;
+            for (var yCell = 0; yCell < _gridHeight; yCell++)
+            {
+                var index = yCell * _gridWidth + xCell;
+                // The rented array can be longer than requested, so the length check alone does not
+                // prove a slot was ever filled.
+                if (index >= _grid.Length)
+                    continue;
 
-            var list = _grid[index];
-            if (list == null) continue;
+                var list = _grid[index];
+                if (list == null) continue;
 
-            foreach (var edge in list)
-                if (edge.IsVertical && edge.Start.X >= minX - _epsilon && edge.Start.X <= maxX + _epsilon)
-                    result.Add(edge);
+                foreach (var edge in list)
+                    if (edge.IsVertical && edge.Start.X >= minX - _epsilon && edge.Start.X <= maxX + _epsilon
+                        && GetCellCoord(Math.Min(edge.Start.Y, edge.End.Y)) - _gridSize.Y == yCell)
+                        result.Add(edge);
+            }
         }
 
         return result;
@@ -204,28 +215,40 @@ internal sealed class EdgeSpatialHashGrid
     }
 
     /// <summary>
-    /// The size is fixed from the bounds known on the first call. Points added later that widen the
-    /// bounds do not resize the array, and the index checks in AddEdgeToCell drop cells that fall
-    /// outside it.
+    /// The size is taken from the current bounds. When later points widen the bounds past the
+    /// array, the grid is rebuilt and the stored edges are placed again.
     /// </summary>
     private void EnsureGridInitialized()
     {
-        if (_grid != null)
-            return;
-
         // Добавляем 1 для включения границ
         var minCellX = GetCellCoord(_min.X);
         var maxCellX = GetCellCoord(_max.X);
         var minCellY = GetCellCoord(_min.Y);
         var maxCellY = GetCellCoord(_max.Y);
+        if (_grid != null && minCellX >= _gridSize.X && minCellY >= _gridSize.Y &&
+            maxCellX - _gridSize.X < _gridWidth && maxCellY - _gridSize.Y < _gridHeight)
+            return;
+
+        var storedEdges = _edges.ToArray();
+        if (_grid != null)
+        {
+            Clear();
+            _boundsInitialized = true;
+        }
+
         _gridSize = new Vector2Int(minCellX, minCellY);
         var width = maxCellX - minCellX + 1;
         var height = maxCellY - minCellY + 1;
+        _gridWidth = width;
+        _gridHeight = height;
         // Row-major cell count. For example, X cells 2..4 and Y cells 0..1 give 3 * 2 = 6.
         var gridSize = width * height;
         
         // Rent may return a longer array whose slots still hold values from an earlier use.
         _grid = ArrayPool<List<ProjectedEdge>>.Shared.Rent(gridSize);
+
+        foreach (var storedEdge in storedEdges)
+            AddEdge(storedEdge);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -234,9 +257,8 @@ internal sealed class EdgeSpatialHashGrid
         if (_grid == null)
             return;
 
-        // This row width uses the current maximum X, which can differ from the width used when the
-        // array was sized.
-        var maxCellX = GetCellCoord(_max.X) - _gridSize.X + 1;
+        // This row width is the width used when the array was sized.
+        var maxCellX = _gridWidth;
         var index = y * maxCellX + x;
         // Out-of-range cells are skipped silently, so the edge is simply not stored in them.
         if (index < 0 || index >= _grid.Length)
