@@ -42,13 +42,13 @@ public static class IntGeometryUtils
     {
         var d1 = new IntVector2(a2.X - a1.X, a2.Y - a1.Y);
         var d2 = new IntVector2(b2.X - b1.X, b2.Y - b1.Y);
-        long denominator = d1.X * d2.Y - d1.Y * d2.X;
+        long denominator = (long)d1.X * d2.Y - (long)d1.Y * d2.X;
         // Parallel or collinear segments give no single point and return null.
         if (denominator == 0) return null;
         var diff = new IntVector2(b1.X - a1.X, b1.Y - a1.Y);
-        var t = new Rational(diff.X * d2.Y - diff.Y * d2.X, denominator);
+        var t = new Rational((long)diff.X * d2.Y - (long)diff.Y * d2.X, denominator);
         if (t < Rational.Zero || t > Rational.One) return null;
-        var u = new Rational(diff.X * d1.Y - diff.Y * d1.X, denominator);
+        var u = new Rational((long)diff.X * d1.Y - (long)diff.Y * d1.X, denominator);
         if (u < Rational.Zero || u > Rational.One) return null;
         // Integer division in Interpolate truncates toward zero, so a fractional crossing is
         // rounded to a grid point here.

@@ -11,7 +11,7 @@ public static class IntVector2Extensions
 
     // Псевдоскаляр векторного произведения для проверки ориентации
     public static long Orientation(IntVector2 a, IntVector2 b, IntVector2 c) =>
-        (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
+        (long)(b.X - a.X) * (c.Y - a.Y) - (long)(b.Y - a.Y) * (c.X - a.X);
 
     // Безопасное вычисление параметра t с проверкой деления на ноль
     public static Rational GetSegmentParameter(IntVector2 point, IntVector2 start, IntVector2 end)
