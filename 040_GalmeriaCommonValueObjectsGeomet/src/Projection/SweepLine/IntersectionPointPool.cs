@@ -11,7 +11,7 @@ internal sealed class IntersectionPointPool
     private readonly ConcurrentBag<IntersectionPoint> _pool = new();
 
     /// <summary>
-    /// A reused item is reset to the given point. A newly created item is not given the point.
+    /// A reused item is reset to the given point. A newly created item is also set to the point.
     /// </summary>
     public IntersectionPoint Rent(Vector2 point)
     {
@@ -21,7 +21,9 @@ internal sealed class IntersectionPointPool
             return item;
         }
 
-        return new IntersectionPoint();
+        var created = new IntersectionPoint();
+        created.Reset(point);
+        return created;
     }
 
     public void Return(IntersectionPoint item)
