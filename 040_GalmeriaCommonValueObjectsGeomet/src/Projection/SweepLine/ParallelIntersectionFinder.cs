@@ -309,7 +309,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
             var ay2 = cell.EndY.AsSpan(i, 8);
             var indicesA = cell.GlobalIndices.AsSpan(i, 8);
 
-            for (int j = i + 8; j < count; j += 8)
+            for (int j = i; j < count; j += 8)
             {
                 var bx1 = cell.StartX.AsSpan(j, 8);
                 var by1 = cell.StartY.AsSpan(j, 8);
@@ -344,10 +344,9 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 
                         var vDet = Avx.Subtract(Avx.Multiply(vPx, vSy), Avx.Multiply(vPy, vSx));
 
-                        // AndNot of the negative mask with the value clears the whole value in
-                        // negative lanes. This comparison mask only decides which lanes keep a
-                        // result.
-                        var vAbsDet = Avx.AndNot(Avx.CompareLessThan(vDet, Vector256<float>.Zero), vDet);
+                        // AndNot of the sign-bit mask with the value clears only the sign bit,
+                        // giving the absolute value in every lane.
+                        var vAbsDet = Avx.AndNot(Vector256.Create(-0.0f), vDet);
 
                         var vEpsilon = Vector256.Create(1e-7f);
                         var vEpsMask = Avx.CompareGreaterThan(vAbsDet, vEpsilon);
@@ -380,6 +379,8 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
                             // true comparison lane has every bit set, so a zero element means at
                             // least one test failed.
                             if (mask.GetElement(lane) == 0)
+                                continue;
+                            if (j + lane <= i + k)
                                 continue;
                             
                             float finalT = vT.GetElement(lane);
@@ -419,7 +420,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
             var ay2 = cell.EndY.AsSpan(i, maxVectorSize);
             var indicesA = cell.GlobalIndices.AsSpan(i, maxVectorSize);
 
-            for (int j = i + maxVectorSize; j < count; j += maxVectorSize)
+            for (int j = i; j < count; j += maxVectorSize)
             {
                 var bx1 = cell.StartX.AsSpan(j, maxVectorSize);
                 var by1 = cell.StartY.AsSpan(j, maxVectorSize);
@@ -463,6 +464,7 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
                     for(int l=0; l < maxVectorSize; l++)
                     {
                         if (isNonZero[l] == 0) continue;
+                        if (j + l <= i + k) continue;
                         var finalT = t[l];
                         var finalU = u[l];
 
@@ -561,9 +563,9 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
                         
                         foreach (var point in new[] { overlapStart, overlapEnd })
                         {
-                            float t1 = GetSegmentParameter(curr.Start, curr.End, point);
+                            float t1 = GetSegmentParameter(edges[curr.Index].Start, edges[curr.Index].End, point);
                         
-                            float t2 = GetSegmentParameter(prev.Start2, prev.End2, point);
+                            float t2 = GetSegmentParameter(edges[prev.Index].Start, edges[prev.Index].End, point);
                             
                             // The slack accepts parameters that fall just outside 0..1 through
                             // rounding. Overlap ends lie on both segments, so they should fall
