@@ -28,8 +28,11 @@ public sealed class SweepLineAlgorithmParallel : ISweepLineAlgorithm
         var events = new List<Event>(edges.Count * 2);
         foreach (var edge in edges)
         {
-            events.Add(new Event(edge.Start.Y, edge.Start.X, EventType.Start, edge));
-            events.Add(new Event(edge.End.Y, edge.End.X, EventType.End, edge));
+            var startFirst = edge.Start.Y < edge.End.Y || (edge.Start.Y == edge.End.Y && edge.Start.X <= edge.End.X);
+            var first = startFirst ? edge.Start : edge.End;
+            var last = startFirst ? edge.End : edge.Start;
+            events.Add(new Event(first.Y, first.X, EventType.Start, edge));
+            events.Add(new Event(last.Y, last.X, EventType.End, edge));
         }
 
         // Orders by Y, then X, then Start before End. A Start and an End at the same point sort in
