@@ -289,7 +289,8 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
 
         private void FixTreeAfterDeletionNullNode(EdgeNode parent)
         {
-            var node = parent;
+            EdgeNode? node = null;
+            EdgeNode? nodeParent = parent;
             // A null left slot means the removed node hung on the left. This guess is ambiguous
             // when both children are null.
             bool isLeftChild = (parent.Left == null);
@@ -299,16 +300,16 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                 if (isLeftChild)
                 {
                     // Случай когда удаляемый узел является левым ребенком
-                    var sibling = node?.Parent?.Right;
+                    var sibling = nodeParent?.Right;
                     if (sibling == null) break;
 
                     // Случай 1: Красный брат
                     if (sibling.IsRed)
                     {
                         sibling.IsRed = false;
-                        node!.Parent!.IsRed = true;
-                        RotateLeft(node.Parent);
-                        sibling = node.Parent.Right;
+                        nodeParent!.IsRed = true;
+                        RotateLeft(nodeParent);
+                        sibling = nodeParent.Right;
                     }
 
                     if (sibling == null) break;
@@ -317,7 +318,8 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                     if (IsBlack(sibling.Left) && IsBlack(sibling.Right))
                     {
                         sibling.IsRed = true;
-                        node = node!.Parent!;
+                        node = nodeParent!;
+                        nodeParent = node.Parent;
                         isLeftChild = node?.Parent?.Left == node;
                     }
                     else
@@ -329,18 +331,18 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                                 sibling.Left.IsRed = false;
                             sibling.IsRed = true;
                             RotateRight(sibling);
-                            sibling = node!.Parent?.Right;
+                            sibling = nodeParent!.Right;
                         }
 
                         // Случай 4: Красный правый ребенок брата
                         if (sibling != null)
                         {
-                            sibling.IsRed = node?.Parent?.IsRed ?? false;
-                            if (node?.Parent != null)
-                                node.Parent.IsRed = false;
+                            sibling.IsRed = nodeParent?.IsRed ?? false;
+                            if (nodeParent != null)
+                                nodeParent.IsRed = false;
                             if (sibling.Right != null)
                                 sibling.Right.IsRed = false;
-                            RotateLeft(node!.Parent);
+                            RotateLeft(nodeParent!);
                         }
                         // After the final rotation the tree is balanced, so the loop ends by
                         // jumping to the root.
@@ -350,16 +352,16 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                 else
                 {
                     // Случай когда удаляемый узел является правым ребенком
-                    var sibling = node?.Parent?.Left;
+                    var sibling = nodeParent?.Left;
                     if (sibling == null) break;
 
                     // Случай 1: Красный брат
                     if (sibling.IsRed)
                     {
                         sibling.IsRed = false;
-                        node!.Parent!.IsRed = true;
-                        RotateRight(node.Parent);
-                        sibling = node.Parent.Left;
+                        nodeParent!.IsRed = true;
+                        RotateRight(nodeParent);
+                        sibling = nodeParent.Left;
                     }
 
                     if (sibling == null) break;
@@ -368,7 +370,8 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                     if (IsBlack(sibling.Right) && IsBlack(sibling.Left))
                     {
                         sibling.IsRed = true;
-                        node = node!.Parent!;
+                        node = nodeParent!;
+                        nodeParent = node.Parent;
                         isLeftChild = node?.Parent?.Left == node;
                     }
                     else
@@ -380,18 +383,18 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
                                 sibling.Right.IsRed = false;
                             sibling.IsRed = true;
                             RotateLeft(sibling);
-                            sibling = node!.Parent?.Left;
+                            sibling = nodeParent!.Left;
                         }
 
                         // Случай 4: Красный левый ребенок брата
                         if (sibling != null)
                         {
-                            sibling.IsRed = node?.Parent?.IsRed ?? false;
-                            if (node?.Parent != null)
-                                node.Parent.IsRed = false;
+                            sibling.IsRed = nodeParent?.IsRed ?? false;
+                            if (nodeParent != null)
+                                nodeParent.IsRed = false;
                             if (sibling.Left != null)
                                 sibling.Left.IsRed = false;
-                            RotateRight(node!.Parent);
+                            RotateRight(nodeParent!);
                         }
                         node = _root;
                     }
@@ -399,7 +402,8 @@ namespace Galmeria.Common.ValueObjects.Geometry.Projection.SweepLine
             }
 
             // Устанавливаем текущий узел как черный
-            node!.IsRed = false;
+            if (node != null)
+                node.IsRed = false;
         }
 
         /// <summary>
