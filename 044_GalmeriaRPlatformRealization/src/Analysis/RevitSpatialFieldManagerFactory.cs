@@ -24,11 +24,17 @@ namespace Galmeria.RPlatform.Realization.Analysis
 		{
 			Guard.ThrowIf.Argument.IsNull(revitView, nameof(revitView));
 			var fieldManager = Autodesk.Revit.DB.Analysis.SpatialFieldManager.GetSpatialFieldManager(((RevitView) revitView).View);
-			// An existing manager is looked up by id in the cache, so a manager not created
-			// through this factory makes the indexer throw.
+			// An existing manager is looked up by id in the cache; a manager not created
+			// through this factory gets a new primitive manager.
 			if (fieldManager is not null)
 			{
-				return new RevitSpatialFieldManager(fieldManager, _primitiveManagers[fieldManager.Id]);
+				if (!_primitiveManagers.TryGetValue(fieldManager.Id, out var existingPrimitiveManager))
+				{
+					existingPrimitiveManager = new SpatialFieldPrimitiveManager();
+					_primitiveManagers.Add(fieldManager.Id, existingPrimitiveManager);
+				}
+
+				return new RevitSpatialFieldManager(fieldManager, existingPrimitiveManager);
 			}
 
 			var newSpatialFieldManager = Autodesk.Revit.DB.Analysis.SpatialFieldManager.CreateSpatialFieldManager(

@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
 using Galmeria.RBim.RPlatform.General;
+using Galmeria.RPlatform.Realization.Analysis;
 using Galmeria.RPlatform.Realization.General;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using StorageType = Autodesk.Revit.DB.StorageType;
@@ -54,6 +56,21 @@ namespace Galmeria.RBim.Tests.RevitLine
 
             Assert.Contains(TaskDialog.Shown, shown => shown.EndsWith("Параметр не найден"));
             Assert.Equal(2.5, document.GetElement(new ElementId(element.Id.Id)).get_Parameter(SharedGuid).AsDouble());
+        }
+
+        [Fact]
+        public void AFieldManagerMadeOutsideTheFactoryIsReturnedForItsView()
+        {
+            var document = new Document(new Application());
+            document.ActiveView = document.Add(new View { Name = "View 1" });
+            using (var transaction = new Transaction(document, "field"))
+            {
+                transaction.Start();
+                SpatialFieldManager.CreateSpatialFieldManager(document.ActiveView, 1);
+                transaction.Commit();
+            }
+
+            Assert.NotNull(RevitSpatialFieldManagerFactory.Instance.GetOrCreateSpatialFieldManager(new RevitDocument(document).ActiveView, 1));
         }
     }
 }
