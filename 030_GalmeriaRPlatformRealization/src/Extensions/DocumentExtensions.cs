@@ -41,13 +41,19 @@ namespace Galmeria.RPlatform.Realization.Extensions
                 definitions[definition.GUID] = definition;
             }
 
-            // Throws KeyNotFoundException if the GUID is not defined in the add-in's parameter
-            // file.
-            var sharedParameter = definitions[parameterName];
-            // This modifies the document, so the caller must have a transaction open.
-            var result = SharedParameterElement.Create(document, sharedParameter);
-            document.Application.SharedParametersFilename = applicationInitialValue;
-            return result;
+            try
+            {
+                // Throws KeyNotFoundException if the GUID is not defined in the add-in's parameter
+                // file.
+                var sharedParameter = definitions[parameterName];
+                // This modifies the document, so the caller must have a transaction open.
+                return SharedParameterElement.Create(document, sharedParameter);
+            }
+            finally
+            {
+                // The user's setting is put back even when the lookup or the creation throws.
+                document.Application.SharedParametersFilename = applicationInitialValue;
+            }
         }
     }
 }

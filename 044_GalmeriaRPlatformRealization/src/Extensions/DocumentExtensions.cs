@@ -46,13 +46,19 @@ namespace Galmeria.RPlatform.Realization.Extensions
                     externalDefinitions[ed.GUID] = ed;
             }
 
-            // An unknown GUID throws KeyNotFoundException, and in that case the original path is
-            // not put back.
-            var definition = externalDefinitions[parameterName];
-            var sp = SharedParameterElement.Create(document, definition);
-            // The path is put back only after the element has been created.
-            document.Application.SharedParametersFilename = originalFile;
-            return sp;
+            // An unknown GUID throws KeyNotFoundException; the original path is put back in any
+            // case.
+            try
+            {
+                var definition = externalDefinitions[parameterName];
+                var sp = SharedParameterElement.Create(document, definition);
+                return sp;
+            }
+            finally
+            {
+                // The path is put back whether or not the element has been created.
+                document.Application.SharedParametersFilename = originalFile;
+            }
         }
         #endregion
     }
