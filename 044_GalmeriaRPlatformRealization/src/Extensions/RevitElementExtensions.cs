@@ -48,9 +48,13 @@ namespace Galmeria.RPlatform.Realization.Extensions
             Guard.ThrowIf.Argument.IsNull(document, nameof(document));
 
             var geometryOption = document.Application.Create.NewGeometryOptions();
-            // Only the first top-level solid is used; solids nested inside geometry instances are
-            // not looked at.
-            var solid = element.get_Geometry(geometryOption).OfType<Solid>().FirstOrDefault();
+            // Only the first solid with volume is used; solids nested inside geometry instances
+            // (family instances) are looked at too.
+            var solid = element.get_Geometry(geometryOption)
+                .SelectMany(o => o is GeometryInstance instance ? instance.GetInstanceGeometry() : (IEnumerable<GeometryObject>) new[] { o })
+                .OfType<Solid>().FirstOrDefault(s => s.Volume > 0);
+            if (solid == null)
+                return Enumerable.Empty<Element>();
 
             var collector = new FilteredElementCollector(document);
             collector.WhereElementIsNotElementType();
@@ -73,7 +77,11 @@ namespace Galmeria.RPlatform.Realization.Extensions
             Guard.ThrowIf.Argument.IsNull(elementsCategories, nameof(elementsCategories));
 
             var geometryOption = document.Application.Create.NewGeometryOptions();
-            var solid = element.get_Geometry(geometryOption).OfType<Solid>().FirstOrDefault();
+            var solid = element.get_Geometry(geometryOption)
+                .SelectMany(o => o is GeometryInstance instance ? instance.GetInstanceGeometry() : (IEnumerable<GeometryObject>) new[] { o })
+                .OfType<Solid>().FirstOrDefault(s => s.Volume > 0);
+            if (solid == null)
+                return Enumerable.Empty<Element>();
 
             var collector = new FilteredElementCollector(document);
             collector.WhereElementIsNotElementType();

@@ -202,6 +202,9 @@ namespace Autodesk.Revit.DB
         public double SurfaceArea => Faces.Cast<Face>().Sum(f => f.Area);
         public FaceArray Faces { get; } = new FaceArray();
 
+        /// <summary>Stand-in: a solid without faces is empty (0); the volume of any other needs Revit's geometry kernel.</summary>
+        public double Volume => Faces.Items.Count == 0 ? 0.0 : throw StandIn.NotAvailable("Solid.Volume");
+
         public BoundingBoxXYZ GetBoundingBox() => throw StandIn.NotAvailable("Solid.GetBoundingBox");
 
         public SolidCurveIntersection IntersectWithCurve(Curve curve, SolidCurveIntersectionOptions options) =>
