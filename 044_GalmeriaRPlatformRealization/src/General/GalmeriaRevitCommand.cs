@@ -31,9 +31,9 @@ namespace Galmeria.RPlatform.Realization.General
         {
             try
             {
-                // A null command text is replaced by an empty name, since the transaction takes
-                // its name from the command text.
-                using (var transaction = new Transaction(commandData.Document(), InnerCommand.Text ?? string.Empty))
+                // A null command text is replaced by the command type name, since the transaction
+                // takes its name from the command text and needs a non-empty name.
+                using (var transaction = new Transaction(commandData.Document(), InnerCommand.Text ?? GetType().Name))
                 {
                     transaction.Start();
 
