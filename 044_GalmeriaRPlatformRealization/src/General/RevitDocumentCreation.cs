@@ -137,7 +137,7 @@ namespace Galmeria.RPlatform.Realization.General
             Guard.ThrowIf.Argument.IsNull(revitLevel, nameof(revitLevel));
 
             return new RevitFamilyInstance(_document.Create.NewFamilyInstance(((Curve) curve).RevitCurve,
-                ((RevitFamilySymbol) symbol).FamilySymbol, ((RevitLevel) revitLevel).Level, StructuralType.NonStructural));
+                ((RevitFamilySymbol) symbol).FamilySymbol, ((RevitLevel) revitLevel).Level, structuralType.GetRevitStructuralType()));
         }
 
         /// <summary>
