@@ -55,7 +55,7 @@ namespace Galmeria.RPlatform.Realization.General
         }
 
         /// <inheritdoc />
-        public string CategoryName => Element.Category.Name;
+        public string CategoryName => Element.Category?.Name;
 
         /// <inheritdoc />
         public IReadOnlyList<IRevitElementParameter> GetOrderedParameters()

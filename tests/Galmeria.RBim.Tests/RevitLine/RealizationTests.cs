@@ -72,5 +72,13 @@ namespace Galmeria.RBim.Tests.RevitLine
 
             Assert.NotNull(RevitSpatialFieldManagerFactory.Instance.GetOrCreateSpatialFieldManager(new RevitDocument(document).ActiveView, 1));
         }
+
+        [Fact]
+        public void AnElementWithoutCategoryHasNoCategoryName()
+        {
+            var document = new Document(new Application());
+
+            Assert.Null(new RevitElement(document.Add(new Wall { Name = "Wall 1" })).CategoryName);
+        }
     }
 }
