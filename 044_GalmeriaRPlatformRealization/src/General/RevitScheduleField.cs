@@ -48,12 +48,12 @@ namespace Galmeria.RPlatform.Realization.General
         public string Name => Field.GetName();
 
         /// <summary>
-        /// Returns a fresh FormatOptions object rather than the field's current options, so edits
+        /// Returns a copy of the field's current FormatOptions, so edits
         /// to it apply only after SetFormatOptions.
         /// </summary>
         public IRevitFormatOptions GetFormatOptions()
         {
-            return new RevitFormatOptions(new FormatOptions());
+            return new RevitFormatOptions(Field.GetFormatOptions());
         }
 
         /// <summary>

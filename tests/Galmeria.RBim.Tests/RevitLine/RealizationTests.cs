@@ -80,5 +80,18 @@ namespace Galmeria.RBim.Tests.RevitLine
 
             Assert.Null(new RevitElement(document.Add(new Wall { Name = "Wall 1" })).CategoryName);
         }
+
+        [Fact]
+        public void AScheduleFieldGivesBackTheFormatOptionsItWasGiven()
+        {
+            var document = new Document(new Application());
+            document.Add(new ViewSchedule { Name = "Schedule" });
+            var field = new RevitDocument(document).ViewSchedules.Single().Definition.AddField(RevitScheduleFieldType.Count);
+            var options = field.GetFormatOptions();
+            options.Accuracy = 0.5;
+            field.SetFormatOptions(options);
+
+            Assert.Equal(0.5, field.GetFormatOptions().Accuracy);
+        }
     }
 }

@@ -395,6 +395,9 @@ namespace Autodesk.Revit.DB
         public UnitSymbolType UnitSymbol { get; set; }
         public RoundingMethod RoundingMethod { get; set; }
         public double Accuracy { get; set; } = 0.01;
+
+        /// <summary>Stand-in for Revit's copy constructor.</summary>
+        internal FormatOptions Copy() => (FormatOptions)MemberwiseClone();
     }
 
     public class Units : APIObject
