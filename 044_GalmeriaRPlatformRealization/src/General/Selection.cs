@@ -201,8 +201,8 @@ namespace Galmeria.RPlatform.Realization.General
             /// <returns>true to allow user to select given reference; otherwise, false.</returns>
             public bool AllowReference(Reference reference, XYZ position)
             {
-                // This always returns false, so no reference is accepted by this filter.
-                return false;
+                // References are not filtered further; the element check already applies.
+                return true;
             }
 
             #endregion
