@@ -65,13 +65,11 @@ namespace Galmeria.RPlatform.Realization.Geometry
             var revitObjects =geometryObjects.OfType<GeometryObject>()
                                              .Select(o=>o.RevitObject).ToList();
 
-            // The action runs once per element, each time on the whole list, so an empty list
+            // The action runs once on the whole list, so an empty list
             // means the host is never called.
-            revitObjects.ForEach(s => {
-                try {
-                    action(revitObjects);
-                } catch (System.Exception){ }
-            });
+            if (revitObjects.Count > 0) {
+                action(revitObjects);
+            }
 
             
         }

@@ -3,9 +3,11 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
+using Galmeria.Geometry.Objects;
 using Galmeria.RBim.RPlatform.General;
 using Galmeria.RPlatform.Realization.Analysis;
 using Galmeria.RPlatform.Realization.General;
+using Galmeria.RPlatform.Realization.Geometry;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using StorageType = Autodesk.Revit.DB.StorageType;
 
@@ -92,6 +94,23 @@ namespace Galmeria.RBim.Tests.RevitLine
             field.SetFormatOptions(options);
 
             Assert.Equal(0.5, field.GetFormatOptions().Accuracy);
+        }
+
+        [Fact]
+        public void AppendingTwoLinesToADirectShapeAddsEachOnce()
+        {
+            var document = new Document(new Application());
+            var revitDocument = new RevitDocument(document);
+            var lines = revitDocument.GeometryFactory.LineFactory;
+            using (var transaction = new Transaction(document, "shape"))
+            {
+                transaction.Start();
+                var shape = new DirectShapeFactory().CreateElement(revitDocument, new RevitElementId((int)BuiltInCategory.OST_GenericModel));
+                shape.AppendShape(new[] { lines.CreateBound(new Point3D(0, 0, 0), new Point3D(1, 0, 0)), lines.CreateBound(new Point3D(0, 0, 0), new Point3D(0, 1, 0)) });
+                transaction.Commit();
+
+                Assert.Equal(2, document.GetElement(new ElementId(shape.Id.Id)).get_Geometry(new Options()).Count());
+            }
         }
     }
 }
