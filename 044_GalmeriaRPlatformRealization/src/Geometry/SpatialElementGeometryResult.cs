@@ -58,7 +58,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
                 {
                     // The linked element is looked up in the link's own document, because its id
                     // has no meaning in the host document.
-                    revitElement = link.GetLinkDocument().GetElement(boundarySubFaceInfo.SpatialBoundaryElement.LinkedElementId);
+                    revitElement = link.GetLinkDocument()?.GetElement(boundarySubFaceInfo.SpatialBoundaryElement.LinkedElementId);
                 }
 
                 switch (revitElement)
