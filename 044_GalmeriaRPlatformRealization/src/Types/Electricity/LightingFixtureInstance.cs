@@ -121,7 +121,15 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 		{
 			var family = ((FamilyInstance)Element).Symbol.Family;
 
-			return new Transform(Autodesk.Revit.DB.Lighting.LightFamily.GetLightFamily(Element.Document.EditFamily(family)).GetLightSourceTransform());
+			var familyDocument = Element.Document.EditFamily(family);
+			try
+			{
+				return new Transform(Autodesk.Revit.DB.Lighting.LightFamily.GetLightFamily(familyDocument).GetLightSourceTransform());
+			}
+			finally
+			{
+				familyDocument.Close(false);
+			}
 		}
 	}
 
