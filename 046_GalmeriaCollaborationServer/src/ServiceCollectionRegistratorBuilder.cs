@@ -69,7 +69,7 @@ internal sealed class ServiceCollectionRegistratorBuilder : IRegistrationBuilder
 			}
 		}
 
-		if (_asSelf)
+		if (_asSelf && !_serviceCollection.Any(d => d.ServiceType == _type))
 		{
 			AddService(_type, x => x.GetRequiredService(_type));
 		}
