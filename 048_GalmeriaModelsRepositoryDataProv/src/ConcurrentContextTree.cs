@@ -21,6 +21,8 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
 
         public bool IsInUpdate { get; set; }
 
+        public int PendingUpdates;
+
         public ContextTreeNode GetOrAddNode(RepositoryObjectId repositoryObjectId)
         {
             Guard.ThrowIf.Argument.IsNull(repositoryObjectId);
@@ -262,6 +264,7 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
             // before the updater runs. The updater itself runs outside the tree lock. Without the
             // flag, the removal could prune this node and the updater's result would land in a
             // detached node.
+            node.PendingUpdates++;
             node.IsInUpdate = true;
         }
 
@@ -287,7 +290,10 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
         {
             // This runs in finally so that an updater that throws, or returns null, does not leave
             // the node permanently protected from pruning.
-            node.IsInUpdate = false;
+            using (_rwLock.UsingWriteLock())
+            {
+                node.IsInUpdate = --node.PendingUpdates != 0;
+            }
         }
     }
 
@@ -632,21 +638,24 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
             }
         }
 
-        // A node that exists without data is treated the same as a missing path.
-        if (node.Data is not { } data)
+        lock (node.SyncRoot)
         {
-            return false;
-        }
+            // A node that exists without data is treated the same as a missing path.
+            if (node.Data is not { } data)
+            {
+                return false;
+            }
 
-        var (isUpdated, updatedData) = dataUpdater(data);
-        if (isUpdated)
-        {
-            node.Data = updatedData;
-        }
+            var (isUpdated, updatedData) = dataUpdater(data);
+            if (isUpdated)
+            {
+                node.Data = updatedData;
+            }
 
-        // False covers both a missing path or data and an updater that chose not to change
-        // anything.
-        return isUpdated;
+            // False covers both a missing path or data and an updater that chose not to change
+            // anything.
+            return isUpdated;
+        }
     }
 
     public bool TryGetData(

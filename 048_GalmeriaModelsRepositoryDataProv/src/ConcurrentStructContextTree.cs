@@ -25,6 +25,8 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
         public bool IsEmpty => !NodeData.HasValue && _nestedContexts.Count == 0;
         public bool IsInUpdate { get; set; }
 
+        public int PendingUpdates;
+
         public TData? NodeData { get; set; }
 
         public StructContextTreeNode GetOrAddNode(RepositoryObjectId id)
@@ -240,6 +242,7 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
                 node = node.GetOrAddNode(id);
 
             // выставялем флаг, что узел находится в обработке, после получения блокировки всей структуры данных
+            node.PendingUpdates++;
             node.IsInUpdate = true;
         }
 
@@ -258,7 +261,10 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
         }
         finally
         {
-            node.IsInUpdate = false;
+            using (_rwLock.UsingWriteLock())
+            {
+                node.IsInUpdate = --node.PendingUpdates != 0;
+            }
         }
     }
 
