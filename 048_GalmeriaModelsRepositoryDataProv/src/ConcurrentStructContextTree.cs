@@ -643,8 +643,8 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
     }
 
     /// <summary>
-    /// Walks the path without creating nodes and under the read lock only. The data write therefore
-    /// does not take the node's SyncRoot. An unsuccessful updater leaves the stored value
+    /// Walks the path without creating nodes and under the read lock. The data read and write
+    /// take the node's SyncRoot. An unsuccessful updater leaves the stored value
     /// unchanged.
     /// </summary>
     private bool TryUpdateData<TNestedEnumerator>(in PathIterator<TNestedEnumerator> pathIterator, Func<TData, (bool success, TData data)> dataUpdater)
@@ -658,17 +658,20 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
                 if (!node.TryGetNestedContext(id, out node))
                     return false;
 
-            if (!node.NodeData.HasValue)
-                return false;
+            lock (node.SyncRoot)
+            {
+                if (!node.NodeData.HasValue)
+                    return false;
 
-            // The updater runs while the read lock is held, so it must not call a writing method
-            // of this tree on the same thread.
-            var (success, nodeData) = dataUpdater(node.NodeData.Value);
+                // The updater runs while the read lock is held, so it must not call a writing method
+                // of this tree on the same thread.
+                var (success, nodeData) = dataUpdater(node.NodeData.Value);
 
-            if (success)
-                node.NodeData = nodeData;
+                if (success)
+                    node.NodeData = nodeData;
 
-            return success;
+                return success;
+            }
         }
     }
 
