@@ -351,7 +351,7 @@ public readonly struct ContextPath : IEquatable<ContextPath>
             }
 
             // Shared nodes mean equal contents, which skips the element walk.
-            if (_path.EqualNodes(in other._path))
+            if (_skip == other._skip && _path.EqualNodes(in other._path))
             {
                 return true;
             }
