@@ -398,10 +398,15 @@ namespace Galmeria.Common.ValueObjects.Common
 
             // The sign comes from the sum of the cross components, which is the projection onto
             // (1,1,1), not onto a chosen normal. When the cross product is perpendicular to
-            // (1,1,1), Math.Sign gives 0 and the result is zero.
+            // (1,1,1), the sign of its first non-zero component is used instead.
             Vector3 cross = CrossProduct(in other);
+            int sign = Math.Sign(cross.X + cross.Y + cross.Z);
+            if (sign == 0)
+            {
+                sign = Math.Sign(cross.X != 0 ? cross.X : cross.Y != 0 ? cross.Y : cross.Z);
+            }
 
-            return Math.Sign(cross.X + cross.Y + cross.Z) * angle;
+            return sign * angle;
         }
 
         /// <summary>

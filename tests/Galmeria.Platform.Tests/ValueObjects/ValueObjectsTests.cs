@@ -98,6 +98,17 @@ public class ValueObjectsTests
     }
 
     [Fact]
+    public void SignedAngleOfARightAngleWhoseCrossProductIsAcrossTheDiagonalIsNotZero()
+    {
+        // The cross product (1, 1, -2) sums to zero, so the sign is taken from its first component.
+        var diagonal = new Vector3(1, 1, 1);
+        var across = new Vector3(1, -1, 0);
+
+        Assert.True(diagonal.SignedAngleTo(across).Equals(Angle.HalfPi, Angle.Epsilon));
+        Assert.True(across.SignedAngleTo(diagonal).Equals(-Angle.HalfPi, Angle.Epsilon));
+    }
+
+    [Fact]
     public void TransformedBoundingBoxEnclosesTheRotatedBox()
     {
         var box = BoundingBox3D.Create(P(0, 0, 0), P(2, 1, 1));
