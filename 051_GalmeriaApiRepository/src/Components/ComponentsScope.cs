@@ -41,10 +41,17 @@ internal class ComponentsScope : IDisposable
         Guard.ThrowIf.Argument.IsNull(type, nameof(type));
 
         component = null;
-        // This path calls the creator itself, so its instance is not added to the creation order
-        // and Dispose will not reach it.
+        // This path calls the creator itself, so it adds a new instance to the creation order
+        // for Dispose to reach.
         if (_creators.TryGetValue(type, out Func<object>? creator))
-            component = _components.GetOrAdd(type, creator());
+        {
+            if (!_components.TryGetValue(type, out component))
+            {
+                component = creator();
+                _components[type] = component;
+                _componentsCreationOrder.Add(component);
+            }
+        }
 
         else if (BaseScope != null)
             return BaseScope.TryResolve(type, out component);
