@@ -88,10 +88,11 @@ namespace Galmeria.Api.Repository.Components
                 Resolve<Galmeria.Collaboration.VCS.Utils.Commits.ICommitsProvider>(),
                 Resolve<IEditableBranchesProvider>(),
                 Resolve<System.Collections.Generic.IReadOnlyList<Galmeria.ModelsRepository.DataProviderAccess.IExternalRepositoryDataProvider>>()));
-            // This factory and the one for the reactor controller each construct their own
-            // publisher. An object obtained through one interface is therefore a separate instance
-            // from one obtained through the other.
-            Register<IRepositoryEventPublisher>(() => new RepositoryEventPublisher());
+            // This factory and the one for the reactor controller return the same publisher. An
+            // object obtained through one interface is therefore the same instance as one obtained
+            // through the other.
+            var repositoryEventPublisher = new RepositoryEventPublisher();
+            Register<IRepositoryEventPublisher>(() => repositoryEventPublisher);
             // The read-only and editable commits interfaces have separate factories. Both read
             // from the same commits project data provider.
             Register<Galmeria.Collaboration.VCS.Utils.Commits.ICommitsProvider>(() => new CommitsProvider(Resolve<ICommitsProjectDataProvider>()));
@@ -103,7 +104,7 @@ namespace Galmeria.Api.Repository.Components
             Register<Galmeria.ModelsRepository.CollaborationDataProvider.LocalChangesProvider.ILocalChangesProvider>(() => new LocalChangesProvider(Resolve<ILocalChangesProjectDataProvider>()));
             Register<ITransactionsProvider>(() => new TransactionsProvider(Resolve<ITransactionsProjectDataProvider>()));
             Register<Galmeria.ModelsRepository.CollaborationDataProvider.BranchesProvider.IBranchesProvider>(() => new BranchesProvider(Resolve<IBranchesProjectDataProvider>()));
-            Register<Galmeria.ModelsRepository.DataProviderAccess.IRepositoryEventReactorController>(() => new RepositoryEventPublisher());
+            Register<Galmeria.ModelsRepository.DataProviderAccess.IRepositoryEventReactorController>(() => repositoryEventPublisher);
             Register<ITransientModel>(() => new TransientModel(
                 Resolve<IFieldFactory>(),
                 Resolve<Galmeria.Collaboration.Core.State.IModelsRepository>(),
