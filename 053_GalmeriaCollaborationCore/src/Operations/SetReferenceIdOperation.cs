@@ -53,7 +53,8 @@ namespace Galmeria.Collaboration.Core.Operations
             if(referencedObject != null)
             {
                 var revert3 = referencedObject.AddBackwardReferenceId(FieldId, ObjectId);
-                resultBuilder.AppendRevert(revert3);
+                if(revert3 != null)
+                    resultBuilder.AppendRevert(revert3);
             }
             var externalEvent = new SingleReferenceFieldSetEventArgs(ObjectId, FieldId, ReferencedId, oldState);
             // Undo swaps old and new; either may be null when the field was or becomes empty.

@@ -327,7 +327,8 @@ namespace Galmeria.Collaboration.Core.State
             }
 
             // Unlike the collection variant, a duplicate here does not throw.
-            backwardReferencesList.Add(referencedId);
+            if (!backwardReferencesList.Add(referencedId))
+                return null;
 
             return new StateChangeRevert(() => backwardReferencesList.Remove(referencedId));
         }

@@ -180,4 +180,19 @@ public sealed class CollaborationDataProviderTests : IDisposable
         Assert.Equal(StripResult.Succeed, write.TryStrip(commitId));
         Assert.False(read.IsModel(modelId));
     }
+
+    [Fact]
+    public void ABackwardReferenceAddedAgainIsKeptWhenTheRepeatedAddIsReverted()
+    {
+        IObjectStateInternal pipe = new ObjectState(
+            new RepositoryObjectId(new ModelId(Guid.NewGuid()), new ModelObjectId(Guid.NewGuid())), new PipeSchema(), new FieldFactory(DataStreamTests.Schema.Value));
+        var owner = new DataReferenceFieldId("Owner");
+        var holder = new RepositoryObjectId(new ModelId(Guid.NewGuid()), new ModelObjectId(Guid.NewGuid()));
+
+        pipe.AddBackwardReferenceId(owner, holder);
+        // The repeated add changes nothing, so undoing it must not take the reference away.
+        pipe.AddBackwardReferenceId(owner, holder)?.Invoke();
+
+        Assert.True(pipe.GetBackwardReferences(owner).Contains(holder));
+    }
 }
