@@ -39,6 +39,13 @@ public class WriteProtectedTests
     }
 
     [Fact]
+    public void DefaultConstantListIsNotEmptyButInvalid()
+    {
+        Assert.False(default(ConstantList<int>).IsEmpty);
+        Assert.True(ConstantList<int>.Empty.IsEmpty);
+    }
+
+    [Fact]
     public void ToConstantSet_CollapsesDuplicates_AlsoFromReadOnlyList()
     {
         Assert.Equal(2, new[] { "a", "A", "b" }.ToConstantSet(s => s.ToLowerInvariant()).Count);

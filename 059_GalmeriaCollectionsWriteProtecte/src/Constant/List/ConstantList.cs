@@ -46,7 +46,7 @@ public readonly struct ConstantList<T> : IEquatable<ConstantList<T>>
     /// <summary>
     /// Determines if this list is initialized AND empty.
     /// </summary>
-    public bool IsEmpty => _list.Count == 0;
+    public bool IsEmpty => _list is {Count: 0};
 
     /// <summary>
     /// Determines if this list is initialized AND NOT empty.
