@@ -29,9 +29,9 @@ namespace Galmeria.Core.Container.Implementation
         {
             Guard.ThrowIf.Argument.IsNull(projectConfiguration, nameof(projectConfiguration));
 
-            // The synchronous lock is held across the await, so a concurrent begin or end waits
+            // The lock is held across the await, so a concurrent begin or end waits
             // until the scope is created or creation fails.
-            using (_syncRoot.Lock())
+            using (await _syncRoot.LockAsync().ConfigureAwait(false))
             {
                 if (_projectLifetime is not null)
                 {
