@@ -505,6 +505,7 @@ namespace Galmeria.DataStream.Implementation
 
         protected override void FreeManagedResources()
         {
+            runtimeTypeModel.DynamicTypeFormatting -= OnDynamicTypeFormatting;
             stream.Dispose();
         }
 

@@ -106,6 +106,27 @@ public sealed class DataStreamTests
     }
 
     [Fact]
+    public void DisposedStreamIsNotKeptAliveByTheFactorysTypeModel()
+    {
+        var factory = CreateFactory();
+        var disposed = CreateAndDispose(factory);
+
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        Assert.False(disposed.IsAlive);
+        GC.KeepAlive(factory);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static WeakReference CreateAndDispose(ConcurrentBinaryDataStreamFactory factory)
+    {
+        var stream = factory.CreateDataStream(new MemoryStream());
+        stream.Dispose();
+        return new WeakReference(stream);
+    }
+
+    [Fact]
     public void TypeModelOfTheSchemaRoundTripsADto()
     {
         var model = new ConcurrentTypeModelFactory().Create(Schema.Value);
