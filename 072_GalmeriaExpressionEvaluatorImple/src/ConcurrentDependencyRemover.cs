@@ -29,9 +29,10 @@ internal sealed class ConcurrentDependencyRemover : IConcurrentDependencyRemover
 		// Pooled buffers may be longer than requested; only the written prefix is ever read.
 		using var handler1 = ArrayPoolExtensions.GetHandler(ArrayPool<TItem>.Shared, dependencies.Count, out var newTypes, false);
 		using var handler2 = DictionaryPool<TItem, int>.Instance.GetHandler(out var typeMap);
-		// The output can never be longer than the input, because each new index is no larger than
-		// the original one, so expression.Length is enough.
-		using var handler3 = ArrayPoolExtensions.GetHandler(ArrayPool<char>.Shared, expression.Length, out var newExpressionSpan, false);
+		// Each placeholder takes at least three input characters and its new index has no more
+		// digits than dependencies.Count, so this bounds the output length.
+		var maxExtraDigits = dependencies.Count.ToString().Length - 1;
+		using var handler3 = ArrayPoolExtensions.GetHandler(ArrayPool<char>.Shared, expression.Length + expression.Length / 3 * maxExtraDigits, out var newExpressionSpan, false);
 		var typeNumber = 0;
 		var cleanedBufferPosition = 0;
 		var expressionPosition = 0;

@@ -120,6 +120,19 @@ public class ExpressionEvaluatorTests
         Assert.Equal(dependencies, cleaned);
     }
 
+    [Fact]
+    public void DependencyCleanupGivesRoomForRenumberedPlaceholdersThatGrowLonger()
+    {
+        // {9} is first used after ten others, so each of its eleven uses becomes the one character longer {10}.
+        var dependencies = ConstantList.Create("A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L");
+        var input = "{10}{0}{1}{2}{3}{4}{5}{6}{7}{8}" + string.Concat(Enumerable.Repeat("{9}", 11));
+
+        var expression = new ConcurrentDependencyRemover().CleanupDependencies(input, dependencies, out var cleaned);
+
+        Assert.Equal("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}" + string.Concat(Enumerable.Repeat("{10}", 11)), expression);
+        Assert.Equal(["K", "A", "B", "C", "D", "E", "F", "G", "H", "I", "J"], Enumerable.Range(0, cleaned.Count).Select(i => cleaned[i]));
+    }
+
     private static ConcurrentExpressionEvaluator CreateEvaluator(params IValueTypeConverter[] converters) =>
         CreateEvaluator([new TwiceFunction()], converters);
 
