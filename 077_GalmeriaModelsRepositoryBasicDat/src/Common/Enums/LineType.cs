@@ -6,7 +6,7 @@ namespace Galmeria.ModelsRepository.BasicData.Common.Enums;
 /// <summary>
 /// Перечисление типа линии.
 /// </summary>
-[DataEnum("{C4C2403A-4F68-4302-BD5A-0EAA13E0D3A7}", isFlagsEnum: true)]
+[DataEnum("{C4C2403A-4F68-4302-BD5A-0EAA13E0D3A7}", isFlagsEnum: false)]
 [LocalizeEnum(typeof(Resources.Strings), "LineType")]
 public enum LineType
 {
