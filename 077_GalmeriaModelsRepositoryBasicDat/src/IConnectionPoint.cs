@@ -12,10 +12,10 @@ public interface IConnectionPoint
     [FamilyProperty(nameof(Profile), "ConnectionPointProfile", "ConnectionPoint")]
     PipeProfileType Profile { get; }
 
-    [FamilyProperty(nameof(Width), "ConnectionPointHeight", "ConnectionPoint")]
+    [FamilyProperty(nameof(Width), "ConnectionPointWidth", "ConnectionPoint")]
     Length Width { get; }
 
-    [FamilyProperty(nameof(Height), "ConnectionPointWidth", "ConnectionPoint")]
+    [FamilyProperty(nameof(Height), "ConnectionPointHeight", "ConnectionPoint")]
     Length Height { get; }
 
     /// <summary>
