@@ -6,7 +6,7 @@ namespace Galmeria.ModelsRepository.BasicData;
 /// <summary>
 /// Вид объекта документа модели.
 /// </summary>
-[DataEnum("{E67CF63F-CA7C-41CB-930A-7DFE7E83D128}", isFlagsEnum: true)]
+[DataEnum("{E67CF63F-CA7C-41CB-930A-7DFE7E83D128}", isFlagsEnum: false)]
 [LocalizeEnum(typeof(Resources.Strings), "ProductKind")]
 public enum ProductKind
 {
