@@ -210,12 +210,12 @@ internal sealed class RemoteServerController : IRemoteServerController
         var remoteCommits = await _collaborationVCSClient.GetCommitsAsync(projectName, cancellationToken)
             .ConfigureAwait(false);
 
-        // Local branches with no commit on the server are treated as unknown to it. If one of them
+        // Local branches with no commit and no branch entry on the server are treated as unknown to it. If one of them
         // has the same name as a remote branch, the pull is rejected before anything is written
         // locally.
         var unknownBranches =
             _editableBranchesProvider.GetAllBranches().AsEnumerable().Where(b =>
-                remoteCommits.All(c => !c.BranchId.Equals(b.Id)));
+                remoteCommits.All(c => !c.BranchId.Equals(b.Id)) && remoteBranches.All(r => !r.Id.Equals(b.Id)));
         var discrepancyBranches = remoteBranches.Intersect(unknownBranches, new BranchByNameComparer()).ToList();
         if (discrepancyBranches.Any())
             throw new BranchNameException(discrepancyBranches.Select(b => b.BranchName).ToArray());
@@ -352,9 +352,10 @@ internal sealed class RemoteServerController : IRemoteServerController
 
     private void FullCacheUpdate(IReadOnlyCollection<CommitId> remoteCommits)
     {
-        // The stored list is emptied first, so ids the server no longer reports are not kept
-        // there.
+        // The stored list and the in-memory set are emptied first, so ids the server no longer
+        // reports are not kept there.
         _serverProjectDataProvider.ClearKnownCommits();
+        _remoteCommitsCache.Clear();
         IncrementalCacheUpdate(remoteCommits);
     }
 }

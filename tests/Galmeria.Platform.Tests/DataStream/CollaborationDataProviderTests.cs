@@ -66,6 +66,19 @@ public sealed class CollaborationDataProviderTests : IDisposable
         public Task PostTransactionsAsync(string project, IEnumerable<Transaction> transactions, CancellationToken ct) => throw new NotSupportedException();
     }
 
+    // A server that holds the given branches and no commits.
+    private sealed class BranchesOnlyServerClient(params Branch[] branches) : ICollaborationVCSClient
+    {
+        public string BaseUrl { get; set; } = string.Empty;
+        public Task<IReadOnlyList<Branch>> GetBranchesAsync(string project, CancellationToken ct) => Task.FromResult<IReadOnlyList<Branch>>(branches);
+        public Task<IReadOnlyList<Commit>> GetCommitsAsync(string project, CancellationToken ct) => Task.FromResult<IReadOnlyList<Commit>>([]);
+        public Task<IReadOnlyList<Transaction>> GetTransactionsAsync(string project, IEnumerable<TransactionId> ids, CancellationToken ct) => throw new NotSupportedException();
+        public Task<IReadOnlyList<long>> GetTransactionSizesAsync(string project, IEnumerable<TransactionId> ids, CancellationToken ct) => throw new NotSupportedException();
+        public Task PostBranchesAsync(string project, IEnumerable<Branch> branches, CancellationToken ct) => throw new NotSupportedException();
+        public Task PostCommitsAsync(string project, IEnumerable<Commit> commits, CancellationToken ct) => throw new NotSupportedException();
+        public Task PostTransactionsAsync(string project, IEnumerable<Transaction> transactions, CancellationToken ct) => throw new NotSupportedException();
+    }
+
     // 045 (ConcurrentGuidCreator) is not referenced by this project.
     private sealed class GuidCreator : IConcurrentGuidCreator
     {
@@ -116,6 +129,26 @@ public sealed class CollaborationDataProviderTests : IDisposable
             transactions, branches, publisher, new TransientModel(fieldFactory, models, workingCopy), new GuidCreator());
         _opened.Insert(0, provider);
         return provider;
+    }
+
+    // A new project attached to a server, wired as in Open.
+    private RemoteServerController OpenAttached(ICollaborationVCSClient client, out RemoteServerProjectDataProvider serverData)
+    {
+        var streams = DataStreamTests.CreateFactory();
+        var configuration = new ProjectConfiguration(false, _folder, "project.gal",
+            collaborationProjectConfiguration: new CollaborationProjectConfiguration(false, "http://server", "demo"));
+        var commitsData = new CommitsProjectDataProvider(configuration, streams, new CommitsSerializer());
+        var branchesData = new BranchesProjectDataProvider(configuration, streams, new BranchesSerializer());
+        var transactionsData = new TransactionsProjectDataProvider(configuration, streams, new TransactionsSerializer(new OperationsSerializer([])));
+        serverData = new RemoteServerProjectDataProvider(configuration, streams);
+        foreach (var data in new IProjectDataProvider[] { commitsData, branchesData, transactionsData, serverData })
+        {
+            data.InitializeBlankData();
+            _opened.Add((IDisposable)data);
+        }
+
+        return new RemoteServerController(configuration, serverData, client, new CommitsProvider(commitsData),
+            new BranchesProvider(branchesData), new TransactionsProvider(transactionsData));
     }
 
     private void Close()
@@ -194,5 +227,26 @@ public sealed class CollaborationDataProviderTests : IDisposable
         pipe.AddBackwardReferenceId(owner, holder)?.Invoke();
 
         Assert.True(pipe.GetBackwardReferences(owner).Contains(holder));
+    }
+
+    [Fact]
+    public async Task PullingAgainABranchThatHasNoCommitOnTheServerIsNoNameClash()
+    {
+        var controller = OpenAttached(new BranchesOnlyServerClient(new Branch(new BranchId(), "main")), out _);
+
+        await controller.PullAsync(CancellationToken.None);
+        await controller.PullAsync(CancellationToken.None);
+    }
+
+    [Fact]
+    public async Task CommitIdsTheServerNoLongerReportsLeaveTheServerCommitIds()
+    {
+        var controller = OpenAttached(new BranchesOnlyServerClient(), out var serverData);
+        serverData.AddRemoteKnownCommits([new CommitId()]);
+        controller.SetNewConfiguration(controller.GetCurrentConfiguration()); // reloads the stored ids
+
+        await controller.PullAsync(CancellationToken.None);
+
+        Assert.Equal(0, controller.GetServerCommitIds().Count);
     }
 }
