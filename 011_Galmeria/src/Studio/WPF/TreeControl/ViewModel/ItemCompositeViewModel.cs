@@ -566,8 +566,6 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
             }
             else
             {
-                if (this.OwnerTreeControl.Sorting != SortOrder.DESCENDING)
-                    return;
                 this.InsertNodeToCollection(collection, node, collection.Count);
             }
         }

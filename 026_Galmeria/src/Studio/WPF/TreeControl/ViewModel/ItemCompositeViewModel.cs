@@ -384,8 +384,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
 
         /// <summary>
         /// Sorted insertion happens for ascending order, for folders, or when the item's parent is
-        /// sorted; otherwise only descending order appends at the end, and any other setting adds
-        /// nothing.
+        /// sorted; otherwise the node is appended at the end.
         /// </summary>
         public void AddNodeToCollection(IList<ItemViewModel> collection, ItemViewModel node)
         {
@@ -421,7 +420,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 }
                 InsertNodeToCollection(collection, node, i);
             }
-            else if (OwnerTreeControl.Sorting == SortOrder.DESCENDING)
+            else
             {
                 // Appending at the end leaves the order in which items arrived.
                 OwnerTreeControl.Dispatcher.Invoke((Action)(() => InsertNodeToCollection(collection, node, collection.Count)));
