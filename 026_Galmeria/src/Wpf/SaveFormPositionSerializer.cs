@@ -103,7 +103,7 @@ namespace Galmeria.Wpf
         {
             writer.WriteStartElement("position");
             // Numbers use the current culture's ToString. A comma-decimal culture therefore writes
-            // values like "12,5", which LoadForm's int.Parse rejects.
+            // values like "12,5", which LoadForm parses in the current culture.
             writer.WriteElementString("state", saveFormControl.ParentWindow.WindowState.ToString());
             writer.WriteElementString("top", saveFormControl.ParentWindow.Top.ToString());
             writer.WriteElementString("left", saveFormControl.ParentWindow.Left.ToString());
@@ -462,7 +462,7 @@ namespace Galmeria.Wpf
         /// </summary>
         private object GetValFromXmlNode(PropertyInfo propertyInfo, XmlNode xmlNode)
         {
-            if (!propertyInfo.PropertyType.IsPrimitive)
+            if (!propertyInfo.PropertyType.IsPrimitive && !propertyInfo.PropertyType.IsEnum)
             {
                 if (propertyInfo.PropertyType == typeof(String))
                 {
@@ -484,8 +484,7 @@ namespace Galmeria.Wpf
                 {
                     if (propertyInfo.PropertyType.IsEnum)
                     {
-                        // Enums are not primitive, so this branch is never reached, and enum
-                        // properties fall to the null return above.
+                        // Enums are not primitive, so they are routed here explicitly above.
                         return Enum.Parse(propertyInfo.PropertyType, xmlNode.InnerText, true);
                     }
 
@@ -544,27 +543,26 @@ namespace Galmeria.Wpf
                 node = document.DocumentElement.SelectSingleNode("position/top");
                 if (node != null)
                 {
-                    // int.Parse rejects fractional values such as "12.5", which aborts the whole
-                    // load in the catch of Load.
-                    top = int.Parse(node.InnerText.Trim());
+                    // Parsed in the current culture, matching how SaveForm writes the values.
+                    top = double.Parse(node.InnerText.Trim());
                 }
 
                 node = document.DocumentElement.SelectSingleNode("position/left");
                 if (node != null)
                 {
-                    left = int.Parse(node.InnerText.Trim());
+                    left = double.Parse(node.InnerText.Trim());
                 }
 
                 node = document.DocumentElement.SelectSingleNode("position/width");
                 if (node != null)
                 {
-                    width = int.Parse(node.InnerText.Trim());
+                    width = double.Parse(node.InnerText.Trim());
                 }
 
                 node = document.DocumentElement.SelectSingleNode("position/height");
                 if (node != null)
                 {
-                    height = int.Parse(node.InnerText.Trim());
+                    height = double.Parse(node.InnerText.Trim());
                 }
 
                 // Only Maximized is restored. Minimized or Normal leaves the current state
