@@ -47,12 +47,7 @@ namespace Galmeria.RPlatform.Realization.Extensions
             Guard.ThrowIf.Argument.IsNull(element, nameof(element));
             Guard.ThrowIf.Argument.IsNull(document, nameof(document));
 
-            var geometryOption = document.Application.Create.NewGeometryOptions();
-            // Only the first solid with volume is used; solids nested inside geometry instances
-            // (family instances) are looked at too.
-            var solid = element.get_Geometry(geometryOption)
-                .SelectMany(o => o is GeometryInstance instance ? instance.GetInstanceGeometry() : (IEnumerable<GeometryObject>) new[] { o })
-                .OfType<Solid>().FirstOrDefault(s => s.Volume > 0);
+            var solid = element.GetFirstSolidWithVolume(document);
             if (solid == null)
                 return Enumerable.Empty<Element>();
 
@@ -76,10 +71,7 @@ namespace Galmeria.RPlatform.Realization.Extensions
             Guard.ThrowIf.Argument.IsNull(document, nameof(document));
             Guard.ThrowIf.Argument.IsNull(elementsCategories, nameof(elementsCategories));
 
-            var geometryOption = document.Application.Create.NewGeometryOptions();
-            var solid = element.get_Geometry(geometryOption)
-                .SelectMany(o => o is GeometryInstance instance ? instance.GetInstanceGeometry() : (IEnumerable<GeometryObject>) new[] { o })
-                .OfType<Solid>().FirstOrDefault(s => s.Volume > 0);
+            var solid = element.GetFirstSolidWithVolume(document);
             if (solid == null)
                 return Enumerable.Empty<Element>();
 
@@ -91,6 +83,18 @@ namespace Galmeria.RPlatform.Realization.Extensions
             collector.WherePasses(filter);
             collector.WherePasses(new ElementIntersectsSolidFilter(solid));
             return collector.ToElements();
+        }
+
+        /// <summary>
+        /// Returns the first solid with volume; solids nested inside geometry instances (family
+        /// instances) are looked at too.
+        /// </summary>
+        private static Solid GetFirstSolidWithVolume(this Element element, Document document)
+        {
+            var geometryOption = document.Application.Create.NewGeometryOptions();
+            return element.get_Geometry(geometryOption)
+                .SelectMany(o => o is GeometryInstance instance ? instance.GetInstanceGeometry() : (IEnumerable<GeometryObject>) new[] { o })
+                .OfType<Solid>().FirstOrDefault(s => s.Volume > 0);
         }
 
         /// <summary>
