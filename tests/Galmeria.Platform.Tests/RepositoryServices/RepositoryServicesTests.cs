@@ -23,7 +23,7 @@ using Galmeria.Platform.Tests.Container;
 
 namespace Galmeria.Platform.Tests.RepositoryServices;
 
-// The repository services of issue 16 (037, 082, 086, 092) in the repository that the platform start opens.
+// The repository services (037, 082, 086, 092) in the repository that the platform start opens.
 [Collection("Platform start")]
 public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
 {

@@ -18,7 +18,7 @@ using ListControl = Galmeria.Studio.Forms.ListControl;
 
 namespace Galmeria.Studio.Tests
 {
-    public class Mends024Tests
+    public class StudioFormsTests
     {
         private static ListControl ShowList(Form form, ItemComposite root)
         {

@@ -6,8 +6,8 @@ using Galmeria.RbimSerializer;
 
 namespace Galmeria.RBim.Tests.Exchange
 {
-    /// <summary>Cases for the mends of parts 017-019 (issue 39).</summary>
-    public class Mends017Tests
+    /// <summary>Cases for parts 017-019: cancelling an export, and reading an older payload.</summary>
+    public class ExportCancellationAndOlderPayloadTests
     {
         /// <summary>Cancels the export when the bar reaches the given step.</summary>
         private sealed class CancellingProgress : IProgressBar

@@ -3,7 +3,7 @@ using Galmeria.ValueObjects.Electricity;
 
 namespace Galmeria.Platform.Tests;
 
-public class Mends005009Tests
+public class ExtensionsAndValueObjectsTests
 {
     [Fact]
     public void SequenceContainsSameElements_WithNullElements_ComparesThem()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Galmeria.Studio.Tests
 {
-    public class Mends008Tests
+    public class DfsIteratorTests
     {
         private class Walk : DfsIterator
         {

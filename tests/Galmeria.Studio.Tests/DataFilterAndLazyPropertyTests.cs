@@ -5,7 +5,7 @@ using Galmeria.Studio.Tests.Data;
 
 namespace Galmeria.Studio.Tests
 {
-    public class Mends022Tests
+    public class DataFilterAndLazyPropertyTests
     {
         [Fact]
         public void A_filter_with_a_condition_without_value_selects_by_its_other_conditions_each_time_it_is_used()

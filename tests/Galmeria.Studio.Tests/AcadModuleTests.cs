@@ -9,14 +9,14 @@ using Galmeria.Studio.Tests.Shell;
 namespace Galmeria.Studio.Tests
 {
     /// <summary>A symbol type whose parts are symbols of its own type.</summary>
-    [UgoType(0, Text = "Mends002NestedSymbol")]
-    public class Mends002NestedSymbol
+    [UgoType(0, Text = "NestedSymbol")]
+    public class NestedSymbol
     {
         [UgoProperty(PrpType = PropertyType.CollectionData)]
-        public List<Mends002NestedSymbol> Parts { get; set; }
+        public List<NestedSymbol> Parts { get; set; }
     }
 
-    public class Mends002Tests
+    public class AcadModuleTests
     {
         [Fact]
         public void ASymbolTypeWhosePartsAreOfItsOwnTypeIsInstalled()
@@ -24,9 +24,9 @@ namespace Galmeria.Studio.Tests
             CadShell.Run(studio =>
             {
                 var bank = new UgoDataBankComponent();
-                bank.InstallUgoAssembly(typeof(Mends002NestedSymbol).Assembly);
+                bank.InstallUgoAssembly(typeof(NestedSymbol).Assembly);
 
-                Assert.Equal("Mends002NestedSymbol", bank.GetUgoText(typeof(Mends002NestedSymbol)));
+                Assert.Equal("NestedSymbol", bank.GetUgoText(typeof(NestedSymbol)));
             });
         }
 
@@ -35,7 +35,7 @@ namespace Galmeria.Studio.Tests
         {
             CadShell.Run(studio =>
             {
-                CadShell.WithProject(studio, "Mends002NewNet", project => { });
+                CadShell.WithProject(studio, "NewNet", project => { });
                 CadShell.Host.ExecuteCommand("CW_NEW_NET");
                 try
                 {

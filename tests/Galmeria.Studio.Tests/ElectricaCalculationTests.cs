@@ -15,7 +15,7 @@ namespace Galmeria.Studio.Tests
     /// 014's power and short-circuit calculation over a panel whose one group feeds one consumer through a 50 m cable,
     /// and its room prototypes' table file.
     /// </summary>
-    public class Mends014aTests
+    public class ElectricaCalculationTests
     {
         private class NoCableAllowances : IElCableAddLengthService
         {

@@ -6,8 +6,8 @@ using Galmeria.Studio.Tests.Cad;
 
 namespace Galmeria.Studio.Tests
 {
-    /// <summary>Cases of the mends of parts 011 to 013 (issue 39).</summary>
-    public class Mends011_013Tests
+    /// <summary>Cases for parts 011 to 013: sound levels, device kinds and document patterns.</summary>
+    public class OpsAndDocumentPatternTests
     {
         [Fact]
         public void Two_voice_notifiers_in_a_point_add_3_dB_to_the_sound_level_of_one()

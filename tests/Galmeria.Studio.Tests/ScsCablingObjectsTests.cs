@@ -5,10 +5,10 @@ using Galmeria.Studio.Tests.Cad;
 namespace Galmeria.Studio.Tests
 {
     /// <summary>
-    /// Issue 39's mends of part 014 (second half): the cabling objects of 014 on the CAD stand-in that the plug-in's
+    /// The cabling objects of 014 on the CAD stand-in that the plug-in's
     /// start (104) runs on.
     /// </summary>
-    public class Mends014bTests
+    public class ScsCablingObjectsTests
     {
         [Fact]
         public void AMountSystemWithoutFittingsHasNoTee()

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace Galmeria.Studio.Tests
 {
-    /// <summary>Cases for the mends of parts 015-025 (issue 39).</summary>
-    public class Mends015Tests
+    /// <summary>Cases for parts 015-025: workspaces, saved settings and tables.</summary>
+    public class StudioBaseTests
     {
         public class WidthSetting : ISettingItem
         {
@@ -71,7 +71,7 @@ namespace Galmeria.Studio.Tests
         {
             StudioShell.Run(studio =>
             {
-                const string set = "Mends015Width.config";
+                const string set = "StudioBaseWidth.config";
                 Directory.CreateDirectory(SettingsManager.SettingsDirectory);
                 TableFile.Save(typeof(WidthSetting), new List<WidthSetting> { new WidthSetting { Name = "Width", Value = "20" } },
                     Path.Combine(SettingsManager.SettingsDirectory, set));

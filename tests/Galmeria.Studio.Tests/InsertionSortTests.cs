@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Galmeria.Studio.Tests
 {
-    public class Mends025Tests
+    public class InsertionSortTests
     {
         [Fact]
         public void InsertionSortOfDifferentTypes_sorts_value_type_items()
