@@ -36,8 +36,8 @@ public readonly struct FamilyPropertyValues
         {
             foreach (var value in values.Values)
             {
-                if (conditionalSelector(value, out var converedValue))
-                    yield return converedValue;
+                if (conditionalSelector(value, out var convertedValue))
+                    yield return convertedValue;
             }
         }
     }

@@ -16,9 +16,9 @@ namespace Galmeria.ModelsRepository.DataProvider.TypesConverters
             var ids = new List<DtoRepositoryObjectId>(id.ContextId.RootPathId.Length);
             // The path is walked backward, so the collected ids come out reversed; the Reverse
             // call below restores root-first order.
-            foreach (var saintId in id.ContextId.RootPathId.Backward())
+            foreach (var repositoryObjectId in id.ContextId.RootPathId.Backward())
             {
-                ids.Add(saintId.ToDto());
+                ids.Add(repositoryObjectId.ToDto());
             }
             ids.Reverse();
             
