@@ -51,8 +51,8 @@ public readonly struct ReadOnlyProductInstanceFamily : IEquatable<ReadOnlyProduc
 
     public override bool Equals(object obj)
     {
-        if (obj is ReadOnlyProductInstanceFamily p)
-            return Equals(p);
+        if (obj is ReadOnlyProductInstanceFamily other)
+            return Equals(other);
         return false;
     }
 

@@ -38,8 +38,8 @@ public readonly struct ReadOnlyViewFamily : IEquatable<ReadOnlyViewFamily>
 
     public override bool Equals(object obj)
     {
-        if (obj is ReadOnlyViewFamily p)
-            return Equals(p);
+        if (obj is ReadOnlyViewFamily other)
+            return Equals(other);
         return false;
     }
 

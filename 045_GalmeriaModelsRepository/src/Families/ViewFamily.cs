@@ -55,8 +55,8 @@ public readonly struct ViewFamily : IEquatable<ViewFamily>
 
     public override bool Equals(object obj)
     {
-        if (obj is ViewFamily p)
-            return Equals(p);
+        if (obj is ViewFamily other)
+            return Equals(other);
         return false;
     }
 
