@@ -340,7 +340,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
             var index = -1;
             var result = default(T)!;
             var emptyContextIsValue = false;
-            var rootPath = GetActualRootPath(connectionDataAccess, fieldId, out var i);
+            var rootPath = GetActualRootPath(connectionDataAccess, fieldId, out var currentDepth);
             foreach (var ancestorFieldId in rootPath)
             {
                 // Openness is checked before the value is read, so a value stored at a closed
@@ -348,7 +348,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                 var isOpened = IsInstanceValueOpenedInCurrentContext(connectionDataAccess, description, ancestorFieldId);
                 if (connectionDataAccess.ReadAccess().TryGetCurrentContextInstanceValue(ancestorFieldId, out T ancestorValue))
                 {
-                    index = i;
+                    index = currentDepth;
                     result = ancestorValue;
                     // If the value found is at the field itself, transient storage must not
                     // override it.
@@ -360,7 +360,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
                     break;
                 }
 
-                i++;
+                currentDepth++;
             }
 
             // Transient values outrank values inherited from ancestors but not a value set
