@@ -69,8 +69,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 		{
 			get
 			{
-				var	value	= _propertyInstanceValueProvider.TryGetInstanceValue<IEvaluableValue<T>>(_connectionDataAccess, FieldId, PropertyDescription, out var _, out var _);
-				return value;
+				return _propertyInstanceValueProvider.TryGetInstanceValue<IEvaluableValue<T>>(_connectionDataAccess, FieldId, PropertyDescription, out var _, out var _);
 			}
 		}
 
@@ -79,8 +78,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 			get
 			{
 				var	reader	= ReadAccess();
-				bool result	= !reader.TryGetCurrentContextInstanceValue<IEvaluableValue<T>>(FieldId, out var _);
-				return result;
+				return !reader.TryGetCurrentContextInstanceValue<IEvaluableValue<T>>(FieldId, out var _);
 			}
 		}
 
@@ -119,8 +117,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 			get
 			{
 				bool	hasValue	= _connectionDataAccess.ReadAccess().TryGetCurrentContextInstanceValue(FieldId, out IEvaluableValue<T>? value);
-				bool	result		= !hasValue || value is IConstantValue;
-				return result;
+				return !hasValue || value is IConstantValue;
 			}
 		}
 
@@ -195,8 +192,7 @@ namespace Galmeria.ModelsRepository.Implementation.ObjectsProperties
 		[SuppressMessage("Design", "CA1062:Проверить аргументы или открытые методы", Justification = "<Ожидание>")]
 		public bool							TryGetInstanceValue([MaybeNullWhen(false)] out IEvaluableValue value)
 		{
-			var	result	= _propertyInstanceValueProvider.TryGetInstanceValue(_connectionDataAccess, FieldId, PropertyDescription, out value, out var _);
-			return result;
+			return _propertyInstanceValueProvider.TryGetInstanceValue(_connectionDataAccess, FieldId, PropertyDescription, out value, out var _);
 		}
 
 		public void	SetUntypedValue(Object  value)
