@@ -17,8 +17,7 @@ namespace Galmeria.ModelsRepository.BasicData
         {
             // The order is marker, then product instance, then view. The view ends up on top,
             // which GetCurrentViewId relies on.
-            var newContextId = familyId.AppendToTop(specialContextId).AppendToTop(productInstanceId.ToContextId()).AppendToTop(viewId.ToContextId());
-            return newContextId;
+            return familyId.AppendToTop(specialContextId).AppendToTop(productInstanceId.ToContextId()).AppendToTop(viewId.ToContextId());
         }
 
         public static FamilyId CreateFamilyIdByViewTemplate(FamilyId familyId, ProductInstanceId productInstanceId, ViewId viewId)
