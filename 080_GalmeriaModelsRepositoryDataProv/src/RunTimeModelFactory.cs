@@ -20,8 +20,7 @@ public static class RunTimeModelFactory
     {
         Guard.ThrowIf.Argument.IsNull(typesDefinitions);
 
-        var typeModel = GenerateRuntimeTypeModel(typesDefinitions.Select(t => t.DtoConverter.DtoType), name);
-        return typeModel;
+        return GenerateRuntimeTypeModel(typesDefinitions.Select(t => t.DtoConverter.DtoType), name);
     }
 
     private static TypeModel GenerateRuntimeTypeModel(IEnumerable<Type> typesToSerialize, string? name = null)
@@ -47,8 +46,7 @@ public static class RunTimeModelFactory
             compilerOptions.TypeName = name;
         }
 
-        var result = typeModel.Compile(compilerOptions);
-        return result;
+        return typeModel.Compile(compilerOptions);
     }
 
     private static void AddTypeToTypeModelAndEnqueueDependentTypes(
@@ -131,8 +129,7 @@ public static class RunTimeModelFactory
             membersInfoBuilder.Add(new SerializedMemberInfo(property.PropertyType, property.Name, property.CanWrite));
         }
 
-        var serializedMemberInfos = membersInfoBuilder.MoveToConstant();
-        return serializedMemberInfos;
+        return membersInfoBuilder.MoveToConstant();
     }
 
     private static void AssertTypeMembersAreSuitableForSerialization(
