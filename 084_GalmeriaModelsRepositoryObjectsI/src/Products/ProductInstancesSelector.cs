@@ -31,11 +31,11 @@ namespace Galmeria.ModelsRepository.Objects.Implementation.Products
             var selected = new List<IProductInstance>();
 
             // One traverser instance is reused for every root instance in the loop.
-            var p = new ProductTraverser();
+            var traverser = new ProductTraverser();
 
             foreach (var productInstance in rootInstances)
             { 
-                p.PreorderTraversal(productInstance.AsReadOnly(),node =>{ 
+                traverser.PreorderTraversal(productInstance.AsReadOnly(),node =>{ 
 
                     // Only nodes that are product instances are tested; other node kinds are
                     // passed over but still let traversal continue into their children when
