@@ -54,9 +54,9 @@ namespace Galmeria.ModelsRepository.PredefinedFamilies.Resources {
         /// </summary>
         public static string Name {
             get {
-                string i = ResourceManager.GetString("Name", resourceCulture);
-                if (i is null) throw new NullReferenceException("Resource string Name is null");
-                return i;
+                string value = ResourceManager.GetString("Name", resourceCulture);
+                if (value is null) throw new NullReferenceException("Resource string Name is null");
+                return value;
             }
         }
     }
