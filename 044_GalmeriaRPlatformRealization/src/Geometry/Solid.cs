@@ -133,17 +133,17 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
                 foreach (var kvp in indexedTriangles)
                 {
-                    var firstFaceTriangle = kvp.Key;
-                    var secondThirdFace = kvp.Value.ToList();
-                    var hasCollection = faceTriangles.TryGetValue(firstFaceTriangle, out var collection);
+                    var materialId = kvp.Key;
+                    var triangles = kvp.Value.ToList();
+                    var hasCollection = faceTriangles.TryGetValue(materialId, out var collection);
 
                     if (hasCollection)
                     {
-                        collection.AddRange(secondThirdFace);
+                        collection.AddRange(triangles);
                     }
                     else
                     {
-                        faceTriangles.Add(firstFaceTriangle, secondThirdFace);
+                        faceTriangles.Add(materialId, triangles);
                     }
                 }
             }
