@@ -34,17 +34,17 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
 				var newResult = new List<ISolid>();
 				var toAdd = solid;
-				foreach (var create in result)
+				foreach (var existing in result)
 				{
 					try
 					{
 						// toAdd grows as it absorbs each result it unites with; only the solids it
 						// failed to join stay separate.
-						toAdd = Union(create, toAdd);
+						toAdd = Union(existing, toAdd);
 					}
 					catch (System.Exception)
 					{
-						newResult.Add(create);
+						newResult.Add(existing);
 					}
 				}
 
