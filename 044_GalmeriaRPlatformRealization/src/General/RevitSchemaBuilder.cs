@@ -69,9 +69,9 @@ namespace Galmeria.RPlatform.Realization.General
         /// </summary>
         public IRevitFieldBuilder AddPositionField(string fieldName)
         {
-            var b = SchemaBuilder.AddSimpleField(fieldName, typeof(XYZ));
-            b.SetUnitType(UnitType.UT_Length);
-            return new RevitFieldBuilder(b);
+            var fieldBuilder = SchemaBuilder.AddSimpleField(fieldName, typeof(XYZ));
+            fieldBuilder.SetUnitType(UnitType.UT_Length);
+            return new RevitFieldBuilder(fieldBuilder);
         }
 
         /// <summary>
@@ -79,9 +79,9 @@ namespace Galmeria.RPlatform.Realization.General
         /// </summary>
         public IRevitFieldBuilder AddRotationField(string fieldName)
         {
-            var b = SchemaBuilder.AddSimpleField(fieldName, typeof(double));
-            b.SetUnitType(UnitType.UT_Angle);
-            return new RevitFieldBuilder(b);
+            var fieldBuilder = SchemaBuilder.AddSimpleField(fieldName, typeof(double));
+            fieldBuilder.SetUnitType(UnitType.UT_Angle);
+            return new RevitFieldBuilder(fieldBuilder);
         }
 
         /// <summary>
