@@ -237,24 +237,24 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 			// current on any phase gives an empty string.
 			get
 			{
-				string ret = string.Empty;
+				string phases = string.Empty;
 
 				if (!_revitSystem.ApparentCurrentPhaseA.IsZero())
 				{
-					ret += "A";
+					phases += "A";
 				}
 
 				if (!_revitSystem.ApparentCurrentPhaseB.IsZero())
 				{
-					ret += "B";
+					phases += "B";
 				}
 
 				if (!_revitSystem.ApparentCurrentPhaseC.IsZero())
 				{
-					ret += "C";
+					phases += "C";
 				}
 
-				return ret;
+				return phases;
 			}
 		}
 
@@ -271,11 +271,11 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 			{
 				// The size string is split on commas; 0 is the phase entry, 1 the neutral, 2 the
 				// ground.
-				string temp = _revitSystem.WireSizeString.Split(',')[index].Trim();
+				string wireSizeEntry = _revitSystem.WireSizeString.Split(',')[index].Trim();
 
 				// The size name is the text after the first '#'. If there is no '#', IndexOf gives
 				// -1 and the whole entry is kept.
-				string sizeName = temp.Substring(temp.IndexOf('#') + 1);
+				string sizeName = wireSizeEntry.Substring(wireSizeEntry.IndexOf('#') + 1);
 
 				// The size is matched by exact name against the wire type's temperature-rating
 				// sizes. If no size matches, the result is null.
