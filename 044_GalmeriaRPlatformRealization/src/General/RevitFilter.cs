@@ -38,7 +38,7 @@ namespace Galmeria.RPlatform.Realization.General
         {
             return new FilteredElementCollector(_document)
                 .WhereElementIsNotElementType()
-                .Select(fi => new RevitElement(fi))
+                .Select(element => new RevitElement(element))
                 .Where(factory.IsSuitable)
                 .Select(factory.Create);
         }
@@ -117,10 +117,10 @@ namespace Galmeria.RPlatform.Realization.General
         /// </summary>
         public IRevitSharedParameterElement GetSharedParameterByGuid(string guid)
         {
-            var sharedParameters = new FilteredElementCollector(_document).WhereElementIsNotElementType()
+            var sharedParameter = new FilteredElementCollector(_document).WhereElementIsNotElementType()
                 .OfType<SharedParameterElement>().First(p => p.GuidValue.ToString() == guid);
 
-            return new RevitSharedParameterElement(sharedParameters);
+            return new RevitSharedParameterElement(sharedParameter);
         }
 
 
