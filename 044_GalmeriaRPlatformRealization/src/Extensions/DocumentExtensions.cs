@@ -30,7 +30,7 @@ namespace Galmeria.RPlatform.Realization.Extensions
             return document.IsValidObject && document.ProjectInformation != null;
         }
 
-        public static SharedParameterElement CreateSharedParameterElement(this Document document, System.Guid parameterName, IApplicationInformation applicationInformation)
+        public static SharedParameterElement CreateSharedParameterElement(this Document document, System.Guid parameterGuid, IApplicationInformation applicationInformation)
         {
             // The shared-parameter file path is global to the application, so the current path is
             // saved here and switched for a moment.
@@ -50,7 +50,7 @@ namespace Galmeria.RPlatform.Realization.Extensions
             // case.
             try
             {
-                var definition = externalDefinitions[parameterName];
+                var definition = externalDefinitions[parameterGuid];
                 var sp = SharedParameterElement.Create(document, definition);
                 return sp;
             }
