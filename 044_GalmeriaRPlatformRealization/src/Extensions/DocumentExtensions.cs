@@ -51,8 +51,7 @@ namespace Galmeria.RPlatform.Realization.Extensions
             try
             {
                 var definition = externalDefinitions[parameterGuid];
-                var sp = SharedParameterElement.Create(document, definition);
-                return sp;
+                return SharedParameterElement.Create(document, definition);
             }
             finally
             {

@@ -12,8 +12,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
 			// The union is built by first subtracting the second solid from the first and then
 			// uniting the remainder with the second.
 			var differenceSolid = Operation(first, second, BooleanOperationsType.Difference);
-			var union = Operation(differenceSolid, second, BooleanOperationsType.Union);
-			return union;
+			return Operation(differenceSolid, second, BooleanOperationsType.Union);
 		}
 
 		/// <summary>

@@ -27,9 +27,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
         /// </summary>
         public IElementReference GetPlaneReference()
         {
-            var reference = new ElementReference(SketchPlane.GetPlaneReference());
-
-            return reference;
+            return new ElementReference(SketchPlane.GetPlaneReference());
         }
     }
 }

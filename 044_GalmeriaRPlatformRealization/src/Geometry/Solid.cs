@@ -150,9 +150,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
             // Lists are frozen so callers cannot alter the merged groups.
             var result = faceTriangles.ToDictionary(item => item.Key, item => item.Value.AsReadOnly());
-            var readOnlyResult = new ReadOnlyDictionary<int, ReadOnlyCollection<MeshTriangle>>(result);
 
-            return readOnlyResult;
+            return new ReadOnlyDictionary<int, ReadOnlyCollection<MeshTriangle>>(result);
         }
     }
 }

@@ -32,9 +32,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
             var solid =
                 GeometryCreationUtilities.CreateRevolvedGeometry(frame, revitCurveLoops, first.GetValueInRadians().Value,
                     second.GetValueInRadians().Value);
-            var result = new Solid(solid);
 
-            return result;
+            return new Solid(solid);
         }
 
         public ISolid CreateRevolvedGeometry(CoordinateSystem3D coordinateSystem, IEnumerable<ICurveLoop> curveLoops,
@@ -53,9 +52,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
             var revitOptions = ((SolidOptions) solidOptions).RevitSolidOptions;
             var solid = GeometryCreationUtilities.CreateRevolvedGeometry(frame, curveLoopsList,
                 first.GetValueInRadians().Value, second.GetValueInRadians().Value, revitOptions);
-            var result = new Solid(solid);
 
-            return result;
+            return new Solid(solid);
         }
 
         /// <summary>
@@ -108,17 +106,15 @@ namespace Galmeria.RPlatform.Realization.Geometry
             {
                 // A null vertex-pair list lets Revit choose how the two loops are matched.
                 var revitSolid = GeometryCreationUtilities.CreateBlendGeometry(revitFirstLoop, revitSecondLoop, null);
-                var result = new Solid(revitSolid);
 
-                return result;
+                return new Solid(revitSolid);
             }
 
             var revitSolidOptions = ((SolidOptions) solidOptions).RevitSolidOptions;
             var revitBlendSolid = GeometryCreationUtilities.CreateBlendGeometry(revitFirstLoop, revitSecondLoop, null,
                 revitSolidOptions);
-            var blendSolid = new Solid(revitBlendSolid);
 
-            return blendSolid;
+            return new Solid(revitBlendSolid);
         }
 
         /// <summary>
@@ -142,9 +138,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
             Guard.ThrowIf.Argument.IsNull(geometryObject, nameof(geometryObject));
 
             var revitObject = (global::Autodesk.Revit.DB.Solid) ((GeometryObject) geometryObject).RevitObject;
-            var result = new Solid(revitObject);
 
-            return result;
+            return new Solid(revitObject);
         }
     }
 }

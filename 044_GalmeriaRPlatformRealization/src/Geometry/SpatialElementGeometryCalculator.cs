@@ -32,9 +32,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
             {
                 var revitSpace = ((Space) space).RevitSpace;
                 var results = _calculator.CalculateSpatialElementGeometry(revitSpace);
-                var result = new SpatialElementGeometryResult(results);
 
-                return result;
+                return new SpatialElementGeometryResult(results);
             }
             catch
             {
