@@ -52,7 +52,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
             var revitProject = RevitFace.Project(point.ToXyz());
 
             return revitProject!=null ? new IntersectionResult(revitProject) :
-                     (IIntersectionResult)null;
+                     null;
         }
 
         public Vector3D ComputeNormal(IUvPoint point)
@@ -80,13 +80,13 @@ namespace Galmeria.RPlatform.Realization.Geometry
         public IMesh Triangulate()
         {
             var revitMesh=RevitFace.Triangulate();
-            return revitMesh != null ? new Mesh(revitMesh) : (IMesh)null;
+            return revitMesh != null ? new Mesh(revitMesh) : null;
         }
 
         public IMesh Triangulate(double levelOfDetail)
         {
             Autodesk.Revit.DB.Mesh revitMesh = RevitFace.Triangulate(levelOfDetail);
-            return revitMesh != null ? new Mesh(revitMesh) : (IMesh)null;
+            return revitMesh != null ? new Mesh(revitMesh) : null;
         }
 
         /// <summary>

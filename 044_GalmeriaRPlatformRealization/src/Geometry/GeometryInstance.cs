@@ -39,7 +39,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
         private IGeometryElement NewGeometryElement(Autodesk.Revit.DB.GeometryElement instanceGeometry)
         {
-            return instanceGeometry == null ? (IGeometryElement)null : 
+            return instanceGeometry == null ? null : 
                                               new GeometryElement(instanceGeometry);
         }
     }
