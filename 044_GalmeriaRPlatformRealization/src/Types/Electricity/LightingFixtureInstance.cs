@@ -111,7 +111,7 @@ namespace Galmeria.RPlatform.Realization.Types.Electricity
 		/// Потребляемая мощность
 		/// </summary>
 		public Power Power
-			=> Power.FromWatts(((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.RBS_LIGHTING_LAMP_WATTS).AsDouble() / 10.7639);
+			=> Power.FromWatts(((FamilyInstance)Element).Symbol.get_Parameter(BuiltInParameter.RBS_LIGHTING_LAMP_WATTS).AsDouble() / ConversionConstants.SquareFeetInSquareMeters);
 
 		/// <summary>
 		/// This opens the family document through EditFamily to read the light source placement.
