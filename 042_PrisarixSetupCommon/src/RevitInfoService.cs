@@ -39,8 +39,7 @@ namespace Prisarix.SetupCommon
                 throw new RevitNotInstalledException();
             }
 
-            var revitAddInLocalMachineFolder = revitProduct.AllUsersAddInFolder;
-            return revitAddInLocalMachineFolder;
+            return revitProduct.AllUsersAddInFolder;
         }
     }
 
