@@ -70,12 +70,10 @@ namespace Galmeria.RbimExchange.Export.Extensions
                 .Select(m => new SerializableMaterial(m.MaterialId, new SerializableColorData(m.R, m.G, m.B, m.A)))
                 .ToList();
 
-            var serializableModel = new SerializableModel(serializableBuilding, serializableGraphics)
+            return new SerializableModel(serializableBuilding, serializableGraphics)
             {
                 Materials = serializableMaterials
             };
-            
-            return serializableModel;
         }
 
         private static List<SerializableGraphicElement> GetSerializableGraphicElements(Level level, IProgressBar viewModel, CancellationToken token)
