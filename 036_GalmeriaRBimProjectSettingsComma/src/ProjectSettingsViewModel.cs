@@ -68,9 +68,9 @@ namespace Galmeria.RBim.ProjectSettings.Command
             }
         }
 
-        private void SetSpatialElementType(string spatialElement)
+        private void SetSpatialElementType(string spatialElementType)
         {
-            _projectSettings.ExtractModelSettings.SpatialElementType = SpatialElementTypeUtils.GetTypeByString(spatialElement);
+            _projectSettings.ExtractModelSettings.SpatialElementType = SpatialElementTypeUtils.GetTypeByString(spatialElementType);
         }
 
         /// <summary>
