@@ -22,8 +22,7 @@ namespace Galmeria.Acad
 
         private AcadMasterSlaveObject Open(GlobalId id)
         {
-            AcadMasterSlaveObject ret = AcadObject.OpenObject(id, this.Net) as AcadMasterSlaveObject;
-            return ret;
+            return AcadObject.OpenObject(id, this.Net) as AcadMasterSlaveObject;
         }
         protected override void OnDelete()
         {
