@@ -413,8 +413,7 @@ namespace Galmeria.Studio.Utils
 
          internal string GetResult()
             {
-            string res = string.Format("Name: {0} Time: {1} Calls: {2}\n", Name, _counter.GetMs(), _callCount);
-            return res;
+            return string.Format("Name: {0} Time: {1} Calls: {2}\n", Name, _counter.GetMs(), _callCount);
             }
          }
       #endregion
