@@ -579,8 +579,7 @@ namespace Galmeria.ComplexElemLib.Module.Trace3dGenerator
         {
             get
             {
-                var res = new List<ISettingsControl>();
-                return res;
+                return new List<ISettingsControl>();
             }
         }
 
