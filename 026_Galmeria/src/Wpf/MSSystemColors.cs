@@ -145,13 +145,13 @@ namespace Galmeria.Wpf
                             // Alpha is forced to 255. Example: "#FF8000" gives 0xFFFF8000, which
                             // is A 255, R 255, G 128, B 0. On a little-endian machine bytes[3] is
                             // the high byte.
-                            int num = unchecked((int)0xff000000) | (int)intTypeConverter.ConvertFromString(value);
-                            byte[] bytes = BitConverter.GetBytes(num);
-                            byte number = bytes[3];
-                            byte number2 = bytes[2];
-                            byte number3 = bytes[1];
-                            byte number4 = bytes[0];
-                            color = new CwColor(number, number2, number3, number4);
+                            int argb = unchecked((int)0xff000000) | (int)intTypeConverter.ConvertFromString(value);
+                            byte[] bytes = BitConverter.GetBytes(argb);
+                            byte alpha = bytes[3];
+                            byte red = bytes[2];
+                            byte green = bytes[1];
+                            byte blue = bytes[0];
+                            color = new CwColor(alpha, red, green, blue);
                             isColorConverted = true;
                         }
                 }
@@ -294,19 +294,19 @@ namespace Galmeria.Wpf
             string separator = ci.TextInfo.ListSeparator + " ";
             TypeConverter intConverter = TypeDescriptor.GetConverter(typeof(int));
             string[] strArray;
-            int num = 0;
+            int index = 0;
 
             if (c.A < 255) //don`t write alpha channel if color is opaque
             {
                 strArray = new string[4];
-                strArray[num++] = intConverter.ConvertToString(c.A);
+                strArray[index++] = intConverter.ConvertToString(c.A);
             }
             else
                 strArray = new string[3];
 
-            strArray[num++] = intConverter.ConvertToString(c.R);
-            strArray[num++] = intConverter.ConvertToString(c.G);
-            strArray[num++] = intConverter.ConvertToString(c.B);
+            strArray[index++] = intConverter.ConvertToString(c.R);
+            strArray[index++] = intConverter.ConvertToString(c.G);
+            strArray[index++] = intConverter.ConvertToString(c.B);
 
             return string.Join(separator, strArray);
         }
