@@ -95,34 +95,34 @@ namespace Galmeria.Settings
 				List<ISettingsControl> settingsTabs = new List<ISettingsControl>();
 				var control = new SystemSettingsControl();
 				control.SetManager(CaeModule.SystemSettingsService);
-				SettingsControl control0 = new SettingsControl("Система", "Система", control);
-				settingsTabs.Add(control0);
-				ColorSettingsControl control1 = new ColorSettingsControl();
-				SettingsControl settings1 = new SettingsControl("Цвета", "Система", control1);
+				SettingsControl systemTab = new SettingsControl("Система", "Система", control);
+				settingsTabs.Add(systemTab);
+				ColorSettingsControl colorsControl = new ColorSettingsControl();
+				SettingsControl colorsTab = new SettingsControl("Цвета", "Система", colorsControl);
 				SettingsManager.LoadSetting(ColorConfigFileName);
-				control1.SetColorData(SettingsManager.GetSettingRecords<ColorSettingsRecord>(ColorConfigFileName));
-				settingsTabs.Add(settings1);
-				LayersSettingsControl control2 = new LayersSettingsControl();
-				SettingsControl settings2 = new SettingsControl("Слои", "Система", control2);
+				colorsControl.SetColorData(SettingsManager.GetSettingRecords<ColorSettingsRecord>(ColorConfigFileName));
+				settingsTabs.Add(colorsTab);
+				LayersSettingsControl layersControl = new LayersSettingsControl();
+				SettingsControl layersTab = new SettingsControl("Слои", "Система", layersControl);
 				SettingsManager.LoadSetting(LayerConfigFileName);
-				control2.SetData(SettingsManager.GetSettingRecords<AcadSystemLayer>(LayerConfigFileName));
-				settingsTabs.Add(settings2);
+				layersControl.SetData(SettingsManager.GetSettingRecords<AcadSystemLayer>(LayerConfigFileName));
+				settingsTabs.Add(layersTab);
 
 				var textStyleMgr = ToolwareModule.AcadServices.TextStyleService;
 				if (textStyleMgr != null)
 					{
-					TextStylesSettingsControl control3 = new TextStylesSettingsControl();
+					TextStylesSettingsControl textStylesControl = new TextStylesSettingsControl();
 					List<TextStyleSettingsRecord> records = textStyleMgr.LoadTextSettings();
 					// The wrappers are kept in a field because they are saved later, when the
 					// window closes.
 					_textStyleSettings = new List<TextStyleSettingsRecordWraper>();
 					records.ForEach(x => _textStyleSettings.Add(new TextStyleSettingsRecordWraper(x)));
-					control3.SetData(_textStyleSettings);
-					control3.SetCurDocTextStyles(textStyleMgr.GetCurDocTextStyles());
-					control3.SetDbTextStyles(textStyleMgr.GetDbTextStyles());
-					control3.TextStyleManager = textStyleMgr;
-					SettingsControl settings3 = new SettingsControl("Текст", "Система", control3);
-					settingsTabs.Add(settings3);
+					textStylesControl.SetData(_textStyleSettings);
+					textStylesControl.SetCurDocTextStyles(textStyleMgr.GetCurDocTextStyles());
+					textStylesControl.SetDbTextStyles(textStyleMgr.GetDbTextStyles());
+					textStylesControl.TextStyleManager = textStyleMgr;
+					SettingsControl textStylesTab = new SettingsControl("Текст", "Система", textStylesControl);
+					settingsTabs.Add(textStylesTab);
 					}
 				return settingsTabs;
 				}
