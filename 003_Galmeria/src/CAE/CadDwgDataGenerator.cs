@@ -28,13 +28,13 @@ namespace Galmeria.CAE
             // When both page templates name the same file, that database is opened and closed only
             // once.
             bool secondPageIsDefined = (report.RowPath != report.OtherPage);
-            ErrCode errCode1 = Acad.ToolwareModule.AcadServices.Database.openDataBase(
+            ErrCode firstPageOpenCode = Acad.ToolwareModule.AcadServices.Database.openDataBase(
                 report.RowPath, false);
             // Starts as a failure code so the second database is never closed unless it was
             // actually opened.
-            ErrCode errCode2 = ErrCode.eFAIL;
+            ErrCode secondPageOpenCode = ErrCode.eFAIL;
             if (secondPageIsDefined)
-                errCode2 = Acad.ToolwareModule.AcadServices.Database.openDataBase(
+                secondPageOpenCode = Acad.ToolwareModule.AcadServices.Database.openDataBase(
                     report.OtherPage, false);
 
             try
@@ -57,10 +57,10 @@ namespace Galmeria.CAE
             {
                 // Each database is closed only when its open call succeeded, including when
                 // makeReport throws.
-                if (errCode1 == ErrCode.sOK)
+                if (firstPageOpenCode == ErrCode.sOK)
                     Acad.ToolwareModule.AcadServices.Database.closeDataBase(report.RowPath);
 
-                if (secondPageIsDefined && errCode2 == ErrCode.sOK)
+                if (secondPageIsDefined && secondPageOpenCode == ErrCode.sOK)
                     Acad.ToolwareModule.AcadServices.Database.closeDataBase(report.OtherPage);
             }
 
