@@ -26,10 +26,10 @@ namespace Galmeria.Studio.Tree
             {
                 // The index counts accepted items only. For inner [a, b, c] with b rejected,
                 // this[1] is c. An index past the end returns null instead of throwing.
-                int num = -1;
+                int acceptedIndex = -1;
                 foreach (T item in this)
                 {
-                    if (this.Filter(item) && (++num == index))
+                    if (this.Filter(item) && (++acceptedIndex == index))
                     {
                         return item;
                     }
@@ -57,15 +57,15 @@ namespace Galmeria.Studio.Tree
             get
             {
                 // Walks the whole inner list on every call.
-                int num = 0;
+                int count = 0;
                 foreach (T item in this)
                 {
                     if (this.Filter(item))
                     {
-                        num++;
+                        count++;
                     }
                 }
-                return num;
+                return count;
             }
         }
 
