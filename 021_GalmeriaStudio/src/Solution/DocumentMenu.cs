@@ -20,11 +20,11 @@ namespace Galmeria.Studio.Solution
             // Only the first selected object decides which providers are asked; an empty list
             // throws here.
             var obj = objs[0];
-            var tmp = obj as IItemObject;
-            if (tmp == null)
+            var firstItemObject = obj as IItemObject;
+            if (firstItemObject == null)
                 return new List<PropertyGridButtonCommandItem>();
 
-            obj = tmp.Object;
+            obj = firstItemObject.Object;
             var items = new List<PropertyGridButtonCommandItem>();
             if (obj == null)
                 return items;
@@ -47,16 +47,15 @@ namespace Galmeria.Studio.Solution
                 var source = item;
                 // Each button is copied so the copy can unwrap the clicked objects before calling
                 // the provider's original handler.
-                var tmp1= item.Copy();
-                var temp2 = tmp1;
-                temp2.Click += delegate(object s, PropertyGridButtonEventArg e)
+                var copy= item.Copy();
+                copy.Click += delegate(object s, PropertyGridButtonEventArg e)
                 {
                     // Click arguments carry wrappers; non-item objects are dropped before
                     // forwarding.
                     source.InvokeClick(new PropertyGridButtonEventArg(e.Objects.OfType<IItemObject>().Select(itemObj => itemObj.Object).ToList(), e.PropertyGrid));
                 };
 
-                result.Add(tmp1);
+                result.Add(copy);
             }
 
             return result;
