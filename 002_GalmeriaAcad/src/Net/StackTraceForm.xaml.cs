@@ -44,8 +44,8 @@ namespace Galmeria.Acad.Net
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
             var checkBox = (sender as CheckBox);
-            var flag = checkBox.IsChecked;
-            if (flag == true)
+            var isChecked = checkBox.IsChecked;
+            if (isChecked == true)
             {
                 StackTraceForm.NotShow = true;
             }
