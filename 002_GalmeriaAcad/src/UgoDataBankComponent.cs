@@ -345,11 +345,11 @@ namespace Galmeria.Acad
 			// defaults.
 			object src = type.Assembly.CreateInstance(type.FullName);
 
-			int num = _typeInfo.attrs.Length;
-			_typeInfo.fields = new DF_INFO[num];
-			_typeInfo.accessors = new IEmitPropAccessor[num];
+			int attrCount = _typeInfo.attrs.Length;
+			_typeInfo.fields = new DF_INFO[attrCount];
+			_typeInfo.accessors = new IEmitPropAccessor[attrCount];
 
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < attrCount; i++)
 			{
 				UgoPropertyAttribute attr = _typeInfo.attrs[i];
 				PropertyInfo prop = _typeInfo.props[i];
