@@ -39,20 +39,20 @@ namespace Galmeria.Acad
                 return GlobalId.Null;
 
             AcadNet net = AcadNet.NewNet();
-            var obj1 = net.OpenObject(fObjId) as AcadNode;
-            if (obj1 == null)
+            var firstNode = net.OpenObject(fObjId) as AcadNode;
+            if (firstNode == null)
                 return GlobalId.Null;
-            Point3d obj1Pos;
+            Point3d firstPos;
             int fCpIndex;
             // Objects without a main connection point cannot be linked.
-            if (!obj1.GetMainCpInfo(out obj1Pos, out fCpIndex))
+            if (!firstNode.GetMainCpInfo(out firstPos, out fCpIndex))
                 return GlobalId.Null;
-            var obj2 = net.OpenObject(sObjId) as AcadNode;
-            if (obj2 == null)
+            var secondNode = net.OpenObject(sObjId) as AcadNode;
+            if (secondNode == null)
                 return GlobalId.Null;
-            Point3d obj2Pos;
+            Point3d secondPos;
             int sCpIndex;
-            if (!obj2.GetMainCpInfo(out obj2Pos, out sCpIndex))
+            if (!secondNode.GetMainCpInfo(out secondPos, out sCpIndex))
                 return GlobalId.Null;
 
             {
@@ -64,10 +64,10 @@ namespace Galmeria.Acad
             }
 
             // A zero-length trace is not created.
-            if (obj1Pos == obj2Pos)
+            if (firstPos == secondPos)
                 return GlobalId.Null;
 
-            var trace = LinkObjects<T>(fObjId, sObjId, obj1Pos, obj2Pos, fCpIndex, sCpIndex, null, string.Empty, new List<Point3d>());
+            var trace = LinkObjects<T>(fObjId, sObjId, firstPos, secondPos, fCpIndex, sCpIndex, null, string.Empty, new List<Point3d>());
             if (trace == null)
                 return GlobalId.Null;
             return trace.AcId;
