@@ -31,17 +31,17 @@ namespace Galmeria.CAE
 
 			string path = ofd.FileName;
 			string activeFolder = ((IPersistent)CaeApplication.Studio.ActiveItem).Path;
-			string projectFolder1 = Path.GetDirectoryName(activeFolder);
+			string activeProjectFolder = Path.GetDirectoryName(activeFolder);
 			// The comparison is a case-insensitive prefix match, so a folder whose name merely
 			// begins with the project folder's name also counts as inside the project.
-			if (!path.ToUpper().StartsWith(projectFolder1.ToUpper()))
+			if (!path.ToUpper().StartsWith(activeProjectFolder.ToUpper()))
 				if (MessageBox.Show("Скопировать файл в папку проекта?", "Добавление файла в проект", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					try
 					{
 						// Only the file name is kept, so the copy lands directly in the folder,
 						// whatever subfolders the source had.
-						string destFileName = Path.Combine(projectFolder1, Path.GetFileName(path));
+						string destFileName = Path.Combine(activeProjectFolder, Path.GetFileName(path));
 						// An existing file is never overwritten; the whole command stops instead
 						// of adding the file already there.
 						if (File.Exists(destFileName))
