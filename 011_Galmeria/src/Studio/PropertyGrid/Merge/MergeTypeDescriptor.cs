@@ -169,7 +169,7 @@ namespace Galmeria.Studio.PropertyGrid.Merge
             {
                 PropertyDescriptorCollection properties = descriptor.GetProperties();
 
-                List<string> firstList2 = new List<string>();
+                List<string> commonNames = new List<string>();
                 foreach (PropertyDescriptor property in properties)
                 {
                     CustomPropertyDescriptor cp = property as CustomPropertyDescriptor;
@@ -189,13 +189,13 @@ namespace Galmeria.Studio.PropertyGrid.Merge
                         list.Add(descriptor, property);
 
                         if (firstlist.Contains(property.Name))
-                            firstList2.Add(property.Name);
+                            commonNames.Add(property.Name);
                     }
                 }
 
                 // Each pass keeps only names this descriptor also has. For {A,B,C} then {B,C,D}, B
                 // and C remain, in the order of the last descriptor.
-                firstlist = firstList2;
+                firstlist = commonNames;
             }
 
             foreach (string propName in firstlist)
