@@ -122,22 +122,22 @@ namespace Galmeria.Studio.WPF.DataGridObjects
                     var editorsAttribute = attr[i] as EditorAttribute;
                     if (editorsAttribute != null)
                     {
-                        Type type1 = GetTypeFromName(editorsAttribute.EditorBaseTypeName);
+                        Type attributeBaseType = GetTypeFromName(editorsAttribute.EditorBaseTypeName);
                         // An EditorAttribute for the requested base type ends the scan.
-                        if (editorBaseType == type1)
+                        if (editorBaseType == attributeBaseType)
                         {
-                            Type type2 = GetTypeFromName(editorsAttribute.EditorTypeName);
-                            if (type2 != null){
-                                res = CreateInstance(type2);
+                            Type editorType = GetTypeFromName(editorsAttribute.EditorTypeName);
+                            if (editorType != null){
+                                res = CreateInstance(editorType);
                                 break;
                             }
                         }
                     }
-                    var habraAttr = attr[i] as ColumnInfo;
+                    var columnInfo = attr[i] as ColumnInfo;
                     // A ColumnInfo attribute supplies its editor whatever base type is requested,
                     // and a later one overrides an earlier one.
-                    if (habraAttr != null)
-                         res = CreateInstance(((ItemViewableAttribute) habraAttr).Editor);
+                    if (columnInfo != null)
+                         res = CreateInstance(columnInfo.Editor);
                 }
                 if (res != null)
                     return res;
