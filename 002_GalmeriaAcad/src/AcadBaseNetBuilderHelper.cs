@@ -259,33 +259,33 @@ namespace Galmeria.Acad
                 var connections = GraphIter.getConenctorStructure(acadObj.AcId, false);
                 foreach (var conIds in connections)
                 {
-                    var tr1 = tr.AddTrace();
-                    if (tr1 != null)
+                    var segment = tr.AddTrace();
+                    if (segment != null)
                     {                      
-                        var j1 = _curNet.OpenObject(conIds.prevNodeId) as IJointObject;
-                        var j2 = _curNet.OpenObject(conIds.nextNodeId) as IJointObject;
+                        var prevJoint = _curNet.OpenObject(conIds.prevNodeId) as IJointObject;
+                        var nextJoint = _curNet.OpenObject(conIds.nextNodeId) as IJointObject;
                         // A segment whose end joints cannot both be opened gets no nodes but is
                         // still kept.
-                        if (j1 != null && j2 != null)
+                        if (prevJoint != null && nextJoint != null)
                         {
-                            tr1.Nodes.Add(j1 as Node);
-                            tr1.Nodes.Add(j2 as Node);
+                            segment.Nodes.Add(prevJoint as Node);
+                            segment.Nodes.Add(nextJoint as Node);
                         }
 
 
-                        tr1.RealTrace = acadObj;
+                        segment.RealTrace = acadObj;
                         // The connector length is in drawing units; multiplying by AcadUnitSize
                         // gives the segment length, e.g. 250 × 0.001 = 0.25.
-                        tr1.SegmentLength = conIds.length * tr.AcadUnitSize;
+                        segment.SegmentLength = conIds.length * tr.AcadUnitSize;
                         if (_curNet.FillGeomDataOnLoad)
                         {
-                            tr1.TraceGeoms = new AcadTraceGeoms();
+                            segment.TraceGeoms = new AcadTraceGeoms();
                             var vertecies = tr.GetVertices(conIds.prevCpInd, conIds.nextCpInd);
                             var vertList = new List<Point3d>(vertecies);
-                            tr1.TraceGeoms.TraceVertecies = vertList;
-                            tr1.TraceGeoms.IsSplineAproximation = tr.IsCurved;
-                            tr1.TraceGeoms.StartVector = tr.GetDirection(conIds.prevCpInd);
-                            tr1.TraceGeoms.EndVector = tr.GetDirection(conIds.nextCpInd);
+                            segment.TraceGeoms.TraceVertecies = vertList;
+                            segment.TraceGeoms.IsSplineAproximation = tr.IsCurved;
+                            segment.TraceGeoms.StartVector = tr.GetDirection(conIds.prevCpInd);
+                            segment.TraceGeoms.EndVector = tr.GetDirection(conIds.nextCpInd);
                         }
                     }
                 }
