@@ -13,14 +13,14 @@ namespace Galmeria.Acad
         {
             var idList = selectNet();
 
-            var idList1 = GetCurrentPaperObjects(idList);
+            var paperIdList = GetCurrentPaperObjects(idList);
             var arx  = ToolwareModule.ArxService;
 
             var lst = new List<ObjectId>();
 
             // Objects with no drawing id on this paper are skipped, so the selection set can hold
             // fewer objects than the network.
-            foreach (var d in idList1)
+            foreach (var d in paperIdList)
             {
 
                 ObjectId id = arx.getObjectIdByGlobalId(d);
@@ -35,12 +35,12 @@ namespace Galmeria.Acad
         {
             var idList = selectNet(inputId, true);
 
-            var idList1 = GetCurrentPaperObjects(idList);
+            var paperIdList = GetCurrentPaperObjects(idList);
             var arx  = ToolwareModule.ArxService;
 
             var lst = new List<ObjectId>();
 
-            foreach (var d in idList1)
+            foreach (var d in paperIdList)
             {
 
                 ObjectId id = arx.getObjectIdByGlobalId(d);
