@@ -424,10 +424,10 @@ namespace Galmeria.Acad
 			}
 
             // Нативка не посылает это событие вверх, работать нужно без этого
-            var is2DeepHierarchy = (ApplicationTypeEnum)EnumManager.GetValueForString
+            var isNativeApp = (ApplicationTypeEnum)EnumManager.GetValueForString
                     (typeof(ApplicationTypeEnum), ApplicationInformation.AppType) == ApplicationTypeEnum.Native;
             // In the native application type the change is not passed up to ancestors.
-            if (is2DeepHierarchy)
+            if (isNativeApp)
                 return;
 
             // При изменении объекта, вызывать это изменения и на родительском объекте
