@@ -23,7 +23,7 @@ namespace Galmeria.Studio.UnitTest
                     if (!string.IsNullOrEmpty(msg))
                         msg += Environment.NewLine;
 
-                    msg += ((object)mess).ToString();
+                    msg += mess.ToString();
                 }
                 return msg;
             }
