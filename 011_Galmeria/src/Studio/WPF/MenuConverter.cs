@@ -66,10 +66,10 @@ namespace Galmeria.Studio.WPF
 
                         // Binds to the private overload because treeControl comes second, which
                         // avoids recursion into the public one; the parent's items are passed on.
-                        var items2 = CreateMenuItem(newItem, treeControl, items);
-                        foreach (Control item2 in items2)
+                        var subItems = CreateMenuItem(newItem, treeControl, items);
+                        foreach (Control subItem in subItems)
                         {
-                            (ctrl as MenuItem).Items.Add(item2);
+                            (ctrl as MenuItem).Items.Add(subItem);
                         }
                     }
                     break;
