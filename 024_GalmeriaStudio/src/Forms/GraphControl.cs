@@ -197,14 +197,14 @@ namespace Galmeria.Studio.Forms
         /// </summary>
         private int GetCountFiguresOfNumber(double number)
         {
-            int res = 0;
-            int tmp = (int) number;
+            int digitCount = 0;
+            int integerPart = (int) number;
             do
             {
-                res++;
-                tmp = tmp / 10;
-            } while (tmp != 0);
-            return res;
+                digitCount++;
+                integerPart = integerPart / 10;
+            } while (integerPart != 0);
+            return digitCount;
         }
 
         /************************************************************************/
