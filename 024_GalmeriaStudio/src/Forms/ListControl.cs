@@ -169,9 +169,9 @@ namespace Galmeria.Studio.Forms
 			_imagesSmall = new ImageListCache(_smallImageList);
 			// The placeholder image takes index 0 in both caches. CreateItem relies on this as the
 			// default ImageIndex.
-			_imagesSmall.Add(ImageCache.GetImage((object)Images.Unknown));
+			_imagesSmall.Add(ImageCache.GetImage(Images.Unknown));
 			_imagesLarge = new ImageListCache(_largeImageList);
-			_imagesLarge.Add(ImageCache.GetImage((object)Images.Unknown));
+			_imagesLarge.Add(ImageCache.GetImage(Images.Unknown));
             // Kept in a field so the same delegate instance is used to subscribe in Init and
             // unsubscribe in Free.
             _collectoinChangeEvent = CollectionChanged;
@@ -332,8 +332,8 @@ namespace Galmeria.Studio.Forms
 				// An item has a single ImageIndex. Adding each image to both caches in the same
 				// order keeps one index valid for both small and large icons.
 				// The same picture as the WPF side's, read without WPF (a WPF type named here would keep the list from loading under Mono).
-				lvItem.ImageIndex = _imagesSmall.Add(ImageCache.GetImage((object)item.Image));
-				_imagesLarge.Add(ImageCache.GetImage((object)item.Image));
+				lvItem.ImageIndex = _imagesSmall.Add(ImageCache.GetImage(item.Image));
+				_imagesLarge.Add(ImageCache.GetImage(item.Image));
 			}
 			lvItem.Text = item.Text;
 			lvItem.Name = item.Name;
