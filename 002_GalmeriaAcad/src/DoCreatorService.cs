@@ -54,8 +54,8 @@ namespace Galmeria.Acad
         /// </summary>
         public AcadData Create(System.Type objType)
         {
-            var gl = ToolwareModule.UgoTypes.GetTypeName(objType);
-            var item = AcadNet.CreateByTypeName(gl) as AcadData;
+            var typeName = ToolwareModule.UgoTypes.GetTypeName(objType);
+            var item = AcadNet.CreateByTypeName(typeName) as AcadData;
             if (item == null)
             {
                 return null;
@@ -64,7 +64,7 @@ namespace Galmeria.Acad
             GlobalId globalId;
             using(var wr = ToolwareModule.AcadServices.WoFactory.NewWsDoWrapper())
             {
-                if(ErrCode.sOK != wr.Create(gl, null, null))
+                if(ErrCode.sOK != wr.Create(typeName, null, null))
                     return null;
 
                 globalId = wr.GlbId;
