@@ -351,12 +351,12 @@ namespace Galmeria.CAE
 
             if (_selectedItem != null)
             {
-                bool b = _selectedItem is IPort;
-                _addBtn.Enabled = b;
-                _removeBtn.Enabled = b;
-                _removeAllBtn.Enabled = b;
+                bool isPort = _selectedItem is IPort;
+                _addBtn.Enabled = isPort;
+                _removeBtn.Enabled = isPort;
+                _removeAllBtn.Enabled = isPort;
 
-                if (b)
+                if (isPort)
                 {
                     string[] items = _masterDeviceConnecting.GetSlavesString(_selectedItem);
                     _listBox.Items.AddRange(items);
