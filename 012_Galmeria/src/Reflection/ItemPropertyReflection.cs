@@ -65,21 +65,19 @@ namespace Galmeria.Reflection
         /// </summary>
         public override object GetValue(IItemObject owner)
         {
-            object o = owner;
-            var ro = o as ReflectionItemObject;
-            if (ro != null)
+            var reflectionItem = owner as ReflectionItemObject;
+            if (reflectionItem != null)
             {
-                return GetPropertyValue(ro.Object);
+                return GetPropertyValue(reflectionItem.Object);
             }
             return null;
         }
         public override void SetValue(IItemObject owner, object value)
         {
-           object o = owner;
-            var ro = o as ReflectionItemObject;
-            if (ro != null)
+            var reflectionItem = owner as ReflectionItemObject;
+            if (reflectionItem != null)
             {
-                SetPropertyValue(ro.Object, value);
+                SetPropertyValue(reflectionItem.Object, value);
             }
         }
 
