@@ -45,13 +45,13 @@ namespace Galmeria.Wpf
                     return;
                 }
 
-                var elt0 = settings[0] as SaveFormPositionControl;
-                if (elt0 == null)
+                var positionControl = settings[0] as SaveFormPositionControl;
+                if (positionControl == null)
                 {
                     return;
                 }
 
-                _saveFormPosition = elt0;
+                _saveFormPosition = positionControl;
 
                 var wset = new XmlWriterSettings { Indent = true };
                 using (var writer = XmlWriter.Create(path, wset))
@@ -62,9 +62,9 @@ namespace Galmeria.Wpf
                     writer.WriteStartElement("SaveFormPosition");
 
                     // Save form position
-                    if (elt0.SaveTarget == SaveTargetEnum.Form)
+                    if (positionControl.SaveTarget == SaveTargetEnum.Form)
                     {
-                        SaveForm(elt0, writer);
+                        SaveForm(positionControl, writer);
                     }
 
                     // User settings are written before the splitters element, at the root beside
@@ -74,7 +74,7 @@ namespace Galmeria.Wpf
 
                     // Save splitter position
                     writer.WriteStartElement("splitters");
-                    ProcessSaveSplitters(elt0.TargetElement, writer);
+                    ProcessSaveSplitters(positionControl.TargetElement, writer);
                     writer.WriteEndElement();
 
                     // Close root element.
@@ -337,13 +337,13 @@ namespace Galmeria.Wpf
                     return;
                 }
 
-                var elt0 = settings[0] as SaveFormPositionControl;
-                if (elt0 == null)
+                var positionControl = settings[0] as SaveFormPositionControl;
+                if (positionControl == null)
                 {
                     return;
                 }
 
-                _saveFormPosition = elt0;
+                _saveFormPosition = positionControl;
 
                 var document = new XmlDocument();
                 // External entities and DTDs are not resolved while reading the settings file.
@@ -355,13 +355,13 @@ namespace Galmeria.Wpf
                 }
 
                 // Load saved position for current form
-                if (elt0.SaveTarget == SaveTargetEnum.Form)
+                if (positionControl.SaveTarget == SaveTargetEnum.Form)
                 {
-                    LoadForm(elt0, document);
+                    LoadForm(positionControl, document);
                 }
 
                 LoadUserSettings(document);
-                ProcessSplittersOnContentElement(elt0.TargetElement, document);
+                ProcessSplittersOnContentElement(positionControl.TargetElement, document);
             }
             catch (Exception)
             {
