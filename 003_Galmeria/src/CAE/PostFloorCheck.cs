@@ -34,16 +34,16 @@ namespace Galmeria.CAE
                 }
                 if (array.Count > 1)
                 {
-                    AcadLiftingPost element1 = array[0];
+                    AcadLiftingPost previousPost = array[0];
                     for (int i = 1; i < array.Count; i++)
                     {
 
                         // Compares each element only with its neighbour, so [1, 3, 2] reports a
                         // single error for the pair 3,2.
-                        if (element1.FloorNumberD >= array[i].FloorNumberD)
+                        if (previousPost.FloorNumberD >= array[i].FloorNumberD)
                         {
-                            var err = new CaeCheckErrorObj("Ошибка в нумерации этажей стояков : " + element1.DescriptionName);
-                            err.AddErrorObj(element1);
+                            var err = new CaeCheckErrorObj("Ошибка в нумерации этажей стояков : " + previousPost.DescriptionName);
+                            err.AddErrorObj(previousPost);
                             err.AddErrorObj(array[i]);
                             ErrorList.Add(err);
                             CountErrorObject++;
@@ -54,7 +54,7 @@ namespace Galmeria.CAE
                         }
                         // Moves forward even after an error, so one misplaced floor can produce
                         // two errors, for example 1, 5, 2, 3 yields one error and 2→3 then passes.
-                        element1 = array[i];
+                        previousPost = array[i];
                     }
                 }
             }
