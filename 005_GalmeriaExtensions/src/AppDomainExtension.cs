@@ -47,9 +47,9 @@ namespace Galmeria.Extensions {
         /// </summary>
         private static IEnumerable<Type> GetAssembliesTypes(this IEnumerable<Assembly> assemblies) {
             var allTypes = new List<Type>();
-            foreach (var ass in assemblies) {
+            foreach (var assembly in assemblies) {
                 try {
-                    allTypes.AddRange(ass.GetTypes());
+                    allTypes.AddRange(assembly.GetTypes());
                 }
                 catch (Exception) {
                     // ignored

@@ -10,8 +10,8 @@ namespace Galmeria.Extensions {
         /// </summary>
         public static string GetDirectory(this System.Reflection.Assembly assembly) {
             Guard.ThrowIf.Argument.IsNull(assembly, nameof(assembly));
-            var urib = new System.UriBuilder(assembly.Location);
-            var directoryName = Path.GetDirectoryName(System.Uri.UnescapeDataString(urib.Path));
+            var uriBuilder = new System.UriBuilder(assembly.Location);
+            var directoryName = Path.GetDirectoryName(System.Uri.UnescapeDataString(uriBuilder.Path));
             // Throws when the location has no parent folder.
             Guard.ThrowIf.Variable.IsNull(directoryName, nameof(directoryName));
             return directoryName;

@@ -21,8 +21,8 @@ public static class ListExtensions
 		// non-negative value.
 		if (distance < 0)
 		{
-			var qoute = distance / container.Count;
-			distance += (qoute + 1) * container.Count;
+			var quotient = distance / container.Count;
+			distance += (quotient + 1) * container.Count;
 		}
 
 		distance %= container.Count;
