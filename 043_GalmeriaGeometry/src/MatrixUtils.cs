@@ -30,7 +30,7 @@ namespace Galmeria.Geometry
             double result = 0;
             for (int i = 0; i < Dimension; i++)
             {
-                result += matrix[0, i] * (matrix[1, (i + 1) % 3] * matrix[2, (i + 2) % 3] - matrix[1, (i + 2) % 3] * matrix[2, (i + 1) % 3]);
+                result += matrix[0, i] * (matrix[1, (i + 1) % Dimension] * matrix[2, (i + 2) % Dimension] - matrix[1, (i + 2) % Dimension] * matrix[2, (i + 1) % Dimension]);
             }
 
             return result;
