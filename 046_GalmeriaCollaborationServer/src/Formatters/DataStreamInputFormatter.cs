@@ -64,9 +64,7 @@ public sealed class DataStreamInputFormatter: InputFormatter
       
       Type? enumerableType = TryGetEnumerableElementType(type);
 
-      bool retVal = enumerableType != null && _readers.ContainsKey(enumerableType);
-      
-      return retVal;
+      return enumerableType != null && _readers.ContainsKey(enumerableType);
    }
 
    /// <summary>
