@@ -105,7 +105,7 @@ public sealed class DataStreamInputFormatter: InputFormatter
 
          try
          {
-            object retVal = reader.Invoke(dataStream);
+            object model = reader.Invoke(dataStream);
 
             // Trailing bytes after a complete value mean the body held more than one value or had
             // the wrong format, so the binding fails.
@@ -116,7 +116,7 @@ public sealed class DataStreamInputFormatter: InputFormatter
                return InputFormatterResult.Failure();
             }
 
-            return InputFormatterResult.Success(retVal);
+            return InputFormatterResult.Success(model);
          }
          catch(Exception ex)
          {
