@@ -139,8 +139,7 @@ public readonly partial struct BoundingBox3D : IEquatable<BoundingBox3D>
             Meter.Min(Min.Z, boundingBox.Min.Z));
 
         // Arguments are passed as (max, min), matching the constructor order Build also uses.
-        BoundingBox3D result = new(max, min);
-        return result;
+        return new BoundingBox3D(max, min);
     }
 
     [Pure]
