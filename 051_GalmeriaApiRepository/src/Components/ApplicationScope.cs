@@ -151,7 +151,7 @@ internal sealed class ApplicationScope : ComponentsScope
     /// </summary>
     private IEnumerable<DataProvider.ITypeDefinition> GetTypeDefinitions()
     {
-        var rslt = new List<DataProvider.ITypeDefinition>();
+        var typeDefinitions = new List<DataProvider.ITypeDefinition>();
 
         foreach (var item in this.TypesProvider.TypesWithAttribute<DataEnum.DataEnumAttribute>())
         {
@@ -162,14 +162,14 @@ internal sealed class ApplicationScope : ComponentsScope
             // A null from the cast above stops startup here with an argument exception instead of
             // adding a null entry to the schema.
             Guard.ThrowIf.Argument.IsNull(instance, "instance");
-            rslt.Add(instance);
+            typeDefinitions.Add(instance);
         }
 
         // These definitions are appended after the enum definitions, so the enum entries always
         // come first in the result.
-        rslt.AddRange(this.TypesProvider.GetInstances<DataProvider.ITypeDefinition, DataProvider.TypeDefinitionAttribute>());
+        typeDefinitions.AddRange(this.TypesProvider.GetInstances<DataProvider.ITypeDefinition, DataProvider.TypeDefinitionAttribute>());
 
-        return rslt;
+        return typeDefinitions;
     }
 
     private GalmeriaTypesProvider TypesProvider { get; }
