@@ -1,345 +1,259 @@
 using System;
 using System.Collections.Generic;
-using Galmeria.Reflection;
-using Galmeria.Studio.Reflection;
+using System.Diagnostics;
+using System.Linq;
 using Galmeria.Studio.Tree;
-using Galmeria.Studio.Utils;
+using Galmeria.Utils;
 
-namespace Galmeria.Studio.DocCore
-{
-    [ItemSerializable]
-    public class DocRecordFieldItem : Item
-    {
-        [ItemPropertySerializable]
-        public string ColumnName { get; set; }
+namespace Galmeria.Studio.DocCore {
 
-        [ItemPropertySerializable]
-        public string Value { get; set; }
-    }
-    
     /// <summary>
-    /// One cell of a report row, computed once from a model object and a table column, then sorted
-    /// and formatted.
+    /// Класс, описывающий запись
     /// </summary>
-    public class DocRecordField : IComparable<DocRecordField>
-    {
-		private string _stringValue = string.Empty;
-		private object _objectValue;
-		private double _doubleValue;
-
-        private readonly object _item;
-        private PatternTableColumnItem _tableColumnItem;
-
+    public class DocRecord : IComparable<DocRecord> {
 
         /// <summary>
-        /// Built from a document column only; the table column stays null, so Value,
-        /// GetProcessedValue and CompareTo would dereference null for such a field.
+        /// Builds an empty row shaped by the document's column items; non-column children are
+        /// skipped, so field order follows the column order of the pattern.
         /// </summary>
-        public DocRecordField(PatternDocumentColumnItem columnItem)
-	    {
-		    DocumentColumnItem = columnItem;
-	    }
-
-		/// <summary>
-		/// Only the value kind the column type needs is computed; the other backing fields keep
-		/// their defaults (empty string or 0).
-		/// </summary>
-		public DocRecordField(object item, PatternTableColumnItem columnItem)
-		{
-			_item = item;
-			_tableColumnItem = columnItem;
-
-			if (columnItem.ColumnType == PatternGroupColumnType.CATEGORIZE)
-			{
-				_stringValue = GetStringValue();
-			}
-			if (columnItem.ColumnType == PatternGroupColumnType.NOT_CATEGORIZE)
-			{
-				_stringValue = GetStringValue();
-			}
-			if (columnItem.ColumnType == PatternGroupColumnType.ADD)
-			{
-				if (columnItem.AddColumnType == PatternGroupAddColumnType.STRING)
-				{
-					_stringValue = GetStringValue();
-				}
-				if (columnItem.AddColumnType == PatternGroupAddColumnType.DIGITAL)
-				{
-					_doubleValue = GetDigitalValue();
-				}
-			}
-        }
-
-        public DocRecordFieldItem GetItem()
-        {
-            return new DocRecordFieldItem
-            {
-                ColumnName = DocumentColumnItem.Text,
-                Value = StringValue
-            };
-        }
-
-        public string DocFieldName
-		{
-			get
-			{
-				if (TableColumnItem != null)
-				{
-					return TableColumnItem.DocumentColumn;
-				}
-				if (DocumentColumnItem != null)
-				{
-					return DocumentColumnItem.Text;
-				}
-
-				// A field without either column is not allowed.
-				throw new Exception("Invalid field");
-			}
-		}
-
-        public PatternDocumentColumnItem DocumentColumnItem { get; private set; }
-
-        public string StringValue
-		{
-			get { return _stringValue; }
-			set { _stringValue = value; }
-		}
-
-        public double DoubleValue
-		{
-			get { return _doubleValue; }
-			set { _doubleValue = value; }
-		}
-
-        public PatternTableColumnItem TableColumnItem
-        {
-            get
-            {
-                return _tableColumnItem;
-            }
-        }
-
-		private double GetDigitalValue()
-		{
-			double retValue = 0;
-
-			// Numeric columns take exactly one mask part; any other count yields 0.
-			if (TableColumnItem.MaskParts.Count != 1) return retValue;
-
-			var maskPart = TableColumnItem.MaskParts[0];
-			if (!maskPart.IsValue)
-			{
-				// A literal part is parsed as a number; if it does not parse the result stays 0.
-				if (Double.TryParse(maskPart.Part, out retValue)) return retValue;
-			}
-			else
-			{
-				var docSchemaTableItem = maskPart.Tag as DocSchemaTableField;
-                if (docSchemaTableItem == null) return retValue;
-                var value = docSchemaTableItem.GetValue(_item);
-                // Values are converted through ToString and parsed with the current culture, so a
-                // failed parse gives 0.
-                if (value != null && Double.TryParse(value.ToString(), out retValue)) return retValue;
-            }
-			
-			return retValue;
-		}
-
-		private string GetStringValue()
-		{
-		    return GetValue(_item, TableColumnItem.MaskParts, out _objectValue);
-		}
-
-	    /// <summary>
-	    /// Concatenates literal parts and field values; enums use their display string. Missing
-	    /// field tags are skipped silently.
-	    /// </summary>
-	    public static string GetValue(object item, List<MaskPart> maskParts, out object sortValue)
-        {
-            sortValue = null;
-            var retString = string.Empty;
-
-            foreach (var maskPart in maskParts)
-            {
-                if (!maskPart.IsValue)
-                {
-                    retString += maskPart.Part;
-                    continue;
+        public DocRecord(PatternDocumentItem documentItem) {
+            foreach (IItem item in documentItem.Children) {
+                PatternDocumentColumnItem columnItem = item as PatternDocumentColumnItem;
+                if (columnItem != null) {
+                    DocRecordField field = new DocRecordField(columnItem);
+                    Fields.Add(field);
                 }
+            }
+        }
 
-                var fieldItem = maskPart.Tag as DocSchemaTableField;
-                if (fieldItem == null) continue;
+        /// <summary>
+        /// Builds a row from one source object, with one field per table column of the group, in
+        /// the group's child order. AppendRecord and IsEqualCategory compare fields by index, so
+        /// records being merged must come from the same group.
+        /// </summary>
+        public DocRecord(object item, PatternGroupItem groupItem) {
+            GroupItem = groupItem;            
+            foreach (IItem child in groupItem.Children) {
+                PatternTableColumnItem columnItem = child as PatternTableColumnItem;
+                if (columnItem != null) {
+                    DocRecordField field = new DocRecordField(item, columnItem);
+                    Fields.Add(field);
+                }
+            }
+        }
 
-                var tmpValue = fieldItem.GetValue(item);
-                if (tmpValue != null)
-                {
-                    if (tmpValue.GetType().IsEnum)
-                    {
-                        retString += EnumManager.GetStringValue(tmpValue.GetType(), tmpValue);
+        private readonly List<DocRecordField> _fields = new List<DocRecordField>();
+        
+        public List<DocRecordField> Fields {
+            get {
+                return _fields;
+            }
+        }
+
+        public PatternGroupItem GroupItem { get; set; } 
+
+        public DocRecordItem GetItem() {
+            DocRecordItem recordItem = new DocRecordItem();
+            foreach (DocRecordField field in Fields) {
+                recordItem.Children.Add(field.GetItem());
+            }
+            return recordItem;
+        }
+
+        /// <summary>
+        /// Merges another record of the same category into this one. Only ADD columns change: text
+        /// is joined with the column's splitter, and numbers are summed. For example "A" + "B" with
+        /// splitter "," gives "A,B", and 2 + 3 gives 5.
+        /// </summary>
+        public void AppendRecord(DocRecord record) {
+            for (int i = 0; i < Fields.Count; i++) {
+                if (Fields[i].TableColumnItem.ColumnType == PatternGroupColumnType.ADD) {
+                    if (Fields[i].TableColumnItem.AddColumnType == PatternGroupAddColumnType.STRING) {
+                        // An empty incoming value adds nothing, so no stray splitter is written.
+                        if (String.IsNullOrEmpty(record.Fields[i].StringValue)) {
+                            continue;
+                        }
+                        // The splitter goes in only between values, so the first non-empty value
+                        // carries no leading splitter.
+                        if (!String.IsNullOrEmpty(Fields[i].StringValue)) {
+                            Fields[i].StringValue += Fields[i].TableColumnItem.Splitter;
+                        }
+                        Fields[i].StringValue += record.Fields[i].StringValue;
                     }
-                    else
-                    {
-                        retString += tmpValue.ToString();
+                    if (Fields[i].TableColumnItem.AddColumnType == PatternGroupAddColumnType.DIGITAL) {
+                        Fields[i].DoubleValue += record.Fields[i].DoubleValue;
                     }
                 }
-                // A raw sort value is kept only for single-part masks, since a composite string
-                // has no single typed value to compare.
-                if (maskParts.Count == 1)
-                {
-                    sortValue = tmpValue;
-                }
             }
-            return retString;
         }
 
-        public object ObjectValue
-		{
-			get { return _objectValue; }
-			set { _objectValue = value; }
-		}
-
-		/// <summary>
-		/// Output mask parts that name another field of the record are replaced by that field's
-		/// value; unknown names are kept as literal text.
-		/// </summary>
-		public string GetProcessedValue(DocRecord record)
-		{
-			string retVal = string.Empty;
-
-			if (string.IsNullOrEmpty(TableColumnItem.DocumentOutputMask))
-			{
-				return Value;
-			}
-
-			foreach (var mp in TableColumnItem.DocumentOutputMaskParts)
-			{
-				if (!mp.IsValue)
-				{
-					retVal += mp.Part;
-					continue;
-				}
-				DocRecordField relatedField = record.GetFieldByText(mp.Part);
-				if (relatedField == null)
-				{
-					retVal += mp.Part;
-					continue;
-				}
-				retVal += relatedField.Value;
-			}
-			return retVal;
-		}
-
-		protected string Value
-		{
-			get
-			{
-				if (_tableColumnItem.ColumnType == PatternGroupColumnType.NOT_CATEGORIZE)
-				{
-					return StringValue;
-				}
-
-				if (_tableColumnItem.ColumnType == PatternGroupColumnType.CATEGORIZE)
-				{
-					return StringValue;
-				}
-				if (_tableColumnItem.AddColumnType == PatternGroupAddColumnType.STRING)
-				{
-					return StringValue;
-				}
-				// Only numeric added columns reach here, so the value is formula-computed and
-				// optionally rounded.
-				double retValue = CalculateResultValue();
-				if (_tableColumnItem.RoundType != RoundEnum.NotRound)
-				{
-					retValue = RoundRetValue(retValue);
-				}
-				return retValue.ToString();
-			}
-		}
-
-	    /// <summary>
-	    /// Rounds to a multiple of RoundPrecision: 1234 with precision 100 and Round gives 12.34,
-	    /// then 12, then 1200. A zero precision divides by zero and yields a non-finite value.
-	    /// </summary>
-	    private double RoundRetValue(double retValue)
-		{
-			retValue = retValue/_tableColumnItem.RoundPrecision;
-			switch (_tableColumnItem.RoundType)
-			{
-				case RoundEnum.Round:
-					// Math.Round uses banker's rounding, so 2.5 becomes 2.
-					retValue = Math.Round(retValue);
-					break;
-				case RoundEnum.Ceiling:
-					retValue = Math.Ceiling(retValue);
-					break;
-				case RoundEnum.Floor:
-					retValue = Math.Floor(retValue);
-					break;
-				default:
-					throw new ArgumentOutOfRangeException();
-			}
-			retValue = retValue*_tableColumnItem.RoundPrecision;
-			return retValue;
-		}
-
-		private double CalculateResultValue()
-		{
-			if (_item == null)
-			{
-				return DoubleValue;
-			}
-			if (_tableColumnItem == null)
-			{
-				return DoubleValue;
-			}
-            var expression = _tableColumnItem.Expression;
-            if (expression == null)
-			{
-				return DoubleValue;
-			}
-			// The reserved symbol receives this field's own number; every other symbol must name a
-			// coefficient field or the calculation throws.
-			foreach (var symbol in expression.SymbolTable)
-			{
-				if (symbol.Name == "PatternTableColumnItemResultValue")
-				{
-					symbol.Value = DoubleValue;
-				}
-				else
-				{
-					var dataTableItem = _tableColumnItem.GetCoefTableField(symbol.Name);
-					if (dataTableItem == null)
-					{
-						throw new Exception("Invalid Property info");
-					}
-                    symbol.Value = dataTableItem.GetValue(_item);
-				}
-			}
-            return (double)expression.Execute();
-        }
-
-        public int CompareTo(DocRecordField other)
-        {
-            // Typed sort values take priority; a non-null value sorts after a null one.
-            if (ObjectValue != null)
-            {
-                var comparable = ObjectValue as IComparable;
-                if (comparable != null)
-                {
-                    if (other.ObjectValue == null)
-                    {
-                        return 1;
+        /// <summary>
+        /// Two records fall in one category when every CATEGORIZE column matches by string value
+        /// and their sub-records match pairwise. A NOT_CATEGORIZE column makes the record unique,
+        /// so it never merges. A field with no table column is compared by value too.
+        /// </summary>
+        public bool IsEqualCategory(DocRecord record) {
+            for (int i = 0; i < Fields.Count; i++) {
+                if (Fields[i].TableColumnItem != null) {
+                    if (Fields[i].TableColumnItem.ColumnType == PatternGroupColumnType.NOT_CATEGORIZE) {
+                        return false;
                     }
-                    return comparable.CompareTo(other.ObjectValue);
+                    if (Fields[i].TableColumnItem.ColumnType != PatternGroupColumnType.CATEGORIZE) {
+                        continue;
+                    }
+                }
+
+                if (!Equals(Fields[i].StringValue, record.Fields[i].StringValue)) {
+                    return false;
                 }
             }
-
-            if (_tableColumnItem.ColumnType == PatternGroupColumnType.ADD && _tableColumnItem.AddColumnType == PatternGroupAddColumnType.DIGITAL)
-                return DoubleValue.CompareTo(other.DoubleValue);
-
-            // String.CompareTo is culture-sensitive.
-            return StringValue.CompareTo(other.StringValue);
+            // Sub-record lists of different lengths never match; equal lengths are compared
+            // element by element in order.
+            return SubRecords.Count == record.SubRecords.Count ? 
+                !SubRecords.Where((t, i) => !t.IsEqualCategory(record.SubRecords[i])).Any() : false;
         }
+
+        /// <summary>
+        /// Looks up a field by document field name and returns null when none matches; the first
+        /// match wins on duplicates.
+        /// </summary>
+        public DocRecordField this[string column] {
+            get {
+                foreach (var f in Fields) {
+                    if (f.DocFieldName == column) {
+                        return f;
+                    }                       
+                }
+                return null;
+            }
+            
+        }
+
+        /// <summary>
+        /// Matches on the column's display text and returns null when none matches.
+        /// </summary>
+        public DocRecordField GetFieldByText(string part) {
+            foreach (var f in Fields) {
+                if (f.TableColumnItem.Text == part) {
+                    return f;
+                }
+            }
+            return null;
+        }                
+
+        public DocUnionRecordItem UnionRecord { get; set; }
+
+        private List<DocRecord> _records = new List<DocRecord>();
+
+        internal List<DocRecord> GetRecordList() {
+            return _records;
+        }
+
+        /// <summary>
+        /// Flattens this group and its nested groups into document rows in this order: an optional
+        /// empty separator row, this group's own row, its sub-records, and then each nested group
+        /// recursively. Nested records are sorted first with CompareTo.
+        /// </summary>
+        internal IEnumerable<DocRecord> GenerateGroupRecords(PatternDocumentItem patternDocumentItem) {
+            CollectionUtills.InsertionSort(_records);
+            List<DocRecord> recordList = new List<DocRecord>();
+            if (HasSplitLine) {
+                DocRecord docRecord = new DocRecord(patternDocumentItem);
+                recordList.Add(docRecord);
+            }
+            DocRecord record = GetOwnDocRecord(patternDocumentItem);
+            recordList.Add(record);
+            recordList.AddRange(SubRecords);
+            // The first nested group never gets a separator; each later one gets one when the
+            // group before it has HasSplitLine set.
+            bool hasSplitLine = false;
+            foreach (var subGroupRecord in GetRecordList()) {
+                subGroupRecord.HasSplitLine = hasSplitLine;
+                recordList.AddRange(subGroupRecord.GenerateGroupRecords(patternDocumentItem));
+                hasSplitLine = subGroupRecord.GroupItem.HasSplitLine;
+            }
+            return recordList;
+        }
+
+        /// <summary>
+        /// Projects this record onto the document columns; fields with no matching document column
+        /// are dropped. GroupItem is copied only when at least one field matches.
+        /// </summary>
+        public DocRecord GetOwnDocRecord(PatternDocumentItem patternDocumentItem) {
+            DocRecord record = new DocRecord(patternDocumentItem);
+            foreach (var field in Fields) {
+                if (record[field.DocFieldName] != null) {
+                    record[field.DocFieldName].StringValue = field.GetProcessedValue(this);
+                    record.GroupItem = GroupItem;
+                }
+            }
+            return record;
+        }
+
+        public bool HasSplitLine { get; set; }
+
+        private readonly List<DocRecord> _subRecords = new List<DocRecord>();
+
+        public List<DocRecord> SubRecords {
+            get {
+                return _subRecords;
+            }
+        }
+
+        private CwColor _recordColor = CwColors.Black;
+
+        public CwColor RecordColor {
+            get {
+                return _recordColor;
+            }
+            set {
+                _recordColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Orders records by the group's sort mask. A non-value "-" part flips the sign only for
+        /// the next value part, and the sign then resets to ascending. The first non-zero column
+        /// comparison decides the result. GroupItem.SortMaskParts and the named fields are expected
+        /// to exist on both records.
+        /// </summary>
+        public int CompareTo(DocRecord other) {
+            Debug.Assert(GroupItem.SortMaskParts != null, "GroupItem.SortMaskParts != null");
+            int sign = 1;
+            foreach (var mp in GroupItem.SortMaskParts) {
+                if (!mp.IsValue) {
+                    if (mp.Part == "-") {
+                        sign = -1;
+                    }
+                } else {
+                    DocRecordField myField = GetFieldByColumnName(mp.Part);
+                    DocRecordField otherField = other.GetFieldByColumnName(mp.Part);
+                    Debug.Assert(myField != null, "myField != null");
+                    Debug.Assert(otherField != null, "otherField != null");
+                    int r = sign * myField.CompareTo(otherField);
+                    sign = 1;
+                    if (r != 0) {
+                        return r;
+                    }
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Same match rule as GetFieldByText: the first field whose column text equals the name, or
+        /// null.
+        /// </summary>
+        public DocRecordField GetFieldByColumnName(string column) {
+            DocRecordField field = null;
+            foreach (var f in Fields) {
+                if (f.TableColumnItem.Text == column) {
+                    field = f;
+                    break;
+                }
+            }
+            return field;
+        }
+        
     }
 }
