@@ -33,12 +33,12 @@ namespace Galmeria.Electrica
                     {
                         // Keyed by MarkNameMain; on duplicates the first mark found wins.
                         Dictionary<string, ElWireMark> exsistMarks = new Dictionary<string, ElWireMark>();
-                        foreach (IDataObject obj2 in wireMarkTable.DataObjects)
+                        foreach (IDataObject markRow in wireMarkTable.DataObjects)
                         {
-                            ElWireMark markNameMain = ((IItemObject) obj2).Object as ElWireMark;
-                            if ((markNameMain != null) && !exsistMarks.ContainsKey(markNameMain.MarkNameMain))
+                            ElWireMark existingMark = ((IItemObject) markRow).Object as ElWireMark;
+                            if ((existingMark != null) && !exsistMarks.ContainsKey(existingMark.MarkNameMain))
                             {
-                                exsistMarks.Add(markNameMain.MarkNameMain, markNameMain);
+                                exsistMarks.Add(existingMark.MarkNameMain, existingMark);
                             }
                         }
                         IProgressShower shower = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", ((IItem) dataTypedSource).Text), dataTypedSource.DataObjects.Count);
@@ -85,30 +85,30 @@ namespace Galmeria.Electrica
         {
             // New wire takes its values from the legacy cable; the conductor shape is always ROUND
             // because the old entry has no shape field.
-            IDataObject local2 = wireTable.AddNewDataObject();
-            ElWire obj2 = ((IItemObject) local2).Object as ElWire;
-            obj2.DbName = controlCable.DbName;
-            obj2.WireMark = cordMark;
-            obj2.DbDescription = controlCable.DbDescription;
-            obj2.IsAutoSpecDescription = true;
-            obj2.DbCode = controlCable.DbCode;
-            obj2.Manufacturer = controlCable.Manufacturer;
-            obj2.ConductorsNumberL = controlCable.CordCount;
-            obj2.SectionalAreaL = controlCable.CordSection;
-            obj2.ThreadType = controlCable.ThreadType;
-            obj2.ThreadCondShape = ElWireShapeEnum.ROUND;
-            obj2.ConductsDesignation = controlCable.ThreadLabel;
-            obj2.Diameter = controlCable.Diameter;
-            obj2.Mass = controlCable.Mass;
-            obj2.CountPerBox = controlCable.CountPerBox;
-            ((IItemObject) local2).SaveObject(obj2);
+            IDataObject wireRow = wireTable.AddNewDataObject();
+            ElWire wire = ((IItemObject) wireRow).Object as ElWire;
+            wire.DbName = controlCable.DbName;
+            wire.WireMark = cordMark;
+            wire.DbDescription = controlCable.DbDescription;
+            wire.IsAutoSpecDescription = true;
+            wire.DbCode = controlCable.DbCode;
+            wire.Manufacturer = controlCable.Manufacturer;
+            wire.ConductorsNumberL = controlCable.CordCount;
+            wire.SectionalAreaL = controlCable.CordSection;
+            wire.ThreadType = controlCable.ThreadType;
+            wire.ThreadCondShape = ElWireShapeEnum.ROUND;
+            wire.ConductsDesignation = controlCable.ThreadLabel;
+            wire.Diameter = controlCable.Diameter;
+            wire.Mass = controlCable.Mass;
+            wire.CountPerBox = controlCable.CountPerBox;
+            ((IItemObject) wireRow).SaveObject(wire);
             // Re-read after saving so the cache records the id of the stored object.
-            obj2 = ((IItemObject) local2).Object as ElWire;
-            if (obj2 != null)
+            wire = ((IItemObject) wireRow).Object as ElWire;
+            if (wire != null)
             {
                 // Dictionary.Add throws if two legacy cables share a DbId; the outer finally still
                 // removes the row.
-                WireConverterToElWires.ControlsIdCashe.Add(controlCable.DbId, obj2.DbId);
+                WireConverterToElWires.ControlsIdCashe.Add(controlCable.DbId, wire.DbId);
             }
         }
 
@@ -138,9 +138,9 @@ namespace Galmeria.Electrica
             mark.WireArmor = wireMark.WireArmor;
             // The new mark is saved before caching so that later cables with the same mark reuse
             // it.
-            IDataObject local2 = markTable.AddNewDataObject();
-            ((IItemObject) local2).SaveObject(mark);
-            mark = ((IItemObject) local2).Object as ElWireMark;
+            IDataObject markRow = markTable.AddNewDataObject();
+            ((IItemObject) markRow).SaveObject(mark);
+            mark = ((IItemObject) markRow).Object as ElWireMark;
             // Keyed by the saved mark's own MarkNameMain; Add throws if that key is already in the
             // cache.
             existMarks.Add(mark.MarkNameMain, mark);
