@@ -35,28 +35,28 @@ namespace Galmeria.Electrica
                         Dictionary<string, ElWireMark> exsistMarks = new Dictionary<string, ElWireMark>();
                         foreach (IDataObject markRow in wireMarkTable.DataObjects)
                         {
-                            ElWireMark existingMark = ((IItemObject) markRow).Object as ElWireMark;
+                            ElWireMark existingMark = markRow.Object as ElWireMark;
                             if ((existingMark != null) && !exsistMarks.ContainsKey(existingMark.MarkNameMain))
                             {
                                 exsistMarks.Add(existingMark.MarkNameMain, existingMark);
                             }
                         }
-                        IProgressShower shower = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", ((IItem) dataTypedSource).Text), dataTypedSource.DataObjects.Count);
+                        IProgressShower shower = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text), dataTypedSource.DataObjects.Count);
                         // Held open for the whole progress run and closed after Start returns.
                         dataTypedSource.DataSource.BeginUpdateTypedSources();
                         shower.Start(new DoWorkWithProgress(delegate (IProgressState state)
                         {
-                            state.ProgressHeaderText = string.Format("Конвертирование кабелей:{0}", ((IItem) dataTypedSource).Text);
+                            state.ProgressHeaderText = string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text);
                             List<IDataObject> list = new List<IDataObject>();
                             // Iterates over a copy because each row is removed from the source
                             // collection inside the loop.
                             list.AddRange(dataTypedSource.DataObjects);
                             foreach (IDataObject item in list)
                             {
-                                state.ProgressText = ((IItem) item).Text;
+                                state.ProgressText = item.Text;
                                 try
                                 {
-                                    ElControlCable controlCable = ((IItemObject) item).Object as ElControlCable;
+                                    ElControlCable controlCable = item.Object as ElControlCable;
                                     if ((controlCable != null) && (controlCable.WireMark != null))
                                     {
                                         ElWireMark mark = this.GetCableMark(ref exsistMarks, controlCable, wireMarkTable);
@@ -86,7 +86,7 @@ namespace Galmeria.Electrica
             // New wire takes its values from the legacy cable; the conductor shape is always ROUND
             // because the old entry has no shape field.
             IDataObject wireRow = wireTable.AddNewDataObject();
-            ElWire wire = ((IItemObject) wireRow).Object as ElWire;
+            ElWire wire = wireRow.Object as ElWire;
             wire.DbName = controlCable.DbName;
             wire.WireMark = cordMark;
             wire.DbDescription = controlCable.DbDescription;
@@ -101,9 +101,9 @@ namespace Galmeria.Electrica
             wire.Diameter = controlCable.Diameter;
             wire.Mass = controlCable.Mass;
             wire.CountPerBox = controlCable.CountPerBox;
-            ((IItemObject) wireRow).SaveObject(wire);
+            wireRow.SaveObject(wire);
             // Re-read after saving so the cache records the id of the stored object.
-            wire = ((IItemObject) wireRow).Object as ElWire;
+            wire = wireRow.Object as ElWire;
             if (wire != null)
             {
                 // Dictionary.Add throws if two legacy cables share a DbId; the outer finally still
@@ -139,8 +139,8 @@ namespace Galmeria.Electrica
             // The new mark is saved before caching so that later cables with the same mark reuse
             // it.
             IDataObject markRow = markTable.AddNewDataObject();
-            ((IItemObject) markRow).SaveObject(mark);
-            mark = ((IItemObject) markRow).Object as ElWireMark;
+            markRow.SaveObject(mark);
+            mark = markRow.Object as ElWireMark;
             // Keyed by the saved mark's own MarkNameMain; Add throws if that key is already in the
             // cache.
             existMarks.Add(mark.MarkNameMain, mark);
