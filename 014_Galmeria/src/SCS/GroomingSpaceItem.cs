@@ -391,15 +391,15 @@ namespace Galmeria.SCS
             if (diameter <= 0)
                 diameter = 1;
             var cableSpace = GetCableSpace(diameter);
-            int num1 = (int)(FreeSpace / cableSpace);
+            int fittingCount = (int)(FreeSpace / cableSpace);
             if (RestrictCablesCount <= 0)
-                return num1;
-            int num2 = RestrictCablesCount - ActualCablesCount;
-            if (num2 <= 0)
+                return fittingCount;
+            int freeSlots = RestrictCablesCount - ActualCablesCount;
+            if (freeSlots <= 0)
                 return 0;
-            if (num1 > num2)
-                return num2;
-            return num1;
+            if (fittingCount > freeSlots)
+                return freeSlots;
+            return fittingCount;
         }
 
         public int AddCables(ScsSegmentCable cable, int cableCount, string groupName)
