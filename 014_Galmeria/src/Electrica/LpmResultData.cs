@@ -553,7 +553,7 @@ namespace Galmeria.Electrica
             int cnt = 0;
             while (points.Count > 0)
             {
-                bool flag = false;
+                bool nearPointFound = false;
 
                 // замыкаем изолинии
                 List<Point> pointsToClosure = new List<Point>();
@@ -563,14 +563,14 @@ namespace Galmeria.Electrica
                     if (Isoline.IsNear(pointAdd, lastPoint, settings))
                     {
                         pointsToClosure.Add(pointAdd);
-                        flag = true;
+                        nearPointFound = true;
                     }
                     // After the loop this holds the last point in the list, which seeds the next
                     // polyline when nothing is near.
                     point = pointAdd;
                 }
 
-                if (!flag)
+                if (!nearPointFound)
                 {
                     lastPoint = point;
                     points.Remove(point);
