@@ -153,20 +153,20 @@ namespace Galmeria.Electrica.GUI
 			}
 			_deviceList.Items.AddRange(deviceList.ToArray());
 
-			bool flag = false;
+			bool deviceFound = false;
 			// Selecting an item raises SelectedIndexChanged, which builds the tree and sets
 			// SelectedShellId. If selectedDevice is absent, the first device is selected instead.
 			foreach (AcadObject acadObject in deviceList)
 			{
 				if (acadObject.AcId == selectedDevice)
 				{
-					flag = true;
+					deviceFound = true;
 					_deviceList.SelectedItem = acadObject;
 					break;
 				}
 			}
 
-			if (!flag && _deviceList.Items.Count != 0)
+			if (!deviceFound && _deviceList.Items.Count != 0)
 			{
 				_deviceList.SelectedItem = _deviceList.Items[0];
 			}
@@ -188,16 +188,16 @@ namespace Galmeria.Electrica.GUI
 
 		private void _deviceList_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			var _combobox = sender as ComboBox;
+			var comboBox = sender as ComboBox;
             
-			if (_combobox == null) return;
-			var obj = _combobox.SelectedItem as AcadObject;
-			if (obj != null)
+			if (comboBox == null) return;
+			var device = comboBox.SelectedItem as AcadObject;
+			if (device != null)
 			{
 				// The tree is cleared first so it only ever holds the current device as its single
 				// root.
 				_treeControl.ClearTree();
-				var shellObj = new TreeObjWrp(obj);
+				var shellObj = new TreeObjWrp(device);
 
 				_treeControl.AddRoot(shellObj);
 				_treeControl.ExpandAll();
@@ -205,7 +205,7 @@ namespace Galmeria.Electrica.GUI
 
 				// SelectedShellId changes only when the selection is an AcadObject, so it keeps
 				// the previous device otherwise.
-				SelectedShellId = obj.AcId;
+				SelectedShellId = device.AcId;
 			}
 
 		}
