@@ -608,9 +608,9 @@ namespace Galmeria.OPS
     /// </summary>
     public void RenumberGroups(string prefix)
     {
-      int n = 0;
-      int l = 0;
-      int s = 0;
+      int outputNumber = 0;
+      int sectionNumber = 0;
+      int inputNumber = 0;
 
       foreach (IAcadObject node in ContentList)
       {
@@ -622,16 +622,16 @@ namespace Galmeria.OPS
         switch (fider.FiderType)
         {
           case FiderTypeEnum.OUTPUT_FIDER:
-            n++;
-            fider.GroupNumber = n.ToString();
+            outputNumber++;
+            fider.GroupNumber = outputNumber.ToString();
             break;
           case FiderTypeEnum.INPUT_FIDER:
-            s++;
-            fider.GroupNumber = prefix + s;
+            inputNumber++;
+            fider.GroupNumber = prefix + inputNumber;
             break;
           case FiderTypeEnum.SECTION_FIDER:
-            l++;
-            fider.GroupNumber = l.ToString();
+            sectionNumber++;
+            fider.GroupNumber = sectionNumber.ToString();
             break;
           default:
             break;
