@@ -678,14 +678,14 @@ namespace Galmeria.SCS
 
         internal bool IsTraceCutMirror(bool reverseDir)
         {
-            bool o = false;
+            bool isRightOriented = false;
             // The cut image is mirrored when exactly one of these holds: the direction is
             // reversed, or the segment is oriented "anti".
             if (Orientation == ConnectorOrientation.RIGHT)
             {
-                o = true;
+                isRightOriented = true;
             }
-            return !(reverseDir == o);
+            return !(reverseDir == isRightOriented);
         }
 
         string IPropertyGridImageProvider.PropertyGridImagePath
