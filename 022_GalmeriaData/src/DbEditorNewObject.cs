@@ -29,14 +29,14 @@ namespace Galmeria.Data
             }
             try
             {
-                object obj2 = context.Instance;
-                if (obj2 is ICustomTypeDescriptor)
+                object owner = context.Instance;
+                if (owner is ICustomTypeDescriptor)
                 {
-                    obj2 = (obj2 as ICustomTypeDescriptor).GetPropertyOwner(context.PropertyDescriptor);
+                    owner = (owner as ICustomTypeDescriptor).GetPropertyOwner(context.PropertyDescriptor);
                 }
-                if (obj2 is IItemObject)
+                if (owner is IItemObject)
                 {
-                    obj2 = (obj2 as IItemObject).Object;
+                    owner = (owner as IItemObject).Object;
                 }
                 IDataSource source = null;
                 Type type = null;
@@ -64,10 +64,10 @@ namespace Galmeria.Data
                 // An optional public method "<Property>Filter(object)" on the owner, returning
                 // bool, filters the choices. Its exceptions are caught and logged below.
                 string methodName = pd.Name + "Filter";
-                System.Reflection.MethodInfo mi = obj2.GetType().GetMethod(methodName);
+                System.Reflection.MethodInfo mi = owner.GetType().GetMethod(methodName);
                 if (mi != null)
                 {
-                    dataObject = source.UserSelect(type, (object filetredObj) => { return (bool)mi.Invoke(obj2, new object[] {filetredObj }); }, -1);
+                    dataObject = source.UserSelect(type, (object filetredObj) => { return (bool)mi.Invoke(owner, new object[] {filetredObj }); }, -1);
                 }
                 else
                 {
@@ -134,14 +134,14 @@ namespace Galmeria.Data
             }
             try
             {
-                object obj2 = customTypeDescriptor;
-                if (obj2 is ICustomTypeDescriptor)
+                object owner = customTypeDescriptor;
+                if (owner is ICustomTypeDescriptor)
                 {
-                    obj2 = (obj2 as ICustomTypeDescriptor).GetPropertyOwner(propertyDescriptor);
+                    owner = (owner as ICustomTypeDescriptor).GetPropertyOwner(propertyDescriptor);
                 }
-                if (obj2 is IItemObject)
+                if (owner is IItemObject)
                 {
-                    obj2 = (obj2 as IItemObject).Object;
+                    owner = (owner as IItemObject).Object;
                 }
                 IDataSource source = null;
                 Type type = null;
@@ -171,10 +171,10 @@ namespace Galmeria.Data
                 }
                 IDataObject dataObject = null;
                 string methodName = propertyDescriptor.Name + "Filter";
-                System.Reflection.MethodInfo mi = obj2.GetType().GetMethod(methodName);
+                System.Reflection.MethodInfo mi = owner.GetType().GetMethod(methodName);
                 if (mi != null)
                 {
-                    dataObject = source.UserSelect(type, (object filetredObj) => { return (bool)mi.Invoke(obj2, new object[] { filetredObj }); }, -1);
+                    dataObject = source.UserSelect(type, (object filetredObj) => { return (bool)mi.Invoke(owner, new object[] { filetredObj }); }, -1);
                 }
                 else if (id >= 0)
                 {
