@@ -927,10 +927,10 @@ namespace Galmeria.Electrica.Calc
 			this._rootResult = pcResult;
 			foreach (var item in this.Children)
 			{
-				var item2 = item as PcResult;
-				if (item2 != null)
+				var childResult = item as PcResult;
+				if (childResult != null)
 				{
-					item2.SetRootResult(pcResult);
+					childResult.SetRootResult(pcResult);
 				}
 			}
 		}
