@@ -162,8 +162,8 @@ namespace Galmeria.Data
     {
       foreach (DataBaseInfoRecord dataInfoRec in DbModule.DbSetting.DbComposite.Children)
       {
-        var s1 = Path.GetFullPath(dataInfoRec.DbFile).TrimEnd('\\');
-        if (string.Compare(s1, Path.GetFullPath(fileName).TrimEnd('\\'), StringComparison.InvariantCultureIgnoreCase) == 0)
+        var recordPath = Path.GetFullPath(dataInfoRec.DbFile).TrimEnd('\\');
+        if (string.Compare(recordPath, Path.GetFullPath(fileName).TrimEnd('\\'), StringComparison.InvariantCultureIgnoreCase) == 0)
         {
           var strErr = "Файл базы данных " + Path.GetFileName(fileName) + @" уже используеться";
           GalvaRio.Utils.MessageBox.Show(strErr, "Ошибка", BvMessageBoxButton.OK, BvMessageBoxImage.Error);
