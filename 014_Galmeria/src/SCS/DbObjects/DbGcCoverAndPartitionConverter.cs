@@ -18,7 +18,7 @@ namespace Galmeria.SCS.DbObjects
             IDataTypedSource csrc = null;
             IDataTypedSource psrc = null;
             IDataTypedSource usrc = null;
-            object obj;
+            object newUnit;
             foreach (var item in dataTypedSource.DataObjects)
             {
                 var extrItem = item.Object as DbScsGutterSupplement;
@@ -26,17 +26,17 @@ namespace Galmeria.SCS.DbObjects
                     continue;
 
                 // A null result matches none of the type checks below, so that record is dropped.
-                obj = extrItem.ConvertToNewUnit();
+                newUnit = extrItem.ConvertToNewUnit();
 
                 // простой юнит
-                if (obj is DbScsGcCoverUnit)
+                if (newUnit is DbScsGcCoverUnit)
                 {
                     if (usrc == null)
                         usrc = dataTypedSource.DataSource.DataTypedSources[typeof (DbScsGcCoverUnit)];
                     
                     
                     var unit = usrc.AddNewDataObject();
-                    unit.SaveObject(obj);
+                    unit.SaveObject(newUnit);
 
                     // The picture is copied only if the target has none yet, so running the
                     // conversion again does not overwrite images or throw on an existing file.
@@ -47,14 +47,14 @@ namespace Galmeria.SCS.DbObjects
                 }
 
                 // прямая крышка
-                if (obj is DbScsGutterCover)
+                if (newUnit is DbScsGutterCover)
                 {
                     if (csrc == null)
                         csrc = dataTypedSource.DataSource.DataTypedSources[typeof (DbScsGutterCover)];
 
 
                     var cover = csrc.AddNewDataObject();
-                    cover.SaveObject(obj);
+                    cover.SaveObject(newUnit);
 
                     if (System.IO.File.Exists(item.PropertyGridImagePath)
                         && !System.IO.File.Exists(cover.PropertyGridImagePath))
@@ -62,14 +62,14 @@ namespace Galmeria.SCS.DbObjects
                 }
 
                 // перегородка
-                if (obj is DbScsGutterPartition)
+                if (newUnit is DbScsGutterPartition)
                 {
                     if (psrc == null)
                         psrc = dataTypedSource.DataSource.DataTypedSources[typeof (DbScsGutterPartition)];
 
 
                     var partition = psrc.AddNewDataObject();
-                    partition.SaveObject(obj);
+                    partition.SaveObject(newUnit);
 
                     if (System.IO.File.Exists(item.PropertyGridImagePath)
                         && !System.IO.File.Exists(partition.PropertyGridImagePath))
