@@ -28,16 +28,16 @@ namespace Galmeria.Data
 
                 foreach (PropertyInfo property in Properties)
                 {
-                    bool flag = false;
+                    bool hasPrimitiveAttribute = false;
                     // Only properties marked DataFieldPrimitiveAttribute, including inherited
                     // ones, are checked.
                     object [] atributesDataFieldPrimitive = property.GetCustomAttributes(typeof(DataFieldPrimitiveAttribute), true); 
                     foreach (object atributeDataFieldPrimitive in atributesDataFieldPrimitive)
                     {
-                        flag = true;
+                        hasPrimitiveAttribute = true;
                         break;
                     }
-                    if (!flag)
+                    if (!hasPrimitiveAttribute)
                         continue;
 
                     if (property.PropertyType.IsEnum)
