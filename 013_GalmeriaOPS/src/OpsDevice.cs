@@ -301,8 +301,7 @@ namespace Galmeria.OPS
       {
         return null;
       }
-      IAcadObject mainAcadNodeOwner = masterSlot.MainAcadNodeOwner;
-      return mainAcadNodeOwner;
+      return masterSlot.MainAcadNodeOwner;
     }
 
     /// <summary>
@@ -452,8 +451,7 @@ namespace Galmeria.OPS
           OpsSlotSocket master = item.Master as OpsSlotSocket;
           if (master != null)
           {
-            string nameStr = GetTrainNumberBySlot(master);
-            return nameStr;
+            return GetTrainNumberBySlot(master);
           }
         }
       }
