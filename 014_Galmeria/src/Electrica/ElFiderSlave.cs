@@ -48,8 +48,7 @@ namespace Galmeria.Electrica
                 }
                 if (ParentObject is CaeFider)
                 {
-                    string s = MainOwner.TitleName + " : " + ParentObject.TitleName;
-                    return s;
+                    return MainOwner.TitleName + " : " + ParentObject.TitleName;
                 }
                 else
                 {

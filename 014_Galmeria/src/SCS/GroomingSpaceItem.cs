@@ -314,8 +314,7 @@ namespace Galmeria.SCS
         {
                 get
                 {
-                    bool IsPowerBeams = Galmeria.CAE.CaeApplication.ApplicationType==Galmeria.Studio.ApplicationTypeEnum.Power;
-                    return IsPowerBeams ;
+                    return Galmeria.CAE.CaeApplication.ApplicationType==Galmeria.Studio.ApplicationTypeEnum.Power;
                 }
         }
 

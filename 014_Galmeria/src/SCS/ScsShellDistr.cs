@@ -659,8 +659,7 @@ namespace Galmeria.SCS
             get
             {
                 // Looks children up by ICaeSubFiderObjects but returns them as IPort.
-                List<IPort> ls = GetChildren<IPort>(typeof(ICaeSubFiderObjects));
-                return ls;
+                return GetChildren<IPort>(typeof(ICaeSubFiderObjects));
             }
         }
 
