@@ -37,8 +37,7 @@ namespace Galmeria.SCS
 
 		public override string GetTooltipString()
         {
-            var ttStr = "Узел крепления лотка";
-			return ttStr;
+			return "Узел крепления лотка";
 		}
 
 		protected override void SetDefaultObjectLayer()

@@ -84,8 +84,7 @@ namespace Galmeria.SCS
         {
             get
             {
-                var mountSystemType = typeof(DbTbMountSystem);
-                return mountSystemType;
+                return typeof(DbTbMountSystem);
             }
         }
 

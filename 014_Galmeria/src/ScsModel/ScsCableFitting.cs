@@ -88,8 +88,7 @@ namespace Galmeria.SCS
         {
             get
             {
-                var mountSystemType = typeof(DbCcMountSystem);
-                return mountSystemType;
+                return typeof(DbCcMountSystem);
             }
         }
 
