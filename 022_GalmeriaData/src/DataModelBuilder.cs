@@ -577,8 +577,7 @@ namespace Galmeria.Data
         {
             if (propType.IsGenericType && propType.GetGenericTypeDefinition() == typeof(List<>))
             {
-                Type genericArgument = propType.GetGenericArguments()[0];
-                return genericArgument;
+                return propType.GetGenericArguments()[0];
             }
             return null;
         }

@@ -87,8 +87,7 @@ namespace Galmeria.Data
             instance = type.Assembly.CreateInstance(type.FullName);
             object value = property.GetValue(instance, null);
             // A parent link must start empty on a freshly created object.
-            bool result = (value == null);
-            return result;
+            return (value == null);
         }
 
         private bool CheckAccessor(System.Reflection.Assembly assembly, Type type, System.Reflection.MethodInfo methodInfo)
