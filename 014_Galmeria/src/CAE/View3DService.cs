@@ -52,14 +52,14 @@ namespace Galmeria.CAE
                 net.Load();
                 foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
-                    var node1 = node as AcadNode;
+                    var acadNode = node as AcadNode;
 
-                    if (node1 == null || AcadObject.IsDataObject(node1.AcId))
+                    if (acadNode == null || AcadObject.IsDataObject(acadNode.AcId))
                         continue;
 
                     using (var w = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
                     {
-                        w.workWith(node1.AcId);
+                        w.workWith(acadNode.AcId);
                         w.Open();
                         w.Is3D = false;
                         w.ClearViews();
@@ -86,37 +86,37 @@ namespace Galmeria.CAE
 
                 foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
-                    var node1 = node as AcadNode;
+                    var acadNode = node as AcadNode;
 
                     // The net is loaded for the current sheet, and nodes from other sheets and
                     // data objects are still filtered out here.
-                    if (node1 == null || node1.AcId.paperId != paperID || AcadObject.IsDataObject(node1.AcId))
+                    if (acadNode == null || acadNode.AcId.paperId != paperID || AcadObject.IsDataObject(acadNode.AcId))
                         continue;
 
                     // Пересчитываем длину пролета для верт трассы для вывода параметров в основную надпись
-                    var node2 = node1 as I3DRecalcHeightObject;
+                    var node3D = acadNode as I3DRecalcHeightObject;
                     // The height is recalculated before the wrapper is opened, so the 3D
                     // parameters set below use the updated values.
-                    if (node2 != null)
-                        node2.RecalcHeight();
+                    if (node3D != null)
+                        node3D.RecalcHeight();
 
 
                     using (var w = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
                     {
-                        w.workWith(node1.AcId);
+                        w.workWith(acadNode.AcId);
                         w.Open();
                         w.Is3D = is3D;
 
                         if (w.Is3D)
                         {
-                            Set3DParams(node1, w);
+                            Set3DParams(acadNode, w);
                         }
 
                         w.Close();
                     }
                     // Regeneration happens after the wrapper is closed, so it sees the new 3D
                     // settings.
-                    node1.Regen3D();
+                    acadNode.Regen3D();
                 }
 
                 // Nothing is persisted until every node has been updated.
@@ -177,29 +177,29 @@ namespace Galmeria.CAE
 
                 foreach (Galmeria.Common.Nets.INode node in net.Nodes)
                 {
-                    var node1 = node as AcadNode;
+                    var acadNode = node as AcadNode;
 
-                    if (node1 == null || node1.AcId.paperId != paperID || AcadObject.IsDataObject(node1.AcId))
+                    if (acadNode == null || acadNode.AcId.paperId != paperID || AcadObject.IsDataObject(acadNode.AcId))
                         continue;
 
-                    var node3D = node1 as I3DRecalcHeightObject;
+                    var node3D = acadNode as I3DRecalcHeightObject;
                     if (node3D != null)
                     {
                         using (var w = ToolwareModule.AcadServices.WoFactory.NewWsWoWrapper())
                         {
-                            w.workWith(node1.AcId);
+                            w.workWith(acadNode.AcId);
                             w.Open();
 
                             // Every I3DRecalcHeightObject here is cast to ITraceVertical, and its
                             // DownHeight is used for Z instead of MountingHeight.
-                            w.Center3D = new Point3d(node3D.Position.X, node3D.Position.Y, ((ITraceVertical)node1).DownHeight * 1000 / node1.AcadUnitSize);
+                            w.Center3D = new Point3d(node3D.Position.X, node3D.Position.Y, ((ITraceVertical)acadNode).DownHeight * 1000 / acadNode.AcadUnitSize);
 
                             w.Close();    
                         }
                     }
 
                     // All nodes are regenerated, not only those whose center was changed.
-                    node1.Regen3D();
+                    acadNode.Regen3D();
                 }
 
                 net.SaveMeModifiedObjects();
