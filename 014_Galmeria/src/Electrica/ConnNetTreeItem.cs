@@ -88,8 +88,8 @@ namespace Galmeria.Electrica
         if(_connNetItem.Count > 1)
         {
           string str = "";
-          ElGroupCableArr _arr = new ElGroupCableArr(_connNetItem);
-          str = string.Format("Кабель: {0}м.",_arr.CableLengthProp);
+          ElGroupCableArr cableArr = new ElGroupCableArr(_connNetItem);
+          str = string.Format("Кабель: {0}м.",cableArr.CableLengthProp);
           return str;
         }
 
