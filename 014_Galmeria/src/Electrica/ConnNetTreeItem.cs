@@ -87,10 +87,8 @@ namespace Galmeria.Electrica
         // 7.25 m give "Кабель: 19.75м.".
         if(_connNetItem.Count > 1)
         {
-          string str = "";
           ElGroupCableArr cableArr = new ElGroupCableArr(_connNetItem);
-          str = string.Format("Кабель: {0}м.",cableArr.CableLengthProp);
-          return str;
+          return string.Format("Кабель: {0}м.",cableArr.CableLengthProp);
         }
 
         return "";
