@@ -378,8 +378,8 @@ namespace Galmeria.OPS
                 if (source != null)
                 {
                     var dbObject = source.UserSelect(typeof(ElWire), -1);
-                    if (dbObject != null && ((IItemObject)dbObject).Object is ElWire)
-                        UsingCord.DbId = ((ElWire)((IItemObject)dbObject).Object).DbId;
+                    if (dbObject != null && dbObject.Object is ElWire)
+                        UsingCord.DbId = ((ElWire)dbObject.Object).DbId;
                 }
             }
 

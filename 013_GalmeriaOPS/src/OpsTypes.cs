@@ -84,7 +84,7 @@ namespace Galmeria.OPS
             {
                 foreach (IDataObject dataObject in dataTypedSource.DataObjects)
                 {
-                    var dbOpsDeviceType = ((IItemObject)dataObject).Object as DbOpsDeviceType;
+                    var dbOpsDeviceType = dataObject.Object as DbOpsDeviceType;
                     // ANY lists every concrete kind and leaves out the FIRE_SECURITY, NO and ANY
                     // types, so the user-defined ANY entry never appears in its own list.
                     if (dbOpsDeviceType != null && dbOpsDeviceType.SystemType != OpsSystemType.FIRE_SECURITY && dbOpsDeviceType.SystemType != OpsSystemType.NO && dbOpsDeviceType.SystemType != OpsSystemType.ANY)
@@ -94,7 +94,7 @@ namespace Galmeria.OPS
             }
             foreach (IDataObject dataObject in dataTypedSource.DataObjects)
             {
-                var dbOpsDeviceType = ((IItemObject)dataObject).Object as DbOpsDeviceType;
+                var dbOpsDeviceType = dataObject.Object as DbOpsDeviceType;
                 if (dbOpsDeviceType != null)
                 {
                     // The combined fire-security kind collects the types whose kind is FIRE or
@@ -137,7 +137,7 @@ namespace Galmeria.OPS
             var opsSystemTypeList = new List<OpsSystemType>();
             foreach (IDataObject dataObject in ds.DataObjects)
             {
-                var dbOpsDeviceType = ((IItemObject)dataObject).Object as DbOpsDeviceType;
+                var dbOpsDeviceType = dataObject.Object as DbOpsDeviceType;
                 if (dbOpsDeviceType != null && !opsSystemTypeList.Contains(dbOpsDeviceType.SystemType))
                     opsSystemTypeList.Add(dbOpsDeviceType.SystemType);
             }
@@ -161,7 +161,7 @@ namespace Galmeria.OPS
             var opsDeviceType = new DbOpsDeviceType();
             opsDeviceType.DbName = name;
             opsDeviceType.SystemType = type;
-            ((IItemObject)dataObject).SaveObject(opsDeviceType);
+            dataObject.SaveObject(opsDeviceType);
         }
 
         #endregion Private Methods

@@ -157,7 +157,7 @@ namespace Galmeria.OPS.DbObjects
         {
             foreach (IDataObject dataObject in dataTypedSource.DataObjects)
             {
-                DbOpsSystemControlAccessDevice device = ((IItemObject) dataObject).Object as DbOpsSystemControlAccessDevice;
+                DbOpsSystemControlAccessDevice device = dataObject.Object as DbOpsSystemControlAccessDevice;
                 // Only devices still carrying an old system type are touched, so running it again
                 // does nothing to devices already converted.
                 if (device != null && device.SystemTypeOld != OpsSystemType.NO)
@@ -171,7 +171,7 @@ namespace Galmeria.OPS.DbObjects
                         device.DeviceType = trainTypes[0];
                     }
                     device.SystemTypeOld = OpsSystemType.NO;
-                    ((IItemObject)dataObject).SaveObject(device);
+                    dataObject.SaveObject(device);
                 }
             }
         }
