@@ -195,9 +195,9 @@ namespace Galmeria.OPS
             // Removing and then adding again moves the kept and new connectors to the end of the
             // content list in group order.
             foreach (IAcadObject socket in _newOrder)
-                this.Instance.ContentList.Remove((IAcadObject)socket);
+                this.Instance.ContentList.Remove(socket);
             foreach (IAcadObject socket in _newOrder)
-                this.Instance.ContentList.Add((IAcadObject)socket);
+                this.Instance.ContentList.Add(socket);
             Instance.OnObjectStructChanged();
         }
 
