@@ -404,7 +404,7 @@ namespace Galmeria.SCS
             {
                 // The as-cast is not checked for null before Post is read. Only objects that still
                 // carry an old Post child are converted.
-                var system = ((IItemObject)dataObject).Object as DbGcMountSystem;
+                var system = dataObject.Object as DbGcMountSystem;
                 if (system.Post != null)
                 {
                     var post = system.Post;
@@ -440,7 +440,7 @@ namespace Galmeria.SCS
                             gutter.Gutter = shelf.Gutter.Gutter;
                         }
 
-                        ((IItemObject)dataObject).SaveObject(system);
+                        dataObject.SaveObject(system);
                     }
                 }
             }

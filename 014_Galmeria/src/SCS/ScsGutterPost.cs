@@ -137,7 +137,7 @@ namespace Galmeria.SCS
                 
 				var dataObj = ToolwareModule.DatabaseProxy.GetDataObject(typeof(DbGcMountSystem), DbMsId);
 				if (dataObj != null) {
-					return ((IItemObject)dataObj).Object as DbGcMountSystem;
+					return dataObj.Object as DbGcMountSystem;
 				}
 
 				return null;
