@@ -72,7 +72,7 @@ namespace Galmeria.Data
                         // collection does not disturb the enumeration.
                         eventArgs.Items.OfType<IDataObject>().ToList().ForEach(dataObject =>
                         {
-                            state.ProgressText = ((IItem)dataObject).Text;
+                            state.ProgressText = dataObject.Text;
                             DataTypedSource.CloneDataObject(dataObject);
                             state.ProgressValue += 1;
                         });
@@ -1016,7 +1016,7 @@ namespace Galmeria.Data
                 }
 
                 // Parent references are exported as the parent's tree text, not its Id.
-                row.Cells.Add(new Cell(((IItem)parentObj).Text, false));
+                row.Cells.Add(new Cell(parentObj.Text, false));
             }
             return row;
         }

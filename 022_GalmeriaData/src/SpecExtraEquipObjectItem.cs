@@ -66,7 +66,7 @@ namespace Galmeria.Data
         {
             // The unit comes from the wrapped object when it provides one, and is "шт" otherwise.
             // "Pipe" with count 3 gives "Pipe (3шт)".
-            ISpecEquipCountProvider item = ((IItemObject)_dataObject).Object as ISpecEquipCountProvider;
+            ISpecEquipCountProvider item = _dataObject.Object as ISpecEquipCountProvider;
             string countType = "шт";
             
             if (item != null)
