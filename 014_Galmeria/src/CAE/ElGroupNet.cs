@@ -106,7 +106,7 @@ namespace Galmeria.CAE {
             EtConnNetItem nextDevice = BuildOutDevice(device, cabel);
             AcadObject acDev = device.ItemObject as AcadObject;
                 if (acDev == null) return;
-            IAcadObject deviceOwner = (IAcadObject)acDev.MainAcadNodeOwner;
+            IAcadObject deviceOwner = acDev.MainAcadNodeOwner;
             if (deviceOwner == null) return;
             foreach (Node node in deviceOwner.Nodes) {
                 IJointObject joint = node as IJointObject;

@@ -420,7 +420,7 @@ namespace Galmeria.SCS
                         {
                             var dataTypedSource1 = dataTypedSource.DataSource.DataTypedSources[typeof(DbScsGutterUtilitySet)];
                             var dataObject1 = dataTypedSource1.AddNewDataObject();
-                            stand = ((IItemObject)dataObject1).Object as DbScsGutterUtilitySet;
+                            stand = dataObject1.Object as DbScsGutterUtilitySet;
                         }
                         system.Stand = stand;
                     }
