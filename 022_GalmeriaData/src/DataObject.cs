@@ -158,7 +158,7 @@ namespace Galmeria.Data
                             // available.
                             IDataObject newDataObject = DataTypedSource.CloneDataObject(this);
                             if (eventArgs.TreeControl != null)
-                                eventArgs.TreeControl.SelectedItem = (IItem)newDataObject;
+                                eventArgs.TreeControl.SelectedItem = newDataObject;
                         };
                 cloneMenu.Image = Images.Copy;
                 items.Add(cloneMenu);
