@@ -418,9 +418,9 @@ namespace Galmeria.SCS
                         // whose post has no stand.
                         if (stand == null)
                         {
-                            var dataTypedSource1 = dataTypedSource.DataSource.DataTypedSources[typeof(DbScsGutterUtilitySet)];
-                            var dataObject1 = dataTypedSource1.AddNewDataObject();
-                            stand = dataObject1.Object as DbScsGutterUtilitySet;
+                            var standSource = dataTypedSource.DataSource.DataTypedSources[typeof(DbScsGutterUtilitySet)];
+                            var standDataObject = standSource.AddNewDataObject();
+                            stand = standDataObject.Object as DbScsGutterUtilitySet;
                         }
                         system.Stand = stand;
                     }
