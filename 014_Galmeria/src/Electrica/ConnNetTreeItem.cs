@@ -116,7 +116,7 @@ namespace Galmeria.Electrica
       }
 
       // Control connections of a group device are listed before its ordinary children.
-      ElGroupDevice groupDevice = ((object)currentConnNetItem as ElGroupDevice);
+      ElGroupDevice groupDevice = (currentConnNetItem as ElGroupDevice);
       if(groupDevice != null && groupDevice.ControlConnections != null)
       {
         foreach(var subItem in groupDevice.ControlConnections)
