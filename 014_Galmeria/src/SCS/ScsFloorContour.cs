@@ -52,8 +52,8 @@ namespace Galmeria.SCS
     {
       StringBuilder stringBuilder = new StringBuilder();
       // Example: floor 2 in building 1 gives "Номер этажа: 2\nНомер здания: 1\n".
-      stringBuilder.Append("Номер этажа: " + (object) this.RoomFloor + "\n");
-      stringBuilder.Append("Номер здания: " + (object) this.BuildingIndex + "\n");
+      stringBuilder.Append("Номер этажа: " + this.RoomFloor + "\n");
+      stringBuilder.Append("Номер здания: " + this.BuildingIndex + "\n");
       return stringBuilder.ToString();
     }
 
@@ -162,7 +162,7 @@ namespace Galmeria.SCS
       {
         // A null description becomes an empty string, so floor 3 with no description reads "Этаж 3
         // " with a trailing space.
-        return string.Format("Этаж {0} {1}", (object) this.RoomFloor, this.FloorDescription == null ? (object) "" : (object) this.FloorDescription);
+        return string.Format("Этаж {0} {1}", this.RoomFloor, this.FloorDescription == null ? "" : this.FloorDescription);
       }
     }
 
