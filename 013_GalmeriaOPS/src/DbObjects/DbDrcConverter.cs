@@ -14,7 +14,7 @@ namespace Galmeria.OPS.DbObjects
 		{
 			foreach (IDataObject item in dataTypedSource.DataObjects)
 			{
-				DbContactTrainProvider db = (item as IItemObject).Object as DbContactTrainProvider;
+				DbContactTrainProvider db = item.Object as DbContactTrainProvider;
 				if (db == null)
 				{
 					// Every object in the source must be a DbContactTrainProvider; any other
@@ -31,7 +31,7 @@ namespace Galmeria.OPS.DbObjects
 					// Renumbered after every link is added, so the numbers run on without gaps.
 					db.RenumberLinks();
 					device.DbSlotSockets.Clear();
-					(item as IItemObject).SaveObject(db);
+					item.SaveObject(db);
 				}
 			}
 		}

@@ -14,7 +14,7 @@ namespace Galmeria.OPS.DbObjects
         {
             foreach (var dataObject in dataTypedSource.DataObjects)
             {
-                var device = (dataObject as IItemObject).Object as DbOpsAnnunciator;
+                var device = dataObject.Object as DbOpsAnnunciator;
                 if (device != null)
                 {
                     // Already migrated or never set; skipping keeps reruns from overwriting a
@@ -23,8 +23,8 @@ namespace Galmeria.OPS.DbObjects
                         continue;
 
                     var trainTypes = DbOpsDeviceType.GetTrainTypes(
-                        ((DbOpsAnnunciator)device).SystemTypeOld,
-                        (dataTypedSource as IDataSourceProvider).DataSource);
+                        device.SystemTypeOld,
+                        dataTypedSource.DataSource);
                     // Takes the first matching type; with no match DeviceType stays as it was, yet
                     // the legacy value is still cleared below.
                     if (trainTypes.Count != 0)
@@ -32,7 +32,7 @@ namespace Galmeria.OPS.DbObjects
 
                     // Reset before saving so the record is not converted again.
                     device.SystemTypeOld = OpsSystemType.NO;
-                    (dataObject as IItemObject).SaveObject(device);
+                    dataObject.SaveObject(device);
                 }
             }
         }
