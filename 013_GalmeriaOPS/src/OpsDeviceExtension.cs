@@ -19,11 +19,11 @@ namespace Galmeria.OPS
             List<IAcadObject> panels = new List<IAcadObject>();
             // Devices with panels have their connectors searched inside each panel; other devices
             // are searched directly.
-            List<ScsPanel> childPanels = (source as IAcadObject).GetChildren<ScsPanel>(typeof(ScsPanel));
+            List<ScsPanel> childPanels = source.GetChildren<ScsPanel>(typeof(ScsPanel));
             if (childPanels.Count > 0)
                 panels.AddRange(childPanels);
             else
-                panels.Add(source as IAcadObject);
+                panels.Add(source);
             foreach (IAcadObject panel in panels)
             {
                 foreach (OpsSlotSocket socket in panel.GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket)))
@@ -45,7 +45,7 @@ namespace Galmeria.OPS
             List<OpsSlotSocket> result = new List<OpsSlotSocket>();
             // A null source gives an empty list rather than an exception.
             if (source == null) return result;
-            List<ScsPanel> panels = (source as IAcadObject).GetChildren<ScsPanel>(typeof(ScsPanel));
+            List<ScsPanel> panels = source.GetChildren<ScsPanel>(typeof(ScsPanel));
             //Для устройства с очагами добавляем слоты из очагов
             if (panels.Count > 0)
             {

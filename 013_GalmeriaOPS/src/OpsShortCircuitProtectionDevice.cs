@@ -166,7 +166,7 @@ namespace Galmeria.OPS
         public static OpsShortCircuitProtectionDevice GetShortCircuitProtectionDevice(IBusDevice device)
             {
             // device must be an IAcadObject; otherwise the cast yields null and this call throws.
-            var bi = (device as IAcadObject).GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket));
+            var bi = device.GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket));
             foreach (OpsSlotSocket bPoint in bi)
                 {
                 if (bPoint.Master != null)

@@ -50,7 +50,7 @@ namespace Galmeria.OPS.Box
             foreach (Galmeria.SCS.IBusDevice device in devList)
             {
                 var busWrp = new OpsObjectWrapper(device);
-                foreach (OpsSlotSocket socket in ((IAcadObject) device).GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket)))
+                foreach (OpsSlotSocket socket in device.GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket)))
                 {
                     var socketWrp = new SocketWrp(socket);
                     busWrp.Children.Add(socketWrp);

@@ -32,7 +32,7 @@ namespace Galmeria.OPS.BusBuilder
             {
                 // A MainObject that does not implement IAcadObject throws InvalidCastException
                 // here.
-                return ((IAcadObject)MainObject).Image;
+                return MainObject.Image;
             }
         }
 

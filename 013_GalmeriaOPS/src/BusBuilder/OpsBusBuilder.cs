@@ -381,7 +381,7 @@ namespace Galmeria.OPS.BusBuilder
 
         private void ResetBoxLinks(OpsBusNet busNet)
         {
-            foreach (var link in ((busNet.RootItem.SlotSocket as OpsSlotSocket).GetChildren<OpsBoxLink>(typeof(OpsBoxLink))))
+            foreach (var link in (busNet.RootItem.SlotSocket.GetChildren<OpsBoxLink>(typeof(OpsBoxLink))))
             {
                 link.IsRouted = false;
             }
@@ -851,7 +851,7 @@ namespace Galmeria.OPS.BusBuilder
                     continue;
                 }
                 PerfomanceMeasurement.StartPerfomanceAccumulator("DijkstraAlgorithm.DoDijkstra");
-                DijkstraResult res = masterObj.Net.DijkstraAlgorithm.DoDijkstra(joint as IDijkstraJoint);
+                DijkstraResult res = masterObj.Net.DijkstraAlgorithm.DoDijkstra(joint);
                 PerfomanceMeasurement.StopPerfomanceAccumulator("DijkstraAlgorithm.DoDijkstra");
                 foreach (Galmeria.Common.Nets.INode slaveNode in slaveObj.Nodes)
                 {
