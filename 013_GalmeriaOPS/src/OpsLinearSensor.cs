@@ -62,8 +62,8 @@ namespace Galmeria.OPS
                 // bases per sensor.
                 if (Db.HasBase && Db.SensorBase != null)
                 {
-                    result.Add(Db.SensorBase as IDbSpecificationObject);//输出基座
-                    result.Add(Db.SensorBase as IDbSpecificationObject);
+                    result.Add(Db.SensorBase);//输出基座
+                    result.Add(Db.SensorBase);
                 }
                 return result;
             }

@@ -613,7 +613,7 @@ namespace Galmeria.OPS
         public double CableLengthPrp
         {
             // CableLength is in mm, shown in metres with 2 decimals: 12345 mm gives 12.35.
-            get { return Math.Round(CableLength / (double) 1000, 2); }
+            get { return Math.Round(CableLength / 1000, 2); }
         }
 
         private double _cableLength = 0;
