@@ -106,7 +106,7 @@ namespace Galmeria.CAE
 
 			Data.IDataObject item = source.DataTypedSources[typeof(Galmeria.Electrica.ElWire)].GetDataObject(cabel.CableRef.CabelDbId);
 			if (item != null)
-				cabel.CableRef.DbWire = ((Reflection.IItemObject)item).Object;
+				cabel.CableRef.DbWire = item.Object;
 		}
 
 		public ScsCableOut CabelOut

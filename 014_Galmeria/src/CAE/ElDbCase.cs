@@ -364,7 +364,7 @@ namespace Galmeria.CAE
 				List<ElDbCase> dbCaseList = node.GetChildren<ElDbCase>(typeof(ElDbCase));
 				foreach (ElDbCase elDbCase in dbCaseList)
 				{
-					list.Add((IBuildingInfoMark)elDbCase);
+					list.Add(elDbCase);
 				}
 				if (obj is ElCase)
 				{

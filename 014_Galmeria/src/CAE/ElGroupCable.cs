@@ -45,7 +45,7 @@ namespace Galmeria.CAE
 
     public GlobalId FiderId
     {
-      get { return ((AcadObject)_groupNet.Group).AcId; }
+      get { return _groupNet.Group.AcId; }
     }
 
     public override string Text

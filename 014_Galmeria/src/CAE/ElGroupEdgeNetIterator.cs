@@ -56,7 +56,7 @@ namespace Galmeria.CAE
                 {
                     edge.Source = joint as Node;
                     edge.Target = next as Node;
-                    edge.Connector = (Node)segment.RealTrace;
+                    edge.Connector = segment.RealTrace;
                     edge.TraceSegment = segment as Node;
 
                     edge.Length = segment.Length;

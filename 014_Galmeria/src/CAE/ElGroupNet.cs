@@ -549,7 +549,7 @@ namespace Galmeria.CAE {
             if (cabelSummary == null) return null;
             ElThreadedCable cableTh = cabelSummary.GetThreadedCable(cable);
             if (cableTh == null) return null;
-            ElWire retVal = EditRecord((object)cableTh);
+            ElWire retVal = EditRecord(cableTh);
             RiseOnBuildCableTable();
             return retVal;
         }
@@ -622,7 +622,7 @@ namespace Galmeria.CAE {
             get {
                 ErrorObjects.Clear(); ErrorSegments.Clear();
                 IFiderPort fider = _group;
-                if (GrCables.Count == 0 && (fider as IPort).Slaves.Count == 0)
+                if (GrCables.Count == 0 && fider.Slaves.Count == 0)
                     return FiderConnState.NO;                                                                 //пустая сеть - состояние NO
                 List<AcadNode> devices = new List<AcadNode>();
                 foreach (ElGroupDevice dev in GrDevices) {
@@ -632,7 +632,7 @@ namespace Galmeria.CAE {
                         if(node != null)devices.Add(node);
                     }
                 }
-                foreach (IFiderSlave slave in (fider as IPort).Slaves) {
+                foreach (IFiderSlave slave in fider.Slaves) {
                     AcadObject obj = slave as AcadObject;
                     if (obj != null) {
                         AcadNode node = obj.MainAcadNodeOwner as AcadNode;
@@ -758,11 +758,11 @@ namespace Galmeria.CAE {
 
         private void RouteThreadsForCableSupplyObject(ICableSupplyObject suppObj) {
             foreach (ScsCableOut cabOut in suppObj.CabelOuts) {
-                IFiderObject fObj = (cabOut as AcadObject).ParentObject as IFiderObject;
+                IFiderObject fObj = cabOut.ParentObject as IFiderObject;
                 // A cable out is routed when it has no feeder owner or belongs to this group. Outs
                 // of other feeders are skipped.
                 if (fObj == null || fObj.GetFider() == Group)
-                    RouteThreads(cabOut as IPort);
+                    RouteThreads(cabOut);
             }
         }
 
@@ -777,7 +777,7 @@ namespace Galmeria.CAE {
             bool portIsMaster = false;
             CaeFider portGroup = eqObj.ParentObject as CaeFider;
             if (portGroup != null && ((IPort)portGroup).Slaves.Count != 0) portIsMaster = true;
-            if (((IPort)port).Slaves.Count != 0) portIsMaster = true;
+            if (port.Slaves.Count != 0) portIsMaster = true;
             ElSwitchSection swSect = eqObj.ParentObject as ElSwitchSection;
             if (swSect != null && ((IPort)swSect).Slaves.Count > 0)portIsMaster = true;
             if (!portIsMaster) return;
