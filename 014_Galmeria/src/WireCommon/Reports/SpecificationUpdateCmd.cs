@@ -349,7 +349,7 @@ namespace Galmeria.WireCommon.Reports
 			dbSpecObj.DbId = pair.Key.Id;
 			// The integer count from the extra-equipment file becomes the double quantity; for
 			// example, 3 becomes 3.0.
-			dbSpecObj.SpecCount = (double)pair.Value;
+			dbSpecObj.SpecCount = pair.Value;
 			// Objects that are not references are loaded from the database by their id to fill
 			// their fields.
 			if (!(dbSpecObj is IRefToDb))
