@@ -166,7 +166,7 @@ namespace Galmeria.Electrica
                 var cases = GetChildren<ElDbCase>(typeof (ElDbCase));
                 foreach (var c in cases)
                 {
-                    var elCase = c as ElDbCase;
+                    var elCase = c;
                     sb.Append(elCase.Label);
                     sb.AppendLine();
                 }

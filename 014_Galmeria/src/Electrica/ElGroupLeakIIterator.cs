@@ -78,7 +78,7 @@ namespace Galmeria.Electrica
         private void CalculateLeakCurrentByConsumers(CaeFider thisItem, ref double leakIa, ref double leakIb, ref double leakIc)
         {
             //Обработка потребителей
-            IElSupplyObject fider = thisItem as IElSupplyObject;
+            IElSupplyObject fider = thisItem;
             // Assumes every CaeFider is an IElSupplyObject; otherwise the cast gives null and the
             // next line fails.
             List<IElSupplyObject> item = fider.GetSupplyCalcObjects(true);

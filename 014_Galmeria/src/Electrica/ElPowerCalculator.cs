@@ -88,7 +88,7 @@ namespace Galmeria.Electrica
         {
             if (secFider.FiderType != FiderTypeEnum.SECTION_FIDER) return;
 
-            var sb = ((AcadObject)secFider).MainOwner as IFidersShell;
+            var sb = secFider.MainOwner as IFidersShell;
             if (sb == null) return;
             CaeFider fider = null;
             //ищем фидер с макс нагрузкой (так как нельзя включать разделитель между несколькими, значит нагрузку с одного из двух)
@@ -133,7 +133,7 @@ namespace Galmeria.Electrica
                 secFiderResult.Sc = result.ScNormal;
                 secFiderResult.PhaseDisbalance = result.PhaseDisbalanceNormal;
             }
-            ((AcadObject)secFider).SaveMe();
+            secFider.SaveMe();
         }
 
         private void ClearData(IEnumerable<IElSupplyObject> powerCalcObjects)

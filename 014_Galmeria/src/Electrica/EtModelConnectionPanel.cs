@@ -507,7 +507,7 @@ namespace Galmeria.Electrica
             {
                 BuildCableTableEventManager.AddListener(_curConnGroupNet, this);
                 SetConnNetItem(_curConnGroupNet.RootItem);
-                _cabelList.SetData(_curConnGroupNet.CabelRecordType, (System.Collections.IList)_curConnGroupNet.CabelRecords);
+                _cabelList.SetData(_curConnGroupNet.CabelRecordType, _curConnGroupNet.CabelRecords);
             }
         }
 
@@ -515,7 +515,7 @@ namespace Galmeria.Electrica
         /// </summary>
         private void CurConnGroupNet_OnBuildCableTable(object sender, System.EventArgs e)
         {
-            _cabelList.SetData(_curConnGroupNet.CabelRecordType, (System.Collections.IList)_curConnGroupNet.CabelRecords);
+            _cabelList.SetData(_curConnGroupNet.CabelRecordType, _curConnGroupNet.CabelRecords);
         }
 
         public event System.EventHandler Close;

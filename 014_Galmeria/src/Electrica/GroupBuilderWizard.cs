@@ -601,11 +601,11 @@ namespace Galmeria.Electrica
                 if (record.SlaveObjectList.Count == 0) continue;
                 // Dijkstra runs from every joint node of the master, and each target is routed
                 // from each start that reaches it, so a target may be laid along several paths.
-                foreach (var node in ((Galmeria.Common.Nets.INode)record.MasterObj.MainAcadNodeOwner).Nodes)
+                foreach (var node in record.MasterObj.MainAcadNodeOwner.Nodes)
                 {
                     var start = node as IJointObject;
                     if (start == null) continue;
-                    var result = acadNet.DijkstraAlgorithm.DoDijkstra((IDijkstraJoint)start);
+                    var result = acadNet.DijkstraAlgorithm.DoDijkstra(start);
                     RouteGroup(group, start, result, record);
                 }
             }
@@ -624,7 +624,7 @@ namespace Galmeria.Electrica
                 var slaveNode = obj.MainAcadNodeOwner;
 
                 if (slaveNode == null) continue;
-                var jointObj = ToolwareModule.NetService.GetMainObjectJoint((Galmeria.Common.Nets.INode)slaveNode);
+                var jointObj = ToolwareModule.NetService.GetMainObjectJoint(slaveNode);
                 if (jointObj == null) continue;
                 // A target unreachable from this start returns no way and is skipped.
                 var way = result.GetWay(jointObj);

@@ -49,7 +49,7 @@ namespace Galmeria.Electrica
 
         public IEnumerator<Point> GetEnumerator()
         {
-            return (IEnumerator<Point>)points.GetEnumerator();
+            return points.GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

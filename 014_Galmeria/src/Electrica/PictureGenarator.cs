@@ -62,7 +62,7 @@ namespace Galmeria.Electrica
         {
             // The CAD options are cast to the bitmap options type, so the object passed in must be
             // a PictureGenaratorOptions at run time.
-            return this.GeneratePicture(drawContext, gcSystem.Stand, gcSystem, (PictureGenaratorOptions)options, out scaleFactor);
+            return this.GeneratePicture(drawContext, gcSystem.Stand, gcSystem, options, out scaleFactor);
         }
 
         List<Dimension> GenerateCadPicture(IDrawContext drawContext, DbScsGutterUtilitySet knot, DbGcMountSystem gcSystem, double baseLevel, bool mirrow, out double scaleFactor)

@@ -129,7 +129,7 @@ namespace Galmeria.Et
             {
                 AcadNet net = AcadNet.NewNet();
 
-                ((AcadBaseNetBuilder)ToolwareModule.NetBuilder2D).Load(net, false);
+                ToolwareModule.NetBuilder2D.Load(net, false);
                 // Subscribers get the freshly loaded net as the sender, before it is handed to the
                 // form or the caller.
                 OnNetLoaded(net);

@@ -200,7 +200,7 @@ namespace Galmeria.Et
                 // command type adds no item.
                 case ContextMenuCommandItemType.DropDownItem:
                     item = new ToolStripMenuItem(menuItem.Text, ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
-                    foreach (ContextMenuCommandItem item1 in (menuItem as ContextMenuCommandCollection).CommandItems)
+                    foreach (ContextMenuCommandItem item1 in menuItem.CommandItems)
                     {
                         CreateMenuItem(item1, ((ToolStripMenuItem)item).DropDownItems);
                     }
