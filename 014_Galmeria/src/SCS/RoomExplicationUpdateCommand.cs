@@ -69,7 +69,7 @@ namespace Galmeria.SCS
 			foreach (var building in buildings)
 			{
 				var newDoc = this.CreateChild(type, this._rootDoc.Document);
-				var roomEx = (newDoc as IItemObject).Object as RoomExplication;
+				var roomEx = newDoc.Object as RoomExplication;
 				if (roomEx != null)
 				{
 					string path;
@@ -120,7 +120,7 @@ namespace Galmeria.SCS
 
 			    int roomFloor = floorContour.RoomFloor;
 			    var newDoc = this.CreateChild(type, root);
-			    var roomEx = (newDoc as IItemObject).Object as RoomExplication;
+			    var roomEx = newDoc.Object as RoomExplication;
 			    if (roomEx == null) continue;
 
 			    // Example: building 2, floor 3 gives "Здание 2 Этаж 3" with the root document's
@@ -165,7 +165,7 @@ namespace Galmeria.SCS
 			var newDoc = (IDocument)type.Create();
 			newDoc.Create();
 			document.Children.Add(newDoc);
-			((newDoc as IItemObject).Object as ReportDocument).ConfigItem = this._rootDoc.ConfigItem;
+			(newDoc.Object as ReportDocument).ConfigItem = this._rootDoc.ConfigItem;
 			return newDoc;
 		}
 

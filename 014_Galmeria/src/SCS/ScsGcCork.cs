@@ -171,7 +171,7 @@ namespace Galmeria.SCS
                     // IItemObject.
                     IDataObject obj = ToolwareModule.DatabaseProxy.GetDataObject(typeof(DbGcMountSystem), DbMsId);
                     if (obj != null)
-                        return (obj as IItemObject).Object as DbGcMountSystem;
+                        return obj.Object as DbGcMountSystem;
                     else
                         return null;
                 }

@@ -23,7 +23,7 @@ namespace Galmeria.SCS.DbObjects
 			List<IDataObject> dataForRemove = new List<IDataObject>();
 			foreach (IDataObject dataObject in dataTypedSource.DataObjects)
 			{
-				var old = (dataObject as IItemObject).Object as DbScsGutterBolting;
+				var old = dataObject.Object as DbScsGutterBolting;
 				if (old != null)
 				{
 					// Records of any other bolting type are left untouched and are not removed.
@@ -69,16 +69,16 @@ namespace Galmeria.SCS.DbObjects
 
 								var newBoltingAccessoryDataObject = newBoltingsSource.AddNewDataObject();
 
-								(newBoltingAccessoryDataObject as IItemObject).SaveObject(newBoltingAccessory);
+								newBoltingAccessoryDataObject.SaveObject(newBoltingAccessory);
 
 								// The image is copied only when the old one exists and the new
 								// path is still free, so an existing image is never overwritten
 								// and a rerun does not throw.
-								if (File.Exists((dataObject as IPropertyGridImageProvider).PropertyGridImagePath))
+								if (File.Exists(dataObject.PropertyGridImagePath))
 								{
-									if (!File.Exists((newBoltingAccessoryDataObject as IPropertyGridImageProvider).PropertyGridImagePath))
+									if (!File.Exists(newBoltingAccessoryDataObject.PropertyGridImagePath))
 									{
-										File.Copy((dataObject as IPropertyGridImageProvider).PropertyGridImagePath, (newBoltingAccessoryDataObject as IPropertyGridImageProvider).PropertyGridImagePath);
+										File.Copy(dataObject.PropertyGridImagePath, newBoltingAccessoryDataObject.PropertyGridImagePath);
 									}
 								}
 

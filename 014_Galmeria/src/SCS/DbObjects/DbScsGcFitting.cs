@@ -502,7 +502,7 @@ namespace Galmeria.SCS.DbObjects
             {
                 // Assumes every object in this source holds a DbScsGcFitting; any other kind
                 // throws here.
-                DbScsGcFitting oldDataObj = (dataObject as IItemObject).Object as DbScsGcFitting;
+                DbScsGcFitting oldDataObj = dataObject.Object as DbScsGcFitting;
                 if (oldDataObj.FittingType == ScsGutterFittingTypeEnum.OTHER)
                 {
                     //если тип записи - аксессуар
@@ -520,14 +520,14 @@ namespace Galmeria.SCS.DbObjects
                         // The accessory table is looked up once, from the first converted record,
                         // and reused for the rest.
                         dtsAccessory =
-                            ((IDataSourceProvider)dataObject.DataTypedSource).
+                            dataObject.DataTypedSource.
                             DataSource.DataTypedSources[typeof(DbScsGcAccessoryUnit)];
                     }
 
                     IDataObject newDataObject = dtsAccessory.AddNewDataObject();
-                    (newDataObject as IItemObject).SaveObject(accessoryUnitData);
-                    if (System.IO.File.Exists((dataObject as IPropertyGridImageProvider).PropertyGridImagePath) && !System.IO.File.Exists((newDataObject as IPropertyGridImageProvider).PropertyGridImagePath))
-                        System.IO.File.Copy((dataObject as IPropertyGridImageProvider).PropertyGridImagePath, (newDataObject as IPropertyGridImageProvider).PropertyGridImagePath);
+                    newDataObject.SaveObject(accessoryUnitData);
+                    if (System.IO.File.Exists(dataObject.PropertyGridImagePath) && !System.IO.File.Exists(newDataObject.PropertyGridImagePath))
+                        System.IO.File.Copy(dataObject.PropertyGridImagePath, newDataObject.PropertyGridImagePath);
                 }
             }
 
