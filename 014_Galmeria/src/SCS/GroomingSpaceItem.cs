@@ -462,7 +462,7 @@ namespace Galmeria.SCS
             {
                 if (child.PueCableGroups.Contains(pueGroup))
                 {
-                    return (GroomingVolumeItem)child;
+                    return child;
                 }
             }
             return null;
@@ -474,7 +474,7 @@ namespace Galmeria.SCS
             {
                 if (child.Id == id)
                 {
-                    return (GroomingVolumeItem)child;
+                    return child;
                 }
             }
             return null;

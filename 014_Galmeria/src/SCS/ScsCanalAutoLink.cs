@@ -33,7 +33,7 @@ namespace Galmeria.SCS
 
 		public static ScsCanal GetTraceCanal(ScsTrace traceSegment)
 		{
-			ITraceObject trace = traceSegment as ITraceObject;
+			ITraceObject trace = traceSegment;
 			if (trace == null || trace.CanalList.Count == 0)
 				return null;
 

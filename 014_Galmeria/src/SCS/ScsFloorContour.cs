@@ -43,7 +43,7 @@ namespace Galmeria.SCS
       // unchanged.
       if (layer == null)
         return;
-      ToolwareModule.LayerService.SetObjectLayer((AcadNode) this, layer);
+      ToolwareModule.LayerService.SetObjectLayer(this, layer);
       this.TextLayerName = layer.LayerName;
     }
 
@@ -152,7 +152,7 @@ namespace Galmeria.SCS
           if (area is ScsRoomContour)
             sortedObservableCoolection.Add(area);
         }
-        return (ObservableCollection<object>) sortedObservableCoolection;
+        return sortedObservableCoolection;
       }
     }
 
@@ -170,7 +170,7 @@ namespace Galmeria.SCS
     {
       get
       {
-        return (Enum) Galmeria.ObjectLib.WireCommon.Images.Floor;
+        return Galmeria.ObjectLib.WireCommon.Images.Floor;
       }
     }
   }

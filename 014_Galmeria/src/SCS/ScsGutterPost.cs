@@ -32,7 +32,7 @@ namespace Galmeria.SCS
 		public override void OnSave(IWsWoWrapper wo)
 		{
 			base.OnSave(wo);
-            ((IWoWorker)wo).TooltipString = GetTooltipString();
+            wo.TooltipString = GetTooltipString();
 		}
 
 		public override string GetTooltipString()

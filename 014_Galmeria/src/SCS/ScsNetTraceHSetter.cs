@@ -37,7 +37,7 @@ namespace Galmeria.SCS
             double newZ = scsTrace.Height*1000;
             if (trace.TraceGeoms != null && trace.TraceGeoms.TraceVertecies != null)
             {
-               double size = ((AcadNode) scsTrace).AcadUnitSize;
+               double size = scsTrace.AcadUnitSize;
                // A zero or negative unit size is treated as 1 to avoid dividing by it.
                if ( size <= 0 )
                   size = 1;

@@ -35,7 +35,7 @@ namespace Galmeria.SCS {
 
                     // Each route is collected once, so it is sorted only after all its objects
                     // have their new indexes.
-                    var route = (objForSetOrder as AcadMasterSlaveObject).Master as ScsRoomContour;
+                    var route = objForSetOrder.Master as ScsRoomContour;
                     //Обходимая путевка
                     if (route != null && !routes.Contains(route))
                         routes.Add(route);

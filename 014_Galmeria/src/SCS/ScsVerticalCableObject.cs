@@ -64,7 +64,7 @@ namespace Galmeria.SCS
         protected override AcadTraceVirtual CreateVirtualTraceSegment()
         {
             // Virtual trace segments of this type are ScsTraceSegment.
-            return new ScsTraceSegment() as AcadTraceVirtual;
+            return new ScsTraceSegment();
         }
 
         #region SetDefMountingHeight

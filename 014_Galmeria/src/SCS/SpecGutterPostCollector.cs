@@ -30,7 +30,7 @@ namespace Galmeria.SCS
                 if (trace == null)
                     continue;
 
-                DbGcMountSystem mountSystem = utility.Db as DbGcMountSystem;
+                DbGcMountSystem mountSystem = utility.Db;
                 if (mountSystem == null)
                     continue;
 

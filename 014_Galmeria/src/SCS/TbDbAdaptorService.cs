@@ -35,7 +35,7 @@ namespace Galmeria.SCS
 								   return false;
 							   if (!StringUtils.IsEqualNoCase(cableFitting.DbSeries, msTube.CrossSeriaValue))
 								   return false;
-							   if (((DbScsTubeFitting)cableFitting).Diameter1Branch != msTube.TubeCanal.ExternalDiameter)
+							   if (cableFitting.Diameter1Branch != msTube.TubeCanal.ExternalDiameter)
 								   return false;
 							   return true;
 						   });
@@ -54,7 +54,7 @@ namespace Galmeria.SCS
 							   if (!StringUtils.IsEqualNoCase(cableFitting.DbSeries, msTube.TripleSeriaValue))
 								   return false;
 							   // Tees match on the main branch diameter, not on a side branch.
-							   if (((DbScsTubeFitting)cableFitting).DiameterMainBranch != msTube.TubeCanal.ExternalDiameter)
+							   if (cableFitting.DiameterMainBranch != msTube.TubeCanal.ExternalDiameter)
 								   return false;
 							   return true;
 						   });
@@ -73,7 +73,7 @@ namespace Galmeria.SCS
 								   return false;
 							   if (!StringUtils.IsEqualNoCase(cableFitting.DbSeries, msTube.AngleSeriaValue))
 								   return false;
-							   if (((DbScsTubeFitting)cableFitting).Diameter != msTube.TubeCanal.ExternalDiameter)
+							   if (cableFitting.Diameter != msTube.TubeCanal.ExternalDiameter)
 								   return false;
 							   return true;
 						   });
