@@ -35,11 +35,11 @@ namespace Galmeria.Data
             var owner = instance as IDataObject;
             if (owner == null)
                 return value;
-            var field = ((IExportable)owner).DataType.DataFieldsParent[propertyDescriptor.Name] as DataFieldParent;
+            var field = owner.DataType.DataFieldsParent[propertyDescriptor.Name] as DataFieldParent;
             if (field == null || field.RelationType == null)
                 return value;
             var current = value as IDataObject;
-            var selected = owner.DataSource.UserSelect(((IItemType)field.RelationType).Type, current != null ? current.Id : -1);
+            var selected = owner.DataSource.UserSelect(field.RelationType.Type, current != null ? current.Id : -1);
             return selected ?? value;
         }
     }

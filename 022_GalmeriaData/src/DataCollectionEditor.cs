@@ -26,10 +26,10 @@ namespace Galmeria.Data
             var owner = GetOwner(Context);
             if (owner == null)
                 return null;
-            var field = ((IExportable)owner).DataType.DataFields[Context.PropertyDescriptor.Name] as DataFieldRelation;
+            var field = owner.DataType.DataFields[Context.PropertyDescriptor.Name] as DataFieldRelation;
             if (field == null || field.RelationType == null)
                 return null;
-            return owner.DataSource.UserSelect(((IItemType)field.RelationType).Type, -1);
+            return owner.DataSource.UserSelect(field.RelationType.Type, -1);
         }
 
         private static IDataObject GetOwner(ITypeDescriptorContext context)

@@ -219,19 +219,19 @@ namespace Galmeria.Data
 		// GetValue here is DataField's version, so this is the raw column value.
 		// DataField.GetValue already maps DBNull to null or "", so an empty column is caught as
 		// null below.
-		object value = base.GetValue((IItemObject)owner);
+		object value = base.GetValue(owner);
 		if (value == null || value is DBNull)
 			{
 			return null;
 			}
 
-            int id = Convert.ToInt32(base.GetValue((IItemObject)owner));
-            return (owner as IDataSourceProvider).DataSource.GetDataTypedSource(RelationType).GetDataObject(id);
+            int id = Convert.ToInt32(base.GetValue(owner));
+            return owner.DataSource.GetDataTypedSource(RelationType).GetDataObject(id);
         }
 
         public void SetParentData(IDataObject owner, IDataObject value)
         {
-            SetValue((IItemObject)owner, value);
+            SetValue(owner, value);
         }
 
         /// <summary>
@@ -403,7 +403,7 @@ namespace Galmeria.Data
                 return null;
             }
             List<IDataObject> retVal = new List<IDataObject>();
-            DataTypedSource ts = (owner as IDataSourceProvider).DataSource.GetDataTypedSource(RelationType) as DataTypedSource;
+            DataTypedSource ts = owner.DataSource.GetDataTypedSource(RelationType) as DataTypedSource;
             IDataFieldParent dfp = ts.DataType.DataFieldsParent[RelationField];
             // Builds a DataTable.Select expression such as "Owner=12". The name and the Id are
             // inserted without quoting.

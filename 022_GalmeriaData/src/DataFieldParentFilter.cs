@@ -22,7 +22,7 @@ namespace Galmeria.Data {
 		/// </summary>
 		public override string Text {
 			get {
-				return string.Format("{0}.{1}", (_dataField as IDataField).Text, _fp.Text);
+				return string.Format("{0}.{1}", _dataField.Text, _fp.Text);
 			}
 			set {
 			}
