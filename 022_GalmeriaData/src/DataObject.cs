@@ -51,7 +51,7 @@ namespace Galmeria.Data
 
             // Tables listed as read-only are treated like a locked project, which hides the copy
             // and delete commands below.
-            isReadOnly |= AddIn.ReadOnlyTables.Contains(((Item)DataTypedSource).Name);
+            isReadOnly |= AddIn.ReadOnlyTables.Contains(DataTypedSource.Name);
 
             if (!isReadOnly)
             {
@@ -147,7 +147,7 @@ namespace Galmeria.Data
             // The base items come first; copy, export and delete are appended after them.
             List<ContextMenuCommandItem> items = base.GetMenuItems(isReadOnly);
 
-            isReadOnly |= AddIn.ReadOnlyTables.Contains(((Item)DataTypedSource).Name);
+            isReadOnly |= AddIn.ReadOnlyTables.Contains(DataTypedSource.Name);
             if (!isReadOnly)
             {
                 ContextMenuCommandItem cloneMenu = new ContextMenuCommandItem("Добавить копию");
@@ -1158,7 +1158,7 @@ namespace Galmeria.Data
                         return string.Empty;
 
                     string imagePath = string.Empty;
-                    if (!((DataFieldFileReference)field).IsFixedPath)
+                    if (!field.IsFixedPath)
                     {
                         // Relative file names resolve into a folder named after the project file
                         // next to it. For example, project C:\p\a.sdf and file x.png give
@@ -1212,7 +1212,7 @@ namespace Galmeria.Data
         /// <returns>Значение свойства.</returns>
         public object GetSqlValue(string fieldName)
         {
-            return DataSource.GetSqlValue(fieldName, ((Item)DataTypedSource).Name, Id);
+            return DataSource.GetSqlValue(fieldName, DataTypedSource.Name, Id);
         }
 
         /// <summary>
@@ -1228,14 +1228,14 @@ namespace Galmeria.Data
 
             // Fields without a matching column in the table named after the owning collection are
             // ignored without an error.
-            if (!DataSource.ContainsSqlColumn(fieldName, ((Item)DataTypedSource).Name))
+            if (!DataSource.ContainsSqlColumn(fieldName, DataTypedSource.Name))
                 return;
 
             try
             {                
                 // The table and column names are placed in brackets in the command text; only the
                 // value travels as a parameter.
-                string commandText = string.Format("UPDATE [{0}] SET [{1}]=@value Where [Id] = '{2}'", ((Item)DataTypedSource).Name, fieldName, Id);
+                string commandText = string.Format("UPDATE [{0}] SET [{1}]=@value Where [Id] = '{2}'", DataTypedSource.Name, fieldName, Id);
                 
                 DbCommand command = DataSource.CreateDbCommand(commandText, DataSource.DbConnection);
                 command.Parameters.Add(new SqlCeParameter("@value", val));

@@ -80,13 +80,13 @@ namespace Galmeria.Data
 							bool founded = false;
 							foreach (IDataObject dataObj in exportResult)
 							{
-								var reverseList = new List<IDataObject>(((IExportable)dataObj).GetExportableDataObjects());
+								var reverseList = new List<IDataObject>(dataObj.GetExportableDataObjects());
 								reverseList.Reverse();
 								foreach (IDataObject linkObj in reverseList)
 								{
 									if (DataObjects.Contains(linkObj as DataObject))
 									{
-										eventArgs.TreeControl.SelectedItem = linkObj as Galmeria.Studio.Tree.IItem;
+										eventArgs.TreeControl.SelectedItem = linkObj;
 										founded = true;
 										break;
 									}
@@ -1557,7 +1557,7 @@ namespace Galmeria.Data
 			DataObject clondDataObject = AddNewDataObject();
 
 			//Примитивы
-			foreach (DataFieldPrimitive dataField in ((IExportable)dataObjectForClone).DataType.DataFieldsPrimitive)
+			foreach (DataFieldPrimitive dataField in dataObjectForClone.DataType.DataFieldsPrimitive)
 			{
 				if (!dataField.IsReadOnly)
 				{
@@ -1570,7 +1570,7 @@ namespace Galmeria.Data
 			}
 
 			//Ссылки
-			foreach (DataFieldParent dataField in ((IExportable)dataObjectForClone).DataType.DataFieldsParent)
+			foreach (DataFieldParent dataField in dataObjectForClone.DataType.DataFieldsParent)
 			{
 				DataObject dataO = dataField.GetParentData(dataObjectForClone) as DataObject; 
 				if (dataO != null)
@@ -1588,14 +1588,14 @@ namespace Galmeria.Data
 			}
 
 			//Файлы
-			foreach (DataFieldFileReference dataField in ((IExportable)dataObjectForClone).DataType.DataFieldsFileReference)
+			foreach (DataFieldFileReference dataField in dataObjectForClone.DataType.DataFieldsFileReference)
 			{
 				object value = dataField.GetValue(dataObjectForClone);
 				dataField.SetValue(clondDataObject, value);
 			}
 
 			//Детки
-			foreach (DataFieldChild dataField in ((IExportable)dataObjectForClone).DataType.DataFieldsChildren)
+			foreach (DataFieldChild dataField in dataObjectForClone.DataType.DataFieldsChildren)
 			{
 				IList<IDataObject> children = dataField.GetData(dataObjectForClone);
 				if (dataField.IsPrivateRef)
@@ -1617,13 +1617,13 @@ namespace Galmeria.Data
 			}
 
 			//Всякие общепринятые стандартные свойства
-			clondDataObject.Name = ((Galmeria.Studio.Tree.IItem)dataObjectForClone).Name + " copy";
-			clondDataObject.Description = ((Galmeria.Studio.Tree.IItem)dataObjectForClone).Description;
-			clondDataObject.ExpandedImage = ((Galmeria.Studio.Tree.IItem)dataObjectForClone).ExpandedImage;
-			clondDataObject.Image = ((Galmeria.Studio.Tree.IItem)dataObjectForClone).Image;
-			clondDataObject.Category = ((Galmeria.Studio.Tree.ICategoryProvider)dataObjectForClone).Category;
+			clondDataObject.Name = dataObjectForClone.Name + " copy";
+			clondDataObject.Description = dataObjectForClone.Description;
+			clondDataObject.ExpandedImage = dataObjectForClone.ExpandedImage;
+			clondDataObject.Image = dataObjectForClone.Image;
+			clondDataObject.Category = dataObjectForClone.Category;
 
-			DbKit currentKit = (((Galmeria.Reflection.IItemObject)dataObjectForClone).Object as DbKit);
+			DbKit currentKit = (dataObjectForClone.Object as DbKit);
 
 			if (currentKit != null)
 			{
@@ -1633,7 +1633,7 @@ namespace Galmeria.Data
 				// updated to match.
 				DataBaseExporter.ExportKit(currentKit, destKit, DataSource);
 
-				var kitStructure = ((IExportable)dataObjectForClone).DataType.DataFieldsPrimitive["KitStructure"];
+				var kitStructure = dataObjectForClone.DataType.DataFieldsPrimitive["KitStructure"];
 				if (kitStructure != null)
 					kitStructure.SetValue(clondDataObject, destKit.Structure);
 			}
