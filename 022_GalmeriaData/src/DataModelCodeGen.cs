@@ -261,7 +261,7 @@ namespace Galmeria.Data
 	        CodeAttributeArgument arg = new CodeAttributeArgument("Text", new CodePrimitiveExpression(item.Text));
 	        dec.Arguments.Add(arg);
 	        // Every item passed here must implement ICategoryProvider, otherwise the cast throws.
-	        arg = new CodeAttributeArgument("Category", new CodePrimitiveExpression(((ICategoryProvider)item).Category));
+	        arg = new CodeAttributeArgument("Category", new CodePrimitiveExpression(item.Category));
 	        dec.Arguments.Add(arg);
 	        arg = new CodeAttributeArgument("Description", new CodePrimitiveExpression(item.Description));
 	        dec.Arguments.Add(arg);

@@ -182,7 +182,7 @@ namespace Galmeria.Data
 			writer.WriteElementString(nameTag, item.Name);
 			writer.WriteElementString(textTag, item.Text);
 			// Every item passed here must also implement ICategoryProvider, or the cast throws.
-			writer.WriteElementString(categoryTag, ((ICategoryProvider)item).Category);
+			writer.WriteElementString(categoryTag, item.Category);
 			writer.WriteElementString(descTag, item.Description);
 
 		}
@@ -413,7 +413,7 @@ namespace Galmeria.Data
 			n = elem.SelectSingleNode(textTag);
 			if (n != null) item.Text = n.InnerText;
 			n = elem.SelectSingleNode(categoryTag);
-			if (n != null) ((ICategoryProvider)item).Category = n.InnerText;
+			if (n != null) item.Category = n.InnerText;
 			n = elem.SelectSingleNode(descTag);
 			if (n != null) item.Description = n.InnerText;
 		}

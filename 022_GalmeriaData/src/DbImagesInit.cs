@@ -16,8 +16,8 @@ namespace Galmeria.Data {
 			string fileName;
 			var image = DbFileImageEditor.ChoseImage(out fileName);
 			if (image != null) {
-				((IExportable)obj).DataType.DataFieldsPrimitive["Image"].SetValue(obj, image);
-				((IExportable)obj).DataType.DataFieldsPrimitive["Text"].SetValue(obj, System.IO.Path.GetFileName(fileName));
+				obj.DataType.DataFieldsPrimitive["Image"].SetValue(obj, image);
+				obj.DataType.DataFieldsPrimitive["Text"].SetValue(obj, System.IO.Path.GetFileName(fileName));
 			}
 		}
 	}

@@ -73,7 +73,7 @@ namespace Galmeria.Data
               break;
             // The table named in the XML must hold a type assignable to the property, otherwise
             // the reference is recorded as a load error instead of throwing on SetValue.
-            if (!propertyInfo.PropertyType.IsAssignableFrom((dataTypedSource as IExportable).DataType.Type))
+            if (!propertyInfo.PropertyType.IsAssignableFrom(dataTypedSource.DataType.Type))
             {
               dbKitItem.AddLoadFieldError(new DbKitDbObjectRefFieldError { Property = propertyInfo, TableName = tableName, Id = valueId });
               break;
@@ -138,7 +138,7 @@ namespace Galmeria.Data
               if (dataType == null)
                 return;
               writer.WriteStartElement(prop.Name);
-              writer.WriteAttributeString("TableName", (dataType as IItem).Name);
+              writer.WriteAttributeString("TableName", dataType.Name);
               writer.WriteAttributeString("Id", idProvider.DbId.ToString());
               writer.WriteEndElement();
             }

@@ -84,7 +84,7 @@ namespace Galmeria.Data
                 return list;
 
             IDataFieldPrimitive itemDataField =
-                ((IExportable) itemDataTypedSource).DataType.DataFieldsPrimitive[fieldName];
+                itemDataTypedSource.DataType.DataFieldsPrimitive[fieldName];
             if (itemDataField == null)
                 return list;
 
