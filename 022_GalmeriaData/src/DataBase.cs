@@ -429,7 +429,7 @@ namespace Galmeria.Data
             {
                 return null;
             }
-            return (src as IExportable).DataType.GetExcelHeader();
+            return src.DataType.GetExcelHeader();
         }
 
         public List<Galmeria.Utils.IRow> GetExcelRows(IDataSource dataSource, Type type)

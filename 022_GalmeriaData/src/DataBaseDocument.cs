@@ -145,7 +145,7 @@ namespace Galmeria.Data
         {
             // An already loaded source with this file name is reused instead of being opened a
             // second time.
-            IDataSource dataSource = AddIn.DataBase.FindSourceByFileName(url) as IDataSource;
+            IDataSource dataSource = AddIn.DataBase.FindSourceByFileName(url);
             if (dataSource == null)
             {
                 dataSource = AddIn.DataModel.CreateDataSource(DataBaseAssembly);

@@ -528,7 +528,7 @@ namespace Galmeria.Data
                                         continue;
 
                                 object fieldValue =
-                                    ((IExportable) item).DataType.DataFieldsPrimitive[fieldName].GetValue(item);
+                                    item.DataType.DataFieldsPrimitive[fieldName].GetValue(item);
 
                                 // Strings are matched without regard to case.
                                 if (IsEqualValue(fieldValue, val))

@@ -214,7 +214,7 @@ namespace Galmeria.Data
                     // never creates parent records.
                     foreach ( int colunmNumber in _parentFields.Keys )//обработка родительских значений
                     {
-                        DataTypedSource parentTypedSource = ( DataTypedSource )_typedSource.DataSource.DataTypedSources[_parentFields[colunmNumber].RelationType];
+                        DataTypedSource parentTypedSource = _typedSource.DataSource.DataTypedSources[_parentFields[colunmNumber].RelationType];
                         DataObject parent = null;
 
                         // Parents are matched by exact Text. The first match wins, so duplicate
@@ -385,7 +385,7 @@ namespace Galmeria.Data
             {
                 if ( !string.IsNullOrEmpty( list[key] ) )
                 {
-                    DataTypedSource parentTypedSource = ( DataTypedSource )_typedSource.DataSource.DataTypedSources[_parentFields[key].RelationType];
+                    DataTypedSource parentTypedSource = _typedSource.DataSource.DataTypedSources[_parentFields[key].RelationType];
                     if ( parentTypedSource == null )
                     {
                         _log.AddEntry( ImportExportErrorCode.Error,

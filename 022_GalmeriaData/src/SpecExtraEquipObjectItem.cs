@@ -50,7 +50,7 @@ namespace Galmeria.Data
             Name = _dataObject.Name;
             // The listener is added before SetText so the text is shown from the start and then
             // kept in sync.
-            PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_dataObject, this, "Text");
+            PropertyChangedEventManager.AddListener(_dataObject, this, "Text");
             SetText();
             CategoryChangedWeakEventManager.AddListener(_dataObject, this);
             // Created last, because the item type reads DataObject from this item.

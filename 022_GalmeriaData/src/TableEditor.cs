@@ -49,7 +49,7 @@ namespace Galmeria.Data
 
             // Column names equal field names (set below), so a button column maps back to its
             // parent field.
-            var field = ((IExportable)_typedSource).DataType.DataFieldsParent[_GridView.Columns[e.ColumnIndex].Name];
+            var field = _typedSource.DataType.DataFieldsParent[_GridView.Columns[e.ColumnIndex].Name];
 
             if (field == null)
                 return;

@@ -15,7 +15,7 @@ namespace Galmeria.Data.Tools
       {
         IDataFieldPrimitive standartField = null;
         IDataFieldPrimitive normDocField = null;
-        foreach (IDataFieldPrimitive fieldPrim in (tableItem as IExportable).DataType.DataFieldsPrimitive)
+        foreach (IDataFieldPrimitive fieldPrim in tableItem.DataType.DataFieldsPrimitive)
         {
           if (fieldPrim.Text == "Нормативный документ")
             normDocField = fieldPrim;

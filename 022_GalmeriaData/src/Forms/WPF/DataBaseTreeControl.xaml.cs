@@ -249,7 +249,7 @@ namespace Galmeria.Data.Forms.WPF
         {
             foreach (ItemViewModel obj in collection)
             {
-                ItemViewModel item = obj as ItemViewModel;
+                ItemViewModel item = obj;
                 if (item == null) continue;
                 // The node type picks the sort entry kind: sources give DbSortTableItem, typed
                 // sources DbSortTableItemTypedSource, anything else a category.
