@@ -30,7 +30,7 @@ namespace Galmeria.WireCommon.Reports
 				return;
 		    // This keeps the document's folder and name and only swaps the extension, so
 		    // "a\spec.doc" becomes "a\spec.sxd".
-		    string path = System.IO.Path.ChangeExtension(((IPersistent)((ReportDocument)DocumentObject).Document).Path, ".sxd");
+		    string path = System.IO.Path.ChangeExtension(DocumentObject.Document.Path, ".sxd");
 
 			IDataSource dataSource = GetActiveDataSource();
 			SpecExtraEquipment extraEquip = new SpecExtraEquipment();
