@@ -17,7 +17,7 @@ namespace Galmeria.OPS
     /// <summary>
     /// The UgoType version and the version constant must match.
     /// </summary>
-    [UgoType(5033, Version = 17, Text = "Устройства контроля и управления")]
+    [UgoType(5033, Version = version, Text = "Устройства контроля и управления")]
     [SpecTable(Text = "Устройства контроля и управления", Category = "Приборы приемно-контрольные")]
     public sealed class OpsControlAndOperationDevice : OpsDevice, IControlDevice, IObjectContextMnuCommandProvider,
                                               IMasterDeviceNumberProvider

@@ -12,7 +12,7 @@ namespace Galmeria.OPS
     /// <summary>
     /// Drawing symbol for the two-block active beam detector; it is hidden in the symbol editor.
     /// </summary>
-    [UgoType(5020, Text = "Извещатель оптико-электронный активный двублочный: (ОПС)", Version = 2, IsVisibleInUgoEditor = false)]
+    [UgoType(5020, Text = "Извещатель оптико-электронный активный двублочный: (ОПС)", Version = version, IsVisibleInUgoEditor = false)]
     public class OpsOptoelectronicActiveTwoBlockComplex : AcadComplex, IRoomSlave, IPortSlave, IPortMasterSlave, IPortArchitecture
     {
         public const int version = 2;

@@ -4,7 +4,7 @@ using Galmeria.CAE;
 
 namespace Galmeria.OPS
 {
-    [UgoType(5019, Text = "Извещатель радиоволновой двублочный. Приемник(ОПС)", Version = 19)]
+    [UgoType(5019, Text = "Извещатель радиоволновой двублочный. Приемник(ОПС)", Version = version)]
     public class OpsRadioTwoBlockReceiver : OpsGuardAnnunciator
     {
         /// <summary>

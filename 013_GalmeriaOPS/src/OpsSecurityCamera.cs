@@ -15,7 +15,7 @@ namespace Galmeria.OPS
     /// <summary>
     /// The UgoType version and the version constant must match.
     /// </summary>
-    [UgoType(5031, Version = 18, Text = "Камеры")]
+    [UgoType(5031, Version = version, Text = "Камеры")]
     [SpecTable(Text = "Видеокамера", Category = "Видеонаблюдение")]
     public sealed class OpsSecurityCamera : OpsDevice
     {

@@ -20,7 +20,7 @@ using Galmeria.ObjectLib.WireCommon;
 
 namespace Galmeria.OPS
 {
-    [UgoType(5001, Text = "OpsSlotSocket (ОПС)", Version = 16, IsVisibleInUgoEditor = false)]
+    [UgoType(5001, Text = "OpsSlotSocket (ОПС)", Version = version, IsVisibleInUgoEditor = false)]
     public class OpsSlotSocket
         : AcadData, IPort, IPortSlave, IPortMasterSlave, IPortArchitecture, IDbIdProvider, IStructureCompose, IAcadObject, Galmeria.Common.Nets.INode, IItemContainerOwner, INotifyPropertyChanged
     {

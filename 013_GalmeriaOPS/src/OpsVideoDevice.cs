@@ -18,7 +18,7 @@ namespace Galmeria.OPS
     /// Видеоуправляемое оборудование
     /// </summary>
     [SpecTable(Text = "Оборудование видеонаблюдения", Category = "Видеонаблюдение")]
-    [Acad.UgoType(5032, Version = 17, Text = "Оборудование")]
+    [Acad.UgoType(5032, Version = version, Text = "Оборудование")]
     public sealed class OpsVideoDevice : OpsDevice, IControlDevice, IBusDevice
     {
         /// <summary>
