@@ -11,7 +11,7 @@ namespace Galmeria.CAE
     /// <summary>
 	/// Материалы
 	/// </summary>
-    [UgoType(UgoTypes.CaeMaterialUtility, Text = "Материалы", Version = 2, IsDo = true)]
+    [UgoType(UgoTypes.CaeMaterialUtility, Text = "Материалы", Version = version, IsDo = true)]
     [SpecTable(Text = "Материалы", Category = "Материалы")]
     [SpecTableSb(Text = "Материалы", Category = "Материалы")]
     public class CaeMaterialUtility : AcadDbData, ISpecEquipCountProvider

@@ -12,7 +12,7 @@ namespace Galmeria.CAE
     /// The number passed to UgoType and the Version value have to match the version constant
     /// declared below.
     /// </summary>
-    [UgoType(2083, Text = "CaeMaterialUtilitySet", Version = 2, IsDo = true)]
+    [UgoType(2083, Text = "CaeMaterialUtilitySet", Version = version, IsDo = true)]
     public class CaeMaterialUtilitySet : AcadUtilitySet
     {
         public const int version = 2;

@@ -15,7 +15,7 @@ namespace Galmeria.Electrica
   /// Consumer-side section that works out the conductor threads its cable must carry from its
   /// feeder, switch section and cable links.
   /// </summary>
-  [UgoType(3098, Text = "Секция потребителя", Version = 2, IsDo = true)]
+  [UgoType(3098, Text = "Секция потребителя", Version = version, IsDo = true)]
   public class CaeConsumerSection : AcadData, IFiderObject, ISectionObject, IWireThreadObject, IPortSlaveOwner, ICableSupplyObject
   {
     public const int version = 2;

@@ -11,7 +11,7 @@ namespace Galmeria.Electrica
     /// <summary>
     ///   Точка раззведения на кабеле. Применяется в электрике,СКС,кабели на тросе.
     /// </summary>
-    [UgoType(3075, Text = "Точка разветвления (Электрика)", Version = 13)]
+    [UgoType(3075, Text = "Точка разветвления (Электрика)", Version = version)]
     public class ElCasePoint:ScsVerticalCableObject
     {
         public new const int version = 13;

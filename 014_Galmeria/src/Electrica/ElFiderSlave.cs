@@ -11,7 +11,7 @@ namespace Galmeria.Electrica
     /// <summary>
     /// Класс связывающий группу с нагрузкой (устройством) <see cref="ElFiderSlave"/>
     /// </summary>
-    [UgoType(3055, Text = "ElFiderSlave", Version = 2, IsDo = true)]
+    [UgoType(3055, Text = "ElFiderSlave", Version = version, IsDo = true)]
     public class ElFiderSlave : AcadData, IFiderSlave, IPortSlave
     {
         public const int version = 2;

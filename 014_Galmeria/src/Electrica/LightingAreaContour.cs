@@ -14,7 +14,7 @@ namespace Galmeria.Electrica
     using System.ComponentModel;
     using System.Windows;
 
-    [UgoType(2097, Text="Контур зоны освещения", Version=5, IsVisibleInUgoEditor=false)]
+    [UgoType(2097, Text="Контур зоны освещения", Version=version, IsVisibleInUgoEditor=false)]
     public class LightingAreaContour : AcadContour, ILpmArea, ILumRoomDataProvider, IObjectContextMnuCommandProvider, IRoomMgrContour, ICalcMethodImageProvider, INotifyPropertyChanged
     {
         private ClearableEmpty<ScsLumRoomData> _lumRoomData = 

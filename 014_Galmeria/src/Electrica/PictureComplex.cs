@@ -13,7 +13,7 @@ namespace Galmeria.Electrica
     /// This is kept equal to the version constant below. The picture is not shown in the symbol
     /// editor.
     /// </summary>
-    [UgoType(200000, Version = 2, Text = "Picture", IsVisibleInUgoEditor = false)]
+    [UgoType(200000, Version = version, Text = "Picture", IsVisibleInUgoEditor = false)]
     public class PictureComplex : AcadComplex
     {
         public const int version = 2;
