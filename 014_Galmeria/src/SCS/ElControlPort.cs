@@ -15,7 +15,7 @@ namespace Galmeria.SCS
     /// Registers the port as a drawing object type; the Version here and the version constant below
     /// should be changed together.
     /// </summary>
-    [UgoType(3073, Text = "ElControlPort", Version = 6, IsDo = true)]
+    [UgoType(3073, Text = "ElControlPort", Version = version, IsDo = true)]
     public class ElControlPort : AcadData, ILabeledObject
     {
         public const int version = 6;

@@ -10,7 +10,7 @@ namespace Galmeria.SCS
 	/// <summary>
 	/// The UgoType version and the version constant are both 2.
 	/// </summary>
-	[UgoType(200001, Text = "Room", Version = 2, IsVisibleInUgoEditor = false)]
+	[UgoType(200001, Text = "Room", Version = version, IsVisibleInUgoEditor = false)]
 	public class Room3dComplex : AcadComplex
 	{
 		/// <summary>

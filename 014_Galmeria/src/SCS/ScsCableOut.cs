@@ -10,7 +10,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// AcadBase - т.к. этот элемент может быть мастером (указывают на след. элементы) и слейвом (указывается из предыдущих элементов)
     /// </summary>
-    [UgoType(UgoTypes.OUT_CABLE, Text = "ElCaseCabelOut", Version = 4, IsDo = true)]
+    [UgoType(UgoTypes.OUT_CABLE, Text = "ElCaseCabelOut", Version = version, IsDo = true)]
     public class ScsCableOut : Galmeria.Acad.AcadData, IStructureCompose, Galmeria.Et.IEtPropertyObjectWrp, CAE.IPort, Galmeria.CAE.IPortArchitecture
     {
         public const int version = 4;

@@ -5,7 +5,7 @@ using Galmeria.CAE;
 
 namespace Galmeria.SCS
 {
-    [UgoType(2040, Text = "ScsCabelSlave", Version = 2, IsDo = true)]
+    [UgoType(2040, Text = "ScsCabelSlave", Version = version, IsDo = true)]
     public class ScsCableSlave : AcadData, IPortSlave, IPortMasterSlave, IPortArchitecture
     {
         /// <summary>

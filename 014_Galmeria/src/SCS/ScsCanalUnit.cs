@@ -13,7 +13,7 @@ namespace Galmeria.SCS
     /// Блок информации – содержит идентификатор порта в канале
     /// </summary>
     [Obsolete]
-    [UgoType(2080, Text = "ScsCanalUnit", Version = 2, IsDo = true)]
+    [UgoType(2080, Text = "ScsCanalUnit", Version = version, IsDo = true)]
     public class ScsCanalUnit : AcadData, IStructureCompose
     {
         #region version

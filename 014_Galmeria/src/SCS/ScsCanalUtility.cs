@@ -13,7 +13,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// The attribute version must match the version constant below.
     /// </summary>
-    [UgoType(UgoTypes.CanalUtility, Text = "ScsCanalUtility", Version = 3, IsDo = true)]
+    [UgoType(UgoTypes.CanalUtility, Text = "ScsCanalUtility", Version = version, IsDo = true)]
     [Obsolete]
     public class ScsCanalUtility : AcadData, IStructureCompose
     {

@@ -13,7 +13,7 @@ namespace Galmeria.SCS
 {
     [Serializable]
     [SpecTable(Text = "Кабели", Category = "Кабели и провода")]
-    [UgoType(2003, Text = "Провод", Version = 7, IsDo = true)]
+    [UgoType(2003, Text = "Провод", Version = version, IsDo = true)]
     public class ScsCord : AcadData, ICord, IDbSpecificationObject, IDbIdProvider, ISpecEquipCountProvider
     {
         #region version

@@ -11,7 +11,7 @@ using System.Text;
 namespace Galmeria.SCS
 {
   /// <summary>Контур этажа.</summary>
-  [UgoType(2047, Text = "Контур этажа", Version = 4, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
+  [UgoType(2047, Text = "Контур этажа", Version = version, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
   public class ScsFloorContour : AcadContour, IRoomMgrContour
   {
     /// <summary>Версия</summary>

@@ -18,7 +18,7 @@ namespace Galmeria.SCS
     /// <summary>
     /// Заглушка лотков
     /// </summary>
-    [UgoType(2088, Version = 4, Text = "Заглушка лотков", IsShowInPropPage = false)]
+    [UgoType(2088, Version = version, Text = "Заглушка лотков", IsShowInPropPage = false)]
     [SpecTableRoot]
     public class ScsGcCork : AcadNode, IDbSpecificationObject, IDbIdProvider
     {

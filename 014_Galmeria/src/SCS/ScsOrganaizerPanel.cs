@@ -21,7 +21,7 @@ namespace Galmeria.SCS
    /// </summary>
    [UgoType( 2013,
        Text = "Кабельный органайзер",
-       Version = 10,
+       Version = version,
        IsDo = true )]
    [SpecTable( Text = "Кабельные органайзеры", Category = "Оборудование коммутационное" )]
    [ Serializable]

@@ -16,7 +16,7 @@ namespace Galmeria.SCS
     #region DbProperty declaration
     [SpecTable(Text = "Монтажный шкаф", Category = "Оборудование распределительного узла")]
     [NoteTable(Text = "Монтажные шкафы")]
-    [UgoType(2004, Text = "Монтажный шкаф (Панели )", Version = 16)]
+    [UgoType(2004, Text = "Монтажный шкаф (Панели )", Version = version)]
     #endregion
     [Serializable]
     public class ScsShellDistr : ScsShell, IScsShell, 

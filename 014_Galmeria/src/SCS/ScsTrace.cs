@@ -20,7 +20,7 @@ using Galmeria.Studio;
 namespace Galmeria.SCS
 {
     [Serializable]
-    [UgoType(2001, Text = "Трасса", Version = 11, IsVisibleInUgoEditor = false),
+    [UgoType(2001, Text = "Трасса", Version = version, IsVisibleInUgoEditor = false),
      NoteTable(Text = "Трасса")]
     public class ScsTrace : AcadTrace, ILabeledObject, ITraceObject, IScsWireTraceSegment, IPropertyGridImageProvider, ICustomPropetyPage, IObjectContextMnuCommandProvider, I3DViewPartsObject
     {
@@ -803,7 +803,7 @@ namespace Galmeria.SCS
 
 
     [Serializable]
-    [UgoType(2026, Text = "Текстовый-элемент", Version = 2, IsVisibleInUgoEditor = false)]
+    [UgoType(2026, Text = "Текстовый-элемент", Version = version, IsVisibleInUgoEditor = false)]
     public class ScsTextElement : AcadTextElement
     {
         #region Version

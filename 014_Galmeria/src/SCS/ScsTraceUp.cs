@@ -15,7 +15,7 @@ using Galmeria.Data;
 
 namespace Galmeria.SCS
 {
-    [SpecTableRoot, NoteTable(Text = "Трасса: Подъем вверх"), UgoType(UgoTypes.Trace, Text = "Трасса: Подъем вверх", Version = 8)]
+    [SpecTableRoot, NoteTable(Text = "Трасса: Подъем вверх"), UgoType(UgoTypes.Trace, Text = "Трасса: Подъем вверх", Version = version)]
     [Serializable]
     public class ScsTraceUp : AcadTraceUp, IRoomSlave, IPortArchitecture, IDbSpecificationObject, IDbIdProvider, IWcPostObject, IScsWireTraceSegment, IPropertyGridImageProvider, I3DRecalcHeightObject, ICustomPropetyPage, INotRatatableDuringIndert
     {

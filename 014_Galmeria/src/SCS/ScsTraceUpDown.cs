@@ -21,7 +21,7 @@ namespace Galmeria.SCS
     /// </summary>
     [Serializable]
     [NoteTable(Text = "Трасса: Сквозной подъем")]
-    [UgoType(2019, Text = "Трасса: Сквозной подъем", Version = 8)]
+    [UgoType(2019, Text = "Трасса: Сквозной подъем", Version = version)]
     [NotConnectedWithTraceCheck]
     [SpecTableRoot]
     public class ScsTraceUpDown : AcadTraceUpDown, IRoomSlave, IPortSlave, IPortMasterSlave, IPortArchitecture, IDbSpecificationObject, IDbIdProvider, IWcPostObject, IScsWireTraceSegment, ICustomPropetyPage, IPropertyGridImageProvider, I3DRecalcHeightObject, INotRatatableDuringIndert

@@ -10,7 +10,7 @@ namespace Galmeria.SCS
     using Galmeria.ObjectLib.WireCommon;
 
     [Serializable]
-    [UgoType(UgoTypes.TUBE_PIPE, Text = "Труба (СКС)", Version = 18, IsDo = true)]
+    [UgoType(UgoTypes.TUBE_PIPE, Text = "Труба (СКС)", Version = version, IsDo = true)]
     public class ScsTubeCanal : ScsCanal
     {
         #region fields

@@ -12,7 +12,7 @@ using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS
 {
-    [UgoType(2062, Version = 5, IsDo = true, Text = "Фитинги труб")]
+    [UgoType(2062, Version = version, IsDo = true, Text = "Фитинги труб")]
     [SpecTable(Text = "Трубы: Соединительные элементы",
         Category = @"Оборудование системы кабельных каналов\Трубы")]
     public class ScsTubeFitting : AcadDbData, IFittingDataObject, IDontUseMeInSpecification

@@ -12,7 +12,7 @@ using Galmeria.SCS.DbObjects;
 
 namespace Galmeria.SCS
 {
-    [UgoType(2063, Version = 5, IsDo = true, Text = "Фитинги кабельных каналов")]
+    [UgoType(2063, Version = version, IsDo = true, Text = "Фитинги кабельных каналов")]
     [SpecTable(Text = "Кабельные каналы: Соединительные элементы",
         Category = @"Оборудование системы кабельных каналов\Кабельные каналы")]
     /// <summary>
