@@ -50,9 +50,9 @@ namespace Galmeria.Electrica
         GlobalId sectionId = new GlobalId();
         GlobalId cabelId = new GlobalId();
 
-        ElSwitchSection _switchSec = GetSwitchSec();
-        if(_switchSec != null)
-          sectionId = _switchSec.AcId;
+        ElSwitchSection switchSection = GetSwitchSec();
+        if(switchSection != null)
+          sectionId = switchSection.AcId;
 
         CaeFider fider = GetFider();
         // Without a feeder an empty list is returned and nothing is cached, so the next read
@@ -76,7 +76,7 @@ namespace Galmeria.Electrica
         // the source, unless a switch section has set it.
         if(cableSlave != null && cableSlave.Master != null)
         {
-          if(_switchSec == null)
+          if(switchSection == null)
             sectionId = cableSlave.Master.ParentObject.AcId;
 
           earthMasterId = cableSlave.Master.AcId;
