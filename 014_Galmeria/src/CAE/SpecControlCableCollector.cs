@@ -15,7 +15,7 @@ namespace Galmeria.CAE
         /// </summary>
         List<IDbSpecificationObject> IExtraObjectCollector.CollectObjects(List<IDbSpecificationObject> objList)
         {
-            ScsControlCableMaster _cableMaster = ScsWireCommonModule.ControlCableMaster;
+            ScsControlCableMaster cableMaster = ScsWireCommonModule.ControlCableMaster;
 
             List<IDbSpecificationObject> retList = new List<IDbSpecificationObject>();
 
@@ -25,7 +25,7 @@ namespace Galmeria.CAE
 
                 if (cableObject != null)
                 {
-                    List<ElControlPort> cablePorts = _cableMaster.GetConnections(cableObject, true);
+                    List<ElControlPort> cablePorts = cableMaster.GetConnections(cableObject, true);
 
                     foreach (var port in cablePorts)
                     {
