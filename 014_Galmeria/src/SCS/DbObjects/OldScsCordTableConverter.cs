@@ -56,29 +56,29 @@ namespace Galmeria.SCS.DbObjects
 
             // The progress total is the full cord count, but only converted cords advance it, so
             // the bar can stop short of the end.
-            IProgressShower sh = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text), dataTypedSource.DataObjects.Count);
+            IProgressShower shower = GalvaRio.Utils.ProgressShower.CreateInstance(string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text), dataTypedSource.DataObjects.Count);
             // Table updates are batched between this call and EndUpdateTypedSources after the
             // progress run.
             dataTypedSource.DataSource.BeginUpdateTypedSources();
-            sh.Start(state => 
+            shower.Start(state => 
             {
                 state.ProgressHeaderText = string.Format("Конвертирование кабелей:{0}", dataTypedSource.Text);
                 List<IDataObject> toRemove = new List<IDataObject>();
                 // Iterates over a copy because RemoveDataObject changes DataObjects while the loop
                 // is running.
                 toRemove.AddRange(dataTypedSource.DataObjects);
-                DbScsCord ns;
-                ElWireMark mark2;
+                DbScsCord cord;
+                ElWireMark cordMark;
                 foreach (IDataObject obj in toRemove)
                 {
                     state.ProgressText = obj.Text;
-                    ns = obj.Object as DbScsCord;
-                    if (ns != null)
+                    cord = obj.Object as DbScsCord;
+                    if (cord != null)
                     {
-                        mark2 = GetCordMark(ref exsistMarks, ns, wireMarkTable);
-                        if (mark2 != null)
+                        cordMark = GetCordMark(ref exsistMarks, cord, wireMarkTable);
+                        if (cordMark != null)
                         {
-                            CreateNewWire(mark2, ns, wireTable);
+                            CreateNewWire(cordMark, cord, wireTable);
                             // A cord is removed only after its wire is created. Cords with no mark
                             // stay in the source table.
                             dataTypedSource.RemoveDataObject(obj);
