@@ -67,10 +67,10 @@ namespace Galmeria.SCS
                         case CableTypeEnum.POWER: break;
                         case CableTypeEnum.CONTROL:
 
-                            int id = -1;
-                            if( ControlsIdCashe.TryGetValue( port.UsingCableId, out id ) )
+                            int controlWireId = -1;
+                            if( ControlsIdCashe.TryGetValue( port.UsingCableId, out controlWireId ) )
                             {
-                                port.DbId = id;
+                                port.DbId = controlWireId;
                                 port.Modify();
                             }
                             else
@@ -83,10 +83,10 @@ namespace Galmeria.SCS
                             break;
                         case CableTypeEnum.INFO:
 
-                            int id2 = -1;
-                            if( CordIdCashe.TryGetValue( port.InfoDbId, out id2 ) )
+                            int cordWireId = -1;
+                            if( CordIdCashe.TryGetValue( port.InfoDbId, out cordWireId ) )
                             {
-                                port.DbId = id2;
+                                port.DbId = cordWireId;
                                 port.Modify();
                             }
                             else
@@ -133,10 +133,10 @@ namespace Galmeria.SCS
                                 case CableTypeEnum.POWER: break;
                                 case CableTypeEnum.CONTROL:
 
-                                    int id = -1;
-                                    if( ControlsIdCashe.TryGetValue( cable.ControlDbId, out id ) )
+                                    int controlWireId = -1;
+                                    if( ControlsIdCashe.TryGetValue( cable.ControlDbId, out controlWireId ) )
                                     {
-                                        cable.DbId = id;
+                                        cable.DbId = controlWireId;
                                         acadObj.Modify();
                                     }
                                     else
@@ -149,10 +149,10 @@ namespace Galmeria.SCS
                                     break;
                                 case CableTypeEnum.INFO:
                                     
-                                    int id2 = -1;
-                                    if( CordIdCashe.TryGetValue( cable.InfoDbId, out id2 ) )
+                                    int cordWireId = -1;
+                                    if( CordIdCashe.TryGetValue( cable.InfoDbId, out cordWireId ) )
                                     {
-                                        cable.DbId = id2;
+                                        cable.DbId = cordWireId;
                                         acadObj.Modify();
                                     }
                                     else
