@@ -173,8 +173,8 @@ namespace Galmeria.Data
                 // type they set.
                 if ( Object.PropertyType == typeof( CwColor ) == true )
                 {
-                    string res1 = res as string;
-                    return Studio.Utils.Converter.ToColor( res1 );
+                    string colorText = res as string;
+                    return Studio.Utils.Converter.ToColor( colorText );
                 }
             return res;
         }
