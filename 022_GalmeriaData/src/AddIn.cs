@@ -73,8 +73,8 @@ namespace Galmeria.Data
 		public static IDataSource GetActiveSource(Type type)
 		{
 			foreach (KeyValuePair<Assembly, IDataSource> item in _activeSources)
-				foreach (IDataType type2 in item.Value.DataAssembly.DataTypes)
-					if (type.IsAssignableFrom(type2.Type) || type2.IsTypeAssignableFrom(type)) return item.Value;
+				foreach (IDataType dataType in item.Value.DataAssembly.DataTypes)
+					if (type.IsAssignableFrom(dataType.Type) || dataType.IsTypeAssignableFrom(type)) return item.Value;
 			return null;
 		}
 
