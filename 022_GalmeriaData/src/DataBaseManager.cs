@@ -114,10 +114,10 @@ namespace Galmeria.Data
         var di = new DirectoryInfo(Path.GetDirectoryName(fullNamePath));
         // GetDirectories takes the base name as a search pattern, so only the first match is
         // copied.
-        var di2 = di.GetDirectories(fileNameWithoutExtension);
-        if (di2.Length == 0) return;
+        var matchingDirs = di.GetDirectories(fileNameWithoutExtension);
+        if (matchingDirs.Length == 0) return;
         // The folder is always copied into the database folder, whatever the target file path is.
-        FileSystem.CopyDirectory(di2[0].FullName, Path.Combine(_dbFolder, Path.GetFileNameWithoutExtension(newFileName)), overwrite);
+        FileSystem.CopyDirectory(matchingDirs[0].FullName, Path.Combine(_dbFolder, Path.GetFileNameWithoutExtension(newFileName)), overwrite);
       }
       catch (Exception e)
       {
