@@ -34,7 +34,7 @@ namespace DataBaseConverter
             }
 
             int currConvertingFile = 0;
-            int allConvertedFiles = args.Length;
+            int fileCount = args.Length;
 
             Stopwatch watch = new Stopwatch();
             watch.Start();
@@ -44,7 +44,7 @@ namespace DataBaseConverter
                 try
                 {
                     currConvertingFile++;
-                    Console.WriteLine(string.Format("Converting: {0} ({1}/{2})", mdbPath, currConvertingFile, allConvertedFiles));
+                    Console.WriteLine(string.Format("Converting: {0} ({1}/{2})", mdbPath, currConvertingFile, fileCount));
                     if (!File.Exists(mdbPath))
                     {
                         Console.WriteLine(string.Format("File not found: {0}", mdbPath));
@@ -111,11 +111,11 @@ namespace DataBaseConverter
             OleDbConnection mdbConnection = new OleDbConnection(sourceConnStr);
             mdbConnection.Open();
 
-            foreach (string t in tables)
+            foreach (string tableName in tables)
             {
                 // Doubling a closing bracket keeps a name inside the [ ] quoting. For example,
                 // "a]b" becomes [a]]b].
-                string quotedName = t.Replace("]", "]]");
+                string quotedName = tableName.Replace("]", "]]");
 
                 OleDbDataAdapter sqlDataAdapter =
                     new OleDbDataAdapter(string.Format("Select * from [{0}]", quotedName), mdbConnection);
@@ -126,8 +126,8 @@ namespace DataBaseConverter
                     // returns them and Update issues INSERTs for them. If the fill accepted them,
                     // nothing would be copied.
                     sqlDataAdapter.AcceptChangesDuringFill = false;
-                    sqlDataAdapter.Fill(dataSet, t);
-                    CopyData(destConnection, dataSet, destDataSet, t);
+                    sqlDataAdapter.Fill(dataSet, tableName);
+                    CopyData(destConnection, dataSet, destDataSet, tableName);
                 }
                 catch
                 {
@@ -138,12 +138,12 @@ namespace DataBaseConverter
         }
 
         /// <summary>
-        /// Writes the rows of table <paramref name="t"/> that are Added in <paramref name="dataSet"/> into the
+        /// Writes the rows of table <paramref name="tableName"/> that are Added in <paramref name="dataSet"/> into the
         /// destination table of the same name.
         /// </summary>
-        internal static void CopyData(SqlCeConnection destConnection, DataSet dataSet, DataSet destDataSet, string t)
+        internal static void CopyData(SqlCeConnection destConnection, DataSet dataSet, DataSet destDataSet, string tableName)
         {
-            string quotedName = t.Replace("]", "]]");
+            string quotedName = tableName.Replace("]", "]]");
 
             SqlCeDataAdapter sqlCeDataAdapter =
               new SqlCeDataAdapter(string.Format("Select * from [{0}]", quotedName), destConnection);
@@ -153,10 +153,10 @@ namespace DataBaseConverter
             sqlCeDataAdapter.InsertCommand = sqlCeCommandBuilder.GetInsertCommand();
             sqlCeDataAdapter.DeleteCommand = sqlCeCommandBuilder.GetDeleteCommand();
 
-            // Filling from the new, empty table gives destDataSet a table named t whose
+            // Filling from the new, empty table gives destDataSet a table named tableName whose
             // schema matches the destination. The merged source rows are then added to it
             // as new rows.
-            sqlCeDataAdapter.Fill(destDataSet, t);
+            sqlCeDataAdapter.Fill(destDataSet, tableName);
 
             // GetChanges returns null when the source table has no rows, so an empty table
             // merges nothing.
@@ -168,7 +168,7 @@ namespace DataBaseConverter
 
             // Only rows in the Added state reach the database here, through the generated
             // InsertCommand.
-            sqlCeDataAdapter.Update(destDataSet.Tables[t]);
+            sqlCeDataAdapter.Update(destDataSet.Tables[tableName]);
         }
 
         private static void ConvertSchema(SqlCeConnection destConnection, string sourceConnStr, List<string> tables)
