@@ -227,9 +227,7 @@ namespace DataBaseConverter
 
         private static CeColumn CreateCeColumn(Column adoxCol)
         {
-            CeColumn result;
-            var col = new CeColumn { Name = adoxCol.Name };
-            result = col;
+            CeColumn result = new CeColumn { Name = adoxCol.Name };
 
             // Boolean defaults read as the text False or True are rewritten to 0 or 1 so they fit
             // a bit column.
