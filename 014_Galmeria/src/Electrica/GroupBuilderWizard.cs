@@ -648,7 +648,7 @@ namespace Galmeria.Electrica
                 // not laid on.
                 var ts = bridge.segment as ITraceSegment;
                 if (ts == null) continue;
-                var obj = (bridge.segment as ITraceSegment).RealTrace;
+                var obj = ts.RealTrace;
                 AddGroupToObject(group, obj);
             }          
         }
