@@ -419,7 +419,7 @@ namespace Galmeria.CAE
 
   #region Creators and Serializers
 
-#if OLDER_DWG_DOCUMENT_CREATOR // an older repeat of DwgDocumentCreator.cs (studio-cad-cae.md §4), which is built
+#if OLDER_DWG_DOCUMENT_CREATOR // an older repeat of DwgDocumentCreator.cs, which is built
   public class DwgDocumentCreator : IObjectCreator
     {
     private Type _Type;

@@ -1,4 +1,4 @@
-// Studio SDK (studio-base.md §3b-6): the contracts between the Studio shell (021), its forms (024) and its add-ins.
+// Studio SDK: the contracts between the Studio shell (021), its forms (024) and its add-ins.
 using System;
 using System.Collections;
 using System.Reflection;
