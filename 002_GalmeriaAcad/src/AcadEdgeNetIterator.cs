@@ -137,7 +137,7 @@ namespace Galmeria.Acad
                 {
                     edge.Source = joint as Node;
                     edge.Target = nextJoint as Node;
-                    edge.Connector = (Node)tr.RealTrace;
+                    edge.Connector = tr.RealTrace;
                     edge.TraceSegment = tr as Node;
                     edge.Length = tr.Length;
                     

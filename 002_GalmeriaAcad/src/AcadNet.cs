@@ -913,7 +913,7 @@ namespace Galmeria.Acad
 						}
 
 						acadObject.TitleName = "Энейблер";
-						obj = acadObject as AcadObject;
+						obj = acadObject;
 					}
 				}
 
@@ -1134,7 +1134,7 @@ namespace Galmeria.Acad
 								{
 									// A missing reference is stored as an empty ObjectId, which
 									// loads back as null.
-									db[typeInfo.fields[i]] = (ObjectId) new ObjectId();
+									db[typeInfo.fields[i]] = new ObjectId();
 									break;
 								}
 

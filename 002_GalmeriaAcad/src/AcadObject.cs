@@ -110,7 +110,7 @@ namespace Galmeria.Acad
             this.ContentList.Add(child);
             SaveMe();
             child.SaveMe();
-            ((IItemContainerOwner)this).ChildAdded((IItemContainerOwner)child);
+            ((IItemContainerOwner)this).ChildAdded(child);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Galmeria.Acad
             }
             child.Delete();
             ((IItemContainerOwner)this).OnChildDeleted();
-            ((IItemContainerOwner)this).ChildRemoved((IItemContainerOwner)child);
+            ((IItemContainerOwner)this).ChildRemoved(child);
         }
 
         /// <summary>

@@ -108,7 +108,7 @@ namespace Galmeria.Acad
 			using (woWrapper)
 			{
 				woWrapper.Open();
-				((IElement)woWrapper).Center = pos;
+				woWrapper.Center = pos;
 				woWrapper.rotateElement(rotAngle, rotAxeVector);
 				// Assigning the scale factor to itself is kept, presumably to make the drive apply
 				// its current scale after the rotation; dropping it may change how the element is
@@ -144,7 +144,7 @@ namespace Galmeria.Acad
             using (woWrapper)
             {
                 woWrapper.Open();
-                ((IElement)woWrapper).Center = pos;
+                woWrapper.Center = pos;
                 woWrapper.rotateElement(rotAngle, rotAxeVector);
                 woWrapper.WoDrive.ScaleFactor = woWrapper.WoDrive.ScaleFactor;
                 woWrapper.Close();
@@ -466,7 +466,7 @@ namespace Galmeria.Acad
 		
 		    // The node is opened again through a new net so subscribers get the stored object, not
 		    // the local instance.
-		    AcadObject newobj = AcadNet.NewNet().OpenObject(node.AcId) as AcadObject;
+		    AcadObject newobj = AcadNet.NewNet().OpenObject(node.AcId);
 		    // отображаем свойства на закладке "Характеристики" редактора свойств
 		    if (newobj != null && ObjectCreated != null)
 		        ObjectCreated(this, new ObjectArg(newobj));
@@ -532,7 +532,7 @@ namespace Galmeria.Acad
 				node.SetDefaultObjectData();
 				node.Save();
 			}
-			AcadObject newobj = AcadNet.NewNet().OpenObject(node.AcId) as AcadObject;
+			AcadObject newobj = AcadNet.NewNet().OpenObject(node.AcId);
 			// отображаем свойства на закладке "Характеристики" редактора свойств
 			if (newobj != null && ObjectCreated != null)
 				ObjectCreated(this, new ObjectArg(newobj));
@@ -748,7 +748,7 @@ namespace Galmeria.Acad
                 // записываем id объекта БД в создаваемый объект
                 if (objDig != null && node is IDbIdProvider)
                 {
-                    (node as IDbIdProvider).DbId = ((IDbIdProvider)objDig).DbId;
+                    (node as IDbIdProvider).DbId = objDig.DbId;
                 }
 
                 // производим редактирование базы данных

@@ -42,7 +42,7 @@ namespace Galmeria.Acad
                 return null;
             }
 
-            ex.DbId = ((IDbIdProvider)dbItem).DbId;
+            ex.DbId = dbItem.DbId;
             item.Save();
             
             return item;

@@ -95,7 +95,7 @@ namespace Galmeria.Acad
             IDataObject objectProxy = ToolwareModule.DatabaseProxy.GetDataObject(objType, dbId);
             if (objectProxy != null)
             {
-                _dbRef = ((IItemObject)objectProxy).Object as IDbObject;
+                _dbRef = objectProxy.Object as IDbObject;
             }
             if (_dbRef == null)
             {

@@ -42,7 +42,7 @@ namespace Galmeria.Acad
             {
                 // Assumes the wrapped item implements ICategoryProvider; otherwise this getter
                 // throws.
-                return (Child as ICategoryProvider).Category;
+                return Child.Category;
             }
         }
 
@@ -76,14 +76,14 @@ namespace Galmeria.Acad
         /// </summary>
         event EventHandler ICategoryProvider.CategoryChanged
         {
-            add { (Child as ICategoryProvider).CategoryChanged += value; }
-            remove { (Child as ICategoryProvider).CategoryChanged -= value; }
+            add { Child.CategoryChanged += value; }
+            remove { Child.CategoryChanged -= value; }
         }
 
         event PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
         {
-            add { (Child as INotifyPropertyChanged).PropertyChanged += value; }
-            remove { (Child as INotifyPropertyChanged).PropertyChanged -= value; }
+            add { Child.PropertyChanged += value; }
+            remove { Child.PropertyChanged -= value; }
         }
 
         #region Item Members

@@ -20,7 +20,7 @@ namespace Galmeria.Common.Nets
 			#region INodes Members
 
 			public INode this[int index] { 
-				get { return _List[index] as INode; }
+				get { return _List[index]; }
 			}
 
 			public int Count {

@@ -25,7 +25,7 @@ namespace Galmeria.Common.Nets
             {
                 get
                 {
-                    return _List[index] as INode;
+                    return _List[index];
                 }
             }
 

@@ -141,7 +141,7 @@ namespace Galmeria.ComplexElemLib {
         if (ListOwner == null)
           return false;
  
-        return ((CwElemStarBase)ListOwner).IsCircle;
+        return ListOwner.IsCircle;
       }
     }
 
@@ -153,7 +153,7 @@ namespace Galmeria.ComplexElemLib {
         if (ListOwner == null)
           return false;
 
-        return ((CwElemStarBase)ListOwner).Is3D;
+        return ListOwner.Is3D;
       }
     }
 

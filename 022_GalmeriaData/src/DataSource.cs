@@ -406,7 +406,7 @@ namespace Galmeria.Data
                 Nullable = column.ColumnName != "id"
             };
             if (column.DefaultValue != null && column.DefaultValue != DBNull.Value)
-                ceColumn.Default = column.DefaultValue is Enum ? (object)Convert.ToInt32(column.DefaultValue) : column.DefaultValue;
+                ceColumn.Default = column.DefaultValue is Enum ? Convert.ToInt32(column.DefaultValue) : column.DefaultValue;
             return ceColumn;
         }
 

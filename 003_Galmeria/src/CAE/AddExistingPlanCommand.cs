@@ -69,7 +69,7 @@ namespace Galmeria.CAE
 					return;
 				}
 
-			IDocument newDocument = ((IItemType)documentType).Create() as IDocument;
+			IDocument newDocument = documentType.Create() as IDocument;
 			newDocument.Open(path);
 			CaeApplication.Studio.ActiveItem.Children.Add(newDocument);
 			// The project is saved before the wizard runs, so the new document stays in the

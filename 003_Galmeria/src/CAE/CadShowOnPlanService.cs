@@ -76,7 +76,7 @@ namespace Galmeria.CAE
 			}
 			List<GlobalId> ids = new List<GlobalId>();
 			// Every node must be an AcadObject; any other type throws InvalidCastException here.
-			ids.AddRange(objects.Select(obj => ((AcadObject) obj).AcId));
+			ids.AddRange(objects.Select(obj => obj.AcId));
 			if (ids.Count == 0)
 			{
 				return;

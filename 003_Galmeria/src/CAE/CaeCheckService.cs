@@ -251,7 +251,7 @@ namespace Galmeria.CAE
 
                 // Only objects on the current sheet are zoomed to; the others are still
                 // highlighted.
-                int ps = (int)AcadServices.Database.getCurrentPaperId();
+                int ps = AcadServices.Database.getCurrentPaperId();
                 //убираем из GlobalId'шников те, что не находятся в текущем листе плана - иначе zoom библиотеки acad делает неправильную работу...
                 foreach (var id in highlightList)
                 {

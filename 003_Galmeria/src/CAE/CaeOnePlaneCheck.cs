@@ -73,7 +73,7 @@ namespace Galmeria.CAE
                 if (System.Math.Abs(point.Z - z) > Point3d.Tolerance)
                 {
                     var err = new CaeCheckErrorObj("Трасса лежит не в одной плоскости");
-                    err.AddErrorObj((trace as AcadObject));
+                    err.AddErrorObj(trace);
                     ErrorList.Add(err);
                     CountErrorObject++;
                     return false;

@@ -303,7 +303,7 @@ namespace Galmeria.CAE
 			if (net == null)
 				{
 				net = AcadNet.NewNet();
-				((AcadBaseNetBuilder)ToolwareModule.NetBuilder2D).Load(net, true);
+				ToolwareModule.NetBuilder2D.Load(net, true);
 				}
 			if (isSilentMode)
 				{

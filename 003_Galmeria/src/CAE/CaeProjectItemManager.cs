@@ -79,7 +79,7 @@ namespace Galmeria.CAE
         private static object OpenDb(string fileName, Type type)
         {
             var shortFileName = Path.GetFileName(fileName);
-            var project = _project.Documents[shortFileName] as IDocument;
+            var project = _project.Documents[shortFileName];
             if (project == null)
             {
                 project = _studio.DocTypes[type].Create() as IDocument;
@@ -134,11 +134,11 @@ namespace Galmeria.CAE
         /// </summary>
         public static object GetProjectItem(Type type, string name, string text, string folder)
         {
-            var project = _project.Documents[name] as IDocument;
+            var project = _project.Documents[name];
             if (project == null)
             {
                 var oldName = CaeFileNameResolver.GetOldName(name);
-                project = _project.Documents[oldName] as IDocument;
+                project = _project.Documents[oldName];
                 if (project != null)
                 {
                     project.Open(project.Path);

@@ -32,7 +32,7 @@ namespace Galmeria.CAE
                 {
                     return null;
                 }
-                string dir = Path.GetDirectoryName(((Galmeria.Studio.Tree.IPersistent)CaeAddin.Studio.Workspace.Projects[0]).Path);
+                string dir = Path.GetDirectoryName(CaeAddin.Studio.Workspace.Projects[0].Path);
                 if (!Directory.Exists(dir))
                 {
                     return null;

@@ -163,7 +163,7 @@ namespace Galmeria.CAE
         {
             var docSpec = (IDocument)type.Create();
             docSpec.Create();
-            ((ICollection<IItem>)document.Children).Add(docSpec);
+            document.Children.Add(docSpec);
             (docSpec.Object as ReportDocument).ConfigItem = configItem;
             return docSpec;
         }

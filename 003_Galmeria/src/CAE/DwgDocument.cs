@@ -154,7 +154,7 @@ namespace Galmeria.CAE
         // The document tree shows this name as the item text.
         if (Document != null)
           {
-          ((IItem)Document).Text = this._paperName;
+          Document.Text = this._paperName;
           }
         // Without a path there is no drawing to write to, so only the local field changes.
         if (this._Path != "")
@@ -296,7 +296,7 @@ namespace Galmeria.CAE
         {
         if (this.Document != null)
           {
-          ((IItem)this.Document).Text = this._paperName;
+          Document.Text = this._paperName;
           }
         }
       }

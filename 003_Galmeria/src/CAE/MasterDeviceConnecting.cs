@@ -93,7 +93,7 @@ namespace Galmeria.CAE
                     // The filter is set before the root, so the first view is already filtered.
                     // The tree must be a FormsToWpfTreeControl for this cast to succeed.
                     if (_filter != null)
-                        ((FormsToWpfTreeControl)wizard.TreeAndComboBoxControl.Tree).VisibilityFilter = _filter;
+                        wizard.TreeAndComboBoxControl.Tree.VisibilityFilter = _filter;
 
                     if (!_rootObjectAcID.IsNull)
                     {
@@ -145,7 +145,7 @@ namespace Galmeria.CAE
                     // reopens on it. With no selection the stored root id is cleared.
                     if (wizard.SelectedItem != null)
                     {
-                        _rootObjectAcID = ((AcadObject)wizard.SelectedItem).MainOwner.AcId;
+                        _rootObjectAcID = wizard.SelectedItem.MainOwner.AcId;
                     }
                     else
                     {

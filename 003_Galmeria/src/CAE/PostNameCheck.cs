@@ -30,7 +30,7 @@ namespace Galmeria.CAE
                     errorObj = new CaeCheckErrorObj("Недопустимое имя для стояка");
                     // The error points at the riser's main owner, so that the whole owning object
                     // gets selected.
-                    errorObj.AddErrorObj(((AcadObject)pipe).MainOwner);
+                    errorObj.AddErrorObj(pipe.MainOwner);
 
                     ErrorList.Add(errorObj);
 

@@ -376,7 +376,7 @@ namespace Galmeria.CAE
         {
             var docSpec = (IDocument)type.Create();
             docSpec.Create();
-            ((ICollection<IItem>)document.Children).Add(docSpec);
+            document.Children.Add(docSpec);
             ((ReportDocument)docSpec.Object).ConfigItem = config;
             return docSpec;
         }

@@ -49,7 +49,7 @@ namespace Galmeria.Studio.Commands
 			Solution.DocType doc_type = type_doc as Solution.DocType;
 			Solution.IDocument doc1 = doc_type.Create() as Solution.IDocument;
 			doc1.Create(file_path);
-			(Core.Studio.Instance.ActiveItem as IItemComposite).Children.Add(doc1);
+			Core.Studio.Instance.ActiveItem.Children.Add(doc1);
 			project.Save();
 			// The new document becomes the active item.
 			Core.Studio.Instance.ActiveItem = doc1;

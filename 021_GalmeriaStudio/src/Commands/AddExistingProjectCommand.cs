@@ -24,7 +24,7 @@ namespace Galmeria.Studio.Commands
             // Adding is allowed only to an open workspace that has no projects yet.
             get {   return
                     Studio.Instance.ActiveItem is Workspace &&
-                    ((IPersistent)Studio.Instance.Workspace).IsOpened &&
+                    Studio.Instance.Workspace.IsOpened &&
                     Studio.Instance.Workspace.Projects.Count == 0; }
         }
 

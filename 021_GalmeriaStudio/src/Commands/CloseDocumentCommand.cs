@@ -25,7 +25,7 @@ namespace Galmeria.Studio.Commands
 
 		public override void Do()
 		{
-			IDocument doc = Studio.Instance.ActiveDocument as IDocument;
+			IDocument doc = Studio.Instance.ActiveDocument;
 			// Its views close where they are shown (their tabs go), and the active item becomes the document
 			// of the view left active, or none.
 			var views = new System.Collections.Generic.List<IView>();

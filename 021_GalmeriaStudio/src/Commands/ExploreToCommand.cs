@@ -19,7 +19,7 @@ namespace Galmeria.Studio.Commands
             {
                 // Checks the file exists on disk, so unsaved or deleted documents leave the
                 // command unsupported.
-                return Core.Studio.Instance.ActiveDocument != null && File.Exists(((IPersistent)Core.Studio.Instance.ActiveDocument).Path);
+                return Core.Studio.Instance.ActiveDocument != null && File.Exists(Core.Studio.Instance.ActiveDocument.Path);
             }
         }
         public bool Enabled
@@ -37,7 +37,7 @@ namespace Galmeria.Studio.Commands
         /// or the Path read.
         /// </summary>
         public void Do() {  
-            string path = ((IPersistent)Core.Studio.Instance.ActiveDocument).Path;
+            string path = Core.Studio.Instance.ActiveDocument.Path;
             if (String.IsNullOrEmpty(path))
                 return;
             // The path is quoted so that spaces in it do not split the /select argument.

@@ -32,7 +32,7 @@ namespace Galmeria.Studio.Commands
 				return;
 			}
 
-			((Tree.IPersistent)Core.Studio.Instance.Workspace).Open(path);
+			Core.Studio.Instance.Workspace.Open(path);
 		}
 	}
 }

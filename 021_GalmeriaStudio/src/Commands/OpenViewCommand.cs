@@ -26,7 +26,7 @@ namespace Galmeria.Studio.Commands
         public void Do()
         {
             // Reads ActiveDocument, which Supported guarantees is present.
-            IDocument doc = Studio.Instance.ActiveDocument as IDocument;
+            IDocument doc = Studio.Instance.ActiveDocument;
             Studio.Instance.MainForm.Status.Message = string.Format("Открытие {0}", doc.Path);
             doc.OpenView();
         }

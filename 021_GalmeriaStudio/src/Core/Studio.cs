@@ -234,7 +234,7 @@ namespace Galmeria.Studio.Core
 				{
 					// The explorer's tree is WPF: where WPF is missing (Mono) the bar has no control and
 					// WorkspaceExplorer can't be loaded, so only SelectInExplorer names it.
-					object control = ((ICommandControl)MainForm.Bars["Solution Explorer"]).Control;
+					object control = MainForm.Bars["Solution Explorer"].Control;
 					if(control != null)
 					{
 						SelectInExplorer(control, value);
@@ -413,7 +413,7 @@ namespace Galmeria.Studio.Core
 		  {
 		    try
 		    {
-		      MenuStrip menu = (MenuStrip)((ICommandControl)MainForm.MainMenu).Control;
+		      MenuStrip menu = (MenuStrip)MainForm.MainMenu.Control;
 		      // With help disabled, the last menu item is removed. Any failure is ignored.
 		      menu.Items.RemoveAt(menu.Items.Count - 1);
 		    }

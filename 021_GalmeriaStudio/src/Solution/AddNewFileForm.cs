@@ -334,7 +334,7 @@ namespace Galmeria.Studio.Solution
 		{
 			try
 			{
-				if (String.IsNullOrEmpty((string)_nameBox.Text))
+				if (String.IsNullOrEmpty(_nameBox.Text))
 					throw new Exception("Введите имя файла");
 				IDocumentType docType = _typesList.SelectedItem as IDocumentType;
 				IDocument newDocument = docType.Create() as IDocument;

@@ -81,7 +81,7 @@ namespace Galmeria.Studio.Solution
             _attribute.FileExt = new string[] { "*" };
             // Not offered to users for creating files, though it is visible.
             _attribute.User = false;
-            ((Galmeria.Reflection.ItemAttribute)_attribute).Visible = true;
+            _attribute.Visible = true;
         }
 
         public AnyFileDocumentType() : base(_attribute, null)

@@ -27,7 +27,7 @@ namespace Galmeria.Studio.Solution
             : base(pa, type)
         {
             // Null when the attribute's IconSmall is not an Enum.
-            IconSmall = ((Galmeria.Reflection.ItemAttribute)pa).IconSmall as Enum;
+            IconSmall = pa.IconSmall as Enum;
         }
     }
 }

@@ -49,13 +49,13 @@ namespace Galmeria.Studio.Solution
 
         IEnumerator<IProject> System.Collections.Generic.IEnumerable<IProject>.GetEnumerator()
         {
-            return (IEnumerator<IProject>)_List.GetEnumerator();
+            return _List.GetEnumerator();
         }
 
 
         public System.Collections.IEnumerator GetEnumerator()
         {
-            return (System.Collections.IEnumerator)_List.GetEnumerator();
+            return _List.GetEnumerator();
         }
 
         #endregion

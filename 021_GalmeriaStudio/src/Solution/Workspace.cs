@@ -140,7 +140,7 @@ namespace Galmeria.Studio.Solution
 
                 using (var fileStream = new System.IO.FileStream(tmpFilePath, FileMode.CreateNew, FileAccess.Write))
                 {
-                    fileStream.WriteByte((byte)255);
+                    fileStream.WriteByte(255);
                 }
 
                 if (File.Exists(tmpFilePath))

@@ -39,9 +39,9 @@ namespace Galmeria.Studio.Forms
 					return;
 				try
 				{
-					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Text");
-					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Name");
-					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)_item, this, "Decsription");
+					PropertyChangedEventManager.AddListener(_item, this, "Text");
+					PropertyChangedEventManager.AddListener(_item, this, "Name");
+					PropertyChangedEventManager.AddListener(_item, this, "Decsription");
 				}
 				catch (NotImplementedException)
 				{
@@ -342,7 +342,7 @@ namespace Galmeria.Studio.Forms
 			// The group is assigned only here, so turning ShowGroups on later leaves existing
 			// items ungrouped.
 			if (ShowGroups)
-				lvItem.Group = GetGroup(((ICategoryProvider)item).Category);
+				lvItem.Group = GetGroup(item.Category);
 			lvItem.Init();
 			return lvItem;
 		}

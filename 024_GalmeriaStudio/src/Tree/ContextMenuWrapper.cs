@@ -78,7 +78,7 @@ namespace Galmeria.Studio.Tree
                // throws InvalidCastException. It gets no click handler and no Tag, so only its
                // children run commands.
                toolStripItem = new ToolStripMenuItem(menuItem.Text, ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
-               foreach (ContextMenuCommandItem subMenuItem in ((ContextMenuCommandCollection)menuItem).CommandItems)
+               foreach (ContextMenuCommandItem subMenuItem in menuItem.CommandItems)
                   {
                   CreateMenuItem(subMenuItem, ((toolStripItem as ToolStripMenuItem).DropDownItems));
                   }

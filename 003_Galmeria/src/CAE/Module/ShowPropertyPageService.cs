@@ -38,7 +38,7 @@ namespace Galmeria.CAE.Module
         {
           // The cast assumes every node in the list is an AcadObject; any other node throws
           // InvalidCastException.
-          ids[i] = ((AcadObject)argObject[i]).AcId;
+          ids[i] = argObject[i].AcId;
         }
         CaeModule.PropGrid.ShowPropertyGrid(ids);
       }

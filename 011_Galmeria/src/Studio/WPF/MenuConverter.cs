@@ -61,7 +61,7 @@ namespace Galmeria.Studio.WPF
 
                     // Submenu entries get the parent's items, so their click handlers see the
                     // same selection.
-                    foreach (ContextMenuCommandItem newItem in ((ContextMenuCommandCollection)menuItem).CommandItems)
+                    foreach (ContextMenuCommandItem newItem in menuItem.CommandItems)
                     {
 
                         // Binds to the private overload because treeControl comes second, which

@@ -594,8 +594,7 @@ namespace Galmeria.Studio.DocCore
                         return null;
                     }
                     _schemaTable 
-                        = pattern.DocSchema.GetTable(table.Name)
-                        as DocSchemaTable;
+                        = pattern.DocSchema.GetTable(table.Name);
                 }
                 return _schemaTable;
             }

@@ -177,7 +177,7 @@ namespace Galmeria.Studio.DocCore
       using (IDocPatternMaskEditor editor = DocCoreUtils.PatternMaskEditorFactory.CreateEditor())
       {
         editor.Mask = DocumentOutputMask;
-        IItemComposite root = Parent as IItemComposite;
+        IItemComposite root = Parent;
         editor.SetRoot(root);
         List<PatternCounterItem> counters = GetCounters();
         if (counters.Count != 0)

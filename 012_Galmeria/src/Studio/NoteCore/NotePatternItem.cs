@@ -76,7 +76,7 @@ namespace Galmeria.Studio.NoteCore
                 if (_schemaTable == null)
                 {
                     NotePattern np = MainParent as NotePattern;
-                    _schemaTable = np.DocSchema.GetTable(TypeName) as DocSchemaTable;
+                    _schemaTable = np.DocSchema.GetTable(TypeName);
                 }
                 return _schemaTable;
             }

@@ -50,7 +50,7 @@ namespace Galmeria.Studio.Reflection
                 itemType.Image = att.Icon;
 
                 // The type is stored only if the item type exposes it as an object provider.
-                IObjectProvider<Type> provider = itemType as IObjectProvider<Type>;
+                IObjectProvider<Type> provider = itemType;
                 if (provider != null)
                 {
                     provider.Object = type;

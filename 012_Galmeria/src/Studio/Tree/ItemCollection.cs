@@ -28,7 +28,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[index];
+                return this[index];
             }
         }
 
@@ -36,7 +36,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[name];
+                return this[name];
             }
         }
 
@@ -64,7 +64,7 @@ namespace Galmeria.Studio.Tree
             int i = arrayIndex;
             foreach (T item in this)
             {
-                array[i] = (IItem)item;
+                array[i] = item;
                 i++;
             }
         }
@@ -108,7 +108,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[index];
+                return this[index];
             }
             set
             {

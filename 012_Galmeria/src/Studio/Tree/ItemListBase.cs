@@ -460,7 +460,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[index];
+                return this[index];
             }
         }
 
@@ -468,7 +468,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[name];
+                return this[name];
             }
         }
         /// <summary>
@@ -479,7 +479,7 @@ namespace Galmeria.Studio.Tree
         {
             // Func is contravariant in its argument, so a predicate over IItem converts to a
             // predicate over T without any wrapping.
-            base.Remove((Func<T, bool>)predicate);
+            base.Remove(predicate);
         }
 
         #region IList
@@ -507,7 +507,7 @@ namespace Galmeria.Studio.Tree
         {
             get
             {
-                return (IItem)this[index];
+                return this[index];
             }
             set
             {
@@ -536,7 +536,7 @@ namespace Galmeria.Studio.Tree
             int i = arrayIndex;
             foreach (T item in this)
             {
-                array[i] = (IItem)item;
+                array[i] = item;
                 i++;
             }
         }

@@ -26,7 +26,7 @@ namespace Galmeria.Studio.UI.Bars
 
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)_List.GetEnumerator();
+            return _List.GetEnumerator();
         }
 
         #endregion

@@ -253,7 +253,7 @@ namespace Galmeria.Studio.UI.Controls
 				this.Tag = view;
 				try
 				{
-					PropertyChangedEventManager.AddListener((INotifyPropertyChanged)(view.Document), this, "Text");
+					PropertyChangedEventManager.AddListener(view.Document, this, "Text");
 				}
 				catch (NotImplementedException)
 				{

@@ -40,8 +40,8 @@ namespace Galmeria.CAE.Report.UgoList
 
         private IDocument CreateChild(IDocumentType type, IDocument document)
         {
-            IDocument child = ((Galmeria.Studio.Solution.IItemType)type).Create() as IDocument;
-            ((Galmeria.Studio.Solution.IItemObject)child).Create();
+            IDocument child = type.Create() as IDocument;
+            child.Create();
             document.Children.Add(child);
             return child;
         }
@@ -51,7 +51,7 @@ namespace Galmeria.CAE.Report.UgoList
             // Child documents return at once, so only the root list gets rebuilt.
             if (DocumentObject.Document.Parent is IDocument)
                 return;
-            _rootDocument = DocumentObject as Galmeria.CAE.UgoList;
+            _rootDocument = DocumentObject;
 
             // Open children are closed before the child list is cleared, so none are left open
             // after they are removed.

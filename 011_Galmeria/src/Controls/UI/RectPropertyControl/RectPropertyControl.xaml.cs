@@ -405,7 +405,7 @@ namespace Galmeria.Controls.UI.RectPropertyControl
         private const int DragOverHeight = 10;
         private const int UsualHeight = 0;
         private static readonly System.Windows.Media.Color HiglightColor =
-            new System.Windows.Media.Color() { A = (byte)125, R = 0, G = 204, B = 255 };
+            new System.Windows.Media.Color() { A = 125, R = 0, G = 204, B = 255 };
     }
 
     /// <summary>

@@ -98,7 +98,7 @@ namespace Galmeria.Studio.WPF.SaveFormPosition
             if (_targetElement == null)
             {
                 if (SaveTarget == SaveTargetEnum.Control)
-                    _targetElement = (UserControl)FindParent<UserControl>(this);
+                    _targetElement = FindParent<UserControl>(this);
                 else
                     _targetElement = _parentWindow;
             }

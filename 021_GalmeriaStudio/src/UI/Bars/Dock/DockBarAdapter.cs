@@ -52,8 +52,8 @@ namespace Galmeria.Studio.UI.Bars.Dock
         {
             try
             {
-                string typeName = (Attribute as ControlAttribute).ControlType.FullName;
-                Control = System.Activator.CreateInstance((Attribute as ControlAttribute).ControlType);
+                string typeName = Attribute.ControlType.FullName;
+                Control = System.Activator.CreateInstance(Attribute.ControlType);
 
                 var control = Control as ContainerControl;
                 Core.Studio.Instance.MainForm.Docking.AddBar(control, Text, Icon);

@@ -76,7 +76,7 @@ namespace Galmeria.Studio.UI.Bars.Menu
             Point p = System.Windows.Forms.Control.MousePosition;
             // Requires the parent bar to be an ICommandControl whose Control is a WinForms
             // Control; otherwise this throws.
-            Control owner = (Parent as ICommandControl).Control as Control;
+            Control owner = Parent.Control as Control;
             p = owner.PointToClient(p);
             cm.Show(owner, p);
         }

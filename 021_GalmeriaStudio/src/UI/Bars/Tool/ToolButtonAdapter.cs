@@ -17,7 +17,7 @@ namespace Galmeria.Studio.UI.Bars.Tool
                 base.Icon = value;
                 // The image is pushed to the button only once it exists and the parent is a
                 // ToolStrip; before Create the icon is only kept in the base.
-                if (Control is ToolStripButton && ((ICommandControl)Parent).Control is ToolStrip)
+                if (Control is ToolStripButton && Parent.Control is ToolStrip)
                     (Control as ToolStripButton).Image = Icon;
 
             }
@@ -47,7 +47,7 @@ namespace Galmeria.Studio.UI.Bars.Tool
             btn.Tag = this;
             // Create assumes the parent's control is a ToolStrip; otherwise tb is null and the add
             // fails.
-            ToolStrip tb = ((ICommandControl)Parent).Control as ToolStrip;
+            ToolStrip tb = Parent.Control as ToolStrip;
             if (Icon != null)
                 btn.Image = Icon;
             tb.Items.Add(btn);

@@ -268,9 +268,9 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             foreach (System.ComponentModel.PropertyDescriptor descriptor in tyoeDescriptor.GetProperties())
             {
                 Galmeria.Reflection.CustomPropertyDescriptor customDescriptor = descriptor as Galmeria.Reflection.CustomPropertyDescriptor;
-                if (customDescriptor != null && tabs.IndexOf(((Galmeria.Studio.Tree.IItem)customDescriptor.ItemProperty).Tab) == -1)
+                if (customDescriptor != null && tabs.IndexOf(customDescriptor.ItemProperty.Tab) == -1)
                 {
-                    tabs.Add(((Galmeria.Studio.Tree.IItem)customDescriptor.ItemProperty).Tab);
+                    tabs.Add(customDescriptor.ItemProperty.Tab);
                 }
             }
             tabs.Sort();

@@ -86,7 +86,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
                 // The rebuild is queued at Background priority on the calling thread's dispatcher,
                 // so this setter is expected on the UI thread. Several selection changes before it
                 // runs end in one rebuild, because FullReload checks the latest SelectedItem.
-                Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action) FullReload);
+                Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, FullReload);
                 // The provider must be updated before SetDescriptionImage reads it.
                 RefreshImageProvider();
                 SetDescriptionImage();
@@ -176,7 +176,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 
         public void RefreshPropertyGrid()
         {
-            Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)Reload);
+            Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, Reload);
         }
 
         private void FullReload()
