@@ -127,9 +127,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
 
             foreach (var face in faces)
             {
-                // Each face is cast to IComposedOfTriangles, so every face returned by GetFaces
-                // must implement it.
-                var indexedTriangles = ((IComposedOfTriangles) face).GetTrianglesWithMaterialId();
+                var indexedTriangles = face.GetTrianglesWithMaterialId();
 
                 foreach (var kvp in indexedTriangles)
                 {
