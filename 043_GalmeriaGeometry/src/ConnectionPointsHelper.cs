@@ -225,7 +225,7 @@ namespace Galmeria.Geometry
             var secondConnectionTranslation = secondConnectionTransformation.Translation;
             // Connected points must share the same origin within Meter.Epsilon; any offset rejects
             // the pair before the axes are examined.
-            if (!((Position3D)firstConnectionTranslation).Equals(secondConnectionTranslation, Meter.Epsilon))
+            if (!firstConnectionTranslation.Equals(secondConnectionTranslation, Meter.Epsilon))
             {
                 return false;
             }

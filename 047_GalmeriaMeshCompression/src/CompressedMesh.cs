@@ -64,7 +64,7 @@ public sealed record CompressedMesh
         // members recurses deeply.
         System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
         // The buffer is left out, so the string stays short whatever the buffer size.
-        builder.Append( "Mesh = " ); builder.Append( (object)Mesh );
+        builder.Append( "Mesh = " ); builder.Append( Mesh );
         return true;
     }
 }

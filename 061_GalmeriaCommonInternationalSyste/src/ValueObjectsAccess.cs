@@ -57,7 +57,7 @@ public static class ValueObjectsAccess
         [Pure]
         public static InternationalSystemOfUnits.CubicMeter FromCubicMillimeter(double value) =>
             new InternationalSystemOfUnits.CubicMeter(
-                value / (double)ValueObjectsConstants.CubicMillimeterInCubicMeter
+                value / ValueObjectsConstants.CubicMillimeterInCubicMeter
             );
 
         [Pure]
@@ -65,7 +65,7 @@ public static class ValueObjectsAccess
         
         [Pure]
         public static double ValueInCubicMillimeter(InternationalSystemOfUnits.CubicMeter cubicMeter) =>
-            cubicMeter.Value * (double)ValueObjectsConstants.CubicMillimeterInCubicMeter;
+            cubicMeter.Value * ValueObjectsConstants.CubicMillimeterInCubicMeter;
     }
     
     [PublicAPI]
@@ -81,13 +81,13 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.CubicMeterPerSecond FromCubicMeterPerHour(double value) =>
             new InternationalSystemOfUnits.CubicMeterPerSecond(
-                value / (double)ValueObjectsConstants.SecondInHour
+                value / ValueObjectsConstants.SecondInHour
             );
         
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.CubicMeterPerSecond FromCubicMillimeterPerSecond(double value) =>
             new InternationalSystemOfUnits.CubicMeterPerSecond(
-                value / (double)ValueObjectsConstants.CubicMillimeterInCubicMeter
+                value / ValueObjectsConstants.CubicMillimeterInCubicMeter
             );
         
         /// <summary>
@@ -97,8 +97,8 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.CubicMeterPerSecond FromCubicMillimeterPerHour(double value) =>
             new InternationalSystemOfUnits.CubicMeterPerSecond(
-                value / (double)ValueObjectsConstants.CubicMillimeterInCubicMeter / 
-                (double)ValueObjectsConstants.SecondInHour
+                value / ValueObjectsConstants.CubicMillimeterInCubicMeter /
+                ValueObjectsConstants.SecondInHour
             );
         
         [MustUseReturnValue]
@@ -110,11 +110,11 @@ public static class ValueObjectsAccess
         /// </summary>
         [MustUseReturnValue]
         public static double ValueInCubicMeterPerHour(InternationalSystemOfUnits.CubicMeterPerSecond cubicMeterPerSecond) =>
-            cubicMeterPerSecond.Value * (double)ValueObjectsConstants.SecondInHour;
+            cubicMeterPerSecond.Value * ValueObjectsConstants.SecondInHour;
         
         [MustUseReturnValue]
         public static double ValueInCubicMillimeterPerSecond(InternationalSystemOfUnits.CubicMeterPerSecond cubicMeterPerSecond) =>
-            cubicMeterPerSecond.Value * (double)ValueObjectsConstants.CubicMillimeterInCubicMeter;
+            cubicMeterPerSecond.Value * ValueObjectsConstants.CubicMillimeterInCubicMeter;
         
         /// <summary>
         /// 1e-9 m³/s gives 1e-9 * 3600 * 1e9 = 3600 mm³/h; float rounding can make round trips
@@ -122,8 +122,8 @@ public static class ValueObjectsAccess
         /// </summary>
         [MustUseReturnValue]
         public static double ValueInCubicMillimeterPerHour(InternationalSystemOfUnits.CubicMeterPerSecond cubicMeterPerSecond) =>
-            cubicMeterPerSecond.Value * (double)ValueObjectsConstants.SecondInHour * 
-            (double)ValueObjectsConstants.CubicMillimeterInCubicMeter;
+            cubicMeterPerSecond.Value * ValueObjectsConstants.SecondInHour *
+            ValueObjectsConstants.CubicMillimeterInCubicMeter;
     }
 
     [PublicAPI]
@@ -164,7 +164,7 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.Kilogram FromGram(double value) =>
             new InternationalSystemOfUnits.Kilogram(
-                value / (double)ValueObjectsConstants.GramInKilogram
+                value / ValueObjectsConstants.GramInKilogram
             );
 
         [MustUseReturnValue]
@@ -172,7 +172,7 @@ public static class ValueObjectsAccess
         
         [MustUseReturnValue]
         public static double ValueInGram(InternationalSystemOfUnits.Kilogram kilogram) => 
-            kilogram.Value * (double)ValueObjectsConstants.GramInKilogram;
+            kilogram.Value * ValueObjectsConstants.GramInKilogram;
     }
 
     [PublicAPI]
@@ -208,7 +208,7 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.KilogramPerMeter FromGramPerMeter(double value) =>
             new InternationalSystemOfUnits.KilogramPerMeter(
-                value / (double)ValueObjectsConstants.GramInKilogram
+                value / ValueObjectsConstants.GramInKilogram
             );
         
         /// <summary>
@@ -217,7 +217,7 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.KilogramPerMeter FromKilogramPerMillimeter(double value) =>
             new InternationalSystemOfUnits.KilogramPerMeter(
-                value * (double)ValueObjectsConstants.MillimeterInMeter
+                value * ValueObjectsConstants.MillimeterInMeter
             );
 
         [MustUseReturnValue]
@@ -233,7 +233,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(kilogramPerMeter, nameof(kilogramPerMeter));
 
-            return kilogramPerMeter!.Value.Value * (double)ValueObjectsConstants.GramInKilogram;
+            return kilogramPerMeter!.Value.Value * ValueObjectsConstants.GramInKilogram;
         }
         
         [MustUseReturnValue]
@@ -244,7 +244,7 @@ public static class ValueObjectsAccess
             Guard.ThrowIf.Argument.IsNull(kilogramPerMeter, nameof(kilogramPerMeter));
             
             // Inverse of FromKilogramPerMillimeter: 2 kg/m gives 0.002 kg/mm.
-            return kilogramPerMeter!.Value.Value / (double)ValueObjectsConstants.MillimeterInMeter;
+            return kilogramPerMeter!.Value.Value / ValueObjectsConstants.MillimeterInMeter;
         }
     }
 
@@ -271,7 +271,7 @@ public static class ValueObjectsAccess
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static InternationalSystemOfUnits.Meter FromMillimeter(double value) =>
             new InternationalSystemOfUnits.Meter(
-                value / (double)ValueObjectsConstants.MillimeterInMeter
+                value / ValueObjectsConstants.MillimeterInMeter
             );
         
         [MustUseReturnValue]
@@ -284,7 +284,7 @@ public static class ValueObjectsAccess
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static double ValueInMillimeter(
             InternationalSystemOfUnits.Meter meter
-        ) => meter.Value * (double)ValueObjectsConstants.MillimeterInMeter;
+        ) => meter.Value * ValueObjectsConstants.MillimeterInMeter;
     }
     
     [PublicAPI]
@@ -300,33 +300,33 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.MeterPerSecond FromKilometerPerHour(double value) =>
             new InternationalSystemOfUnits.MeterPerSecond(
-                value * (double)ValueObjectsConstants.MeterInKilometer /
-                (double)ValueObjectsConstants.SecondInHour
+                value * ValueObjectsConstants.MeterInKilometer /
+                ValueObjectsConstants.SecondInHour
             );
         
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.MeterPerSecond FromMeterPerHour(double value) =>
             new InternationalSystemOfUnits.MeterPerSecond(
-                value / (double)ValueObjectsConstants.SecondInHour
+                value / ValueObjectsConstants.SecondInHour
             );
         
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.MeterPerSecond FromKilometerPerSecond(double value) =>
             new InternationalSystemOfUnits.MeterPerSecond(
-                value * (double)ValueObjectsConstants.MeterInKilometer
+                value * ValueObjectsConstants.MeterInKilometer
             );
         
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.MeterPerSecond FromMillimeterPerSecond(double value) =>
             new InternationalSystemOfUnits.MeterPerSecond(
-                value / (double)ValueObjectsConstants.MillimeterInMeter
+                value / ValueObjectsConstants.MillimeterInMeter
             );
         
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.MeterPerSecond FromMillimeterPerHour(double value) =>
             new InternationalSystemOfUnits.MeterPerSecond(
-                value / (double)ValueObjectsConstants.MillimeterInMeter / 
-                (double)ValueObjectsConstants.SecondInHour
+                value / ValueObjectsConstants.MillimeterInMeter /
+                ValueObjectsConstants.SecondInHour
             );
         
         [MustUseReturnValue]
@@ -340,18 +340,18 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static double ValueInKilometerPerHour(
             InternationalSystemOfUnits.MeterPerSecond meterPerSecond
-        ) => meterPerSecond.Value * (double)ValueObjectsConstants.SecondInHour /
-             (double)ValueObjectsConstants.MeterInKilometer;
+        ) => meterPerSecond.Value * ValueObjectsConstants.SecondInHour /
+             ValueObjectsConstants.MeterInKilometer;
 
         [MustUseReturnValue]
         public static double ValueInKilometerPerSecond(
             InternationalSystemOfUnits.MeterPerSecond meterPerSecond
-        ) => meterPerSecond.Value / (double)ValueObjectsConstants.MeterInKilometer;
+        ) => meterPerSecond.Value / ValueObjectsConstants.MeterInKilometer;
         
         [MustUseReturnValue]
         public static double ValueInMeterPerHour(
             InternationalSystemOfUnits.MeterPerSecond meterPerSecond
-        ) => meterPerSecond.Value * (double)ValueObjectsConstants.SecondInHour;
+        ) => meterPerSecond.Value * ValueObjectsConstants.SecondInHour;
         
         /// <summary>
         /// 1 m/s gives 3600 * 1000 = 3_600_000 mm/h.
@@ -359,13 +359,13 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static double ValueInMillimeterPerHour(
             InternationalSystemOfUnits.MeterPerSecond meterPerSecond
-        ) => meterPerSecond.Value * (double)ValueObjectsConstants.SecondInHour *
-             (double)ValueObjectsConstants.MillimeterInMeter;
+        ) => meterPerSecond.Value * ValueObjectsConstants.SecondInHour *
+             ValueObjectsConstants.MillimeterInMeter;
         
         [MustUseReturnValue]
         public static double ValueInMillimeterPerSecond(
             InternationalSystemOfUnits.MeterPerSecond meterPerSecond
-        ) => meterPerSecond.Value * (double)ValueObjectsConstants.MillimeterInMeter;
+        ) => meterPerSecond.Value * ValueObjectsConstants.MillimeterInMeter;
     }
     
     [PublicAPI]
@@ -563,7 +563,7 @@ public static class ValueObjectsAccess
         [MustUseReturnValue]
         public static InternationalSystemOfUnits.SquareMeter FromSquareMillimeter(double value) =>
             new InternationalSystemOfUnits.SquareMeter(
-                value / (double)ValueObjectsConstants.SquareMillimeterInSquareMeter
+                value / ValueObjectsConstants.SquareMillimeterInSquareMeter
             );
 
         [MustUseReturnValue]
@@ -579,7 +579,7 @@ public static class ValueObjectsAccess
         {
             Guard.ThrowIf.Argument.IsNull(squareMeter, nameof(squareMeter));
             
-            return squareMeter!.Value.Value * (double)ValueObjectsConstants.SquareMillimeterInSquareMeter;
+            return squareMeter!.Value.Value * ValueObjectsConstants.SquareMillimeterInSquareMeter;
         }
     }
     

@@ -427,7 +427,7 @@ namespace Galmeria.Container.Implementation
                     var parameter = parameters.Single() as TypedParameter;
                     ThrowIf.Variable.IsNull(parameter, nameof(parameter));
 
-                    var registration = ((ConstantParameter)parameter!).Value as IComponentRegistration;
+                    var registration = parameter!.Value as IComponentRegistration;
 
                     ThrowIf.Variable.IsNull(registration, nameof(registration));
 

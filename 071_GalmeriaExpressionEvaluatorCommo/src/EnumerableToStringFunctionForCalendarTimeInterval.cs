@@ -25,7 +25,7 @@ public sealed class EnumerableToStringFunctionForCalendarTimeInterval : ICustomF
     /// Derived from the single-value description with the ToString wording removed, so both
     /// descriptions match.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<CalendarTimeInterval> collection, string separator, string arg0)
     {

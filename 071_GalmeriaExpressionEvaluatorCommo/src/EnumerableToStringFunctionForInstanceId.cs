@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForInstanceId : ICustomFunction<IR
     /// <summary>
     /// Derived from the single-value description minus the shared ToString wording.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<InstanceId> collection, string separator)
     {

@@ -25,7 +25,7 @@ public sealed class EnumerableToStringFunctionForKilogram : ICustomFunction<IRea
     /// Built from the single-value description with the ToString wording cut out, so edits there
     /// carry over here.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Kilogram> collection, string separator, string arg0)
     {

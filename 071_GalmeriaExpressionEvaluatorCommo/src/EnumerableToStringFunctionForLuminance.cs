@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForLuminance : ICustomFunction<IRe
     /// <summary>
     /// Derived from the single-value description minus its generic ToString wording.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Luminance> collection, string separator, string arg0, string arg1)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForLuminousFlux : ICustomFunction<
     /// Built from the single-value description with the ToString wording removed, keeping both in
     /// step.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<LuminousFlux> collection, string separator, string arg0)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForMoney : ICustomFunction<IReadOn
     /// <summary>
     /// Reuses the single-value description minus the shared ToString text.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Money> collection, string separator)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForPower : ICustomFunction<IReadOn
     /// <summary>
     /// Derived from the single-value description with the ToString wording removed.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Power> collection, string separator, string arg0)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForRepositoryObjectId : ICustomFun
     /// <summary>
     /// Derived from the single-value description, stripped of its ToString wording.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<RepositoryObjectId> collection, string separator)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForResistance : ICustomFunction<IR
     /// Derived from the single-value description with the ToString wording removed, so a change
     /// there shows here too.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Resistance> collection, string separator, string arg0)
     {

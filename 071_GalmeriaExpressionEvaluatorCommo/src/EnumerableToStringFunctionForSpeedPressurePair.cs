@@ -25,7 +25,7 @@ public sealed class EnumerableToStringFunctionForSpeedPressurePair : ICustomFunc
     /// Derived from the single-value description with the ToString wording removed, so both
     /// describe the same arguments.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<SpeedPressurePair> collection, string separator, string arg0, string arg1, string arg2)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForTime : ICustomFunction<IReadOnl
     /// <summary>
     /// Derived from the single-value description, dropping the generic ToString wording.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Time> collection, string separator, string arg0)
     {

@@ -24,7 +24,7 @@ public sealed class EnumerableToStringFunctionForVoltage : ICustomFunction<IRead
     /// Derived from the single-value description with the ToString wording removed, so both stay
     /// consistent.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Voltage> collection, string separator, string arg0)
     {

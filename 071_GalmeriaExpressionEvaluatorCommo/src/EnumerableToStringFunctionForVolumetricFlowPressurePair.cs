@@ -25,7 +25,7 @@ public sealed class EnumerableToStringFunctionForVolumetricFlowPressurePair : IC
     /// Derived from the single-value description with its ToString wording removed, keeping
     /// argument documentation shared between both.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<VolumetricFlowPressurePair> collection, string separator, string arg0, string arg1, string arg2)
     {

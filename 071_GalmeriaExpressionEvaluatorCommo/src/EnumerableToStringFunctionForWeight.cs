@@ -25,7 +25,7 @@ public sealed class EnumerableToStringFunctionForWeight : ICustomFunction<IReadO
     /// Reuses the single-value description with its generic ToString wording removed, so both stay
     /// in step.
     /// </summary>
-    public string Description => Strings.CollectionToStringFunction(((IDocumentableFunction)_toStringFunction).Description.Replace(Strings.ToStringDescription, string.Empty));
+    public string Description => Strings.CollectionToStringFunction(_toStringFunction.Description.Replace(Strings.ToStringDescription, string.Empty));
 
     public string Evaluate(ExpressionEvaluationContext evaluationContext, IReadOnlyList<Weight> collection, string separator, string arg0)
     {

@@ -136,7 +136,7 @@ namespace Galmeria.ExpressionEvaluator.Implementation
 			var constructor = typeof(TState).GetConstructor(CtorParams);
 			Guard.ThrowIf.Variable.IsNull(constructor);
 
-			var parameters = ((IReadOnlyList<Type>)CtorParams)
+			var parameters = CtorParams
 				.Select(type => Expression.Parameter(type))
 				.ToArray();
 

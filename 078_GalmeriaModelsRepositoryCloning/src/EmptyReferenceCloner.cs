@@ -22,7 +22,7 @@ public sealed class EmptyReferenceCloner<TCloneSource>
 
         // The owner is cast to IReadWriteRepositoryObject and throws if it does not implement it.
         if (!sourceObject.GetObjectReflection()
-                         .BelongToSameRepositoryConnection(((IReadWriteRepositoryObject)destinationOwner).GetObjectReflection()))
+                         .BelongToSameRepositoryConnection(destinationOwner.GetObjectReflection()))
         {
             // Null means the reference is dropped, since an object from another connection cannot
             // be pointed at.

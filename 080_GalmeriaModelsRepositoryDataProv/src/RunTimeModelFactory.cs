@@ -64,7 +64,7 @@ public static class RunTimeModelFactory
         }
 
         // Primitives and other types protobuf-net handles natively need no MetaType.
-        if (((TypeModel)typeModel).CanSerializeBasicType(typeToSerialize))
+        if (typeModel.CanSerializeBasicType(typeToSerialize))
         {
             return;
         }

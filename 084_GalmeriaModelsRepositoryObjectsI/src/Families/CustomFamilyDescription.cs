@@ -214,7 +214,7 @@ internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamil
 
         // First throws when no property matches, so the null guard below is reached only if the
         // collection yields a null element.
-        var propertyDescription = Properties.First(x => ((IPropertyIdProvider)x).PropertyId == fieldId);
+        var propertyDescription = Properties.First(x => x.PropertyId == fieldId);
 
         Guard
             .ThrowIf
@@ -234,7 +234,7 @@ internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamil
 
         // Same id match as GetPropertyDescription, but a missing id yields false instead of an
         // exception.
-        propertyDescription = Properties.FirstOrDefault(x => ((IPropertyIdProvider)x).PropertyId == fieldId);
+        propertyDescription = Properties.FirstOrDefault(x => x.PropertyId == fieldId);
         return propertyDescription != null;
     }
 
@@ -254,7 +254,7 @@ internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamil
             ;
 
         var family = connection.NewObject<ICustomFamily>(modelId);
-        ((IFamily<IReadOnlyCustomFamilyDescription>)family).Initialize(this);
+        family.Initialize(this);
 
         return family;
     }
@@ -277,7 +277,7 @@ internal sealed class CustomFamilyDescription : RepositoryRootObject<CustomFamil
             ;
 
         var family = connection.NewObjectWithTargetId<ICustomFamily>(targetId);
-        ((IFamily<IReadOnlyCustomFamilyDescription>)family).Initialize(this);
+        family.Initialize(this);
 
         return family;
     }

@@ -51,10 +51,10 @@ public abstract partial class Family<TFamilyData, TFamilyDescription> : Reposito
     /// caching instances lazily as enumerated.
     /// </summary>
     IEnumerable<IPropertyInstance> IFamily.GetProperties() =>
-        FamilyDescription.Properties.Select(propertyId => GetProperty(((IPropertyIdProvider)propertyId).PropertyId));
+        FamilyDescription.Properties.Select(propertyId => GetProperty(propertyId.PropertyId));
 
     IEnumerable<IReadOnlyPropertyInstance> IReadOnlyFamily.GetProperties() =>
-        FamilyDescription.Properties.Select(propertyId => GetProperty(((IPropertyIdProvider)propertyId).PropertyId).ToReadOnly());
+        FamilyDescription.Properties.Select(propertyId => GetProperty(propertyId.PropertyId).ToReadOnly());
 
     public IPropertyInstance<T> GetProperty<T>(DataValueFieldId fieldId)
     {

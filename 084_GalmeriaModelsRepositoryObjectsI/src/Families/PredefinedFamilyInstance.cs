@@ -54,7 +54,7 @@ public sealed class PredefinedFamilyInstance : Family<PredefinedFamilyData, IPre
 		// or a base of it; otherwise the out value is null and false is returned.
 		if (typeof(TFacade).IsAssignableFrom(PredefinedFamilyDescription.IfaceType))
 		{
-			facade = (TFacade)ConnectionDataAccess.GetFamilyFacade<TFacade>(this);
+			facade = ConnectionDataAccess.GetFamilyFacade<TFacade>(this);
 			return true;
 		}
 
