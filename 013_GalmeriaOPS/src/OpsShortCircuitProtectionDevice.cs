@@ -165,7 +165,6 @@ namespace Galmeria.OPS
         /// <param name="device">The device.</param>
         public static OpsShortCircuitProtectionDevice GetShortCircuitProtectionDevice(IBusDevice device)
             {
-            // device must be an IAcadObject; otherwise the cast yields null and this call throws.
             var bi = device.GetChildren<OpsSlotSocket>(typeof(OpsSlotSocket));
             foreach (OpsSlotSocket bPoint in bi)
                 {

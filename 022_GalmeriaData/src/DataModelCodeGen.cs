@@ -260,7 +260,6 @@ namespace Galmeria.Data
 	        // attribute types need settable members with these names.
 	        CodeAttributeArgument arg = new CodeAttributeArgument("Text", new CodePrimitiveExpression(item.Text));
 	        dec.Arguments.Add(arg);
-	        // Every item passed here must implement ICategoryProvider, otherwise the cast throws.
 	        arg = new CodeAttributeArgument("Category", new CodePrimitiveExpression(item.Category));
 	        dec.Arguments.Add(arg);
 	        arg = new CodeAttributeArgument("Description", new CodePrimitiveExpression(item.Description));

@@ -181,7 +181,6 @@ namespace Galmeria.Data
 		{
 			writer.WriteElementString(nameTag, item.Name);
 			writer.WriteElementString(textTag, item.Text);
-			// Every item passed here must also implement ICategoryProvider, or the cast throws.
 			writer.WriteElementString(categoryTag, item.Category);
 			writer.WriteElementString(descTag, item.Description);
 

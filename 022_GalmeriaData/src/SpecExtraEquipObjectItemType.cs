@@ -21,7 +21,6 @@ namespace Galmeria.Data
             
             ItemPropertes.Add(new SpecExtraEquipObjectCountItemProperty(specExtraEquipObjectItem));
             
-            // Requires the data object to implement IExportable, otherwise this cast throws.
             foreach (IDataField dataField in specExtraEquipObjectItem.DataObject.DataType.DataFields)
             {
                 ItemPropertes.Add(new SpecExtraEquipObjectDataFieldItemProperty(dataField));

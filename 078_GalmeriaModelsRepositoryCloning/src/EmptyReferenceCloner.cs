@@ -20,7 +20,6 @@ public sealed class EmptyReferenceCloner<TCloneSource>
         ThrowIf.Argument.IsNull(sourceObject);
         ThrowIf.Argument.IsNull(destinationOwner);
 
-        // The owner is cast to IReadWriteRepositoryObject and throws if it does not implement it.
         if (!sourceObject.GetObjectReflection()
                          .BelongToSameRepositoryConnection(destinationOwner.GetObjectReflection()))
         {

@@ -75,7 +75,6 @@ namespace Galmeria.CAE
 				return;
 			}
 			List<GlobalId> ids = new List<GlobalId>();
-			// Every node must be an AcadObject; any other type throws InvalidCastException here.
 			ids.AddRange(objects.Select(obj => obj.AcId));
 			if (ids.Count == 0)
 			{

@@ -91,7 +91,6 @@ namespace Galmeria.CAE
                 using (ObjectConnectingForm wizard = new ObjectConnectingForm(this, net))
                 {
                     // The filter is set before the root, so the first view is already filtered.
-                    // The tree must be a FormsToWpfTreeControl for this cast to succeed.
                     if (_filter != null)
                         wizard.TreeAndComboBoxControl.Tree.VisibilityFilter = _filter;
 

@@ -30,8 +30,6 @@ namespace Galmeria.OPS.BusBuilder
         {
             get
             {
-                // A MainObject that does not implement IAcadObject throws InvalidCastException
-                // here.
                 return MainObject.Image;
             }
         }

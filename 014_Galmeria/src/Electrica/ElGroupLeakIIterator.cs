@@ -79,8 +79,6 @@ namespace Galmeria.Electrica
         {
             //Обработка потребителей
             IElSupplyObject fider = thisItem;
-            // Assumes every CaeFider is an IElSupplyObject; otherwise the cast gives null and the
-            // next line fails.
             List<IElSupplyObject> item = fider.GetSupplyCalcObjects(true);
             // В питаемых нет расчитаных элементов.
             // Тогда расчет от исходных потребителей.

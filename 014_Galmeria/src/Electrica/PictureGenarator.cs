@@ -60,8 +60,6 @@ namespace Galmeria.Electrica
 
         public IEnumerable<Dimension> GenerateCadPicture(IDrawContext drawContext, DbGcMountSystem gcSystem, CadPictureGenaratorOptions options, out double scaleFactor)
         {
-            // The CAD options are cast to the bitmap options type, so the object passed in must be
-            // a PictureGenaratorOptions at run time.
             return this.GeneratePicture(drawContext, gcSystem.Stand, gcSystem, options, out scaleFactor);
         }
 

@@ -167,8 +167,7 @@ namespace Galmeria.SCS
                     return null;
                 else
                 {
-                    // A missing record gives null. The cast assumes that any returned object is an
-                    // IItemObject.
+                    // A missing record gives null.
                     IDataObject obj = ToolwareModule.DatabaseProxy.GetDataObject(typeof(DbGcMountSystem), DbMsId);
                     if (obj != null)
                         return obj.Object as DbGcMountSystem;

@@ -33,8 +33,7 @@ namespace Galmeria.Studio.Commands
         public object Target { get { return null; } set { } }
 
         /// <summary>
-        /// Do does not check Supported again, so a call with no active document fails on the cast
-        /// or the Path read.
+        /// Do does not check Supported again, so a call with no active document fails on the Path read.
         /// </summary>
         public void Do() {  
             string path = Core.Studio.Instance.ActiveDocument.Path;

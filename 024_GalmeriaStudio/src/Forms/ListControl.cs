@@ -338,7 +338,6 @@ namespace Galmeria.Studio.Forms
 			lvItem.Text = item.Text;
 			lvItem.Name = item.Name;
 			lvItem.ToolTipText = item.Description;
-			// With ShowGroups on, every item must implement ICategoryProvider, or the cast throws.
 			// The group is assigned only here, so turning ShowGroups on later leaves existing
 			// items ungrouped.
 			if (ShowGroups)

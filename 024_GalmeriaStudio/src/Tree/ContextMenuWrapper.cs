@@ -74,8 +74,7 @@ namespace Galmeria.Studio.Tree
                }
             case ContextMenuCommandItemType.ToolStripDropDown:
                {
-               // A drop-down item must be a ContextMenuCommandCollection, otherwise the cast
-               // throws InvalidCastException. It gets no click handler and no Tag, so only its
+               // A drop-down item gets no click handler and no Tag, so only its
                // children run commands.
                toolStripItem = new ToolStripMenuItem(menuItem.Text, ImageUtils.BitmapSourceToBitmap(GalvaRio.UI.Platform.Images.GetImage(menuItem.Image)));
                foreach (ContextMenuCommandItem subMenuItem in menuItem.CommandItems)

@@ -36,8 +36,6 @@ namespace Galmeria.CAE.Module
 
         for (int i = 0; i < argObject.Count; i++)
         {
-          // The cast assumes every node in the list is an AcadObject; any other node throws
-          // InvalidCastException.
           ids[i] = argObject[i].AcId;
         }
         CaeModule.PropGrid.ShowPropertyGrid(ids);
