@@ -40,8 +40,7 @@ namespace Galmeria.Acad
         {
             get
             {
-                // Assumes the wrapped item implements ICategoryProvider; otherwise this getter
-                // throws.
+                // Throws when Child is null.
                 return Child.Category;
             }
         }

@@ -49,7 +49,7 @@ namespace Galmeria.Studio.Reflection
                 }
                 itemType.Image = att.Icon;
 
-                // The type is stored only if the item type exposes it as an object provider.
+                // The type is stored through the item type's object provider.
                 IObjectProvider<Type> provider = itemType;
                 if (provider != null)
                 {

@@ -4,7 +4,7 @@ namespace Galmeria.Collections.WriteProtected.Constant.Dictionary;
 
 /// <summary>
 /// Non-generic entry point to the builders of <see cref="ConstantDictionary{TKey,TValue}" />
-/// (the counterpart of the static ConstantList; model: 004's ConstantDictionary.2.cs).
+/// (the counterpart of the static ConstantList; model: 004's ConstantDictionaryStatic.cs).
 /// </summary>
 [GeneratedCode("T4", "unknown")]
 public static class ConstantDictionary

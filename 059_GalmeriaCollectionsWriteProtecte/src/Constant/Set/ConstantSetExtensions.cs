@@ -3,7 +3,7 @@ using Galmeria.Collections.WriteProtected.ReadOnly.List;
 namespace Galmeria.Collections.WriteProtected.Constant.Set
 {
 	/// <summary>
-	/// Conversions to <see cref="ConstantSet{T}" /> (model: 004's _ConstantSet.cs).
+	/// Conversions to <see cref="ConstantSet{T}" /> (model: 004's ConstantSet.cs).
 	/// </summary>
 	public static class ConstantSetExtensions
 	{

@@ -74,8 +74,7 @@ namespace Galmeria.Studio.UI.Bars.Menu
             if (Control == null) return;
             ContextMenuStrip cm = Control as ContextMenuStrip;
             Point p = System.Windows.Forms.Control.MousePosition;
-            // Requires the parent bar to be an ICommandControl whose Control is a WinForms
-            // Control; otherwise this throws.
+            // Requires the parent bar's Control to be a WinForms Control; otherwise this throws.
             Control owner = Parent.Control as Control;
             p = owner.PointToClient(p);
             cm.Show(owner, p);
