@@ -19,7 +19,7 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
         /// </summary>
         public bool IsEmpty => Data is null && _nestedContexts.Count == 0;
 
-        public bool IsInUpdate { get; set; }
+        public bool IsInUpdate => PendingUpdates != 0;
 
         public int PendingUpdates;
 
@@ -265,7 +265,6 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
             // flag, the removal could prune this node and the updater's result would land in a
             // detached node.
             node.PendingUpdates++;
-            node.IsInUpdate = true;
         }
 
         try
@@ -292,7 +291,7 @@ public sealed class ConcurrentContextTree<TData> : ConcurrentContextTreeBase whe
             // the node permanently protected from pruning.
             using (_rwLock.UsingWriteLock())
             {
-                node.IsInUpdate = --node.PendingUpdates != 0;
+                node.PendingUpdates--;
             }
         }
     }

@@ -23,7 +23,7 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
         /// by callers because a node can be empty while a creating update is in progress.
         /// </summary>
         public bool IsEmpty => !NodeData.HasValue && _nestedContexts.Count == 0;
-        public bool IsInUpdate { get; set; }
+        public bool IsInUpdate => PendingUpdates != 0;
 
         public int PendingUpdates;
 
@@ -243,7 +243,6 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
 
             // выставялем флаг, что узел находится в обработке, после получения блокировки всей структуры данных
             node.PendingUpdates++;
-            node.IsInUpdate = true;
         }
 
         // The update runs outside the tree write lock, under the node's own lock only. The finally
@@ -263,7 +262,7 @@ public sealed class ConcurrentStructContextTree<TData> : ConcurrentContextTreeBa
         {
             using (_rwLock.UsingWriteLock())
             {
-                node.IsInUpdate = --node.PendingUpdates != 0;
+                node.PendingUpdates--;
             }
         }
     }
