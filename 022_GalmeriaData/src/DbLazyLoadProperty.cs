@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace Galmeria.Data {
     /// <summary>
     /// Holds one lazily loaded value of a database field for each owning object, keyed by the
-    /// owner's hash code, so one instance can be shared by all owners.
+    /// owner's reference, so one instance can be shared by all owners.
     /// </summary>
     public class DbLazyLoadProperty<T> : IDbLazyLoadProperty
     {
@@ -60,15 +61,9 @@ namespace Galmeria.Data {
                 Value = value;
                 IsLoaded = true;
             }
-
-            public WeakReference OwnerObject { get; set; }
-
-            public LazyValue Next { get; set; }
         }
 
-        readonly Dictionary<int, LazyValue> _values = new Dictionary<int, LazyValue>();
-        private int _entryCount;
-        private int _sweepAt;
+        readonly ConditionalWeakTable<object, LazyValue> _values = new ConditionalWeakTable<object, LazyValue>();
        
         public DbLazyLoadProperty(string fieldName, T defVal) {
             _fieldName = fieldName;
@@ -97,44 +92,9 @@ namespace Galmeria.Data {
 
         private LazyValue GetLazyValue(object owner)
         {
-            LazyValue val;
-            // Owners with equal hash codes are chained under one key and told apart by reference;
-            // entries whose owner has been collected are dropped from time to time.
-            LazyValue head;
-            _values.TryGetValue(owner.GetHashCode(), out head);
-            for (val = head; val != null; val = val.Next)
-            {
-                if (ReferenceEquals(val.OwnerObject.Target, owner))
-                    return val;
-            }
-            if (_entryCount >= _sweepAt)
-            {
-                RemoveCollectedOwners();
-                _sweepAt = _entryCount * 2 + 1;
-                _values.TryGetValue(owner.GetHashCode(), out head);
-            }
-            val = new LazyValue(_fieldName, _defVal, this) { OwnerObject = new WeakReference(owner), Next = head };
-            _values[owner.GetHashCode()] = val;
-            _entryCount++;
-            return val;
-        }
-
-        private void RemoveCollectedOwners()
-        {
-            _entryCount = 0;
-            foreach (var key in new List<int>(_values.Keys))
-            {
-                LazyValue head = null, tail = null;
-                for (var val = _values[key]; val != null; val = val.Next)
-                {
-                    if (val.OwnerObject.Target == null) continue;
-                    if (tail == null) head = val; else tail.Next = val;
-                    tail = val;
-                    _entryCount++;
-                }
-                if (tail != null) tail.Next = null;
-                if (head == null) _values.Remove(key); else _values[key] = head;
-            }
+            // Owners are told apart by reference, even when their hash codes are equal; an entry
+            // goes away with its owner.
+            return _values.GetValue(owner, key => new LazyValue(_fieldName, _defVal, this));
         }
 
         #region IDbLazyLoadProperty Members
