@@ -382,10 +382,13 @@ namespace Galmeria.Studio
 		/// <returns>True, if is complex; False otherwise</returns>
 		private bool IsComplex(Type type)
 		{
+			// A nullable value is written as its underlying type is.
+			if (Nullable.GetUnderlyingType(type) != null) type = Nullable.GetUnderlyingType(type);
 			if (type == typeof(string)) return false;
 			if (type.IsEnum) return false;
-			// Structs such as DateTime count as complex, so they are written property by property,
-			// not as text.
+			// Decimal, DateTime and Guid are written as text like the primitives; other structs
+			// count as complex, so they are written property by property.
+			if (type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid)) return false;
 			if (type.IsClass) return true;
 			if (type.IsPrimitive == false) return true;
 			return false;

@@ -98,6 +98,39 @@ namespace Galmeria.Studio.Tests
             }
         }
 
+        public class SettingsWithSimpleStructs
+        {
+            [Serialize]
+            public decimal Price { get; set; }
+
+            [Serialize]
+            public DateTime Saved { get; set; }
+
+            [Serialize]
+            public Guid Id { get; set; }
+
+            [Serialize]
+            public int? Count { get; set; }
+        }
+
+        [Fact]
+        public void Serializer_round_trips_decimal_DateTime_Guid_and_nullable_properties()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                var saved = new SettingsWithSimpleStructs { Price = 12.5m, Saved = new DateTime(2020, 3, 4, 5, 6, 7), Id = Guid.NewGuid(), Count = 3 };
+                var serializer = new Serializer<SettingsWithSimpleStructs>();
+                serializer.Serialize(path, saved);
+                var read = serializer.Deserialize(path);
+                Assert.Equal(new object[] { saved.Price, saved.Saved, saved.Id, saved.Count }, new object[] { read.Price, read.Saved, read.Id, read.Count });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         /// <summary>Adds 100 to the counter; its inverse fails.</summary>
         public class AddWithFailingUndo : IUndoCommand
         {
