@@ -6,6 +6,7 @@ using RevitFace = Autodesk.Revit.DB.Face;
 using RevitGeometryInstance = Autodesk.Revit.DB.GeometryInstance;
 using RevitLine = Autodesk.Revit.DB.Line;
 using RevitMesh = Autodesk.Revit.DB.Mesh;
+using RevitPlanarFace = Autodesk.Revit.DB.PlanarFace;
 using RevitGeometryObject = Autodesk.Revit.DB.GeometryObject;
 using RevitSolid = Autodesk.Revit.DB.Solid;
 
@@ -31,7 +32,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
             Argument.IsNull(revitObject, nameof(revitObject));
             RevitGeometryObject obj = ((GeometryObject) revitObject).RevitObject;
             // Line and Arc are tested before Curve because both are curves; reordering would wrap
-            // them as plain curves.
+            // them as plain curves. PlanarFace is tested before Face for the same reason.
             if (obj is RevitLine line)
                 return new Line(line);
             if (obj is RevitArc arc)
@@ -40,6 +41,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
                 return new Curve(curve);
             if (obj is RevitSolid solid)
                 return new Solid(solid);
+            if (obj is RevitPlanarFace planarFace)
+                return new PlanarFace(planarFace);
             if (obj is RevitFace face)
                 return new Face(face);
             if (obj is RevitMesh mesh)

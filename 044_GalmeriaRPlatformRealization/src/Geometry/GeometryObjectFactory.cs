@@ -16,7 +16,7 @@ namespace Galmeria.RPlatform.Realization.Geometry
             switch (revit)
             {
                 // Order matters: Line and Arc are Curves, so they must be tested before Curve or
-                // they would become plain Curve wrappers.
+                // they would become plain Curve wrappers; likewise PlanarFace before Face.
                 case Autodesk.Revit.DB.Line revitLine:
                     return new Line(revitLine);
                 case Autodesk.Revit.DB.Arc revitArc:
@@ -25,6 +25,8 @@ namespace Galmeria.RPlatform.Realization.Geometry
                     return new Curve(revitCurve);
                 case Autodesk.Revit.DB.Solid revitSolid:
                     return new Solid(revitSolid);
+                case Autodesk.Revit.DB.PlanarFace revitPlanarFace:
+                    return new PlanarFace(revitPlanarFace);
                 case Autodesk.Revit.DB.Face revitFace:
                     return new Face(revitFace);
                 case Autodesk.Revit.DB.Mesh revitMesh:

@@ -84,6 +84,15 @@ namespace Galmeria.RBim.Tests.RevitLine
         }
 
         [Fact]
+        public void APlanarFaceInAnElementsGeometryIsGivenAsAPlanarFace()
+        {
+            var document = new Document(new Application());
+            var wall = document.Add(new Wall { Name = "Wall 1", Geometry = new GeometryElement(new[] { new PlanarFace() }) });
+
+            Assert.IsAssignableFrom<Galmeria.RBim.RPlatform.Geometry.IPlanarFace>(new RevitElement(wall).GetGeometry().Single());
+        }
+
+        [Fact]
         public void AScheduleFieldGivesBackTheFormatOptionsItWasGiven()
         {
             var document = new Document(new Application());
