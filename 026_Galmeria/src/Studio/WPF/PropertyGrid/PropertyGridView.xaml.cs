@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -28,10 +29,10 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 
 
     /// <summary>
-    /// Descriptors are cached by the object's hash code and held weakly, so unused descriptors can
-    /// be collected.
+    /// Descriptors are cached per object, told apart by reference, and held weakly, so unused
+    /// descriptors can be collected.
     /// </summary>
-    private readonly Dictionary<int, WeakReference> _descriptors = new Dictionary<int, WeakReference>();
+    private readonly ConditionalWeakTable<object, WeakReference> _descriptors = new ConditionalWeakTable<object, WeakReference>();
 
     public PropertyGridView()
     {
@@ -313,12 +314,12 @@ namespace Galmeria.Studio.WPF.PropertyGrid
       }
 
       WeakReference descriptor;
-      if (!_descriptors.TryGetValue(obj.GetHashCode(), out descriptor))
+      if (!_descriptors.TryGetValue(obj, out descriptor))
       {
         // IsReadOnly is captured when a descriptor is created. A cached descriptor that is still
         // alive keeps the old flag.
         descriptor = new WeakReference(new ObjectTypeDescriptor(obj, IsReadOnly), trackResurrection: false);
-        _descriptors.Add(obj.GetHashCode(), descriptor);
+        _descriptors.Add(obj, descriptor);
       }
 
       // The cached descriptor may have been collected, so it is recreated in the same entry.
