@@ -78,7 +78,7 @@ namespace Galmeria.Acad
             set { m_z = value; }
         }
 
-        public void CopyTo(Point3d p)
+        public void CopyTo(ref Point3d p)
         {
             p.m_x = m_x;
             p.m_y = m_y;

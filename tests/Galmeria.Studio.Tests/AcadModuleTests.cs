@@ -75,5 +75,15 @@ namespace Galmeria.Studio.Tests
                 }
             });
         }
+
+        [Fact]
+        public void CopyToFillsTheOtherPoint()
+        {
+            var other = new Point3d(0, 0, 0);
+
+            new Point3d(1, 2, 3).CopyTo(ref other);
+
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, other.ToArray());
+        }
     }
 }
