@@ -88,11 +88,11 @@ namespace Galmeria.Acad
         #region Item Members
 
         /// <summary>
-        /// Freeing the wrapper frees the wrapped item too.
+        /// The wrapped item belongs to the linked object, so freeing the wrapper leaves it alone.
         /// </summary>
         public override void OnFree()
         {
-            Child.OnFree();
+            base.OnFree();
         }
 
         #endregion

@@ -85,5 +85,28 @@ namespace Galmeria.Studio.Tests
 
             Assert.Equal(new[] { 1.0, 2.0, 3.0 }, other.ToArray());
         }
+
+        private class FreedItem : Galmeria.Studio.Tree.Item
+        {
+            public bool Freed;
+
+            public override void OnFree()
+            {
+                Freed = true;
+            }
+        }
+
+        [Fact]
+        public void FreeingAnEquipmentEntryLeavesTheItemsOfItsSet()
+        {
+            var set = new DbUtilitySet();
+            var part = new FreedItem();
+            set.Children.Add(part);
+            var unit = new DbUtilityUnit { UtilityObject = set };
+
+            unit.OnFree();
+
+            Assert.False(part.Freed);
+        }
     }
 }
