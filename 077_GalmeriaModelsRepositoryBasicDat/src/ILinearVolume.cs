@@ -43,13 +43,13 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Width for inputs
         /// </summary>
-        [FamilyProperty("InWidth", "Height", "InProfile")]
+        [FamilyProperty("InWidth", "Width", "InProfile")]
         Length InWidth { get; }
 
         /// <summary>
         /// Height for inputs
         /// </summary>
-        [FamilyProperty("InHeight", "Width", "InProfile")]
+        [FamilyProperty("InHeight", "Height", "InProfile")]
         Length InHeight { get; }
 
         /// <summary>
@@ -61,13 +61,13 @@ namespace Galmeria.ModelsRepository.BasicData
         /// <summary>
         /// Width for outputs
         /// </summary>
-        [FamilyProperty("OutWidth", "Height", "OutProfile")]
+        [FamilyProperty("OutWidth", "Width", "OutProfile")]
         Length OutWidth { get; }
 
         /// <summary>
         /// Height for outputs
         /// </summary>
-        [FamilyProperty("OutHeight", "Width", "OutProfile")]
+        [FamilyProperty("OutHeight", "Height", "OutProfile")]
         Length OutHeight { get; }
     }
 }

@@ -59,6 +59,20 @@ public sealed class BasicDataTests
     }
 
     [Fact]
+    public void LinearVolumeProfileSidesAreShownUnderTheirOwnNames()
+    {
+        // The shown name is the resource text under the attribute's property name.
+        string ShownName(string property)
+        {
+            var info = typeof(ILinearVolume).GetProperty(property)!;
+            return new ConcurrentResourceManagerProvider().Provide(info).GetString(info.GetCustomAttribute<FamilyPropertyAttribute>()!.PropertyName)!;
+        }
+
+        Assert.Equal("Width", ShownName(nameof(ILinearVolume.InWidth)));
+        Assert.Equal("Height", ShownName(nameof(ILinearVolume.OutHeight)));
+    }
+
+    [Fact]
     public void FacadeComparerFindsEqualAndDifferentFacades()
     {
         var supply = new SystemFacade(new FamilyId(NewObjectId()), "Supply", Red);
