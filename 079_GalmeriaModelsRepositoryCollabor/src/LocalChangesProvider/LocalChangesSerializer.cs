@@ -38,11 +38,10 @@ internal sealed class LocalChangesSerializer : ILocalChangesSerializer
         foreach (var transactionId in transactionIds)
         {
             dataStream.SerializeTransactionId(transactionId);
-            var newIdx = dataStream.Position;
             // The marker records the start of the id just written, not the position after it. That
             // start is the spot to seek back to when this id is rolled back.
             dataStream.SerializePositionMarker(idx);
-            idx = newIdx;
+            idx = dataStream.Position;
         }
     }
 

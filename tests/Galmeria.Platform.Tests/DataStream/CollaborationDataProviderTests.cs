@@ -215,6 +215,23 @@ public sealed class CollaborationDataProviderTests : IDisposable
     }
 
     [Fact]
+    public void RollingBackTheLastOfTwoIdsAddedTogetherKeepsTheFirstInTheFile()
+    {
+        var first = new TransactionId();
+        using (var data = new LocalChangesProjectDataProvider(new ProjectConfiguration(false, _folder, "project.gal"), DataStreamTests.CreateFactory(), new LocalChangesSerializer()))
+        {
+            data.InitializeBlankData();
+            data.AddChanges([first, new TransactionId()]);
+            data.Rollback(1);
+        }
+
+        using var reopened = new LocalChangesProjectDataProvider(new ProjectConfiguration(true, _folder, "project.gal"), DataStreamTests.CreateFactory(), new LocalChangesSerializer());
+        reopened.OpenExistingData();
+        Assert.Equal(1, reopened.LocalChanges.Count);
+        Assert.Equal(first, reopened.LocalChanges[0]);
+    }
+
+    [Fact]
     public void ABackwardReferenceAddedAgainIsKeptWhenTheRepeatedAddIsReverted()
     {
         IObjectStateInternal pipe = new ObjectState(
