@@ -14,8 +14,8 @@ namespace Galmeria.ValueObjectsComparison.Comparators;
 internal sealed class VolumetricFlowPressurePairCollectionComparator : ValueObjectComparatorBase<IReadOnlyList<VolumetricFlowPressurePair>>
 {
     /// <summary>
-    /// Only LogicalAnd is offered for lists of flow-pressure pairs; the equality and ordering
+    /// Only NotSpecified is offered for lists of flow-pressure pairs; the equality and ordering
     /// operators used by scalar quantities are not supported here.
     /// </summary>
-    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.LogicalAnd);
+    public override ConstantList<ComparisonOperator> SupportedOperators { get; } = ConstantList.Create(ComparisonOperator.NotSpecified);
 }

@@ -1,6 +1,7 @@
 using Galmeria.Common.InternationalSystemOfUnits.Access;
 using Galmeria.Common.ValueObjects.Common;
 using Galmeria.CommonValueObjects;
+using Galmeria.HVAC.ValueObjects;
 using Galmeria.ModelsRepository.DataProvider;
 using Galmeria.Platform.Tests.Container;
 using Galmeria.ValueObjectsComparison;
@@ -98,6 +99,16 @@ public sealed class ComparatorsTests
         Assert.Contains(typeof(SpaceVector).ToString(), error.Message);
         Assert.Contains(typeof(IReadOnlyList<Length>).ToString(), error.Message);
         Assert.DoesNotContain(typeof(Length) + ",", error.Message);
+    }
+
+    [Fact]
+    public async Task FlowPressurePairListsHoldUnderTheirOnlyOperator()
+    {
+        await using var root = ContainerTests.Start(new TestLogger());
+        var pairs = Comparator(ContainerTests.Resolve<IConcurrentValueObjectsComparatorsProvider>(root.CreateLifetime()), typeof(IReadOnlyList<VolumetricFlowPressurePair>));
+
+        IReadOnlyList<VolumetricFlowPressurePair> none = [];
+        Assert.True(pairs.IsConditionTrue(pairs.SupportedOperators.Single(), none, none));
     }
 
     [Fact]
