@@ -101,5 +101,14 @@ namespace Galmeria.Studio.Tests.Base
             Assert.Same(copy, copiedChild.Parent);
             Assert.Equal("leaf", copiedChild.Children.Single().Text);
         }
+
+        [Fact]
+        public void ContextMenuCommandItem_AddDropDownItemGivesADropDownEntry()
+        {
+            var menu = new ContextMenuCommandItem();
+
+            Assert.Equal(ContextMenuCommandItemType.DropDownItem, menu.AddDropDownItem("sub").CommandType);
+            Assert.Equal(ContextMenuCommandItemType.MenuItem, menu.AddMenuItem("open").CommandType);
+        }
     }
 }

@@ -266,7 +266,7 @@ namespace Galmeria.Studio.Tree
         {
             return new ContextMenuCommandItem(text, image, clickDelegate)
             {
-                CommandType = ContextMenuCommandItemType.MenuItem,
+                CommandType = ContextMenuCommandItemType.DropDownItem,
                 DisplayStyle = ItemDisplayStyle.ImageAndText,
             };
         }
