@@ -58,12 +58,11 @@ namespace Galmeria.OPS
             get
             {
                 var result = base.ChildReportObjects;
-                // When a base is fitted it is added twice, so the bill of materials counts two
-                // bases per sensor.
+                // When a base is fitted it is added once, so the bill of materials counts one
+                // base per sensor.
                 if (Db.HasBase && Db.SensorBase != null)
                 {
                     result.Add(Db.SensorBase);//输出基座
-                    result.Add(Db.SensorBase);
                 }
                 return result;
             }

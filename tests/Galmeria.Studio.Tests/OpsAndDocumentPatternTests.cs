@@ -1,3 +1,4 @@
+using System.Linq;
 using Galmeria.Data;
 using Galmeria.OPS;
 using Galmeria.OPS.DbObjects;
@@ -29,6 +30,31 @@ namespace Galmeria.Studio.Tests
 
                 // Two equal sources add 10·log10(2), about 3.01 dB.
                 Assert.Equal(93.01, notifier.SoundSum, 2);
+            }));
+        }
+
+        [Fact]
+        public void A_linear_sensor_with_a_base_reports_one_base()
+        {
+            CadShell.Run(studio => CadShell.WithProject(studio, "linearbase", project =>
+            {
+                IDataSource ops = Assert.IsType<OpsDataBase>(((Galmeria.CAE.CaeProject)project.Object).DataBase).DataSource;
+                IDataObject baseRow = ops.DataTypedSources[typeof(OpsFireSensorBase)].AddNewDataObject();
+                var sensorBase = baseRow.LoadObject<OpsFireSensorBase>(true);
+                ops.SaveObject(sensorBase, baseRow.Id);
+                IDataObject row = ops.DataTypedSources[typeof(DbOpsFireLinearSensor)].AddNewDataObject();
+                ops.SaveObject(new DbOpsFireLinearSensor { HasBase = true, SensorBase = sensorBase }, row.Id);
+                ops.AcceptChanges();
+                if (DbOpsFireLinearSensor.EmptyObjRef == null)
+                {
+                    var empty = new DbOpsFireLinearSensor();
+                    empty.SetEmptyObject(empty);
+                }
+
+                var receiver = new OpsLinearSensorReceiver();
+                receiver.DbId = row.Id;
+
+                Assert.Single(receiver.ChildReportObjects.OfType<OpsFireSensorBase>());
             }));
         }
 
