@@ -244,7 +244,7 @@ namespace Galmeria.Electrica {
             {
                 ShortArc = 4.0 * thickness;
             }
-            if (thickness <= 50.0)
+            else if (thickness <= 50.0)
             {
                 double exp = 1.0;
                 double Zr = scsElKzCurrent.Zr;

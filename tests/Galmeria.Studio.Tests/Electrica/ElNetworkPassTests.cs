@@ -157,6 +157,27 @@ namespace Galmeria.Studio.Tests.Electrica
         }
 
         [Fact]
+        public void AnInsulationGapUnder5mmGivesAnArcOf4TimesTheGap()
+        {
+            CadShell.Run(studio =>
+            {
+                AcadNet net = AcadNet.NewNet();
+                CaeFider input, group;
+                ElGroupCable cable = NewPanelNetwork(net, 10, 6, out input, out group);
+                cable.WireCable.IsolationThickness = 1;
+                // The first consumer's own 1 mOhm puts the weakest fault at it, behind the cable.
+                ((ElGroupNetItem)cable.Children[0]).IsNetResistance = true;
+
+                ScsWireCommonModule.NetCalc.CalculateAcadNet(net);
+
+                // The gap is 2 mm, the arc 8 mm, at that fault's current without the arc.
+                double r = 30 + 7.41 * 50 + 1, x = 40 + 0.104 * 50;
+                double ikz = 400 / (Math.Sqrt(3) * Math.Sqrt(r * r + x * x));
+                Assert.Equal(16 * Math.Sqrt(8) / Math.Pow(ikz, 0.85), group.CalcResult.KzResult.Ikz_min_3.Rarc, 6);
+            });
+        }
+
+        [Fact]
         public void TheDemandFactorDoesNotTakeThePowerBelowTheLargestConsumers()
         {
             CadShell.Run(studio =>
