@@ -13,7 +13,7 @@ namespace Galmeria.Studio.Tests
 {
     /// <summary>
     /// 014's power and short-circuit calculation over a panel whose one group feeds one consumer through a 50 m cable,
-    /// and its room prototypes' table file.
+    /// its room prototypes' table file, and the border points of a lighting result's grid.
     /// </summary>
     public class ElectricaCalculationTests
     {
@@ -85,6 +85,41 @@ namespace Galmeria.Studio.Tests
                 double r = 30 + 7.41 * 50 / 2, x = 40 + 0.104 * 50 / 2;
                 Assert.Equal(400 / (Math.Sqrt(3) * Math.Sqrt(r * r + x * x)), group.CalcResult.KzResult.Ikz_min_3.Ikz, 6);
             });
+        }
+
+        private class LpmArea : ILpmArea, IDotFieldSettings
+        {
+            public ScsLumRoomData LumRoomData { get; } = new ScsLumRoomData();
+            public string LpmAreaDescription => "";
+            public double LpmAreaHeight => 3;
+            public double WorkSurfaceHeight { get; set; }
+            public int NStepX => 3;
+            public int NStepY => 3;
+            public double StepX => 1;
+            public double StepY => 1;
+        }
+
+        [Fact]
+        public void TheEndsOfAGridsMiddleColumnAreItsBottomAndTopBorderPoints()
+        {
+            var area = new LpmArea();
+            var data = new LpmResultData { Area = area };
+            var points = new List<AmplitudePoint>();
+            for (int x = 0; x < 3; x++)
+                for (int y = 0; y < 3; y++)
+                {
+                    points.Add(new AmplitudePoint(new Point3d(x, y, 0), 100));
+                    data.Points[new System.Windows.Point(x, y)] = true;
+                }
+            data.ResultPoints = points;
+
+            data.FillIzolineContourPoints(area);
+
+            Func<string, object> border = name => typeof(LpmResultData)
+                .GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(data);
+            // Index 3 is (1, 0), index 5 is (1, 2).
+            Assert.Equal(new[] { points[3] }, border("_borderYBotPoints"));
+            Assert.Equal(new[] { points[5] }, border("_borderYTopPoints"));
         }
 
         [Fact]

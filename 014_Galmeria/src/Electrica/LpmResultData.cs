@@ -736,11 +736,11 @@ namespace Galmeria.Electrica
                     }
                     else if (minusY)
                     {
-                        plusXPoints.Add(pointadd);
+                        minusYPoints.Add(pointadd);
                     }
                     else if (plusY)
                     {
-                        minusYPoints.Add(pointadd);
+                        plusYPoints.Add(pointadd);
                     }
                 }
                 _borderXLeftPoints = minusXPoints;
