@@ -203,14 +203,12 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
     }
 
     /// <summary>
-    /// Depth-first walk up the nesting. Each model is expanded at most once, which stops repeated
-    /// or cyclic models from looping. A later path into an already processed model is not expanded
-    /// again.
+    /// Depth-first walk up the nesting. Each path is expanded on its own, so a model reached along
+    /// several paths is expanded for each of them; a model that a batch's path has already passed
+    /// through (cyclic nesting) is not expanded again, which stops the walk from looping.
     /// </summary>
     private void ProcessModel(IRepositoryReadAccess readAccess, ModelId initialModelId, IReadOnlyList<ProductInstanceId> idsOfCurrentModel, ObjectAccessStrategy accessStrategy, HashSet<ProductInstanceId> result)
     {
-        HashSet<ModelId> processedModels = new();
-
         Stack<(ModelId modelId, IReadOnlyList<ProductInstanceId> ids)> stack = new();
         stack.Push((initialModelId, idsOfCurrentModel));
 
@@ -218,7 +216,7 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
         {
             var (modelId, ids) = stack.Pop();
 
-            if (!processedModels.Add(modelId) || !readAccess.TryGetProduct(modelId, out var nextLevelProduct, ObjectAccessStrategy.Available))
+            if (PathPassesModelTwice(ids[0], modelId) || !readAccess.TryGetProduct(modelId, out var nextLevelProduct, ObjectAccessStrategy.Available))
             {
                 continue;
             }
@@ -255,6 +253,24 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
                 stack.Push((groupingByModelId.Key, groupingByModelId.ToList()));
             }
         }
+    }
+
+    /// <summary>
+    /// True when the model holds more than one element of the id's path (its data object and its
+    /// context steps). The ids of a batch got the same steps on top, so the first shows a cycle.
+    /// </summary>
+    private static bool PathPassesModelTwice(ProductInstanceId id, ModelId modelId)
+    {
+        var count = id.ModelId.Equals(modelId) ? 1 : 0;
+        foreach (var step in id.ContextId.RootPathId.Backward())
+        {
+            if (step.ModelId.Equals(modelId) && ++count > 1)
+            {
+                return true;
+            }
+        }
+
+        return false;
     }
 
     /// <summary>
