@@ -8,9 +8,9 @@ readonly struct LineKey : IEquatable<LineKey>
 {
   readonly Int32 _dxQ;
   readonly Int32 _dyQ;
-  readonly Int32 _offsetQ;
+  readonly Int64 _offsetQ;
 
-  public LineKey(Int32 dxQ, Int32 dyQ, Int32 offsetQ)
+  public LineKey(Int32 dxQ, Int32 dyQ, Int64 offsetQ)
   {
     _dxQ = dxQ;
     _dyQ = dyQ;

@@ -74,7 +74,7 @@ internal readonly struct ProjectedEdge : IEquatable<ProjectedEdge>
         var normalY = normalizedDx;
 
         var constant = -(normalX * a.X + normalY * a.Y); // c = -(n • p₁)
-        var quantizedC = (int)MathF.Round(constant / 1e-07f);
+        var quantizedC = (long)MathF.Round(constant / 1e-07f);
 
         return new LineKey(quantizedDx, quantizedDy, quantizedC);
     }
