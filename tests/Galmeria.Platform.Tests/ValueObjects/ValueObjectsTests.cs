@@ -67,6 +67,13 @@ public class ValueObjectsTests
         Assert.True(P(1, 1, 1).DistanceTo(P(2, 3, 3)).Equals(Distance.CreateOrThrow(M(3)), Distance.Epsilon));
     }
 
+    // 1.09 mm and 1.11 mm lie 0.02 mm apart, within the 0.1 mm epsilon.
+    [Fact]
+    public void PositionsWithinEpsilonAreOneEntryOfASetWithTheEpsilonComparer()
+    {
+        Assert.Single(new HashSet<Position3D>(new PositionWithEpsilonComparer()) { P(0.00109, 0, 0), P(0.00111, 0, 0) });
+    }
+
     [Fact]
     public void TransformationsComposeRightFirst()
     {
