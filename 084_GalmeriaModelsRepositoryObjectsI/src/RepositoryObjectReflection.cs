@@ -128,11 +128,15 @@ internal sealed class RepositoryObjectReflection : IRepositoryObjectReflection
     public void SetReferenceObject<T>(DataReferenceFieldId field, T referencedObject) where T : class, IRepositoryObject =>
         _connection.WriteAccess().SetReferenceId(DataId, field, referencedObject?.Id.DataObjectId!);
 
+    /// <summary>
+    /// The objects that refer to this one hold it, so they are seen in this object's context, also from another
+    /// model, and not inside this object as the objects it refers to are.
+    /// </summary>
     public IEnumerable<T> GetBackwardReferences<T>(DataReferenceFieldId field) where T : class, IRepositoryObject =>
-        GetObjects<T>(_connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable());
+        _connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable().Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ContextId))).ToList();
 
     public IEnumerable<T> GetBackwardReferences<T>(DataReferenceCollectionFieldId field) where T : class, IRepositoryObject =>
-        GetObjects<T>(_connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable());
+        _connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable().Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ContextId))).ToList();
 
     public IEnumerable<T> GetReadOnlyBackwardReferences<T>(DataReferenceFieldId field) where T : class, IReadOnlyRepositoryObject =>
         GetBackwardReferences<T>(field);

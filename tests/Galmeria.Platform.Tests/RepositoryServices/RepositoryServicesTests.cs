@@ -197,6 +197,29 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         });
     }
 
+    // A part placed in two assemblies that both stand in one building is found twice in the building and
+    // twice in the site that holds the building.
+    [Fact]
+    public void InstanceIdsInAllContextsFollowEveryPathThroughAProductNestedTwice()
+    {
+        ProductInstanceId pipeInPart = default;
+        Execute(access =>
+        {
+            var part = access.NewProduct();
+            pipeInPart = part.NewProductInstance(access.NewProduct()).Id;
+            var (left, right, building) = (access.NewProduct(), access.NewProduct(), access.NewProduct());
+            left.NewProductInstance(part);
+            right.NewProductInstance(part);
+            building.NewProductInstance(left);
+            building.NewProductInstance(right);
+            access.NewProduct().NewProductInstance(building);
+        });
+
+        var provider = ContainerTests.Resolve<IConcurrentBackwardReferenceProvider>(_project);
+        using var connection = _repository.ReadConnection(true);
+        Assert.Equal(7, provider.GetInstanceIdsInAllContexts([pipeInPart], connection).Count);
+    }
+
     // 037's transformer places the assembly's instance in the building apart from the assembly's own
     // placement (10, 0, 0); cleared, the instance stands where the assembly stands again.
     [Fact]
