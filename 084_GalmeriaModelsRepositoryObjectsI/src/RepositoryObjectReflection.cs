@@ -57,6 +57,13 @@ internal sealed class RepositoryObjectReflection : IRepositoryObjectReflection
     private IEnumerable<T> GetObjectsInOwnContext<T>(IEnumerable<RepositoryObjectId> ids) where T : class, IRepositoryObject =>
         ids.Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ToContextId()))).ToList();
 
+    /// <summary>
+    /// The objects that refer to this one hold it, so they are seen in this object's context, also from another
+    /// model, and not inside this object as the objects it refers to are.
+    /// </summary>
+    private IEnumerable<T> GetObjectsInThisContext<T>(IEnumerable<RepositoryObjectId> ids) where T : class, IRepositoryObject =>
+        ids.Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ContextId))).ToList();
+
     #region Values and instance values
 
     public TValue GetValue<TValue>(DataValueFieldId field) => _connection.ReadAccess().GetValue<TValue>(DataId, field);
@@ -128,15 +135,11 @@ internal sealed class RepositoryObjectReflection : IRepositoryObjectReflection
     public void SetReferenceObject<T>(DataReferenceFieldId field, T referencedObject) where T : class, IRepositoryObject =>
         _connection.WriteAccess().SetReferenceId(DataId, field, referencedObject?.Id.DataObjectId!);
 
-    /// <summary>
-    /// The objects that refer to this one hold it, so they are seen in this object's context, also from another
-    /// model, and not inside this object as the objects it refers to are.
-    /// </summary>
     public IEnumerable<T> GetBackwardReferences<T>(DataReferenceFieldId field) where T : class, IRepositoryObject =>
-        _connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable().Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ContextId))).ToList();
+        GetObjectsInThisContext<T>(_connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable());
 
     public IEnumerable<T> GetBackwardReferences<T>(DataReferenceCollectionFieldId field) where T : class, IRepositoryObject =>
-        _connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable().Select(id => _connection.GetObject<T>(new InstanceId(id, Id.ContextId))).ToList();
+        GetObjectsInThisContext<T>(_connection.ReadAccess().GetBackwardReferenceIds(DataId, field).AsEnumerable());
 
     public IEnumerable<T> GetReadOnlyBackwardReferences<T>(DataReferenceFieldId field) where T : class, IReadOnlyRepositoryObject =>
         GetBackwardReferences<T>(field);
