@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using Galmeria.Common.InternationalSystemOfUnits;
-using Galmeria.Common.InternationalSystemOfUnits.Access;
-using Galmeria.Extensions;
 
 namespace Galmeria.Common.ValueObjects.Common
 {
