@@ -383,7 +383,7 @@ namespace Galmeria.Studio
 		private bool IsComplex(Type type)
 		{
 			// A nullable value is written as its underlying type is.
-			if (Nullable.GetUnderlyingType(type) != null) type = Nullable.GetUnderlyingType(type);
+			type = Nullable.GetUnderlyingType(type) ?? type;
 			if (type == typeof(string)) return false;
 			if (type.IsEnum) return false;
 			// Decimal, DateTime and Guid are written as text like the primitives; other structs
