@@ -15,6 +15,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
         private PropertyGridView _propertyGrid = new PropertyGridView() { IsOnTab = false, Name = "_defaultGrid" };
         private TabControl _tabControl = new TabControl();
         object _currentObject;
+        Galmeria.Studio.Forms.PropertyGridValueChangedEventHandler _propertyValueChanged;
         /// <summary>
         /// Shows one plain grid, or a tab control with one grid per tab, and remembers the selected
         /// tab per object type.
@@ -91,8 +92,8 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             FillTabControl(tabs, selectedItem);
             FillObjectsTabControl(tabsObjects);
 
-            // The first tab supplies the main grid, so refresh and event wiring go to it. This
-            // assumes at least one tab was added.
+            // The first tab supplies the main grid, so refresh goes to it. This assumes at least
+            // one tab was added.
             _mainPropertyGrid = FindInVisualTreeDown((TabControl.Items[0] as TabItem).Content as DependencyObject, typeof(PropertyGridView)) as PropertyGridView
                 ?? ((TabControl.Items[0] as TabItem).Content is PropertyGridTabView ? ((PropertyGridTabView)(TabControl.Items[0] as TabItem).Content)._mainPropertyGrid : null);
             // The old index is restored only if it still fits the new tab count. For example,
@@ -290,6 +291,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
                 TabItem tabItem = new TabItem() { Header = name };
                 // The index-based names keep the grids' element names unique within this control.
                 PropertyGridView pGrid = new PropertyGridView() { PropertyTab = tabName, IsOnTab = true, IsReadOnly = IsReadOnly, Name = "_propertyGrid" + i };
+                pGrid.PropertyValueChanged += _propertyValueChanged;
                 if (selectedItem is object[])
                 {
                     if (typeDescriptor == null)
@@ -347,6 +349,7 @@ namespace Galmeria.Studio.WPF.PropertyGrid
                     pGridTab.SelectObjects(pair.Value.ToArray(), typeDescriptor);
                 }
                 pGridTab.PropertyGrid.CreateToolbarItems(_currentObject);
+                pGridTab.PropertyValueChanged += _propertyValueChanged;
                 tabItem.Content = pGridTab;
                 TabControl.Items.Add(tabItem);
                 i++;
@@ -368,14 +371,12 @@ namespace Galmeria.Studio.WPF.PropertyGrid
 
         public event Galmeria.Studio.Forms.PropertyGridValueChangedEventHandler PropertyValueChanged
         {
-            // Handlers attach only to grids that exist now. Grids built by a later Select do not
-            // receive them.
+            // Handlers attach to the plain grid and the tab grids that exist now, and are kept so
+            // that the grids built by a later Select receive them too.
             add
             {
-                if (_mainPropertyGrid != null && Content == PropertyGrid)
-                {
-                    _mainPropertyGrid.PropertyValueChanged += value;
-                }
+                _propertyValueChanged += value;
+                PropertyGrid.PropertyValueChanged += value;
                 // Each tab's first IPropertyGridControl is found through the visual tree. Tabs
                 // whose content is not yet laid out may be found only when the content itself
                 // matches.
@@ -391,10 +392,8 @@ namespace Galmeria.Studio.WPF.PropertyGrid
             }
             remove
             {
-                if (_mainPropertyGrid != null && Content == PropertyGrid)
-                {
-                    _mainPropertyGrid.PropertyValueChanged -= value;
-                }
+                _propertyValueChanged -= value;
+                PropertyGrid.PropertyValueChanged -= value;
                 foreach (Object item in TabControl.Items)
                 {
                     Galmeria.Studio.Forms.IPropertyGridControl grid = FindInVisualTreeDown((item as TabItem).Content as DependencyObject, typeof(Galmeria.Studio.Forms.IPropertyGridControl))
