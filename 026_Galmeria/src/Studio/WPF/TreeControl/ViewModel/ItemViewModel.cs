@@ -169,8 +169,18 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 return;
             CategoryChangedWeakEventManager.AddListener(Item, this);
             PropertyChangedWeakEventManager.AddListener(Item, this);
-            _treeControl.FilterVisibilityChanged += (s, e) => OnPropertyChanged("IsVisible");
-            _treeControl.FilterChanged += (s, e) => OnPropertyChanged("IsFiltered");
+            _treeControl.FilterVisibilityChanged += TreeControlFilterVisibilityChanged;
+            _treeControl.FilterChanged += TreeControlFilterChanged;
+        }
+
+        private void TreeControlFilterVisibilityChanged(object sender, EventArgs e)
+        {
+            OnPropertyChanged("IsVisible");
+        }
+
+        private void TreeControlFilterChanged(object sender, EventArgs e)
+        {
+            OnPropertyChanged("IsFiltered");
         }
 
         protected internal virtual void UnsubscribeEvent()
@@ -179,6 +189,8 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                 return;
             CategoryChangedWeakEventManager.RemoveListener(Item, this);
             PropertyChangedWeakEventManager.RemoveListener(Item, this);
+            _treeControl.FilterVisibilityChanged -= TreeControlFilterVisibilityChanged;
+            _treeControl.FilterChanged -= TreeControlFilterChanged;
         }
         #endregion
 
