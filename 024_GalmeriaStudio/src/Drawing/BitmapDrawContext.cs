@@ -118,7 +118,7 @@ namespace Galmeria.Studio.Drawing
                                         PointF addShift)
         {
             SizeF textSize = MeasureString(text, fontName, fontHeight);
-            var textRect = new System.Windows.Rect(new System.Windows.Point(pos.X, pos.Y),
+            var textRect = new System.Windows.Rect(new System.Windows.Point(pos.X + addShift.X, pos.Y + addShift.Y),
                                                    new System.Windows.Size(textSize.Width, textSize.Height));
             var typeface = new Media.Typeface(fontName);
 
