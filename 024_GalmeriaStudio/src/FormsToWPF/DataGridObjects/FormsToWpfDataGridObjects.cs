@@ -22,10 +22,26 @@ namespace Galmeria.Studio.FormsToWPF.DataGridObjects
     /// </summary>
     public class FormsToWpfDataGridObjects : System.Windows.Forms.UserControl
     {
-        public AddItemFunc AddItem;
-        public RemoveItemFunc OnRemoveItem;
-        public ConfirmRemoveItemFunc OnConfirmRemove;
-        public ShowPropertyFunc ShowProperty;
+        public AddItemFunc AddItem
+        {
+            get { return _dataGridObjects.AddItem; }
+            set { _dataGridObjects.AddItem = value; }
+        }
+        public RemoveItemFunc OnRemoveItem
+        {
+            get { return _dataGridObjects.OnRemoveItem; }
+            set { _dataGridObjects.OnRemoveItem = value; }
+        }
+        public ConfirmRemoveItemFunc OnConfirmRemove
+        {
+            get { return _dataGridObjects.OnConfirmRemove; }
+            set { _dataGridObjects.OnConfirmRemove = value; }
+        }
+        public ShowPropertyFunc ShowProperty
+        {
+            get { return _dataGridObjects.ShowProperty; }
+            set { _dataGridObjects.ShowProperty = value; }
+        }
         
 
         /// <summary>
