@@ -95,9 +95,13 @@ internal sealed class ConcurrentBackwardReferenceProvider : IConcurrentBackwardR
 
         while (instanceIdsToProcess.TryDequeue(out var instanceId))
         {
-            // The owning product is fetched excluding deprecated ones. A miss leaves it null and
-            // the guard below throws instead of silently ending the walk.
-            access.TryGetProduct(instanceId.TopObjectId.ModelId, out var nextLevelProduct, ObjectAccessStrategy.Available);
+            // The owning product is fetched excluding deprecated ones. A miss (a deprecated owner)
+            // ends this path: the id is yielded and nested no further, as in ProcessModel.
+            if (!access.TryGetProduct(instanceId.TopObjectId.ModelId, out var nextLevelProduct, ObjectAccessStrategy.Available))
+            {
+                yield return instanceId;
+                continue;
+            }
 
             Guard.ThrowIf.Variable.IsNull(nextLevelProduct, nameof(nextLevelProduct));
 

@@ -220,6 +220,25 @@ public sealed class RepositoryServicesTests : Xunit.IAsyncLifetime
         Assert.Equal(7, provider.GetInstanceIdsInAllContexts([pipeInPart], connection).Count);
     }
 
+    // A part placed in a deprecated assembly has that one context; the walk ends there without a throw.
+    [Fact]
+    public void AllContextsOfAProductPlacedInADeprecatedProductEndAtIt()
+    {
+        ModelId partId = default;
+        Execute(access =>
+        {
+            var (part, assembly) = (access.NewProduct(), access.NewProduct());
+            assembly.NewProductInstance(part);
+            Assert.True(assembly.TryAddPredefinedFamily<IDeprecatedObject>(out _));
+            partId = part.ProductId;
+        });
+
+        var provider = ContainerTests.Resolve<IConcurrentBackwardReferenceProvider>(_project);
+        using var connection = _repository.ReadConnection(true);
+        Assert.True(connection.TryGetProduct(partId, out var read));
+        Assert.Single(provider.GetAllContextsOfProduct(read, connection, ObjectAccessStrategy.Any));
+    }
+
     // 037's transformer places the assembly's instance in the building apart from the assembly's own
     // placement (10, 0, 0); cleared, the instance stands where the assembly stands again.
     [Fact]
