@@ -78,12 +78,11 @@ internal sealed class HiddenLineRemover2
 
         var results = new ConcurrentBag<Segment>();
 
-        var d = _occlusionDetector as TriangleLineOcclusionDetector;
         var bagContext = results;
-        // This throws if the detector is not a TriangleLineOcclusionDetector. Segments are
+        // Called through the interface, so any detector the constructor takes serves. Segments are
         // collected in a concurrent bag because the handler may be called from several threads, so
         // result order is not fixed.
-        d!.TestOcclusion<ConcurrentBag<Segment>>(
+        _occlusionDetector.TestOcclusion<ConcurrentBag<Segment>>(
             intersections,
             viewDirection,
             handler: (ctx, seg) => ctx.Add(seg),
