@@ -725,9 +725,12 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 
 	/// <summary>
 	/// The cross product of (b - a) and (c - a) is near zero when c is on the line through a and b.
+	/// Its rounding grows with the size of the points and the lengths, so the 1e-7 tolerance is
+	/// scaled by both (and is never below 1e-7).
 	/// </summary>
 	private static bool IsCollinearPoint(Vector2 a, Vector2 b, Vector2 c) =>
-		Math.Abs(((b.X - a.X) * (c.Y - a.Y)) - ((b.Y - a.Y) * (c.X - a.X))) < 1e-7f;
+		Math.Abs(((b.X - a.X) * (c.Y - a.Y)) - ((b.Y - a.Y) * (c.X - a.X))) < 1e-7f * MathF.Max(1f,
+			MathF.Max(a.Length(), MathF.Max(b.Length(), c.Length())) * (Vector2.Distance(a, b) + Vector2.Distance(a, c)));
 
 	private static float GetSegmentParameter(Vector2 start, Vector2 end, Vector2 point)
 	{

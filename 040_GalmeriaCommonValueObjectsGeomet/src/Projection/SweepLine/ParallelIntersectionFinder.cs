@@ -687,9 +687,11 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder
 
     private static bool IsCollinearPoint(Vector2 a, Vector2 b, Vector2 c)
     {
-        // This is the 2D cross product of AB and AC. Because it is not normalised, the 1e-7
-        // tolerance becomes stricter, relative to distance, as segments get longer.
-        return Math.Abs((b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X)) < 1e-7f;
+        // This is the 2D cross product of AB and AC. Its rounding grows with the size of the
+        // points and the lengths of AB and AC, so the 1e-7 tolerance is scaled by both (and is
+        // never below 1e-7).
+        var scale = MathF.Max(a.Length(), MathF.Max(b.Length(), c.Length())) * (Vector2.Distance(a, b) + Vector2.Distance(a, c));
+        return Math.Abs((b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X)) < 1e-7f * MathF.Max(1f, scale);
     }
 
     private static float GetSegmentParameter(Vector2 start, Vector2 end, Vector2 point)
