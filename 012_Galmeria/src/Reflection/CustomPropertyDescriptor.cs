@@ -170,7 +170,7 @@ namespace Galmeria.Reflection
             try
             {
                 // Updates are stopped while the value is written and saved. Exceptions from
-                // setting or saving are swallowed, so BeginUpdate and OnValueChanged always run.
+                // setting or saving reach the caller; BeginUpdate still runs, OnValueChanged does not.
                 item.StopUpdate();
                 // GetValue hands nested items to the grid wrapped in an ObjectTypeDescriptor. Here
                 // the wrapper is unwrapped so the property receives the item itself.
@@ -187,8 +187,10 @@ namespace Galmeria.Reflection
                 // The object is saved after every single value change.
                 item.SaveObject(item.Object); // грозная спасательная операция.
             }
-            catch { }
-            item.BeginUpdate();
+            finally
+            {
+                item.BeginUpdate();
+            }
             OnValueChanged(component, System.EventArgs.Empty);
         }
 

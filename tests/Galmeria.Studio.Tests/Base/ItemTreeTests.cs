@@ -41,6 +41,12 @@ namespace Galmeria.Studio.Tests.Base
             public string NotShown { get; set; }
         }
 
+        public class Valve
+        {
+            [Property(Text = "Ход")]
+            public int Stroke { get => 0; set => throw new System.ArgumentOutOfRangeException(nameof(value)); }
+        }
+
         public ItemTreeTests()
         {
             StudioPlatform.EnsureRegistered();
@@ -82,6 +88,15 @@ namespace Galmeria.Studio.Tests.Base
 
             Assert.True(pump.IsControlled);
             Assert.Contains(descriptor.GetProperties().Cast<PropertyDescriptor>(), p => p.Name == "Frequency");
+        }
+
+        [Fact]
+        public void PropertyGrid_SetValueLetsTheSettersErrorReachTheGrid()
+        {
+            var descriptor = new ObjectTypeDescriptor(new Valve());
+            var stroke = Find(descriptor.GetProperties(), "Stroke");
+
+            Assert.ThrowsAny<System.Exception>(() => stroke.SetValue(descriptor.GetPropertyOwner(stroke), 5));
         }
 
         [Fact]
