@@ -28,8 +28,8 @@ namespace Galmeria.Studio.Solution
 		}
 
 		/// <summary>
-		/// If creating the project throws, an opened workspace is closed without saving so no
-		/// half-made workspace stays open; the exception is not rethrown.
+		/// If creating the project throws, an opened workspace is saved and closed so no
+		/// half-made workspace stays open; the exception is rethrown to the caller.
 		/// </summary>
 		public void Do()
 		{
@@ -43,7 +43,8 @@ namespace Galmeria.Studio.Solution
 			catch (Exception)
 			{
 				if (Studio.Instance.Workspace.IsOpened)
-					Studio.Instance.Workspace.CloseNoSave();
+					Studio.Instance.Workspace.Close();
+				throw;
 			}
 		}
 
