@@ -35,9 +35,9 @@ namespace Galmeria.Studio.WPF.TreeControl
 		{
 			ItemViewModel model = ItemViewModel.CreateItemViewModel(root, treeControl);
 			model.BuildViewModel();
-			// With ascending sort, a composite root is placed in sorted position and not appended.
-			// Other roots are always appended.
-			if (treeControl.Sorting == SortOrder.ASCENDING)
+			// With ascending or descending sort, a composite root is placed in sorted position and
+			// not appended. Other roots are always appended.
+			if (treeControl.Sorting == SortOrder.ASCENDING || treeControl.Sorting == SortOrder.DESCENDING)
 				if (model is ItemCompositeViewModel)
 				{
 					(model as ItemCompositeViewModel).AddNodeToCollection(this, model);

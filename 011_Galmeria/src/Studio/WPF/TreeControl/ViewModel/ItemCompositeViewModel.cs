@@ -531,8 +531,8 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
         public void AddNodeToCollection(IList<ItemViewModel> collection, ItemViewModel node)
         {
             // Categories are always placed by comparison, whatever the tree's Sorting; items are
-            // placed that way when the tree sorts ascending or their parent is sorted.
-            if (this.OwnerTreeControl.Sorting == SortOrder.ASCENDING ||
+            // placed that way when the tree sorts ascending or descending or their parent is sorted.
+            if (this.OwnerTreeControl.Sorting == SortOrder.ASCENDING || this.OwnerTreeControl.Sorting == SortOrder.DESCENDING ||
                 node is Category ||
                 (node.GetItem().Parent != null && node.GetItem().Parent.IsSorted))
             {
@@ -542,7 +542,7 @@ namespace Galmeria.Studio.WPF.TreeControl.ViewModel
                     int cmp;
                     // With no TableSorter, the comparison falls back from ItemSorter to
                     // NodeTextSorter to string.Compare on Text. A node goes after every entry that
-                    // compares equal or lower, so equal entries keep their arrival order; for
+                    // compares equal or lower (descending: equal or higher), so equal entries keep their arrival order; for
                     // example, with texts "a", "b", "b", "c", a new "b" lands at index 3.
                     if (this.OwnerTreeControl.TableSorter == null)
                         cmp = this.OwnerTreeControl.ItemSorter == null ? this.OwnerTreeControl.NodeTextSorter == null ? string.Compare(item.Text, node.Text) : this.OwnerTreeControl.NodeTextSorter.Compare(item.Text, node.Text) : this.OwnerTreeControl.ItemSorter.Compare(item.GetItem(), node.GetItem());
