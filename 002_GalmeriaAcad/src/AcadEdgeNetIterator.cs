@@ -9,8 +9,6 @@ namespace Galmeria.Acad
     /// </summary>
     public class AcadEdgeNetIterator : DfsIterator
     {
-        private IEdgeCreator _edgeCreator;
-
         // сеть, используемая для обхода
         protected AcadNet _AcadNet;
         protected IEdgeCreator _EdgeCreator;
@@ -19,15 +17,15 @@ namespace Galmeria.Acad
         {
             _AcadNet = acadNet;
 
-            // A null creator falls back to the default EdgeCreator; the EdgeCreator property uses
-            // another field and does not affect the walk.
+            // A null creator falls back to the default EdgeCreator; the EdgeCreator property reads
+            // and replaces the creator that the walk uses.
             _EdgeCreator = (edgeCreator == null) ? new EdgeCreator() : edgeCreator;
         }
 
         public IEdgeCreator EdgeCreator
         {
-            get { return _edgeCreator; }
-            set { _edgeCreator = value; }
+            get { return _EdgeCreator; }
+            set { _EdgeCreator = value; }
         }
 
         #region AcadEdgeNetIterator members

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Galmeria.Acad;
+using Galmeria.Common.Nets;
 using Galmeria.ComplexElemLib;
 using Galmeria.Data;
 using Galmeria.Studio.Tests.Cad;
@@ -107,6 +108,38 @@ namespace Galmeria.Studio.Tests
             unit.OnFree();
 
             Assert.False(part.Freed);
+        }
+
+        private class EdgeWalk : AcadEdgeNetIterator
+        {
+            public EdgeWalk() : base(null, null) { }
+
+            public void Run(Node joint)
+            {
+                Node.resetIterMarkers();
+                Start(joint);
+            }
+        }
+
+        private class MarkedEdge : Edge { }
+
+        private class MarkedEdgeCreator : IEdgeCreator
+        {
+            public IEdge Create() { return new MarkedEdge(); }
+        }
+
+        [Fact]
+        public void AnEdgeCreatorSetOnTheIteratorMakesTheEdgesOfTheWalk()
+        {
+            var a = new AcadJointVirtual();
+            var segment = new AcadTraceVirtual();
+            segment.Nodes.Add(a);
+            segment.Nodes.Add(new AcadJointVirtual());
+            var walk = new EdgeWalk { EdgeCreator = new MarkedEdgeCreator() };
+
+            walk.Run(a);
+
+            Assert.IsType<MarkedEdge>(Assert.Single(a.Edges));
         }
     }
 }
