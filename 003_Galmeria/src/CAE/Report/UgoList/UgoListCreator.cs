@@ -64,7 +64,7 @@ namespace Galmeria.CAE.Report.UgoList
 
         /// <summary>
         /// Row blocks are built in unscaled coordinates from the header's NEXT widget, then each
-        /// accepted row is scaled and moved about the insertion point.
+        /// row is scaled and moved about the insertion point.
         /// </summary>
         private void Draw(List<UgoDataRow> rows, Point3d point, double scaleCoef, string blockFileName)
         {
@@ -157,19 +157,17 @@ namespace Galmeria.CAE.Report.UgoList
                 // Rows grow downward, so the shift is negative.
                 yShift = -fullHeight;
 
-                // A row whose symbol cannot be made gets no borders and does not advance the Y
-                // position, so the next row is placed over it.
-                if (this.MakeUgo(point, nextInsertionPoint, scaleCoef, base1Widget, textWidget, row, yShift))
-                {
-                    prevRowBlock.MakeLine(new Point3d(0, 0, 0), new Point3d(0, yShift, 0), 0, 0);
-                    prevRowBlock.MakeLine(new Point3d(base1PosX - nextX, 0, 0), new Point3d(base1PosX - nextX, yShift, 0), 0, 0);
-                    prevRowBlock.MakeLine(new Point3d(base2PosX - nextX, 0, 0), new Point3d(base2PosX - nextX, yShift, 0), 0, 0);
-                    nextInsertionPoint.Y += yShift;
-                    prevRowBlock.SetScale(scaleCoef, scaleCoef);
-                    // Moves the row so its offset from the insertion point is multiplied by the
-                    // scale, matching the scaled header.
-                    prevRowBlock.Position = point + (prevRowBlock.Position - point) * scaleCoef;
-                }
+                // A row whose symbol cannot be made still gets its borders, scale and place, with
+                // its symbol cell left empty, so the next row goes below it.
+                this.MakeUgo(point, nextInsertionPoint, scaleCoef, base1Widget, textWidget, row, yShift);
+                prevRowBlock.MakeLine(new Point3d(0, 0, 0), new Point3d(0, yShift, 0), 0, 0);
+                prevRowBlock.MakeLine(new Point3d(base1PosX - nextX, 0, 0), new Point3d(base1PosX - nextX, yShift, 0), 0, 0);
+                prevRowBlock.MakeLine(new Point3d(base2PosX - nextX, 0, 0), new Point3d(base2PosX - nextX, yShift, 0), 0, 0);
+                nextInsertionPoint.Y += yShift;
+                prevRowBlock.SetScale(scaleCoef, scaleCoef);
+                // Moves the row so its offset from the insertion point is multiplied by the
+                // scale, matching the scaled header.
+                prevRowBlock.Position = point + (prevRowBlock.Position - point) * scaleCoef;
             }
 
             // With no rows created there is no block to close with a bottom line.
