@@ -222,8 +222,8 @@ namespace Galmeria.Data
         }
 
         /// <summary>
-        /// Every failure is swallowed, so a bad file or a source that fails to open ends the load
-        /// quietly and keeps whatever was added before it.
+        /// A bad file or a source that fails to open ends the load with its exception, which goes
+        /// on to the caller; whatever was added before it is kept.
         /// </summary>
         void Deserialize(XmlReader reader)
         {
@@ -245,7 +245,7 @@ namespace Galmeria.Data
                 Name = root.GetAttribute("Name");
                 Text = root.GetAttribute("Text");
                 // Casting each child to XmlElement means a comment or text node in the root
-                // throws, and the catch below ends the whole load there.
+                // throws, which ends the whole load there.
                 foreach (XmlElement source in root)
                 {
                     string text = source.GetAttribute("Text");
@@ -266,8 +266,9 @@ namespace Galmeria.Data
                     }
                 }
             }
-            catch
+            finally
             {
+                reader.Close();
             }
         }
 

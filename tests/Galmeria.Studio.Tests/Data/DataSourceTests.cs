@@ -145,6 +145,24 @@ namespace Galmeria.Studio.Tests.Data
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void A_malformed_list_of_databases_fails_the_open_instead_of_loading_nothing()
+        {
+            Shell.StudioShell.Run(studio =>
+            {
+                string config = Path.Combine(Directory.CreateDirectory(studio.Directories.LocalUserSettings).FullName, "DataBase.config");
+                File.WriteAllText(config, "<DataBase Name=");
+                try
+                {
+                    Assert.ThrowsAny<System.Xml.XmlException>(() => DataModelCreator.CreateDataBase(AddIn.DataModel).Open());
+                }
+                finally
+                {
+                    File.Delete(config);
+                }
+            });
+        }
     }
 
     public class CeCatalogTests
