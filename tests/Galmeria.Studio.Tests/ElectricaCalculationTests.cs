@@ -123,6 +123,28 @@ namespace Galmeria.Studio.Tests
         }
 
         [Fact]
+        public void WithIsolinesDrawnToTheContourTheTopAndBottomRowsStillCrossBetweenTheirPoints()
+        {
+            var area = new LpmArea();
+            var data = new LpmResultData { Area = area, DrawIsolinesToContour = true };
+            var points = new List<AmplitudePoint>();
+            for (int x = 0; x < 3; x++)
+                for (int y = 0; y < 3; y++)
+                {
+                    points.Add(new AmplitudePoint(new Point3d(x, y, 0), x == 1 ? 300 : 100));
+                    data.Points[new System.Windows.Point(x, y)] = true;
+                }
+            data.ResultPoints = points;
+            data.FillIzolineContourPoints(area);
+
+            List<System.Windows.Point> crossings = data.GetIsoLinePoints(200, area);
+
+            foreach (double x in new[] { 0.5, 1.5 })
+                foreach (double y in new[] { 0.0, 2.0 })
+                    Assert.Contains(new System.Windows.Point(x, y), crossings);
+        }
+
+        [Fact]
         public void ARoomPrototypesLedAndLampNormsBothComeBackFromItsFile()
         {
             string file = Path.GetTempFileName();

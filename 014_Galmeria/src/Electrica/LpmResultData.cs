@@ -337,13 +337,13 @@ namespace Galmeria.Electrica
                     else if (_borderYTopPoints.Contains(pnt))
                     {
                         dots.Insert(i, new AmplitudePoint(
-                            new Point3d(pnt.Point.X - 1, pnt.Point.Y, 0), -1));
+                            new Point3d(pnt.Point.X, pnt.Point.Y + 1, 0), -1));
                         i++;
                     }
                     else if (_borderYBotPoints.Contains(pnt))
                     {
                         dots.Insert(i + 1, new AmplitudePoint(
-                            new Point3d(pnt.Point.X - 1, pnt.Point.Y, 0), -1));
+                            new Point3d(pnt.Point.X, pnt.Point.Y - 1, 0), -1));
                         i++;
                     }
                 }
