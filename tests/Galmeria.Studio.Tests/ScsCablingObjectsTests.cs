@@ -64,5 +64,24 @@ namespace Galmeria.Studio.Tests
                 }
             });
         }
+
+        [Fact]
+        public void AControlPortRoutedAgainKeepsItsCableOnlyOnTheTracesOfItsLastRoute()
+        {
+            CadShell.Run(studio =>
+            {
+                var port = new ElControlPort();
+                var traces = new[] { new ScsTrace(), new ScsTrace() };
+                var route = typeof(ScsControlCableMaster).GetMethod("AutoRouteWay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                foreach (ScsTrace trace in traces)
+                {
+                    var way = new Galmeria.Common.Nets.DijkstraShotestWay();
+                    way.bridges.Add(new Galmeria.Common.Nets.DijkstraTraceBridge { segment = new ScsTraceSegment { RealTrace = trace } });
+                    route.Invoke(ScsWireCommonModule.ControlCableMaster, new object[] { port, way });
+                }
+                Assert.Empty(traces[0].RouteCables);
+                Assert.Single(traces[1].RouteCables);
+            });
+        }
     }
 }

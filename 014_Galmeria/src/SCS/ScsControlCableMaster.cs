@@ -350,6 +350,9 @@ namespace Galmeria.SCS
 					DijkstraResult result = net.DijkstraAlgorithm.DoDijkstra( joint );
 					foreach ( var port in kvp.Value )
 					{
+						// The cables of the route found from the previous joint come off its traces.
+						foreach ( var seg in port.TraceList )
+							( seg.RealTrace as IScsWireTraceSegment )?.RouteCables.RemoveAll( port.CableSegList.Contains );
 						port.TraceList.Clear();
 
 						// длина
@@ -397,6 +400,9 @@ namespace Galmeria.SCS
 
 		void AutoRouteWay( ElControlPort port, DijkstraShotestWay way )
 		{
+			// The cables of the route this one replaces come off its traces.
+			foreach ( var seg in port.TraceList )
+				( seg.RealTrace as IScsWireTraceSegment )?.RouteCables.RemoveAll( port.CableSegList.Contains );
 			port.TraceList.Clear();
 			port.CableSegList.Clear();
 			double dist = 0;
