@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using Object = System.Object;
 using System.Reflection;
@@ -151,11 +152,12 @@ namespace Galmeria.DocumentReport
 
         /// <summary>
         /// Runs after all rows are added, because a span can reach rows that did not yet exist when
-        /// the start cell was written.
+        /// the start cell was written. The spans are merged from the rightmost start column on: a
+        /// merge shifts the column indexes of the cells to its right in Word, never those to its left.
         /// </summary>
         private void MergeCells()
         {
-            foreach (KeyValuePair<Coord, Coord> cellPair in _cellCordToMerge)
+            foreach (KeyValuePair<Coord, Coord> cellPair in _cellCordToMerge.OrderByDescending(pair => pair.Key.Col))
             {
                 int startRow = cellPair.Key.Row;
                 int startCol = cellPair.Key.Col;
