@@ -159,11 +159,12 @@ namespace DataBaseConverter
             sqlCeDataAdapter.Fill(destDataSet, tableName);
 
             // GetChanges returns null when the source table has no rows, so an empty table
-            // merges nothing.
+            // merges nothing. The destination's schema is kept: a value whose type differs from
+            // its column's (a small integer, a date) is converted to the column's type.
             DataSet dataSetDiff = dataSet.GetChanges();
             if (null != dataSetDiff)
             {
-                destDataSet.Merge(dataSetDiff);
+                destDataSet.Merge(dataSetDiff, false, MissingSchemaAction.Ignore);
             }
 
             // Only rows in the Added state reach the database here, through the generated
@@ -261,6 +262,25 @@ namespace DataBaseConverter
             else if (adoxCol.Type == DataTypeEnum.adDouble)
             {
                 result.Type = SqlDbType.Float;
+            }
+            // The other types of an Access file take the column types the data library gives
+            // their values in an .sdf: whole numbers int, other numbers float, binary data image,
+            // dates and the rest text.
+            else if (adoxCol.Type == DataTypeEnum.adSmallInt || adoxCol.Type == DataTypeEnum.adUnsignedTinyInt)
+            {
+                result.Type = SqlDbType.Int;
+            }
+            else if (adoxCol.Type == DataTypeEnum.adSingle || adoxCol.Type == DataTypeEnum.adCurrency || adoxCol.Type == DataTypeEnum.adNumeric)
+            {
+                result.Type = SqlDbType.Float;
+            }
+            else if (adoxCol.Type == DataTypeEnum.adVarBinary || adoxCol.Type == DataTypeEnum.adLongVarBinary)
+            {
+                result.Type = SqlDbType.Image;
+            }
+            else if (adoxCol.Type == DataTypeEnum.adDate || adoxCol.Type == DataTypeEnum.adWChar || adoxCol.Type == DataTypeEnum.adGUID)
+            {
+                result.Type = SqlDbType.NText;
             }
 
             if (adoxCol.Properties["Default"] != null)

@@ -11,11 +11,21 @@ namespace ADOX
     public enum DataTypeEnum
     {
         adEmpty = 0,
+        adSmallInt = 2,
         adInteger = 3,
+        adSingle = 4,
         adDouble = 5,
+        adCurrency = 6,
+        adDate = 7,
         adBoolean = 11,
+        adUnsignedTinyInt = 17,
+        adGUID = 72,
+        adWChar = 130,
+        adNumeric = 131,
         adVarWChar = 202,
-        adLongVarWChar = 203
+        adLongVarWChar = 203,
+        adVarBinary = 204,
+        adLongVarBinary = 205
     }
 
     public class Property

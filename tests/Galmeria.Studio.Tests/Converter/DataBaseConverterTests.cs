@@ -110,5 +110,51 @@ namespace Galmeria.Studio.Tests.Converter
                 File.Delete(sdf);
             }
         }
+
+        [Fact]
+        public void Small_integer_currency_and_date_columns_are_converted_with_their_values()
+        {
+            var sdf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf");
+            var connectionString = string.Format("Data Source='{0}'", sdf);
+            try
+            {
+                using (var engine = new SqlCeEngine(connectionString))
+                    engine.CreateDatabase();
+                using (var connection = new SqlCeConnection(connectionString))
+                {
+                    connection.Open();
+                    var catalog = new CeCatalog();
+                    catalog.Create(connection);
+                    var source = new ADOX.Table { Name = "Lot" };
+                    source.Columns.Append(AdoxColumn("id", ADOX.DataTypeEnum.adInteger, null, false));
+                    source.Columns.Append(AdoxColumn("Count", ADOX.DataTypeEnum.adSmallInt, null, true));
+                    source.Columns.Append(AdoxColumn("Cost", ADOX.DataTypeEnum.adCurrency, null, true));
+                    source.Columns.Append(AdoxColumn("Made", ADOX.DataTypeEnum.adDate, null, true));
+                    global::DataBaseConverter.Program.ConvertTable(catalog, source, connection, new List<string>());
+
+                    var rows = new DataSet();
+                    var lot = rows.Tables.Add("Lot");
+                    lot.Columns.Add("id", typeof(int));
+                    lot.Columns.Add("Count", typeof(short));
+                    lot.Columns.Add("Cost", typeof(decimal));
+                    lot.Columns.Add("Made", typeof(DateTime));
+                    lot.Rows.Add(1, (short)3, 12.5m, new DateTime(2020, 1, 2));
+                    global::DataBaseConverter.Program.CopyData(connection, rows, new DataSet(), "Lot");
+
+                    using (var select = new SqlCeCommand("SELECT [Count], [Cost], [Made] FROM [Lot]", connection))
+                    using (var reader = select.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(3, Convert.ToInt32(reader[0]));
+                        Assert.Equal(12.5, Convert.ToDouble(reader[1]));
+                        Assert.Equal(new DateTime(2020, 1, 2), Convert.ToDateTime(reader[2]));
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(sdf);
+            }
+        }
     }
 }
