@@ -66,6 +66,10 @@ namespace Galmeria.Studio.Tests.Converter
                     source.Columns.Append(AdoxColumn("Mark", ADOX.DataTypeEnum.adVarWChar, null, true));
                     source.Columns.Append(AdoxColumn("Section", ADOX.DataTypeEnum.adDouble, null, true));
                     source.Columns.Append(AdoxColumn("Shielded", ADOX.DataTypeEnum.adBoolean, "True", false));
+                    // Small integer, currency and date columns take the types their values have in an .sdf.
+                    source.Columns.Append(AdoxColumn("Count", ADOX.DataTypeEnum.adSmallInt, null, true));
+                    source.Columns.Append(AdoxColumn("Cost", ADOX.DataTypeEnum.adCurrency, null, true));
+                    source.Columns.Append(AdoxColumn("Made", ADOX.DataTypeEnum.adDate, null, true));
                     var system = new ADOX.Table { Name = "MSysObjects" };
                     system.Columns.Append(AdoxColumn("Name", ADOX.DataTypeEnum.adVarWChar, null, true));
 
@@ -81,20 +85,26 @@ namespace Galmeria.Studio.Tests.Converter
                     wire.Columns.Add("Mark", typeof(string));
                     wire.Columns.Add("Section", typeof(double));
                     wire.Columns.Add("Shielded", typeof(bool));
-                    wire.Rows.Add(7, "ПВ1", 1.5, true);
-                    wire.Rows.Add(9, "ПВ3", 2.5, false);
+                    wire.Columns.Add("Count", typeof(short));
+                    wire.Columns.Add("Cost", typeof(decimal));
+                    wire.Columns.Add("Made", typeof(DateTime));
+                    wire.Rows.Add(7, "ПВ1", 1.5, true, (short)3, 12.5m, new DateTime(2020, 1, 2));
+                    wire.Rows.Add(9, "ПВ3", 2.5, false, null, null, null);
                     global::DataBaseConverter.Program.CopyData(connection, rows, new DataSet(), "Wire");
 
                     var reread = new CeCatalog();
                     reread.Create(connection);
                     Assert.Equal("Wire", Assert.Single(reread.Tables).Name);
-                    using (var select = new SqlCeCommand("SELECT [id], [Mark], [Section] FROM [Wire] ORDER BY [id]", connection))
+                    using (var select = new SqlCeCommand("SELECT [id], [Mark], [Section], [Count], [Cost], [Made] FROM [Wire] ORDER BY [id]", connection))
                     using (var reader = select.ExecuteReader())
                     {
                         Assert.True(reader.Read());
                         Assert.Equal(7, Convert.ToInt32(reader[0]));
                         Assert.Equal("ПВ1", reader[1]);
                         Assert.Equal(1.5, Convert.ToDouble(reader[2]));
+                        Assert.Equal(3, Convert.ToInt32(reader[3]));
+                        Assert.Equal(12.5, Convert.ToDouble(reader[4]));
+                        Assert.Equal(new DateTime(2020, 1, 2), Convert.ToDateTime(reader[5]));
                         Assert.True(reader.Read());
                         Assert.Equal(9, Convert.ToInt32(reader[0]));
                         Assert.False(reader.Read());
@@ -103,52 +113,6 @@ namespace Galmeria.Studio.Tests.Converter
                         insert.ExecuteNonQuery();
                     using (var select = new SqlCeCommand("SELECT [Shielded] FROM [Wire] WHERE [id] = 11", connection))
                         Assert.True(Convert.ToBoolean(select.ExecuteScalar()));
-                }
-            }
-            finally
-            {
-                File.Delete(sdf);
-            }
-        }
-
-        [Fact]
-        public void Small_integer_currency_and_date_columns_are_converted_with_their_values()
-        {
-            var sdf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf");
-            var connectionString = string.Format("Data Source='{0}'", sdf);
-            try
-            {
-                using (var engine = new SqlCeEngine(connectionString))
-                    engine.CreateDatabase();
-                using (var connection = new SqlCeConnection(connectionString))
-                {
-                    connection.Open();
-                    var catalog = new CeCatalog();
-                    catalog.Create(connection);
-                    var source = new ADOX.Table { Name = "Lot" };
-                    source.Columns.Append(AdoxColumn("id", ADOX.DataTypeEnum.adInteger, null, false));
-                    source.Columns.Append(AdoxColumn("Count", ADOX.DataTypeEnum.adSmallInt, null, true));
-                    source.Columns.Append(AdoxColumn("Cost", ADOX.DataTypeEnum.adCurrency, null, true));
-                    source.Columns.Append(AdoxColumn("Made", ADOX.DataTypeEnum.adDate, null, true));
-                    global::DataBaseConverter.Program.ConvertTable(catalog, source, connection, new List<string>());
-
-                    var rows = new DataSet();
-                    var lot = rows.Tables.Add("Lot");
-                    lot.Columns.Add("id", typeof(int));
-                    lot.Columns.Add("Count", typeof(short));
-                    lot.Columns.Add("Cost", typeof(decimal));
-                    lot.Columns.Add("Made", typeof(DateTime));
-                    lot.Rows.Add(1, (short)3, 12.5m, new DateTime(2020, 1, 2));
-                    global::DataBaseConverter.Program.CopyData(connection, rows, new DataSet(), "Lot");
-
-                    using (var select = new SqlCeCommand("SELECT [Count], [Cost], [Made] FROM [Lot]", connection))
-                    using (var reader = select.ExecuteReader())
-                    {
-                        Assert.True(reader.Read());
-                        Assert.Equal(3, Convert.ToInt32(reader[0]));
-                        Assert.Equal(12.5, Convert.ToDouble(reader[1]));
-                        Assert.Equal(new DateTime(2020, 1, 2), Convert.ToDateTime(reader[2]));
-                    }
                 }
             }
             finally
